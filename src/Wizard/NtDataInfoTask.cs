@@ -1,0 +1,41 @@
+namespace Wizard
+{
+	using System;
+	using UnityEngine;
+	using UnityEngine.Networking;
+	using Cute;
+	using LitJson;
+
+	public class NtDataInfoTask : NetworkTask
+	{
+		//URL
+		private const string OTP_RELEASE_URL = "http://203.0.113.10/client/trunk/DataTranslateConfig";
+
+		public NtDataInfoTask()
+		{
+			CallbackOnUnityWebRequestDone = ParseJson;
+		}
+
+		public override string Url
+		{
+			get {
+				return OTP_RELEASE_URL;
+			}
+		}
+
+		public void ParseJson(UnityWebRequest www)
+		{
+			string json = www.downloadHandler.text;
+
+			try
+			{
+				JsonData jsonData = JsonMapper.ToObject(json);
+				NtDataTranslateManager.GetInstance().TranslateInfo = NtDataTranslateInfo.FromJsonData(jsonData);
+				CallbackOnSuccess.Call(ResultCode.Success);
+			}
+			catch (Exception)
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using Cute;
+using UnityEngine;
+
+namespace Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult
+{
+    /// <summary>
+    /// バトル後の処理
+    /// </summary>
+    public interface IProcessing
+    {
+        /// <summary>
+        /// A step must call the next one itself when done, either at once or from a callback, or
+        /// the chain stops.
+        /// </summary>
+        void Execute(Parameter param);
+        IProcessing NextProcessing { get; set; }
+    }
+
+    /// <summary>
+    /// バトル後の処理基底クラス
+    /// </summary>
+    public abstract class ProcessingBase : IProcessing
+    {
+        public abstract void Execute(Parameter param);
+        public IProcessing NextProcessing { get; set; }
+
+        protected void ExecuteNextProcessing(Parameter param)
+        {
+            // The last step has no NextProcessing, so the chain simply ends there.
+            NextProcessing?.Execute(param);
+        }
+    }
+}
