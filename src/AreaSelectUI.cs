@@ -9,7 +9,7 @@ using Wizard.Scripts.Network.Data.TaskData.BuildDeckPurchase;
 using Wizard.Story.ApiResponse;
 using Wizard.Scripts.Network.Data.ApiResponse.story;
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using Wizard.Story;
 using Wizard.Story.ChapterSelection;
 using Wizard.Story.ChapterSelection.SelectionProcessing.Main;

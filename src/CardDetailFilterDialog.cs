@@ -1,5 +1,5 @@
 using Cute;
-using Wizard.Data;
+using static Wizard.Data;
 using System.Collections.Generic;
 using UnityEngine;
 

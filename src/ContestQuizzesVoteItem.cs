@@ -2,7 +2,7 @@ using System;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 
 public class ContestQuizzesVoteItem : MonoBehaviour
 {

@@ -1,5 +1,5 @@
 using Cute;
-using Wizard.Data;
+using static Wizard.Data;
 using UnityEngine;
 
 public class ConventionListPlate : MonoBehaviour

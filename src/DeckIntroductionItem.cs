@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Wizard;
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 
 /// <summary>
 /// アイテム個別UI

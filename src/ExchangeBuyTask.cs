@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Cute;
 using LitJson;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 
 public class ExchangeBuyTask : NetworkTask
 {

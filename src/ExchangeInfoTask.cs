@@ -4,7 +4,7 @@ using System.Linq;
 using Cute;
 using LitJson;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 
 public class ExchangeInfoTask : NetworkTask
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Cute;
 using UnityEngine;
 using Wizard;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 
 /// <summary>
 /// Solo-play menu item: lays out story, practice and (while a quest is open) quest card panels,

@@ -4,11 +4,11 @@ using UnityEngine;
 using XESDKUnity;
 using Wizard;
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using VBlankCancel = Cute.CoroutineTask.VBlankCancel;
 using EndBehaviour = Cute.CoroutineTask.EndBehaviour;
 using Cute.Http;
-using Wizard.Data;
+using static Wizard.Data;
 
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Wizard.Data;
-using Cute.Toolbox;
+using static Wizard.Data;
+using static Cute.Toolbox;
 using Wizard;
 using Cute;
 using System;

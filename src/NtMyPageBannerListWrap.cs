@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using Wizard;
 using System.Collections.Generic;
-using Wizard.Data;
+using static Wizard.Data;
 
 public class NtMyPageBannerListWrap : MonoBehaviour
 {

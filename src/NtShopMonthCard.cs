@@ -1,5 +1,5 @@
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using Cute.UI;
 using UnityEngine;
 using System.Collections.Generic;

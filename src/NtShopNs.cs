@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using Cute.UI;
 using Wizard;
 using System;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zenvalor;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 
 /// <summary>
 /// The viewer-side overlay that holds comment input, the color choice, the send-rate limit,

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 
 /// <summary>
 /// A date card showing a participant count, with left and right buttons that move the grid one cell

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Wizard;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using Zenvalor;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 using System.Collections;
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using Wizard;
 using Object = UnityEngine.Object;
 

@@ -5,7 +5,7 @@ using BestHTTP.WebSocket;
 using Cute;
 using MsgPack;
 using LitJson;
-using Wizard.Data;
+using static Wizard.Data;
 
 namespace Gallop
 {

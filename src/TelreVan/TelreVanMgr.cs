@@ -6,7 +6,6 @@ using TelreVan;
 using UniSDK;
 using System.IO;
 using System;
-using Cute.Toolbox;
 using UniSDK.Dctool;
 using Zenvalor;
 using Wizard;
@@ -15,6 +14,7 @@ using Wizard.Title;
 
 namespace TelreVan
 {
+    using static Cute.Toolbox;
     public class TelreVanMgr
     {
         private TelreVanMgr()

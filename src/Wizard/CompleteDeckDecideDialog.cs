@@ -1,7 +1,7 @@
 namespace Wizard
 {
 	using Cute;
-	using Cute.Toolbox;
+	using static Cute.Toolbox;
 	using System;
 	using UnityEngine;
 

@@ -2,7 +2,7 @@ using System;
 using Cute;
 using MiniJSON;
 using UnityEngine;
-using Wizard.Data;
+using static Wizard.Data;
 
 namespace Wizard
 {

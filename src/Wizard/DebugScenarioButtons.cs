@@ -1,6 +1,6 @@
 using Cute;
 using UnityEngine;
-using Wizard.Data;
+using static Wizard.Data;
 
 namespace Wizard
 {

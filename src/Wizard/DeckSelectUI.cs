@@ -1,6 +1,6 @@
 using Cute;
 using Cute.ResourcesManager;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Cute;
 using Shop;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 
 namespace Wizard
 {

@@ -6,7 +6,7 @@ namespace Wizard
 	using System.Reflection;
 	using UnityEngine;
 	using Cute;
-	using Cute.Toolbox;
+	using static Cute.Toolbox;
 
 	/// <summary>
 	/// コンフィグCSVデータ読み込み

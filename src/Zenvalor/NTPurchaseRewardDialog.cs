@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Cute;
 using UnityEngine;
 using Wizard;
-using Wizard.Data;
+using static Wizard.Data;
 
 namespace Zenvalor
 {

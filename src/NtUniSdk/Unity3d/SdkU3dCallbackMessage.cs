@@ -2,7 +2,7 @@ using UnityEngine;
 using UniSDK.Dctool;
 using System;
 using Wizard;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using LitJson;
 
 namespace NtUniSdk.Unity3d

@@ -1,5 +1,5 @@
 using System.Collections;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 
 namespace Wizard.ScenarioEndProcessing
 {

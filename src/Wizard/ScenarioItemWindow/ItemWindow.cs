@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using UnityEngine;
 using UnityEngine.UI;
 

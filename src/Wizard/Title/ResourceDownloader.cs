@@ -9,13 +9,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Wizard.Battle.Recovery;
-using AssetManager = Cute.Toolbox.AssetManager;
-using ResourcesManager = Cute.Toolbox.ResourcesManager;
-using NetworkManager = Cute.Toolbox.NetworkManager;
 using CustomPreference = Cute.CustomPreference;
 using EventName = Wizard.EventName;
 
 namespace Wizard.Title {
+    using static Cute.Toolbox;
     /// <summary>
     /// Title step that compares local resources with the manifest, asks the player, then downloads
     /// patch archives and single files. The static fields keep the sizes and lists shared between

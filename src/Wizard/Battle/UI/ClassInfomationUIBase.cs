@@ -1,7 +1,7 @@
 using Cute;
 using System.Collections.Generic;
 using UnityEngine;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using Wizard.Battle.View;
 using Wizard.Battle.View.Vfx;
 using Wizard.Dialog.Info;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Wizard.Battle.View.Vfx;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 
 namespace Wizard.Battle.UI
 {

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using UnityEngine;
 
 namespace Wizard.Story.ChapterSelection.FlowChart

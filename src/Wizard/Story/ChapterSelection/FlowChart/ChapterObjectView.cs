@@ -4,7 +4,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Cute;
-using Cute.Toolbox;
+using static Cute.Toolbox;
 using ResourcesManager = Cute.Toolbox.ResourcesManager;
 
 namespace Wizard.Story.ChapterSelection.FlowChart

@@ -1,0 +1,7 @@
+namespace Cute
+{
+	/// <summary>Base of the parameters a NetworkTask sends; its public fields become the JSON body.</summary>
+	public class BaseParam
+	{
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Collections;
+
+namespace Cute
+{
+	/// <summary>The account this device signs in with, and the session the server gave it.</summary>
+	public class Certification
+	{
+		public static int ViewerId;
+		public static long ShortUdid;
+		public static string SessionId = "";
+		public static string Udid = "";
+
+		public void GenerateUdid()
+		{
+			Udid = Guid.NewGuid().ToString();
+		}
+
+		/// <summary>Makes sure the device has an id, then lets the game start check pass.</summary>
+		public IEnumerator Login()
+		{
+			if (string.IsNullOrEmpty(Udid)) {
+				GenerateUdid();
+			}
+			Toolbox.BootNetwork.IsDoneGameStartCheck = true;
+			yield break;
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using LitJson;
+
+namespace Cute
+{
+	/// <summary>Reads a JSON number or numeric string as a number.</summary>
+	public static class JsonDataExtension
+	{
+		public static int ToInt(this JsonData data)
+		{
+			return (int)data.ToLong();
+		}
+
+		public static long ToLong(this JsonData data)
+		{
+			if (data.IsInt) {
+				return (int)data;
+			}
+			if (data.IsLong) {
+				return (long)data;
+			}
+			if (data.IsDouble) {
+				return (long)(double)data;
+			}
+			return long.Parse(data.ToString());
+		}
+	}
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections;
+using System.Text;
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace Cute
+{
+	/// <summary>
+	/// Sends NetworkTasks to the application server and calls back with the outcome: success,
+	/// failure of the connection, or the server's error code.
+	/// </summary>
+	public class NetworkManager : MonoBehaviour
+	{
+		public Certification _certification = new Certification();
+
+		void Awake()
+		{
+			DontDestroyOnLoad(gameObject);
+			Toolbox.NetworkManager = this;
+		}
+
+		public IEnumerator Connect(NetworkTask task, Action<NetworkTask.ResultCode> onSuccess = null, Action<NetworkTask.ResultCode> onFailed = null, Action<int> onErrorCode = null, bool showLoading = true, bool isRetry = false, bool blockInput = true, bool showError = true)
+		{
+			if (task.CallbackOnSuccess == null) {
+				task.CallbackOnSuccess = onSuccess;
+			}
+
+			UnityWebRequest www = new UnityWebRequest(task.Url, "POST");
+			www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(task.GetRequestBody()));
+			www.downloadHandler = new DownloadHandlerBuffer();
+			www.SetRequestHeader("Content-Type", "application/json");
+			if (Certification.SessionId != null) {
+				www.SetRequestHeader("SID", Certification.SessionId);
+			}
+			yield return www.SendWebRequest();
+
+			if (www.isNetworkError || www.isHttpError) {
+				Debug.LogWarning("Connect failed: " + task.Url + " " + www.error);
+				onFailed.Call(NetworkTask.ResultCode.TimeOut);
+				yield break;
+			}
+
+			if (task.CallbackOnUnityWebRequestDone != null) {
+				task.CallbackOnUnityWebRequestDone(www);
+				yield break;
+			}
+
+			int result;
+			try {
+				result = task.ParseResponse(www.downloadHandler.text);
+			}
+			catch (Exception e) {
+				Debug.LogWarning("Connect reply unreadable: " + task.Url + " " + e.Message);
+				onFailed.Call(NetworkTask.ResultCode.Failed);
+				yield break;
+			}
+
+			if (result != (int)Manager.Result.OK) {
+				onErrorCode.Call(result);
+				yield break;
+			}
+			task.CallbackOnSuccess.Call(NetworkTask.ResultCode.Success);
+		}
+	}
+}

@@ -1,0 +1,50 @@
+using System;
+using LitJson;
+using UnityEngine.Networking;
+
+namespace Cute
+{
+	/// <summary>
+	/// One API request: Params are sent as JSON to Url, and the reply's data_headers.result_code
+	/// decides between success and an error code. Subclasses read ResponseData in Parse.
+	/// </summary>
+	public abstract class NetworkTask
+	{
+		public enum ResultCode
+		{
+			Success,
+			Failed,
+			TimeOut,
+		}
+
+		public virtual string Url {
+			get { return ""; }
+		}
+
+		public BaseParam Params { get; set; }
+
+		public JsonData ResponseData { get; private set; }
+
+		/// <summary>Called with the finished request instead of the JSON parse when set.</summary>
+		public Action<UnityWebRequest> CallbackOnUnityWebRequestDone;
+
+		public Action<ResultCode> CallbackOnSuccess;
+
+		public virtual string GetRequestBody()
+		{
+			return Params == null ? "{}" : JsonMapper.ToJson(Params);
+		}
+
+		/// <summary>Reads the reply and returns its result code; Manager.Result.OK on success.</summary>
+		public int ParseResponse(string text)
+		{
+			ResponseData = JsonMapper.ToObject(text);
+			return Parse();
+		}
+
+		protected virtual int Parse()
+		{
+			return ResponseData["data_headers"]["result_code"].ToInt();
+		}
+	}
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A dialog over the current screen: a title, a text, an optional content object and a row of
+/// buttons. Pressing a button runs its delegate, sends its return message, and closes the dialog
+/// unless that button is marked not to.
+/// </summary>
+public class DialogBase : MonoBehaviour
+{
+	public enum Size
+	{
+		S,
+		M,
+		L,
+		XL,
+		CardEditSize,
+	}
+
+	public enum ButtonType
+	{
+		OK,
+		Blue,
+		Gray,
+		Cancel,
+	}
+
+	/// <summary>Each layout names its buttons from left to right.</summary>
+	public enum ButtonLayout
+	{
+		NONE,
+		OkBtn,
+		CloseBtn,
+		DecisionBtn,
+		BackToTitleBtn,
+		BlueBtn_CancelBtn,
+		BlueBtn_GrayBtn,
+		BlueBtn_RedBtn,
+		RedBtn_CancelBtn,
+		GrayBtn_GrayBtn,
+		GrayBtn_CancelBtn_BlueBtn,
+		GrayBtn_GrayBtn_BlueBtn,
+		DecisionBtn_QRCodeJoin,
+	}
+
+	public bool isNotCloseWindowButton;
+	public bool isNotCloseWindowButton1;
+	public bool isNotCloseWindowButton2;
+
+	public Action OnClose;
+
+	public Size DialogSize { get; private set; }
+	public string Title { get; private set; }
+	public string Text { get; private set; }
+	public int PanelDepth { get; private set; }
+	public GameObject ContentObj { get; private set; }
+	public NGUIText.Alignment TextAlignment { get; private set; }
+	public ButtonLayout Layout { get; private set; }
+	public List<string> ButtonTexts { get; private set; } = new List<string>();
+
+	private Action[] m_ButtonDelegates = new Action[0];
+	private GameObject m_ReturnTarget;
+	private string[] m_ReturnMsgs = new string[0];
+	private bool m_Closed;
+
+	public void SetSize(Size size)
+	{
+		DialogSize = size;
+	}
+
+	public void SetTitleLabel(string title)
+	{
+		Title = title;
+	}
+
+	public void SetText(string text, bool isLeftAlign = true)
+	{
+		Text = text;
+	}
+
+	public void SetTextAlignment(NGUIText.Alignment alignment)
+	{
+		TextAlignment = alignment;
+	}
+
+	public void SetPanelDepth(int depth)
+	{
+		PanelDepth = depth;
+	}
+
+	public void SetObj(GameObject obj)
+	{
+		ContentObj = obj;
+		obj.transform.SetParent(transform, false);
+	}
+
+	/// <summary>Sets the buttons of a layout, one a word between underscores.</summary>
+	public void SetButtonLayout(ButtonLayout layout)
+	{
+		Layout = layout;
+		ButtonTexts.Clear();
+		if (layout != ButtonLayout.NONE) {
+			ButtonTexts.AddRange(layout.ToString().Split('_'));
+		}
+	}
+
+	/// <summary>Adds a button after those of the layout.</summary>
+	public void AddButton(ButtonType type, bool isEnable, string text)
+	{
+		ButtonTexts.Add(text);
+	}
+
+	/// <summary>Texts of the buttons from the left; a null leaves that button's text.</summary>
+	public void SetButtonText(params string[] texts)
+	{
+		for (int i = 0; i < texts.Length && i < ButtonTexts.Count; i++) {
+			if (texts[i] != null) {
+				ButtonTexts[i] = texts[i];
+			}
+		}
+	}
+
+	/// <summary>What each button runs, from the left.</summary>
+	public void SetButtonDelegate(params Action[] delegates)
+	{
+		m_ButtonDelegates = delegates;
+	}
+
+	/// <summary>Messages sent to target when each button is pressed, from the left.</summary>
+	public void SetReturnMsg(GameObject target, params string[] msgs)
+	{
+		m_ReturnTarget = target;
+		m_ReturnMsgs = msgs;
+	}
+
+	/// <summary>A press of the button at index, counted from the left.</summary>
+	public void OnClickButton(int index)
+	{
+		if (index < m_ButtonDelegates.Length && m_ButtonDelegates[index] != null) {
+			m_ButtonDelegates[index]();
+		}
+		if (m_ReturnTarget != null && index < m_ReturnMsgs.Length && !string.IsNullOrEmpty(m_ReturnMsgs[index])) {
+			m_ReturnTarget.SendMessage(m_ReturnMsgs[index]);
+		}
+		bool keepOpen = (index == 0 && isNotCloseWindowButton1) || (index == 1 && isNotCloseWindowButton2);
+		if (!keepOpen) {
+			Close();
+		}
+	}
+
+	public void Close()
+	{
+		if (m_Closed) {
+			return;
+		}
+		m_Closed = true;
+		Destroy(gameObject);
+		if (OnClose != null) {
+			OnClose();
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+
+/// <summary>The two players' information and the player's deck for a network battle.</summary>
+public class NetworkUserInfoData
+{
+	public Dictionary<string, object> SelfInfo { get; private set; }
+	public Dictionary<string, object> SelfNetworkInfo { get; private set; }
+	public Dictionary<string, object> OpponentInfo { get; private set; }
+	public Dictionary<string, object> OpponentNetworkInfo { get; private set; }
+	public List<object> SelfDeck { get; private set; }
+	public bool IsWatchReplayRecovery { get; private set; }
+
+	public void InitializeSelfInfo()
+	{
+		SelfInfo = null;
+		SelfNetworkInfo = null;
+		SelfDeck = null;
+	}
+
+	public void SetSelfInfo(Dictionary<string, object> info, bool isWatchReplayRecovery)
+	{
+		SelfInfo = info;
+		IsWatchReplayRecovery = isWatchReplayRecovery;
+	}
+
+	public void SetNetworkSelfInfo(Dictionary<string, object> info)
+	{
+		SelfNetworkInfo = info;
+	}
+
+	public void SetOpponentInfo(Dictionary<string, object> info, bool isWatchReplayRecovery)
+	{
+		OpponentInfo = info;
+		IsWatchReplayRecovery = isWatchReplayRecovery;
+	}
+
+	public void SetOpponentNetworkInfo(Dictionary<string, object> info)
+	{
+		OpponentNetworkInfo = info;
+	}
+
+	public void SetSelfDeck(List<object> deck)
+	{
+		SelfDeck = deck;
+	}
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The game scene's UI root: which view scene is showing, the dialogs opened over it, and the
+/// loading and fade covers.
+/// </summary>
+public class UIManager : MonoBehaviour
+{
+	public enum ViewScene
+	{
+		None,
+		Title,
+		MyPage,
+		Battle,
+		DeckCardEdit,
+		Scenario,
+		AreaSelect,
+		NtDeckPage,
+		QuestSelectionPage,
+		Colosseum,
+		RankMatch,
+		CompetitionLobby,
+		StorySelectPage,
+		Room,
+		NtDeckCreatePage,
+		Gacha,
+		ClassSelectionPage,
+		CardAllList,
+		StoryBattle,
+		PracticePuzzle,
+		OCFastCompetitionWatch,
+		OCFastCompetitionCreate,
+		LoginBonus,
+		ClassTutorialBattle,
+		BuildDeckPurchasePage,
+		Bingo,
+	}
+
+	/// <summary>How a view scene change is made.</summary>
+	public class ChangeViewSceneParam
+	{
+	}
+
+	private static UIManager s_Instance;
+
+	private ViewScene m_CurrentScene = ViewScene.None;
+
+	/// <summary>Parent of the dialogs and covers.</summary>
+	public GameObject UIManagerRoot;
+
+	public LoadingViewManager LoadingViewManager = new LoadingViewManager();
+
+	public bool isBattleRecovery;
+
+	/// <summary>True while the centre loading cover is shown.</summary>
+	public bool IsInSceneCenterLoading { get; private set; }
+
+	/// <summary>True while the scene loading cover is shown.</summary>
+	public bool IsInSceneLoading { get; private set; }
+
+	void Awake()
+	{
+		s_Instance = this;
+		ToolboxGame.UIManager = this;
+		if (UIManagerRoot == null) {
+			UIManagerRoot = gameObject;
+		}
+	}
+
+	public static UIManager GetInstance()
+	{
+		return s_Instance;
+	}
+
+	public ViewScene GetCurrentScene()
+	{
+		return m_CurrentScene;
+	}
+
+	/// <summary>Opens a dialog with a close button unless isNotCloseWindowButton_ is set.</summary>
+	public DialogBase CreateDialogClose(bool isNotCloseWindowButton_ = false)
+	{
+		var go = new GameObject("DialogBase");
+		go.transform.SetParent(UIManagerRoot.transform, false);
+		DialogBase dialog = go.AddComponent<DialogBase>();
+		dialog.isNotCloseWindowButton = isNotCloseWindowButton_;
+		return dialog;
+	}
+
+	/// <summary>A dialog with an OK button that runs callback when closed.</summary>
+	public DialogBase CreateConfirmationDialog(string title, string text, Action callback = null, string buttonText = "")
+	{
+		DialogBase dialog = CreateDialogClose(true);
+		dialog.SetTitleLabel(title);
+		dialog.SetText(text, false);
+		dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+		if (!string.IsNullOrEmpty(buttonText)) {
+			dialog.SetButtonText(buttonText);
+		}
+		if (callback != null) {
+			dialog.OnClose = callback;
+		}
+		return dialog;
+	}
+
+	public void createInSceneCenterLoading(bool isShowImmediately)
+	{
+		IsInSceneCenterLoading = true;
+	}
+
+	public void closeInSceneCenterLoading(bool isImmediately = false, bool isForce = false)
+	{
+		IsInSceneCenterLoading = false;
+	}
+
+	public void createInSceneLoading(bool isShowImmediately)
+	{
+		IsInSceneLoading = true;
+	}
+
+	public void closeInSceneLoading(bool isImmediately)
+	{
+		IsInSceneLoading = false;
+	}
+
+	/// <summary>Fades the screen out, then runs callback.</summary>
+	public void CreatFadeClose(Action callback = null)
+	{
+		StartCoroutine(Fade(callback));
+	}
+
+	/// <summary>Fades the screen back in.</summary>
+	public void CreatFadeOpen(Action callback = null)
+	{
+		StartCoroutine(Fade(callback));
+	}
+
+	private IEnumerator Fade(Action callback)
+	{
+		yield return null;
+		if (callback != null) {
+			callback();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Wizard
+{
+	public static partial class Data
+	{
+		/// <summary>The player's data as the load API last gave it.</summary>
+		public class Load
+		{
+			public static LoadDetail data = new LoadDetail();
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Wizard
+{
+	/// <summary>The player's data from the load API.</summary>
+	public class LoadDetail
+	{
+		public UserTutorial _userTutorial = new UserTutorial();
+	}
+}

@@ -1,0 +1,33 @@
+namespace Wizard
+{
+	/// <summary>Something the player can own: its kind, its id and its shown name.</summary>
+	public class UserGoods
+	{
+		public enum Type
+		{
+			None,
+			Item,
+			Emblem,
+			Degree,
+			Sleeve,
+			Skin,
+			Emotion,
+			LotteryTicket,
+		}
+
+		public Type GoodsType { get; private set; }
+
+		public long Id { get; private set; }
+
+		/// <summary>The name text of the goods, "UserGoods_{type}_{id}" in the texts.</summary>
+		public string Name {
+			get { return Data.SystemText.Get("UserGoods_" + GoodsType + "_" + Id); }
+		}
+
+		public UserGoods(Type type, long id)
+		{
+			GoodsType = type;
+			Id = id;
+		}
+	}
+}

@@ -1,0 +1,21 @@
+namespace Zenvalor
+{
+	/// <summary>Features the server can switch on and off.</summary>
+	public enum OpenFlagType
+	{
+		APP_COMMENT_FLAG,
+		DECK_CODE_INTERFACE,
+		FRIEND_MSG_CARD_SHARE_FLAG,
+		JP_DOWNLOAD,
+		LIVE_CC_FLAG,
+		LIVE_DOUYU_FLAG,
+		LIVE_HUYA_FLAG,
+		LIVE_PANDA_FLAG,
+		OC_CREATE_ROOM_FLAG,
+		OC_FLAG,
+		PC_PLATFORM_CHARGE_FLAG,
+		PC_PLATFORM_LOGIN_FLAG,
+		QRCODE_SCAN_FLAG,
+		REALNAME_BUTTON_CAN_CLOSE,
+	}
+}

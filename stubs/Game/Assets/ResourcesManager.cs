@@ -1,0 +1,94 @@
+// Stand-in for the game's asset and download system (not the real one): fetches groups of assets named in the manifest into their local files.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using TelreVan;
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace Cute
+{
+    public class ResourcesManager
+    {
+        public enum BackgroundDownloadState
+        {
+            None,
+            Init,
+            Download,
+        }
+
+        int m_LoadCount;
+
+        public BackgroundDownloadState BgDownloadState { get; set; }
+
+        public void ClearLoadCount()
+        {
+            m_LoadCount = 0;
+        }
+
+        // A background download starts only when no asset group is being fetched.
+        public bool CanStartBgDownload()
+        {
+            return m_LoadCount <= 0;
+        }
+
+        // Fetches each named asset from its URL into its local file, one a frame, then calls back. With xIfIsDownLoadManifest a file
+        // whose MD5 differs from the manifest's hash is not kept. A failed asset is logged and skipped.
+        public IEnumerator DownloadAssetGroup(List<string> xAssetList, Action xCallback, bool xIfIsDownLoadManifest = false)
+        {
+            m_LoadCount++;
+            try
+            {
+                foreach (string name in xAssetList ?? new List<string>())
+                {
+                    AssetHandle handle = Find(name);
+                    string url = handle != null ? handle.BuildURL() : AssetManager.ResourceServerUrl + "a/" + name;
+                    string path = handle != null ? handle.LocalPath : AssetManager.AssetFileDirectory + "/" + name;
+                    UnityWebRequest request = UnityWebRequest.Get(url);
+                    yield return request.SendWebRequest();
+                    if (request.isNetworkError || request.isHttpError)
+                    {
+                        Debug.LogError("DownloadAssetGroup " + url + ": " + request.error);
+                        continue;
+                    }
+                    byte[] data = request.downloadHandler.data ?? new byte[0];
+                    if (xIfIsDownLoadManifest && handle != null && handle.curManifestDataHash.Length > 0
+                        && !Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(data)).Equals(handle.curManifestDataHash, StringComparison.OrdinalIgnoreCase))
+                    {
+                        Debug.LogError("DownloadAssetGroup " + url + ": hash differs from the manifest");
+                        continue;
+                    }
+                    try
+                    {
+                        Directory.CreateDirectory(Path.GetDirectoryName(path));
+                        File.WriteAllBytes(path, data);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogError("DownloadAssetGroup " + path + ": " + e.Message);
+                        continue;
+                    }
+                    if (handle != null) handle.ResetCheckAssetHanldeFlag();
+                    NtCaculateDownloadRate.AddDonwloadBytes(data.Length);
+                }
+            }
+            finally
+            {
+                m_LoadCount--;
+            }
+            xCallback?.Invoke();
+        }
+
+        // Movies are listed as "m/name" while the manifest may name them without the folder.
+        static AssetHandle Find(string name)
+        {
+            Dictionary<string, AssetHandle> handles = Toolbox.AssetManager?.GetAssetHandelDict();
+            if (handles == null) return null;
+            AssetHandle handle;
+            if (handles.TryGetValue(name, out handle)) return handle;
+            if (name.StartsWith("m/") && handles.TryGetValue(name.Substring(2), out handle)) return handle;
+            return null;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the game's battle engine (not the real engine): the battle scene's controller.
+public class BattleControl : BattleController
+{
+}
+
+public class BattleController
+{
+    /// <summary>The scene that the last BattleEnd asked to go to.</summary>
+    public UIManager.ViewScene EndedTo { get; private set; }
+
+    public void BattleEnd(UIManager.ViewScene nextScene, object param1, object param2, object param3)
+    {
+        EndedTo = nextScene;
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the game's battle engine (not the real engine): a card's base parameters.
+public class CardBasePrm
+{
+    /// <summary>The card classes in the order of their ids; MIN is the first class (the elf class).</summary>
+    public enum ClanType
+    {
+        NONE = 0,
+        MIN = 1,
+        ROYAL,
+        WITCH,
+        DRAGON,
+        NECRO,
+        VAMPIRE,
+        BISHOP,
+        NEMESIS,
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the game's effects (not the real effects system): it records what was set up.
+public class EffectMgr
+{
+    public bool IsTouchEffectReady { get; private set; }
+    public string CommonEffectPath { get; private set; }
+    public int UpdateCount { get; private set; }
+
+    public void InitTouchEffect()
+    {
+        IsTouchEffectReady = true;
+    }
+
+    public void InitCommonEffect(string path, bool flag1, bool flag2, bool flag3, System.Action callback)
+    {
+        CommonEffectPath = path;
+        if (callback != null) callback();
+    }
+
+    public void Update()
+    {
+        UpdateCount++;
+    }
+}

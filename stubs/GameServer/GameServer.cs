@@ -1,0 +1,78 @@
+// Stand-in for the game's server (not the real server): an HTTP listener on this machine that
+// answers each API path with the reply a run or a test put in for it, and records what was sent.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace GameServer
+{
+    public class GameServerStandIn : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly ConcurrentDictionary<string, string> _replies = new ConcurrentDictionary<string, string>();
+        private readonly ConcurrentQueue<KeyValuePair<string, string>> _received = new ConcurrentQueue<KeyValuePair<string, string>>();
+
+        /// <summary>The base URL, ending in '/', that the client's settings point at.</summary>
+        public string Url { get; private set; }
+
+        public GameServerStandIn()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Url = "http://localhost:" + port + "/";
+            _listener.Prefixes.Add(Url);
+            _listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        /// <summary>Sets the JSON reply for an API path such as "mail/top".</summary>
+        public void Put(string path, string json)
+        {
+            _replies[path.Trim('/')] = json;
+        }
+
+        /// <summary>The (path, body) pairs received so far, in order.</summary>
+        public IList<KeyValuePair<string, string>> Received
+        {
+            get { return new List<KeyValuePair<string, string>>(_received); }
+        }
+
+        private void Serve()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = _listener.GetContext(); }
+                catch (Exception) { return; }
+                string path = ctx.Request.Url.AbsolutePath.Trim('/');
+                string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+                _received.Enqueue(new KeyValuePair<string, string>(path, body));
+                string reply;
+                if (_replies.TryGetValue(path, out reply))
+                {
+                    ctx.Response.StatusCode = 200;
+                    byte[] bytes = Encoding.UTF8.GetBytes(reply);
+                    ctx.Response.ContentType = "application/json";
+                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                }
+                else
+                {
+                    ctx.Response.StatusCode = 404;
+                }
+                ctx.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            _listener.Close();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the NGUI UI plug-in (not the real plug-in): only the members the game calls.
+using UnityEngine;
+
+public static class NGUITools
+{
+    /// <summary>The text the game put on the clipboard last.</summary>
+    public static string clipboard { get; set; }
+
+    /// <summary>Instantiates prefab under parent, keeping the prefab's local transform and the parent's layer.</summary>
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        GameObject go = Object.Instantiate(prefab);
+        if (go != null && parent != null)
+        {
+            Transform t = go.transform;
+            t.SetParent(parent.transform, false);
+            t.localPosition = prefab.transform.localPosition;
+            t.localRotation = prefab.transform.localRotation;
+            t.localScale = prefab.transform.localScale;
+            go.layer = parent.layer;
+        }
+        return go;
+    }
+}

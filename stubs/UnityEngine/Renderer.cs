@@ -1,0 +1,37 @@
+// Stand-in for UnityEngine (not the real engine): Renderer and MeshRenderer; they hold their materials and draw nothing.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        Material m_Material;
+        Material m_SharedMaterial;
+
+        public bool enabled { get; set; } = true;
+
+        public Material material
+        {
+            get
+            {
+                if (m_Material == null)
+                {
+                    m_Material = m_SharedMaterial != null ? new Material(m_SharedMaterial) : new Material((Shader)null);
+                }
+                return m_Material;
+            }
+            set
+            {
+                m_Material = value;
+            }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return m_SharedMaterial ?? m_Material; }
+            set { m_SharedMaterial = value; }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+}
