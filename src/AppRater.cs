@@ -1,4 +1,5 @@
 using static Cute.Toolbox;
+using TimeUtil = Cute.TimeUtil;
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,5 @@
+using Wizard;
+
 /// <summary>The game's data for the coming battle: its kind and the recovery data.</summary>
 public class DataMgr
 {
@@ -12,10 +14,24 @@ public class DataMgr
 
 	private object m_RecoveryData;
 
+	private Format m_SelectDeckFormat = Format.Rotation;
+
 	/// <summary>Starts the deck data anew.</summary>
 	public void Load()
 	{
 		m_RecoveryData = null;
+	}
+
+	/// <summary>The class character that wears the skin, or null.</summary>
+	public ClassCharacterMasterData GetCharaPrmBySkinId(int skinId)
+	{
+		return Data.Master.ClassCharacterList.Find(x => x.skin_id == skinId);
+	}
+
+	/// <summary>The format of the deck the player picked last.</summary>
+	public Format GetSelectDeckFormat()
+	{
+		return m_SelectDeckFormat;
 	}
 
 	public void SetRecoveryData(object recoveryData)

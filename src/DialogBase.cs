@@ -50,6 +50,19 @@ public class DialogBase : MonoBehaviour
 
 	public Action OnClose;
 
+	/// <summary>Run when the first (left) or second button is pressed.</summary>
+	public Action onPushButton1;
+	public Action onPushButton2;
+
+	/// <summary>Run when the dialog closes with no button pressed.</summary>
+	public Action onCloseWithoutSelect;
+
+	/// <summary>The sound of the second button.</summary>
+	public Se.TYPE ClickSe_Btn2 = Se.TYPE.SYS_BTN_DECIDE;
+
+	/// <summary>False while the buttons may not be pressed during the open fade.</summary>
+	public bool IsFadeButtonEnabled { get; private set; } = true;
+
 	public Size DialogSize { get; private set; }
 	public string Title { get; private set; }
 	public string Text { get; private set; }
@@ -63,6 +76,7 @@ public class DialogBase : MonoBehaviour
 	private GameObject m_ReturnTarget;
 	private string[] m_ReturnMsgs = new string[0];
 	private bool m_Closed;
+	private bool m_Selected;
 
 	public void SetSize(Size size)
 	{
@@ -84,9 +98,14 @@ public class DialogBase : MonoBehaviour
 		TextAlignment = alignment;
 	}
 
-	public void SetPanelDepth(int depth)
+	public void SetPanelDepth(int depth, bool isUpdateChildren = true)
 	{
 		PanelDepth = depth;
+	}
+
+	public void SetFadeButtonEnabled(bool isEnabled)
+	{
+		IsFadeButtonEnabled = isEnabled;
 	}
 
 	public void SetObj(GameObject obj)
@@ -137,6 +156,13 @@ public class DialogBase : MonoBehaviour
 	/// <summary>A press of the button at index, counted from the left.</summary>
 	public void OnClickButton(int index)
 	{
+		m_Selected = true;
+		if (index == 0 && onPushButton1 != null) {
+			onPushButton1();
+		}
+		if (index == 1 && onPushButton2 != null) {
+			onPushButton2();
+		}
 		if (index < m_ButtonDelegates.Length && m_ButtonDelegates[index] != null) {
 			m_ButtonDelegates[index]();
 		}
@@ -156,6 +182,9 @@ public class DialogBase : MonoBehaviour
 		}
 		m_Closed = true;
 		Destroy(gameObject);
+		if (!m_Selected && onCloseWithoutSelect != null) {
+			onCloseWithoutSelect();
+		}
 		if (OnClose != null) {
 			OnClose();
 		}

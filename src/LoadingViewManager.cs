@@ -12,6 +12,14 @@ public class LoadingViewManager
 	{
 	}
 
+	/// <summary>True while the background download's progress shows.</summary>
+	public bool IsBackgroundDownloadInfoShown { get; private set; }
+
+	public void CreateBackgroundDownloadInfo()
+	{
+		IsBackgroundDownloadInfoShown = true;
+	}
+
 	public void CloseResourceDownload()
 	{
 		IsResourceDownloadShown = false;

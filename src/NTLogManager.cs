@@ -155,7 +155,7 @@ using Wizard;
             // last.
             currentNetTask = task;
 
-            StartCoroutine(NetworkManager.Connect(task, OnRequestFinished,
+            StartCoroutine(Toolbox.NetworkManager.Connect(task, OnRequestFinished,
                            BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode, true, false, true, true));
         }
 
@@ -245,12 +245,12 @@ using Wizard;
 				questTask.SetParameter(tmp.storyId, tmp.beginBattleTime, tmp.beginStoryTime, this.currentFPS());
 				// No callbacks are passed, so the outcome is not tracked and currentNetTask is
 				// left alone.
-				StartCoroutine(NetworkManager.Connect(questTask, null, null, null, true, false, true, true));
+				StartCoroutine(Toolbox.NetworkManager.Connect(questTask, null, null, null, true, false, true, true));
 			} else if (tmp.cpu_enemy_class_id > 0) {
                 PracticeStartTask practiceTask = new PracticeStartTask();
                 // Takes a fresh timestamp rather than beginBattleTime.
                 practiceTask.SetParameter(tmp.deck_no, tmp.cpu_enemy_class_id, tmp.cpu_difficulty, NtLogManager.timeScene1970(), this.currentFPS(), GameMgr.GetIns().GetDataMgr().GetSelectDeckFormat());
-                StartCoroutine(NetworkManager.Connect(
+                StartCoroutine(Toolbox.NetworkManager.Connect(
                                                       practiceTask,
                                                        null,
                                                        null,

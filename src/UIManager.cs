@@ -52,6 +52,15 @@ public class UIManager : MonoBehaviour
 
 	public LoadingViewManager LoadingViewManager = new LoadingViewManager();
 
+	public WebViewHelper WebViewHelper = new WebViewHelper();
+
+	public Footer _Footer;
+
+	/// <summary>Where the view scenes' prefabs are: VIEW_SCENE_PATH + the scene's name.</summary>
+	public const string VIEW_SCENE_PATH = "UI/ViewScene/";
+
+	private UIBase m_CurrentUiBase;
+
 	public bool isBattleRecovery;
 
 	/// <summary>True while the centre loading cover is shown.</summary>
@@ -77,6 +86,34 @@ public class UIManager : MonoBehaviour
 	public ViewScene GetCurrentScene()
 	{
 		return m_CurrentScene;
+	}
+
+	public UIBase GetUiBaseOfCurrentScene()
+	{
+		return m_CurrentUiBase;
+	}
+
+	/// <summary>
+	/// Closes the current view scene and opens scene from its prefab: onFirstStart, then onOpen.
+	/// </summary>
+	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null)
+	{
+		if (m_CurrentUiBase != null) {
+			m_CurrentUiBase.onClose();
+			Destroy(m_CurrentUiBase.gameObject);
+			m_CurrentUiBase = null;
+		}
+		m_CurrentScene = scene;
+		GameObject prefab = Resources.Load<GameObject>(VIEW_SCENE_PATH + scene);
+		if (prefab != null) {
+			GameObject view = NGUITools.AddChild(UIManagerRoot, prefab);
+			view.SetActive(true);
+			m_CurrentUiBase = view.GetComponent<UIBase>();
+		}
+		if (m_CurrentUiBase != null) {
+			m_CurrentUiBase.onFirstStart();
+			m_CurrentUiBase.onOpen();
+		}
 	}
 
 	/// <summary>Opens a dialog with a close button unless isNotCloseWindowButton_ is set.</summary>

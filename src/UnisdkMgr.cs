@@ -692,7 +692,7 @@ public class UnisdkMgr : MonoBehaviour
         {
             if (UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Title 
 				&& TelreVanMgr.GetInstance() != null
-				&& TelreVanMgr.GetInstance().mCurDownloadState != TelreVanMgr.DownloadState.IDLE) 
+				&& TelreVanMgr.GetInstance().mCurDownloadState != DownloadConst.TelreVanStat.None) 
             {
               	isInDownLoading = true;
             }

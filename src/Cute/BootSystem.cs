@@ -16,6 +16,8 @@ namespace Cute
 			Toolbox.ResourcesManager = new ResourcesManager();
 			Toolbox.QualityManager = new QualityManager();
 			Toolbox.SceneManager = new CuteSceneManager();
+			Toolbox.ServerListManager = new ServerListManager();
+			Toolbox.DeviceManager = new DeviceManager();
 			Toolbox.BootSystem = this;
 		}
 	}

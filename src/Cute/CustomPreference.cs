@@ -9,6 +9,41 @@ namespace Cute
 	{
 		private const string KEY_SCHEME = "CustomPreference_Scheme";
 		private const string KEY_APPLICATION_SERVER_URL = "CustomPreference_ApplicationServerURL";
+		private const string KEY_SHOW_ANN_WHEN_START_GAME = "CustomPreference_ShowAnnWhenStartGame";
+		private const string KEY_NORMAL_RESOURCE = "CustomPreference_NormalResource";
+
+		/// <summary>True for the full resource set, false for the small one.</summary>
+		public static bool IsNormalResource {
+			get { return PlayerPrefs.GetInt(KEY_NORMAL_RESOURCE, 1) == 1; }
+			set { PlayerPrefs.SetInt(KEY_NORMAL_RESOURCE, value ? 1 : 0); }
+		}
+
+		public static void SetShowAnnWhenStartGame(bool isShow)
+		{
+			PlayerPrefs.SetInt(KEY_SHOW_ANN_WHEN_START_GAME, isShow ? 1 : 0);
+		}
+
+		/// <summary>The list of patch archives of the resources, on the resource server.</summary>
+		public static string GetZipManifestUrlPath()
+		{
+			return AssetManager.ResourceServerUrl + "zip/manifest.csv";
+		}
+
+		public static string GetZipSoundsManifestUrlPath()
+		{
+			return AssetManager.ResourceServerUrl + "zip/sounds_manifest.csv";
+		}
+
+		/// <summary>The list of archives that patch everything at once.</summary>
+		public static string GetZipAllPatchManifestUrlPath()
+		{
+			return AssetManager.ResourceServerUrl + "zip/all_manifest.csv";
+		}
+
+		public static string GetZipAllSoundsPatchManifestUrlPath()
+		{
+			return AssetManager.ResourceServerUrl + "zip/all_sounds_manifest.csv";
+		}
 
 		public static void SetScemeMode(string scheme)
 		{

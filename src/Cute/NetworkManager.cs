@@ -14,13 +14,15 @@ namespace Cute
 	{
 		public Certification _certification = new Certification();
 
+		public NetworkUI NetworkUI = new NetworkUI();
+
 		void Awake()
 		{
 			DontDestroyOnLoad(gameObject);
 			Toolbox.NetworkManager = this;
 		}
 
-		public IEnumerator Connect(NetworkTask task, Action<NetworkTask.ResultCode> onSuccess = null, Action<NetworkTask.ResultCode> onFailed = null, Action<int> onErrorCode = null, bool showLoading = true, bool isRetry = false, bool blockInput = true, bool showError = true)
+		public IEnumerator Connect(NetworkTask task, Action<NetworkTask.ResultCode> onSuccess = null, Action<NetworkTask.ResultCode> onFailed = null, Action<int> onErrorCode = null, bool xIsAutoRetryByNetworkUnreachable = true, bool xIfResendUnconfirmed = false, bool xIsAutoRetryByServerError = true, bool xIfShowGlobalError = true)
 		{
 			if (task.CallbackOnSuccess == null) {
 				task.CallbackOnSuccess = onSuccess;

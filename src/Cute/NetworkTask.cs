@@ -13,6 +13,7 @@ namespace Cute
 		public enum ResultCode
 		{
 			Success,
+			SUCCESS = Success,
 			Failed,
 			TimeOut,
 		}

@@ -16,6 +16,17 @@ namespace Cute
 			PlayerPrefs.Save();
 		}
 
+		public int GetInt(string key, int defaultValue)
+		{
+			return PlayerPrefs.GetInt(key, defaultValue);
+		}
+
+		public void SetInt(string key, int value)
+		{
+			PlayerPrefs.SetInt(key, value);
+			PlayerPrefs.Save();
+		}
+
 		public void DeleteKey(string key)
 		{
 			PlayerPrefs.DeleteKey(key);

@@ -16,6 +16,9 @@ namespace Cute
 		public static ResourcesManager ResourcesManager { get; set; }
 		public static QualityManager QualityManager { get; set; }
 		public static CuteSceneManager SceneManager { get; set; }
+		public static ServerListManager ServerListManager { get; set; }
+		public static DeviceManager DeviceManager { get; set; }
+		public static TitleUI TitleUI { get; set; }
 
 		/// <summary>Single-instance mutex held while the application runs.</summary>
 		public static Mutex mute;

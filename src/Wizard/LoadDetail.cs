@@ -4,5 +4,8 @@ namespace Wizard
 	public class LoadDetail
 	{
 		public UserTutorial _userTutorial = new UserTutorial();
+
+		/// <summary>Non-zero while a battle can be recovered.</summary>
+		public int BattleRecoveryStatus;
 	}
 }

@@ -39,13 +39,13 @@ namespace Wizard
 			return args.Length == 0 ? text : string.Format(text, args);
 		}
 	}
+}
 
-	/// <summary>Lets the Data.SystemText instance answer Get as the class does.</summary>
-	public static class SystemTextExtension
+/// <summary>Lets the Data.SystemText instance answer Get as the class does.</summary>
+public static class SystemTextExtension
+{
+	public static string Get(this Wizard.SystemText systemText, string id, params object[] args)
 	{
-		public static string Get(this SystemText systemText, string id, params object[] args)
-		{
-			return SystemText.Get(id, args);
-		}
+		return Wizard.SystemText.Get(id, args);
 	}
 }

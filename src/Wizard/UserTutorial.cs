@@ -4,5 +4,8 @@ namespace Wizard
 	public class UserTutorial
 	{
 		public int tutorial_step;
+
+		/// <summary>True when every resource is downloaded up front, not only the tutorial's.</summary>
+		public bool NeedAllResource;
 	}
 }

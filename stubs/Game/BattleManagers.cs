@@ -115,7 +115,7 @@ namespace Wizard.Battle.Recovery
     }
 
     public class NullRecoveryRecordManager : IRecoveryRecordManager { }
-    public class SingleBattleRecoveryRecordManager : IRecoveryRecordManager { }
-    public class NetworkBattleRecoveryRecordManager : IRecoveryRecordManager { }
-    public class AINetworkBattleRecoveryRecordManager : IRecoveryRecordManager { }
+    public class SingleBattleRecoveryRecordManager : RecoveryRecordManagerBase { }
+    public class NetworkBattleRecoveryRecordManager : RecoveryRecordManagerBase { }
+    public class AINetworkBattleRecoveryRecordManager : RecoveryRecordManagerBase { }
 }

@@ -3,9 +3,6 @@ namespace Wizard
 	public static partial class Data
 	{
 		/// <summary>The player's data as the load API last gave it.</summary>
-		public class Load
-		{
-			public static LoadDetail data = new LoadDetail();
-		}
+		public static DataLoad Load { get; } = new DataLoad();
 	}
 }

@@ -168,8 +168,12 @@ namespace Cute
             DeleteDirectory(AssetBundleCacheDirectory);
         }
 
+        /// <summary>How many times every loaded asset was unloaded.</summary>
+        public int UnloadAllCount { get; private set; }
+
         public void UnloadAssetAll()
         {
+            UnloadAllCount++;
             Resources.UnloadUnusedAssets();
         }
 

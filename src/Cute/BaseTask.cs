@@ -1,0 +1,39 @@
+using UnityEngine;
+
+namespace Cute
+{
+	/// <summary>
+	/// The shared failure handlers of the screen tasks: a lost connection offers a retry or a
+	/// return to the title; a server error code shows its message.
+	/// </summary>
+	public static class BaseTask
+	{
+		public static void OnRequestFailed(NetworkTask.ResultCode code)
+		{
+			Debug.LogWarning("Request failed: " + code);
+			if (UIManager.GetInstance() == null) {
+				return;
+			}
+			DialogBase dialog = UIManager.GetInstance().CreateDialogClose(true);
+			dialog.SetTitleLabel(Wizard.Data.SystemText.Get("System_0003"));
+			dialog.SetText(Wizard.Data.SystemText.Get("Battle_0300"), false);
+			dialog.SetButtonLayout(DialogBase.ButtonLayout.BackToTitleBtn);
+			dialog.SetButtonDelegate(SoftwareResetBase.SoftwareReset);
+		}
+
+		public static void OnFailedErrorCode(int code)
+		{
+			string msg;
+			string title;
+			TaskManager.GetErrorMsgFromCode(code, out msg, out title);
+			Debug.LogWarning("Server error " + code + ": " + msg);
+			if (UIManager.GetInstance() == null) {
+				return;
+			}
+			DialogBase dialog = UIManager.GetInstance().CreateDialogClose(true);
+			dialog.SetTitleLabel(title);
+			dialog.SetText(msg, false);
+			dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace Zenvalor
+{
+	/// <summary>Receives the SDK's QR code results and hands them to whoever asked.</summary>
+	public class QRCodeMgr
+	{
+		/// <summary>Called with the code and the scanned text when a scan ends.</summary>
+		public static Action<int, string> OnScanned;
+
+		/// <summary>Called with the code and the image path when a QR code was made.</summary>
+		public static Action<int, string> OnCreated;
+
+		public static void OnCodeScannerFinish(int code, string text)
+		{
+			OnScanned.Call(code, text);
+		}
+
+		public static void OnCreateQRCodeDone(int code, string data)
+		{
+			OnCreated.Call(code, data);
+		}
+	}
+}

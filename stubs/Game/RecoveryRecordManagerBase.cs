@@ -1,0 +1,19 @@
+// Stand-in for the game's battle engine (not the real engine): the battle recovery file.
+using System.IO;
+using UnityEngine;
+
+namespace Wizard.Battle.Recovery
+{
+    public abstract class RecoveryRecordManagerBase : IRecoveryRecordManager
+    {
+        public static string RecoveryFilePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "battle_recovery.dat"); }
+        }
+
+        public static void DeleteRecoveryFile()
+        {
+            if (File.Exists(RecoveryFilePath)) File.Delete(RecoveryFilePath);
+        }
+    }
+}

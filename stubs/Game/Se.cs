@@ -1,0 +1,43 @@
+// Stand-in for the game's sound system (not the real one): the sound effect kinds.
+public class Se
+{
+    public enum TYPE
+    {
+        NONE,
+        SE_MAP_CHAPTER_LOCK,
+        SE_MAP_CHAPTER_SELECT,
+        SE_MAP_CHAPTER_SELECT_CLEAR,
+        SE_MAP_CHAPTER_SELECT_FOCUS_CHANGE,
+        SYS_BAR_SLIDE,
+        SYS_BOX_OPEN_SP,
+        SYS_BTN_CANCEL,
+        SYS_BTN_CANCEL_TRANS,
+        SYS_BTN_DECIDE,
+        SYS_BTN_DECIDE_TRANS,
+        SYS_CARD_INFO_SMALL,
+        SYS_COMMON_BUTTON,
+        SYS_COMMON_CANCEL,
+        SYS_COMMON_CLOSE,
+        SYS_COMMON_OPEN,
+        SYS_FACE_HIDE,
+        SYS_FACE_RETURN,
+        SYS_FEED_TEXT,
+        SYS_FILTER_KEYWORD_OFF,
+        SYS_FILTER_KEYWORD_ON,
+        SYS_HAND_MOVE_CENTER,
+        SYS_MAP_CAMERA_MOVE,
+        SYS_MAP_CLEAR,
+        SYS_MAP_NEW_AREA_RELEASE,
+        SYS_PROLOGUE_CHAR_APPEAR,
+        SYS_PROLOGUE_CHAR_APPEAR_EFFECT,
+        SYS_PROLOGUE_CHAR_LEAVE,
+        SYS_RANK_UP_MACH_BEGIN,
+        SYS_SCROLL,
+        SYS_SLIDE_BTN,
+        SYS_SWITCH_MENU,
+        SYS_TITLE_START,
+        SYS_TOGGLE_OFF,
+        SYS_TOGGLE_ON,
+        SYS_WINDOW_MOVE,
+    }
+}

@@ -1,0 +1,64 @@
+using System.IO;
+using System.Threading;
+using Cute;
+using UnityEngine;
+using Xunit;
+
+public class BootTests : TestWorld
+{
+    [Fact]
+    public void BootReachesTheSplashAndStopsItsTraceLog()
+    {
+        File.Delete(LocalLog.TraceInquiryLogPath);
+        BuildBootScene();
+
+        Assert.True(Engine.RunUntil(() => Loaded("_Splash"), 300));
+        Engine.RunFrames(30 * 6);
+
+        Assert.False(Application.IsQuitRequested);
+        Assert.False(File.Exists(LocalLog.TraceInquiryLogPath) && File.ReadAllText(LocalLog.TraceInquiryLogPath).Contains("BootApp"));
+    }
+
+    [Fact]
+    public void BootSceneNameReplacesTheSplash()
+    {
+        BootApp.BootScene = "_Game";
+        BuildBootScene();
+
+        Assert.True(Engine.RunUntil(() => Loaded("_Game"), 300));
+        Assert.False(Loaded("_Splash"));
+    }
+
+    [Fact]
+    public void SecondCopyIsRefusedBySingleInstanceMutex()
+    {
+        using (var held = new ManualResetEventSlim())
+        using (var release = new ManualResetEventSlim())
+        {
+            var other = new Thread(() =>
+            {
+                using (var mutex = new Mutex(false, @"Global\NtShadowversePcPlatformGlobalThread"))
+                {
+                    mutex.WaitOne();
+                    held.Set();
+                    release.Wait();
+                    mutex.ReleaseMutex();
+                }
+            });
+            other.Start();
+            held.Wait();
+            try
+            {
+                BuildBootScene();
+                Engine.RunFrames(5);
+                Assert.True(Application.IsQuitRequested);
+                Assert.Null(Toolbox.mute);
+            }
+            finally
+            {
+                release.Set();
+                other.Join();
+            }
+        }
+    }
+}

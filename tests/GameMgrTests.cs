@@ -1,0 +1,154 @@
+using System.Linq;
+using Cute;
+using GameServer;
+using UnityEngine;
+using Wizard.Battle.Recovery;
+using Wizard.Battle.Tutorial;
+using Xunit;
+
+public class GameMgrTests : TestWorld
+{
+    public class Receiver : MonoBehaviour
+    {
+        public int Replies;
+        void OnMailTop() { Replies++; }
+    }
+
+    [Theory]
+    [InlineData(true, true, false, false, typeof(AINetworkBattleManager), typeof(AINetworkBattleRecoveryRecordManager))]
+    [InlineData(true, false, true, true, typeof(NetworkReplayBattleMgr), typeof(NullRecoveryRecordManager))]
+    [InlineData(true, false, false, true, typeof(NetworkWatchBattleMgr), typeof(NullRecoveryRecordManager))]
+    [InlineData(true, false, false, false, typeof(NetworkStandardBattleMgr), typeof(NetworkBattleRecoveryRecordManager))]
+    [InlineData(false, false, false, false, typeof(SingleBattleMgr), typeof(SingleBattleRecoveryRecordManager))]
+    public void BattleManagerFollowsTheKindOfMatch(bool network, bool ai, bool replay, bool watch, System.Type manager, System.Type recovery)
+    {
+        GameMgr.CreateIns();
+        var game = GameMgr.GetIns();
+        game.IsNetworkBattle = network;
+        game.IsAINetwork = ai;
+        game.IsReplayBattle = replay;
+        game.IsWatchBattle = watch;
+        game.IsAdmin = true;
+
+        game.CreateBattleMgr();
+
+        Assert.IsType(manager, BattleManagerBase.GetIns());
+        Assert.IsType(recovery, BattleManagerBase.GetIns().ContentsCreator.RecoveryRecordManager);
+        Assert.Equal(watch && !replay, game.IsAdmin);
+    }
+
+    [Fact]
+    public void ExistingManagerIsKeptUntilDestroyed()
+    {
+        GameMgr.CreateIns();
+        var game = GameMgr.GetIns();
+        game.CreateBattleMgr();
+        var first = BattleManagerBase.GetIns();
+        game.IsNetworkBattle = true;
+        game.CreateBattleMgr();
+        Assert.Same(first, BattleManagerBase.GetIns());
+    }
+
+    [Fact]
+    public void ClassTutorialManagerFollowsTheClass()
+    {
+        GameMgr.CreateIns();
+        GameMgr.GetIns().SetClassTutorialBattleManager(CardBasePrm.ClanType.MIN);
+        Assert.IsType<StoryTutorialElfBattleMgr>(BattleManagerBase.GetIns());
+        Assert.Throws<System.NotImplementedException>(() => GameMgr.GetIns().SetClassTutorialBattleManager(CardBasePrm.ClanType.NONE));
+    }
+
+    [Fact]
+    public void UiContainersAreMadeOnceAndDisposeCleansTrackedChildren()
+    {
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            var camera = new GameObject("Camera");
+            camera.AddComponent<Camera>();
+            camera.transform.SetParent(container.transform);
+            return container;
+        });
+        var root = new GameObject("_GameManager");
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(root);
+        var objMgr = GameMgr.GetIns().GetGameObjMgr();
+        var container = objMgr.GetUIContainer();
+
+        objMgr.CreateUIContainer();
+        Assert.Same(container, objMgr.GetUIContainer());
+        Assert.NotNull(objMgr.GetSubUICamera());
+        Assert.Same(root.transform, container.transform.parent);
+
+        var tracked = objMgr.AddUIContainerChildPrefab(new GameObject("Panel"));
+        var untracked = objMgr.AddUIContainerChild(new GameObject("Other"));
+        objMgr.DisposeUIGameObj();
+        Engine.RunFrames(1);
+
+        Assert.True(tracked == null);
+        Assert.False(untracked == null);
+    }
+
+    [Fact]
+    public void TaskManagerSendsMailTopAndRepliesToSender()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("gift/top", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
+            CustomPreference.SetApplicationServerURL(server.Url);
+            new GameObject("NetworkManager").AddComponent<NetworkManager>();
+            var taskManager = new GameObject("TaskManager").AddComponent<TaskManager>();
+            var receiver = new GameObject("Receiver").AddComponent<Receiver>();
+
+            TaskManager.GetInstance().StartMailTop(receiver.gameObject, "OnMailTop", false);
+            Engine.RunUntil(() => receiver.Replies > 0, 60);
+
+            Assert.Equal(1, receiver.Replies);
+            Assert.Equal("gift/top", server.Received.Single().Key);
+        }
+    }
+
+    [Fact]
+    public void TaskManagerShowsServerErrorInsteadOfReplying()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("tutorial/gift_top", "{\"data_headers\":{\"result_code\":12},\"data\":{}}");
+            CustomPreference.SetApplicationServerURL(server.Url);
+            new GameObject("NetworkManager").AddComponent<NetworkManager>();
+            new GameObject("UIManager").AddComponent<UIManager>();
+            new GameObject("TaskManager").AddComponent<TaskManager>();
+            var receiver = new GameObject("Receiver").AddComponent<Receiver>();
+
+            TaskManager.GetInstance().StartMailTop(receiver.gameObject, "OnMailTop", true);
+            Engine.RunFrames(10);
+
+            Assert.Equal(0, receiver.Replies);
+            Assert.Equal("Error_0012", Object.FindObjectOfType<DialogBase>().Text);
+        }
+    }
+
+    [Fact]
+    public void MyPageFlagSurvivesUntilLogKeyIsCleared()
+    {
+        var taskManager = new GameObject("TaskManager").AddComponent<TaskManager>();
+        Assert.False(taskManager.IsMyPageSend());
+        taskManager.MyPageSend();
+        Assert.True(taskManager.IsMyPageSend());
+        taskManager.ClearLastLogKey();
+        Assert.False(taskManager.IsMyPageSend());
+    }
+
+    [Fact]
+    public void FocusFollowsFocusAndPauseMessages()
+    {
+        new GameObject("FocusMgr").AddComponent<FocusMgr>();
+        Engine.SendApplicationMessage("OnApplicationFocus", false);
+        Assert.False(FocusMgr.HasFocus);
+        Engine.SendApplicationMessage("OnApplicationPause", false);
+        Assert.True(FocusMgr.HasFocus);
+        Engine.SendApplicationMessage("OnApplicationPause", true);
+        Assert.False(FocusMgr.HasFocus);
+        Engine.SendApplicationMessage("OnApplicationFocus", true);
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using Cute;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts each test from an empty engine and game state, and builds the boot scene as the host does.</summary>
+public abstract class TestWorld : IDisposable
+{
+    protected TestWorld()
+    {
+        Engine.Reset();
+        Toolbox.BootSystem = null;
+        Toolbox.BootNetwork = null;
+        Toolbox.NetworkManager = null;
+        Toolbox.SceneManager = null;
+        Toolbox.AssetManager = null;
+        BootNetwork.IsDoneLanguageSetting = false;
+        BootApp.BootScene = null;
+    }
+
+    public virtual void Dispose()
+    {
+        Engine.Reset();
+    }
+
+    protected static void BuildBootScene()
+    {
+        new GameObject("BootSystem").AddComponent<BootSystem>();
+        var network = new GameObject("NetworkManager");
+        network.AddComponent<NetworkManager>();
+        network.AddComponent<BootNetwork>();
+        new GameObject("BootApp").AddComponent<BootApp>();
+    }
+
+    protected static bool Loaded(string scene)
+    {
+        return SceneManager.LoadedSceneNames.Contains(scene);
+    }
+}
