@@ -39,14 +39,14 @@ public class BootTests : TestWorld
             {
                 using (var mutex = new Mutex(false, @"Global\NtShadowversePcPlatformGlobalThread"))
                 {
-                    mutex.WaitOne();
+                    Assert.True(mutex.WaitOne(5000));
                     held.Set();
                     release.Wait();
                     mutex.ReleaseMutex();
                 }
             });
             other.Start();
-            held.Wait();
+            Assert.True(held.Wait(6000));
             try
             {
                 BuildBootScene();

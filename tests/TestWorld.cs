@@ -12,6 +12,7 @@ public abstract class TestWorld : IDisposable
 {
     protected TestWorld()
     {
+        ReleaseSingleInstanceMutex();
         Engine.Reset();
         Toolbox.BootSystem = null;
         Toolbox.BootNetwork = null;
@@ -25,6 +26,15 @@ public abstract class TestWorld : IDisposable
     public virtual void Dispose()
     {
         Engine.Reset();
+        ReleaseSingleInstanceMutex();
+    }
+
+    private static void ReleaseSingleInstanceMutex()
+    {
+        if (Toolbox.mute == null) return;
+        try { Toolbox.mute.ReleaseMutex(); } catch (ApplicationException) { }
+        Toolbox.mute.Dispose();
+        Toolbox.mute = null;
     }
 
     protected static void BuildBootScene()
