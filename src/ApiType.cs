@@ -962,6 +962,10 @@ public class ApiType
 		/// "introduce_deck/info".
 		/// </summary>
 		NtDeckIntroduction, // デッキレシピ紹介ページ
+
+		ExchangeInfo,							// 交換所情報取得
+		ExchangeBuy,							// 交換所購入
+		FriendChatSkin,							// チャットスキン取得・更新
 	}
 	// ApiList : 各FormにAPIのURLを追加する場合はこちらに。
 	public static Dictionary<Type, string> ApiList = new Dictionary<Type, string>
@@ -1549,6 +1553,10 @@ public class ApiType
 		{Type.OCFastCompetitionWatchRoom,		"open_room/watch_room_offline"},
 
 		{Type.NtGetLoadText,										"tool/loadtext"},
-		{Type.NtDeckIntroduction,       "introduce_deck/basic"}
+		{Type.NtDeckIntroduction,       "introduce_deck/basic"},
+
+		{Type.ExchangeInfo,                             "exchange/info"},
+		{Type.ExchangeBuy,                              "exchange/buy"},
+		{Type.FriendChatSkin,                           "friend/chat_skin"}
 	};
 }

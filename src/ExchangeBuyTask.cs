@@ -7,12 +7,12 @@ using static Wizard.Data;
 
 public class ExchangeBuyTask : NetworkTask
 {
-	private CuteNetworkDefine.ApiType apiType = CuteNetworkDefine.ApiType.ExchangeBuy;
+	private ApiType.Type apiType = ApiType.Type.ExchangeBuy;
 
 	public override string Url {
 		get {
 			// The base URL and the path for apiType are joined as-is, with no separator added.
-			return string.Format ("{0}{1}", CustomPreference.GetApplicationServerURL (), CuteNetworkDefine.ApiUrlList [apiType]);
+			return string.Format ("{0}{1}", CustomPreference.GetApplicationServerURL (), ApiType.ApiList [apiType]);
 		}
 	}
 
@@ -39,8 +39,8 @@ public class ExchangeBuyTask : NetworkTask
 			{
 				var messageDialog = UIManager.GetInstance().CreateDialogClose(false);
 				messageDialog.SetSize(DialogBase.Size.S);
-				messageDialog.SetTitleLabel(SystemText.Get("Nt_Activity_016"));
-				messageDialog.SetText(SystemText.Get("Nt_Activity_017"), false);
+				messageDialog.SetTitleLabel(Wizard.SystemText.Get("Nt_Activity_016"));
+				messageDialog.SetText(Wizard.SystemText.Get("Nt_Activity_017"), false);
                 messageDialog.SetPanelDepth(6666, false);
 			}
 

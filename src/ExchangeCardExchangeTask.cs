@@ -1,4 +1,5 @@
 using System;
+using Cute;
 using Wizard;
 public class ExchangeCardExchangeTask : BaseTask
 {

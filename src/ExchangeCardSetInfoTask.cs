@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Cute;
 using Wizard;
 public class ExchangeCardSetInfoTask : BaseTask
 {

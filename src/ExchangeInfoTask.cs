@@ -8,12 +8,12 @@ using static Wizard.Data;
 
 public class ExchangeInfoTask : NetworkTask
 {
-	private CuteNetworkDefine.ApiType apiType = CuteNetworkDefine.ApiType.ExchangeInfo;
+	private ApiType.Type apiType = ApiType.Type.ExchangeInfo;
 
 	public override string Url {
 		get {
 			// The base URL and the path for apiType are joined as-is, with no separator added.
-			return string.Format ("{0}{1}", CustomPreference.GetApplicationServerURL (), CuteNetworkDefine.ApiUrlList [apiType]);
+			return string.Format ("{0}{1}", CustomPreference.GetApplicationServerURL (), ApiType.ApiList [apiType]);
 		}
 	}
 

@@ -4,11 +4,11 @@ using Wizard;
 
 public class FriendChatSkinTask : NetworkTask
 {
-	private CuteNetworkDefine.ApiType apiType = CuteNetworkDefine.ApiType.FriendChatSkin;
+	private ApiType.Type apiType = ApiType.Type.FriendChatSkin;
 
 	public override string Url {
 		get {
-			return string.Format ("{0}{1}", CustomPreference.GetApplicationServerURL (), CuteNetworkDefine.ApiUrlList [apiType]);
+			return string.Format ("{0}{1}", CustomPreference.GetApplicationServerURL (), ApiType.ApiList [apiType]);
 		}
 	}
 

@@ -1,7 +1,7 @@
 using System;
 using Cute;
 using Wizard;
-using Wizard.Data.ArenaData;
+using static Wizard.Data;
 public class OfflineSignupTask:BaseTask
 {
 	public OfflineSignupTask ()
@@ -30,7 +30,7 @@ public class OfflineSignupTask:BaseTask
 		
 		// Cleared on every response so a message from an earlier attempt never remains. Only 98402
 		// refills it, from data.err_msg.
-		OfflineRaceData.SignUpTaskBackMsg = "";
+		ArenaData.OfflineRaceData.SignUpTaskBackMsg = "";
 		switch (result)
 		{
 			case (int)Manager.Result.OK:
@@ -40,7 +40,7 @@ public class OfflineSignupTask:BaseTask
 			case 99705:
 				break;
 			case 98402:
-				OfflineRaceData.SignUpTaskBackMsg = ResponseData["data"]["err_msg"].ToString();
+				ArenaData.OfflineRaceData.SignUpTaskBackMsg = ResponseData["data"]["err_msg"].ToString();
 				break;
 			default:
 				break;

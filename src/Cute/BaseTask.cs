@@ -3,11 +3,18 @@ using UnityEngine;
 namespace Cute
 {
 	/// <summary>
-	/// The shared failure handlers of the screen tasks: a lost connection offers a retry or a
-	/// return to the title; a server error code shows its message.
+	/// A task sent to the application server at the path that ApiType lists for its type, and the
+	/// shared failure handlers of the screen tasks: a lost connection offers a retry or a return to
+	/// the title; a server error code shows its message.
 	/// </summary>
-	public static class BaseTask
+	public abstract class BaseTask : NetworkTask
 	{
+		protected ApiType.Type type;
+
+		public override string Url {
+			get { return CustomPreference.GetApplicationServerURL() + ApiType.ApiList[type]; }
+		}
+
 		public static void OnRequestFailed(NetworkTask.ResultCode code)
 		{
 			Debug.LogWarning("Request failed: " + code);

@@ -23,5 +23,14 @@ namespace Cute
 			}
 			return long.Parse(data.ToString());
 		}
+
+		/// <summary>Reads a JSON boolean, or a number where non-zero is true.</summary>
+		public static bool ToBoolean(this JsonData data)
+		{
+			if (data.IsBoolean) {
+				return (bool)data;
+			}
+			return data.ToLong() != 0;
+		}
 	}
 }

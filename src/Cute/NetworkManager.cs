@@ -59,6 +59,10 @@ namespace Cute
 			}
 
 			if (result != (int)Manager.Result.OK) {
+				// The shared check shows the error unless the task exempts the code; the caller is told either way.
+				if (xIfShowGlobalError && !task.IsSkipCuteCheckResultCode(result)) {
+					BaseTask.OnFailedErrorCode(result);
+				}
 				onErrorCode.Call(result);
 				yield break;
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LitJson;
 using UnityEngine.Networking;
 
@@ -30,6 +31,19 @@ namespace Cute
 		public Action<UnityWebRequest> CallbackOnUnityWebRequestDone;
 
 		public Action<ResultCode> CallbackOnSuccess;
+
+		private readonly List<int> m_skipCuteCheckResultCodes = new List<int>();
+
+		/// <summary>Exempts a result code from the shared error dialog; the caller handles it alone.</summary>
+		public void AddSkipCuteCheckResultCode(int code)
+		{
+			m_skipCuteCheckResultCodes.Add(code);
+		}
+
+		public bool IsSkipCuteCheckResultCode(int code)
+		{
+			return m_skipCuteCheckResultCodes.Contains(code);
+		}
 
 		public virtual string GetRequestBody()
 		{

@@ -10,5 +10,12 @@ namespace Cute
 			long ms = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			return isSecond ? ms / 1000 : ms;
 		}
+
+		/// <summary>A server time "yyyy-MM-dd HH:mm:ss" in China Standard Time (UTC+8), as UTC.</summary>
+		public static DateTime CstToUtc(string cstTime)
+		{
+			DateTime cst = DateTime.Parse(cstTime, System.Globalization.CultureInfo.InvariantCulture);
+			return DateTime.SpecifyKind(cst.AddHours(-8), DateTimeKind.Utc);
+		}
 	}
 }

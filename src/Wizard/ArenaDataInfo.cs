@@ -4,5 +4,7 @@ namespace Wizard
 	public class ArenaDataInfo
 	{
 		public ColosseumDataInfo ColosseumData;
+
+		public ArenaOfflineRaceData OfflineRaceData = new ArenaOfflineRaceData();
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Wizard
 {
 	/// <summary>The player's data from the load API.</summary>
@@ -7,5 +9,21 @@ namespace Wizard
 
 		/// <summary>Non-zero while a battle can be recovered.</summary>
 		public int BattleRecoveryStatus;
+
+		/// <summary>The exchange shop as ExchangeInfoTask last read it: products by exchange id, series, currencies and owned rewards by id.</summary>
+		public Dictionary<int, List<ExchangeInfoTask.ExchangeProduct>> _exchangeProducts;
+		public List<ExchangeInfoTask.ExchangeSeries> _exchangeSeries;
+		public Dictionary<long, int> _exchangeCurrency;
+		public Dictionary<long, int> _exchangeOwnReward;
+
+		/// <summary>What the last ExchangeBuyTask received and the counts after it.</summary>
+		public List<ExchangeInfoTask.ExchangeProductReward> _exchangeRewards;
+		public int _exchangeProductAmountAfterBuy;
+		public int _exchangeCurrencyAmountAfterBuy;
+		public int _userTriggerLimit;
+
+		public UserCrystalCount _userCrystalCount = new UserCrystalCount();
+
+		public int _playerChatSkinID;
 	}
 }

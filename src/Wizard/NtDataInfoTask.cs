@@ -19,7 +19,8 @@ namespace Wizard
 		public override string Url
 		{
 			get {
-				return OTP_RELEASE_URL;
+				// The path of the release address, on the server the settings name.
+				return CustomPreference.GetApplicationServerURL() + new Uri(OTP_RELEASE_URL).AbsolutePath.TrimStart('/');
 			}
 		}
 

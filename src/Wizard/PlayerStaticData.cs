@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using Cute;
+using LitJson;
+
 namespace Wizard
 {
 	/// <summary>The signed-in player's figures as the server last sent them.</summary>
@@ -18,6 +22,34 @@ namespace Wizard
 		public static int UserBattlePointHighFormat()
 		{
 			return UserBattlePointHigh;
+		}
+
+		private static readonly Dictionary<UserGoods.Type, Dictionary<long, int>> s_haveUserGoods = new Dictionary<UserGoods.Type, Dictionary<long, int>>();
+
+		/// <summary>How many of the goods the player owns; 0 when the server never sent it.</summary>
+		public static int GetHaveUserGoods(UserGoods.Type type, long id)
+		{
+			Dictionary<long, int> have;
+			int num;
+			return s_haveUserGoods.TryGetValue(type, out have) && have.TryGetValue(id, out num) ? num : 0;
+		}
+
+		/// <summary>Sets the owned count of the goods to num, the count after the server's change.</summary>
+		public static void UpdateHaveUserGoodsNum(UserGoods.Type type, long id, int num)
+		{
+			if (!s_haveUserGoods.ContainsKey(type)) {
+				s_haveUserGoods[type] = new Dictionary<long, int>();
+			}
+			s_haveUserGoods[type][id] = num;
+		}
+
+		/// <summary>Applies a reward_list of the server: reward_type, reward_id and reward_num each.</summary>
+		public static void UpdateHaveUserGoodsNumByJsonData(JsonData rewardList)
+		{
+			for (int i = 0; i < rewardList.Count; i++) {
+				JsonData reward = rewardList[i];
+				UpdateHaveUserGoodsNum((UserGoods.Type)reward["reward_type"].ToInt(), reward["reward_id"].ToLong(), reward["reward_num"].ToInt());
+			}
 		}
 	}
 }

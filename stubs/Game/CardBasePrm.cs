@@ -5,6 +5,8 @@ public class CardBasePrm
     public enum ClanType
     {
         NONE = 0,
+        /// <summary>The neutral cards, shared by every class.</summary>
+        ALL = NONE,
         MIN = 1,
         ROYAL,
         WITCH,
@@ -13,5 +15,6 @@ public class CardBasePrm
         VAMPIRE,
         BISHOP,
         NEMESIS,
+        MAX,
     }
 }

@@ -1,0 +1,46 @@
+using System;
+using Cute;
+using Wizard;
+
+/// <summary>
+/// The data transfer by mail address: its settings (fetched once by NtDataInfoTask) and the
+/// address the account is bound to (GetDataTranslateTask), on the application server.
+/// </summary>
+public class NtDataTranslateManager
+{
+	private static NtDataTranslateManager s_instance;
+
+	public static NtDataTranslateManager GetInstance()
+	{
+		if (s_instance == null) {
+			s_instance = new NtDataTranslateManager();
+		}
+		return s_instance;
+	}
+
+	public NtDataTranslateInfo TranslateInfo;
+
+	/// <summary>The bound address; isTranslate is true when there is one.</summary>
+	public string curBindEmail;
+	public bool isTranslate;
+
+	public string GetTranslateInfoUrl()
+	{
+		return CustomPreference.GetApplicationServerURL() + "data_translate/info";
+	}
+
+	public string GetSetTranslateInfoUrl()
+	{
+		return CustomPreference.GetApplicationServerURL() + "data_translate/set";
+	}
+
+	/// <summary>Fetches the settings unless they are already held, then calls onDone.</summary>
+	public void GetTranslateInfo(Action onDone)
+	{
+		if (TranslateInfo != null) {
+			onDone.Call();
+			return;
+		}
+		Toolbox.NetworkManager.StartCoroutine(Toolbox.NetworkManager.Connect(new NtDataInfoTask(), result => onDone.Call(), BaseTask.OnRequestFailed));
+	}
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Wizard
+{
+	/// <summary>A reward made of one or more goods.</summary>
+	public class PurchaseRewardInfo
+	{
+		public List<ShopCommonRewardInfo> RewardInfoList = new List<ShopCommonRewardInfo>();
+	}
+}
