@@ -146,6 +146,12 @@ public class DialogBase : MonoBehaviour
 		m_ButtonDelegates = delegates;
 	}
 
+	/// <summary>The same, for NGUI delegates.</summary>
+	public void SetButtonDelegate(params EventDelegate[] delegates)
+	{
+		SetButtonDelegate(Array.ConvertAll(delegates, d => d == null ? null : (Action)d.Execute));
+	}
+
 	/// <summary>Messages sent to target when each button is pressed, from the left.</summary>
 	public void SetReturnMsg(GameObject target, params string[] msgs)
 	{

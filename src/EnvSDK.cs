@@ -1,4 +1,5 @@
 using LitJson;
+using Cute;
 using System;
 using UnityEngine;
 using NtUniSdk;

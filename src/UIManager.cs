@@ -142,7 +142,7 @@ public class UIManager : MonoBehaviour
 		return dialog;
 	}
 
-	public void createInSceneCenterLoading(bool isShowImmediately)
+	public void createInSceneCenterLoading(bool isShowImmediately, bool isHideBack = false, bool isShowMessage = false, string message = null)
 	{
 		IsInSceneCenterLoading = true;
 	}
@@ -150,6 +150,12 @@ public class UIManager : MonoBehaviour
 	public void closeInSceneCenterLoading(bool isImmediately = false, bool isForce = false)
 	{
 		IsInSceneCenterLoading = false;
+	}
+
+	/// <summary>True while a dialog is open.</summary>
+	public bool isOpenDialog()
+	{
+		return FindObjectOfType<DialogBase>() != null;
 	}
 
 	public void createInSceneLoading(bool isShowImmediately)

@@ -16,6 +16,16 @@ namespace Cute
 
 		public NetworkUI NetworkUI = new NetworkUI();
 
+		private int m_Connecting;
+
+		/// <summary>True while a request is on its way.</summary>
+		public bool isConnect { get { return m_Connecting > 0; } }
+
+		/// <summary>This manager shows no retry or error dialog, so no time-out or error is ever left pending.</summary>
+		public bool isTimeOut { get { return false; } }
+
+		public bool isError { get { return false; } }
+
 		void Awake()
 		{
 			DontDestroyOnLoad(gameObject);
@@ -35,7 +45,9 @@ namespace Cute
 			if (Certification.SessionId != null) {
 				www.SetRequestHeader("SID", Certification.SessionId);
 			}
+			m_Connecting++;
 			yield return www.SendWebRequest();
+			m_Connecting--;
 
 			if (www.isNetworkError || www.isHttpError) {
 				Debug.LogWarning("Connect failed: " + task.Url + " " + www.error);

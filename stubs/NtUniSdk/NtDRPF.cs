@@ -1,5 +1,5 @@
 // Stand-in for the platform SDK's C# side (not the real SDK): the data-report module, which here
-// only keeps the report steps it was given, in order.
+// only keeps the report steps (and blocked texts) it was given, in order.
 using System.Collections.Generic;
 
 namespace NtUniSdk
@@ -12,5 +12,6 @@ namespace NtUniSdk
         public static void Activation() { Reports.Add("Activation"); }
         public static void Load(int step) { Reports.Add("Load " + step); }
         public static void Update(int result) { Reports.Add("Update " + result); }
+        public static void SendShieldContent(int contentType, int code, string content) { Reports.Add("Shield " + contentType + " " + code + " " + content); }
     }
 }

@@ -1,0 +1,17 @@
+namespace Wizard
+{
+	/// <summary>Dialogs for errors, named by an error key or a server result code.</summary>
+	public static class ErrorDialog
+	{
+		public static class Dialog
+		{
+			/// <summary>Opens an error dialog with one OK button; the caller sets its texts.</summary>
+			public static DialogBase Create(string errorKey)
+			{
+				DialogBase dialog = UIManager.GetInstance().CreateDialogClose(false);
+				dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+				return dialog;
+			}
+		}
+	}
+}
