@@ -152,6 +152,12 @@ public class UIManager : MonoBehaviour
 		IsInSceneCenterLoading = false;
 	}
 
+	/// <summary>The store-rating plug-in's answer, sent to this object by name.</summary>
+	void OnRatePluginBtnClick(string index)
+	{
+		GameMgr.GetIns().GetAppRater().OnRatePluginBtnClick(index);
+	}
+
 	/// <summary>True while a dialog is open.</summary>
 	public bool isOpenDialog()
 	{

@@ -92,11 +92,9 @@ public static class UnisdkExtension
 		if(type != null)
 		{
 			var val = type.Assembly.CreateInstance(className);
-			// Looks up "OnQuitEx" on the channel class, so a channel method named OnQuit is never
-			// called from here.
-			if(val != null && val.GetType().GetMethod("OnQuitEx") != null)
+			if(val != null && val.GetType().GetMethod("OnQuit") != null)
 			{
-				val.GetType().InvokeMember("OnQuitEx", BindingFlags.InvokeMethod, null, val, null);
+				val.GetType().InvokeMember("OnQuit", BindingFlags.InvokeMethod, null, val, null);
 			}
 		}
 	}

@@ -15,10 +15,8 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         public static event Action quitting;
 
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.WindowsPlayer; }
-        }
+        // Settable: the stand-in's way for a test to run as another platform.
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
 
         // Settable: the stand-in's way for a test to pick the device language.
         public static SystemLanguage systemLanguage { get; set; } = DefaultLanguage;
@@ -152,6 +150,7 @@ namespace UnityEngine
         internal static void ResetState()
         {
             systemLanguage = DefaultLanguage;
+            platform = RuntimePlatform.WindowsPlayer;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             targetFrameRate = -1;
             runInBackground = false;

@@ -1,0 +1,224 @@
+using System.Linq;
+using System.Runtime.InteropServices;
+using Cute;
+using GameServer;
+using NtUniSdk;
+using NtUniSdk.Unity3d;
+using UniSDK.Dctool;
+using UnityEngine;
+using Xunit;
+using Zenvalor;
+
+/// <summary>The platform SDK wrapper, its channel handlers, the quality SDK, content review, rating and purchase interface.</summary>
+public class SdkTests : TestWorld
+{
+    [DllImport("windowsProject")] static extern void StandIn_Reset();
+
+    const string Ok = "{\"data_headers\":{\"result_code\":1},\"data\":{}}";
+
+    readonly GameServerStandIn server = new GameServerStandIn();
+
+    public SdkTests()
+    {
+        StandIn_Reset();
+        NtDRPF.Reports.Clear();
+        DCToolNative.Reset();
+        EnvSDKHelper.Reset();
+        CustomPreference.SetApplicationServerURL(server.Url);
+        server.Put(ApiType.ApiList[ApiType.Type.ChannelFunction], Ok);
+        new GameObject("BootSystem").AddComponent<BootSystem>();
+        var network = new GameObject("NetworkManager");
+        network.AddComponent<NetworkManager>();
+        network.AddComponent<BootNetwork>();
+        new GameObject("UIManager").AddComponent<UIManager>();
+        Engine.RunFrames(1);
+    }
+
+    public override void Dispose()
+    {
+        server.Dispose();
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, false);
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, false);
+        OpenFlagMgr.Set(OpenFlagType.APP_COMMENT_FLAG, false);
+        base.Dispose();
+    }
+
+    /// <summary>Inits the SDK as BootApp does and logs in as the title does.</summary>
+    static UnisdkMgr LogIn()
+    {
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, true);
+        var sdk = UnisdkMgr.GetInstance();
+        sdk.Init();
+        Assert.True(Engine.RunUntil(() => sdk.gameStatus == UnisdkMgr.GameStatus.INIT, 10));
+        bool done = false;
+        sdk.LoginDoneCallback = () => done = true;
+        sdk.Login();
+        Assert.True(Engine.RunUntil(() => done, 300));
+        return sdk;
+    }
+
+    [Fact]
+    public void InitAndLoginGoThroughTheSdkAndTheServerChannelCheck()
+    {
+        var sdk = LogIn();
+
+        Assert.Equal(UnisdkMgr.GameStatus.LOGIN, sdk.gameStatus);
+        Assert.Equal(SdkU3d.getPropStr("UID"), sdk.UID);
+        Assert.Equal("netease", sdk.Login_channel);
+        Assert.Equal(ApiType.ApiList[ApiType.Type.ChannelFunction], server.Received.Single().Key);
+    }
+
+    [Fact]
+    public void UnpaidOrderFailsThePurchaseAfterTheChannelHandlerRan()
+    {
+        SdkU3d.setPropStr("app_channel", "yykj");
+        var sdk = LogIn();
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, true);
+        Wizard.PlayerStaticData.UserViewerID = 123456;
+        NtOrderInfo.regProduct("crystal_60", "Crystal", 6f, 60);
+        bool failed = false;
+        sdk.payFailListener.Add(new EventDelegate(() => failed = true));
+
+        sdk.Pay("crystal_60");
+        Engine.RunUntil(() => failed, 10);
+
+        Assert.True(failed);
+        Assert.Equal("123456", SdkU3d.getPropStr("USERINFO_UID"));
+        Assert.Equal(UnisdkMgr.GameStatus.LOGIN, sdk.gameStatus);
+        Assert.Equal("Nt_Shop_057", Object.FindObjectOfType<DialogBase>().Text);
+    }
+
+    [Fact]
+    public void LogoutInsideTheGameForgetsTheAccountAndResets()
+    {
+        var sdk = LogIn();
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
+
+        SdkU3d.ntLogout();
+        Assert.True(Engine.RunUntil(() => sdk.UID == "", 10));
+
+        Assert.Equal(UnisdkMgr.GameStatus.INIT, sdk.gameStatus);
+        Assert.False(SdkU3d.hasLogin());
+        Assert.True(Engine.RunUntil(() => Loaded("_Splash"), 100));
+    }
+
+    [Fact]
+    public void ChannelHandlerIsFoundByTheAppChannelName()
+    {
+        SdkU3d.setPropStr("app_channel", "yykj");
+        SdkU3d.setPropStr("N_SDK_CHANNEL", "yh_1");
+        SdkU3d.setPropStr("N_SDK_UID", "u9");
+
+        Assert.Equal(new[] { "yh_1", "u9" }, UnisdkMgr.GetInstance().GetExLoginParam());
+        SdkU3d.setPropStr("app_channel", "netease");
+        Assert.Empty(UnisdkMgr.GetInstance().GetExLoginParam());
+    }
+
+    [Fact]
+    public void InitReportsSdkConnectAndInitScenesToTheQualitySdk()
+    {
+        var sdk = UnisdkMgr.GetInstance();
+        sdk.Init();
+        Engine.RunUntil(() => sdk.gameStatus == UnisdkMgr.GameStatus.INIT, 10);
+
+        var scenes = DCToolNative.Sent.Select(r => r.Scene + ":" + r.StartType).ToArray();
+        Assert.Equal(new[] { "37:12", "37:" }, scenes);
+        Assert.NotNull(GameObject.Find("DCToolManager").GetComponent<DCToolCallbackMessage>());
+    }
+
+    [Fact]
+    public void LowFrameRateIsReportedOncePerScene()
+    {
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
+        DCToolManager.GetInstance();
+        Engine.FrameTime = 0.1f;
+
+        Engine.RunFrames(250);
+
+        var report = DCToolNative.Sent.Single();
+        Assert.Equal(DCToolConstant.SceneType_NtSceneClientQuality, report.Scene);
+        Assert.Equal(DCToolConstant.StartType_Playing, report.StartType);
+        Assert.Equal("10", report.Props["framerateavg"]);
+        Assert.Equal("2000", report.Props["scene_id"]);
+    }
+
+    [Fact]
+    public void ReviewBansAndFiltersAsTheCodeSays()
+    {
+        EnvSDKHelper.SetWordCode("bad", 201);
+        EnvSDKHelper.SetWordCode("worse", 202);
+
+        Assert.False(EnvSDK.instance.ReviewNickname("bad name", null, 8));
+        Assert.True(EnvSDK.instance.ReviewWords("0", "0", 16, "bad chat", null));
+        Assert.False(EnvSDK.instance.ReviewWords("0", "0", 16, "bad chat", null, false));
+        Assert.False(EnvSDK.instance.ReviewWords("0", "0", 16, "worse chat", null));
+        Assert.True(EnvSDK.instance.ReviewWords("0", "0", 16, "fine chat", null, false));
+        Assert.Equal(new[] { "Shield 8 201 bad name", "Shield 16 201 bad chat", "Shield 16 202 worse chat" }, NtDRPF.Reports);
+    }
+
+    [Fact]
+    public void AppRaterAsksAgainOnlyAfterTheSavedExpiry()
+    {
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        OpenFlagMgr.Set(OpenFlagType.APP_COMMENT_FLAG, true);
+        Wizard.PlayerStaticData.UserRankHigh = 5;
+        Wizard.PlayerStaticData.UserViewerID = 100;
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
+            return container;
+        });
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        var rater = GameMgr.GetIns().GetAppRater();
+
+        rater.CallRater();
+        Assert.Equal("Nt_System_001", Application.LastOpenedURL);
+        GameObject.Find("UIManager").SendMessage("OnRatePluginBtnClick", "1");
+        Application.OpenURL("");
+        rater.CallRater();
+
+        Assert.Equal("", Application.LastOpenedURL);
+        long expiry = long.Parse(Toolbox.SavedataManager.GetString(AppRater.key_rate_time_flag, ""));
+        Assert.InRange(expiry - TimeUtil.GetTimeStamp(true), 7 * 24 * 60 * 60 - 5, 7 * 24 * 60 * 60);
+    }
+
+    [Fact]
+    public void PurchaseConfirmSendsShortPointsToThePointShop()
+    {
+        PaymentImpl.GetInstance().UI.PurchaseConfirm("crystal_60", "Crystal", 500, 300);
+        var dialog = Object.FindObjectOfType<DialogBase>();
+
+        Assert.Equal("Shop_0111", dialog.Text);
+        dialog.OnClickButton(0);
+        Assert.Equal("https://point.dmm.com/choice/pay", Application.LastOpenedURL);
+    }
+
+    [Fact]
+    public void ProductListLoadingTimesOutIntoItsDialog()
+    {
+        var ui = PaymentImpl.GetInstance().UI;
+        ui.StartLoading(true, true);
+        Assert.True(UIManager.GetInstance().IsInSceneCenterLoading);
+
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 2000));
+
+        Assert.False(UIManager.GetInstance().IsInSceneCenterLoading);
+        Assert.Equal("Shop_0094", Object.FindObjectOfType<DialogBase>().Title);
+    }
+
+    [Fact]
+    public void NearbyPlayersAreAskedForByRoleId()
+    {
+        server.Put("zenvalor_location/player_info", "{\"data_headers\":{\"result_code\":1},\"data\":{\"player_info_list\":[]}}");
+        string nearby = "{\"methodId\":\"getNearby\",\"results\":[{\"user\":{\"uid\":\"u1\",\"udid\":\"d1\",\"roleid\":\"777\"},"
+            + "\"location\":{\"lat\":\"1.5\",\"log\":\"2.5\"},\"distance\":\"30\"}]}";
+
+        UnisdkMgr.GetInstance().GetComponent<SdkU3dCallbackMessage>().MySdkMsgCallback(0, "OnExtendFuncCall", nearby);
+        Assert.True(Engine.RunUntil(() => server.Received.Count > 0, 100));
+
+        Assert.Equal("zenvalor_location/player_info", server.Received[0].Key);
+        Assert.Contains("\"777\"", server.Received[0].Value);
+    }
+}
