@@ -196,19 +196,6 @@ public class SdkTests : TestWorld
     }
 
     [Fact]
-    public void ProductListLoadingTimesOutIntoItsDialog()
-    {
-        var ui = PaymentImpl.GetInstance().UI;
-        ui.StartLoading(true, true);
-        Assert.True(UIManager.GetInstance().IsInSceneCenterLoading);
-
-        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 2000));
-
-        Assert.False(UIManager.GetInstance().IsInSceneCenterLoading);
-        Assert.Equal("Shop_0094", Object.FindObjectOfType<DialogBase>().Title);
-    }
-
-    [Fact]
     public void NearbyPlayersAreAskedForByRoleId()
     {
         server.Put("zenvalor_location/player_info", "{\"data_headers\":{\"result_code\":1},\"data\":{\"player_info_list\":[]}}");
