@@ -1,0 +1,8 @@
+namespace Wizard
+{
+	/// <summary>The cards fused into a card; FusionCount is how many fusions it has done.</summary>
+	public class AIFusionIngredients
+	{
+		public int FusionCount;
+	}
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Wizard.Script;
+
+namespace Wizard
+{
+	/// <summary>
+	/// Builds AI tags from their text. A tag's argument class is the class named "AI" and the tag
+	/// type (AIPlayTagType.ClashDestroy gives AIClashDestroy); types without one keep plain
+	/// argument expressions.
+	/// </summary>
+	public static class AIPlayTagInitializingUtility
+	{
+		/// <summary>Separates the words of a tag written inside another tag's argument.</summary>
+		public const char TAG_WORD_SEPARATOR = '|';
+
+		public static readonly AIScriptTokenArgType[] SelectTypes =
+		{
+			AIScriptTokenArgType.RANDOM_SELECT,
+			AIScriptTokenArgType.ALL_SELECT,
+			AIScriptTokenArgType.TARGET_SELECT,
+			AIScriptTokenArgType.RANDOM_MULTI_SELECT,
+			AIScriptTokenArgType.SECOND_TARGET_SELECT,
+			AIScriptTokenArgType.REVERSE_TARGET,
+			AIScriptTokenArgType.FIRST_SELECT,
+		};
+
+		public static List<string> SplitTagText( string text )
+		{
+			return ( text ?? "" ).Split( TAG_WORD_SEPARATOR ).ToList();
+		}
+
+		/// <summary>Null for an empty or unknown type word.</summary>
+		public static AIPlayTag CreateAIPlayTagFromWords( string type, string condition, string arg )
+		{
+			AIPlayTagType tagType;
+			if( string.IsNullOrEmpty( type ) || !Enum.TryParse( type.Trim(), out tagType ) )
+			{
+				return null;
+			}
+			var argClass = Type.GetType( "Wizard.AI" + tagType );
+			AIScriptArgumentExpressions argument = argClass != null && typeof( AIScriptArgumentExpressions ).IsAssignableFrom( argClass )
+				? (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "" )
+				: new AIScriptArgumentExpressions( arg );
+			return new AIPlayTag( tagType, new AIConditionExpressions( condition ), argument );
+		}
+
+		/// <summary>
+		/// The argument type of a lone argument expression, NONE when it is not one or is not in
+		/// legalTypes (a null legalTypes takes any).
+		/// </summary>
+		public static AIScriptTokenArgType CreateSingleArgType( AIPolishConvertedExpression expr, AIScriptTokenArgType[] legalTypes )
+		{
+			if( expr == null || expr.TokenList.Count != 1 ) return AIScriptTokenArgType.NONE;
+			var token = expr.TokenList[0] as AIScriptArgumentToken;
+			if( token == null ) return AIScriptTokenArgType.NONE;
+			if( legalTypes != null && Array.IndexOf( legalTypes, token.ArgumentType ) < 0 ) return AIScriptTokenArgType.NONE;
+			return token.ArgumentType;
+		}
+
+		public static List<AIPlayTag> CloneTagList( List<AIPlayTag> source )
+		{
+			return source == null ? null : source.Select( t => t.Clone() ).ToList();
+		}
+
+		/// <summary>True when the expression starts with a basic filter (ALLY to REAL_SKILL_TARGET).</summary>
+		public static bool IsInitOfFilterSet( AIPolishConvertedExpression expr )
+		{
+			var token = expr.TokenList.Count > 0 ? expr.TokenList[0] as AIScriptArgumentToken : null;
+			return token != null && AIScriptTokenArgType.AI_FILTER_INITIAL_START < token.ArgumentType && token.ArgumentType < AIScriptTokenArgType.AI_FILTER_INITIAL_END;
+		}
+	}
+}

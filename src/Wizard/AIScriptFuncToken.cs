@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Wizard
+{
+	/// <summary>
+	/// A function with bracketed arguments. Count functions take filter arguments; EVAL_ functions
+	/// are the estimations run by the play search (IsHoldingEVAL) and read as 0 here.
+	/// </summary>
+	public class AIScriptFuncToken : AIScriptTokenBase
+	{
+		public AIScriptTokenFuncType FuncType { get; private set; }
+
+		public List<AIPolishConvertedExpression> Arguments { get; set; }
+
+		public override bool IsOperand { get { return true; } }
+
+		public bool IsEval { get { return FuncType.ToString().StartsWith( "EVAL_" ); } }
+
+		public AIScriptFuncToken( AIScriptTokenFuncType type )
+		{
+			Type = AIScriptTokenType.FUNC;
+			FuncType = type;
+			Arguments = new List<AIPolishConvertedExpression>();
+		}
+
+		private List<AIScriptTokenBase> Filters
+		{
+			get { return Arguments.Where( a => a.TokenList.Count > 0 ).Select( a => a.TokenList[0] ).ToList(); }
+		}
+
+		private float Arg( int i, AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation )
+		{
+			return i < Arguments.Count ? Arguments[i].EvalArg( owner, playPtn, field, situation ) : 0f;
+		}
+
+		public override float Eval( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation )
+		{
+			switch( FuncType )
+			{
+				case AIScriptTokenFuncType.MEMBER_COUNT:
+					return AIFilteringUtility.MultipleFiltering( field.AllyInplayCards.Where( c => c.IsUnit ).ToList(), Filters, owner, playPtn, situation ).Count;
+				case AIScriptTokenFuncType.HAND_COUNT:
+					return AIFilteringUtility.MultipleFiltering( field.AllyHandCards, Filters, owner, playPtn, situation ).Count;
+				case AIScriptTokenFuncType.INPLAY_COUNT:
+					return AIFilteringUtility.MultipleFiltering( field.CardListSet.BothInplayCards, Filters, owner, playPtn, situation ).Count;
+				case AIScriptTokenFuncType.POW:
+					return (float)System.Math.Pow( Arg( 0, owner, playPtn, field, situation ), Arg( 1, owner, playPtn, field, situation ) );
+				case AIScriptTokenFuncType.CEILING:
+					return (float)System.Math.Ceiling( Arg( 0, owner, playPtn, field, situation ) );
+				case AIScriptTokenFuncType.FLOOR:
+					return (float)System.Math.Floor( Arg( 0, owner, playPtn, field, situation ) );
+			}
+			return 0f;
+		}
+	}
+}

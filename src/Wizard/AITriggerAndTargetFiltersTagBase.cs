@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+
+namespace Wizard
+{
+	/// <summary>
+	/// Arguments of trigger filters, then target filters (from the second filter set that starts
+	/// with a basic filter such as ALLY or SELF), then NON_FILTER_FIRST_OFFSET fixed arguments.
+	/// Without a second filter set every filter is a target filter.
+	/// </summary>
+	public class AITriggerAndTargetFiltersTagBase : AIScriptArgumentExpressions
+	{
+		public List<AIScriptTokenBase> TriggerFilters { get; private set; }
+
+		public List<AIScriptTokenBase> TargetFilters { get; private set; }
+
+		protected AIScriptTokenArgType[] LegalSelectTypes;
+
+		protected virtual int NON_FILTER_FIRST_OFFSET { get { return 0; } }
+
+		public AITriggerAndTargetFiltersTagBase( string text ) : base( text ) { }
+
+		protected override void InitExpressions( string text )
+		{
+			base.InitExpressions( text );
+			CreateLegalSelectTypes();
+			int filterEnd = System.Math.Max( 0, _exprList.Count - NON_FILTER_FIRST_OFFSET );
+			int targetStart = 0;
+			for( int i = 1; i < filterEnd; i++ )
+			{
+				if( AIPlayTagInitializingUtility.IsInitOfFilterSet( _exprList[i] ) )
+				{
+					targetStart = i;
+					break;
+				}
+			}
+			TriggerFilters = GetFilters( _exprList.GetRange( 0, targetStart ) );
+			TargetFilters = GetFilters( _exprList.GetRange( targetStart, filterEnd - targetStart ) );
+		}
+
+		protected virtual void CreateLegalSelectTypes()
+		{
+			LegalSelectTypes = AIPlayTagInitializingUtility.SelectTypes;
+		}
+
+		protected virtual List<AIVirtualCard> GetCandidateRange( AIVirtualField field )
+		{
+			return field.CardListSet.BothInplayCards;
+		}
+
+		protected virtual void RunTagMethod( List<AIVirtualCard> targets, AIVirtualField field, AIVirtualCard tagOwner, List<int> playPtn, AISituationInfo situation )
+		{
+		}
+
+		public override void Execute( AIVirtualCard tagOwner, AIVirtualField field, List<int> playPtn, AISituationInfo situation = null )
+		{
+			Execute( tagOwner, field, playPtn, tagOwner, situation );
+		}
+
+		/// <summary>Runs on the filtered targets when the trigger card passes the trigger filters.</summary>
+		public void Execute( AIVirtualCard tagOwner, AIVirtualField field, List<int> playPtn, AIVirtualCard trigger, AISituationInfo situation )
+		{
+			if( TriggerFilters.Count > 0 && !AIFilteringUtility.CheckMatchTargetFiltering( trigger, null, TriggerFilters, playPtn, tagOwner, situation ) ) return;
+			var targets = AIFilteringUtility.MultipleFiltering( GetCandidateRange( field ), TargetFilters, tagOwner, playPtn, situation );
+			RunTagMethod( targets, field, tagOwner, playPtn, situation );
+		}
+	}
+}

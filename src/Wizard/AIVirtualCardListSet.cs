@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Wizard
+{
+	/// <summary>The card lists of a field that the tags search, made from the field's lists when read.</summary>
+	public class AIVirtualCardListSet
+	{
+		private readonly AIVirtualField _field;
+
+		public AIVirtualCardListSet( AIVirtualField field )
+		{
+			_field = field;
+		}
+
+		public List<AIVirtualCard> BothInplayCards { get { return _field.AllyInplayCards.Concat( _field.EnemyInplayCards ).ToList(); } }
+
+		public List<AIVirtualCard> AllyClassAndInplayCards { get { return new[] { _field.AllyClass }.Concat( _field.AllyInplayCards ).ToList(); } }
+
+		public List<AIVirtualCard> EnemyClassAndInplayCards { get { return new[] { _field.EnemyClass }.Concat( _field.EnemyInplayCards ).ToList(); } }
+
+		public List<AIVirtualCard> BothClassAndInplayCards { get { return AllyClassAndInplayCards.Concat( EnemyClassAndInplayCards ).ToList(); } }
+
+		/// <summary>Both leaders, the cards in play and the ally hand.</summary>
+		public List<AIVirtualCard> AllReferableCards { get { return BothClassAndInplayCards.Concat( _field.AllyHandCards ).ToList(); } }
+
+		public List<AIVirtualCard> AllyDestroyedCards { get { return _field.AllyDestroyedCards; } }
+
+		public List<AIVirtualCard> EnemyDestroyedCards { get { return _field.EnemyDestroyedCards; } }
+	}
+}

@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Wizard
+{
+	/// <summary>
+	/// The board as the AI simulates it: both leaders, both sides' cards in play, the hands, and
+	/// the cards destroyed in the simulation. Clone gives an independent copy to try plays on.
+	/// </summary>
+	public class AIVirtualField
+	{
+		/// <summary>Cards one side can have in play.</summary>
+		public const int INPLAY_MAX = 5;
+
+		public AIVirtualCard AllyClass { get; private set; }
+		public AIVirtualCard EnemyClass { get; private set; }
+		public List<AIVirtualCard> AllyInplayCards { get; private set; }
+		public List<AIVirtualCard> EnemyInplayCards { get; private set; }
+		public List<AIVirtualCard> AllyHandCards { get; private set; }
+		public List<AIVirtualCard> EnemyHandCards { get; private set; }
+		public List<AIVirtualCard> AllyDestroyedCards { get; private set; }
+		public List<AIVirtualCard> EnemyDestroyedCards { get; private set; }
+		public AIVirtualCardListSet CardListSet { get; private set; }
+
+		public int Turn { get; set; }
+		public bool IsAllyTurn { get; set; }
+		public int VirtualDrawCount { get; set; }
+		public List<int> BestPlayPtn { get; set; }
+		public AIParamQuery ParamQuery { get; set; }
+
+		public AIVirtualField()
+		{
+			AllyInplayCards = new List<AIVirtualCard>();
+			EnemyInplayCards = new List<AIVirtualCard>();
+			AllyHandCards = new List<AIVirtualCard>();
+			EnemyHandCards = new List<AIVirtualCard>();
+			AllyDestroyedCards = new List<AIVirtualCard>();
+			EnemyDestroyedCards = new List<AIVirtualCard>();
+			CardListSet = new AIVirtualCardListSet( this );
+			BestPlayPtn = new List<int>();
+			IsAllyTurn = true;
+			AllyClass = new AIVirtualCard( this, null, true ) { IsLeader = true, Life = 20, MaxLife = 20 };
+			EnemyClass = new AIVirtualCard( this, null, false ) { IsLeader = true, Life = 20, MaxLife = 20 };
+		}
+
+		public List<AIVirtualCard> GetEnemyHandCardList()
+		{
+			return EnemyHandCards;
+		}
+
+		/// <summary>Draws in the simulation: the ally's draws are counted, the deck's cards are unknown.</summary>
+		public void DrawCard( bool isAlly, int count, List<int> playPtn, AISituationInfo situation )
+		{
+			if( isAlly && count > 0 ) VirtualDrawCount += count;
+		}
+
+		/// <summary>Puts a card in play on its side; false when the side is full.</summary>
+		public bool AddInplayCard( AIVirtualCard card )
+		{
+			var list = card.IsAlly ? AllyInplayCards : EnemyInplayCards;
+			if( list.Count >= INPLAY_MAX ) return false;
+			card.SelfField = this;
+			card.IsOnField = true;
+			list.Add( card );
+			return true;
+		}
+
+		public void AddHandCard( AIVirtualCard card )
+		{
+			card.SelfField = this;
+			card.IsOnField = false;
+			( card.IsAlly ? AllyHandCards : EnemyHandCards ).Add( card );
+		}
+
+		/// <summary>A card left play: a bounced card goes back to its hand, others to the destroyed list.</summary>
+		public void OnCardRemoved( AIVirtualCard card, AIRemovalType type )
+		{
+			( card.IsAlly ? AllyInplayCards : EnemyInplayCards ).Remove( card );
+			if( type == AIRemovalType.Bounce )
+			{
+				AddHandCard( card );
+			}
+			else if( type == AIRemovalType.Destroy || type == AIRemovalType.Damage )
+			{
+				( card.IsAlly ? AllyDestroyedCards : EnemyDestroyedCards ).Add( card );
+			}
+		}
+
+		/// <summary>A copy whose cards are copies, to simulate on without touching this field.</summary>
+		public AIVirtualField Clone()
+		{
+			var copy = new AIVirtualField();
+			copy.Turn = Turn;
+			copy.IsAllyTurn = IsAllyTurn;
+			copy.VirtualDrawCount = VirtualDrawCount;
+			copy.BestPlayPtn = new List<int>( BestPlayPtn );
+			copy.AllyClass = AllyClass.Clone( copy );
+			copy.EnemyClass = EnemyClass.Clone( copy );
+			copy.AllyInplayCards.AddRange( AllyInplayCards.Select( c => c.Clone( copy ) ) );
+			copy.EnemyInplayCards.AddRange( EnemyInplayCards.Select( c => c.Clone( copy ) ) );
+			copy.AllyHandCards.AddRange( AllyHandCards.Select( c => c.Clone( copy ) ) );
+			copy.EnemyHandCards.AddRange( EnemyHandCards.Select( c => c.Clone( copy ) ) );
+			copy.AllyDestroyedCards.AddRange( AllyDestroyedCards.Select( c => c.Clone( copy ) ) );
+			copy.EnemyDestroyedCards.AddRange( EnemyDestroyedCards.Select( c => c.Clone( copy ) ) );
+			return copy;
+		}
+	}
+}

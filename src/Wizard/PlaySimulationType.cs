@@ -1,0 +1,6 @@
+namespace Wizard
+{
+	public enum PlaySimulationType
+	{
+	}
+}

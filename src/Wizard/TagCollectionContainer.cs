@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Wizard
+{
+	/// <summary>
+	/// A card's tag collections by tag type. Each collection class takes the types of its
+	/// MANAGED_TAG_TYPES, or else the one type of its name (PlayBonusTagCollection: PlayBonus);
+	/// a tag of a type with no collection class is kept in OtherTags.
+	/// </summary>
+	public class TagCollectionContainer
+	{
+		private static Dictionary<AIPlayTagType, Type> _collectionTypes;
+
+		private Dictionary<AIPlayTagType, TagCollection> _collections = new Dictionary<AIPlayTagType, TagCollection>();
+
+		public List<AIPlayTag> OtherTags { get; private set; }
+
+		private static Dictionary<AIPlayTagType, Type> CollectionTypes
+		{
+			get
+			{
+				if( _collectionTypes == null )
+				{
+					_collectionTypes = new Dictionary<AIPlayTagType, Type>();
+					var types = typeof( TagCollection ).Assembly.GetTypes().Where( t => t.IsSubclassOf( typeof( TagCollection ) ) && !t.IsAbstract && t.GetConstructor( Type.EmptyTypes ) != null );
+					foreach( var type in types )
+					{
+						var managed = ( (TagCollection)Activator.CreateInstance( type ) ).ManagedTagTypes;
+						AIPlayTagType single;
+						if( managed == null && Enum.TryParse( type.Name.Replace( "TagCollection", "" ), out single ) ) managed = new[] { single };
+						if( managed == null ) continue;
+						foreach( var tagType in managed ) _collectionTypes[tagType] = type;
+					}
+				}
+				return _collectionTypes;
+			}
+		}
+
+		public void AddTag( AIPlayTag tag )
+		{
+			if( tag == null ) return;
+			Type collectionType;
+			if( !CollectionTypes.TryGetValue( tag.Type, out collectionType ) )
+			{
+				OtherTags = AIParamQuery.AddElementToList( tag, OtherTags );
+				return;
+			}
+			var collection = _collections.Values.FirstOrDefault( c => c.GetType() == collectionType ) ?? (TagCollection)Activator.CreateInstance( collectionType );
+			_collections[tag.Type] = collection;
+			collection.AddTag( tag );
+		}
+
+		/// <summary>The collection holding the type's tags, or null.</summary>
+		public TagCollection GetTagCollection( AIPlayTagType type )
+		{
+			TagCollection collection;
+			return _collections.TryGetValue( type, out collection ) ? collection : null;
+		}
+
+		public bool HasTag( AIPlayTagType type )
+		{
+			var collection = GetTagCollection( type );
+			return collection != null && collection.HasTag && collection.TagList.Any( t => t.Type == type )
+				|| OtherTags != null && OtherTags.Any( t => t.Type == type );
+		}
+
+		/// <summary>A copy whose collections (and their tags) are clones.</summary>
+		public TagCollectionContainer Clone()
+		{
+			var copy = new TagCollectionContainer();
+			var clones = new Dictionary<TagCollection, TagCollection>();
+			foreach( var pair in _collections )
+			{
+				if( !clones.ContainsKey( pair.Value ) ) clones[pair.Value] = pair.Value.Clone();
+				copy._collections[pair.Key] = clones[pair.Value];
+			}
+			copy.OtherTags = AIPlayTagInitializingUtility.CloneTagList( OtherTags );
+			return copy;
+		}
+	}
+}
