@@ -177,4 +177,20 @@ public class AiTests
         new AICheckTagSpeace().CheckTagTypeSpeace();
         Data.Master.AIDeckDic.Clear();
     }
+
+    [Fact]
+    public void BarrierSimulationCutsAndClipsDamage()
+    {
+        var field = new AIVirtualField();
+        var card = Follower(field, 1, true, 1, 5);
+        var targets = new List<AIVirtualCard> { card };
+        AIBarrierSimulationUtility.AddBarrierToAll(targets, AIScriptTokenArgType.DAMAGE_CUT, AIScriptTokenArgType.SPELL_DAMAGE, 2, true);
+        AIBarrierSimulationUtility.AddBarrierToAll(targets, AIScriptTokenArgType.DAMAGE_CUT, AIScriptTokenArgType.SPELL_DAMAGE, 2, true);
+        List<AIRemoveBarrierSimulationInfo> simList = null;
+        AIBarrierSimulationUtility.AddRemoveBarrierInfoToTargets(ref simList, targets, card, EnemyAI.EmptyPlayPtn, field, null, AIScriptTokenArgType.DAMAGE_CLIP, 1);
+
+        Assert.Equal(3, card.BarrierInfoCollection.SimulateDamageAmount(5, AIDamageType.Spell));
+        Assert.Equal(5, card.BarrierInfoCollection.SimulateDamageAmount(5, AIDamageType.Attack));
+        Assert.Equal(1, Assert.Single(simList).SimulateDamageAmount(5, AIDamageType.Attack));
+    }
 }

@@ -11,6 +11,7 @@ namespace Wizard
 		public BattleCardBase BaseCard { get; private set; }
 		public AIVirtualField SelfField { get; set; }
 		public TagCollectionContainer TagCollectionContainer { get; private set; }
+		public AIBarrierInfoCollection BarrierInfoCollection { get; private set; }
 
 		public int BaseId { get; set; }
 		public int CardIndex { get; set; }
@@ -64,6 +65,7 @@ namespace Wizard
 			BaseCard = baseCard;
 			IsAlly = isAlly;
 			TagCollectionContainer = new TagCollectionContainer();
+			BarrierInfoCollection = new AIBarrierInfoCollection();
 			if( baseCard != null )
 			{
 				BaseId = baseCard.CardId;
@@ -79,6 +81,7 @@ namespace Wizard
 			var copy = (AIVirtualCard)MemberwiseClone();
 			copy.SelfField = field;
 			copy.TagCollectionContainer = TagCollectionContainer.Clone();
+			copy.BarrierInfoCollection = BarrierInfoCollection.Clone();
 			copy.BattleSkillHashList = BattleSkillHashList == null ? null : new List<string>( BattleSkillHashList );
 			return copy;
 		}
