@@ -1,5 +1,6 @@
 using System;
 using Cute;
+using UnityEngine;
 using Wizard;
 
 /// <summary>
@@ -42,5 +43,39 @@ public class NtDataTranslateManager
 			return;
 		}
 		Toolbox.NetworkManager.StartCoroutine(Toolbox.NetworkManager.Connect(new NtDataInfoTask(), result => onDone.Call(), BaseTask.OnRequestFailed));
+	}
+
+	public bool CheckViewCanShow()
+	{
+		return TranslateInfo != null && TranslateInfo.isOpen;
+	}
+
+	/// <summary>This account is bound already: says to which address.</summary>
+	public void ShowRebind()
+	{
+		DialogBase dlg = UIManager.GetInstance().CreateDialogClose(false);
+		dlg.SetTitleLabel(TranslateInfo.buttonTitle);
+		dlg.SetText(string.Format(TranslateInfo.rebindText, curBindEmail), false);
+		dlg.SetButtonLayout(DialogBase.ButtonLayout.DecisionBtn);
+	}
+
+	/// <summary>The statement with the address inputs; deciding sends a valid address to bind.</summary>
+	public void ShowStatement()
+	{
+		DialogBase dlg = UIManager.GetInstance().CreateDialogClose(false);
+		dlg.SetTitleLabel(TranslateInfo.buttonTitle);
+		dlg.SetText(TranslateInfo.statement, false);
+		GameObject obj = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Dialog/NtDataTranslateInput"));
+		dlg.SetObj(obj);
+		NtDataTranslateInput input = obj.GetComponent<NtDataTranslateInput>();
+		dlg.SetButtonLayout(DialogBase.ButtonLayout.DecisionBtn);
+		dlg.SetButtonDelegate(() => input.UpLoadEmail(() => {
+			var task = new SetDataTranslateTask();
+			task.SetParameter(input.EmailAddress);
+			Toolbox.NetworkManager.StartCoroutine(Toolbox.NetworkManager.Connect(task, result => {
+				curBindEmail = input.EmailAddress;
+				isTranslate = true;
+			}));
+		}));
 	}
 }

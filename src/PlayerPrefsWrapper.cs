@@ -1,19 +1,36 @@
 using UnityEngine;
 
-/// <summary>Flags kept on the device; a flag never set reads -1.</summary>
+/// <summary>Flags kept on the device; a flag never set reads its default: -1 for the protocol flag, 0 otherwise.</summary>
 public static class PlayerPrefsWrapper
 {
 	public const string NT_IS_PC_PROTOCOL = "NT_IS_PC_PROTOCOL";
 	public const string NT_IS_CHECK_PERMISSION = "NT_IS_CHECK_PERMISSION";
+	/// <summary>0 undecided, -1 turned off, 1 on, 3 decided off for a device that is not low-end.</summary>
+	public const string NT_SIMPLE_BATTLE_EFFECT = "NT_SIMPLE_BATTLE_EFFECT";
+	public const string NT_FIRST_SETTING_BASE = "NT_FIRST_SETTING_BASE";
+	public const string NT_SCENARIO_EFFECT = "NT_SCENARIO_EFFECT";
+	public const string SHOW_LEADER_ANIMATION = "SHOW_LEADER_ANIMATION";
 
 	public static int GetValue(string key)
 	{
-		return PlayerPrefs.GetInt(key, -1);
+		return PlayerPrefs.GetInt(key, key == NT_IS_PC_PROTOCOL ? -1 : 0);
 	}
 
 	public static void SetValue(string key, int value)
 	{
 		PlayerPrefs.SetInt(key, value);
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>A switch on the device; on unless set off.</summary>
+	public static bool GetBool(string key)
+	{
+		return PlayerPrefs.GetInt(key, key == NT_FIRST_SETTING_BASE ? 0 : 1) == 1;
+	}
+
+	public static void SetBool(string key, bool value)
+	{
+		PlayerPrefs.SetInt(key, value ? 1 : 0);
 		PlayerPrefs.Save();
 	}
 }

@@ -83,6 +83,11 @@ public class UIManager : MonoBehaviour
 		return s_Instance;
 	}
 
+	/// <summary>Gives the object's sprites their atlases; the art is blank here, so there is none to give.</summary>
+	public void AttachAtlas(GameObject obj)
+	{
+	}
+
 	public ViewScene GetCurrentScene()
 	{
 		return m_CurrentScene;

@@ -330,7 +330,7 @@ public class UnisdkMgr : MonoBehaviour
         LoginDoneCallback.Call();
     }
 
-	public void SignUpLogin(Action signUpDoneCallback, Action signUpFailCallback, Action<int> signUpResultCodeErrorCallback = null) {
+	public void SignUpLogin(Action signUpDoneCallback, Action signUpFailCallback = null, Action<int> signUpResultCodeErrorCallback = null) {
 		// Sent to the server as debug_flag; it stays 0 outside common packages.
 		int debugflag = 0;
 		if (SdkU3d.isCommonPackage()) 

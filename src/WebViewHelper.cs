@@ -6,6 +6,12 @@ public class WebViewHelper
 {
 	public string LastUrl { get; private set; }
 
+	public void OpenUrl(string url)
+	{
+		LastUrl = url;
+		Application.OpenURL(url);
+	}
+
 	public void OpenWebViewZenvalor(string url, string title, Action onOpened, Action onClosed, int type = 0, Action onError = null)
 	{
 		LastUrl = url;

@@ -18,6 +18,12 @@ namespace Cute
 			set { PlayerPrefs.SetInt(KEY_NORMAL_RESOURCE, value ? 1 : 0); }
 		}
 
+		/// <summary>The text language the player chose at boot ("Chs", "Cht" ...); Chs when unset.</summary>
+		public static string GetTextLanguage()
+		{
+			return PlayerPrefs.GetString("LANG_SETTING", global::Global.LANG_TYPE.Chs.ToString());
+		}
+
 		public static void SetShowAnnWhenStartGame(bool isShow)
 		{
 			PlayerPrefs.SetInt(KEY_SHOW_ANN_WHEN_START_GAME, isShow ? 1 : 0);

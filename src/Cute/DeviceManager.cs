@@ -11,6 +11,11 @@ namespace Cute
 			return Application.version;
 		}
 
+		public string GetModelName()
+		{
+			return SystemInfo.deviceModel;
+		}
+
 		public string GetDeviceName()
 		{
 			return Environment.MachineName;

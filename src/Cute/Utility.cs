@@ -9,7 +9,7 @@ namespace Cute
 		/// Splits CSV text into rows of string fields (an ArrayList of ArrayLists). Quoted fields
 		/// may hold commas, newlines and doubled quotes. skipHeader drops the first row.
 		/// </summary>
-		public static ArrayList ConvertCSV(string text, bool skipHeader)
+		public static ArrayList ConvertCSV(string text, bool skipHeader = false)
 		{
 			var rows = new ArrayList();
 			var row = new ArrayList();

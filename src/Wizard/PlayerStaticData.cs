@@ -13,6 +13,7 @@ namespace Wizard
 		public static long UserCreateTime;
 		public static int UserRankHigh;
 		public static int UserBattlePointHigh;
+		public static UserTime UserTime = new UserTime();
 
 		public static int UserRankHighAllFormat()
 		{

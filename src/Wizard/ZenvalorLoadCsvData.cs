@@ -1,3 +1,5 @@
+using Cute;
+
 namespace Wizard
 {
 	using System;
@@ -5,7 +7,6 @@ namespace Wizard
 	using System.Collections.Generic;
 	using System.Reflection;
 	using UnityEngine;
-	using Cute;
 	using static Cute.Toolbox;
 
 	/// <summary>

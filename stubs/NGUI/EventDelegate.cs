@@ -19,6 +19,13 @@ public class EventDelegate
     }
 
     /// <summary>Runs every delegate of the list in order.</summary>
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    {
+        EventDelegate del = new EventDelegate(callback);
+        list.Add(del);
+        return del;
+    }
+
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;

@@ -21,4 +21,16 @@ public static class NGUITools
         }
         return go;
     }
+
+    /// <summary>The object's path from its root, e.g. "UI Root/Panel/Label".</summary>
+    public static string GetHierarchy(GameObject obj)
+    {
+        if (obj == null) return "";
+        string path = obj.name;
+        for (Transform t = obj.transform.parent; t != null; t = t.parent)
+        {
+            path = t.name + "/" + path;
+        }
+        return path;
+    }
 }

@@ -1,6 +1,22 @@
 // Stand-in for the NGUI UI plug-in (not the real plug-in): only the members the game calls.
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public class UILabel : UIWidget
 {
+    public string text { get; set; } = "";
+
+    /// <summary>
+    /// The [url=...] link under a world position. Nothing is drawn here, so the text is laid out
+    /// on one line from the label's position, one unit a character.
+    /// </summary>
+    public string GetUrlAtPosition(Vector3 worldPos)
+    {
+        int index = Mathf.FloorToInt(worldPos.x - transform.position.x);
+        foreach (Match m in Regex.Matches(text ?? "", @"\[url=([^\]]*)\](.*?)\[/url\]"))
+        {
+            if (index >= m.Index && index < m.Index + m.Length) return m.Groups[1].Value;
+        }
+        return null;
+    }
 }

@@ -3,4 +3,5 @@ using UnityEngine;
 
 public class UISprite : UIWidget
 {
+    public string spriteName { get; set; }
 }

@@ -4,10 +4,12 @@ namespace Wizard
 {
 	public static partial class Data
 	{
-		/// <summary>The master data the server sent.</summary>
-		public static partial class Master
+		/// <summary>The master data: what the server sent and the game's own CSV configuration.</summary>
+		public static MasterData Master { get; } = new MasterData();
+
+		public partial class MasterData
 		{
-			public static List<ClassCharacterMasterData> ClassCharacterList = new List<ClassCharacterMasterData>();
+			public List<ClassCharacterMasterData> ClassCharacterList = new List<ClassCharacterMasterData>();
 		}
 	}
 }

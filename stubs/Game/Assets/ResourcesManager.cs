@@ -18,6 +18,11 @@ namespace Cute
             Download,
         }
 
+        public enum AssetLoadPathType
+        {
+            Emblem_S,
+        }
+
         int m_LoadCount;
 
         public BackgroundDownloadState BgDownloadState { get; set; }
@@ -25,6 +30,27 @@ namespace Cute
         public void ClearLoadCount()
         {
             m_LoadCount = 0;
+        }
+
+        // Assets are read through Resources: text files from Resources.RootPath, art as blanks.
+        public UnityEngine.Object LoadObject(string path, bool isResources = false, bool isAsync = false)
+        {
+            return Resources.Load(path);
+        }
+
+        public T LoadObject<T>(string path, bool isResources = false, bool isAsync = false) where T : UnityEngine.Object
+        {
+            return Resources.Load<T>(path);
+        }
+
+        // The folder of each asset kind, then the asset's name.
+        public string GetAssetTypePath(string name, AssetLoadPathType type, bool isLocal = false)
+        {
+            switch (type)
+            {
+                case AssetLoadPathType.Emblem_S: return "Emblem/S/" + name;
+                default: return name;
+            }
         }
 
         // A background download starts only when no asset group is being fetched.

@@ -1,0 +1,7 @@
+namespace Tutorial
+{
+    /// <summary>A portrait on the left with the step's text.</summary>
+    public class NtToturialLeftPortart : NtToturialRootItem
+    {
+    }
+}

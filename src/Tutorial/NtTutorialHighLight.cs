@@ -1,0 +1,7 @@
+namespace Tutorial
+{
+    /// <summary>A highlight around the guided control.</summary>
+    public class NtTutorialHighLight : NtToturialRootItem
+    {
+    }
+}

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+
+namespace Wizard
+{
+	public static partial class Data
+	{
+		/// <summary>The configuration CSVs shipped under Resources/Csv, each read on its first use.</summary>
+		public partial class MasterData
+		{
+			Dictionary<int, ZenvalorTutorialData> m_ZenvalorTutorialDic;
+			Dictionary<int, ZenvalorSimpleEffect> m_ZenvalorSimlpeEffectDic;
+			Dictionary<int, ZenvalorItemData> m_ZenvalorItemDic;
+			Dictionary<int, ZenvalorJumpTipsData> m_ZenvalorJumpTipsDic;
+			Dictionary<int, ZenvalorMissionGuideData> m_ZenvalorMissionGuideDic;
+			Dictionary<int, ZenvalorShareConfig> m_ZenvalorShareConfigDic;
+			Dictionary<int, ZenvalorSkinData> m_SkinDataDic;
+			List<ZenvalorLoadingTipData> m_ZenvalorLoadingTipList;
+
+			public Dictionary<int, ZenvalorTutorialData> ZenvalorTutorialDic {
+				get { return m_ZenvalorTutorialDic ?? (m_ZenvalorTutorialDic = LoadCommonDict<ZenvalorTutorialData>("Csv/tutorial")); }
+			}
+
+			/// <summary>Device models that get the simple battle effects.</summary>
+			public Dictionary<int, ZenvalorSimpleEffect> ZenvalorSimlpeEffectDic {
+				get { return m_ZenvalorSimlpeEffectDic ?? (m_ZenvalorSimlpeEffectDic = LoadCommonDict<ZenvalorSimpleEffect>("Csv/simple_effect")); }
+			}
+
+			public Dictionary<int, ZenvalorItemData> ZenvalorItemDic {
+				get { return m_ZenvalorItemDic ?? (m_ZenvalorItemDic = LoadCommonDict<ZenvalorItemData>("Csv/item")); }
+			}
+
+			public Dictionary<int, ZenvalorJumpTipsData> ZenvalorJumpTipsDic {
+				get { return m_ZenvalorJumpTipsDic ?? (m_ZenvalorJumpTipsDic = LoadCommonDict<ZenvalorJumpTipsData>("Csv/jump_tips")); }
+			}
+
+			public Dictionary<int, ZenvalorMissionGuideData> ZenvalorMissionGuideDic {
+				get { return m_ZenvalorMissionGuideDic ?? (m_ZenvalorMissionGuideDic = LoadCommonDict<ZenvalorMissionGuideData>("Csv/mission_guide")); }
+			}
+
+			public Dictionary<int, ZenvalorShareConfig> ZenvalorShareConfigDic {
+				get { return m_ZenvalorShareConfigDic ?? (m_ZenvalorShareConfigDic = LoadCommonDict<ZenvalorShareConfig>("Csv/share_config")); }
+			}
+
+			/// <summary>Skins by skin_id.</summary>
+			public Dictionary<int, ZenvalorSkinData> SkinDataDic {
+				get {
+					if (m_SkinDataDic == null) {
+						m_SkinDataDic = new Dictionary<int, ZenvalorSkinData>();
+						ZenvalorLoadCsvData.GetInst().StartToLoadDict<ZenvalorSkinData>("Csv/skin", m_SkinDataDic, "skin_id");
+					}
+					return m_SkinDataDic;
+				}
+			}
+
+			public List<ZenvalorLoadingTipData> ZenvalorLoadingTipList {
+				get {
+					if (m_ZenvalorLoadingTipList == null) {
+						m_ZenvalorLoadingTipList = new List<ZenvalorLoadingTipData>();
+						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<ZenvalorLoadingTipData>("Csv/loading_tips", m_ZenvalorLoadingTipList);
+					}
+					return m_ZenvalorLoadingTipList;
+				}
+			}
+
+			static Dictionary<int, T> LoadCommonDict<T>(string fileName) where T : class
+			{
+				var dict = new Dictionary<int, T>();
+				ZenvalorLoadCsvData.GetInst().StartToLoadCommonDict<T>(fileName, dict);
+				return dict;
+			}
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for the NGUI UI plug-in (not the real plug-in): only the members the game calls.
+using UnityEngine;
+
+/// <summary>Passes NGUI's messages on an object to delegates.</summary>
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+
+    public VoidDelegate onClick;
+
+    void OnClick()
+    {
+        if (onClick != null) onClick(gameObject);
+    }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        if (listener == null) listener = go.AddComponent<UIEventListener>();
+        return listener;
+    }
+}
