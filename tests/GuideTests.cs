@@ -1,0 +1,148 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using Cute;
+using Tutorial;
+using UnityEngine;
+using Wizard;
+using Xunit;
+using Zenvalor;
+
+public class GuideTests : TestWorld
+{
+    public GuideTests()
+    {
+        new GameObject("BootSystem").AddComponent<BootSystem>();
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void CsvDataLoadsAndEachDataClassAnswers()
+    {
+        var m = Data.Master;
+        Assert.Equal(NtTutorialUIType.HighLight, m.ZenvalorTutorialDic[2].mUIType);
+        Assert.Equal(2f, m.ZenvalorTutorialDic[1].delay_time);
+        Assert.Equal("LowEndPhone", m.ZenvalorSimlpeEffectDic[1].name);
+        Assert.Equal(900002, m.ZenvalorItemDic[2].item_id);
+        Assert.True(m.ZenvalorJumpTipsDic[1].isCanShow());
+        Assert.False(m.ZenvalorJumpTipsDic[2].isCanShow());
+        Assert.Equal("", m.ZenvalorLoadingTipList[1].image);
+        Assert.Equal(20, m.ZenvalorMissionGuideDic[1].JumpId);
+        Assert.Equal(ZenvalorMissionGuideData.MissionNormalType.Func, m.ZenvalorMissionGuideDic[2].isNormal);
+        Assert.Equal("circle text", m.ZenvalorShareConfigDic[1].weixin_circle);
+        Assert.Equal("Voice B", m.SkinDataDic[101].cv_name);
+    }
+
+    [Fact]
+    public void PageRunsItsGuidanceStepsWithTheirTimingAndUi()
+    {
+        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, null);
+        Engine.RunFrames(10);
+        Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtTutorialHighLight>() != null, 200));
+        Assert.True(NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, 1));
+        var highLight = Object.FindObjectOfType<NtTutorialHighLight>();
+        Engine.RunFrames(5);
+        Assert.True(highLight.gameObject.activeSelf);
+
+        highLight.SendMessage("OnClick");
+        Engine.RunFrames(2);
+        Assert.True(NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, 2));
+        Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+
+        // Done steps are not shown again when the page opens once more.
+        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, null);
+        Engine.RunFrames(200);
+        Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+    }
+
+    [Fact]
+    public void GuidanceGuiListsTheRecords()
+    {
+        var gui = new GameObject("NtTutorialGUI").AddComponent<NtTutorialGUI>();
+        var list = (List<string>)typeof(NtTutorialGUI).GetField("mListStr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gui);
+        Assert.Equal(new[] { "引导ID:1", "引导ID:2" }, list);
+    }
+
+    class Runner : MonoBehaviour { }
+
+    static void RunDeviceCheck(string model)
+    {
+        SystemInfo.deviceModel = model;
+        try
+        {
+            var runner = new GameObject("Runner").AddComponent<Runner>();
+            runner.StartCoroutine(NtSimpleEffectMgr.GetInstance().CorointeFirstCheckDevicePerformance());
+            Engine.RunFrames(3);
+        }
+        finally
+        {
+            SystemInfo.deviceModel = "PC";
+        }
+    }
+
+    [Fact]
+    public void ListedLowEndDeviceGetsSimpleEffects()
+    {
+        Assert.Equal(NtSimpleEffectUtils.MemoryQualityLevel.Level_3, NtSimpleEffectUtils.GetInstance().GetMemoryQualityLevel());
+        RunDeviceCheck("LowEndPhone X2");
+        Assert.True(NtSimpleEffectMgr.GetInstance().isShowSimpleEffect());
+        Assert.False(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.NT_SCENARIO_EFFECT));
+        Assert.False(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.SHOW_LEADER_ANIMATION));
+    }
+
+    [Fact]
+    public void UnlistedDeviceKeepsFullEffectsDespiteAnEmptyListEntry()
+    {
+        RunDeviceCheck("Desktop");
+        Assert.Equal(3, PlayerPrefsWrapper.GetValue(PlayerPrefsWrapper.NT_SIMPLE_BATTLE_EFFECT));
+        Assert.False(NtSimpleEffectMgr.GetInstance().isShowSimpleEffect());
+        Assert.True(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.NT_SCENARIO_EFFECT));
+    }
+
+    [Fact]
+    public void SimpleEffectsTurnedOffByHandStayOff()
+    {
+        PlayerPrefsWrapper.SetValue(PlayerPrefsWrapper.NT_SIMPLE_BATTLE_EFFECT, -1);
+        RunDeviceCheck("LowEndPhone");
+        Assert.Equal(-1, PlayerPrefsWrapper.GetValue(PlayerPrefsWrapper.NT_SIMPLE_BATTLE_EFFECT));
+    }
+
+    static ZenvalorNoticeWidget MakeNoticeWidget()
+    {
+        new GameObject("UIManager").AddComponent<UIManager>();
+        var widget = new GameObject("Notice").AddComponent<ZenvalorNoticeWidget>();
+        Engine.Frame();
+        return widget;
+    }
+
+    static T Field<T>(ZenvalorNoticeWidget w, string name)
+    {
+        return (T)typeof(ZenvalorNoticeWidget).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w);
+    }
+
+    [Fact]
+    public void NoticeWidgetShowsItsStateThenHides()
+    {
+        var widget = MakeNoticeWidget();
+        Assert.False(widget.gameObject.activeSelf);
+
+        widget.PlayNotice("Friend online");
+        Assert.Equal(ZenvalorNoticeWidget.CurrentState.Notice, widget.state);
+        Assert.True(Field<GameObject>(widget, "noticeObj").activeSelf);
+        Assert.False(Field<GameObject>(widget, "soundObj").activeSelf);
+        Assert.Equal("Friend online", Field<UILabel>(widget, "lbl_NoticeInfo").text);
+
+        Assert.True(Engine.RunUntil(() => widget.state == ZenvalorNoticeWidget.CurrentState.Idle, 300));
+        Assert.False(widget.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SoundIconCyclesWhileSoundPlays()
+    {
+        var widget = MakeNoticeWidget();
+        widget.PlaySound();
+        Assert.True(Engine.RunUntil(() => Field<UISprite>(widget, "spr_Sound").spriteName == "home_icon_shengyin_01", 60));
+    }
+}
