@@ -1,0 +1,86 @@
+using System.Linq;
+using Cute;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class WidgetsDataTranslateTests : TestWorld
+{
+    static NtDataTranslateInfo Info()
+    {
+        return new NtDataTranslateInfo {
+            isOpen = true, buttonTitle = "Transfer", rebindText = "Bound to {0}", ERROR_TITLE = "Error",
+            emailAddressTip1 = "Addresses differ", emailAddressTip2 = "Not an address",
+        };
+    }
+
+    static NtDataTranslateInput MakeInput()
+    {
+        NtDataTranslateManager.GetInstance().TranslateInfo = Info();
+        new GameObject("UIManager").AddComponent<UIManager>();
+        var input = new GameObject("Input").AddComponent<NtDataTranslateInput>();
+        Engine.Frame();
+        return input;
+    }
+
+    [Fact]
+    public void AddressCheckShowsItsTip()
+    {
+        var input = MakeInput();
+        input.InputEmail1.value = "player@example";
+        Assert.Equal("Not an address", input.TxtEmailTip.text);
+        input.InputEmail1.value = "player@example.com";
+        Assert.Equal("", input.TxtEmailTip.text);
+        input.InputEmail2.value = "other@example.com";
+        Assert.Equal("Addresses differ", input.TxtEmailTip.text);
+    }
+
+    [Fact]
+    public void OnlyAValidAddressIsUploaded()
+    {
+        var input = MakeInput();
+        int sent = 0;
+        input.InputEmail1.value = "player@example.com";
+        input.UpLoadEmail(() => sent++);
+        Assert.Equal(0, sent);
+        Assert.Equal("Addresses differ", UIManager.GetInstance().GetComponentInChildren<DialogBase>().Text);
+
+        input.InputEmail2.value = "player@example.com";
+        input.UpLoadEmail(() => sent++);
+        Assert.Equal(1, sent);
+        Assert.Equal("player@example.com", input.EmailAddress);
+    }
+
+    [Fact]
+    public void ClickBeforeDataIsReadyIsReplayed()
+    {
+        using var server = new GameServerStandIn();
+        CustomPreference.SetApplicationServerURL(server.Url);
+        server.Put("sdk/sign_up", "{\"data_headers\":{\"result_code\":1},\"data\":{\"viewer_id\":1,\"short_udid\":2,\"session_id\":\"s\"}}");
+        server.Put("data_translate/info", "{\"data_headers\":{\"result_code\":1},\"data\":{\"email_address\":\"me@example.com\"}}");
+        NtDataTranslateManager.GetInstance().TranslateInfo = Info();
+        BuildBootScene();
+        Engine.RunFrames(5);
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            new GameObject("Camera").transform.SetParent(container.transform);
+            container.transform.Find("Camera").gameObject.AddComponent<Camera>();
+            return container;
+        });
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("GameMgr"));
+        new GameObject("UIManager").AddComponent<UIManager>();
+        var translate = new GameObject("Translate").AddComponent<NtDataTranslate>();
+        Engine.Frame();
+
+        translate.BtnTranslate.SendMessage("OnClick");
+        Engine.RunFrames(5);
+        Assert.Null(UIManager.GetInstance().GetComponentInChildren<DialogBase>());
+        UnisdkMgr.GetInstance().LoginSuccess(); // the platform's login reply
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetComponentInChildren<DialogBase>() != null, 600));
+        Assert.Equal("Transfer", translate.TxtTranslate.text);
+        Assert.Equal("Bound to me@example.com", UIManager.GetInstance().GetComponentInChildren<DialogBase>().Text);
+        Assert.Equal(2, server.Received.Count(r => r.Key.Contains("data_translate/info")));
+    }
+}
