@@ -244,6 +244,7 @@ public class TasksTests : TestWorld
         server.Put("client/trunk/DataTranslateConfig", "{\"buttonTitle\":\"Transfer\"}");
         server.Put("data_translate/info", Reply("{\"email_address\":\"a@b.c\"}"));
         int got = 0;
+        NtDataTranslateManager.GetInstance().TranslateInfo = null;
 
         NtDataTranslateManager.GetInstance().GetTranslateInfo(() => got = Send(new GetDataTranslateTask()));
         Engine.RunUntil(() => got != 0, 60);
