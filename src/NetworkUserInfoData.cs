@@ -43,4 +43,15 @@ public class NetworkUserInfoData
 	{
 		SelfDeck = deck;
 	}
+
+	/// <summary>The player's chaos id from the player's information; -1 when there is none.</summary>
+	public int GetSelfChaosId()
+	{
+		object chaosId;
+		if (SelfInfo == null || !SelfInfo.TryGetValue("chaos_id", out chaosId) || chaosId == null)
+		{
+			return -1;
+		}
+		return System.Convert.ToInt32(chaosId);
+	}
 }

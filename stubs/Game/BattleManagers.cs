@@ -3,7 +3,7 @@
 using UnityEngine;
 using Wizard.Battle.Recovery;
 
-public abstract class BattleManagerBase
+public abstract partial class BattleManagerBase
 {
     private static BattleManagerBase _ins;
 
@@ -27,7 +27,7 @@ public abstract class BattleManagerBase
     }
 }
 
-public class BattlePlayerBase
+public partial class BattlePlayerBase
 {
     public MonoBehaviour StatusPanelControl { get; set; }
 }
@@ -52,7 +52,7 @@ public class PuzzleBattleManager : BattleManagerBase
     public PuzzleBattleManager() : base(null) { }
 }
 
-public class NetworkStandardBattleMgr : BattleManagerBase
+public class NetworkStandardBattleMgr : NetworkBattleManagerBase
 {
     public NetworkStandardBattleMgr(Wizard.BattleMgr.BattleMgrContentsCreatorBase c) : base(c) { }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the game's battle engine (not the real engine): a card's base parameters.
-public class CardBasePrm
+public partial class CardBasePrm
 {
     /// <summary>The card classes in the order of their ids; MIN is the first class (the elf class).</summary>
     public enum ClanType

@@ -1,0 +1,6 @@
+/// <summary>
+/// スキル発動条件の判定に渡すオプション
+/// </summary>
+public class SkillConditionCheckerOption
+{
+}

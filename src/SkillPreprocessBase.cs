@@ -1,0 +1,6 @@
+/// <summary>
+/// スキル発動前の処理
+/// </summary>
+public abstract class SkillPreprocessBase
+{
+}

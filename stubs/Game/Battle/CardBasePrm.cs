@@ -1,0 +1,45 @@
+// Stand-in for the game's battle engine (not the real engine): a card's master numbers, kinds and
+// skill parameters, kept by card id.
+using System.Collections.Generic;
+
+public partial class CardBasePrm
+{
+	public enum CharaType
+	{
+		UNIT,
+		SPELL,
+		FIELD,
+		CHANT_FIELD,
+		CLASS,
+	}
+
+	public enum TribeType
+	{
+		NONE,
+		WHITE_RITUAL,
+	}
+
+	private static readonly Dictionary<int, CardBasePrm> _master = new Dictionary<int, CardBasePrm>();
+
+	public int CardId { get; set; }
+	public int BaseCardId { get; set; }
+	public int Rarity { get; set; }
+	public int Cost { get; set; }
+	public int Atk { get; set; }
+	public int Life { get; set; }
+	public CharaType CharType { get; set; }
+	public List<TribeType> Tribes { get; set; } = new List<TribeType>();
+	public List<SkillBuildInfo> SkillBuildInfos { get; set; } = new List<SkillBuildInfo>();
+
+	public static void Register(CardBasePrm prm)
+	{
+		_master[prm.CardId] = prm;
+	}
+
+	/// <summary>The card of this id; a blank unit when none was registered.</summary>
+	public static CardBasePrm Get(int cardId)
+	{
+		CardBasePrm prm;
+		return _master.TryGetValue(cardId, out prm) ? prm : new CardBasePrm { CardId = cardId, BaseCardId = cardId };
+	}
+}

@@ -1,0 +1,30 @@
+// Stand-in for the game's battle engine (not the real engine): steps played together (here one after another).
+using System.Collections.Generic;
+
+namespace Wizard.Battle.View.Vfx
+{
+	public class ParallelVfxPlayer : VfxBase
+	{
+		public List<VfxBase> Vfxs { get; } = new List<VfxBase>();
+
+		public static ParallelVfxPlayer Create(params VfxBase[] vfxs)
+		{
+			var player = new ParallelVfxPlayer();
+			player.Vfxs.AddRange(vfxs);
+			return player;
+		}
+
+		public void Register(VfxBase vfx)
+		{
+			Vfxs.Add(vfx);
+		}
+
+		public override void Play()
+		{
+			foreach (var vfx in Vfxs.ToArray())
+			{
+				vfx.Play();
+			}
+		}
+	}
+}
