@@ -310,7 +310,7 @@ public class SkillParameterRarityFilter : ISkillCardFilter
     public SkillParameterRarityFilter(int parameter, string op)
     {
         this._parameter = parameter;
-        _compareFunc = SkillCompareFuncCreator.Create(op, SkillCompareFuncCreator.ChangeMaxLifeCount);
+        _compareFunc = SkillCompareFuncCreator.Create(op, SkillCompareFuncCreator.Rarity);
     }
 
     public IEnumerable<IReadOnlyBattleCardInfo> Filtering(IEnumerable<IReadOnlyBattleCardInfo> cards, SkillOptionValue option)

@@ -3,7 +3,8 @@ using System.Linq;
 using Wizard.Battle.View.Vfx;
 
 /// <summary>
-/// 対象のカードが持つ、invoke_typeオプションのタイミングのスキルを発動させる(スキルプロセッサーに登録し、発動済みにする)
+/// 対象のカードが持つ、invoke_typeオプションのタイミングのスキルのうち、まだ発動していないものを発動させる
+/// (スキルプロセッサーに登録し、発動済みにする)
 /// </summary>
 public class Skill_invoke_skill : SkillBase
 {
@@ -17,7 +18,7 @@ public class Skill_invoke_skill : SkillBase
         string invokeType = OptionValue.GetString(SkillFilterCreator.ContentKeyword.invoke_type, "");
         foreach (var card in parameter.targetCards.ToList())
         {
-            foreach (var skill in card.Skills.Where(s => IsInvokableSkill(s, invokeType)).ToList())
+            foreach (var skill in card.Skills.Where(s => IsInvokableSkill(s, invokeType) && !s.IsInvoked).ToList())
             {
                 skill.SetInvoked(true);
                 parameter.skillProcessor.Register(new SkillActivation(new List<SkillBase> { skill }, null));
