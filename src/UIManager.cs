@@ -198,4 +198,13 @@ public class UIManager : MonoBehaviour
 			callback();
 		}
 	}
+
+	/// <summary>Puts t and everything under it on layer.</summary>
+	public void SetLayerRecursive(Transform t, int layer)
+	{
+		t.gameObject.layer = layer;
+		foreach (Transform child in t) {
+			SetLayerRecursive(child, layer);
+		}
+	}
 }

@@ -33,4 +33,15 @@ public static class NGUITools
         }
         return path;
     }
+
+    /// <summary>Detaches every child of t at once and destroys it.</summary>
+    public static void DestroyChildren(Transform t)
+    {
+        while (t.childCount != 0)
+        {
+            Transform child = t.GetChild(0);
+            child.parent = null;
+            Object.Destroy(child.gameObject);
+        }
+    }
 }

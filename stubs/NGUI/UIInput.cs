@@ -2,10 +2,18 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A text input: setting a new value runs onChange.</summary>
+/// <summary>A text input: setting a new value runs onChange; Submit runs onSubmit, losing focus runs onDeselect.</summary>
 public class UIInput : MonoBehaviour
 {
+    /// <summary>The input whose event lists are running.</summary>
+    public static UIInput current;
+
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+    public List<EventDelegate> onDeselect = new List<EventDelegate>();
+
+    /// <summary>Most characters the input takes; 0 for no limit.</summary>
+    public int characterLimit;
 
     string mValue = "";
 
@@ -17,7 +25,27 @@ public class UIInput : MonoBehaviour
             if (value == null) value = "";
             if (mValue == value) return;
             mValue = value;
-            EventDelegate.Execute(onChange);
+            Run(onChange);
         }
+    }
+
+    /// <summary>The player pressed enter.</summary>
+    public void Submit()
+    {
+        Run(onSubmit);
+    }
+
+    /// <summary>The input lost focus.</summary>
+    public void Deselect()
+    {
+        Run(onDeselect);
+    }
+
+    void Run(List<EventDelegate> list)
+    {
+        UIInput previous = current;
+        current = this;
+        EventDelegate.Execute(list);
+        current = previous;
     }
 }

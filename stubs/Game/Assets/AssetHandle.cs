@@ -76,6 +76,11 @@ namespace Cute
             }
         }
 
+        public string AssetName => filename;
+
+        /// <summary>The size the manifest gives.</summary>
+        public long manifestDataSize => fileSize;
+
         public string LocalPath => AssetManager.AssetFileDirectory + "/" + filename;
 
         internal static string FileMd5(string path)

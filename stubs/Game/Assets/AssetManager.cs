@@ -58,6 +58,19 @@ namespace Cute
             return items.Length > index ? items[index].Trim() : "";
         }
 
+        /// <summary>The manifest's handle of name, or null when the manifest does not list it.</summary>
+        public AssetHandle GetAssetHandle(string name, bool isNoLog = false)
+        {
+            AssetHandle handle;
+            return m_AssetHandles.TryGetValue(name, out handle) ? handle : null;
+        }
+
+        /// <summary>A voice is temporary when the manifest lists it among the temporary voices (v/t/).</summary>
+        public bool IsTemporaryVoice(string voiceName)
+        {
+            return m_AssetHandles.ContainsKey("v/t/" + voiceName + ".acb");
+        }
+
         public Dictionary<string, AssetHandle> GetAssetHandelDict()
         {
             return m_AssetHandles;

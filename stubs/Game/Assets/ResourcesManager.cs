@@ -18,9 +18,14 @@ namespace Cute
             Download,
         }
 
+        /// <summary>Folders of the kinds of asset.</summary>
         public enum AssetLoadPathType
         {
             Emblem_S,
+            StoryText,
+            StortyParam,
+            StoryParamDiff,
+            StoryItem,
         }
 
         int m_LoadCount;
@@ -49,6 +54,10 @@ namespace Cute
             switch (type)
             {
                 case AssetLoadPathType.Emblem_S: return "Emblem/S/" + name;
+                case AssetLoadPathType.StoryText: return "Story/Text/" + name;
+                case AssetLoadPathType.StortyParam: return "Story/Param/" + name;
+                case AssetLoadPathType.StoryParamDiff: return "Story/ParamDiff/" + name;
+                case AssetLoadPathType.StoryItem: return "Story/Item/" + name;
                 default: return name;
             }
         }
@@ -115,6 +124,23 @@ namespace Cute
             if (handles.TryGetValue(name, out handle)) return handle;
             if (name.StartsWith("m/") && handles.TryGetValue(name.Substring(2), out handle)) return handle;
             return null;
+        }
+
+        /// <summary>Loads an asset group; assets are local here, so it calls back at once.</summary>
+        public void StartCoroutine_LoadAssetGroupAsync(string asset, Action callback)
+        {
+            callback?.Invoke();
+        }
+
+        /// <summary>Loads one asset; assets are local here, so it is ready the next frame.</summary>
+        public IEnumerator LoadAssetAsync(string asset)
+        {
+            yield return null;
+        }
+
+        /// <summary>Releases an asset loaded before.</summary>
+        public void RemoveAsset(string asset)
+        {
         }
     }
 }
