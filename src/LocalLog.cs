@@ -19,6 +19,32 @@ public static class LocalLog
 		File.AppendAllText(TraceInquiryLogPath, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " " + msg + "\n");
 	}
 
+	/// <summary>
+	/// Sends the trace log kept for inquiries, if any, then calls back whatever the reply; the log
+	/// is deleted once the server has it.
+	/// </summary>
+	public static void SendClientInfoTraceLog(Action onFinish)
+	{
+		if (!File.Exists(TraceInquiryLogPath)) {
+			onFinish.Call();
+			return;
+		}
+		var task = new Wizard.SendTraceLogTask();
+		task.SetParameter(File.ReadAllText(TraceInquiryLogPath));
+		Cute.Toolbox.NetworkManager.StartCoroutine(Cute.Toolbox.NetworkManager.Connect(task,
+			result => { File.Delete(TraceInquiryLogPath); onFinish.Call(); },
+			result => onFinish.Call(), code => onFinish.Call(), true, false, false, false));
+	}
+
+	/// <summary>Deletes every log kept on the device.</summary>
+	public static void ClearAllLog()
+	{
+		if (File.Exists(TraceInquiryLogPath)) {
+			File.Delete(TraceInquiryLogPath);
+		}
+		ClearLastLogKey();
+	}
+
 	public static void ClearLastLogKey()
 	{
 		PlayerPrefs.DeleteKey(LAST_LOG_KEY);

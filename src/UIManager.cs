@@ -63,6 +63,8 @@ public class UIManager : MonoBehaviour
 
 	public bool isBattleRecovery;
 
+	private Wizard.VideoHostingHUD m_VideoHostingHUD;
+
 	/// <summary>True while the centre loading cover is shown.</summary>
 	public bool IsInSceneCenterLoading { get; private set; }
 
@@ -81,6 +83,16 @@ public class UIManager : MonoBehaviour
 	public static UIManager GetInstance()
 	{
 		return s_Instance;
+	}
+
+	public Wizard.VideoHostingHUD GetVideoHostingHUD()
+	{
+		return m_VideoHostingHUD;
+	}
+
+	public void SetVideoHostingHUD(Wizard.VideoHostingHUD hud)
+	{
+		m_VideoHostingHUD = hud;
 	}
 
 	public ViewScene GetCurrentScene()

@@ -11,11 +11,25 @@ namespace Cute
 		private const string KEY_APPLICATION_SERVER_URL = "CustomPreference_ApplicationServerURL";
 		private const string KEY_SHOW_ANN_WHEN_START_GAME = "CustomPreference_ShowAnnWhenStartGame";
 		private const string KEY_NORMAL_RESOURCE = "CustomPreference_NormalResource";
+		private const string KEY_ANNOUNCEMENT_URL = "CustomPreference_AnnouncementUrl";
+		private const string KEY_DABAIKE_URL = "CustomPreference_DaBaiKeUrl";
 
 		/// <summary>True for the full resource set, false for the small one.</summary>
 		public static bool IsNormalResource {
 			get { return PlayerPrefs.GetInt(KEY_NORMAL_RESOURCE, 1) == 1; }
 			set { PlayerPrefs.SetInt(KEY_NORMAL_RESOURCE, value ? 1 : 0); }
+		}
+
+		/// <summary>The announcement page the server set; empty when none.</summary>
+		public static string GetAnnouncementUrl()
+		{
+			return PlayerPrefs.GetString(KEY_ANNOUNCEMENT_URL, "");
+		}
+
+		/// <summary>The game's encyclopedia page the server set; empty when none.</summary>
+		public static string GetDaBaiKeUrl()
+		{
+			return PlayerPrefs.GetString(KEY_DABAIKE_URL, "");
 		}
 
 		public static void SetShowAnnWhenStartGame(bool isShow)

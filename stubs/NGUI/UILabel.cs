@@ -3,4 +3,6 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
+    /// <summary>The text shown; nothing is drawn.</summary>
+    public string text { get; set; } = "";
 }

@@ -33,7 +33,15 @@ namespace Cute
         public static string AssetBundleCacheDirectory => Application.temporaryCachePath + "/bundle";
         public static string ManifestPath => Application.persistentDataPath + "/" + ManifestFileName;
 
+        public static string TemporaryVoiceDirectory => Application.persistentDataPath + "/tmp_voice";
+
         public bool IsBgDownload { get; private set; }
+
+        // Deletes the voice files kept only for the time being (those of a story's temporary download).
+        public void ClearTemporaryVoiceFile()
+        {
+            if (Directory.Exists(TemporaryVoiceDirectory)) Directory.Delete(TemporaryVoiceDirectory, true);
+        }
 
         // Reads the manifest file if there is one (else the manifest stays empty), then calls back.
         public IEnumerator InitializeManifest(Action xCallback, bool xIsTutorial)
