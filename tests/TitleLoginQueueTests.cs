@@ -1,0 +1,117 @@
+using System.IO;
+using System.Linq;
+using Cute;
+using GameServer;
+using UnityEngine;
+using Wizard;
+using Xunit;
+using Zenvalor;
+
+public class TitleLoginQueueTests : TestWorld
+{
+    readonly string _savedRoot = Resources.RootPath;
+
+    public override void Dispose()
+    {
+        Resources.RootPath = _savedRoot;
+        base.Dispose();
+    }
+
+    /// <summary>The game scene's managers, the queue screens' prefabs and texts with their numbers.</summary>
+    GameServerStandIn StartGame()
+    {
+        var server = new GameServerStandIn();
+        CustomPreference.SetApplicationServerURL(server.Url);
+        Resources.RootPath = Path.Combine(Path.GetTempPath(), "title-texts-" + System.Guid.NewGuid());
+        Directory.CreateDirectory(Path.Combine(Resources.RootPath, "Text"));
+        File.WriteAllText(Path.Combine(Resources.RootPath, "Text/SystemText.txt"),
+            "Nt_Queue_004,pos {0}\nNt_Queue_005,wait {0}\nSystem_0007,s\nSystem_0008,min\n");
+        Data.SystemText.Initialize();
+        Resources.RegisterPrefab(LoginQueueManager.WAITING_POPUP_PATH, () => new GameObject("Wait").AddComponent<NtLoginQueueUI>().gameObject);
+        Resources.RegisterPrefab(LoginQueueManager.CANCEL_POPUP_PATH, () => new GameObject("Cancel").AddComponent<NtLoginQueueCancelUI>().gameObject);
+        Resources.RegisterPrefab(LoginQueueManager.ENTER_POPUP_PATH, () => new GameObject("Enter").AddComponent<NtLoginQueueEnterUI>().gameObject);
+        BuildGameScene();
+        return server;
+    }
+
+    /// <summary>What the game scene holds for the title: network, UI manager and the game's managers.</summary>
+    internal static void BuildGameScene()
+    {
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
+            return container;
+        });
+        new GameObject("NetworkManager").AddComponent<NetworkManager>();
+        new GameObject("UIManager").AddComponent<UIManager>();
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+    }
+
+    static void PutQueue(GameServerStandIn server, int ret, int pos, int wait)
+    {
+        server.Put("queue", "{\"data_headers\":{\"result_code\":1},\"data\":{\"ret\":" + ret + ",\"pos\":" + pos
+            + ",\"wait_time\":" + wait + ",\"token\":\"tk\",\"seg_id\":\"sg\"}}");
+    }
+
+    static string Label<T>(string name) where T : Component
+    {
+        return Object.FindObjectOfType<T>().GetComponentsInChildren<UILabel>(true).First(l => l.gameObject.name == name).text;
+    }
+
+    [Fact]
+    public void WaitingScreenFollowsEachWaitEventAndEnterScreenEntersAfterCountdown()
+    {
+        using (var server = StartGame())
+        {
+            PutQueue(server, 1, 12, 150);
+            var proc = new NtLoginQueueProc(UIManager.GetInstance());
+            proc.Start();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueUI>() != null, 100));
+            Engine.RunFrames(2);
+            Assert.Equal("pos 12", Label<NtLoginQueueUI>("m_QueuePos"));
+            Assert.Equal("wait 2min", Label<NtLoginQueueUI>("m_QueueWaitTime"));
+
+            PutQueue(server, 1, 3, 45);
+            Assert.True(Engine.RunUntil(() => Label<NtLoginQueueUI>("m_QueuePos") == "pos 3", 300));
+            Assert.Equal("wait 45s", Label<NtLoginQueueUI>("m_QueueWaitTime"));
+            Assert.Single(Object.FindObjectsOfType<NtLoginQueueUI>());
+
+            PutQueue(server, 0, 0, 0);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueEnterUI>() != null, 300));
+            Assert.False(proc.IsFinished);
+            Engine.RunFrames(30 * 9);
+            Assert.False(proc.IsFinished);
+            Assert.True(Engine.RunUntil(() => proc.IsFinished, 60));
+            Assert.False(proc.IsCanceled);
+            Assert.Equal(new[] { "queue", "queue" }, server.Received.Take(2).Select(r => r.Key));
+        }
+    }
+
+    [Fact]
+    public void CancelScreenFreezesPositionAndQuitCancelsTheStep()
+    {
+        using (var server = StartGame())
+        {
+            PutQueue(server, 1, 12, 150);
+            var proc = new NtLoginQueueProc(UIManager.GetInstance());
+            proc.Start();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueUI>() != null, 100));
+            Engine.RunFrames(2);
+
+            Object.FindObjectOfType<NtLoginQueueUI>().OnClickedCloseBtn();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueCancelUI>() != null, 10));
+            Engine.RunFrames(2);
+            PutQueue(server, 1, 3, 45);
+            Engine.RunFrames(30 * 6);
+            Assert.Equal(3, GameMgr.GetIns().GetLoginQueueMgrIns().m_Pos);
+            Assert.Equal("pos 12", Label<NtLoginQueueUI>("m_QueuePos"));
+
+            Object.FindObjectOfType<NtLoginQueueCancelUI>().GetComponentsInChildren<UIButton>().First(b => b.name == "m_BtnQuit").OnClick();
+            Engine.RunFrames(2);
+            Assert.True(proc.IsCanceled);
+            Assert.Null(Object.FindObjectOfType<NtLoginQueueCancelUI>());
+        }
+    }
+}
