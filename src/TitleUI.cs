@@ -1,13 +1,44 @@
+using System.Collections;
+using System.Collections.Generic;
 using Cute;
+using UnityEngine;
+using Wizard.Title;
+using Zenvalor;
 
-/// <summary>The title screen; it registers in Toolbox while it is shown.</summary>
+/// <summary>The title screen; it registers in Toolbox while it is shown and runs the start-up steps.</summary>
 public class TitleUI : UIBase
 {
-	/// <summary>The title's start-up steps.</summary>
+	/// <summary>The title's start-up steps, run one after another.</summary>
 	public class GameSetup
 	{
 		/// <summary>True while the steps run.</summary>
 		public bool IsRunning;
+
+		/// <summary>True once every step has finished.</summary>
+		public bool IsFinished;
+
+		/// <summary>The step running, or the one that canceled.</summary>
+		public ITitleProc CurrentProc { get; private set; }
+
+		/// <summary>Starts each step once the one before it has finished; a canceled step ends the run.</summary>
+		public IEnumerator Run(IEnumerable<ITitleProc> procs)
+		{
+			IsRunning = true;
+			IsFinished = false;
+			foreach (ITitleProc proc in procs) {
+				CurrentProc = proc;
+				proc.Start();
+				while (!proc.IsFinished && !proc.IsCanceled) {
+					yield return null;
+				}
+				if (proc.IsCanceled) {
+					IsRunning = false;
+					yield break;
+				}
+			}
+			IsRunning = false;
+			IsFinished = true;
+		}
 	}
 
 	public GameSetup m_gameSetup = new GameSetup();
@@ -15,6 +46,52 @@ public class TitleUI : UIBase
 	void Awake()
 	{
 		Toolbox.TitleUI = this;
+	}
+
+	public override void onFirstStart()
+	{
+		StartGameSetup();
+	}
+
+	/// <summary>A tap on the title after a canceled step starts the steps again.</summary>
+	public void OnClickTitle()
+	{
+		if (!m_gameSetup.IsRunning && !m_gameSetup.IsFinished) {
+			StartGameSetup();
+		}
+	}
+
+	private void StartGameSetup()
+	{
+		StartCoroutine(RunGameSetup());
+	}
+
+	private IEnumerator RunGameSetup()
+	{
+		yield return StartCoroutine(m_gameSetup.Run(CreateTitleProcs()));
+		if (m_gameSetup.IsFinished) {
+			UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
+		}
+	}
+
+	/// <summary>
+	/// The steps in the order their own code needs: the agreement and local data first, the queue
+	/// before the load, the load before the resources (tutorial state) and the name (stored name),
+	/// the download buffer freed before the name, the recoveries after the load.
+	/// </summary>
+	private IEnumerable<ITitleProc> CreateTitleProcs()
+	{
+		return new List<ITitleProc> {
+			new ProtocolSignUpProc(),
+			new SaveDataFirstSetting(this),
+			new TemporaryAssetDeleter(),
+			new NtLoginQueueProc(this),
+			new UserInfoRequest(this),
+			new ResourceDownloader(this),
+			new SocialAchievementSignIn(),
+			new TraceLogSender(),
+			new VideoHostingTitleProc(),
+		};
 	}
 
 	public override void OnDestroy()

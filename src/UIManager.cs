@@ -80,6 +80,14 @@ public class UIManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>The game scene opens on the title.</summary>
+	void Start()
+	{
+		if (m_CurrentScene == ViewScene.None) {
+			ChangeViewScene(ViewScene.Title);
+		}
+	}
+
 	public static UIManager GetInstance()
 	{
 		return s_Instance;

@@ -11,6 +11,15 @@ namespace Cute
 		public static string SessionId = "";
 		public static string Udid = "";
 
+		/// <summary>Forgets the account and session, so the next start signs up again.</summary>
+		public static void InitializeFileds()
+		{
+			ViewerId = 0;
+			ShortUdid = 0;
+			SessionId = "";
+			Udid = "";
+		}
+
 		public void GenerateUdid()
 		{
 			Udid = Guid.NewGuid().ToString();

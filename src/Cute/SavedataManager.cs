@@ -27,6 +27,12 @@ namespace Cute
 			PlayerPrefs.Save();
 		}
 
+		public void DeleteAll()
+		{
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.Save();
+		}
+
 		public void DeleteKey(string key)
 		{
 			PlayerPrefs.DeleteKey(key);

@@ -25,5 +25,11 @@ namespace Wizard
 		public UserCrystalCount _userCrystalCount = new UserCrystalCount();
 
 		public int _playerChatSkinID;
+
+		/// <summary>Non-zero while a room battle can be recovered.</summary>
+		public int RoomRecoveryStatus;
+
+		/// <summary>The card master version the server holds.</summary>
+		public string CardMasterUpdateInfo = "";
 	}
 }

@@ -1,10 +1,10 @@
 using Cute;
-using static Cute.Toolbox;
 
 using UnityEngine;
 
 namespace Wizard.Title
 {
+    using static Cute.Toolbox;
     public class UserInfoRequest : ITitleProc
     {
         /// <summary>

@@ -1,0 +1,69 @@
+using System.Linq;
+using Cute;
+using GameServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Wizard;
+using Wizard.Title;
+using Xunit;
+
+public class TitleStepsTests : TestWorld
+{
+    /// <summary>The boot, changing to the game scene, whose UI manager opens the title.</summary>
+    static void BootToTitle(GameServerStandIn server)
+    {
+        CustomPreference.SetApplicationServerURL(server.Url);
+        server.Put("queue", "{\"data_headers\":{\"result_code\":1},\"data\":{\"ret\":0,\"pos\":0,\"wait_time\":0}}");
+        server.Put("rank_battle/add_client_log", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
+        Resources.RegisterPrefab(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Title, () => new GameObject("Title").AddComponent<TitleUI>().gameObject);
+        SceneManager.RegisterScene("_Game", TitleLoginQueueTests.BuildGameScene);
+        BootApp.BootScene = "_Game";
+        BuildBootScene();
+    }
+
+    static string LoadReply(int deleteStatus)
+    {
+        return "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":100},"
+            + "\"user_info\":{\"name\":\"P\"},\"account_delete_status\":" + deleteStatus + ",\"delete_limit_date\":\"5/1\"}}";
+    }
+
+    [Fact]
+    public void TitleRunsEveryStepInOrderThenOpensMyPage()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("load/index", LoadReply(0));
+            BootToTitle(server);
+            Assert.True(Engine.RunUntil(() => Toolbox.TitleUI != null && Toolbox.TitleUI.m_gameSetup.IsRunning, 600));
+            var setup = Toolbox.TitleUI.m_gameSetup;
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage, 600));
+
+            Assert.True(setup.IsFinished);
+            Assert.IsType<VideoHostingTitleProc>(setup.CurrentProc);
+            Assert.Equal("P", PlayerStaticData.UserName);
+            var paths = server.Received.Select(r => r.Key).ToList();
+            Assert.True(paths.IndexOf("queue") < paths.IndexOf("load/index"));
+        }
+    }
+
+    [Fact]
+    public void ReservedDeletionCanceledByPlayerStopsTheSteps()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("load/index", LoadReply((int)LoadTask.AccountDeleteStatus.CAN_RESET_RESERVE));
+            BootToTitle(server);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 600));
+            var setup = Toolbox.TitleUI.m_gameSetup;
+            Assert.IsType<UserInfoRequest>(setup.CurrentProc);
+
+            Object.FindObjectOfType<DialogBase>().OnClickButton(1);
+            Engine.RunFrames(3);
+
+            Assert.True(setup.CurrentProc.IsCanceled);
+            Assert.False(setup.IsRunning);
+            Assert.False(setup.IsFinished);
+            Assert.Equal(UIManager.ViewScene.Title, UIManager.GetInstance().GetCurrentScene());
+        }
+    }
+}
