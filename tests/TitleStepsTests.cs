@@ -9,9 +9,12 @@ using Xunit;
 
 public class TitleStepsTests : TestWorld
 {
+    [System.Runtime.InteropServices.DllImport("windowsProject")] static extern void StandIn_Reset();
+
     /// <summary>The boot, changing to the game scene, whose UI manager opens the title.</summary>
     static void BootToTitle(GameServerStandIn server)
     {
+        StandIn_Reset();
         CustomPreference.SetApplicationServerURL(server.Url);
         server.Put("queue", "{\"data_headers\":{\"result_code\":1},\"data\":{\"ret\":0,\"pos\":0,\"wait_time\":0}}");
         server.Put("rank_battle/add_client_log", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
