@@ -63,6 +63,8 @@ public class UIManager : MonoBehaviour
 
 	public bool isBattleRecovery;
 
+	private Wizard.VideoHostingHUD m_VideoHostingHUD;
+
 	/// <summary>True while the centre loading cover is shown.</summary>
 	public bool IsInSceneCenterLoading { get; private set; }
 
@@ -78,6 +80,14 @@ public class UIManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>The game scene opens on the title.</summary>
+	void Start()
+	{
+		if (m_CurrentScene == ViewScene.None) {
+			ChangeViewScene(ViewScene.Title);
+		}
+	}
+
 	public static UIManager GetInstance()
 	{
 		return s_Instance;
@@ -86,6 +96,16 @@ public class UIManager : MonoBehaviour
 	/// <summary>Gives the object's sprites their atlases; the art is blank here, so there is none to give.</summary>
 	public void AttachAtlas(GameObject obj)
 	{
+	}
+
+	public Wizard.VideoHostingHUD GetVideoHostingHUD()
+	{
+		return m_VideoHostingHUD;
+	}
+
+	public void SetVideoHostingHUD(Wizard.VideoHostingHUD hud)
+	{
+		m_VideoHostingHUD = hud;
 	}
 
 	public ViewScene GetCurrentScene()

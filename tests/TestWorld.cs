@@ -10,8 +10,11 @@ using Xunit;
 /// <summary>Starts each test from an empty engine and game state, and builds the boot scene as the host does.</summary>
 public abstract class TestWorld : IDisposable
 {
+    [System.Runtime.InteropServices.DllImport("windowsProject")] static extern void StandIn_Reset();
+
     protected TestWorld()
     {
+        StandIn_Reset();
         ReleaseSingleInstanceMutex();
         Engine.Reset();
         Toolbox.BootSystem = null;

@@ -11,6 +11,8 @@ namespace Cute
 		private const string KEY_APPLICATION_SERVER_URL = "CustomPreference_ApplicationServerURL";
 		private const string KEY_SHOW_ANN_WHEN_START_GAME = "CustomPreference_ShowAnnWhenStartGame";
 		private const string KEY_NORMAL_RESOURCE = "CustomPreference_NormalResource";
+		private const string KEY_ANNOUNCEMENT_URL = "CustomPreference_AnnouncementUrl";
+		private const string KEY_DABAIKE_URL = "CustomPreference_DaBaiKeUrl";
 
 		/// <summary>True for the full resource set, false for the small one.</summary>
 		public static bool IsNormalResource {
@@ -22,6 +24,18 @@ namespace Cute
 		public static string GetTextLanguage()
 		{
 			return PlayerPrefs.GetString("LANG_SETTING", global::Global.LANG_TYPE.Chs.ToString());
+		}
+
+		/// <summary>The announcement page the server set; empty when none.</summary>
+		public static string GetAnnouncementUrl()
+		{
+			return PlayerPrefs.GetString(KEY_ANNOUNCEMENT_URL, "");
+		}
+
+		/// <summary>The game's encyclopedia page the server set; empty when none.</summary>
+		public static string GetDaBaiKeUrl()
+		{
+			return PlayerPrefs.GetString(KEY_DABAIKE_URL, "");
 		}
 
 		public static void SetShowAnnWhenStartGame(bool isShow)

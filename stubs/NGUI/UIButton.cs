@@ -6,8 +6,8 @@ public class UIButton : MonoBehaviour
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    /// <summary>NGUI's click message: runs the button's delegates.</summary>
-    void OnClick()
+    /// <summary>A press of the button, as NGUI sends it: runs onClick.</summary>
+    public void OnClick()
     {
         EventDelegate.Execute(onClick);
     }
