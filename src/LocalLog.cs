@@ -19,6 +19,16 @@ public static class LocalLog
 		File.AppendAllText(TraceInquiryLogPath, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " " + msg + "\n");
 	}
 
+	public static string TraceLogPath
+	{
+		get { return Path.Combine(Application.persistentDataPath, "trace.log"); }
+	}
+
+	public static void AccumulateTraceLog(string msg)
+	{
+		File.AppendAllText(TraceLogPath, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " " + msg + "\n");
+	}
+
 	public static void ClearLastLogKey()
 	{
 		PlayerPrefs.DeleteKey(LAST_LOG_KEY);

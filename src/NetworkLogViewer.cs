@@ -105,7 +105,7 @@ public class NetworkLogViewer : MonoBehaviour
 	{
 		// Both Create*Text methods dereference RealTimeNetworkAgent. While the agent is null the
 		// text keeps its last contents.
-		if (!IsOpen || Wizard.ToolboxGame.RealTimeNetworkAgent == null)
+		if (!IsOpen || ToolboxGame.RealTimeNetworkAgent == null)
 		{
 			return;
 		}
@@ -124,9 +124,9 @@ public class NetworkLogViewer : MonoBehaviour
 	/// Header部分の情報をつくる.
 	/// </summary>
 	private static string CreateHeaderText() {
-		int maxNumber = Wizard.ToolboxGame.RealTimeNetworkAgent.MaxMessageSequenceNumber;
-		int stockEmitCount = Wizard.ToolboxGame.RealTimeNetworkAgent.StockEmitCount;
-		int stockReceiveCount = Wizard.ToolboxGame.RealTimeNetworkAgent.StockReceiveCount;
+		int maxNumber = ToolboxGame.RealTimeNetworkAgent.MaxMessageSequenceNumber;
+		int stockEmitCount = ToolboxGame.RealTimeNetworkAgent.StockEmitCount;
+		int stockReceiveCount = ToolboxGame.RealTimeNetworkAgent.StockReceiveCount;
 
 		return string.Format(HEADER_TEXT_FORMAT, maxNumber, stockEmitCount, stockReceiveCount);
 	}
@@ -135,7 +135,7 @@ public class NetworkLogViewer : MonoBehaviour
 	/// ログ部分の情報をつくる.
 	/// </summary>
 	private static string CreateLogText() {
-		INetworkLogger<NetworkLog> logs = Wizard.ToolboxGame.RealTimeNetworkAgent.NetworkLogger;
+		INetworkLogger<NetworkLog> logs = ToolboxGame.RealTimeNetworkAgent.NetworkLogger;
 		return string.Join("\n", logs.Select(x => x.ToString())); // ログをStringリストにして\nで改行して繋げて返す
 	}
 

@@ -11,6 +11,21 @@ public static class PlayerPrefsWrapper
 	public const string NT_SCENARIO_EFFECT = "NT_SCENARIO_EFFECT";
 	public const string SHOW_LEADER_ANIMATION = "SHOW_LEADER_ANIMATION";
 
+	public static readonly PrefKey CLASS_SELECTION_CN = new PrefKey("CLASS_SELECTION_CN");
+	public static readonly PrefKey LAST_ENTRY_DATE = new PrefKey("LAST_ENTRY_DATE");
+	public static readonly PrefKey ENABLE_PUSH_NOTIFICATION = new PrefKey("ENABLE_PUSH_NOTIFICATION");
+
+	/// <summary>The name a setting is saved under.</summary>
+	public class PrefKey
+	{
+		public readonly string Key;
+
+		public PrefKey(string key)
+		{
+			Key = key;
+		}
+	}
+
 	public static int GetValue(string key)
 	{
 		return PlayerPrefs.GetInt(key, key == NT_IS_PC_PROTOCOL ? -1 : 0);

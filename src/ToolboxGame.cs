@@ -5,6 +5,9 @@ public static class ToolboxGame
 
 	public static UIManager UIManager { get; set; }
 
+	/// <summary>The real-time battle connection while a battle is online; null otherwise.</summary>
+	public static RealTimeNetworkAgent RealTimeNetworkAgent { get; set; }
+
 	/// <summary>True when the internal test build reads resources from local files.</summary>
 	public static bool isLoadFromLocal;
 }

@@ -57,17 +57,9 @@ namespace JalvoNex
 
         public static void SaveThumbPng(Texture2D tex, string path, int width = 32, int height = 32)
         {
-            // Resize changes tex in place and discards its pixels, so the saved PNG holds
-            // uninitialised contents, not a shrunk image.
-            if (tex.Resize(width, height, TextureFormat.RGB24, false))
-            {
-                tex.Apply();
-                Save2Png(tex, path);
-            }
-            else
-            {
-                LogHelper.Error("SaveThumbPng resize failed");
-            }
+            // ScaleTexture samples tex down into a new texture, so the saved PNG is the shrunk image
+            // and tex keeps its pixels.
+            Save2Png(ScaleTexture(tex, width, height), path);
         }
 
         public static Texture2D CaptureScreenshot(Rect rect)

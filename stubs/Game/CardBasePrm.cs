@@ -17,4 +17,10 @@ public partial class CardBasePrm
         NEMESIS,
         MAX,
     }
+
+    /// <summary>True for a real class, false for NONE or a value outside the classes.</summary>
+    public static bool ClanTypeIsUseable(ClanType clanType)
+    {
+        return clanType >= ClanType.MIN && clanType <= ClanType.NEMESIS;
+    }
 }

@@ -25,6 +25,13 @@ namespace UnityEngine
 
         public float depth { get; set; }
 
+        public RenderTexture targetTexture { get; set; }
+
+        // Nothing is drawn.
+        public void Render()
+        {
+        }
+
         public int cullingMask { get; set; } = -1;
 
         public Vector3 WorldToScreenPoint(Vector3 position)

@@ -17,6 +17,13 @@ namespace UnityEngine
             Resize(width, height);
         }
 
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height)
+        {
+            format = textureFormat;
+        }
+
+        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+
         public override int width
         {
             get { return m_Width; }
@@ -29,11 +36,13 @@ namespace UnityEngine
             set { }
         }
 
-        void Resize(int w, int h)
+        // Changes the size; the pixels become blank, as in Unity.
+        public bool Resize(int w, int h)
         {
             m_Width = Math.Max(0, w);
             m_Height = Math.Max(0, h);
             m_Pixels = new Color32[m_Width * m_Height];
+            return true;
         }
 
         public void SetPixel(int x, int y, Color color)
@@ -66,6 +75,48 @@ namespace UnityEngine
         public Color32[] GetPixels32()
         {
             return (Color32[])m_Pixels.Clone();
+        }
+
+        public Color32[] GetPixels32(int miplevel)
+        {
+            return GetPixels32();
+        }
+
+        public Color[] GetPixels()
+        {
+            return Array.ConvertAll(m_Pixels, c => (Color)c);
+        }
+
+        public void SetPixels(Color[] colors)
+        {
+            SetPixels32(Array.ConvertAll(colors, c => (Color32)c));
+        }
+
+        // Bilinear sample at u, v in 0..1, with pixel centres at (i + 0.5) / size and edges clamped, as in Unity.
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float x = u * m_Width - 0.5f;
+            float y = v * m_Height - 0.5f;
+            int x0 = (int)Math.Floor(x);
+            int y0 = (int)Math.Floor(y);
+            float fx = x - x0;
+            float fy = y - y0;
+            Color bottom = Color.Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), fx);
+            Color top = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), fx);
+            return Color.Lerp(bottom, top, fy);
+        }
+
+        // Copies the rect of the active render texture, or of the screen when none is active, to destX, destY.
+        // Nothing is drawn, so both read as opaque black.
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int y = 0; y < (int)source.height; y++)
+            {
+                for (int x = 0; x < (int)source.width; x++)
+                {
+                    SetPixel(destX + x, destY + y, Color.black);
+                }
+            }
         }
 
         public void Apply()

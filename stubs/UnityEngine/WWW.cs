@@ -27,6 +27,17 @@ namespace UnityEngine
             get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); }
         }
 
+        // The size comes from the downloaded PNG; its pixels are blank (see Texture2D.LoadImage).
+        public Texture2D texture
+        {
+            get
+            {
+                Texture2D tex = new Texture2D(2, 2);
+                tex.LoadImage(bytes);
+                return tex;
+            }
+        }
+
         public override bool keepWaiting
         {
             get { return !isDone; }

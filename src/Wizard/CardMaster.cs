@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+
+namespace Wizard
+{
+	/// <summary>The card master: each card's parameters by card id, one master per card pool.</summary>
+	public class CardMaster
+	{
+		public enum CardMasterId
+		{
+			Default,
+		}
+
+		private static readonly Dictionary<CardMasterId, CardMaster> instances = new Dictionary<CardMasterId, CardMaster>();
+
+		private readonly Dictionary<int, CardParameter> cardParameters = new Dictionary<int, CardParameter>();
+
+		public static CardMaster GetInstance(CardMasterId id)
+		{
+			CardMaster master;
+			if (!instances.TryGetValue(id, out master))
+			{
+				master = new CardMaster();
+				instances[id] = master;
+			}
+			return master;
+		}
+
+		/// <summary>Null for a card the master does not hold.</summary>
+		public CardParameter GetCardParameterFromId(int cardId)
+		{
+			CardParameter param;
+			cardParameters.TryGetValue(cardId, out param);
+			return param;
+		}
+
+		/// <summary>Null when no card has this hash.</summary>
+		public CardParameter GetCardParamFromCardHashId(string cardHashId)
+		{
+			foreach (CardParameter param in cardParameters.Values)
+			{
+				if (param.CardHashId == cardHashId)
+				{
+					return param;
+				}
+			}
+			return null;
+		}
+
+		public bool CardExists(int cardId)
+		{
+			return cardParameters.ContainsKey(cardId);
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using System.Text;
+
+namespace Wizard
+{
+	/// <summary>Small helpers for building UI text.</summary>
+	public static class UIUtil
+	{
+		private static readonly StringBuilder tempStringBuilder = new StringBuilder();
+
+		/// <summary>One shared builder, emptied on each call; use it before the next call.</summary>
+		public static StringBuilder GetTempStringBuilder()
+		{
+			tempStringBuilder.Length = 0;
+			return tempStringBuilder;
+		}
+	}
+}
