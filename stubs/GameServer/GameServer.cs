@@ -15,6 +15,7 @@ namespace GameServer
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly ConcurrentDictionary<string, string> _replies = new ConcurrentDictionary<string, string>();
+        private readonly ConcurrentDictionary<string, byte[]> _files = new ConcurrentDictionary<string, byte[]>();
         private readonly ConcurrentQueue<KeyValuePair<string, string>> _received = new ConcurrentQueue<KeyValuePair<string, string>>();
 
         /// <summary>The base URL, ending in '/', that the client's settings point at.</summary>
@@ -38,6 +39,12 @@ namespace GameServer
             _replies[path.Trim('/')] = json;
         }
 
+        /// <summary>Sets the raw bytes served for a path, such as a patch archive of the resource server.</summary>
+        public void PutFile(string path, byte[] data)
+        {
+            _files[path.Trim('/')] = data;
+        }
+
         /// <summary>The (path, body) pairs received so far, in order.</summary>
         public IList<KeyValuePair<string, string>> Received
         {
@@ -55,7 +62,14 @@ namespace GameServer
                 string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
                 _received.Enqueue(new KeyValuePair<string, string>(path, body));
                 string reply;
-                if (_replies.TryGetValue(path, out reply))
+                byte[] file;
+                if (_files.TryGetValue(path, out file))
+                {
+                    ctx.Response.StatusCode = 200;
+                    ctx.Response.ContentType = "application/octet-stream";
+                    ctx.Response.OutputStream.Write(file, 0, file.Length);
+                }
+                else if (_replies.TryGetValue(path, out reply))
                 {
                     ctx.Response.StatusCode = 200;
                     byte[] bytes = Encoding.UTF8.GetBytes(reply);
