@@ -241,6 +241,7 @@ public class TasksTests : TestWorld
     [Fact]
     public void TranslateSettingsThenBindingAsTheTransferButtonFetchesThem()
     {
+        NtDataTranslateManager.GetInstance().TranslateInfo = null; // another test may have left settings held
         server.Put("client/trunk/DataTranslateConfig", "{\"buttonTitle\":\"Transfer\"}");
         server.Put("data_translate/info", Reply("{\"email_address\":\"a@b.c\"}"));
         int got = 0;
