@@ -1,12 +1,25 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Wizard
 {
-	/// <summary>The card master data; the load API tells which version the server holds.</summary>
-	public static class CardMaster
+	/// <summary>
+	/// The card master: each card's parameters by card id, one master per card pool. The load API
+	/// tells which version the server holds.
+	/// </summary>
+	public class CardMaster
 	{
+		public enum CardMasterId
+		{
+			Default,
+		}
+
 		private const string KEY_VERSION = "CardMaster_Version";
+
+		private static readonly Dictionary<CardMasterId, CardMaster> instances = new Dictionary<CardMasterId, CardMaster>();
+
+		private readonly Dictionary<int, CardParameter> cardParameters = new Dictionary<int, CardParameter>();
 
 		/// <summary>The version the device holds.</summary>
 		public static string Version {
@@ -18,6 +31,43 @@ namespace Wizard
 		{
 			PlayerPrefs.SetString(KEY_VERSION, updateInfo ?? "");
 			onFinish.Call();
+		}
+
+		public static CardMaster GetInstance(CardMasterId id)
+		{
+			CardMaster master;
+			if (!instances.TryGetValue(id, out master))
+			{
+				master = new CardMaster();
+				instances[id] = master;
+			}
+			return master;
+		}
+
+		/// <summary>Null for a card the master does not hold.</summary>
+		public CardParameter GetCardParameterFromId(int cardId)
+		{
+			CardParameter param;
+			cardParameters.TryGetValue(cardId, out param);
+			return param;
+		}
+
+		/// <summary>Null when no card has this hash.</summary>
+		public CardParameter GetCardParamFromCardHashId(string cardHashId)
+		{
+			foreach (CardParameter param in cardParameters.Values)
+			{
+				if (param.CardHashId == cardHashId)
+				{
+					return param;
+				}
+			}
+			return null;
+		}
+
+		public bool CardExists(int cardId)
+		{
+			return cardParameters.ContainsKey(cardId);
 		}
 	}
 }

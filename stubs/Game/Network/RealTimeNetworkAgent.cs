@@ -1,5 +1,5 @@
-// Stand-in for the game's real-time battle network (not the real one): the agent component that
-// sends battle events to the node server; here only what its callers name.
+// Stand-in for the game's real-time battle connection (not the real one): the agent component that
+// sends battle events to the node server; here its message counters and its log of messages.
 using UnityEngine;
 
 public class RealTimeNetworkAgent : MonoBehaviour
@@ -9,4 +9,12 @@ public class RealTimeNetworkAgent : MonoBehaviour
     {
         Default,
     }
+
+    public int MaxMessageSequenceNumber { get; set; }
+
+    public int StockEmitCount { get; set; }
+
+    public int StockReceiveCount { get; set; }
+
+    public NetworkLogger NetworkLogger { get; } = new NetworkLogger();
 }
