@@ -4,17 +4,17 @@ using System.Linq;
 
 namespace Wizard
 {
-	public class AIClashBuff : Script.AIScriptArgumentExpressions
+	public class AIClashBuff : AIScriptArgumentExpressions
 	{
 		private AIPolishConvertedExpression _attackBuffArg;
 		private AIPolishConvertedExpression _lifeBuffArg;
-		private Script.AIScriptTokenArgType _permOrTemp;
+		private AIScriptTokenArgType _permOrTemp;
 
 		private const int ATTACK_BUFF_ARG_INDEX = 3;
 		private const int LIFE_BUFF_ARG_INDEX = 2;
 		private const int PERM_OR_TEMP_INDEX = 1;
 
-		public List<Script.AIScriptTokenBase> Filters { get; private set; }
+		public List<AIScriptTokenBase> Filters { get; private set; }
 
 		public AIClashBuff( string text ) : base( text ) { }
 
@@ -44,7 +44,7 @@ namespace Wizard
 			if( buffTargets == null || buffTargets.Count <= 0 ) return;
 
 			// Any value other than TEMP is treated as permanent.
-			var isTemp = this._permOrTemp == Script.AIScriptTokenArgType.TEMP;
+			var isTemp = this._permOrTemp == AIScriptTokenArgType.TEMP;
 
 			int attackBuff, lifeBuff;
 			this.GetBuffValue( tagOwner, playPtn, field, situation, out attackBuff, out lifeBuff );
@@ -69,7 +69,7 @@ namespace Wizard
 				int attackTempBuff = 0;
 				int lifeTempBuff = 0;
 
-				if( this._permOrTemp == Script.AIScriptTokenArgType.TEMP )
+				if( this._permOrTemp == AIScriptTokenArgType.TEMP )
 				{
 					attackTempBuff = attackBuff;
 					lifeTempBuff = lifeBuff;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Wizard
 {
-	public class AIClashDamage : Script.AIFiltersAndSelectTypeArgument
+	public class AIClashDamage : AIFiltersAndSelectTypeArgument
 	{
 		private readonly int SIDE_ARG_INDEX;
 		public AIPolishConvertedExpression Damage { get; private set; }
@@ -37,11 +37,11 @@ namespace Wizard
 				var damage = (int)this.Damage.EvalArg( tagOwner, playPtn, field, situation );
 
 				// Select types other than ALL_SELECT and RANDOM_SELECT deal no damage.
-				if( this.SelectType == Script.AIScriptTokenArgType.ALL_SELECT )
+				if( this.SelectType == AIScriptTokenArgType.ALL_SELECT )
 				{
 					AISkillSimulationUtility.DamageAll( targetList, tagOwner, field, damage, situation );
 				}
-				else if( this.SelectType == Script.AIScriptTokenArgType.RANDOM_SELECT )
+				else if( this.SelectType == AIScriptTokenArgType.RANDOM_SELECT )
 				{
 					AISkillSimulationUtility.DamageRandom( targetList, tagOwner, field, damage, situation );
 				}
@@ -85,7 +85,7 @@ namespace Wizard
 						if( restCard.TagCollectionContainer.RemoveBarrierTags != null )
 						{
 							restCard.TagCollectionContainer.RemoveBarrierTags.ExecuteCurrentTimingRemoveBarrier( restCard, field, field.BestPlayPtn,
-							    filteredRestCards, field.AllAttackBarrierList, Script.AIScriptTokenArgType.WHEN_DAMAGED );
+							    filteredRestCards, field.AllAttackBarrierList, AIScriptTokenArgType.WHEN_DAMAGED );
 						}
 					}
 					else
@@ -105,9 +105,9 @@ namespace Wizard
 			var tokenArgType = this._exprList[this.SIDE_ARG_INDEX].TokenList[0];
 
 
-			if( tokenArgType is Script.AIScriptArgumentToken )
+			if( tokenArgType is AIScriptArgumentToken )
 			{
-				if( ( (Script.AIScriptArgumentToken)tokenArgType ).ArgumentType == Script.AIScriptTokenArgType.OPPONENT )
+				if( ( (AIScriptArgumentToken)tokenArgType ).ArgumentType == AIScriptTokenArgType.OPPONENT )
 				{
 					// Only opponent-side damage counts toward the expectation. It is evaluated
 					// with no situation.

@@ -28,6 +28,12 @@ namespace Wizard
 			return MultipleFiltering( candidates, filters, owner, playPtn, situation, isBlockDead ).Where( c => c.IsUnit ).ToList();
 		}
 
+		/// <summary>Cards a status change can reach (followers and leaders); amulets only with isIncludeAmulet.</summary>
+		public static List<AIVirtualCard> FilteringForStatusEffectiveAbility( List<AIVirtualCard> candidates, AIVirtualCard owner, List<AIScriptTokenBase> filters, List<int> playPtn, AISituationInfo situation, bool isIncludeAmulet, bool isBlockDead )
+		{
+			return MultipleFiltering( candidates, filters, owner, playPtn, situation, isBlockDead ).Where( c => isIncludeAmulet || !c.IsAmulet ).ToList();
+		}
+
 		private static bool IsMatch( AIVirtualCard card, List<AIScriptTokenBase> filters, List<int> playPtn, AIVirtualCard owner, AISituationInfo situation )
 		{
 			if( filters == null ) return true;

@@ -59,6 +59,13 @@ namespace Wizard
 			return token.ArgumentType;
 		}
 
+		/// <summary>The barrier simulator of a cut-or-clip type and a value, both counted from the end.</summary>
+		public static AIBarrierSimulator CreateBarrierSimulator( List<AIPolishConvertedExpression> exprList, int typeOffset, int valueOffset )
+		{
+			var type = CreateSingleArgType( exprList[exprList.Count - typeOffset], AIBarrierSimulationUtility.LegalBarrierType );
+			return new AIBarrierSimulator( exprList[exprList.Count - valueOffset], type );
+		}
+
 		public static List<AIPlayTag> CloneTagList( List<AIPlayTag> source )
 		{
 			return source == null ? null : source.Select( t => t.Clone() ).ToList();

@@ -19,7 +19,7 @@ namespace Wizard
 			TokenList = ConvertToPolish( Tokenize( Text ) );
 		}
 
-		public float EvalArg( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation )
+		public float EvalArg( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation = null )
 		{
 			var stack = new Stack<float>();
 			for( int i = 0; i < TokenList.Count; i++ )

@@ -25,7 +25,7 @@ namespace Wizard
 			_barriers.AddDamageClippingInfo( value, damageType, max, false );
 		}
 
-		public int SimulateDamageAmount( int damage, AIDamageType damageType )
+		public int SimulateDamageAmount( int damage, AIDamageType damageType = AIDamageType.Skill )
 		{
 			return _barriers.SimulateDamageAmount( Owner.BarrierInfoCollection.SimulateDamageAmount( damage, damageType ), damageType );
 		}

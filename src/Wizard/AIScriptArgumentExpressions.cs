@@ -78,6 +78,12 @@ namespace Wizard
 		{
 		}
 
+		/// <summary>Ids of other cards in play the argument refers to; none by default.</summary>
+		public virtual List<int> GetReferringOtherInplayIds()
+		{
+			return null;
+		}
+
 		public virtual AIScriptArgumentExpressions Clone()
 		{
 			return (AIScriptArgumentExpressions)MemberwiseClone();

@@ -7,5 +7,15 @@ namespace Wizard
 		public int TotalLifeBuff;
 		public int TempAttackBuff;
 		public int TempLifeBuff;
+
+		public AISimulationBuffInfo() { }
+
+		public AISimulationBuffInfo( int tempAttackBuff, int tempLifeBuff, int totalAttackBuff, int totalLifeBuff )
+		{
+			TempAttackBuff = tempAttackBuff;
+			TempLifeBuff = tempLifeBuff;
+			TotalAttackBuff = totalAttackBuff;
+			TotalLifeBuff = totalLifeBuff;
+		}
 	}
 }

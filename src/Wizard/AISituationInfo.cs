@@ -8,6 +8,33 @@ namespace Wizard
 	/// </summary>
 	public class AISituationInfo
 	{
+		/// <summary>Skill actions set off by one card in the action, run later by ExecuteAllSkillProcess.</summary>
+		public class ProcessInfo
+		{
+			public AIVirtualCard TriggerCard { get; private set; }
+			public AISituationTriggerInformation.TriggerType TriggerType { get; private set; }
+			private readonly List<System.Action> _actions = new List<System.Action>();
+
+			public ProcessInfo( AIVirtualCard triggerCard, AISituationTriggerInformation.TriggerType type )
+			{
+				TriggerCard = triggerCard;
+				TriggerType = type;
+			}
+
+			public void AddExecutingAction( System.Action action )
+			{
+				_actions.Add( action );
+			}
+
+			public void Execute()
+			{
+				foreach( var action in _actions ) action();
+			}
+		}
+
+		private readonly List<ProcessInfo> _processQueue = new List<ProcessInfo>();
+		private ProcessInfo _currentProcess;
+
 		public AIVirtualCard Actor { get; protected set; }
 		public AIOperationType ActionType { get; protected set; }
 		public AISelectedTargetInfoSet SelectedTargets { get; protected set; }
@@ -35,6 +62,42 @@ namespace Wizard
 		private static AISelectedTargetInfo ToInfo( AIVirtualCard card )
 		{
 			return new AISelectedTargetInfo( card == null ? null : new List<AIVirtualCard> { card } );
+		}
+
+		public ProcessInfo RegisterNewProcessInfo( AIVirtualCard triggerCard, AISituationTriggerInformation.TriggerType type )
+		{
+			var process = new ProcessInfo( triggerCard, type );
+			_processQueue.Add( process );
+			return process;
+		}
+
+		/// <summary>Runs the registered processes in order, with those they register in turn.</summary>
+		public void ExecuteAllSkillProcess()
+		{
+			while( _processQueue.Count > 0 )
+			{
+				_currentProcess = _processQueue[0];
+				_processQueue.RemoveAt( 0 );
+				_currentProcess.Execute();
+			}
+			_currentProcess = null;
+		}
+
+		public bool IsBanishTrigger()
+		{
+			return _currentProcess != null && _currentProcess.TriggerType == AISituationTriggerInformation.TriggerType.Banish;
+		}
+
+		public AIVirtualCard GetCurrentTriggerCard()
+		{
+			return _currentProcess == null ? null : _currentProcess.TriggerCard;
+		}
+
+		/// <summary>Base ids of the first selection's targets, or null.</summary>
+		public List<int> GetTargetIdList()
+		{
+			var first = GetSituationTarget( AIScriptTokenArgType.SELECTED_TARGET );
+			return first == null || !first.HasTarget ? null : first.Targets.ConvertAll( c => c.BaseId );
 		}
 
 		/// <summary>The selection a SELECTED_TARGET or SECOND_SELECTED_TARGET argument names.</summary>

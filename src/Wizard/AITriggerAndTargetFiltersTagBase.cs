@@ -59,9 +59,23 @@ namespace Wizard
 		/// <summary>Runs on the filtered targets when the trigger card passes the trigger filters.</summary>
 		public void Execute( AIVirtualCard tagOwner, AIVirtualField field, List<int> playPtn, AIVirtualCard trigger, AISituationInfo situation )
 		{
-			if( TriggerFilters.Count > 0 && !AIFilteringUtility.CheckMatchTargetFiltering( trigger, null, TriggerFilters, playPtn, tagOwner, situation ) ) return;
-			var targets = AIFilteringUtility.MultipleFiltering( GetCandidateRange( field ), TargetFilters, tagOwner, playPtn, situation );
-			RunTagMethod( targets, field, tagOwner, playPtn, situation );
+			if( !CheckTriggerLegal( trigger, tagOwner, playPtn, situation ) ) return;
+			RunTagMethod( GetTargets( tagOwner, field, playPtn, situation ), field, tagOwner, playPtn, situation );
+		}
+
+		public bool CheckTriggerLegal( AIVirtualCard trigger, AIVirtualCard tagOwner, List<int> playPtn, AISituationInfo situation )
+		{
+			return TriggerFilters.Count == 0 || AIFilteringUtility.CheckMatchTargetFiltering( trigger, null, TriggerFilters, playPtn, tagOwner, situation );
+		}
+
+		public List<AIVirtualCard> GetTargets( AIVirtualCard tagOwner, AIVirtualField field, List<int> playPtn, AISituationInfo situation )
+		{
+			return GetFilteredTargets( GetCandidateRange( field ), tagOwner, playPtn, situation );
+		}
+
+		protected virtual List<AIVirtualCard> GetFilteredTargets( List<AIVirtualCard> candidates, AIVirtualCard tagOwner, List<int> playPtn, AISituationInfo situation, bool isBlockDead = true )
+		{
+			return AIFilteringUtility.MultipleFiltering( candidates, TargetFilters, tagOwner, playPtn, situation, isBlockDead );
 		}
 	}
 }

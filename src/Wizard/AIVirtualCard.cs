@@ -49,6 +49,7 @@ namespace Wizard
 		public int SelfTurnDamagedCount { get; set; }
 		public int OpponentTurnDamagedCount { get; set; }
 		public int WhiteRitualCount { get; set; }
+		public int AttackByLifeCount { get; set; }
 
 		public List<string> BattleSkillHashList { get; set; }
 		public AIFusionIngredients FusionIngredients { get; set; }
@@ -90,6 +91,35 @@ namespace Wizard
 		public bool IsSameCard( AIVirtualCard card )
 		{
 			return card != null && card.IsAlly == IsAlly && card.CardIndex == CardIndex;
+		}
+
+		public bool IsFollower( List<int> playPtn )
+		{
+			return IsUnit && !IsDead;
+		}
+
+		/// <summary>Skill damage after the card's barriers.</summary>
+		public int SimulateDamageAmount( int damage )
+		{
+			return BarrierInfoCollection.SimulateDamageAmount( damage, AIDamageType.Skill );
+		}
+
+		/// <summary>Damage after shields; the virtual card keeps no shield apart from its barriers, so it passes unchanged.</summary>
+		public int SimulateDamageShield( int damage )
+		{
+			return damage;
+		}
+
+		/// <summary>A hash of the card's identity and state, for telling simulated actions apart.</summary>
+		public ulong GetHash()
+		{
+			unchecked
+			{
+				ulong hash = (ulong)( CardIndex + 1 ) * 31 + (ulong)( IsAlly ? 1 : 2 );
+				hash = hash * 131 + (ulong)Attack;
+				hash = hash * 131 + (ulong)Life;
+				return hash;
+			}
 		}
 
 		public void ChangeIsCantUnderAttack( bool isCant )

@@ -27,6 +27,9 @@ namespace Wizard
 		public int VirtualDrawCount { get; set; }
 		public List<int> BestPlayPtn { get; set; }
 		public AIParamQuery ParamQuery { get; set; }
+		public EnemyAI AI { get; set; }
+		/// <summary>Barriers expected on the attackers of the current attack simulation, or null.</summary>
+		public List<AIRemoveBarrierSimulationInfo> AllAttackBarrierList { get; set; }
 
 		public AIVirtualField()
 		{
@@ -91,6 +94,8 @@ namespace Wizard
 		{
 			var copy = new AIVirtualField();
 			copy.Turn = Turn;
+			copy.AI = AI;
+			copy.ParamQuery = ParamQuery;
 			copy.IsAllyTurn = IsAllyTurn;
 			copy.VirtualDrawCount = VirtualDrawCount;
 			copy.BestPlayPtn = new List<int>( BestPlayPtn );

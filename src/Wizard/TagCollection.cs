@@ -33,6 +33,33 @@ namespace Wizard
 			TagList = AIParamQuery.AddElementToList( tag, TagList );
 		}
 
+		/// <summary>Takes a tag out of the collection and of the collection's own lists.</summary>
+		public void RemoveTag( AIPlayTag tag )
+		{
+			if( TagList != null ) TagList.Remove( tag );
+			RemoveTagFromManagedTagList( tag );
+		}
+
+		protected virtual void RemoveTagFromManagedTagList( AIPlayTag tag )
+		{
+		}
+
+		protected static bool RemoveTagFromList( List<AIPlayTag> list, AIPlayTag tag )
+		{
+			return list != null && list.Remove( tag );
+		}
+
+		/// <summary>Indexes in TagList of the tags whose condition holds, or null.</summary>
+		protected List<int> GetConditionPassedIndexList( AIVirtualCard tagOwner, AIVirtualField field, List<int> playPtn, AISituationInfo situation )
+		{
+			List<int> result = null;
+			for( int i = 0; TagList != null && i < TagList.Count; i++ )
+			{
+				if( TagList[i].CheckCondition( tagOwner, playPtn, field, situation ) ) result = AIParamQuery.AddElementToList( i, result );
+			}
+			return result;
+		}
+
 		public virtual void Clear()
 		{
 			if( TagList != null ) TagList.Clear();

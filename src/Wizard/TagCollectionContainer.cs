@@ -59,6 +59,8 @@ namespace Wizard
 			return _collections.TryGetValue( type, out collection ) ? collection : null;
 		}
 
+		public RemoveBarrierTagCollection RemoveBarrierTags { get { return GetTagCollection( AIPlayTagType.RemoveBarrier ) as RemoveBarrierTagCollection; } }
+
 		public bool HasTag( AIPlayTagType type )
 		{
 			var collection = GetTagCollection( type );

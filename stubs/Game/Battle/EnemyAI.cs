@@ -8,7 +8,34 @@ namespace Wizard
     {
         public static readonly List<int> EmptyPlayPtn = new List<int>();
 
-        public AIVirtualField CurrentVirtualField { get; set; }
+        public const AIOperationType AI_CARD_ACTION_TYPE_ATTACK = AIOperationType.ATTACK;
+
+        /// <summary>True when a is larger than b by more than rounding.</summary>
+        public static bool IsLargerThan(float a, float b)
+        {
+            return a - b > 0.0001f;
+        }
+
+        private AIVirtualField _currentVirtualField;
+
+        /// <summary>The field the AI simulates on; it is given the AI and its query.</summary>
+        public AIVirtualField CurrentVirtualField
+        {
+            get { return _currentVirtualField; }
+            set
+            {
+                _currentVirtualField = value;
+                if (value != null)
+                {
+                    value.AI = this;
+                    value.ParamQuery = ParamQuery;
+                }
+            }
+        }
+
+        public BattleTokenManager tokenManager = new BattleTokenManager();
+
+        public AIParamQuery ParamQuery { get; } = new AIParamQuery();
 
         public AIDelayTurnEndTimePolicyCollection DelayTurnEndTimePolicies { get; } = new AIDelayTurnEndTimePolicyCollection();
 

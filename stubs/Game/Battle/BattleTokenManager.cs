@@ -1,0 +1,23 @@
+// Stands in for the battle's token source (EnemyAI.tokenManager): the token cards the battle
+// makes from the card master, kept by card id for each side.
+using System.Collections.Generic;
+
+namespace Wizard
+{
+    public class BattleTokenManager
+    {
+        private readonly Dictionary<(int, bool), BattleCardBase> _tokens = new Dictionary<(int, bool), BattleCardBase>();
+
+        /// <summary>Registers the card the battle makes for a token id on a side.</summary>
+        public void Register(BattleCardBase card, bool isAlly)
+        {
+            _tokens[(card.CardId, isAlly)] = card;
+        }
+
+        public BattleCardBase GetTokenFromId(int id, bool isAlly)
+        {
+            BattleCardBase card;
+            return _tokens.TryGetValue((id, isAlly), out card) ? card : null;
+        }
+    }
+}
