@@ -26,6 +26,18 @@ namespace Wizard
 			AIScriptTokenArgType.FIRST_SELECT,
 		};
 
+		/// <summary>Tag types whose argument class has another name than "AI" and the type.</summary>
+		private static readonly Dictionary<AIPlayTagType, Type> SharedArgumentClasses = new Dictionary<AIPlayTagType, Type>
+		{
+			{ AIPlayTagType.ClashToken, typeof( AICommonTokenArgument ) },
+			{ AIPlayTagType.LastwordReanimate, typeof( AIReanimate ) },
+			{ AIPlayTagType.OtherBanishBonus, typeof( AIOtherBreakBonus ) },
+			{ AIPlayTagType.OtherLeaveBonus, typeof( AIOtherBreakBonus ) },
+			{ AIPlayTagType.AllyPlayBonus, typeof( AIOtherPlayBonus ) },
+			{ AIPlayTagType.DiscardedBonus, typeof( AIBonusArgumentWithIgnoreInBattle ) },
+			{ AIPlayTagType.AttackByLife, typeof( AIFiltersArgument ) },
+		};
+
 		public static List<string> SplitTagText( string text )
 		{
 			return ( text ?? "" ).Split( TAG_WORD_SEPARATOR ).ToList();
@@ -39,7 +51,8 @@ namespace Wizard
 			{
 				return null;
 			}
-			var argClass = Type.GetType( "Wizard.AI" + tagType );
+			Type argClass;
+			if( !SharedArgumentClasses.TryGetValue( tagType, out argClass ) ) argClass = Type.GetType( "Wizard.AI" + tagType );
 			AIScriptArgumentExpressions argument = argClass != null && typeof( AIScriptArgumentExpressions ).IsAssignableFrom( argClass )
 				? (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "" )
 				: new AIScriptArgumentExpressions( arg );
