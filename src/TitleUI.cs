@@ -88,6 +88,7 @@ public class TitleUI : UIBase
 			new NtLoginQueueProc(this),
 			new UserInfoRequest(this),
 			new ResourceDownloader(this),
+			new UserNameInput(this),
 			new SocialAchievementSignIn(),
 			new TraceLogSender(),
 			new VideoHostingTitleProc(),

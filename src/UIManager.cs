@@ -56,10 +56,15 @@ public class UIManager : MonoBehaviour
 
 	public Footer _Footer;
 
+	/// <summary>The mask shown over a server in grey test.</summary>
+	public GameObject NtGreyMask;
+
 	/// <summary>Where the view scenes' prefabs are: VIEW_SCENE_PATH + the scene's name.</summary>
 	public const string VIEW_SCENE_PATH = "UI/ViewScene/";
 
 	private UIBase m_CurrentUiBase;
+
+	private Coroutine m_Fade;
 
 	public bool isBattleRecovery;
 
@@ -189,7 +194,7 @@ public class UIManager : MonoBehaviour
 		return FindObjectOfType<DialogBase>() != null;
 	}
 
-	public void createInSceneLoading(bool isShowImmediately)
+	public void createInSceneLoading(bool isShowImmediately, bool isShowIcon = true)
 	{
 		IsInSceneLoading = true;
 	}
@@ -202,13 +207,22 @@ public class UIManager : MonoBehaviour
 	/// <summary>Fades the screen out, then runs callback.</summary>
 	public void CreatFadeClose(Action callback = null)
 	{
-		StartCoroutine(Fade(callback));
+		m_Fade = StartCoroutine(Fade(callback));
+	}
+
+	/// <summary>Stops a fade under way, leaving the screen as it is.</summary>
+	public void CreatFadeStop()
+	{
+		if (m_Fade != null) {
+			StopCoroutine(m_Fade);
+			m_Fade = null;
+		}
 	}
 
 	/// <summary>Fades the screen back in.</summary>
 	public void CreatFadeOpen(Action callback = null)
 	{
-		StartCoroutine(Fade(callback));
+		m_Fade = StartCoroutine(Fade(callback));
 	}
 
 	private IEnumerator Fade(Action callback)

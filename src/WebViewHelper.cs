@@ -23,4 +23,10 @@ public class WebViewHelper
 			onClosed();
 		}
 	}
+
+	/// <summary>Closes the web view; the page was handed to the system browser, so nothing stays open.</summary>
+	public void DestroyWebView()
+	{
+		LastUrl = null;
+	}
 }

@@ -9,6 +9,7 @@ namespace Cute
 	{
 		private const string KEY_SCHEME = "CustomPreference_Scheme";
 		private const string KEY_APPLICATION_SERVER_URL = "CustomPreference_ApplicationServerURL";
+		private const string KEY_IS_NEW_ACCOUNT = "CustomPreference_IsNewAccount";
 		private const string KEY_SHOW_ANN_WHEN_START_GAME = "CustomPreference_ShowAnnWhenStartGame";
 		private const string KEY_NORMAL_RESOURCE = "CustomPreference_NormalResource";
 		private const string KEY_ANNOUNCEMENT_URL = "CustomPreference_AnnouncementUrl";
@@ -36,6 +37,12 @@ namespace Cute
 		public static string GetDaBaiKeUrl()
 		{
 			return PlayerPrefs.GetString(KEY_DABAIKE_URL, "");
+		}
+
+		/// <summary>False once the first start has set the player's name.</summary>
+		public static void SetIsNewAccount(bool isNew)
+		{
+			PlayerPrefs.SetInt(KEY_IS_NEW_ACCOUNT, isNew ? 1 : 0);
 		}
 
 		public static void SetShowAnnWhenStartGame(bool isShow)

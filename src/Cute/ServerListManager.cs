@@ -10,6 +10,9 @@ namespace Cute
 			public string ServerName;
 			public string URLAddress;
 			public string ResourceURL;
+
+			/// <summary>1 or more when the server is in grey test; 2 also before the name is set.</summary>
+			public int IsGrey;
 		}
 
 		public List<ServerInfo> ServerList { get; private set; } = new List<ServerInfo>();

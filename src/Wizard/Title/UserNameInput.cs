@@ -2,12 +2,13 @@ using System;
 
 using Cute;
 using static Cute.NetworkTask;
-using static Cute.Toolbox;
 
 using UnityEngine;
 
 namespace Wizard.Title
 {
+    using static Cute.Toolbox;
+
     public class UserNameInput : ITitleProc
     {
         private DialogBase m_dialog;

@@ -88,6 +88,7 @@ namespace Cute
                         continue;
                     }
                     byte[] data = request.downloadHandler.data ?? new byte[0];
+                    NtAssetBundleDownloadHandler.GlobleByteData = data;
                     if (xIfIsDownLoadManifest && handle != null && handle.curManifestDataHash.Length > 0
                         && !Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(data)).Equals(handle.curManifestDataHash, StringComparison.OrdinalIgnoreCase))
                     {
