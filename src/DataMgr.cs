@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Wizard;
 
 /// <summary>The game's data for the coming battle: its kind and the recovery data.</summary>
@@ -8,11 +9,24 @@ public class DataMgr
 		None,
 		Story,
 		RankBattle,
+		FreeBattle,
+		RoomBattle,
+		RoomTwoPick,
+		ColosseumNormal,
+		ColosseumHof,
+		TwoPick,
+		Practice,
+		TwoPickBackdraft,
 	}
 
 	public BattleType m_BattleType;
 
 	private object m_RecoveryData;
+
+	/// <summary>The decks the game recommends, by deck id.</summary>
+	public Dictionary<int, DeckData> m_RecommendDeckDataDict = new Dictionary<int, DeckData>();
+
+	private int m_SelectDeckId;
 
 	private Format m_SelectDeckFormat = Format.Rotation;
 
@@ -32,6 +46,18 @@ public class DataMgr
 	public Format GetSelectDeckFormat()
 	{
 		return m_SelectDeckFormat;
+	}
+
+	/// <summary>Remembers the deck picked for the coming battle.</summary>
+	public void SetSelectDeck(Format format, int deckId)
+	{
+		m_SelectDeckFormat = format;
+		m_SelectDeckId = deckId;
+	}
+
+	public int GetSelectDeckId()
+	{
+		return m_SelectDeckId;
 	}
 
 	public void SetRecoveryData(object recoveryData)

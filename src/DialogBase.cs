@@ -57,8 +57,15 @@ public class DialogBase : MonoBehaviour
 	/// <summary>Run when the dialog closes with no button pressed.</summary>
 	public Action onCloseWithoutSelect;
 
-	/// <summary>The sound of the second button.</summary>
+	/// <summary>The sound of the first and second buttons.</summary>
+	public Se.TYPE ClickSe_Btn1 = Se.TYPE.SYS_BTN_DECIDE;
 	public Se.TYPE ClickSe_Btn2 = Se.TYPE.SYS_BTN_DECIDE;
+
+	/// <summary>The first (left) button.</summary>
+	public UIButton button1;
+
+	/// <summary>Whether the dialog's own title label shows.</summary>
+	public bool IsTitleLabelActive { get; private set; } = true;
 
 	/// <summary>False while the buttons may not be pressed during the open fade.</summary>
 	public bool IsFadeButtonEnabled { get; private set; } = true;
@@ -101,6 +108,23 @@ public class DialogBase : MonoBehaviour
 	public void SetPanelDepth(int depth, bool isUpdateChildren = true)
 	{
 		PanelDepth = depth;
+	}
+
+	public void SetTitleLabelActive(bool isActive)
+	{
+		IsTitleLabelActive = isActive;
+	}
+
+	/// <summary>Puts obj over the title label, at position from it.</summary>
+	public void AttachObjToTitleLabel(GameObject obj, Vector3 position)
+	{
+		obj.transform.SetParent(transform, false);
+		obj.transform.localPosition = position;
+	}
+
+	public void SetActive(bool isActive)
+	{
+		gameObject.SetActive(isActive);
 	}
 
 	public void SetFadeButtonEnabled(bool isEnabled)
@@ -162,6 +186,9 @@ public class DialogBase : MonoBehaviour
 	/// <summary>A press of the button at index, counted from the left.</summary>
 	public void OnClickButton(int index)
 	{
+		if (index == 0 && button1 != null && !button1.isEnabled) {
+			return;
+		}
 		m_Selected = true;
 		if (index == 0 && onPushButton1 != null) {
 			onPushButton1();
@@ -179,6 +206,13 @@ public class DialogBase : MonoBehaviour
 		if (!keepOpen) {
 			Close();
 		}
+	}
+
+	/// <summary>Closes without running onCloseWithoutSelect: a choice was made elsewhere.</summary>
+	public void CloseWithoutSelect()
+	{
+		m_Selected = true;
+		Close();
 	}
 
 	public void Close()

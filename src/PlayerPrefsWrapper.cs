@@ -10,6 +10,12 @@ public static class PlayerPrefsWrapper
 	public const string NT_FIRST_SETTING_BASE = "NT_FIRST_SETTING_BASE";
 	public const string NT_SCENARIO_EFFECT = "NT_SCENARIO_EFFECT";
 	public const string SHOW_LEADER_ANIMATION = "SHOW_LEADER_ANIMATION";
+	public const string LAST_SELECT_DECK_FORMAT = "LAST_SELECT_DECK_FORMAT";
+	public const string LAST_BATTLE_IS_TRIALDECK = "LAST_BATTLE_IS_TRIALDECK";
+	public const string LAST_BATTLE_IS_DEFDECK = "LAST_BATTLE_IS_DEFDECK";
+	public const string SIMPLE_STAGE = "SIMPLE_STAGE";
+	public const string COLOSSEUM_PUBLISHED_SETTING = "COLOSSEUM_PUBLISHED_SETTING";
+	public const string COMPETITION_PUBLISHED_SETTING = "COMPETITION_PUBLISHED_SETTING";
 
 	/// <summary>Stage clear IDs, stored as longs.</summary>
 	public const string STAGE_CLEAR_ID_LIST = "STAGE_CLEAR_ID_LIST";

@@ -41,6 +41,13 @@ public class UIManager : MonoBehaviour
 	/// <summary>How a view scene change is made.</summary>
 	public class ChangeViewSceneParam
 	{
+		public int MyPageMenuIndex;
+		public bool IsCutCardMotion;
+		public bool IsUpdateFooterMenuTexture;
+		public bool IsShow_CardIntroduction;
+
+		/// <summary>Run once the new view scene has opened.</summary>
+		public Action OnChange;
 	}
 
 	private static UIManager s_Instance;
@@ -55,6 +62,11 @@ public class UIManager : MonoBehaviour
 	public WebViewHelper WebViewHelper = new WebViewHelper();
 
 	public Footer _Footer;
+
+	/// <summary>The my page's UI camera.</summary>
+	public GameObject MyPageUICameraObj;
+
+	private UIBase_CardManager m_CardManager;
 
 	/// <summary>Where the view scenes' prefabs are: VIEW_SCENE_PATH + the scene's name.</summary>
 	public const string VIEW_SCENE_PATH = "UI/ViewScene/";
@@ -121,7 +133,7 @@ public class UIManager : MonoBehaviour
 	/// <summary>
 	/// Closes the current view scene and opens scene from its prefab: onFirstStart, then onOpen.
 	/// </summary>
-	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null)
+	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null, object sceneParam = null)
 	{
 		if (m_CurrentUiBase != null) {
 			m_CurrentUiBase.onClose();
@@ -139,10 +151,18 @@ public class UIManager : MonoBehaviour
 			m_CurrentUiBase.onFirstStart();
 			m_CurrentUiBase.onOpen();
 		}
+		if (param != null && param.OnChange != null) {
+			param.OnChange();
+		}
+	}
+
+	public bool IsCurrentScene(ViewScene scene)
+	{
+		return m_CurrentScene == scene;
 	}
 
 	/// <summary>Opens a dialog with a close button unless isNotCloseWindowButton_ is set.</summary>
-	public DialogBase CreateDialogClose(bool isNotCloseWindowButton_ = false)
+	public DialogBase CreateDialogClose(bool isNotCloseWindowButton_ = false, bool isUsePositionForChildDialog = true)
 	{
 		var go = new GameObject("DialogBase");
 		go.transform.SetParent(UIManagerRoot.transform, false);
@@ -217,6 +237,22 @@ public class UIManager : MonoBehaviour
 		if (callback != null) {
 			callback();
 		}
+	}
+
+	/// <summary>Shows or hides every open dialog.</summary>
+	public void ActiveChangeDialogAll(bool isActive)
+	{
+		foreach (DialogBase dialog in UIManagerRoot.GetComponentsInChildren<DialogBase>(true)) {
+			dialog.gameObject.SetActive(isActive);
+		}
+	}
+
+	public UIBase_CardManager getUIBase_CardManager()
+	{
+		if (m_CardManager == null) {
+			m_CardManager = gameObject.AddComponent<UIBase_CardManager>();
+		}
+		return m_CardManager;
 	}
 
 	/// <summary>Puts t and everything under it on layer.</summary>

@@ -10,6 +10,8 @@ namespace Cute
 		public static long ShortUdid;
 		public static string SessionId = "";
 		public static string Udid = "";
+		/// <summary>Set for a build under the licensing authority's rules, which hides some options.</summary>
+		public static bool IsBanshuFlag;
 
 		/// <summary>Forgets the account and session, so the next start signs up again.</summary>
 		public static void InitializeFileds()

@@ -55,7 +55,7 @@ namespace Wizard
 			Dialog.SetTitleLabel(Data.SystemText.Get("Dia_DeckSelect_001_Title"));
 			Dialog.SetPanelDepth(DECK_SELECT_DIALOG_PANEL_DEPTH, false);
 
-			DecisionUI = UnityEngine.Object.Instantiate(ResourcesManager.LoadObject<DeckDecisionUI>(DECK_DECISION_PATH));
+			DecisionUI = UnityEngine.Object.Instantiate(Toolbox.ResourcesManager.LoadObject<DeckDecisionUI>(DECK_DECISION_PATH));
 			DecisionUI.IsShowSimpleStageOption = showSimpleStageOption;
 			Dialog.SetObj(DecisionUI.gameObject);
 		}

@@ -1,17 +1,18 @@
 using Cute;
-using Cute.ResourcesManager;
-using static Cute.Toolbox;
+using static Cute.ResourcesManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Data.Master;
+using static Wizard.Data;
 using zenvalor;
 using Wizard.DeckSelect;
 using Wizard.DeckSelect.FirstDisplayPageIndexGetter;
 
 namespace Wizard
 {
+    using static Cute.Toolbox;
+
     /// <summary>
     /// デッキ選択UI
     /// </summary>

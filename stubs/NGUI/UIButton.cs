@@ -6,9 +6,13 @@ public class UIButton : MonoBehaviour
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
+    /// <summary>A disabled button takes no clicks.</summary>
+    public bool isEnabled = true;
+
     /// <summary>A press of the button, as NGUI sends it: runs onClick.</summary>
     public void OnClick()
     {
+        if (!isEnabled) return;
         EventDelegate.Execute(onClick);
     }
 }

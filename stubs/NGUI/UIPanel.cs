@@ -3,4 +3,6 @@ using UnityEngine;
 
 public class UIPanel : UIRect
 {
+    public float alpha = 1f;
+    public int depth;
 }

@@ -8,6 +8,13 @@ public abstract class UITweener : MonoBehaviour
 
     float mFactor;
     bool mForward = true;
+    EventDelegate.Callback mOnFinished;
+
+    /// <summary>Runs once when the tween next reaches its end.</summary>
+    public void SetOnFinished(EventDelegate.Callback del)
+    {
+        mOnFinished = del;
+    }
 
     public float tweenFactor { get { return mFactor; } }
 
@@ -49,6 +56,12 @@ public abstract class UITweener : MonoBehaviour
         mFactor = Mathf.Clamp01(mFactor + (mForward ? step : -step));
         bool finished = mForward ? mFactor >= 1f : mFactor <= 0f;
         Sample(mFactor, finished);
-        if (finished) enabled = false;
+        if (finished)
+        {
+            enabled = false;
+            EventDelegate.Callback onFinished = mOnFinished;
+            mOnFinished = null;
+            if (onFinished != null) onFinished();
+        }
     }
 }

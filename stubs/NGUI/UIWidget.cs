@@ -3,4 +3,20 @@ using UnityEngine;
 
 public class UIWidget : UIRect
 {
+    public enum Pivot
+    {
+        TopLeft,
+        Top,
+        TopRight,
+        Left,
+        Center,
+        Right,
+        BottomLeft,
+        Bottom,
+        BottomRight,
+    }
+
+    public Pivot pivot = Pivot.Center;
+    public int width = 100;
+    public Color color = Color.white;
 }

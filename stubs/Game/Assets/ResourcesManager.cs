@@ -26,6 +26,11 @@ namespace Cute
             StortyParam,
             StoryParamDiff,
             StoryItem,
+            SleeveTexture,
+            DeckListTexture,
+            NtDeckClassCharaButton,
+            ClassCharaBase,
+            StoryBackground,
         }
 
         int m_LoadCount;
@@ -136,6 +141,24 @@ namespace Cute
         public IEnumerator LoadAssetAsync(string asset)
         {
             yield return null;
+        }
+
+        /// <summary>Loads a group of assets; they are local here, so it ends the next frame.</summary>
+        public IEnumerator LoadAssetGroupAsync(List<string> assetList, Action callback = null, bool isAsync = false)
+        {
+            yield return null;
+            callback?.Invoke();
+        }
+
+        /// <summary>Releases a group of assets loaded before.</summary>
+        public void RemoveAssetGroup(List<string> assetList)
+        {
+        }
+
+        /// <summary>The sleeve whose art exists for sleeveId; all art is blank here, so the id itself.</summary>
+        public long GetExistingSleeveId(long sleeveId)
+        {
+            return sleeveId;
         }
 
         /// <summary>Releases an asset loaded before.</summary>

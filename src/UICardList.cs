@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Wizard;
+
+/// <summary>The list of a deck's cards shown over a dialog; its close button runs the close callback.</summary>
+public class UICardList : MonoBehaviour
+{
+	/// <summary>False while the card assets load.</summary>
+	public bool _loadingEnd;
+
+	private Action _onClose;
+
+	public DeckData Deck { get; private set; }
+	public List<int> CardIdList { get; private set; } = new List<int>();
+	public CardBasePrm.ClanType Clan { get; private set; }
+	public int MaxPage { get; private set; }
+	public bool IsChangeSize { get; private set; }
+	public string BlueButtonText { get; private set; }
+	public Action OnBlueButton { get; private set; }
+
+	public void Init(GameObject parent, CardDetailUI cardDetail, object sortParam, Action onClose, string layerName, bool isChangeSize, int inMaxPage = 40, CardBasePrm.ClanType inClanType = CardBasePrm.ClanType.NONE)
+	{
+		transform.SetParent(parent.transform, false);
+		_onClose = onClose;
+		IsChangeSize = isChangeSize;
+		MaxPage = inMaxPage;
+		Clan = inClanType;
+	}
+
+	public void SetActive(bool isActive)
+	{
+		gameObject.SetActive(isActive);
+	}
+
+	public void SetCamera(Camera camera)
+	{
+	}
+
+	/// <summary>Asset paths of the cards' art to load before the list shows.</summary>
+	public List<string> GetLoadFileList(List<int> cardIdList)
+	{
+		var list = new List<string>();
+		foreach (int id in cardIdList) {
+			list.Add("Card/" + id);
+		}
+		return list;
+	}
+
+	public void RemoveData()
+	{
+		Deck = null;
+		CardIdList.Clear();
+	}
+
+	public void SetDeck(DeckData deck, ConventionDeckList conventionDeckList)
+	{
+		Deck = deck;
+		CardIdList = new List<int>(deck.GetCardIdList());
+	}
+
+	public void SetClan(CardBasePrm.ClanType clan)
+	{
+		Clan = clan;
+	}
+
+	public void SetQRSmallTexture()
+	{
+	}
+
+	/// <summary>Shows the blue button with text; pressing it runs onClick.</summary>
+	public void SetEnableBlueButton(bool isEnable, string text, Action onClick)
+	{
+		BlueButtonText = isEnable ? text : null;
+		OnBlueButton = isEnable ? onClick : null;
+	}
+
+	/// <summary>The press of the close button.</summary>
+	public void OnClickClose()
+	{
+		_onClose.Call();
+	}
+}

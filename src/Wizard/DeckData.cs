@@ -1,0 +1,188 @@
+using System.Collections.Generic;
+using LitJson;
+
+namespace Wizard
+{
+	/// <summary>One of the player's decks: its format, kind, class, leader skin, name and cards.</summary>
+	public class DeckData
+	{
+		/// <summary>A deck is usable in battle only with exactly this many cards.</summary>
+		public const int DECK_CARD_NUM = 40;
+
+		private int _deckId;
+		private int _classId;
+		private int _subClassId;
+		private bool _isComplete;
+		private int _skinId;
+		private long _sleeveId;
+		private string _deckName;
+		private DeckAttributeType _attributeType;
+
+		public Format Format { get; private set; }
+		public DeckAttributeType DeckAttributeType { get { return _attributeType; } }
+
+		/// <summary>Why a deck cannot go into battle.</summary>
+		public enum UnusableReason
+		{
+			Unknown,
+			MaintenanceCard,
+			FormatRestrictCard,
+			TooLittleCards,
+			TooMuchCards,
+			NonPossessionCard,
+			ShortageMainClassCards,
+			ShortageSubClassCards,
+			ShortageBothClassCards,
+		}
+
+		/// <summary>A deck lent by the game (trial deck): it cannot be edited.</summary>
+		public bool IsRentalDeck { get { return _attributeType == DeckAttributeType.TrialDeck; } }
+
+		/// <summary>The format the deck is copied as.</summary>
+		public Format DeckCopyFormat { get { return Format; } }
+		public List<int> CardIdList { get; } = new List<int>();
+
+		public DeckData(Format format, DeckAttributeType attributeType)
+		{
+			Format = format;
+			_attributeType = attributeType;
+			_deckName = "";
+		}
+
+		public DeckData(JsonData json, Format format, DeckAttributeType attributeType)
+			: this(format, attributeType)
+		{
+			_deckId = json["deck_no"].ToInt();
+			_classId = json["class_id"].ToInt();
+			_skinId = json.ContainsKey("leader_skin_id") ? json["leader_skin_id"].ToInt() : 0;
+			_sleeveId = json.ContainsKey("sleeve_id") ? json["sleeve_id"].ToLong() : 0;
+			_deckName = json.ContainsKey("deck_name") ? json["deck_name"].ToString() : "";
+			if (json.ContainsKey("card_id_array")) {
+				for (int i = 0; i < json["card_id_array"].Count; i++) {
+					CardIdList.Add(json["card_id_array"][i].ToInt());
+				}
+			}
+		}
+
+		public int GetDeckID()
+		{
+			return _deckId;
+		}
+
+		public int GetDeckClassID()
+		{
+			return _classId;
+		}
+
+		/// <summary>The leader skin; with isOriginal the class's own leader rather than an override.</summary>
+		public int GetSkinId(bool isOriginal)
+		{
+			return _skinId;
+		}
+
+		/// <summary>Shows the deck with another leader skin (a story chapter's leader).</summary>
+		public void SetSkinId(int skinId)
+		{
+			_skinId = skinId;
+		}
+
+		public long GetDeckSleeveID()
+		{
+			return _sleeveId;
+		}
+
+		public string GetDeckName()
+		{
+			return _deckName;
+		}
+
+		public bool IsNoCard()
+		{
+			return CardIdList.Count == 0;
+		}
+
+		public bool IsUsable(bool canUseNonPossessionCard = false)
+		{
+			return IsUsable(out _, canUseNonPossessionCard);
+		}
+
+		/// <summary>Usable with exactly DECK_CARD_NUM cards.</summary>
+		public bool IsUsable(out UnusableReason reason, bool canUseNonPossessionCard = false)
+		{
+			reason = UnusableReason.Unknown;
+			if (CardIdList.Count < DECK_CARD_NUM) {
+				reason = UnusableReason.TooLittleCards;
+			} else if (CardIdList.Count > DECK_CARD_NUM) {
+				reason = UnusableReason.TooMuchCards;
+			} else {
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>A deck the game recommends (shown on its own page).</summary>
+		public bool IsRecommendDeck()
+		{
+			return _attributeType == DeckAttributeType.RecommendDeck;
+		}
+
+		public List<int> GetCardIdList()
+		{
+			return CardIdList;
+		}
+
+		public void SetCardIdList(List<int> cardIdList, bool isSort)
+		{
+			CardIdList.Clear();
+			CardIdList.AddRange(cardIdList);
+			if (isSort) {
+				CardIdList.Sort();
+			}
+		}
+
+		public void SetDeckID(int deckId)
+		{
+			_deckId = deckId;
+		}
+
+		public void SetDeckClassID(int classId)
+		{
+			_classId = classId;
+		}
+
+		public int GetDeckSubClassID()
+		{
+			return _subClassId;
+		}
+
+		public void SetDeckSubClassID(int subClassId)
+		{
+			_subClassId = subClassId;
+		}
+
+		public void SetDeckName(string deckName)
+		{
+			_deckName = deckName;
+		}
+
+		public void SetDeckSleeveID(long sleeveId)
+		{
+			_sleeveId = sleeveId;
+		}
+
+		public void SetDeckIsComplete(bool isComplete)
+		{
+			_isComplete = isComplete;
+		}
+
+		public bool IsDeckAttributeMatch(DeckAttributeType attributeType)
+		{
+			return _attributeType == attributeType;
+		}
+
+		public DeckData Clone()
+		{
+			return (DeckData)MemberwiseClone();
+		}
+	}
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Wizard
+{
+	/// <summary>One deck tile of a deck list: a deck, a "create new" tile or an empty slot; a click reports the deck.</summary>
+	public class DeckUI : MonoBehaviour
+	{
+		public enum eViewType
+		{
+			Empty,
+			Normal,
+			CreateNew,
+		}
+
+		/// <summary>What one tile shows.</summary>
+		public class DeckViewData
+		{
+			public eViewType ViewType { get; private set; }
+			public DeckData Deck { get; private set; }
+
+			public DeckViewData(eViewType viewType, DeckData deck)
+			{
+				ViewType = viewType;
+				Deck = deck;
+			}
+
+			/// <summary>Decks with cards as they are; the first empty deck becomes a "create new" tile when isVisibleCreateNew, other empty decks empty slots.</summary>
+			public static List<DeckViewData> CreateDeckViewList(List<DeckData> deckList, bool isVisibleCreateNew)
+			{
+				var list = new List<DeckViewData>();
+				bool createNewAdded = false;
+				foreach (DeckData deck in deckList) {
+					eViewType type = eViewType.Normal;
+					if (deck.IsNoCard()) {
+						type = isVisibleCreateNew && !createNewAdded ? eViewType.CreateNew : eViewType.Empty;
+						createNewAdded |= type == eViewType.CreateNew;
+					}
+					list.Add(new DeckViewData(type, deck));
+				}
+				return list;
+			}
+		}
+
+		private Action<DeckUI> _onClick;
+
+		public DeckData Deck { get; private set; }
+		public eViewType ViewType { get; private set; }
+		public bool IsSelectable { get; private set; } = true;
+		public string CenterText { get; private set; }
+
+		public void Initialize(Action<DeckUI> onClick, Action<DeckUI> onLongPress)
+		{
+			_onClick = onClick;
+			UIEventListener.Get(gameObject).onClick += g => OnClick();
+		}
+
+		public void UpdateView(DeckViewData viewData, bool canUseNonPossessionCard, bool isShowName)
+		{
+			Deck = viewData.Deck;
+			ViewType = viewData.ViewType;
+			IsSelectable = true;
+			CenterText = null;
+		}
+
+		public void SetSelectable(bool isSelectable)
+		{
+			IsSelectable = isSelectable;
+		}
+
+		public void SetTextCenterLabe(string text)
+		{
+			CenterText = text;
+		}
+
+		private void OnClick()
+		{
+			if (IsSelectable && _onClick != null) {
+				_onClick(this);
+			}
+		}
+	}
+}

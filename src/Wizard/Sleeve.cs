@@ -1,0 +1,11 @@
+namespace Wizard
+{
+	/// <summary>A card sleeve of the master data.</summary>
+	public class Sleeve
+	{
+		public long sleeve_id;
+
+		/// <summary>Premium sleeves have animated art loaded on top of the texture.</summary>
+		public bool IsPremiumSleeve;
+	}
+}

@@ -1,0 +1,34 @@
+// Stand-in for the NGUI UI plug-in (not the real plug-in): only the members the game calls.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>Lays its active children out in one column, cellHeight apart, in child order.</summary>
+public class UIGrid : MonoBehaviour
+{
+    public float cellHeight = 200f;
+
+    /// <summary>Set to lay the children out again.</summary>
+    public bool repositionNow;
+
+    public void Reposition()
+    {
+        repositionNow = false;
+        int index = 0;
+        foreach (Transform child in GetChildList())
+        {
+            if (!child.gameObject.activeSelf) continue;
+            child.localPosition = new Vector3(0f, -index * cellHeight, 0f);
+            index++;
+        }
+    }
+
+    public List<Transform> GetChildList()
+    {
+        var list = new List<Transform>();
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            list.Add(transform.GetChild(i));
+        }
+        return list;
+    }
+}
