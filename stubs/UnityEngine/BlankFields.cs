@@ -28,11 +28,23 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in fields)
                 {
+                    Type ft = f.FieldType;
+                    if (f.GetValue(c) is Array sized)
+                    {
+                        // An array the script sized itself: its empty slots get blanks too.
+                        for (int i = 0; i < sized.Length; i++)
+                        {
+                            if (sized.GetValue(i) == null)
+                            {
+                                sized.SetValue(Blank(c, f.Name + i, ft.GetElementType()), i);
+                            }
+                        }
+                        continue;
+                    }
                     if (f.GetValue(c) != null)
                     {
                         continue;
                     }
-                    Type ft = f.FieldType;
                     if (ft.IsArray)
                     {
                         f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
@@ -58,6 +70,15 @@ namespace UnityEngine
             {
                 s_Depth--;
             }
+        }
+
+        static object Blank(Component c, string name, Type type)
+        {
+            GameObject child = new GameObject(name, c.m_GameObject.m_IsAsset);
+            child.m_Transform.SetParent(c.m_GameObject.m_Transform, false);
+            if (type == typeof(GameObject)) return child;
+            if (type == typeof(Transform)) return child.m_Transform;
+            return child.AddComponent(type);
         }
 
         static FieldInfo[] FieldsOf(Type type)

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Wizard;
+using Xunit;
+
+/// <summary>Deck selection: the deck select dialog, the decide dialogs and the decision panels.</summary>
+public class DeckTests : TestWorld
+{
+    public DeckTests()
+    {
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
+            return container;
+        });
+        Cute.Toolbox.ResourcesManager = new Cute.ResourcesManager();
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        new GameObject("UIManager").AddComponent<UIManager>();
+        Resources.RegisterPrefab("UI/DeckList/DeckSelectUI/DeckSelectUI", () =>
+        {
+            var go = new GameObject("DeckSelectUI");
+            go.AddComponent<UIPanel>();
+            go.AddComponent<DeckSelectUI>();
+            return go;
+        });
+        Resources.RegisterPrefab("UI/DeckList/DeckSelectUI/DeckSelectUIDialogTitle", () =>
+        {
+            var go = new GameObject("DeckSelectUIDialogTitle");
+            go.AddComponent<DeckSelectUIDialogTitle>();
+            return go;
+        });
+        Resources.RegisterPrefab("UI/DeckList/DeckDecision", () =>
+        {
+            var go = new GameObject("DeckDecision");
+            go.AddComponent<UIWidget>();
+            go.AddComponent<DeckDecisionUI>();
+            return go;
+        });
+        Data.CurrentFormat = Format.Rotation;
+        GameMgr.GetIns().GetDataMgr().m_RecommendDeckDataDict.Clear();
+    }
+
+    internal static DeckData Deck(Format format, int id, int cardCount, DeckAttributeType type = DeckAttributeType.CustomDeck)
+    {
+        var deck = new DeckData(format, type);
+        deck.SetDeckID(id);
+        deck.SetDeckClassID(1 + id % 8);
+        deck.SetDeckName("deck " + id);
+        deck.SetCardIdList(Enumerable.Range(100, cardCount).ToList(), false);
+        return deck;
+    }
+
+    private static DeckUI[] ShownDeckTiles(DialogBase dialog)
+    {
+        // The table in view stands at the origin; the other waits outside.
+        var table = dialog.GetComponentsInChildren<UIGrid>().Single(g => g.transform.localPosition == Vector3.zero);
+        return table.GetComponentsInChildren<DeckUI>().ToArray();
+    }
+
+    [Fact]
+    public void DeckSelectDialogOpensOnThePageOfTheGivenDeckAndReportsTheClickedDeck()
+    {
+        var rotation = Enumerable.Range(1, 10).Select(i => Deck(Format.Rotation, i, 40)).ToList();
+        var unlimited = new List<DeckData> { Deck(Format.Unlimited, 20, 40) };
+        var data = new DeckGroupListData(new List<DeckGroup> {
+            new DeckGroup(Format.Rotation, DeckAttributeType.CustomDeck, rotation),
+            new DeckGroup(Format.Unlimited, DeckAttributeType.CustomDeck, unlimited) });
+        DeckData chosen = null;
+
+        var select = DeckSelectUIDialog.Create("decks", data, Format.Rotation, DeckSelectUIDialog.eFormatChangeUIType.NormalFormatOnly, false,
+            (dialog, deck) => chosen = deck, new DeckSelectUI.InitOptions { PrimaryFirstDisplayDeck = rotation[9] });
+        Assert.True(Engine.RunUntil(() => select.Dialog.gameObject.activeSelf, 10));
+
+        var indicator = select.Dialog.GetComponentsInChildren<UIPageIndicator>().Single(p => p.gameObject.activeInHierarchy);
+        Assert.Equal(2, indicator.PageCount);
+        Assert.Equal(2, indicator.CurrentPage);
+        var tiles = ShownDeckTiles(select.Dialog);
+        Assert.Single(tiles);
+        tiles[0].gameObject.SendMessage("OnClick");
+        Assert.Same(rotation[9], chosen);
+
+        // The Unlimited button lists that format's decks only.
+        select.Dialog.GetComponentInChildren<FormatChangeUI>().OnClickButton(FormatChangeUI.FormatCategory.Unlimited);
+        Engine.RunFrames(3);
+        Assert.Equal(1, select.Dialog.GetComponentsInChildren<UIPageIndicator>().Single(p => p.gameObject.activeInHierarchy).PageCount);
+    }
+}
