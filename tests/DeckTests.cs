@@ -36,11 +36,23 @@ public class DeckTests : TestWorld
         {
             var go = new GameObject("DeckDecision");
             go.AddComponent<UIWidget>();
-            go.AddComponent<DeckDecisionUI>();
+            var ui = go.AddComponent<DeckDecisionUI>();
+            // The prefab's links to the card list and card detail prefabs.
+            var list = new GameObject("UICardList");
+            list.AddComponent<UICardList>();
+            var detail = new GameObject("CardDetail");
+            detail.AddComponent<CardDetailUI>();
+            SetField(ui, "_uiCardListPrefab", list);
+            SetField(ui, "_cardDetailPrefab", detail);
             return go;
         });
         Data.CurrentFormat = Format.Rotation;
         GameMgr.GetIns().GetDataMgr().m_RecommendDeckDataDict.Clear();
+    }
+
+    private static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
     }
 
     internal static DeckData Deck(Format format, int id, int cardCount, DeckAttributeType type = DeckAttributeType.CustomDeck)
@@ -86,5 +98,55 @@ public class DeckTests : TestWorld
         select.Dialog.GetComponentInChildren<FormatChangeUI>().OnClickButton(FormatChangeUI.FormatCategory.Unlimited);
         Engine.RunFrames(3);
         Assert.Equal(1, select.Dialog.GetComponentsInChildren<UIPageIndicator>().Single(p => p.gameObject.activeInHierarchy).PageCount);
+    }
+
+    [Fact]
+    public void CompleteDeckDialogShowsTheDecksCardsThenDecides()
+    {
+        var deckList = UIManager.GetInstance().CreateDialogClose();
+        bool listClosedWithoutSelect = false;
+        deckList.onCloseWithoutSelect = () => listClosedWithoutSelect = true;
+        var deck = Deck(Format.Windfall, 3, 40);
+        int decided = 0;
+
+        var complete = CompleteDeckDecideDialog.CreateForSingleDeck(deckList, deck, true, () => decided++);
+        Engine.Frame();
+        Assert.Equal("deck 3", complete.DecisionUI.DeckName);
+
+        complete.Dialog.OnClickButton(1);
+        UICardList cardList = null;
+        Assert.True(Engine.RunUntil(() => (cardList = Object.FindObjectOfType<UICardList>()) != null && cardList._loadingEnd, 10));
+        Assert.Equal(deck.GetCardIdList(), cardList.CardIdList);
+        Assert.Equal(30, cardList.MaxPage);
+        Assert.False(complete.Dialog.gameObject.activeSelf);
+        cardList.OnClickClose();
+        Engine.Frame();
+        Assert.True(complete.Dialog.gameObject.activeSelf);
+        Assert.Null(Object.FindObjectOfType<UICardList>());
+
+        complete.Dialog.OnClickButton(0);
+        complete.Dialog.OnClickButton(0);
+        Assert.Equal(1, decided);
+        Assert.False(listClosedWithoutSelect);
+    }
+
+    [Fact]
+    public void PublishSettingsOfColosseumAndCompetitionAreKeptApart()
+    {
+        PlayerPrefs.DeleteAll();
+        var colosseum = new GameObject("Colosseum").AddComponent<DeckDecisionColosseum>();
+        var competition = new GameObject("Competition").AddComponent<DeckDecisionCompetition>();
+        colosseum.Init(Deck(Format.Rotation, 1, 40));
+        competition.Init(Deck(Format.Rotation, 2, 40));
+
+        // Both start on; turning the colosseum one off leaves the competition one on.
+        colosseum.GetComponentInChildren<Wizard.Dialog.Setting.ItemToggle>().SetValue(false);
+        Assert.False(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.COLOSSEUM_PUBLISHED_SETTING));
+        Assert.True(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.COMPETITION_PUBLISHED_SETTING));
+
+        // A panel opened again shows the saved choice.
+        var again = new GameObject("Colosseum").AddComponent<DeckDecisionColosseum>();
+        again.Init(Deck(Format.Rotation, 1, 40));
+        Assert.False(again.GetComponentInChildren<Wizard.Dialog.Setting.ItemToggle>().GetValue());
     }
 }
