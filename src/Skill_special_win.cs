@@ -14,4 +14,13 @@ public class Skill_special_win : SkillBase
     {
         return SkillPrm.selfBattlePlayer.BattleMgr.SpecialWin(SkillPrm.selfBattlePlayer.IsPlayer);
     }
+
+    /// <summary>Shakes the battle camera, harder for a bigger number.</summary>
+    public static void ShakeScreen(int value)
+    {
+        if (UnityEngine.Camera.main != null)
+        {
+            iTween.MoveTo(UnityEngine.Camera.main.gameObject, iTween.Hash("position", UnityEngine.Camera.main.transform.position, "time", 0.05f * value));
+        }
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -124,6 +125,13 @@ public class UIManager : MonoBehaviour
 	{
 		m_VideoHostingHUD = hud;
 	}
+
+	public void AttachAtlas(List<GameObject> objs, bool isIncludeChildren)
+	{
+	}
+
+	/// <summary>True on devices with a notch, where side UI moves inwards.</summary>
+	public static bool IsIphoneX { get; set; }
 
 	public ViewScene GetCurrentScene()
 	{

@@ -13,6 +13,8 @@ namespace Wizard
 		public static long UserCreateTime;
 		public static int UserRankHigh;
 		public static int UserBattlePointHigh;
+		/// <summary>Win rate of the ranked deck, 0 to 1.</summary>
+		public static float UserRankCardDeckWinRate;
 		public static UserTime UserTime = new UserTime();
 
 		public static int UserRankHighAllFormat()

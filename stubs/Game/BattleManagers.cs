@@ -10,7 +10,7 @@ public abstract partial class BattleManagerBase
     /// <summary>The contents creator this manager was built with; null for the puzzle manager.</summary>
     public Wizard.BattleMgr.BattleMgrContentsCreatorBase ContentsCreator { get; private set; }
 
-    public BattlePlayerBase BattleEnemy { get; set; }
+    public BattleEnemy BattleEnemy { get; set; }
 
     public GameObject BtlUIContainer { get; set; }
 

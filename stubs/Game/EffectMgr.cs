@@ -1,5 +1,5 @@
 // Stand-in for the game's effects (not the real effects system): it records what was set up.
-public class EffectMgr
+public partial class EffectMgr
 {
     public bool IsTouchEffectReady { get; private set; }
     public string CommonEffectPath { get; private set; }

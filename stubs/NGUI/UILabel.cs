@@ -4,7 +4,17 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
+    public enum Overflow
+    {
+        ShrinkContent,
+        ClampContent,
+        ResizeFreely,
+        ResizeHeight,
+    }
+
     public string text { get; set; } = "";
+    public int fontSize { get; set; } = 16;
+    public Overflow overflowMethod { get; set; }
 
     /// <summary>
     /// The [url=...] link under a world position. Nothing is drawn here, so the text is laid out

@@ -19,4 +19,7 @@ public class UIWidget : UIRect
     public Pivot pivot = Pivot.Center;
     public int width = 100;
     public Color color = Color.white;
+    public int height = 100;
+    public int depth;
+    public float alpha = 1f;
 }

@@ -4,5 +4,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
+
+        public Collider collider { get; set; }
     }
 }

@@ -8,6 +8,17 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
+        public int sortingOrder { get; set; }
+
+        Material[] m_Materials;
+
+        /// <summary>The renderer's materials; the first is material.</summary>
+        public Material[] materials
+        {
+            get { return m_Materials ?? (m_Materials = new[] { material }); }
+            set { m_Materials = value; if (value != null && value.Length > 0) m_Material = value[0]; }
+        }
+
         public Material material
         {
             get

@@ -166,6 +166,11 @@ namespace UnityEngine
             return this.position + position;
         }
 
+        public Vector3 InverseTransformPoint(Vector3 position)
+        {
+            return position - this.position;
+        }
+
         public void DetachChildren()
         {
             foreach (Transform c in m_Children.ToArray())

@@ -10,6 +10,19 @@ public class iTween : MonoBehaviour
     float m_Time;
     float m_Elapsed;
     string m_OnUpdate;
+    string m_Type = "value";
+    Vector3 m_FromV;
+    Vector3 m_ToV;
+    bool m_IsLocal;
+    float m_Delay;
+
+    public enum EaseType
+    {
+        linear,
+        easeInExpo,
+        easeOutExpo,
+        easeInOutQuad,
+    }
 
     /// <summary>A table of the name/value pairs given in turn.</summary>
     public static Hashtable Hash(params object[] args)
@@ -42,10 +55,97 @@ public class iTween : MonoBehaviour
         }
     }
 
+    /// <summary>Moves the object to "position" (or the last point of "path") over "time" seconds.</summary>
+    public static void MoveTo(GameObject target, Hashtable args)
+    {
+        Vector3 to = args.ContainsKey("path") ? ((Vector3[])args["path"])[((Vector3[])args["path"]).Length - 1] : (Vector3)args["position"];
+        StartVector(target, args, "move", to);
+    }
+
+    public static void ScaleTo(GameObject target, Hashtable args)
+    {
+        StartVector(target, args, "scale", (Vector3)args["scale"]);
+    }
+
+    public static void RotateTo(GameObject target, Hashtable args)
+    {
+        StartVector(target, args, "rotate", (Vector3)args["rotation"]);
+    }
+
+    /// <summary>Colours the object's renderer to "color" after "time"; nothing is drawn, so the colour is set at the end.</summary>
+    public static void ColorTo(GameObject target, Hashtable args)
+    {
+        var tween = target.AddComponent<iTween>();
+        tween.m_Type = "color";
+        tween.m_Time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
+        tween.m_Delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
+        tween.m_ToColor = (Color)args["color"];
+    }
+
+    Color m_ToColor;
+
+    static void StartVector(GameObject target, Hashtable args, string type, Vector3 to)
+    {
+        var tween = target.AddComponent<iTween>();
+        tween.m_Type = type;
+        tween.m_IsLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
+        tween.m_Time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
+        tween.m_Delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
+        tween.m_FromV = tween.GetVector();
+        tween.m_ToV = to;
+    }
+
+    Vector3 GetVector()
+    {
+        switch (m_Type)
+        {
+            case "move": return m_IsLocal ? transform.localPosition : transform.position;
+            case "scale": return transform.localScale;
+            default: return m_IsLocal ? transform.localEulerAngles : transform.eulerAngles;
+        }
+    }
+
+    void SetVector(Vector3 v)
+    {
+        switch (m_Type)
+        {
+            case "move": if (m_IsLocal) transform.localPosition = v; else transform.position = v; break;
+            case "scale": transform.localScale = v; break;
+            default: if (m_IsLocal) transform.localEulerAngles = v; else transform.eulerAngles = v; break;
+        }
+    }
+
+    /// <summary>Stops the tweens of one kind ("move", "scale", "rotate", "color", "value") on target.</summary>
+    public static void Stop(GameObject target, string type)
+    {
+        foreach (var tween in target.GetComponents<iTween>())
+        {
+            if (tween.m_Type == type)
+            {
+                tween.enabled = false;
+                Destroy(tween);
+            }
+        }
+    }
+
     void Update()
     {
+        if (m_Delay > 0f)
+        {
+            m_Delay -= Time.deltaTime;
+            return;
+        }
         m_Elapsed += Time.deltaTime;
         float rate = m_Time <= 0 ? 1f : Mathf.Clamp01(m_Elapsed / m_Time);
+        if (m_Type == "move" || m_Type == "scale" || m_Type == "rotate")
+        {
+            SetVector(m_FromV + (m_ToV - m_FromV) * rate);
+        }
+        else if (m_Type == "color" && rate >= 1f)
+        {
+            Renderer renderer = GetComponent<Renderer>();
+            if (renderer != null) renderer.material.color = m_ToColor;
+        }
         if (m_OnUpdate != null)
         {
             gameObject.SendMessage(m_OnUpdate, m_From + (m_To - m_From) * rate, SendMessageOptions.DontRequireReceiver);

@@ -31,6 +31,11 @@ namespace Cute
             NtDeckClassCharaButton,
             ClassCharaBase,
             StoryBackground,
+            Effect2D,
+            ClassCharaTexture,
+            ClassCharaMaterial,
+            ClassCharaSpine,
+            NtActivity,
         }
 
         int m_LoadCount;
@@ -63,6 +68,11 @@ namespace Cute
                 case AssetLoadPathType.StortyParam: return "Story/Param/" + name;
                 case AssetLoadPathType.StoryParamDiff: return "Story/ParamDiff/" + name;
                 case AssetLoadPathType.StoryItem: return "Story/Item/" + name;
+                case AssetLoadPathType.Effect2D: return "Effect/2D/" + name;
+                case AssetLoadPathType.ClassCharaTexture: return "ClassChara/Textures/" + name;
+                case AssetLoadPathType.ClassCharaMaterial: return "ClassChara/Materials/" + name;
+                case AssetLoadPathType.ClassCharaSpine: return "ClassChara/Spine/" + name;
+                case AssetLoadPathType.NtActivity: return "NtActivity/" + name;
                 default: return name;
             }
         }

@@ -7,7 +7,7 @@ using Wizard.Battle;
 using Wizard.Battle.View;
 using Wizard.Battle.View.Vfx;
 
-public class BattleCardBase : IReadOnlyBattleCardInfo
+public partial class BattleCardBase : IReadOnlyBattleCardInfo
 {
 	public delegate VfxBase LoseSkillEvent(SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card);
 
@@ -17,13 +17,13 @@ public class BattleCardBase : IReadOnlyBattleCardInfo
 	public BattleCardBase(CardBasePrm baseParameter, BattlePlayerBase selfBattlePlayer, int index)
 	{
 		BaseParameter = baseParameter;
-		SelfBattlePlayer = selfBattlePlayer;
+		SelfBattlePlayer = (BattlePlayer)selfBattlePlayer;
 		Index = index;
 		Atk = baseParameter.Atk;
 		Life = baseParameter.Life;
 		Cost = baseParameter.Cost;
 		SkillApplyInformation = new SkillApplyInformation(this);
-		BattleCardView = new BattleCardView();
+		BattleCardView = IsField ? new FieldBattleCardView(this) : new BattleCardView(this);
 		Skills = new SkillCollectionBase();
 		foreach (var buildInfo in baseParameter.SkillBuildInfos)
 		{
@@ -48,7 +48,7 @@ public class BattleCardBase : IReadOnlyBattleCardInfo
 	public SkillApplyInformation SkillApplyInformation { get; private set; }
 	public SkillCollectionBase Skills { get; private set; }
 	public IBattleCardView BattleCardView { get; set; }
-	public BattlePlayerBase SelfBattlePlayer { get; private set; }
+	public BattlePlayer SelfBattlePlayer { get; private set; }
 	public BattlePlayerBase OpponentBattlePlayer { get { return SelfBattlePlayer.Opponent; } }
 	public int Index { get; set; }
 	public int Atk { get; set; }

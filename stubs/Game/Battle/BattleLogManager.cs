@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Wizard.Battle.UI;
 
-public class BattleLogManager
+public partial class BattleLogManager
 {
 	private static BattleLogManager _instance = new BattleLogManager();
 

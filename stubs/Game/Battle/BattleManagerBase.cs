@@ -30,7 +30,7 @@ public abstract partial class BattleManagerBase
 
 	public bool IsVirtualBattle { get; set; }
 	public bool IsRecovery { get; set; }
-	public BattlePlayerBase BattlePlayer { get; set; }
+	public BattlePlayer BattlePlayer { get; set; }
 
 	/// <summary>Null until a skill decides the battle; then whether the player won.</summary>
 	public bool? IsPlayerWin { get; private set; }
@@ -40,8 +40,8 @@ public abstract partial class BattleManagerBase
 	/// <summary>Makes the player and the enemy, each with a class card.</summary>
 	public void SetupBattlePlayers()
 	{
-		BattlePlayer = new BattlePlayerBase { BattleMgr = this, IsPlayer = true };
-		BattleEnemy = new BattlePlayerBase { BattleMgr = this, IsPlayer = false };
+		BattlePlayer = new BattlePlayer { BattleMgr = this, IsPlayer = true };
+		BattleEnemy = new BattleEnemy { BattleMgr = this, IsPlayer = false };
 		BattlePlayer.Opponent = BattleEnemy;
 		BattleEnemy.Opponent = BattlePlayer;
 		foreach (var player in new[] { BattlePlayer, BattleEnemy })

@@ -7,7 +7,15 @@ namespace Wizard.Battle.View
 {
 	public interface IBattleCardView
 	{
+		BattleCardBase CardInfo { get; }
+		GameObject GameObject { get; }
 		Transform Transform { get; }
+		GameObject CardWrapObject { get; }
+		CardTemplate CardTemplate { get; }
+		float OriginalRootYPosition { get; }
+		bool IsLoadResorces { get; }
+		GameObject GetCardMeshGameObject();
+		void UpdateParameterView(int atk, int life, int cost, string cardName, bool isInplay, bool playEffect);
 		List<int> GetUseCostList(int cost);
 		void UpdateCost(List<int> costList, bool a, bool b, bool c, bool d);
 		void UpdateOffence(int offence);

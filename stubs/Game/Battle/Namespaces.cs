@@ -5,3 +5,10 @@ namespace Wizard.Battle.View.Effect { }
 namespace Wizard.Battle.View.Ui { }
 namespace Wizard.Battle.Ability { }
 namespace Wizard.Multi.Dataflow { }
+namespace Wizard.Battle.MessagePack { }
+namespace Wizard.Battle.Touch { }
+namespace Wizard.Battle.Endless { }
+namespace Wizard.Dialog.Info { }
+namespace VFX { }
+namespace BT { }
+namespace Holoville.HOTween { }

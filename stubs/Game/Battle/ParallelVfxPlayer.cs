@@ -19,6 +19,11 @@ namespace Wizard.Battle.View.Vfx
 			Vfxs.Add(vfx);
 		}
 
+		public void Register<T>(T vfx) where T : VfxBase
+		{
+			Vfxs.Add(vfx);
+		}
+
 		public override void Play()
 		{
 			foreach (var vfx in Vfxs.ToArray())

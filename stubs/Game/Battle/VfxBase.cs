@@ -4,6 +4,9 @@ namespace Wizard.Battle.View.Vfx
 {
 	public class VfxBase
 	{
+		/// <summary>Set by steps that say when they have finished.</summary>
+		public bool IsEnd { get; protected set; }
+
 		public virtual void Play()
 		{
 		}

@@ -99,7 +99,7 @@ namespace Wizard.Battle.UI
 
                 _label1 = _infomationUI.transform.Find("Label_1").gameObject.GetComponent<UILabel>();
                 _label2 = _infomationUI.transform.Find("Label_2").gameObject.GetComponent<UILabel>();
-                _label1.text = Cute.Data.SystemText.Get("Battle_0438");
+                _label1.text = Data.SystemText.Get("Battle_0438");
                 _label1.gameObject.SetActive(true);
                 _label2.text = 7.ToString();
                 _label2.gameObject.SetActive(true);
@@ -149,7 +149,7 @@ namespace Wizard.Battle.UI
             {
                 if (jdy.PpTotal < 7)
                 {
-                    _label1.text = Cute.Data.SystemText.Get("Battle_0438");
+                    _label1.text = Data.SystemText.Get("Battle_0438");
                     _label1.alpha = 0.5f;
                     _label1.gameObject.SetActive(true);
                     if (isNovice)
@@ -189,8 +189,8 @@ namespace Wizard.Battle.UI
         {
             List<string> classInformationList = new List<string>
             {
-                Cute.Data.SystemText.Get("Nt_Battle_025"),
-                Cute.Data.SystemText.Get("Nt_Battle_039")
+                Data.SystemText.Get("Nt_Battle_025"),
+                Data.SystemText.Get("Nt_Battle_039")
             };
             ShowClassDetailInformation(classInformationList);
         }

@@ -141,8 +141,8 @@ namespace Wizard.Battle.UI
         {
             List<string> classInformationList = new List<string>()
                 {
-                    Cute.Data.SystemText.Get("Nt_Battle_019"),
-                    Cute.Data.SystemText.Get("Nt_Battle_036")
+                    Data.SystemText.Get("Nt_Battle_019"),
+                    Data.SystemText.Get("Nt_Battle_036")
                 };
 
             ShowClassDetailInformation(classInformationList);

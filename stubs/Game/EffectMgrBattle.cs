@@ -1,0 +1,54 @@
+// Stand-in for the game's effects (not the real effects system): battle effects are recorded, not drawn.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class EffectMgr
+{
+    public enum EffectType
+    {
+        CMN_CARD_DAMAGE_1,
+        CMN_CARD_DAMAGE_3,
+        STT_LOOP_REDUCTION_1,
+    }
+
+    GameObject m_EffectContainer;
+
+    /// <summary>Where shown effects are put.</summary>
+    public GameObject EffectContainer
+    {
+        get { return m_EffectContainer != null ? m_EffectContainer : (m_EffectContainer = new GameObject("EffectContainer")); }
+    }
+
+    /// <summary>The one-shot effects started, in order.</summary>
+    public List<EffectType> StartedEffects { get; } = new List<EffectType>();
+
+    readonly List<KeyValuePair<EffectType, GameObject>> m_Buffs = new List<KeyValuePair<EffectType, GameObject>>();
+
+    public void Start(EffectType type, Vector3 position)
+    {
+        StartedEffects.Add(type);
+    }
+
+    /// <summary>Starts a looping effect on the object.</summary>
+    public void StartBuff(EffectType type, GameObject target)
+    {
+        m_Buffs.Add(new KeyValuePair<EffectType, GameObject>(type, target));
+    }
+
+    public void StopBuff(EffectType type, GameObject target)
+    {
+        m_Buffs.Remove(new KeyValuePair<EffectType, GameObject>(type, target));
+    }
+
+    public bool IsBuffPlaying(EffectType type, GameObject target)
+    {
+        return m_Buffs.Contains(new KeyValuePair<EffectType, GameObject>(type, target));
+    }
+
+    /// <summary>Gives the effect's particles the UI shader, then calls back; there are no shaders to load here.</summary>
+    public void SetUIParticleShader(GameObject effect, Action onEnd)
+    {
+        onEnd();
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the NGUI UI plug-in (not the real plug-in): only the members the game calls.
+using UnityEngine;
+
+/// <summary>Keeps a widget at a side of the screen, moved by a pixel offset; nothing is laid out here.</summary>
+public class UIAnchor : MonoBehaviour
+{
+    public Vector2 pixelOffset;
+}
