@@ -13,6 +13,10 @@ public class BattleCardView : IBattleCardView
 	public BattleCardView(BattleCardBase card)
 	{
 		CardInfo = card;
+		if (card.SelfBattlePlayer != null)
+		{
+			_gameObject.transform.SetParent(card.SelfBattlePlayer.Field.transform, false);
+		}
 		_cardTemplate = _gameObject.AddComponent<CardTemplate>();
 		_cardTemplate.CardWrapObjTemp.transform.SetParent(_gameObject.transform, false);
 		_cardTemplate.CardNormalTemp.transform.SetParent(_cardTemplate.CardWrapObjTemp.transform, false);

@@ -13,6 +13,9 @@ public class BattlePlayer : BattlePlayerBase
 
 	public BattlePlayerView PlayerBattleView { get; private set; }
 
+	/// <summary>Where the side's card views are put.</summary>
+	public GameObject Field { get; } = new GameObject("Field");
+
 	public IBattlePlayerView BattleView { get { return PlayerBattleView; } }
 
 	/// <summary>The player's card in the deck, hand or play whose view is that object; null when none.</summary>

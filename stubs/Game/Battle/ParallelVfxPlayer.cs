@@ -24,12 +24,14 @@ namespace Wizard.Battle.View.Vfx
 			Vfxs.Add(vfx);
 		}
 
+		/// <summary>Plays every step, also those a step registers while playing, then ends.</summary>
 		public override void Play()
 		{
-			foreach (var vfx in Vfxs.ToArray())
+			for (int i = 0; i < Vfxs.Count; i++)
 			{
-				vfx.Play();
+				Vfxs[i].Play();
 			}
+			IsEnd = true;
 		}
 	}
 }
