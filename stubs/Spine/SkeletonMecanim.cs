@@ -5,6 +5,6 @@ namespace Spine.Unity
 {
     public class SkeletonMecanim : MonoBehaviour
     {
-        public Skeleton skeleton { get; } = new Skeleton();
+        public Skeleton skeleton { get; set; } = new Skeleton();
     }
 }
