@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Wizard;
 
@@ -16,5 +17,29 @@ public class CardDetailUI : MonoBehaviour
 	{
 		Layer = layer;
 		CardMasterId = cardMasterId;
+	}
+
+	/// <summary>The card object whose detail is shown, or null.</summary>
+	public GameObject CardBaseGameObject { get; private set; }
+
+	/// <summary>Run with the drag while the detail is shown.</summary>
+	public Action<Vector2> OnDragCard;
+
+	public bool GetIsDetailOn()
+	{
+		return CardBaseGameObject != null;
+	}
+
+	/// <summary>Closes the detail.</summary>
+	public void CloseDefault(bool isPlaySe)
+	{
+		CardBaseGameObject = null;
+		gameObject.SetActive(false);
+	}
+
+	public void OnPushCardDetailOn(GameObject cardObj)
+	{
+		CardBaseGameObject = cardObj;
+		gameObject.SetActive(true);
 	}
 }

@@ -36,6 +36,14 @@ public class DataMgr
 		m_RecoveryData = null;
 	}
 
+	/// <summary>Cards the player got for the first time and has not looked at yet.</summary>
+	public HashSet<int> NewCardIds = new HashSet<int>();
+
+	public bool IsNewCard(int cardId)
+	{
+		return NewCardIds.Contains(cardId);
+	}
+
 	/// <summary>The class character that wears the skin, or null.</summary>
 	public ClassCharacterMasterData GetCharaPrmBySkinId(int skinId)
 	{

@@ -50,6 +50,15 @@ public class DialogBase : MonoBehaviour
 
 	public Action OnClose;
 
+	/// <summary>Run when the dialog starts to close, before OnClose.</summary>
+	public Action OnCloseStart;
+
+	/// <summary>The sound played when the dialog opens.</summary>
+	public Se.TYPE OpenSe = Se.TYPE.SYS_BTN_DECIDE;
+
+	public int BackViewLayer { get; private set; }
+	public int PanelSortingOrder { get; private set; }
+
 	/// <summary>Run when the first (left) or second button is pressed.</summary>
 	public Action onPushButton1;
 	public Action onPushButton2;
@@ -125,6 +134,21 @@ public class DialogBase : MonoBehaviour
 	public void SetActive(bool isActive)
 	{
 		gameObject.SetActive(isActive);
+	}
+
+	public void SetBackViewLayer(int layer)
+	{
+		BackViewLayer = layer;
+	}
+
+	public void SetPanelSortingOrder(int order)
+	{
+		PanelSortingOrder = order;
+	}
+
+	public int GetPanelDepth()
+	{
+		return PanelDepth;
 	}
 
 	public void SetFadeButtonEnabled(bool isEnabled)
@@ -221,6 +245,9 @@ public class DialogBase : MonoBehaviour
 			return;
 		}
 		m_Closed = true;
+		if (OnCloseStart != null) {
+			OnCloseStart();
+		}
 		Destroy(gameObject);
 		if (!m_Selected && onCloseWithoutSelect != null) {
 			onCloseWithoutSelect();

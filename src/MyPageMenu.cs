@@ -12,6 +12,18 @@ public class MyPageMenu : MonoBehaviour
 		Instance = this;
 	}
 
+	/// <summary>The mark on the shop's month card tab.</summary>
+	public GameObject MonthCardTabMark;
+
+	/// <summary>Marks the month card tab while today's month card reward can be claimed.</summary>
+	public void UpdateMonthCardTab()
+	{
+		MonthCardInfoTask.MonthCardInfo info = MonthCardInfoTask.monthCardInfo;
+		if (MonthCardTabMark != null) {
+			MonthCardTabMark.SetActive(info != null && info.left_days >= 0 && !info.recieved);
+		}
+	}
+
 	/// <summary>Gets the home screen's data again, e.g. after a purchase.</summary>
 	public void RefreshMyPageInfo()
 	{

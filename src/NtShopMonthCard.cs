@@ -1,6 +1,5 @@
 using Cute;
 using static Cute.Toolbox;
-using Cute.UI;
 using UnityEngine;
 using System.Collections.Generic;
 using Wizard;
@@ -63,9 +62,9 @@ public class NtShopMonthCard : MonoBehaviour
 		UIManager.GetInstance().AttachAtlas(this.gameObject, isBattle == false);
 
 		// The same path list is kept so OnDestroy can release exactly the group loaded here.
-		texList.Add (ResourcesManager.GetAssetTypePath (textureName, ResourcesManager.AssetLoadPathType.NtActivity, false));
+		texList.Add (Toolbox.ResourcesManager.GetAssetTypePath (textureName, Cute.ResourcesManager.AssetLoadPathType.NtActivity, false));
 		Toolbox.ResourcesManager.StartCoroutine_LoadAssetGroupAsync(texList, () => {
-			texMonthCardTip.mainTexture = Toolbox.ResourcesManager.LoadObject(ResourcesManager.GetAssetTypePath(textureName, ResourcesManager.AssetLoadPathType.NtActivity), true) as Texture;
+			texMonthCardTip.mainTexture = Toolbox.ResourcesManager.LoadObject(Toolbox.ResourcesManager.GetAssetTypePath(textureName, Cute.ResourcesManager.AssetLoadPathType.NtActivity), true) as Texture;
 		});
 	}
 	
@@ -99,8 +98,8 @@ public class NtShopMonthCard : MonoBehaviour
 	/// UI refresh, because updateUI reads all three.
 	/// </summary>
 	private void requestData(){
-		StartCoroutine (NetworkManager.Connect (new MonthCardInfoTask (), delegate(NetworkTask.ResultCode resultCode) {
-			StartCoroutine(NetworkManager.Connect (new PurchaseRewardTask(),delegate(NetworkTask.ResultCode resultCode1) {
+		StartCoroutine (Toolbox.NetworkManager.Connect (new MonthCardInfoTask (), delegate(NetworkTask.ResultCode resultCode) {
+			StartCoroutine(Toolbox.NetworkManager.Connect (new PurchaseRewardTask(),delegate(NetworkTask.ResultCode resultCode1) {
 				UnisdkMgr.GetInstance ().QueryProduct (delegate {
 					MyPageMenu.Instance.UpdateMonthCardTab();
 					updateUI ();
@@ -267,7 +266,7 @@ public class NtShopMonthCard : MonoBehaviour
 				xisu = Wizard.PurchaseRewardTask.DetailData.goodsInfoDic [product.id].crystal_num;
 			}
 			dummy.SetParameter (xisu);
-			StartCoroutine (NetworkManager.Connect (dummy, delegate(NetworkTask.ResultCode obj) {
+			StartCoroutine (Toolbox.NetworkManager.Connect (dummy, delegate(NetworkTask.ResultCode obj) {
 				DialogBase dlg = UIManager.GetInstance().CreateDialogClose(false);
 				dlg.SetTitleLabel(SystemText.Get("Dia_BuyCrystal_004_Button"));
 				NtProduct productInfo = NtOrderInfo.getProduct (product.id);
@@ -285,7 +284,7 @@ public class NtShopMonthCard : MonoBehaviour
 			MonthCardRecieveTask getMonthCard = new MonthCardRecieveTask ();
 			// Default error popups are suppressed so OnErrorRecieve can show its own message.
 			getMonthCard.SkipAllCuteResultCodeCheckErrorPopup ();
-			StartCoroutine (NetworkManager.Connect (getMonthCard,
+			StartCoroutine (Toolbox.NetworkManager.Connect (getMonthCard,
 				delegate(NetworkTask.ResultCode resultCode) {
 					// Refreshes after a successful claim so the button state and days left update.
 					requestData ();

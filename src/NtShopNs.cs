@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Cute;
 using static Cute.Toolbox;
-using Cute.UI;
 using Wizard;
 using System;
 using NtShopNetwork;
@@ -55,9 +54,9 @@ public class NtShopNs : MonoBehaviour {
 			texName = texNameList [1];
 			txtDes = txtDesList [1];
 		}
-		texList.Add (ResourcesManager.GetAssetTypePath (texName, ResourcesManager.AssetLoadPathType.NtActivity, false));
+		texList.Add (Toolbox.ResourcesManager.GetAssetTypePath (texName, Cute.ResourcesManager.AssetLoadPathType.NtActivity, false));
 		Toolbox.ResourcesManager.StartCoroutine_LoadAssetGroupAsync(texList, () => {
-			bg.mainTexture = Toolbox.ResourcesManager.LoadObject(ResourcesManager.GetAssetTypePath(texName, ResourcesManager.AssetLoadPathType.NtActivity), true) as Texture;
+			bg.mainTexture = Toolbox.ResourcesManager.LoadObject(Toolbox.ResourcesManager.GetAssetTypePath(texName, Cute.ResourcesManager.AssetLoadPathType.NtActivity), true) as Texture;
 		});
 
 		txtDescription.text = SystemText.Get (txtDes);

@@ -95,7 +95,7 @@ public class TitleUI : UIBase
 		};
 	}
 
-	public override void OnDestroy()
+	protected override void OnDestroy()
 	{
 		if (Toolbox.TitleUI == this) {
 			Toolbox.TitleUI = null;

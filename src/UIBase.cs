@@ -21,7 +21,7 @@ public class UIBase : MonoBehaviour
 	{
 	}
 
-	public virtual void OnDestroy()
+	protected virtual void OnDestroy()
 	{
 	}
 }

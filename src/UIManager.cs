@@ -200,6 +200,39 @@ public class UIManager : MonoBehaviour
 		return dialog;
 	}
 
+	/// <summary>The card objects of the last card load.</summary>
+	public List<UIBase_CardManager.CardObjData> getCardList2DObjs()
+	{
+		return getUIBase_CardManager().CardList2DObjs;
+	}
+
+	/// <summary>Builds the card objects of cardIds under parent for a selection list.</summary>
+	public void CardLoadSelect(GameObject parent, List<int> cardIds, int layer, bool isNotShowNew)
+	{
+		getUIBase_CardManager().CreateCards(parent, cardIds, layer);
+	}
+
+	/// <summary>Builds the card objects of the cards drawn from a pack under parent.</summary>
+	public void CardLoadGachaPack(GameObject parent, List<int> cardIds, int layer, bool isNotShowNew, int sleeveId)
+	{
+		getUIBase_CardManager().CreateCards(parent, cardIds, layer);
+	}
+
+	/// <summary>Opens the month card dialog of the shop.</summary>
+	public DialogBase CreateShopMonthCard()
+	{
+		DialogBase dialog = CreateDialogClose(false);
+		dialog.SetSize(DialogBase.Size.M);
+		GameObject monthCard = NGUITools.AddChild(dialog.gameObject, Resources.Load<GameObject>("UI/layoutParts/Dialog/NtShopMonthCard"));
+		dialog.SetObj(monthCard);
+		return dialog;
+	}
+
+	/// <summary>Gives the object's widgets the UI atlas; atlases are blank here.</summary>
+	public void AttachAtlas(GameObject obj, bool isMyPage)
+	{
+	}
+
 	public void createInSceneCenterLoading(bool isShowImmediately, bool isHideBack = false, bool isShowMessage = false, string message = null)
 	{
 		IsInSceneCenterLoading = true;

@@ -45,6 +45,14 @@ namespace Cute
 			return m_skipCuteCheckResultCodes.Contains(code);
 		}
 
+		/// <summary>True when the caller shows its own message for error result codes.</summary>
+		public bool IsSkipAllCuteResultCodeCheckErrorPopup { get; private set; }
+
+		public void SkipAllCuteResultCodeCheckErrorPopup()
+		{
+			IsSkipAllCuteResultCodeCheckErrorPopup = true;
+		}
+
 		public virtual string GetRequestBody()
 		{
 			return Params == null ? "{}" : JsonMapper.ToJson(Params);

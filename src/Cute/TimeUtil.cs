@@ -5,10 +5,22 @@ namespace Cute
 	public static class TimeUtil
 	{
 		/// <summary>Seconds since 1970-01-01 UTC; in milliseconds when isSecond is false.</summary>
-		public static long GetTimeStamp(bool isSecond)
+		public static long GetTimeStamp(bool isSecond = true)
 		{
 			long ms = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			return isSecond ? ms / 1000 : ms;
+		}
+
+		/// <summary>A local time "yyyy-MM-dd HH:mm:ss" as seconds since 1970-01-01 UTC.</summary>
+		public static long ToUnixTime(string time)
+		{
+			return new DateTimeOffset(DateTime.Parse(time, System.Globalization.CultureInfo.InvariantCulture)).ToUnixTimeSeconds();
+		}
+
+		/// <summary>Seconds since 1970-01-01 UTC as a local time.</summary>
+		public static DateTime FromUnixTime(long seconds)
+		{
+			return DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime;
 		}
 
 		/// <summary>A server time "yyyy-MM-dd HH:mm:ss" in China Standard Time (UTC+8), as UTC.</summary>

@@ -44,6 +44,12 @@ namespace Wizard
 			return master;
 		}
 
+		/// <summary>Puts a card's parameters in, as the card master data gives them.</summary>
+		public void AddCardParameter(CardParameter param)
+		{
+			cardParameters[param.CardId] = param;
+		}
+
 		/// <summary>Null for a card the master does not hold.</summary>
 		public CardParameter GetCardParameterFromId(int cardId)
 		{

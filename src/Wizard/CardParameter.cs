@@ -9,5 +9,7 @@ namespace Wizard
 
 		/// <summary>The short id that stands for the card in deck share codes.</summary>
 		public string CardHashId;
+
+		public int Rarity;
 	}
 }

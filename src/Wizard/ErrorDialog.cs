@@ -12,6 +12,15 @@ namespace Wizard
 				dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
 				return dialog;
 			}
+
+			/// <summary>An error dialog for a server result code, with the code's text, "Error_" + code in the texts.</summary>
+			public static DialogBase Create(int errorCode)
+			{
+				DialogBase dialog = Create(errorCode.ToString());
+				dialog.SetTitleLabel(Data.SystemText.Get("Error_0001"));
+				dialog.SetText(Data.SystemText.Get("Error_" + errorCode), false);
+				return dialog;
+			}
 		}
 	}
 }

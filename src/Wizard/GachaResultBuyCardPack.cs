@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Cute;
 using Shop;
-using CardMaster;
+using static Wizard.CardMaster;
 using System.Runtime.CompilerServices;
 
 namespace Wizard
@@ -572,7 +572,7 @@ namespace Wizard
 
             for (int index = 0; index < cardObjList.Count; ++index)
             {
-                CardParameter cardParam = CardMaster.CardMaster.GetInstance(CardMaster.CardMasterId.Default)
+                CardParameter cardParam = CardMaster.GetInstance(CardMaster.CardMasterId.Default)
                                                                     .GetCardParameterFromId(cardObjList[index].ids);
                 GameObject obj = cardObjList[index].CardObj;
 

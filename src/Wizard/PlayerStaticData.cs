@@ -7,6 +7,10 @@ namespace Wizard
 	/// <summary>The signed-in player's figures as the server last sent them.</summary>
 	public static class PlayerStaticData
 	{
+		/// <summary>Sizes an emblem or a degree picture is drawn in.</summary>
+		public enum EmblemTexSize { S, M, L }
+		public enum DegreeTexSize { S, M, L }
+
 		public static int UserViewerID;
 		public static string UserName = "";
 		public static int UserCrystalCount;
@@ -16,6 +20,15 @@ namespace Wizard
 		/// <summary>Win rate of the ranked deck, 0 to 1.</summary>
 		public static float UserRankCardDeckWinRate;
 		public static UserTime UserTime = new UserTime();
+
+		/// <summary>The player's rank in each format.</summary>
+		public static Dictionary<Format, int> UserRankByFormat = new Dictionary<Format, int>();
+
+		public static int UserRank(Format format)
+		{
+			int rank;
+			return UserRankByFormat.TryGetValue(format, out rank) ? rank : 0;
+		}
 
 		public static int UserRankHighAllFormat()
 		{

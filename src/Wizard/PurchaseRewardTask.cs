@@ -56,6 +56,10 @@ namespace Wizard
 				detail.goodsInfoDic[productId] = info;
 			}
 
+			if (data.Keys.Contains("purchase_activity_info")) {
+				detail.purchaseActivityInfo = PurchaseDetail.activity_info.FromJson(data["purchase_activity_info"]);
+			}
+
 			DetailData = detail;
 			return result;
 		}
@@ -67,6 +71,41 @@ namespace Wizard
 			public bool is_first_purchase;
 			public List<Reward> firstRewardGiftList = new List<Reward>();
 			public Dictionary<string, goods_info> goodsInfoDic = new Dictionary<string, goods_info>();
+			/// <summary>The purchase-total activity; null when none runs.</summary>
+			public activity_info purchaseActivityInfo;
+
+			/// <summary>A reward step of an activity: 0 not reached, 1 claimable, 2 claimed.</summary>
+			public class rewardInfo
+			{
+				public int receive_status;
+				public string reward_img;
+				public List<Reward> rewardList = new List<Reward>();
+			}
+
+			/// <summary>An activity and its reward steps by the amount that reaches each.</summary>
+			public class activity_info
+			{
+				public int activity_id;
+				public SortedDictionary<int, rewardInfo> rewardInfoDic = new SortedDictionary<int, rewardInfo>();
+
+				public static activity_info FromJson(JsonData json)
+				{
+					activity_info info = new activity_info();
+					info.activity_id = json["activity_id"].ToInt();
+					JsonData steps = json["reward_info"];
+					foreach (string money in steps.Keys) {
+						JsonData step = steps[money];
+						rewardInfo reward = new rewardInfo();
+						reward.receive_status = step["receive_status"].ToInt();
+						reward.reward_img = step["reward_img"].ToString();
+						for (int i = 0; i < step["reward_list"].Count; ++i) {
+							reward.rewardList.Add(new Reward(step["reward_list"][i]));
+						}
+						info.rewardInfoDic[int.Parse(money)] = reward;
+					}
+					return info;
+				}
+			}
 
 			public class goods_info
 			{

@@ -4,6 +4,7 @@ namespace Wizard
 	public class ShopCommonRewardInfo
 	{
 		public int Type;
+		public int Num;
 		public long UserGoodsId;
 	}
 }

@@ -24,6 +24,17 @@ namespace Wizard
 			get { return Data.SystemText.Get("UserGoods_" + GoodsType + "_" + Id); }
 		}
 
+		/// <summary>The goods' thumbnail picture name.</summary>
+		public string ThumbnailNt {
+			get { return GetUserGoodsImageName(GoodsType, Id); }
+		}
+
+		/// <summary>Picture name of goods: "{type}_{id}", e.g. "Item_10001".</summary>
+		public static string GetUserGoodsImageName(Type type, long id)
+		{
+			return type + "_" + id;
+		}
+
 		public UserGoods(Type type, long id)
 		{
 			GoodsType = type;

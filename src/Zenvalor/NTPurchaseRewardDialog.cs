@@ -4,10 +4,11 @@ using System.Collections.Generic;
 using Cute;
 using UnityEngine;
 using Wizard;
-using static Wizard.Data;
 
 namespace Zenvalor
 {
+	using static Wizard.Data;
+
 	public class NTPurchaseRewardDialog : MonoBehaviour
 	{
 		

@@ -5,6 +5,12 @@ namespace Zenvalor
 	/// <summary>Receives the SDK's QR code results and hands them to whoever asked.</summary>
 	public class QRCodeMgr
 	{
+		/// <summary>What a QR code leads to.</summary>
+		public enum QRType
+		{
+			Friend,
+		}
+
 		/// <summary>Called with the code and the scanned text when a scan ends.</summary>
 		public static Action<int, string> OnScanned;
 

@@ -18,14 +18,26 @@ public class EventDelegate
         if (_callback != null) _callback();
     }
 
-    /// <summary>Runs every delegate of the list in order.</summary>
+    /// <summary>Adds callback to the list unless it is there already.</summary>
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
-        EventDelegate del = new EventDelegate(callback);
+        for (int i = 0; i < list.Count; ++i)
+        {
+            if (list[i] != null && list[i]._callback == callback) return list[i];
+        }
+        var del = new EventDelegate(callback);
         list.Add(del);
         return del;
     }
 
+    /// <summary>Removes callback from the list; true if it was there.</summary>
+    public static bool Remove(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return false;
+        return list.RemoveAll(d => d != null && d._callback == callback) > 0;
+    }
+
+    /// <summary>Runs every delegate of the list in order.</summary>
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;

@@ -2,17 +2,26 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIButton : MonoBehaviour
+/// <summary>A clickable button: a click runs onClick; a disabled button ignores clicks.</summary>
+public class UIButton : UIButtonColor
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    /// <summary>A disabled button takes no clicks.</summary>
-    public bool isEnabled = true;
+    public string normalSprite { get; set; }
 
-    /// <summary>A press of the button, as NGUI sends it: runs onClick.</summary>
+    public string pressedSprite { get; set; }
+
+    public bool isEnabled
+    {
+        get { return enabled; }
+        set { enabled = value; SetState(value ? State.Normal : State.Disabled, true); }
+    }
+
+    /// <summary>A press of the button, as the input system would send it.</summary>
     public void OnClick()
     {
-        if (!isEnabled) return;
-        EventDelegate.Execute(onClick);
+        if (isEnabled) {
+            EventDelegate.Execute(onClick);
+        }
     }
 }

@@ -1,20 +1,15 @@
 // Stand-in for the NGUI UI plug-in (not the real plug-in): only the members the game calls.
 using UnityEngine;
 
-/// <summary>Passes NGUI's messages on an object to delegates.</summary>
+/// <summary>Per-object input callbacks; the input system (or a test) calls them.</summary>
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
-
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
     public VoidDelegate onClick;
+    public VoidDelegate onDragStart;
     public VectorDelegate onDrag;
-
-    void OnClick()
-    {
-        if (onClick != null) onClick(gameObject);
-    }
 
     void OnDrag(Vector2 delta)
     {
@@ -26,5 +21,11 @@ public class UIEventListener : MonoBehaviour
         UIEventListener listener = go.GetComponent<UIEventListener>();
         if (listener == null) listener = go.AddComponent<UIEventListener>();
         return listener;
+    }
+
+    /// <summary>A click on the object, as the input system would send it.</summary>
+    public void OnClick()
+    {
+        if (onClick != null) onClick(gameObject);
     }
 }

@@ -5,6 +5,8 @@ using UnityEngine;
 /// <summary>Lays its active children out in one column, cellHeight apart, in child order.</summary>
 public class UIGrid : MonoBehaviour
 {
+    public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
+
     public float cellHeight = 200f;
 
     /// <summary>Set to lay the children out again.</summary>
@@ -30,5 +32,11 @@ public class UIGrid : MonoBehaviour
             list.Add(transform.GetChild(i));
         }
         return list;
+    }
+
+    public void AddChild(Transform trans)
+    {
+        trans.parent = transform;
+        Reposition();
     }
 }

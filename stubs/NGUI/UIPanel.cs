@@ -5,4 +5,6 @@ public class UIPanel : UIRect
 {
     public float alpha = 1f;
     public int depth;
+
+    public int sortingOrder;
 }

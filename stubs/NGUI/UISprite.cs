@@ -4,4 +4,9 @@ using UnityEngine;
 public class UISprite : UIWidget
 {
     public string spriteName { get; set; }
+
+    /// <summary>Sizes the widget to its sprite; sprites are blank here, so the size stays.</summary>
+    public void MakePixelPerfect()
+    {
+    }
 }

@@ -4,4 +4,6 @@ using UnityEngine;
 public class UITexture : UIWidget
 {
     public Texture mainTexture { get; set; }
+
+    public Material material { get; set; }
 }

@@ -1,6 +1,24 @@
 // Stand-in for the NGUI UI plug-in (not the real plug-in): only the members the game calls.
+using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>A check box; setting value to a new state runs onChange.</summary>
 public class UIToggle : MonoBehaviour
 {
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    public UIWidget activeSprite;
+
+    bool m_Value;
+
+    public bool value
+    {
+        get { return m_Value; }
+        set
+        {
+            if (m_Value == value) return;
+            m_Value = value;
+            EventDelegate.Execute(onChange);
+        }
+    }
 }

@@ -22,4 +22,6 @@ public class UIWidget : UIRect
     public int height = 100;
     public int depth;
     public float alpha = 1f;
+
+    public Vector2 localSize { get { return new Vector2(width, height); } }
 }

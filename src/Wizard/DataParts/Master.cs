@@ -10,6 +10,9 @@ namespace Wizard
 		public partial class MasterData
 		{
 			public List<ClassCharacterMasterData> ClassCharacterList = new List<ClassCharacterMasterData>();
+			public EmblemMgr EmblemMgr { get; } = new EmblemMgr();
+			public DegreeMgr DegreeMgr { get; } = new DegreeMgr();
+			public SleeveMaster SleeveMgr { get; } = new SleeveMaster();
 		}
 	}
 }

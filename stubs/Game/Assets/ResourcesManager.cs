@@ -36,9 +36,28 @@ namespace Cute
             ClassCharaMaterial,
             ClassCharaSpine,
             NtActivity,
+            Master,
+            Item,
+            Emblem_M,
+            Degree,
+            ClassCharaSkinThumbnail,
+            Exchange,
+            ExchangeCurrency,
+            ExchangeItem,
+            ExchangeEmotionItem,
         }
 
         int m_LoadCount;
+
+        /// <summary>Paths of the card art the card manager loaded last; their users take and release them.</summary>
+        public List<string> CardListAssetPathList = new List<string>();
+        public List<string> Card2DAssetPathList = new List<string>();
+
+        /// <summary>Loads a group of assets; assets are local here, so it calls back at once.</summary>
+        public void StartCoroutine_LoadAssetGroupAsync(List<string> assetList, Action callback, bool isAsync = false)
+        {
+            callback?.Invoke();
+        }
 
         public BackgroundDownloadState BgDownloadState { get; set; }
 
@@ -73,6 +92,7 @@ namespace Cute
                 case AssetLoadPathType.ClassCharaMaterial: return "ClassChara/Materials/" + name;
                 case AssetLoadPathType.ClassCharaSpine: return "ClassChara/Spine/" + name;
                 case AssetLoadPathType.NtActivity: return "NtActivity/" + name;
+                case AssetLoadPathType.Master: return "Master/" + name;
                 default: return name;
             }
         }

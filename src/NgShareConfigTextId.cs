@@ -1,0 +1,5 @@
+/// <summary>Which share text config a share uses.</summary>
+public enum NgShareConfigTextId
+{
+	GaCha,
+}

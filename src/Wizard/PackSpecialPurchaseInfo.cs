@@ -1,0 +1,9 @@
+namespace Wizard
+{
+	/// <summary>A pack's purchase-count reward track: purchases made of the total.</summary>
+	public class PackSpecialPurchaseInfo
+	{
+		public int CurrentCount;
+		public int TotalCount;
+	}
+}

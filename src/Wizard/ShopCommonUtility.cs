@@ -1,0 +1,51 @@
+using Cute;
+using static Wizard.Data;
+
+namespace Wizard
+{
+	/// <summary>Shop helpers shared by the exchange, gacha and skin shops.</summary>
+	public static class ShopCommonUtility
+	{
+		/// <summary>Which picture of an item: its currency icon or its thumbnail.</summary>
+		public enum TexType
+		{
+			currency,
+			thumbnail,
+		}
+
+		/// <summary>The item table's row of the goods type and id; null when there is none.</summary>
+		public static ZenvalorItemData GetItemDataByType(int type, int id)
+		{
+			foreach (ZenvalorItemData item in Master.ZenvalorItemDic.Values) {
+				if (item.type == type && item.item_id == id) {
+					return item;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>How much of the exchange currency the player holds, as the exchange info sent it.</summary>
+		public static int GetItemAmount(int type, int id)
+		{
+			int num;
+			return Load.data._exchangeCurrency != null && Load.data._exchangeCurrency.TryGetValue(id, out num) ? num : 0;
+		}
+
+		/// <summary>How many of the exchange product the player has bought.</summary>
+		public static int GetRewardAmount(int productId)
+		{
+			int num;
+			return Load.data._exchangeOwnReward != null && Load.data._exchangeOwnReward.TryGetValue(productId, out num) ? num : 0;
+		}
+
+		/// <summary>The picture name of the goods from the item table; empty when the item is unknown.</summary>
+		public static string GetExchangeTexName(int type, long id, TexType texType)
+		{
+			ZenvalorItemData item = GetItemDataByType(type, (int)id);
+			if (item == null) {
+				return string.Empty;
+			}
+			return texType == TexType.currency ? item.currency_path : item.thumbnail_path;
+		}
+	}
+}

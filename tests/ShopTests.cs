@@ -1,0 +1,213 @@
+using System.IO;
+using System.Linq;
+using Cute;
+using GameServer;
+using UnityEngine;
+using Wizard;
+using NtUniSdk.Unity3d;
+using Zenvalor;
+using Xunit;
+
+public class ShopTests : TestWorld
+{
+    const string Ok = "{\"data_headers\":{\"result_code\":1},\"data\":";
+    readonly GameServerStandIn server = new GameServerStandIn();
+    readonly string resourcesRoot = Path.Combine(Path.GetTempPath(), "shoptests_" + System.Guid.NewGuid().ToString("N"));
+    readonly string oldRoot = Resources.RootPath;
+
+    public ShopTests()
+    {
+        CustomPreference.SetApplicationServerURL(server.Url);
+        Toolbox.ResourcesManager = new ResourcesManager();
+        new GameObject("NetworkManager").AddComponent<NetworkManager>();
+        new GameObject("UIManager").AddComponent<UIManager>();
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
+            return container;
+        });
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        Resources.RootPath = resourcesRoot;
+    }
+
+    public override void Dispose()
+    {
+        server.Dispose();
+        Resources.RootPath = oldRoot;
+        NtOrderInfo.GetAllProduct().RemoveAll(p => p.id == "month_1");
+        base.Dispose();
+    }
+
+    // Opens the crystal shop as its screen does: month card, purchase rewards, spending rewards, products.
+    NtShopCrystalBuy OpenShop(int receiveStatus)
+    {
+        Directory.CreateDirectory(Path.Combine(resourcesRoot, "Master/zenvalor"));
+        File.WriteAllText(Path.Combine(resourcesRoot, "Master/zenvalor/nt_shop_crystal_item.csv"), "product,sprite\ncrystal_60,3\n");
+        NtOrderInfo.regProduct("crystal_60", "60 crystals", 6f, 60);
+        NtOrderInfo.AddProductToList(NtOrderInfo.getProduct("crystal_60"));
+        server.Put("month_card/info", Ok + "{\"goods_id\":\"month_1\",\"gift_crystal\":300,\"gift_ether\":0,\"left_days\":-1,\"reward_days\":30,\"gold_per_day\":0,\"ether_per_day\":0,\"glow_chip_per_day\":0,\"recieved\":0}}");
+        server.Put("purchase_reward/info", Ok + "{\"special_product_id\":\"\",\"is_first_purchase\":0,\"first_reward_gift_list\":[],"
+            + "\"goods_info_dic\":{\"crystal_60\":{\"purchase_reward\":10,\"purchase_reward_repeat\":2,\"times_limit\":-1,\"current_times\":0,\"is_ns\":0,\"crystal_num\":60,\"reward\":[]}},"
+            + "\"purchase_activity_info\":{\"activity_id\":7,\"reward_info\":{\"100\":{\"receive_status\":" + receiveStatus + ",\"reward_img\":\"\",\"reward_list\":[{\"reward_type\":1,\"reward_detail_id\":10001,\"reward_number\":2}]}}}}}");
+        server.Put("consume_reward/info", Ok + "{\"activity_id\":8,\"reward_info\":{}}}");
+        server.Put("sdk/payment", Ok + "{\"goods_list\":[]}}");
+        var shop = new GameObject("NtShopCrystalBuy").AddComponent<NtShopCrystalBuy>();
+        // The prefab parts the rows use: the web view button's collider, the claim button and its label.
+        shop.itemOriginal.btnGoWebView.AddComponent<BoxCollider>();
+        shop.rewardItemOriginal.BtnGet.AddComponent<UIButton>();
+        new GameObject("Label").AddComponent<UILabel>().transform.SetParent(shop.rewardItemOriginal.BtnGet.transform);
+        Engine.RunUntil(() => shop.itemGrid.transform.childCount > 0, 300);
+        return shop;
+    }
+
+    [Fact]
+    public void CrystalShopShowsProductAndBuysThroughTestPayment()
+    {
+        var shop = OpenShop(0);
+        var item = shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>();
+        Assert.Equal("60 crystals", item.txtName.text);
+        Assert.Equal("thumbnail_crystal_03", item.spIcon.spriteName);
+        Assert.Equal("Common_0201×60", item.txtNum.text);
+        Assert.Equal("Nt_Shop_031×10 Nt_Shop_032", item.txtDes.text);
+
+        server.Put("payment/dummy", Ok + "{}}");
+        UnisdkMgr.GetInstance().IsRealPay = false;
+        UIEventListener.Get(item.btnBuy).OnClick();
+        var confirm = UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single();
+        Assert.False(shop.AnimateObj.activeSelf);
+        confirm.OnClickButton(0);
+        Engine.RunUntil(() => server.Received.Any(r => r.Key == "payment/dummy"), 100);
+        Assert.Contains("\"crystal_num\":60", server.Received.Last(r => r.Key == "payment/dummy").Value);
+    }
+
+    [Fact]
+    public void CancelledPurchaseShowsTheShopAgainWithoutPaying()
+    {
+        var shop = OpenShop(0);
+        UIEventListener.Get(shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>().btnBuy).OnClick();
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(1);
+        Assert.True(shop.AnimateObj.activeSelf);
+        Assert.DoesNotContain(server.Received, r => r.Key == "payment/dummy");
+    }
+
+    [Fact]
+    public void ClaimableRewardStepIsClaimedOnce()
+    {
+        var shop = OpenShop(1);
+        var step = shop.rewardGrid.GetComponentInChildren<NtShopCrystalBuyRewardItem>();
+        Assert.Equal("UserGoods_Item_10001×2", step.TxtName.text);
+        server.Put("purchase_reward/receive", Ok + "{}}");
+        UIEventListener.Get(step.BtnGet).OnClick();
+        Engine.RunUntil(() => server.Received.Any(r => r.Key == "purchase_reward/receive"), 100);
+        Engine.RunFrames(2);
+        Assert.Contains("\"money\":100", server.Received.Last().Value);
+        Assert.False(step.BtnGet.GetComponent<UIButton>().isEnabled);
+        Assert.Null(UIEventListener.Get(step.BtnGet).onClick);
+    }
+
+    [Fact]
+    public void UnreachedRewardStepCannotBeClaimed()
+    {
+        var shop = OpenShop(0);
+        var step = shop.rewardGrid.GetComponentInChildren<NtShopCrystalBuyRewardItem>();
+        Assert.False(step.BtnGet.GetComponent<UIButton>().isEnabled);
+        Assert.Equal("Nt_Shop_067", step.BtnGet.transform.GetChild(0).GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void MonthCardRowOpensTheMonthCardWithItsOffer()
+    {
+        Resources.RegisterPrefab("UI/layoutParts/Dialog/NtShopMonthCard", () =>
+        {
+            var card = new GameObject("NtShopMonthCard").AddComponent<NtShopMonthCard>();
+            card.btnGetMonthCard.AddComponent<UIButton>();
+            return card.gameObject;
+        });
+        NtOrderInfo.regProduct("month_1", "Month card", 30f, 300);
+        NtOrderInfo.AddProductToList(NtOrderInfo.getProduct("month_1"));
+        var shop = OpenShop(0);
+        var row = shop.itemGrid.GetComponentsInChildren<NtShopCrystalBuyItem>().Single(i => i.btnOpenMonthCard.activeSelf);
+
+        UIEventListener.Get(row.btnOpenMonthCard).OnClick();
+        Engine.RunFrames(2);
+
+        var card = UIManager.GetInstance().GetComponentInChildren<NtShopMonthCard>();
+        Assert.Equal("Nt_Shop_035[F9C63D]300Common_0201\n[-]Nt_Shop_038", card.txtTip.text);
+        Assert.True(card.btnGetMonthCard.GetComponent<UIButton>().isEnabled);
+        Assert.False(shop.AnimateObj.activeSelf);
+    }
+
+    [Fact]
+    public void PurchaseRewardDialogPagesItsListsInStepsOfFive()
+    {
+        Resources.RegisterPrefab("UI/layoutParts/Dialog/NTPurchaseRewardDialog10", () =>
+        {
+            var go = new GameObject("NTPurchaseRewardDialog10");
+            var dialog = go.AddComponent<NTPurchaseRewardDialog>();
+            dialog.GetType().GetField("_useLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, new GameObject("UseLabel", typeof(UILabel)));
+            var itemOriginal = new GameObject("PurchaseRewardItem");
+            itemOriginal.AddComponent<PurchaseRewardItem>();
+            typeof(NTPurchaseRewardDialog).GetField("_purchaseRewardItemOriginal", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, itemOriginal);
+            typeof(NTPurchaseRewardDialog).GetField("_rewardNumParPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, 5);
+            return go;
+        });
+        var normal = Enumerable.Range(0, 3).Select(i => Reward(i)).ToList();
+        var appended = Enumerable.Range(0, 7).Select(i => Reward(i)).ToList();
+        var pack = new PackConfig { AppendSpecialGraceGachaInfo = new PackSpecialPurchaseInfo { CurrentCount = 2, TotalCount = 7 } };
+
+        NTPurchaseRewardDialog.Create(normal, null, true, null, null, pack, appended);
+        Engine.RunFrames(3);
+        var dialog = UIManager.GetInstance().GetComponentInChildren<NTPurchaseRewardDialog>();
+        var ntGrid = (UIGrid)typeof(NTPurchaseRewardDialog).GetField("_ntItemGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+        var ntRight = (GameObject)typeof(NTPurchaseRewardDialog).GetField("_ntRightBtn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+        Assert.Equal(5, ActiveItems(ntGrid));
+        Assert.True(ntRight.activeSelf);
+
+        UIEventListener.Get(ntRight).OnClick();
+        Assert.Equal(new[] { "5", "6" }, ntGrid.GetChildList().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray());
+        Assert.False(ntRight.activeSelf);
+    }
+
+    static int ActiveItems(UIGrid grid)
+    {
+        return grid.GetChildList().Count(t => t.gameObject.activeSelf);
+    }
+
+    static PurchaseRewardInfo Reward(int i)
+    {
+        var info = new PurchaseRewardInfo { PurchaseNthText = "#" + i };
+        info.RewardInfoList.Add(new ShopCommonRewardInfo { Type = (int)UserGoods.Type.Item, Num = 1, UserGoodsId = 10000 + i });
+        return info;
+    }
+}
+
+public class TradeScrollItemTests : TestWorld
+{
+    [Fact]
+    public void TradeRowRedrawsOnSetData()
+    {
+        Data.Load.data._exchangeCurrency = new System.Collections.Generic.Dictionary<long, int> { { 900, 90 } };
+        Data.Load.data._exchangeOwnReward = new System.Collections.Generic.Dictionary<long, int> { { 6, 2 } };
+        var series = new ExchangeInfoTask.ExchangeSeries { currency_type = 7, currency_id = 900 };
+        var discounted = new ExchangeInfoTask.ExchangeProduct { product_id = 5, product_name = "P", product_classifier = "pcs", price = 100, discount_price = 80, stamp_job_id = -1 };
+        var soldOut = new ExchangeInfoTask.ExchangeProduct { product_id = 6, product_name = "Q", product_classifier = "pcs", price = 100, purchase_limit = 2, stamp_job_id = -1 };
+        var row = new GameObject("TradeScrollItem").AddComponent<TradeScrollItem>();
+        var buy = (UIButton)typeof(TradeScrollItem).GetField("m_BtnBuy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(row);
+        buy.gameObject.AddComponent<UISprite>();
+        UILabel Label(string name) => (UILabel)typeof(TradeScrollItem).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(row);
+
+        row.SetData(series, discounted);
+        Assert.Equal("80/pcs", Label("_labelPrice").text);
+        Assert.Equal(Color.yellow, Label("_labelPrice").color);
+        Assert.Equal("btn_common_03_m2_off", buy.GetComponent<UISprite>().spriteName);
+
+        row.SetData(series, soldOut);
+        Assert.Equal("100/pcs", Label("_labelPrice").text);
+        Assert.Equal(Color.red, Label("_labelPrice").color);
+        Assert.Equal("2/2", Label("_labelOwnAmount").text);
+        Assert.True(Label("_soldOut").gameObject.activeSelf);
+        Assert.False(buy.gameObject.activeSelf);
+    }
+}
