@@ -30,6 +30,22 @@ public class DataMgr
 
 	private Format m_SelectDeckFormat = Format.Rotation;
 
+	/// <summary>The classes 1 to 8 by id.</summary>
+	public const int CLASS_NUM = 8;
+
+	private readonly Dictionary<int, ClassCharaPrm> m_ClassPrmDictionary = new Dictionary<int, ClassCharaPrm>();
+
+	/// <summary>Each class's figures by class id, 1 to CLASS_NUM.</summary>
+	public IDictionary<int, ClassCharaPrm> GetClassPrmDictionary()
+	{
+		if (m_ClassPrmDictionary.Count == 0) {
+			for (int i = 1; i <= CLASS_NUM; i++) {
+				m_ClassPrmDictionary[i] = new ClassCharaPrm(i);
+			}
+		}
+		return m_ClassPrmDictionary;
+	}
+
 	/// <summary>Starts the deck data anew.</summary>
 	public void Load()
 	{

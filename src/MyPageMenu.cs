@@ -1,20 +1,98 @@
+using System.Collections;
 using Cute;
 using UnityEngine;
 using Wizard;
 
-/// <summary>The home screen's menu; Instance is the one shown.</summary>
-public class MyPageMenu : MonoBehaviour
+/// <summary>
+/// The home screen (the MyPage view scene): its menu items, one shown at a time, the top bar,
+/// the banners and the crystal shop appeal, all filled from the home screen's data (MyPageTask).
+/// Instance is the one shown.
+/// </summary>
+public class MyPageMenu : UIBase
 {
 	public static MyPageMenu Instance { get; private set; }
+
+	/// <summary>The menu items, by ChangeViewSceneParam.MyPageMenuIndex.</summary>
+	public MyPageItem[] MenuItems = new MyPageItem[0];
+
+	public TopBar TopBar;
+
+	public MyPageSubBanner SubBanner;
+
+	public NtMyPageBannerListWrap BannerListWrap;
+
+	public MyPageShopCrystalApeal ShopCrystalApeal;
+
+	/// <summary>The menu item shown; -1 before the first.</summary>
+	public int CurrentIndex { get; private set; } = -1;
+
+	/// <summary>True once the home screen's data came and every part was filled from it.</summary>
+	public bool IsSetupComplete { get; private set; }
+
+	/// <summary>True while the solo play guide leads to the story card.</summary>
+	public bool IsStoryFirstTips { get; set; }
 
 	void Awake()
 	{
 		Instance = this;
 	}
 
+	public override void onFirstStart()
+	{
+		foreach (MyPageItem item in MenuItems) {
+			item.gameObject.SetActive(false);
+			item.Initialize(this);
+		}
+	}
+
+	/// <summary>Shows the menu item the scene change asked for, then gets the home screen's data.</summary>
+	public override void onOpen()
+	{
+		UIManager.ChangeViewSceneParam param = UIManager.GetInstance().CurrentViewSceneParam;
+		ShowItem(param != null ? param.MyPageMenuIndex : 0);
+		StartCoroutine(LoadMyPageInfo());
+	}
+
+	public void ShowItem(int index)
+	{
+		if (CurrentIndex >= 0 && CurrentIndex != index) {
+			MenuItems[CurrentIndex].OnClose();
+		}
+		CurrentIndex = index;
+		MenuItems[index].Show();
+	}
+
+	/// <summary>The back button leads back to the top of the shown menu item.</summary>
+	public void SetDefaultBackButtonHandler()
+	{
+		UIEventListener.Get(TopBar.BackButton.gameObject).onClick = _ => ShowItem(CurrentIndex);
+	}
+
+	public void SetBackButtonEnable()
+	{
+		TopBar.SetBackButtonEnable(true);
+	}
+
+	private IEnumerator LoadMyPageInfo()
+	{
+		IsSetupComplete = false;
+		yield return Toolbox.NetworkManager.Connect(GameMgr.GetIns().GetMyPageTask(), _ => OnMyPageInfoReceive(), BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode);
+	}
+
+	private void OnMyPageInfoReceive()
+	{
+		foreach (MyPageItem item in MenuItems) {
+			item.OnMyPageInfoReceive();
+		}
+		SubBanner.CreateBanner();
+		StartCoroutine(BannerListWrap.LoadBanner());
+		StartCoroutine(ShopCrystalApeal.Initialize(Data.MyPage.data.ServerUnixTime));
+		IsSetupComplete = true;
+	}
+
 	/// <summary>Gets the home screen's data again, e.g. after a purchase.</summary>
 	public void RefreshMyPageInfo()
 	{
-		StartCoroutine(Toolbox.NetworkManager.Connect(GameMgr.GetIns().GetMyPageTask(), null, BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode));
+		StartCoroutine(LoadMyPageInfo());
 	}
 }

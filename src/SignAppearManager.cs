@@ -159,7 +159,7 @@ public class SignAppearManager
                 nowStamp >= info.StartTime && nowStamp <= info.EndTime)
             {
                 // 该标签第一次出现
-                string appearTimeStr = SavedataManager.GetString("SignAppear_" + info.AppearView + info.DisAppearView, string.Empty);
+                string appearTimeStr = Toolbox.SavedataManager.GetString("SignAppear_" + info.AppearView + info.DisAppearView, string.Empty);
                 if (string.IsNullOrEmpty(appearTimeStr))
                 {
                     _SignAppearInfoList.Add(info);
@@ -233,7 +233,7 @@ public class SignAppearManager
                 SignAppearInfo removeInfo = SignAppearShowingDic[removeID];
                 // Saving the current stamp marks the sign as seen, which hides it for this window
                 // (or until the next day for daily signs).
-                SavedataManager.SetString("SignAppear_" + removeInfo.AppearView + removeInfo.DisAppearView, TimeUtil.GetTimeStamp().ToString());
+                Toolbox.SavedataManager.SetString("SignAppear_" + removeInfo.AppearView + removeInfo.DisAppearView, TimeUtil.GetTimeStamp().ToString());
                 SignAppearShowingDic.Remove(removeID);
 
                 if (removeInfo.SignObj != null)

@@ -133,6 +133,25 @@ public class UIManager : MonoBehaviour
 	/// <summary>True on devices with a notch, where side UI moves inwards.</summary>
 	public static bool IsIphoneX { get; set; }
 
+	/// <summary>The param of the last view scene change; null when none was given.</summary>
+	public ChangeViewSceneParam CurrentViewSceneParam { get; private set; }
+
+	/// <summary>True while the special match layout is shown.</summary>
+	public static bool IsSpecialMatch()
+	{
+		return false;
+	}
+
+	/// <summary>Draws obj and its widgets grey, or back in their colours.</summary>
+	public static void SetObjectToGrey(GameObject obj, bool isGrey, Color? color = null, bool isIncludeChildren = false)
+	{
+		Color c = isGrey ? (color ?? Color.grey) : Color.white;
+		UIWidget[] widgets = isIncludeChildren ? obj.GetComponentsInChildren<UIWidget>(true) : obj.GetComponents<UIWidget>();
+		foreach (UIWidget widget in widgets) {
+			widget.color = c;
+		}
+	}
+
 	public ViewScene GetCurrentScene()
 	{
 		return m_CurrentScene;
@@ -148,6 +167,7 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null, object sceneParam = null)
 	{
+		CurrentViewSceneParam = param;
 		if (m_CurrentUiBase != null) {
 			m_CurrentUiBase.onClose();
 			Destroy(m_CurrentUiBase.gameObject);

@@ -11,6 +11,25 @@ namespace Cute
 			return isSecond ? ms / 1000 : ms;
 		}
 
+		/// <summary>Seconds since 1970-01-01 UTC.</summary>
+		public static long GetTimeStamp()
+		{
+			return GetTimeStamp(true);
+		}
+
+		/// <summary>A local time "yyyy-MM-dd HH:mm:ss" as seconds since 1970-01-01 UTC.</summary>
+		public static long ToUnixTime(string localTime)
+		{
+			DateTime local = DateTime.Parse(localTime, System.Globalization.CultureInfo.InvariantCulture);
+			return new DateTimeOffset(DateTime.SpecifyKind(local, DateTimeKind.Local)).ToUnixTimeSeconds();
+		}
+
+		/// <summary>Seconds since 1970-01-01 UTC as local time.</summary>
+		public static DateTime FromUnixTime(long unixTime)
+		{
+			return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime;
+		}
+
 		/// <summary>A server time "yyyy-MM-dd HH:mm:ss" in China Standard Time (UTC+8), as UTC.</summary>
 		public static DateTime CstToUtc(string cstTime)
 		{

@@ -17,7 +17,7 @@ namespace Wizard
 
 		public const string FILTER_MENU_FOIL_BTN = "FILTER_MENU_FOIL_BTN";
 
-		private IsUIShowMaster(Master master)
+		private IsUIShowMaster(Data.MasterData master)
 		{
 		}
 

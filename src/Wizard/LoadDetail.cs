@@ -24,6 +24,9 @@ namespace Wizard
 
 		public UserCrystalCount _userCrystalCount = new UserCrystalCount();
 
+		/// <summary>The home screen's banner bar; null until the home screen's data came.</summary>
+		public List<NtMyPageBannerListWrap.BannerInfo> _myPageBannerList;
+
 		public int _playerChatSkinID;
 
 		/// <summary>Non-zero while a room battle can be recovered.</summary>

@@ -1,11 +1,95 @@
+using System.Collections.Generic;
 using Cute;
+using LitJson;
+using UnityEngine;
 
 namespace Wizard
 {
+	/// <summary>The home screen's data: banners, maintenance, campaigns and the server time.</summary>
 	public class MyPageTask : NetworkTask
 	{
 		public override string Url {
 			get { return CustomPreference.GetApplicationServerURL() + ApiType.ApiList[ApiType.Type.Mypage]; }
+		}
+
+		protected override int Parse()
+		{
+			int result = base.Parse();
+			if (result != (int)Manager.Result.OK) {
+				return result;
+			}
+			JsonData data = ResponseData["data"];
+			MyPageDetail detail = new MyPageDetail();
+			detail.ServerUnixTime = data["server_time"].ToLong();
+			detail.SinceTime = Time.realtimeSinceStartup;
+			detail._bannerList = ReadBanners(data, "banner_list");
+			detail._subBannerInfoList = ReadBanners(data, "sub_banner_list");
+			if (data.Keys.Contains("room_non_possession_card_campaign")) {
+				JsonData campaign = data["room_non_possession_card_campaign"];
+				detail.RoomNonPossessionCardCampaign = new RoomNonPossessionCardCampaign {
+					StartUnixTime = campaign["start_time"].ToLong(),
+					EndUnixTime = campaign["end_time"].ToLong(),
+				};
+			}
+			Data.MyPage = new MyPage { data = detail };
+
+			Data.MaintenanceCodeList.Clear();
+			if (data.Keys.Contains("maintenance_list")) {
+				foreach (JsonData code in data["maintenance_list"]) {
+					Data.MaintenanceCodeList.Add((NetworkDefine.MAINTENANCE_TYPE)code.ToInt());
+				}
+			}
+			if (data.Keys.Contains("user_rank_list")) {
+				foreach (JsonData rank in data["user_rank_list"]) {
+					PlayerStaticData.UserRankList[(Format)rank["format"].ToInt()] = new PlayerStaticData.UserRankData {
+						Rank = rank["rank"].ToInt(),
+						BattlePoint = rank["battle_point"].ToInt(),
+						BattlePointEachRank = rank["battle_point_each_rank"].ToInt(),
+						NextRankExp = rank["next_rank_exp"].ToInt(),
+						MasterPoint = rank["master_point"].ToInt(),
+						IsMasterRank = rank["is_master_rank"].ToBoolean(),
+						IsMaxRank = rank["is_max_rank"].ToBoolean(),
+					};
+				}
+			}
+			if (data.Keys.Contains("class_win_list")) {
+				foreach (JsonData win in data["class_win_list"]) {
+					GameMgr.GetIns().GetDataMgr().GetClassPrmDictionary()[win["class_id"].ToInt()].SetClassCharaWin(win["win_count"].ToInt());
+				}
+			}
+			Data.Load.data._userCrystalCount.NeedNewIcon = data.Keys.Contains("crystal_new_icon") && data["crystal_new_icon"].ToBoolean();
+
+			List<NtMyPageBannerListWrap.BannerInfo> ntBanners = new List<NtMyPageBannerListWrap.BannerInfo>();
+			if (data.Keys.Contains("nt_banner_list")) {
+				foreach (JsonData banner in data["nt_banner_list"]) {
+					ntBanners.Add(new NtMyPageBannerListWrap.BannerInfo {
+						Id = banner["id"].ToInt(),
+						ImageName = banner["image_name"].ToString(),
+						TagType = banner["tag_type"].ToInt(),
+						Click = banner["click"].ToString(),
+						Status = banner["status"].ToString(),
+					});
+				}
+			}
+			Data.Load.data._myPageBannerList = ntBanners;
+			return result;
+		}
+
+		/// <summary>Banners of list key: image_name, click and need_badge each; none when the key is missing.</summary>
+		private static List<MyPageBannerBase.BannerInfo> ReadBanners(JsonData data, string key)
+		{
+			List<MyPageBannerBase.BannerInfo> banners = new List<MyPageBannerBase.BannerInfo>();
+			if (!data.Keys.Contains(key)) {
+				return banners;
+			}
+			foreach (JsonData banner in data[key]) {
+				banners.Add(new MyPageBannerBase.BannerInfo {
+					ImageName = banner["image_name"].ToString(),
+					Click = banner["click"].ToString(),
+					NeedBadge = banner.Keys.Contains("need_badge") && banner["need_badge"].ToBoolean(),
+				});
+			}
+			return banners;
 		}
 	}
 }

@@ -5,7 +5,7 @@ using LitJson;
 namespace Wizard
 {
 	/// <summary>The signed-in player's figures as the server last sent them.</summary>
-	public static class PlayerStaticData
+	public static partial class PlayerStaticData
 	{
 		public static int UserViewerID;
 		public static string UserName = "";

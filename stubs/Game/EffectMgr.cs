@@ -20,4 +20,10 @@ public partial class EffectMgr
     {
         UpdateCount++;
     }
+
+    /// <summary>Gives the effect's particles the UI shader; nothing is drawn here, so it only calls back.</summary>
+    public void SetUIParticleShader(UnityEngine.GameObject effect, System.Action callback, bool flag1, bool flag2)
+    {
+        callback?.Invoke();
+    }
 }

@@ -4,4 +4,12 @@ using UnityEngine;
 public class UISprite : UIWidget
 {
     public string spriteName { get; set; }
+
+    /// <summary>How much of a filled sprite shows, 0 to 1.</summary>
+    public float fillAmount { get; set; } = 1f;
+
+    /// <summary>Sizes the widget to its sprite; sprites are blank here, so the size stays.</summary>
+    public void MakePixelPerfect()
+    {
+    }
 }

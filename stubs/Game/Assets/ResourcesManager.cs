@@ -36,6 +36,10 @@ namespace Cute
             ClassCharaMaterial,
             ClassCharaSpine,
             NtActivity,
+            Master,
+            RankIcon_S,
+            RankIcon_M,
+            RankIcon_L,
         }
 
         int m_LoadCount;
@@ -73,6 +77,10 @@ namespace Cute
                 case AssetLoadPathType.ClassCharaMaterial: return "ClassChara/Materials/" + name;
                 case AssetLoadPathType.ClassCharaSpine: return "ClassChara/Spine/" + name;
                 case AssetLoadPathType.NtActivity: return "NtActivity/" + name;
+                case AssetLoadPathType.Master: return "Master/" + name;
+                case AssetLoadPathType.RankIcon_S: return "RankIcon/S/" + name;
+                case AssetLoadPathType.RankIcon_M: return "RankIcon/M/" + name;
+                case AssetLoadPathType.RankIcon_L: return "RankIcon/L/" + name;
                 default: return name;
             }
         }
@@ -144,6 +152,12 @@ namespace Cute
 
         /// <summary>Loads an asset group; assets are local here, so it calls back at once.</summary>
         public void StartCoroutine_LoadAssetGroupAsync(string asset, Action callback)
+        {
+            callback?.Invoke();
+        }
+
+        /// <summary>Loads a group of assets; assets are local here, so it calls back at once.</summary>
+        public void StartCoroutine_LoadAssetGroupAsync(List<string> assets, Action callback, bool isSync = false)
         {
             callback?.Invoke();
         }

@@ -1,0 +1,4 @@
+/// <summary>One emblem of the emblem ticket festival.</summary>
+public class NtGlowEmblemInfo
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>One sleeve of the sleeve ticket festival.</summary>
+public class NtGlowSleeveInfo
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>One entry of the beginner's guide.</summary>
+public class NtNewerGuideInfo
+{
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>The bar at the top of a screen: its title, the back button and the crystal and rupy purchase buttons.</summary>
+public class TopBar : MonoBehaviour
+{
+	[SerializeField]
+	private UILabel _titleLabel;
+
+	public UIButton BackButton;
+
+	public UIButton BuyCrystalButton;
+
+	public UIButton BuyRupyButton;
+
+	public void SetTitleLabel(string title)
+	{
+		_titleLabel.text = title;
+	}
+
+	public void SetBackButtonEnable(bool isEnable)
+	{
+		BackButton.isEnabled = isEnable;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Wizard.Lottery
+{
+	/// <summary>The card pack draws on sale now.</summary>
+	public class LotteryLoadTaskData
+	{
+	}
+}
