@@ -37,14 +37,15 @@ public abstract class MyPageBannerBase : MonoBehaviour
 
 	protected abstract IEnumerator CreateBannerImage();
 
-	/// <summary>Asks for the images of the banners and waits until they are all there.</summary>
+	/// <summary>Starts getting the images of the banners; NtBannerTextureHelper.OnDownloadTextureDone tells when they came.</summary>
 	protected IEnumerator LoadBannerImage()
 	{
 		List<string> names = new List<string>();
 		foreach (BannerInfo banner in _bannerList) {
 			names.Add(banner.ImageName);
 		}
-		yield return NtBannerTextureHelper.instance.DownloadTextures(names);
+		StartCoroutine(NtBannerTextureHelper.instance.DownloadTextures(names));
+		yield break;
 	}
 
 	/// <summary>Names go after the banner's index in the list and makes a press on it lead to the banner's Click.</summary>
