@@ -11,16 +11,23 @@ namespace Cute
 			return isSecond ? ms / 1000 : ms;
 		}
 
-		/// <summary>A local time "yyyy-MM-dd HH:mm:ss" as seconds since 1970-01-01 UTC.</summary>
-		public static long ToUnixTime(string time)
+		/// <summary>Seconds since 1970-01-01 UTC.</summary>
+		public static long GetTimeStamp()
 		{
-			return new DateTimeOffset(DateTime.Parse(time, System.Globalization.CultureInfo.InvariantCulture)).ToUnixTimeSeconds();
+			return GetTimeStamp(true);
 		}
 
-		/// <summary>Seconds since 1970-01-01 UTC as a local time.</summary>
-		public static DateTime FromUnixTime(long seconds)
+		/// <summary>A local time "yyyy-MM-dd HH:mm:ss" as seconds since 1970-01-01 UTC.</summary>
+		public static long ToUnixTime(string localTime)
 		{
-			return DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime;
+			DateTime local = DateTime.Parse(localTime, System.Globalization.CultureInfo.InvariantCulture);
+			return new DateTimeOffset(DateTime.SpecifyKind(local, DateTimeKind.Local)).ToUnixTimeSeconds();
+		}
+
+		/// <summary>Seconds since 1970-01-01 UTC as local time.</summary>
+		public static DateTime FromUnixTime(long unixTime)
+		{
+			return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime;
 		}
 
 		/// <summary>A server time "yyyy-MM-dd HH:mm:ss" in China Standard Time (UTC+8), as UTC.</summary>

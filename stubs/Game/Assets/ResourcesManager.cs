@@ -45,6 +45,9 @@ namespace Cute
             ExchangeCurrency,
             ExchangeItem,
             ExchangeEmotionItem,
+            RankIcon_S,
+            RankIcon_M,
+            RankIcon_L,
         }
 
         int m_LoadCount;
@@ -93,6 +96,9 @@ namespace Cute
                 case AssetLoadPathType.ClassCharaSpine: return "ClassChara/Spine/" + name;
                 case AssetLoadPathType.NtActivity: return "NtActivity/" + name;
                 case AssetLoadPathType.Master: return "Master/" + name;
+                case AssetLoadPathType.RankIcon_S: return "RankIcon/S/" + name;
+                case AssetLoadPathType.RankIcon_M: return "RankIcon/M/" + name;
+                case AssetLoadPathType.RankIcon_L: return "RankIcon/L/" + name;
                 default: return name;
             }
         }
