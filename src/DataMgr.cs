@@ -17,6 +17,7 @@ public class DataMgr
 		TwoPick,
 		Practice,
 		TwoPickBackdraft,
+		Competition,
 	}
 
 	public BattleType m_BattleType;

@@ -38,6 +38,7 @@ public class DialogBase : MonoBehaviour
 		BlueBtn_GrayBtn,
 		BlueBtn_RedBtn,
 		RedBtn_CancelBtn,
+		OkBtn_CancelBtn,
 		GrayBtn_GrayBtn,
 		GrayBtn_CancelBtn_BlueBtn,
 		GrayBtn_GrayBtn_BlueBtn,
@@ -237,6 +238,12 @@ public class DialogBase : MonoBehaviour
 	{
 		m_Selected = true;
 		Close();
+	}
+
+	/// <summary>Puts the dialog on the named layer.</summary>
+	public void SetLayer(string layerName)
+	{
+		UIManager.GetInstance().SetLayerRecursive(transform, LayerMask.NameToLayer(layerName));
 	}
 
 	public void Close()

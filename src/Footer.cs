@@ -4,4 +4,9 @@ using UnityEngine;
 public class Footer : MonoBehaviour
 {
 	public int CurrentIndex;
+
+	public void UpdateCurrentIndex(int index)
+	{
+		CurrentIndex = index;
+	}
 }

@@ -3,6 +3,13 @@ using LitJson;
 /// <summary>Reads a JSON number or numeric string as a number.</summary>
 public static class JsonDataExtension
 {
+	/// <summary>The value under key, if the object has it.</summary>
+	public static bool TryGetValue(this JsonData data, string key, out JsonData value)
+	{
+		value = data.IsObject && data.Keys.Contains(key) ? data[key] : null;
+		return value != null;
+	}
+
 	public static int ToInt(this JsonData data)
 	{
 		return (int)data.ToLong();

@@ -5,7 +5,18 @@ using Wizard;
 /// <summary>The home screen's menu; Instance is the one shown.</summary>
 public class MyPageMenu : MonoBehaviour
 {
+	/// <summary>The home screen's tabs.</summary>
+	public enum TopHeaderIndex
+	{
+		F_HOME,
+		F_BATTLE,
+		F_ARENA,
+	}
+
 	public static MyPageMenu Instance { get; private set; }
+
+	/// <summary>True once the competition screen was asked for.</summary>
+	public bool IsGoToCompetition { get; private set; }
 
 	void Awake()
 	{
@@ -22,6 +33,12 @@ public class MyPageMenu : MonoBehaviour
 		if (MonthCardTabMark != null) {
 			MonthCardTabMark.SetActive(info != null && info.left_days >= 0 && !info.recieved);
 		}
+	}
+
+	/// <summary>Opens the arena tab's competition screen.</summary>
+	public void GoToCompetition()
+	{
+		IsGoToCompetition = true;
 	}
 
 	/// <summary>Gets the home screen's data again, e.g. after a purchase.</summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Wizard;
-using static Wizard.Data;
 
 /// <summary>
 /// Scrolls queued comments across fixed rows and raises staff comments in a separate column. Labels

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zenvalor;
 using Wizard;
-using static Wizard.Data;
 
 /// <summary>
 /// The viewer-side overlay that holds comment input, the color choice, the send-rate limit,

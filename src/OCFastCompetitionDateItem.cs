@@ -1,6 +1,5 @@
 using UnityEngine;
 using Wizard;
-using static Wizard.Data;
 
 /// <summary>
 /// A date card showing a participant count, with left and right buttons that move the grid one cell

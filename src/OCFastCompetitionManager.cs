@@ -1,10 +1,31 @@
-/// <summary>The fast competition (an online tournament run in rounds) the player is in, if any.</summary>
+using System.Collections.Generic;
+
+/// <summary>The fast competition (an offline tournament run in rounds) the player is in or watches.</summary>
 public class OCFastCompetitionManager
 {
+	/// <summary>The competition room's state.</summary>
+	public enum ERoomState
+	{
+		none,
+		wait,
+		battle,
+		end,
+	}
+
 	private static OCFastCompetitionManager s_Instance;
 
-	/// <summary>Set while the player takes part in a fast competition.</summary>
+	private readonly Dictionary<int, OCFastCompetitor> _competitors = new Dictionary<int, OCFastCompetitor>();
+
+	/// <summary>Set while the player takes part in a fast competition over its socket.</summary>
 	public bool IsJoined { get; set; }
+
+	/// <summary>Set while the player watches a competition battle.</summary>
+	public bool IsWatchBattle { get; set; }
+
+	public ERoomState RoomState { get; set; }
+
+	/// <summary>Set when the next round's history is to be shown.</summary>
+	public bool IsSetHistoryNextRound { get; private set; }
 
 	public static OCFastCompetitionManager GetInstance()
 	{
@@ -17,5 +38,46 @@ public class OCFastCompetitionManager
 	public bool IsInOCFastCompetition()
 	{
 		return IsJoined;
+	}
+
+	public void setHistoryNextRoundData(bool isSet)
+	{
+		IsSetHistoryNextRound = isSet;
+	}
+
+	/// <summary>Adds or replaces a player of the competition.</summary>
+	public void SetCompetitor(OCFastCompetitor competitor)
+	{
+		_competitors[competitor.ViewerId] = competitor;
+	}
+
+	/// <summary>The player with viewerId, or null.</summary>
+	public OCFastCompetitor GetCompetitor(int viewerId)
+	{
+		OCFastCompetitor competitor;
+		return _competitors.TryGetValue(viewerId, out competitor) ? competitor : null;
+	}
+
+	/// <summary>Sends a comment over the competition's socket; colorIndex is 1-based.</summary>
+	public void SendDanmakuSocket(string content, int colorIndex)
+	{
+		Broadcast(content, colorIndex);
+	}
+
+	/// <summary>Sends a comment over HTTP while no socket is open; colorIndex is 1-based.</summary>
+	public void SendDanmakuPhp(string content, int colorIndex)
+	{
+		Broadcast(content, colorIndex);
+	}
+
+	/// <summary>
+	/// The comment server is not on this machine: what it broadcasts to the viewers, the sender
+	/// included, comes straight back to the open comment overlay.
+	/// </summary>
+	private void Broadcast(string content, int colorIndex)
+	{
+		if (OCFastCompetitionDanmakuUI.Instance != null) {
+			OCFastCompetitionDanmakuUI.Instance.GetComponent<OCFastCompetitionDanmakuUI>().OnDanmakuReturn(content, colorIndex, false);
+		}
 	}
 }

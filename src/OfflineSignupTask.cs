@@ -30,7 +30,7 @@ public class OfflineSignupTask:BaseTask
 		
 		// Cleared on every response so a message from an earlier attempt never remains. Only 98402
 		// refills it, from data.err_msg.
-		ArenaData.OfflineRaceData.SignUpTaskBackMsg = "";
+		Data.ArenaData.OfflineRaceData.SignUpTaskBackMsg = "";
 		switch (result)
 		{
 			case (int)Manager.Result.OK:
@@ -40,7 +40,7 @@ public class OfflineSignupTask:BaseTask
 			case 99705:
 				break;
 			case 98402:
-				ArenaData.OfflineRaceData.SignUpTaskBackMsg = ResponseData["data"]["err_msg"].ToString();
+				Data.ArenaData.OfflineRaceData.SignUpTaskBackMsg = ResponseData["data"]["err_msg"].ToString();
 				break;
 			default:
 				break;

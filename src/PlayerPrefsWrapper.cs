@@ -20,6 +20,19 @@ public static class PlayerPrefsWrapper
 	/// <summary>Stage clear IDs, stored as longs.</summary>
 	public const string STAGE_CLEAR_ID_LIST = "STAGE_CLEAR_ID_LIST";
 	/// <summary>The same list as stored before, as ints.</summary>
+	public const string COMPETITION_JOIN_BUTTON_LATEST_ID = "COMPETITION_JOIN_BUTTON_LATEST_ID";
+	// The last gathering's settings, kept for the next one.
+	public const string GATHERING_MAX_MEMBER = "GATHERING_MAX_MEMBER";
+	public const string GATHERING_FORMAT = "GATHERING_FORMAT";
+	public const string GATHERING_BATTLE_STYLE = "GATHERING_BATTLE_STYLE";
+	public const string GATHERING_BATTLE_TYPE = "GATHERING_BATTLE_TYPE";
+	public const string GATHERING_BATTLE_TORNAMENT_TYPE = "GATHERING_BATTLE_TORNAMENT_TYPE";
+	public const string GATHERING_IS_RESET = "GATHERING_IS_RESET";
+	public const string GATHERING_OWNER_ENTRY_BATTLE = "GATHERING_OWNER_ENTRY_BATTLE";
+	public const string GATHERING_WATCH_SETTING = "GATHERING_WATCH_SETTING";
+	public const string GATHERING_BATTLE_HOUR = "GATHERING_BATTLE_HOUR";
+	public const string GATHERING_IS_ENTRY_DECK_ONLY = "GATHERING_IS_ENTRY_DECK_ONLY";
+
 	public const string OLD_STAGE_CLEAR_ID_LIST = "STAGE_CLEAR_ID_LIST_INT";
 
 	/// <summary>Moves the old int list of stage clear IDs to the long list, once; nothing when no old list is left.</summary>

@@ -13,11 +13,30 @@ public class UIBase : MonoBehaviour
 	{
 	}
 
-	public virtual void onOpen()
+	/// <summary>Colour codes of the UI's colour master.</summary>
+	public enum eColorCodeId
+	{
+		DECISION_BTN_2_COLOR,
+		COMPETITION_DECISION_BUTTON_EFFECT_COLOR,
+	}
+
+	/// <summary>Runs onOpen for UIManager.</summary>
+	public void CallOnOpen()
+	{
+		onOpen();
+	}
+
+	/// <summary>Runs onClose for UIManager.</summary>
+	public void CallOnClose()
+	{
+		onClose();
+	}
+
+	protected virtual void onOpen()
 	{
 	}
 
-	public virtual void onClose()
+	protected virtual void onClose()
 	{
 	}
 

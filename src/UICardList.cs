@@ -19,7 +19,7 @@ public class UICardList : MonoBehaviour
 	public string BlueButtonText { get; private set; }
 	public Action OnBlueButton { get; private set; }
 
-	public void Init(GameObject parent, CardDetailUI cardDetail, object sortParam, Action onClose, string layerName, bool isChangeSize, int inMaxPage = 40, CardBasePrm.ClanType inClanType = CardBasePrm.ClanType.NONE)
+	public void Init(GameObject parent, CardDetailUI cardDetail, object sortParam, Action onClose, string layerName, bool isChangeSize = false, int inMaxPage = 40, CardBasePrm.ClanType inClanType = CardBasePrm.ClanType.NONE)
 	{
 		transform.SetParent(parent.transform, false);
 		_onClose = onClose;
@@ -62,6 +62,14 @@ public class UICardList : MonoBehaviour
 	public void SetClan(CardBasePrm.ClanType clan)
 	{
 		Clan = clan;
+	}
+
+	/// <summary>Whether the deck's share button is offered.</summary>
+	public bool IsShareButtonUse { get; private set; }
+
+	public void SetShareButtonUse(bool isUse)
+	{
+		IsShareButtonUse = isUse;
 	}
 
 	public void SetQRSmallTexture()

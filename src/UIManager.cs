@@ -49,7 +49,25 @@ public class UIManager : MonoBehaviour
 
 		/// <summary>Run once the new view scene has opened.</summary>
 		public Action OnChange;
+
+		/// <summary>Runs once the new view scene is open.</summary>
+		public Action OnFinishChangeView;
 	}
+
+	/// <summary>The prefab of the reward panel of dialogs.</summary>
+	public const string REWARD_DIALOG_PATH = "UI/Dialog/RewardDialog";
+
+	/// <summary>The crystal labels shown, refreshed when the crystal count changes.</summary>
+	public List<UILabel> m_CrystalLabelList = new List<UILabel>();
+
+	/// <summary>True while the footer menu shows.</summary>
+	public bool IsShowFooterMenu { get; private set; }
+
+	/// <summary>True while touches are blocked.</summary>
+	public bool IsNotTouch { get; private set; }
+
+	/// <summary>The first tips last asked for.</summary>
+	public Wizard.FirstTips.TipsType? LastFirstTips { get; private set; }
 
 	private static UIManager s_Instance;
 
@@ -111,9 +129,86 @@ public class UIManager : MonoBehaviour
 		return s_Instance;
 	}
 
-	/// <summary>Gives the object's sprites their atlases; the art is blank here, so there is none to give.</summary>
-	public void AttachAtlas(GameObject obj)
+	/// <summary>Opens a UI prefab over the view scene and returns it; its UIBase gets onFirstStart.</summary>
+	public GameObject ViewOpen(string path)
 	{
+		GameObject view = NGUITools.AddChild(UIManagerRoot, Resources.Load<GameObject>(path));
+		view.SetActive(true);
+		UIBase uiBase = view.GetComponent<UIBase>();
+		if (uiBase != null) {
+			uiBase.onFirstStart();
+		}
+		return view;
+	}
+
+	/// <summary>Greys obj out (or back) and makes its buttons refuse (or take) clicks.</summary>
+	public static void SetObjectToGrey(GameObject obj, bool isGrey, Color? greyColor = null, bool isChildren = true)
+	{
+		Color color = isGrey ? (greyColor ?? Color.gray) : Color.white;
+		foreach (UIWidget widget in obj.GetComponentsInChildren<UIWidget>(true)) {
+			widget.color = new Color(color.r, color.g, color.b, widget.alpha);
+		}
+		foreach (UIButton button in obj.GetComponentsInChildren<UIButton>(true)) {
+			button.isEnabled = !isGrey;
+		}
+	}
+
+	/// <summary>True on a screen narrower than 1.5:1.</summary>
+	public static bool IsBlow1_5Rate()
+	{
+		return (float)Screen.width / Screen.height < 1.5f;
+	}
+
+	public void ShowFooterMenu(bool isShow)
+	{
+		IsShowFooterMenu = isShow;
+	}
+
+	/// <summary>Tells that the view scene has loaded what it shows; the cover fades out.</summary>
+	public void OnReadyViewScene(bool isFadeIn = true, Action onReady = null, Action onFinishFadeIn = null)
+	{
+		onReady.Call();
+		onFinishFadeIn.Call();
+	}
+
+	/// <summary>True while the screen fades; the fades here end the next frame.</summary>
+	public bool isFading()
+	{
+		return m_FadeCount > 0;
+	}
+
+	private int m_FadeCount;
+
+	public void OpenNotTouch()
+	{
+		IsNotTouch = true;
+	}
+
+	public void offNotTouch()
+	{
+		IsNotTouch = false;
+	}
+
+	/// <summary>The reward panel's prefab.</summary>
+	public RewardBase GetRewardDialogPrefab()
+	{
+		return NGUITools.AddMissingComponent<RewardBase>(Resources.Load<GameObject>(REWARD_DIALOG_PATH));
+	}
+
+	/// <summary>Shows the tips of type.</summary>
+	public void StartFirstTips(Wizard.FirstTips.TipsType type)
+	{
+		LastFirstTips = type;
+	}
+
+	/// <summary>Puts the top bar on a view scene: its title and the scene its back button returns to.</summary>
+	public UIHeader CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isHideBackButton, ChangeViewSceneParam backParam)
+	{
+		var go = new GameObject("UIHeader");
+		go.transform.SetParent(parent.transform, false);
+		UIHeader header = go.AddComponent<UIHeader>();
+		header.Initialize(title, backScene, backParam);
+		return header;
 	}
 
 	public Wizard.VideoHostingHUD GetVideoHostingHUD()
@@ -149,7 +244,7 @@ public class UIManager : MonoBehaviour
 	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null, object sceneParam = null)
 	{
 		if (m_CurrentUiBase != null) {
-			m_CurrentUiBase.onClose();
+			m_CurrentUiBase.CallOnClose();
 			Destroy(m_CurrentUiBase.gameObject);
 			m_CurrentUiBase = null;
 		}
@@ -162,11 +257,19 @@ public class UIManager : MonoBehaviour
 		}
 		if (m_CurrentUiBase != null) {
 			m_CurrentUiBase.onFirstStart();
-			m_CurrentUiBase.onOpen();
+			m_CurrentUiBase.CallOnOpen();
+		}
+		if (param != null && param.OnFinishChangeView != null) {
+			param.OnFinishChangeView();
 		}
 		if (param != null && param.OnChange != null) {
 			param.OnChange();
 		}
+	}
+
+	/// <summary>Gives the object's sprites their atlases; the art is blank here, so there is none to give.</summary>
+	public void AttachAtlas(GameObject obj)
+	{
 	}
 
 	public bool IsCurrentScene(ViewScene scene)
@@ -233,7 +336,7 @@ public class UIManager : MonoBehaviour
 	{
 	}
 
-	public void createInSceneCenterLoading(bool isShowImmediately, bool isHideBack = false, bool isShowMessage = false, string message = null)
+	public void createInSceneCenterLoading(bool isShowImmediately = true, bool isHideBack = false, bool isShowMessage = false, string message = null)
 	{
 		IsInSceneCenterLoading = true;
 	}
@@ -288,7 +391,9 @@ public class UIManager : MonoBehaviour
 
 	private IEnumerator Fade(Action callback)
 	{
+		m_FadeCount++;
 		yield return null;
+		m_FadeCount--;
 		if (callback != null) {
 			callback();
 		}

@@ -12,7 +12,7 @@ public class WebViewHelper
 		Application.OpenURL(url);
 	}
 
-	public void OpenWebViewZenvalor(string url, string title, Action onOpened = null, Action onClosed = null, int type = 0, Action onError = null)
+	public void OpenWebViewZenvalor(string url, string title = "", Action onOpened = null, Action onClosed = null, int type = 0, Action onError = null)
 	{
 		LastUrl = url;
 		Application.OpenURL(url);

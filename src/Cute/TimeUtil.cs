@@ -5,6 +5,13 @@ namespace Cute
 	public static class TimeUtil
 	{
 		/// <summary>Seconds since 1970-01-01 UTC; in milliseconds when isSecond is false.</summary>
+		/// <summary>Seconds as h:mm:ss (negative counts as 0), e.g. 585 gives "0:09:45".</summary>
+		public static string GetTimeSpanFormBySeconds(int seconds)
+		{
+			TimeSpan span = TimeSpan.FromSeconds(Math.Max(0, seconds));
+			return string.Format("{0}:{1:00}:{2:00}", (int)span.TotalHours, span.Minutes, span.Seconds);
+		}
+
 		public static long GetTimeStamp(bool isSecond = true)
 		{
 			long ms = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();

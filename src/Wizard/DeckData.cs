@@ -9,6 +9,13 @@ namespace Wizard
 		/// <summary>A deck is usable in battle only with exactly this many cards.</summary>
 		public const int DECK_CARD_NUM = 40;
 
+		/// <summary>The arena formats a tournament is held in.</summary>
+		public static class eARENA_LIMIT
+		{
+			public const Format STANDARD = Format.Rotation;
+			public const Format UNLIMITED = Format.Unlimited;
+		}
+
 		private int _deckId;
 		private int _classId;
 		private int _subClassId;
@@ -75,7 +82,7 @@ namespace Wizard
 		}
 
 		/// <summary>The leader skin; with isOriginal the class's own leader rather than an override.</summary>
-		public int GetSkinId(bool isOriginal)
+		public int GetSkinId(bool isOriginal = false)
 		{
 			return _skinId;
 		}

@@ -64,6 +64,12 @@ namespace Wizard
 			CenterText = null;
 		}
 
+		/// <summary>Hides the plate's option marks; there are none drawn here.</summary>
+		public void ClearAllOptionUI(Action onFinish)
+		{
+			onFinish.Call();
+		}
+
 		public void SetSelectable(bool isSelectable)
 		{
 			IsSelectable = isSelectable;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 using Wizard.RoomMatch;
-using ResourcesManager = Cute.Toolbox.ResourcesManager;
+using static Cute.Toolbox;
 using AssetLoadPathType = Cute.ResourcesManager.AssetLoadPathType;
 
 namespace Wizard

@@ -14,6 +14,8 @@ namespace Wizard
 		public static int UserViewerID;
 		public static string UserName = "";
 		public static int UserCrystalCount;
+		public static int UserRupyCount;
+		public static int UserColosseumTicketNum;
 		public static long UserCreateTime;
 		public static int UserRankHigh;
 		public static int UserBattlePointHigh;

@@ -7,6 +7,7 @@ public class Effect2dCreateParam
 {
 	public GameObject Parent;
 	public string EffectName;
+	public UIBase.eColorCodeId ColorCode;
 	public bool InitActive;
 	public List<string> UnloadAssetList;
 	public Action MaterialSetEndCallback;

@@ -16,6 +16,24 @@ public partial class EffectMgr
         if (callback != null) callback();
     }
 
+    /// <summary>Starts an effect at position (under parent when given).</summary>
+    public void Start(EffectType type, UnityEngine.Vector3 position, UnityEngine.GameObject parent)
+    {
+        Start(type, position);
+    }
+
+    /// <summary>Ends the effect of type started last.</summary>
+    public void Stop(EffectType type)
+    {
+        StartedEffects.Remove(type);
+    }
+
+    /// <summary>Gives the objects' particles the UI shader; there are no shaders here, so it calls back at once.</summary>
+    public void SetUIParticleShader(System.Collections.Generic.List<UnityEngine.GameObject> objList, System.Action callback, bool flag1, bool flag2)
+    {
+        if (callback != null) callback();
+    }
+
     public void Update()
     {
         UpdateCount++;

@@ -10,6 +10,8 @@ public partial class EffectMgr
         CMN_CARD_DAMAGE_1,
         CMN_CARD_DAMAGE_3,
         STT_LOOP_REDUCTION_1,
+        CMN_FRAME_BTN_1,
+        CMN_RESULT_MATCH_1,
     }
 
     GameObject m_EffectContainer;

@@ -30,6 +30,13 @@ public class EventDelegate
         return del;
     }
 
+    /// <summary>Replaces the list's delegates with callback.</summary>
+    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    {
+        list.Clear();
+        return Add(list, callback);
+    }
+
     /// <summary>Removes callback from the list; true if it was there.</summary>
     public static bool Remove(List<EventDelegate> list, Callback callback)
     {

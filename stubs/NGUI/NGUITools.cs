@@ -23,6 +23,21 @@ public static class NGUITools
     }
 
     /// <summary>The object's path from its root, e.g. "UI Root/Panel/Label".</summary>
+    public static T AddMissingComponent<T>(GameObject go) where T : Component
+    {
+        T comp = go.GetComponent<T>();
+        if (comp == null) comp = go.AddComponent<T>();
+        return comp;
+    }
+
+    /// <summary>Moves the depth of every widget and panel under go by adjustment.</summary>
+    public static void AdjustDepth(GameObject go, int adjustment)
+    {
+        if (go == null) return;
+        foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true)) w.depth += adjustment;
+        foreach (UIPanel p in go.GetComponentsInChildren<UIPanel>(true)) p.depth += adjustment;
+    }
+
     public static string GetHierarchy(GameObject obj)
     {
         if (obj == null) return "";

@@ -7,6 +7,7 @@ public class UIGrid : MonoBehaviour
 {
     public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 
+    public float cellWidth = 200f;
     public float cellHeight = 200f;
 
     /// <summary>Set to lay the children out again.</summary>

@@ -14,6 +14,9 @@ public class UIInput : MonoBehaviour
 
     /// <summary>Most characters the input takes; 0 for no limit.</summary>
     public int characterLimit;
+    public UILabel label;
+    public Color DefaultColor = Color.white;
+    public Color activeTextColor = Color.white;
 
     string mValue = "";
 

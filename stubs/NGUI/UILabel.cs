@@ -15,6 +15,7 @@ public class UILabel : UIWidget
     public string text { get; set; } = "";
     public int fontSize { get; set; } = 16;
     public Overflow overflowMethod { get; set; }
+    public Color effectColor = Color.black;
 
     /// <summary>
     /// The [url=...] link under a world position. Nothing is drawn here, so the text is laid out

@@ -24,4 +24,9 @@ public class UIWidget : UIRect
     public float alpha = 1f;
 
     public Vector2 localSize { get { return new Vector2(width, height); } }
+
+    /// <summary>Anchors are not laid out here: the size stays as set.</summary>
+    public void UpdateAnchors()
+    {
+    }
 }

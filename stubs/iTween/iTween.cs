@@ -22,6 +22,7 @@ public class iTween : MonoBehaviour
         easeInExpo,
         easeOutExpo,
         easeInOutQuad,
+        easeInQuad,
     }
 
     /// <summary>A table of the name/value pairs given in turn.</summary>

@@ -3,6 +3,6 @@ namespace Wizard
 	public static partial class Data
 	{
 		/// <summary>The arenas' state as the server last sent it.</summary>
-		public static ArenaDataInfo ArenaData { get; } = new ArenaDataInfo();
+		public static ArenaData ArenaData { get; } = new ArenaData();
 	}
 }

@@ -1,8 +1,22 @@
+using UnityEngine;
+
 namespace Wizard.RoomMatch
 {
-	/// <summary>The room match screens' shared parts: the loading cover over their dialogs.</summary>
-	public class RoomBase
+	/// <summary>A room screen's layout, shown under RoomRoot; the room's connection is shared by all.</summary>
+	public class RoomBase : MonoBehaviour
 	{
+		private static RoomBase s_Instance;
+
+		/// <summary>The room's connection; null once it is lost.</summary>
+		public static RoomConnectController ConnectController { get; set; }
+
+		/// <summary>The player's sleeve for two pick decks.</summary>
+		public long SelfSleeveIdForTwoPick { get; set; }
+
+		public RoomRoot Root { get; private set; }
+
+		public bool IsInitialized { get; private set; }
+
 		/// <summary>True while a dialog of the room is loading.</summary>
 		public static bool IsDialogLoading { get; private set; }
 
@@ -14,6 +28,40 @@ namespace Wizard.RoomMatch
 		public static void FinishDiloagLoading()
 		{
 			IsDialogLoading = false;
+		}
+
+		public static RoomBase GetInstance()
+		{
+			return s_Instance;
+		}
+
+		public void InitializeRoot(RoomRoot root)
+		{
+			s_Instance = this;
+			Root = root;
+		}
+
+		public virtual void Initialize()
+		{
+			IsInitialized = true;
+		}
+
+		public virtual void onClose()
+		{
+			if (s_Instance == this) {
+				s_Instance = null;
+			}
+		}
+
+		/// <summary>Asks whether to leave the room, then moves to nextScene.</summary>
+		public void CreateChangeSceneDialog(UIManager.ViewScene nextScene, UIManager.ChangeViewSceneParam param, System.Action moveCallBack)
+		{
+			DialogBase dialog = UIManager.GetInstance().CreateDialogClose();
+			dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn_CancelBtn);
+			dialog.onPushButton1 = () => {
+				moveCallBack.Call();
+				UIManager.GetInstance().ChangeViewScene(nextScene, param);
+			};
 		}
 	}
 }

@@ -45,6 +45,11 @@ namespace Cute
             ExchangeCurrency,
             ExchangeItem,
             ExchangeEmotionItem,
+            Background,
+            UiDownLoad,
+            RankIcon_S,
+            Degree_S,
+            Country_S,
         }
 
         int m_LoadCount;

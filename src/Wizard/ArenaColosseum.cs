@@ -1,7 +1,7 @@
 namespace Wizard
 {
 	/// <summary>The colosseum's state.</summary>
-	public class ColosseumDataInfo
+	public class ArenaColosseum : ArenaEntryDataBase
 	{
 		/// <summary>True while a colosseum is held.</summary>
 		public bool IsColosseumPeriod;

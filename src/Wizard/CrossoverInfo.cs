@@ -1,0 +1,9 @@
+namespace Wizard
+{
+	/// <summary>When the crossover format may be played.</summary>
+	public class CrossoverInfo
+	{
+		/// <summary>True while gatherings may be held in crossover.</summary>
+		public bool IsWithinGatheringPeriod;
+	}
+}
