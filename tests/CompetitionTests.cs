@@ -1,0 +1,212 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Cute;
+using GameServer;
+using LitJson;
+using UnityEngine;
+using Wizard;
+using Xunit;
+
+/// <summary>Tournaments: the lobby, its paid full entry, the headlines and the convention list.</summary>
+public class CompetitionTests : TestWorld
+{
+    readonly GameServerStandIn server = new GameServerStandIn();
+
+    public CompetitionTests()
+    {
+        CustomPreference.SetApplicationServerURL(server.Url);
+        new GameObject("NetworkManager").AddComponent<NetworkManager>();
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
+            return container;
+        });
+        Toolbox.ResourcesManager = new Cute.ResourcesManager();
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        new GameObject("UIManager").AddComponent<UIManager>();
+        Data.ArenaData.CompetitionData = new ArenaCompetition { crystalCost = 300, ticketCost = 1 };
+        PlayerStaticData.UserCrystalCount = 500;
+        PlayerStaticData.UserColosseumTicketNum = 0;
+        PlayerStaticData.UserRupyCount = 0;
+        Resources.RegisterPrefab("UI/ViewScene/CompetitionLobby", () =>
+        {
+            var go = new GameObject("CompetitionLobby");
+            var lobby = go.AddComponent<CompetitionLobby>();
+            var orb = new GameObject("Orb");
+            orb.AddComponent<CompetitionOrb>();
+            var reward = new GameObject("Reward");
+            reward.AddComponent<RewardBase>();
+            var entry = new GameObject("EntryDialog");
+            Set(entry.AddComponent<CompetitionEntryDialog>(), "_prefabRewardDialog", reward);
+            var detail = new GameObject("CardDetail");
+            detail.AddComponent<CardDetailUI>();
+            var deckView = new GameObject("DeckView");
+            deckView.AddComponent<UICardList>();
+            Set(lobby, "_orbPrefab", orb);
+            Set(lobby, "_competitionEntryDialog", entry);
+            Set(lobby, "_cardDetailPrefab", detail);
+            Set(lobby, "_deckViewPrefab", deckView);
+            Get<UIButton>(lobby, "_battleButton").gameObject.AddComponent<UISprite>();
+            return go;
+        });
+    }
+
+    public override void Dispose()
+    {
+        server.Dispose();
+        base.Dispose();
+    }
+
+    internal static void Set(object target, string name, object value)
+    {
+        Field(target.GetType(), name).SetValue(target, value);
+    }
+
+    internal static T Get<T>(object target, string name)
+    {
+        return (T)Field(target.GetType(), name).GetValue(target);
+    }
+
+    static FieldInfo Field(System.Type type, string name)
+    {
+        for (; type != null; type = type.BaseType)
+        {
+            var f = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (f != null) return f;
+        }
+        return null;
+    }
+
+    static string Reply(string data)
+    {
+        return "{\"data_headers\":{\"result_code\":1},\"data\":" + data + "}";
+    }
+
+    // Free battles over, the full entry offered: freebie_status 3 is CanPermanentEntry.
+    void PutLobby()
+    {
+        server.Put("arena_competition/top", Reply("{\"competition_info\":{\"competition_id\":12,\"name\":\"Cup\",\"deck_format\":2," +
+            "\"freebie_status\":3,\"freebie_challenge_count\":3,\"current_win_count\":1,\"max_freebie_challenge_count\":3,\"max_challenge_count\":5," +
+            "\"max_battle_count\":7,\"max_lose_count\":2,\"max_entry_count\":1000,\"end_time\":\"12/31\"}," +
+            "\"deck\":{\"deck_no\":4,\"class_id\":2,\"leader_skin_id\":5},\"win_count\":2,\"lose_count\":1,\"max_win_count\":7,\"max_lose_count\":2," +
+            "\"best_win_count\":2,\"challenge_count\":4,\"is_enable_battle\":0,\"is_tournament_win\":0,\"have_any_reward\":0,\"freebie_finish_dialog\":0}"));
+    }
+
+    CompetitionLobby OpenLobby()
+    {
+        PutLobby();
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.CompetitionLobby);
+        var lobby = (CompetitionLobby)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Engine.RunUntil(() => Get<UILabel>(lobby, "_winCountLabel").text == "2", 120);
+        return lobby;
+    }
+
+    CompetitionEntryDialog PressFullEntry(CompetitionLobby lobby)
+    {
+        Get<UIButton>(lobby, "_battleButton").OnClick();
+        Engine.RunFrames(2);
+        return Object.FindObjectOfType<CompetitionEntryDialog>();
+    }
+
+    [Fact]
+    public void LobbyOffersTheFullEntryAndPayingWithCrystalsEntersAndReturnsToTheLobby()
+    {
+        server.Put("arena_competition/permanent_entry", Reply("{}"));
+        var lobby = OpenLobby();
+        Assert.Equal("Competition_0068", Get<UILabel>(lobby, "_battleButtonLabel").text);
+        Assert.Equal(7, lobby.GetComponentsInChildren<CompetitionOrb>(true).Count(o => o.Data.Status != CompetitionOrbData.OrbStatus.Lose && o.transform.localScale.x == 1f));
+
+        var entry = PressFullEntry(lobby);
+        Get<UIButton>(entry, "_crystalButton").OnClick();
+        Engine.RunUntil(() => server.Received.Any(r => r.Key == "arena_competition/permanent_entry"), 120);
+        Assert.Equal(3, (int)JsonMapper.ToObject(server.Received.Last().Value)["pay_type"]);
+
+        Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Title == "Competition_0018"), 60);
+        var done = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Competition_0018");
+        done.OnClickButton(0);
+        Engine.RunFrames(2);
+        Assert.NotSame(lobby, UIManager.GetInstance().GetUiBaseOfCurrentScene());
+        Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.CompetitionLobby));
+    }
+
+    [Fact]
+    public void AWayToPayThePlayerCannotAffordIsGreyedAndSendsNoEntry()
+    {
+        PlayerStaticData.UserCrystalCount = 299;
+        var entry = PressFullEntry(OpenLobby());
+        var crystal = Get<UIButton>(entry, "_crystalButton");
+        Assert.False(crystal.isEnabled);
+        Assert.False(Get<UIButton>(entry, "_rupyButton").gameObject.activeSelf);
+        crystal.OnClick();
+        Engine.RunFrames(5);
+        Assert.DoesNotContain(server.Received, r => r.Key == "arena_competition/permanent_entry");
+    }
+
+    [Fact]
+    public void LobbyDetailButtonShowsTheTournamentsLimits()
+    {
+        var lobby = OpenLobby();
+        var detailPrefab = new GameObject("Detail");
+        var reward = new GameObject("Reward");
+        reward.AddComponent<RewardBase>();
+        Set(detailPrefab.AddComponent<CompetitionDetail>(), "_prefabRewardDialog", reward);
+        Set(lobby, "_competitionDetailPrefab", detailPrefab);
+        Get<UIButton>(lobby, "_detailButton").OnClick();
+        var detail = Object.FindObjectsOfType<CompetitionDetail>().Single(d => d.gameObject != detailPrefab);
+        Assert.Equal("Competition_0023", Get<UILabel>(detail, "_maxNumLabel").text);
+        Assert.Equal("Common_0022", detail.GetComponentInParent<DialogBase>()?.Title ?? Object.FindObjectsOfType<DialogBase>().Last().Title);
+    }
+
+    [Fact]
+    public void HeadlinesShowOwnedCountsAndCostsAndTheColosseumCrystalLabelIsListedWhileAlive()
+    {
+        Data.ArenaData.ColosseumData = new ArenaColosseum { ticketCost = 1, rupyCost = 100, crystalCost = 50 };
+        PlayerStaticData.UserColosseumTicketNum = 2;
+        PlayerStaticData.UserRupyCount = 80;
+        var go = new GameObject("HeadLine");
+        var head = go.AddComponent<ColosseumHeadLine>();
+        Engine.RunFrames(1);
+        Assert.Equal("2", Get<UILabel>(head, "_ticketNum").text);
+        Assert.Equal("80", Get<UILabel>(head, "_rupyNum").text);
+        Assert.Equal("500", Get<UILabel>(head, "_crystalNum").text);
+        Assert.Contains(Get<UILabel>(head, "_crystalNum"), UIManager.GetInstance().m_CrystalLabelList);
+        Object.Destroy(go);
+        Engine.RunFrames(1);
+        Assert.Empty(UIManager.GetInstance().m_CrystalLabelList);
+
+        var competitionHead = new GameObject("CompetitionHeadLine").AddComponent<CompetitionHeadLine>();
+        Engine.RunFrames(1);
+        Assert.Equal("500", Get<UILabel>(competitionHead, "_crystalNum").text);
+    }
+
+    [Fact]
+    public void ConventionListPlacesEveryConventionAndTellsTheListenerWhichWasPicked()
+    {
+        var template = new GameObject("Plate");
+        template.AddComponent<ConventionListPlate>();
+        var ui = new GameObject("ConventionList").AddComponent<ConventionListUI>();
+        Set(ui, "_conventionItemOriginal", template.GetComponent<ConventionListPlate>());
+        Engine.RunFrames(1);
+        var list = new ConventionList();
+        list.List.Add(new ConventionInfo { Name = "A", Status = ConventionInfo.ConventionStatus.GameStart });
+        list.List.Add(new ConventionInfo { Name = "B", DeckEntryLimitText = "10:00" });
+        list.List.Add(new ConventionInfo { Name = "C" });
+        ConventionInfo picked = null;
+        ui.OnSelect = c => picked = c;
+        ui.Show(list);
+        Engine.RunFrames(1);
+
+        var plates = Get<GameObject>(ui, "_conventionListPlateRoot").GetComponentsInChildren<ConventionListPlate>();
+        Assert.Equal(new[] { "A", "B", "C" }, plates.Select(p => Get<UILabel>(p, "_conventionName").text));
+        Assert.Equal("btn_competition", Get<UIButton>(plates[0], "_button").normalSprite);
+        Assert.Equal("btn_decklogin", Get<UIButton>(plates[1], "_button").normalSprite);
+        Assert.False(Get<GameObject>(ui, "_backGround").activeSelf);
+
+        Get<UIButton>(plates[1], "_button").OnClick();
+        Assert.Same(list.List[1], picked);
+        Assert.All(plates, p => Assert.False(Get<UIButton>(p, "_button").enabled));
+    }
+}
