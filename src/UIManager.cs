@@ -168,13 +168,19 @@ public class UIManager : MonoBehaviour
 	public void OnReadyViewScene(bool isFadeIn = true, Action onReady = null, Action onFinishFadeIn = null)
 	{
 		onReady.Call();
-		onFinishFadeIn.Call();
+		StartCoroutine(Fade(() => {
+			m_IsViewSceneFading = false;
+			onFinishFadeIn.Call();
+		}));
 	}
+
+	/// <summary>Set from a view scene change until the new scene is ready and faded in.</summary>
+	private bool m_IsViewSceneFading;
 
 	/// <summary>True while the screen fades; the fades here end the next frame.</summary>
 	public bool isFading()
 	{
-		return m_FadeCount > 0;
+		return m_FadeCount > 0 || m_IsViewSceneFading;
 	}
 
 	private int m_FadeCount;
@@ -249,6 +255,7 @@ public class UIManager : MonoBehaviour
 			m_CurrentUiBase = null;
 		}
 		m_CurrentScene = scene;
+		m_IsViewSceneFading = true;
 		GameObject prefab = Resources.Load<GameObject>(VIEW_SCENE_PATH + scene);
 		if (prefab != null) {
 			GameObject view = NGUITools.AddChild(UIManagerRoot, prefab);

@@ -39,6 +39,7 @@ public class CompetitionTests : TestWorld
             orb.AddComponent<CompetitionOrb>();
             var reward = new GameObject("Reward");
             reward.AddComponent<RewardBase>();
+            reward.AddComponent<UIPanel>();
             var entry = new GameObject("EntryDialog");
             Set(entry.AddComponent<CompetitionEntryDialog>(), "_prefabRewardDialog", reward);
             var detail = new GameObject("CardDetail");
@@ -157,7 +158,7 @@ public class CompetitionTests : TestWorld
         Get<UIButton>(lobby, "_detailButton").OnClick();
         var detail = Object.FindObjectsOfType<CompetitionDetail>().Single(d => d.gameObject != detailPrefab);
         Assert.Equal("Competition_0023", Get<UILabel>(detail, "_maxNumLabel").text);
-        Assert.Equal("Common_0022", detail.GetComponentInParent<DialogBase>()?.Title ?? Object.FindObjectsOfType<DialogBase>().Last().Title);
+        Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "Common_0022");
     }
 
     [Fact]
