@@ -10,6 +10,14 @@ using Wizard;
 /// </summary>
 public class MyPageMenu : UIBase
 {
+	/// <summary>The home screen's tabs.</summary>
+	public enum TopHeaderIndex
+	{
+		F_HOME,
+		F_BATTLE,
+		F_ARENA,
+	}
+
 	public static MyPageMenu Instance { get; private set; }
 
 	/// <summary>The menu items, by ChangeViewSceneParam.MyPageMenuIndex.</summary>
@@ -31,6 +39,9 @@ public class MyPageMenu : UIBase
 
 	/// <summary>True while the solo play guide leads to the story card.</summary>
 	public bool IsStoryFirstTips { get; set; }
+
+	/// <summary>True once the competition screen was asked for.</summary>
+	public bool IsGoToCompetition { get; private set; }
 
 	void Awake()
 	{
@@ -58,7 +69,7 @@ public class MyPageMenu : UIBase
 	}
 
 	/// <summary>Shows the menu item the scene change asked for, then gets the home screen's data.</summary>
-	public override void onOpen()
+	protected override void onOpen()
 	{
 		UIManager.ChangeViewSceneParam param = UIManager.GetInstance().CurrentViewSceneParam;
 		ShowItem(param != null ? param.MyPageMenuIndex : 0);
@@ -100,6 +111,12 @@ public class MyPageMenu : UIBase
 		StartCoroutine(BannerListWrap.LoadBanner());
 		StartCoroutine(ShopCrystalApeal.Initialize(Data.MyPage.data.ServerUnixTime));
 		IsSetupComplete = true;
+	}
+
+	/// <summary>Opens the arena tab's competition screen.</summary>
+	public void GoToCompetition()
+	{
+		IsGoToCompetition = true;
 	}
 
 	/// <summary>Gets the home screen's data again, e.g. after a purchase.</summary>

@@ -6,8 +6,5 @@ namespace Wizard
 	{
 		/// <summary>The home screen's data as MyPageTask last read it.</summary>
 		public static MyPage MyPage { get; set; } = new MyPage { data = new MyPageDetail() };
-
-		/// <summary>The modes the server has in maintenance.</summary>
-		public static List<NetworkDefine.MAINTENANCE_TYPE> MaintenanceCodeList { get; } = new List<NetworkDefine.MAINTENANCE_TYPE>();
 	}
 }

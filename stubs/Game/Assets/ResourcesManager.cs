@@ -48,6 +48,10 @@ namespace Cute
             RankIcon_S,
             RankIcon_M,
             RankIcon_L,
+            Background,
+            UiDownLoad,
+            Degree_S,
+            Country_S,
         }
 
         int m_LoadCount;

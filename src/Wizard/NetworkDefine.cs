@@ -1,0 +1,33 @@
+namespace Wizard
+{
+	/// <summary>Values the server and the client agree on.</summary>
+	public static class NetworkDefine
+	{
+		/// <summary>The kinds of battle the server runs.</summary>
+		public enum ServerBattleType
+		{
+			None,
+			Room,
+			RoomTwoPick,
+			Gathering,
+		}
+
+		/// <summary>Parts of the game the server can close for maintenance (maintenance_list of the home screen's reply).</summary>
+		public enum MAINTENANCE_TYPE
+		{
+			NONE = 0,
+			FREEBATTLE_ROTATION,
+			FREEBATTLE_UNLIMITED,
+			FREEBATTLE_PREROTATION,
+			FREEBATTLE_CROSSOVER,
+			RANKBATTLE_ROTATION,
+			RANKBATTLE_UNLIMITED,
+			RANKBATTLE_CROSSOVER,
+			ROOM_ROTATION,
+			ROOM_ALL_MAINTENANCE,
+			ROOM_WATCHING_MAINTENANCE,
+			PRACTICE_PUZZLE,
+			ROOM_FORMAT_CROSSOVER,
+		}
+	}
+}
