@@ -88,4 +88,40 @@ public class DataMgr
 	{
 		m_RecoveryData = recoveryData;
 	}
+
+	/// <summary>The deck list as the deck info API last gave it.</summary>
+	public DeckGroupListData CurrentDeckListParamData { get; set; }
+
+	public int EnemyCharaId { get; private set; }
+
+	/// <summary>The difficulty of the coming practice battle.</summary>
+	public int PracticeDifficultyDegreeId { get; set; }
+
+	/// <summary>The class the enemy leader stands for.</summary>
+	public int EnemyClassId { get; private set; }
+
+	public ClassCharacterMasterData GetCharaPrmByCharaId(int charaId)
+	{
+		return Data.Master.ClassCharacterList.Find(x => x.chara_id == charaId);
+	}
+
+	/// <summary>The class's own leader (the first of the class in the master).</summary>
+	public ClassCharacterMasterData GetCharaPrmByClassId(int classId, bool isDefault = false)
+	{
+		return Data.Master.ClassCharacterList.Find(x => x.class_id == classId);
+	}
+
+	public void SetEnemyCharaId(int charaId)
+	{
+		EnemyCharaId = charaId;
+	}
+
+	/// <summary>Reads the enemy's class character for the set enemy leader.</summary>
+	public void LoadEnemyClassData()
+	{
+		ClassCharacterMasterData enemy = GetCharaPrmByCharaId(EnemyCharaId);
+		if (enemy != null) {
+			EnemyClassId = enemy.class_id;
+		}
+	}
 }

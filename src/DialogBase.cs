@@ -70,6 +70,15 @@ public class DialogBase : MonoBehaviour
 	public Se.TYPE ClickSe_Btn1 = Se.TYPE.SYS_BTN_DECIDE;
 	public Se.TYPE ClickSe_Btn2 = Se.TYPE.SYS_BTN_DECIDE;
 
+	/// <summary>The input area of an input dialog.</summary>
+	public NguiObjs InputAreaObjs;
+
+	/// <summary>The dialog's window.</summary>
+	public UISprite WindowSprite;
+
+	/// <summary>The sound of closing.</summary>
+	public Se.TYPE CloseSe = Se.TYPE.SYS_COMMON_CLOSE;
+
 	/// <summary>The first (left) button.</summary>
 	public UIButton button1;
 
@@ -129,6 +138,22 @@ public class DialogBase : MonoBehaviour
 	{
 		obj.transform.SetParent(transform, false);
 		obj.transform.localPosition = position;
+	}
+
+	/// <summary>The first button can be pressed only while not disabled.</summary>
+	public void SetButtonDisable(bool isDisable)
+	{
+		button1.isEnabled = !isDisable;
+	}
+
+	/// <summary>Anchors the window to the screen; nothing is laid out here.</summary>
+	public void SetAnchors()
+	{
+	}
+
+	public void SetDepthAndSortingOrder(int depth, int sortingOrder)
+	{
+		PanelDepth = depth;
 	}
 
 	public void SetActive(bool isActive)

@@ -58,7 +58,7 @@ public class MyPageMenu : UIBase
 	}
 
 	/// <summary>Shows the menu item the scene change asked for, then gets the home screen's data.</summary>
-	public override void onOpen()
+	protected override void onOpen()
 	{
 		UIManager.ChangeViewSceneParam param = UIManager.GetInstance().CurrentViewSceneParam;
 		ShowItem(param != null ? param.MyPageMenuIndex : 0);

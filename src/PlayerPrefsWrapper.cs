@@ -16,6 +16,8 @@ public static class PlayerPrefsWrapper
 	public const string SIMPLE_STAGE = "SIMPLE_STAGE";
 	public const string COLOSSEUM_PUBLISHED_SETTING = "COLOSSEUM_PUBLISHED_SETTING";
 	public const string COMPETITION_PUBLISHED_SETTING = "COMPETITION_PUBLISHED_SETTING";
+	public const string IS_COPY_SLEEVE_AND_SKIN = "IS_COPY_SLEEVE_AND_SKIN";
+	public const string IS_COPY_SUBCLASS_CARDS = "IS_COPY_SUBCLASS_CARDS";
 
 	/// <summary>Stage clear IDs, stored as longs.</summary>
 	public const string STAGE_CLEAR_ID_LIST = "STAGE_CLEAR_ID_LIST";

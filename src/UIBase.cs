@@ -13,12 +13,29 @@ public class UIBase : MonoBehaviour
 	{
 	}
 
-	public virtual void onOpen()
+	protected virtual void onOpen()
 	{
 	}
 
-	public virtual void onClose()
+	protected virtual void onClose()
 	{
+	}
+
+	/// <summary>UIManager opens and closes the screen through these.</summary>
+	public void Open()
+	{
+		onOpen();
+	}
+
+	public void Close()
+	{
+		onClose();
+	}
+
+	/// <summary>False for a screen that draws its own background instead of the common one.</summary>
+	public virtual bool IsUseCommonBackground()
+	{
+		return true;
 	}
 
 	protected virtual void OnDestroy()

@@ -168,8 +168,9 @@ public class UIManager : MonoBehaviour
 	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null, object sceneParam = null)
 	{
 		CurrentViewSceneParam = param;
+		IsReadyViewScene = false;
 		if (m_CurrentUiBase != null) {
-			m_CurrentUiBase.onClose();
+			m_CurrentUiBase.Close();
 			Destroy(m_CurrentUiBase.gameObject);
 			m_CurrentUiBase = null;
 		}
@@ -182,7 +183,7 @@ public class UIManager : MonoBehaviour
 		}
 		if (m_CurrentUiBase != null) {
 			m_CurrentUiBase.onFirstStart();
-			m_CurrentUiBase.onOpen();
+			m_CurrentUiBase.Open();
 		}
 		if (param != null && param.OnChange != null) {
 			param.OnChange();
@@ -192,6 +193,43 @@ public class UIManager : MonoBehaviour
 	public bool IsCurrentScene(ViewScene scene)
 	{
 		return m_CurrentScene == scene;
+	}
+
+	/// <summary>True once a view scene said it is set up.</summary>
+	public bool IsReadyViewScene { get; private set; }
+
+	/// <summary>True while the matching loader covers the screen.</summary>
+	public bool IsInSceneLoadingMatching { get; private set; }
+
+	/// <summary>A view scene says it is set up: the loading cover goes and the screen fades in.</summary>
+	public void OnReadyViewScene(bool isFadeIn = true, Action onStart = null, Action onFadeInEnd = null)
+	{
+		IsReadyViewScene = true;
+		IsInSceneLoading = false;
+		onStart.Call();
+		CreatFadeOpen(onFadeInEnd);
+	}
+
+	/// <summary>Makes the top bar of a screen, whose back button goes to backScene.</summary>
+	public void CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isShowMenu, ChangeViewSceneParam param)
+	{
+		var go = new GameObject("TopBar");
+		go.transform.SetParent(parent.transform, false);
+		UILabel titleLabel = go.AddComponent<UILabel>();
+		titleLabel.text = title;
+		UIEventListener.Get(go).onClick = (g) => ChangeViewScene(backScene, param);
+	}
+
+	public void ShowFooterMenu(bool isShow)
+	{
+		if (_Footer != null) {
+			_Footer.gameObject.SetActive(isShow);
+		}
+	}
+
+	public void createInSceneLoadingMatching(bool notBlack, bool notCollider)
+	{
+		IsInSceneLoadingMatching = true;
 	}
 
 	/// <summary>Opens a dialog with a close button unless isNotCloseWindowButton_ is set.</summary>

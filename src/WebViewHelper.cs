@@ -24,9 +24,23 @@ public class WebViewHelper
 		}
 	}
 
+	/// <summary>The web view shows inside dialog.</summary>
+	public void SetWebViewDialog(DialogBase dialog, bool isFullScreen)
+	{
+		m_IsWebViewDestroyed = false;
+	}
+
+	public bool IsWebViewDestroyed()
+	{
+		return m_IsWebViewDestroyed;
+	}
+
+	private bool m_IsWebViewDestroyed = true;
+
 	/// <summary>Closes the web view; the page was handed to the system browser, so nothing stays open.</summary>
 	public void DestroyWebView()
 	{
 		LastUrl = null;
+		m_IsWebViewDestroyed = true;
 	}
 }

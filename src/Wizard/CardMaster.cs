@@ -33,7 +33,7 @@ namespace Wizard
 			onFinish.Call();
 		}
 
-		public static CardMaster GetInstance(CardMasterId id)
+		public static CardMaster GetInstance(CardMasterId id = CardMasterId.Default)
 		{
 			CardMaster master;
 			if (!instances.TryGetValue(id, out master))
@@ -69,6 +69,13 @@ namespace Wizard
 				}
 			}
 			return null;
+		}
+
+		/// <summary>A card whose base card is a follower counts as a follower card.</summary>
+		public static bool IsMutationCardCheck(int baseCardId)
+		{
+			CardParameter baseCard = GetInstance().GetCardParameterFromId(baseCardId);
+			return baseCard != null && baseCard.CharType == CardBasePrm.CharaType.NORMAL;
 		}
 
 		public bool CardExists(int cardId)

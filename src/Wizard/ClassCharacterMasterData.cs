@@ -7,5 +7,6 @@ namespace Wizard
 		public int class_id;
 		public int skin_id;
 		public string chara_name = "";
+		public CardBasePrm.ClanType clan;
 	}
 }

@@ -1,10 +1,21 @@
 namespace Wizard
 {
-	/// <summary>A player's main class and, in formats that use one, the sub class.</summary>
+	/// <summary>The main class and the sub class of a deck (sub class 10 for none).</summary>
 	public class ClassSet
 	{
-		public CardBasePrm.ClanType MainClass;
+		public CardBasePrm.ClanType MainClass { get; set; }
 
-		public CardBasePrm.ClanType SubClass;
+		public CardBasePrm.ClanType SubClass { get; set; }
+
+		public ClassSet(CardBasePrm.ClanType mainClass, CardBasePrm.ClanType subClass)
+		{
+			MainClass = mainClass;
+			SubClass = subClass;
+		}
+
+		public ClassSet(int mainClassId, int subClassId)
+			: this((CardBasePrm.ClanType)mainClassId, (CardBasePrm.ClanType)subClassId)
+		{
+		}
 	}
 }

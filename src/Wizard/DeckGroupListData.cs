@@ -29,6 +29,26 @@ namespace Wizard
 			}
 		}
 
+		/// <summary>Drops the decks of the formats that use a sub class.</summary>
+		public void RemoveUseSubClassDeckList()
+		{
+			DeckGroupList.RemoveAll(x => FormatBehaviorManager.GetDefaultBehaviour(x.DeckFormat).UseSubClass);
+		}
+
+		/// <summary>Shows the pre-rotation decks while isVisible, and drops them otherwise.</summary>
+		public void ForceVisiblePreRotation(bool isVisible)
+		{
+			if (!isVisible) {
+				DeckGroupList.RemoveAll(x => x.DeckFormat == Format.PreRotation);
+			}
+		}
+
+		/// <summary>The deck of that kind, id and format; null when there is none.</summary>
+		public DeckData GetDeckByAttribute(DeckAttributeType attributeType, int deckId, Format format)
+		{
+			return DeckGroupList.Where(x => x.DeckFormat == format && x.AttributeType == attributeType).SelectMany(x => x.DeckDataList).FirstOrDefault(x => x.GetDeckID() == deckId);
+		}
+
 		/// <summary>The groups of the format.</summary>
 		public List<DeckGroup> SelectDeckGroupList(Format format)
 		{

@@ -10,15 +10,18 @@ namespace Wizard
 
 		public static IFormatBehavior GetDefaultBehaviour(Format format)
 		{
-			return new FormatBehavior(format == Format.Crossover);
+			return new FormatBehavior(format);
 		}
 
 		private class FormatBehavior : IFormatBehavior
 		{
-			public FormatBehavior(bool useSubClass)
+			public FormatBehavior(Format format)
 			{
-				UseSubClass = useSubClass;
+				UseSubClass = format == Format.Crossover;
+				SmallIconSpriteName = "icon_format_s_" + format.ToString().ToLower();
 			}
+
+			public string SmallIconSpriteName { get; private set; }
 
 			public CardMaster.CardMasterId CardMasterId { get { return CardMaster.CardMasterId.Default; } }
 

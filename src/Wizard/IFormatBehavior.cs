@@ -8,5 +8,8 @@ namespace Wizard
 		GenerateDeckCodeTask.SubmitDeckType DeckCodeType { get; }
 
 		bool UseSubClass { get; }
+
+		/// <summary>The small icon of the format.</summary>
+		string SmallIconSpriteName { get; }
 	}
 }

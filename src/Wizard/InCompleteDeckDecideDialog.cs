@@ -73,7 +73,7 @@ namespace Wizard
 				// of opening the editor.
 				if (Data.MaintenanceCodeList.Contains(NetworkDefine.MAINTENANCE_TYPE.DECK_MAINTENANCE))
 				{
-					NetworkManager.NetworkUI.OpenEachFunctionMaintenancePopUp(2019);
+					Toolbox.NetworkManager.NetworkUI.OpenEachFunctionMaintenancePopUp(2019);
 				}
 				else
 				{

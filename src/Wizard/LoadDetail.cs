@@ -7,6 +7,8 @@ namespace Wizard
 	{
 		public UserTutorial _userTutorial = new UserTutorial();
 
+		public UserConfig _userConfig = new UserConfig();
+
 		/// <summary>Non-zero while a battle can be recovered.</summary>
 		public int BattleRecoveryStatus;
 

@@ -8,8 +8,14 @@ public class BattleController
     /// <summary>The scene that the last BattleEnd asked to go to.</summary>
     public UIManager.ViewScene EndedTo { get; private set; }
 
-    public void BattleEnd(UIManager.ViewScene nextScene, object param1, object param2, object param3)
+    public void BattleEnd(UIManager.ViewScene nextScene, object param1, object param2, object param3 = null)
     {
         EndedTo = nextScene;
+    }
+
+    /// <summary>Ends a fast battle and runs onEnd.</summary>
+    public void BattleEndOCFast(System.Action onEnd)
+    {
+        onEnd?.Invoke();
     }
 }

@@ -16,6 +16,8 @@ public partial class CardBasePrm
         BISHOP,
         NEMESIS,
         MAX,
+        /// <summary>A leader of no single class (a skin for every class).</summary>
+        SHADOW,
     }
 
     /// <summary>True for a real class, false for NONE or a value outside the classes.</summary>

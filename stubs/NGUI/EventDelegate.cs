@@ -6,16 +6,42 @@ public class EventDelegate
 {
     public delegate void Callback();
 
+    /// <summary>An argument given to a method called by name.</summary>
+    public class Parameter
+    {
+        public object value;
+    }
+
     private readonly Callback _callback;
+    private readonly UnityEngine.MonoBehaviour _target;
+    private readonly string _methodName;
+
+    public Parameter[] parameters = new Parameter[0];
 
     public EventDelegate(Callback callback)
     {
         _callback = callback;
     }
 
+    /// <summary>Calls the target's method of that name, with one parameter slot per argument it takes.</summary>
+    public EventDelegate(UnityEngine.MonoBehaviour target, string methodName)
+    {
+        _target = target;
+        _methodName = methodName;
+        var method = target.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+        int count = method != null ? method.GetParameters().Length : 0;
+        parameters = new Parameter[count];
+        for (int i = 0; i < count; i++) parameters[i] = new Parameter();
+    }
+
     public void Execute()
     {
         if (_callback != null) _callback();
+        if (_target != null)
+        {
+            var method = _target.GetType().GetMethod(_methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (method != null) method.Invoke(_target, System.Array.ConvertAll(parameters, p => p.value));
+        }
     }
 
     /// <summary>Adds callback to the list unless it is there already.</summary>

@@ -6,10 +6,17 @@ public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
+    public delegate void BoolDelegate(GameObject go, bool state);
 
     public VoidDelegate onClick;
+    public BoolDelegate onPress;
     public VoidDelegate onDragStart;
     public VectorDelegate onDrag;
+
+    void OnPress(bool isPressed)
+    {
+        if (onPress != null) onPress(gameObject, isPressed);
+    }
 
     void OnDrag(Vector2 delta)
     {

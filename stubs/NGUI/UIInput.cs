@@ -8,6 +8,20 @@ public class UIInput : MonoBehaviour
     /// <summary>The input whose event lists are running.</summary>
     public static UIInput current;
 
+    public enum KeyboardType
+    {
+        Default,
+        ASCIICapable,
+        NumbersAndPunctuation,
+        URL,
+        NumberPad,
+        PhonePad,
+        NamePhonePad,
+        EmailAddress,
+    }
+
+    public KeyboardType keyboardType;
+
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onDeselect = new List<EventDelegate>();

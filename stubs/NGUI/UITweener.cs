@@ -50,6 +50,20 @@ public abstract class UITweener : MonoBehaviour
         enabled = true;
     }
 
+    public void PlayReverse()
+    {
+        mForward = false;
+        enabled = true;
+    }
+
+    /// <summary>Plays from the start again, forward, or backward when reversed.</summary>
+    public void PlayPingPong(bool isReverse)
+    {
+        mForward = !isReverse;
+        ResetToBeginning();
+        enabled = true;
+    }
+
     void Update()
     {
         float step = duration > 0f ? Time.deltaTime / duration : 1f;

@@ -9,6 +9,7 @@ namespace NtUniSdk
         public static readonly List<string> Reports = new List<string>();
 
         public static void Init() { Reports.Add("Init"); }
+        public static void UseDeckLongCode(string code) { Reports.Add("UseDeckLongCode " + code); }
         public static void Activation() { Reports.Add("Activation"); }
         public static void Load(int step) { Reports.Add("Load " + step); }
         public static void Update(int result) { Reports.Add("Update " + result); }

@@ -48,6 +48,10 @@ namespace Cute
             RankIcon_S,
             RankIcon_M,
             RankIcon_L,
+            UnitCardMaterial,
+            SpellCardMaterial,
+            UnitHeader,
+            OtherHeader,
         }
 
         int m_LoadCount;

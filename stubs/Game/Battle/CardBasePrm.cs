@@ -7,6 +7,8 @@ public partial class CardBasePrm
 	public enum CharaType
 	{
 		UNIT,
+		/// <summary>A follower: the name the game's own code uses for UNIT.</summary>
+		NORMAL = UNIT,
 		SPELL,
 		FIELD,
 		CHANT_FIELD,
