@@ -20,24 +20,29 @@ public class UIBase : MonoBehaviour
 		COMPETITION_DECISION_BUTTON_EFFECT_COLOR,
 	}
 
-	/// <summary>Runs onOpen for UIManager.</summary>
-	public void CallOnOpen()
-	{
-		onOpen();
-	}
-
-	/// <summary>Runs onClose for UIManager.</summary>
-	public void CallOnClose()
-	{
-		onClose();
-	}
-
 	protected virtual void onOpen()
 	{
 	}
 
 	protected virtual void onClose()
 	{
+	}
+
+	/// <summary>UIManager opens and closes the screen through these.</summary>
+	public void Open()
+	{
+		onOpen();
+	}
+
+	public void Close()
+	{
+		onClose();
+	}
+
+	/// <summary>False for a screen that draws its own background instead of the common one.</summary>
+	public virtual bool IsUseCommonBackground()
+	{
+		return true;
 	}
 
 	protected virtual void OnDestroy()

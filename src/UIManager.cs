@@ -162,11 +162,16 @@ public class UIManager : MonoBehaviour
 	public void ShowFooterMenu(bool isShow)
 	{
 		IsShowFooterMenu = isShow;
+		if (_Footer != null) {
+			_Footer.gameObject.SetActive(isShow);
+		}
 	}
 
 	/// <summary>Tells that the view scene has loaded what it shows; the cover fades out.</summary>
 	public void OnReadyViewScene(bool isFadeIn = true, Action onReady = null, Action onFinishFadeIn = null)
 	{
+		IsReadyViewScene = true;
+		IsInSceneLoading = false;
 		onReady.Call();
 		StartCoroutine(Fade(() => {
 			m_IsViewSceneFading = false;
@@ -259,8 +264,9 @@ public class UIManager : MonoBehaviour
 	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null, object sceneParam = null)
 	{
 		CurrentViewSceneParam = param;
+		IsReadyViewScene = false;
 		if (m_CurrentUiBase != null) {
-			m_CurrentUiBase.CallOnClose();
+			m_CurrentUiBase.Close();
 			Destroy(m_CurrentUiBase.gameObject);
 			m_CurrentUiBase = null;
 		}
@@ -274,7 +280,7 @@ public class UIManager : MonoBehaviour
 		}
 		if (m_CurrentUiBase != null) {
 			m_CurrentUiBase.onFirstStart();
-			m_CurrentUiBase.CallOnOpen();
+			m_CurrentUiBase.Open();
 		}
 		if (param != null && param.OnFinishChangeView != null) {
 			param.OnFinishChangeView();
@@ -292,6 +298,18 @@ public class UIManager : MonoBehaviour
 	public bool IsCurrentScene(ViewScene scene)
 	{
 		return m_CurrentScene == scene;
+	}
+
+	/// <summary>True once a view scene said it is set up.</summary>
+	public bool IsReadyViewScene { get; private set; }
+
+	/// <summary>True while the matching loader covers the screen.</summary>
+	public bool IsInSceneLoadingMatching { get; private set; }
+
+	/// <summary>A view scene says it is set up: the loading cover goes and the screen fades in.</summary>
+	public void createInSceneLoadingMatching(bool notBlack, bool notCollider)
+	{
+		IsInSceneLoadingMatching = true;
 	}
 
 	/// <summary>Opens a dialog with a close button unless isNotCloseWindowButton_ is set.</summary>

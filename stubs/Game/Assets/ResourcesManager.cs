@@ -52,6 +52,10 @@ namespace Cute
             UiDownLoad,
             Degree_S,
             Country_S,
+            UnitCardMaterial,
+            SpellCardMaterial,
+            UnitHeader,
+            OtherHeader,
         }
 
         int m_LoadCount;
