@@ -36,6 +36,17 @@ namespace Wizard
 			{ AIPlayTagType.AllyPlayBonus, typeof( AIOtherPlayBonus ) },
 			{ AIPlayTagType.DiscardedBonus, typeof( AIBonusArgumentWithIgnoreInBattle ) },
 			{ AIPlayTagType.AttackByLife, typeof( AIFiltersArgument ) },
+			{ AIPlayTagType.TurnEndActivateCount, typeof( AIActivateCountTagArgument ) },
+			{ AIPlayTagType.PlayActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.AttackActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.ClashActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.BreakActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.BanishActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.DamagedActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.BuffActivateCounnt, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.HealActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.NecromanceActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.EvoActivateCount, typeof( AIFilteringActivateCountArgument ) },
 		};
 
 		public static List<string> SplitTagText( string text )

@@ -44,6 +44,9 @@ namespace Wizard
 					return AIFilteringUtility.MultipleFiltering( field.AllyHandCards, Filters, owner, playPtn, situation ).Count;
 				case AIScriptTokenFuncType.INPLAY_COUNT:
 					return AIFilteringUtility.MultipleFiltering( field.CardListSet.BothInplayCards, Filters, owner, playPtn, situation ).Count;
+				case AIScriptTokenFuncType.SKILL_ACTIVATE_COUNT:
+				case AIScriptTokenFuncType.IS_SKILL_OCCURRED:
+					return EvalActivateCount( owner, playPtn, field, situation );
 				case AIScriptTokenFuncType.POW:
 					return (float)System.Math.Pow( Arg( 0, owner, playPtn, field, situation ), Arg( 1, owner, playPtn, field, situation ) );
 				case AIScriptTokenFuncType.CEILING:
@@ -52,6 +55,22 @@ namespace Wizard
 					return (float)System.Math.Floor( Arg( 0, owner, playPtn, field, situation ) );
 			}
 			return 0f;
+		}
+
+		/// <summary>Arguments are read last first (skill index, then skill owner id, then the filters).</summary>
+		private List<AIScriptTokenBase> ReversedArgs
+		{
+			get { var args = Filters; args.Reverse(); return args; }
+		}
+
+		private float EvalActivateCount( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation )
+		{
+			List<AIScriptTokenBase> filters;
+			int skillOwnerId, skillIndex;
+			var recorder = field.ActivateCountRecorder;
+			if( !recorder.CheckActivateCounterFilteringArgument( ReversedArgs, out filters, out skillOwnerId, out skillIndex ) ) return 0f;
+			if( FuncType == AIScriptTokenFuncType.SKILL_ACTIVATE_COUNT ) return recorder.GetSkillActivateCount( owner, filters, playPtn, situation, skillOwnerId, skillIndex );
+			return recorder.IsSkillOccurred( owner, filters, playPtn, situation, skillOwnerId, skillIndex ) ? 1f : 0f;
 		}
 	}
 }

@@ -76,6 +76,19 @@ namespace Wizard
 			AttackableCount = 1;
 		}
 
+		/// <summary>A copy of original on field, made as Clone makes it.</summary>
+		public AIVirtualCard( AIVirtualCard original, AIVirtualField field )
+		{
+			foreach( var member in typeof( AIVirtualCard ).GetFields( System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic ) )
+			{
+				member.SetValue( this, member.GetValue( original ) );
+			}
+			SelfField = field;
+			TagCollectionContainer = original.TagCollectionContainer.Clone();
+			BarrierInfoCollection = original.BarrierInfoCollection.Clone();
+			BattleSkillHashList = original.BattleSkillHashList == null ? null : new List<string>( original.BattleSkillHashList );
+		}
+
 		/// <summary>A copy on another field; the tags are cloned with their collections.</summary>
 		public AIVirtualCard Clone( AIVirtualField field )
 		{

@@ -27,6 +27,8 @@ namespace Wizard
 		public int VirtualDrawCount { get; set; }
 		public List<int> BestPlayPtn { get; set; }
 		public AIParamQuery ParamQuery { get; set; }
+		/// <summary>Counts of the activate-count tags' skills on this field.</summary>
+		public AISkillActivateCountRecorder ActivateCountRecorder { get; set; }
 		public EnemyAI AI { get; set; }
 		/// <summary>Barriers expected on the attackers of the current attack simulation, or null.</summary>
 		public List<AIRemoveBarrierSimulationInfo> AllAttackBarrierList { get; set; }
@@ -41,6 +43,7 @@ namespace Wizard
 			EnemyDestroyedCards = new List<AIVirtualCard>();
 			CardListSet = new AIVirtualCardListSet( this );
 			BestPlayPtn = new List<int>();
+			ActivateCountRecorder = new AISkillActivateCountRecorder();
 			IsAllyTurn = true;
 			AllyClass = new AIVirtualCard( this, null, true ) { IsLeader = true, Life = 20, MaxLife = 20 };
 			EnemyClass = new AIVirtualCard( this, null, false ) { IsLeader = true, Life = 20, MaxLife = 20 };
@@ -98,6 +101,7 @@ namespace Wizard
 			copy.ParamQuery = ParamQuery;
 			copy.IsAllyTurn = IsAllyTurn;
 			copy.VirtualDrawCount = VirtualDrawCount;
+			copy.ActivateCountRecorder = ActivateCountRecorder.Clone();
 			copy.BestPlayPtn = new List<int>( BestPlayPtn );
 			copy.AllyClass = AllyClass.Clone( copy );
 			copy.EnemyClass = EnemyClass.Clone( copy );

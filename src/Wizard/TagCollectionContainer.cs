@@ -59,6 +59,14 @@ namespace Wizard
 			return _collections.TryGetValue( type, out collection ) ? collection : null;
 		}
 
+		/// <summary>The same; the flag tells that the caller knows the card holds the type.</summary>
+		public TagCollection GetTagCollection( AIPlayTagType type, bool isHeld )
+		{
+			return GetTagCollection( type );
+		}
+
+		public ActivateCountTagCollection ActivateCountTags { get { return _collections.Values.OfType<ActivateCountTagCollection>().FirstOrDefault(); } }
+
 		public RemoveBarrierTagCollection RemoveBarrierTags { get { return GetTagCollection( AIPlayTagType.RemoveBarrier ) as RemoveBarrierTagCollection; } }
 
 		public bool HasTag( AIPlayTagType type )
