@@ -96,7 +96,7 @@ public class AiTests
 
         Assert.True(card.IsGuard);
         Assert.Equal(2, field.VirtualDrawCount);
-        Assert.True(card.IsCantUnderAttack);
+        Assert.True(card.IsCantUnderAttack(field.ParamQuery, null, null, field));
     }
 
     [Fact]

@@ -20,7 +20,7 @@ namespace Wizard
 		}
 
 		/// <summary>A virtual card of a token the battle made: its numbers, on no side yet.</summary>
-		public AIVirtualCard processToken( BattleCardBase token, AIVirtualField field, AIVirtualCard source )
+		public AIVirtualCard processToken( BattleCardBase token, AIVirtualField field, AIVirtualCard source = null )
 		{
 			var card = new AIVirtualCard( field, token, source == null || source.IsAlly );
 			card.Attack = card.BaseAttack = token.Atk;

@@ -44,6 +44,10 @@ namespace Wizard
 					return AIFilteringUtility.MultipleFiltering( field.AllyHandCards, Filters, owner, playPtn, situation ).Count;
 				case AIScriptTokenFuncType.INPLAY_COUNT:
 					return AIFilteringUtility.MultipleFiltering( field.CardListSet.BothInplayCards, Filters, owner, playPtn, situation ).Count;
+				case AIScriptTokenFuncType.PLAYOUT_ATTACKER_COUNT:
+					return AIPlayoutAttackerCountUtility.GetPlayoutAttackerCount( field, owner, playPtn ?? EnemyAI.EmptyPlayPtn, Filters, situation );
+				case AIScriptTokenFuncType.DRAW_COUNT:
+					return AIDrawCountUtility.GetDrawCount( owner, field, playPtn, ArgType( 0 ), ArgType( 1 ) );
 				case AIScriptTokenFuncType.SKILL_ACTIVATE_COUNT:
 				case AIScriptTokenFuncType.IS_SKILL_OCCURRED:
 					return EvalActivateCount( owner, playPtn, field, situation );
@@ -55,6 +59,11 @@ namespace Wizard
 					return (float)System.Math.Floor( Arg( 0, owner, playPtn, field, situation ) );
 			}
 			return 0f;
+		}
+
+		private AIScriptTokenArgType ArgType( int i )
+		{
+			return i < Arguments.Count ? AIPlayTagInitializingUtility.CreateSingleArgType( Arguments[i], null ) : AIScriptTokenArgType.NONE;
 		}
 
 		/// <summary>Arguments are read last first (skill index, then skill owner id, then the filters).</summary>

@@ -39,6 +39,8 @@ namespace Wizard
 		public AIOperationType ActionType { get; protected set; }
 		public AISelectedTargetInfoSet SelectedTargets { get; protected set; }
 		public AIPreprocessRecorder PreprocessRecorder { get; private set; }
+		/// <summary>The hand card the actor was played from (the actor itself when it did not change).</summary>
+		public AIVirtualCard OriginalCard { get; protected set; }
 
 		/// <summary>The first selected target, or null.</summary>
 		public AIVirtualCard ActionTarget
@@ -49,6 +51,7 @@ namespace Wizard
 		public AISituationInfo( AIVirtualCard actor, AIOperationType type, AISelectedTargetInfoSet targetSet )
 		{
 			Actor = actor;
+			OriginalCard = actor;
 			ActionType = type;
 			SelectedTargets = targetSet;
 			PreprocessRecorder = new AIPreprocessRecorder();
@@ -69,6 +72,11 @@ namespace Wizard
 			var process = new ProcessInfo( triggerCard, type );
 			_processQueue.Add( process );
 			return process;
+		}
+
+		public void InsertProcessesFirst( List<ProcessInfo> processes )
+		{
+			_processQueue.InsertRange( 0, processes );
 		}
 
 		/// <summary>Runs the registered processes in order, with those they register in turn.</summary>

@@ -38,12 +38,19 @@ namespace Wizard
 		public bool IsDrain { get; set; }
 		public bool IsDestroyWhenAttack { get; set; }
 		public bool IsIndependent { get; set; }
-		public bool IsCantUnderAttack { get; private set; }
+		private bool _isCantUnderAttack;
+		public bool IsSkillCantAttackUnit { get; set; }
+		public bool IsSkillCantAtkUnitNotHasGuard { get; set; }
+		public bool IsIgnoreGuard { get; set; }
+		public bool IsSneak { get; set; }
+		public int ChantCount { get; set; }
+		/// <summary>An amulet that counts down (holds a chant count).</summary>
+		public bool IsCountdownAmulet { get { return IsAmulet && ChantCount > 0; } }
 		public bool IsSkillCantAttackClass { get; set; }
 		public bool IsSkillRemoved { get; private set; }
 		public AIRemovalType RemovedBy { get; private set; }
 
-		public int AttackableCount { get; private set; }
+		public int AttackableCount { get; set; }
 		public int BuffCount { get; set; }
 		public int HealCount { get; set; }
 		public int SelfTurnDamagedCount { get; set; }
@@ -100,6 +107,13 @@ namespace Wizard
 			return copy;
 		}
 
+		/// <summary>The card that acts when this hand card is played in the record's pattern: its transformed form, or itself.</summary>
+		public AIVirtualCard FindRealActor( AISinglePlayptnRecord record )
+		{
+			var info = record == null ? null : record.FindPlayedCardInfo( this );
+			return info != null && info.TransformCard != null ? info.TransformCard : this;
+		}
+
 		/// <summary>The same card of the battle, on whatever field: same side and card index.</summary>
 		public bool IsSameCard( AIVirtualCard card )
 		{
@@ -137,7 +151,150 @@ namespace Wizard
 
 		public void ChangeIsCantUnderAttack( bool isCant )
 		{
-			IsCantUnderAttack = isCant;
+			_isCantUnderAttack = isCant;
+		}
+
+		/// <summary>True when the card can't be attacked, by its state or by its CantBeAttacked tags against this attacker.</summary>
+		public bool IsCantUnderAttack( AIParamQuery query, AIVirtualCard attacker, List<int> playPtn, AIVirtualField field )
+		{
+			var cantBeAttacked = TagCollectionContainer.GetTagCollection( AIPlayTagType.CantBeAttacked ) as CantBeAttackedTagCollection;
+			return _isCantUnderAttack || cantBeAttacked != null && cantBeAttacked.CantBeAttacked( this, attacker, playPtn, field );
+		}
+
+		/// <summary>The card's worth on the board: attack plus life.</summary>
+		public float Value { get { return Attack + Life; } }
+
+		/// <summary>The situation of this card attacking the opposing leader.</summary>
+		public AIVirtualAttackInfo AttackLeaderSituation
+		{
+			get { return new AIVirtualAttackInfo( this, IsAlly ? SelfField.EnemyClass : SelfField.AllyClass ); }
+		}
+
+		/// <summary>A follower on the field with an attack left.</summary>
+		public bool IsAttackable( List<int> playPtn )
+		{
+			return IsUnit && IsOnField && !IsDead && AttackableCount > 0;
+		}
+
+		public bool IsCantAttackClass()
+		{
+			return IsSkillCantAttackClass;
+		}
+
+		public bool IsBreakLast( List<int> playPtn )
+		{
+			var breakLast = TagCollectionContainer.GetTagCollection( AIPlayTagType.BreakLast ) as BreakLastTagCollection;
+			return breakLast != null && breakLast.EnabledBreakLast( this, playPtn );
+		}
+
+		/// <summary>The tags of a type kept without a collection whose condition holds.</summary>
+		public List<AIPlayTag> GetPassedOtherTags( AIPlayTagType type, List<int> playPtn, AISituationInfo situation )
+		{
+			var passed = new List<AIPlayTag>();
+			if( TagCollectionContainer.OtherTags == null ) return passed;
+			foreach( var tag in TagCollectionContainer.OtherTags )
+			{
+				if( tag.Type == type && tag.CheckCondition( this, playPtn, SelfField, situation ) ) passed.Add( tag );
+			}
+			return passed;
+		}
+
+		private float SumPassedOtherTags( AIPlayTagType type, List<int> playPtn, AISituationInfo situation )
+		{
+			float sum = 0f;
+			foreach( var tag in GetPassedOtherTags( type, playPtn, situation ) ) sum += tag.EvalArg( this, playPtn, SelfField, situation );
+			return sum;
+		}
+
+		/// <summary>The AttackBonus tags' evaluation of this card attacking.</summary>
+		public float GetAttackBonus( List<int> playPtn, AISituationInfo situation )
+		{
+			var attackBonus = TagCollectionContainer.GetTagCollection<AttackBonusTagCollection>();
+			return attackBonus == null ? 0f : attackBonus.GetAttackBonus( this, playPtn, situation );
+		}
+
+		public float EvaluateBreakValue( List<int> playPtn, bool isSimulation )
+		{
+			var breakBonus = TagCollectionContainer.GetTagCollection<BreakBonusTagCollection>();
+			return breakBonus == null ? 0f : breakBonus.GetBreakBonus( this, playPtn );
+		}
+
+		public float EvaluateLeaveValue( List<int> playPtn, bool isSimulation, AISituationInfo situation )
+		{
+			return SumPassedOtherTags( AIPlayTagType.LeaveBonus, playPtn, situation );
+		}
+
+		public int SimulateAttackAmount( int attack, int addDamageFromAll )
+		{
+			return attack + addDamageFromAll;
+		}
+
+		/// <summary>Damage of a kind after the card's barriers.</summary>
+		public int SimulateDamageAmount( int damage, bool isSkill, bool isSpell )
+		{
+			return BarrierInfoCollection.SimulateDamageAmount( damage, !isSkill ? AIDamageType.Attack : isSpell ? AIDamageType.Spell : AIDamageType.Skill );
+		}
+
+		/// <summary>Damage in a fight: after barriers it lowers life and marks a card at 0 dead; the caller removes it.</summary>
+		public int AddDamage( AISituationInfo situation, int damage, bool isSkill )
+		{
+			damage = SimulateDamageAmount( damage, isSkill, false );
+			if( damage <= 0 || IsDead ) return 0;
+			Life -= damage;
+			if( IsSelfTurn ) SelfTurnDamagedCount++;
+			else OpponentTurnDamagedCount++;
+			if( Life <= 0 && !IsLeader ) IsDead = true;
+			return damage;
+		}
+
+		/// <summary>The when-attack skills of an attack on a follower: its attack buffs, then BeforeAttackProcess.</summary>
+		public void ActivateSkillsWhenAttackFollower( AISituationInfo situation )
+		{
+			var buffs = AIAttackTagSimulator.GetBuffInfoListWhenCertainAttack( SelfField, situation );
+			for( int i = 0; buffs != null && i < buffs.Count; i++ )
+			{
+				var info = buffs.GetBuffInfo( i );
+				AISkillSimulationUtility.BuffSingle( buffs.GetBuffTarget( i ), SelfField, info.TempAttackBuff, info.TempLifeBuff, true, SelfField.BestPlayPtn, situation );
+				AISkillSimulationUtility.BuffSingle( buffs.GetBuffTarget( i ), SelfField, info.TotalAttackBuff - info.TempAttackBuff, info.TotalLifeBuff - info.TempLifeBuff, false, SelfField.BestPlayPtn, situation );
+			}
+			BeforeAttackProcess( situation );
+		}
+
+		/// <summary>Registers the damage the AttackDamage tags deal to each leader and card in play.</summary>
+		public void BeforeAttackProcess( AISituationInfo situation )
+		{
+			var field = SelfField;
+			var process = situation.RegisterNewProcessInfo( this, AISituationTriggerInformation.TriggerType.Undefined );
+			foreach( var card in field.CardListSet.BothClassAndInplayCards )
+			{
+				int damage = AIAttackTagSimulator.GetAttackDamageToCertainCard( field, situation, card );
+				if( damage > 0 ) process.AddExecutingAction( () => card.AddDamage( card.SimulateDamageAmount( damage ), situation ) );
+			}
+		}
+
+		/// <summary>The card's clash tags run for this fight.</summary>
+		public void Clash( AISituationInfo situation, bool isSimulation )
+		{
+			var clash = TagCollectionContainer.ClashTags;
+			if( clash != null ) clash.RegisterConditionPassedTagProgress( this, situation );
+		}
+
+		/// <summary>After a fight: a drain card heals its leader by the damage it dealt.</summary>
+		public void AfterClash( AIVirtualCard opponent, int dealtDamage, bool isAttacker, List<int> playPtn, AISituationInfo situation )
+		{
+			if( IsDrain && dealtDamage > 0 ) ( IsAlly ? SelfField.AllyClass : SelfField.EnemyClass ).Heal( dealtDamage );
+		}
+
+		public void DepriveSneakWithGiveSneakTag()
+		{
+			IsSneak = false;
+		}
+
+		/// <summary>Counts the chant count down; an amulet at 0 is destroyed.</summary>
+		public void ChantCountDown( AISituationInfo situation, int count )
+		{
+			ChantCount -= count;
+			if( ChantCount <= 0 ) RemoveCard( situation, AIRemovalType.Destroy, true );
 		}
 
 		public void GiveAttackableCount( int count )
@@ -197,10 +354,11 @@ namespace Wizard
 			TagCollectionContainer = new TagCollectionContainer();
 		}
 
-		/// <summary>Takes the card off the field; isDead marks it as gone for the simulation.</summary>
-		public void RemoveCard( AISituationInfo situation, AIRemovalType type, bool isDead )
+		/// <summary>Takes the card off the field (isBySkill: a skill, not a fight, removed it); all but a bounced card are gone.</summary>
+		public void RemoveCard( AISituationInfo situation, AIRemovalType type, bool isBySkill )
 		{
-			IsDead = isDead;
+			if( IsDead && !IsOnField ) return;
+			IsDead = type != AIRemovalType.Bounce;
 			IsOnField = false;
 			RemovedBy = type;
 			if( SelfField != null ) SelfField.OnCardRemoved( this, type );

@@ -24,6 +24,19 @@ namespace Wizard
 		/// <summary>Both leaders, the cards in play and the ally hand.</summary>
 		public List<AIVirtualCard> AllReferableCards { get { return BothClassAndInplayCards.Concat( _field.AllyHandCards ).ToList(); } }
 
+		public List<AIVirtualCard> AttackableClassHolders { get { return Holders( AIPlayTagType.AttackableClass ); } }
+
+		public bool HasAttackableClassHolder { get { return AttackableClassHolders != null; } }
+
+		/// <summary>Leaders and cards in play holding a ForceAttackUnit tag, or null.</summary>
+		public List<AIVirtualCard> ForceAttackUnitTagHolders { get { return Holders( AIPlayTagType.ForceAttackUnit ); } }
+
+		private List<AIVirtualCard> Holders( AIPlayTagType type )
+		{
+			var holders = BothClassAndInplayCards.Where( c => c.TagCollectionContainer.HasTag( type ) ).ToList();
+			return holders.Count > 0 ? holders : null;
+		}
+
 		public List<AIVirtualCard> AllyDestroyedCards { get { return _field.AllyDestroyedCards; } }
 
 		public List<AIVirtualCard> EnemyDestroyedCards { get { return _field.EnemyDestroyedCards; } }

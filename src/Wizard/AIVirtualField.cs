@@ -25,6 +25,19 @@ namespace Wizard
 		public int Turn { get; set; }
 		public bool IsAllyTurn { get; set; }
 		public int VirtualDrawCount { get; set; }
+		/// <summary>Cards the AI drew this turn and this game.</summary>
+		public int TurnDrawCount { get; set; }
+		public int GameDrawCount { get; set; }
+		/// <summary>Bonus the simulated actions add to the field's evaluation.</summary>
+		public float SimulationExtraBonus { get; set; }
+		/// <summary>Actions simulated on this field.</summary>
+		public int ActionLength { get; set; }
+		/// <summary>Damage each side's cards add to all the damage they deal.</summary>
+		public int AllyAddDamageFromAll { get; set; }
+		public int EnemyAddDamageFromAll { get; set; }
+		/// <summary>The battle's players the field was made from.</summary>
+		public BattlePlayerBase AllyBattlePlayer { get; set; }
+		public BattlePlayerBase EnemyBattlePlayer { get; set; }
 		public List<int> BestPlayPtn { get; set; }
 		public AIParamQuery ParamQuery { get; set; }
 		/// <summary>Counts of the activate-count tags' skills on this field.</summary>
@@ -101,6 +114,14 @@ namespace Wizard
 			copy.ParamQuery = ParamQuery;
 			copy.IsAllyTurn = IsAllyTurn;
 			copy.VirtualDrawCount = VirtualDrawCount;
+			copy.TurnDrawCount = TurnDrawCount;
+			copy.GameDrawCount = GameDrawCount;
+			copy.SimulationExtraBonus = SimulationExtraBonus;
+			copy.ActionLength = ActionLength;
+			copy.AllyAddDamageFromAll = AllyAddDamageFromAll;
+			copy.EnemyAddDamageFromAll = EnemyAddDamageFromAll;
+			copy.AllyBattlePlayer = AllyBattlePlayer;
+			copy.EnemyBattlePlayer = EnemyBattlePlayer;
 			copy.ActivateCountRecorder = ActivateCountRecorder.Clone();
 			copy.BestPlayPtn = new List<int>( BestPlayPtn );
 			copy.AllyClass = AllyClass.Clone( copy );

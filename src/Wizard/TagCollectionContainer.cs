@@ -65,7 +65,17 @@ namespace Wizard
 			return GetTagCollection( type );
 		}
 
-		public ActivateCountTagCollection ActivateCountTags { get { return _collections.Values.OfType<ActivateCountTagCollection>().FirstOrDefault(); } }
+		/// <summary>The collection of a class, whatever type it was kept under, or null.</summary>
+		public T GetTagCollection<T>() where T : TagCollection
+		{
+			return _collections.Values.OfType<T>().FirstOrDefault();
+		}
+
+		public ActivateCountTagCollection ActivateCountTags { get { return GetTagCollection<ActivateCountTagCollection>(); } }
+
+		public CountdownShieldTagCollection CountdownShieldTags { get { return GetTagCollection( AIPlayTagType.CountdownShield ) as CountdownShieldTagCollection; } }
+
+		public ClashTagCollection ClashTags { get { return GetTagCollection<ClashTagCollection>(); } }
 
 		public RemoveBarrierTagCollection RemoveBarrierTags { get { return GetTagCollection( AIPlayTagType.RemoveBarrier ) as RemoveBarrierTagCollection; } }
 

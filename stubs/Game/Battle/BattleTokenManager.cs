@@ -14,6 +14,12 @@ namespace Wizard
             _tokens[(card.CardId, isAlly)] = card;
         }
 
+        /// <summary>Registers the battle card of a virtual card (a played card that acts as another) as a token.</summary>
+        public void AddTokenFromCard(AIVirtualCard card, bool isAlly)
+        {
+            Register(card.BaseCard, isAlly);
+        }
+
         public BattleCardBase GetTokenFromId(int id, bool isAlly)
         {
             BattleCardBase card;

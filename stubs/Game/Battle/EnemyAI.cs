@@ -37,6 +37,9 @@ namespace Wizard
 
         public AIParamQuery ParamQuery { get; } = new AIParamQuery();
 
+        /// <summary>What the play patterns tried this turn did (played cards, draws).</summary>
+        public AIPlayPtnRecorder PlayPtnRecorder { get; } = new AIPlayPtnRecorder();
+
         public AIDelayTurnEndTimePolicyCollection DelayTurnEndTimePolicies { get; } = new AIDelayTurnEndTimePolicyCollection();
 
         /// <summary>Builds the card's AI tags from its master row.</summary>
@@ -53,6 +56,13 @@ namespace Wizard
         {
             var bonus = card.TagCollectionContainer.GetTagCollection(AIPlayTagType.PlayBonus) as PlayBonusTagCollection;
             return bonus == null ? 0f : bonus.GetPlayBonus(card, playPtn, new AISituationInfo(card, AIOperationType.PLAY));
+        }
+
+        /// <summary>The cards the play of the hand card at handIndex puts on the board besides itself (null: none expected).</summary>
+        public List<AIVirtualCard> EstimateInplayAfterPlay(int handIndex, BattlePlayerPair sourcePair)
+        {
+            var handCard = CurrentVirtualField.AllyHandCards[handIndex];
+            return new AIHandPlayEstimator(ParamQuery, handIndex, handCard, sourcePair, this).InplayEstimations;
         }
 
         /// <summary>Seconds to wait before ending the turn, from the delay policies.</summary>
