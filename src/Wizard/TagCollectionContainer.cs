@@ -59,6 +59,24 @@ namespace Wizard
 			return _collections.TryGetValue( type, out collection ) ? collection : null;
 		}
 
+		/// <summary>The same; the flag tells that the caller knows the card holds the type.</summary>
+		public TagCollection GetTagCollection( AIPlayTagType type, bool isHeld )
+		{
+			return GetTagCollection( type );
+		}
+
+		/// <summary>The collection of a class, whatever type it was kept under, or null.</summary>
+		public T GetTagCollection<T>() where T : TagCollection
+		{
+			return _collections.Values.OfType<T>().FirstOrDefault();
+		}
+
+		public ActivateCountTagCollection ActivateCountTags { get { return GetTagCollection<ActivateCountTagCollection>(); } }
+
+		public CountdownShieldTagCollection CountdownShieldTags { get { return GetTagCollection( AIPlayTagType.CountdownShield ) as CountdownShieldTagCollection; } }
+
+		public ClashTagCollection ClashTags { get { return GetTagCollection<ClashTagCollection>(); } }
+
 		public RemoveBarrierTagCollection RemoveBarrierTags { get { return GetTagCollection( AIPlayTagType.RemoveBarrier ) as RemoveBarrierTagCollection; } }
 
 		public bool HasTag( AIPlayTagType type )
