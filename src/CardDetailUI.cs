@@ -8,12 +8,13 @@ public class CardDetailUI : MonoBehaviour
 	public bool IsShowFlavorTextButton;
 	public bool IsShowVoiceButton;
 	public bool IsShowEvolutionButton;
+	public bool IsShowSpotCard;
 	public bool IsCardTextDialogLayerSet = true;
 
 	public int Layer { get; private set; }
 	public CardMaster.CardMasterId CardMasterId { get; private set; }
 
-	public void Initialize(int layer, CardMaster.CardMasterId cardMasterId, IFormatBehavior formatBehavior)
+	public void Initialize(int layer, CardMaster.CardMasterId cardMasterId, IFormatBehavior formatBehavior = null)
 	{
 		Layer = layer;
 		CardMasterId = cardMasterId;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// buttons. Pressing a button runs its delegate, sends its return message, and closes the dialog
 /// unless that button is marked not to.
 /// </summary>
-public class DialogBase : MonoBehaviour
+public partial class DialogBase : MonoBehaviour
 {
 	public enum Size
 	{

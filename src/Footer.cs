@@ -9,4 +9,37 @@ public class Footer : MonoBehaviour
 	{
 		CurrentIndex = index;
 	}
+
+	/// <summary>The menu buttons, by MyPageMenu.MenuIndex.</summary>
+	public UIButton[] _underButtons = new UIButton[0];
+
+	/// <summary>The badges of the shop, arena and solo play buttons.</summary>
+	public GameObject ShopBadgeIcon;
+	public GameObject ArenaBadgeIcon;
+	public GameObject SoloPlayBadgeIcon;
+
+	public void SetShopBadgeIconVisible(bool isVisible)
+	{
+		ShopBadgeIcon.SetActive(isVisible);
+	}
+
+	/// <summary>The arena and solo play badges follow the home screen's data.</summary>
+	public void UpdateArenaBadgeIcon()
+	{
+	}
+
+	public void UpdateSoloPlayBadgeIcon()
+	{
+	}
+
+	public void SetButtonEnable(int index, bool isEnable)
+	{
+		_underButtons[index].isEnabled = isEnable;
+	}
+
+	/// <summary>Greys a menu button out (or back), without changing whether it works.</summary>
+	public void SetButtonEnableColorChange(int index, bool isEnable)
+	{
+		UIManager.SetObjectToGrey(_underButtons[index].gameObject, !isEnable);
+	}
 }

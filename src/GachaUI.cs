@@ -354,7 +354,7 @@ public class GachaUI : UIBase
             Cute.Toolbox.ResourcesManager.CardListAssetPathList.Clear();
         }
 
-        Wizard.ToolboxGame.UIManager.getUIBase_CardManager().UnloadSleeveTexture(); 
+        ToolboxGame.UIManager.getUIBase_CardManager().UnloadSleeveTexture(); 
     }
 
     private void UnloadAssets()
@@ -374,7 +374,7 @@ public class GachaUI : UIBase
     {
         // During any tutorial step the tutorial pack info is requested instead.
         var isTurorial = Wizard.Data.Load.data._userTutorial.TutorialStep != Data.UserData.TUTORIAL_END;
-        var task = new PackInfoTask(isTurorial ? ApiType.Type.TUTORIAL_PACK_INFO : ApiType.Type.PACK_INFO);
+        var task = new PackInfoTask(isTurorial ? ApiType.Type.PackInfoTutorial : ApiType.Type.PackInfo);
         task.SetParameter();
         
         StartCoroutine(Cute.Toolbox.NetworkManager.Connect(task, (result) =>
@@ -842,7 +842,7 @@ public class GachaUI : UIBase
         _drumrollManager._drumrollScrollManagaer.SetEnablePreNextBtn(!isTutorial);
         SetEnableScroll(!isTutorial);
 
-        Wizard.Footer footer = UIManager.GetInstance()._Footer;
+        Footer footer = UIManager.GetInstance()._Footer;
         for (int i = 0; i < footer._underButtons.Length; i++)
         {
             footer.SetButtonEnableColorChange(i, !isTutorial);
@@ -1669,7 +1669,7 @@ public class GachaUI : UIBase
     private void OnFailedErrorCodePackOpen(int errorCode)
     {
         _isBuyConnect = false;
-        Wizard.ToolboxGame.UIManager.closeInSceneLoading(true);
+        ToolboxGame.UIManager.closeInSceneLoading(true);
         UIManager.GetInstance().CreatFadeOpen(null);
     }
 

@@ -8,7 +8,7 @@ using Wizard;
 /// the banners and the crystal shop appeal, all filled from the home screen's data (MyPageTask).
 /// Instance is the one shown.
 /// </summary>
-public class MyPageMenu : UIBase
+public partial class MyPageMenu : UIBase
 {
 	/// <summary>The home screen's tabs.</summary>
 	public enum TopHeaderIndex

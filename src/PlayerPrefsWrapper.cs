@@ -18,6 +18,11 @@ public static class PlayerPrefsWrapper
 	public const string COMPETITION_PUBLISHED_SETTING = "COMPETITION_PUBLISHED_SETTING";
 	public const string IS_COPY_SLEEVE_AND_SKIN = "IS_COPY_SLEEVE_AND_SKIN";
 	public const string IS_COPY_SUBCLASS_CARDS = "IS_COPY_SUBCLASS_CARDS";
+	/// <summary>The pack last bought, and the last bought of packs that have an additional pack; -1 when none.</summary>
+	public const string LAST_PURCHASE_PACK_ID = "LAST_PURCHASE_PACK_ID";
+	public const string LAST_PURCHASE_PACK_ID_IN_EXIST_ADDITIONALPACK = "LAST_PURCHASE_PACK_ID_IN_EXIST_ADDITIONALPACK";
+	/// <summary>Whether bought packs open at once without the opening.</summary>
+	public static readonly PrefKey CARDPACK_CARD_AUTO_OPEN = new PrefKey("CARDPACK_CARD_AUTO_OPEN");
 
 	/// <summary>Stage clear IDs, stored as longs.</summary>
 	public const string STAGE_CLEAR_ID_LIST = "STAGE_CLEAR_ID_LIST";
@@ -70,7 +75,19 @@ public static class PlayerPrefsWrapper
 
 	public static int GetValue(string key)
 	{
-		return PlayerPrefs.GetInt(key, key == NT_IS_PC_PROTOCOL ? -1 : 0);
+		return PlayerPrefs.GetInt(key, key == NT_IS_PC_PROTOCOL || key == LAST_PURCHASE_PACK_ID || key == LAST_PURCHASE_PACK_ID_IN_EXIST_ADDITIONALPACK ? -1 : 0);
+	}
+
+	/// <summary>A switch kept under key; off unless set.</summary>
+	public static bool GetValue(PrefKey key)
+	{
+		return PlayerPrefs.GetInt(key.Key, 0) == 1;
+	}
+
+	public static void SetValue(PrefKey key, bool value)
+	{
+		PlayerPrefs.SetInt(key.Key, value ? 1 : 0);
+		PlayerPrefs.Save();
 	}
 
 	public static void SetValue(string key, int value)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>The bar at the top of a screen: its title, the back button and the crystal and rupy purchase buttons.</summary>
-public class TopBar : MonoBehaviour
+public class TopBar : UIHeader
 {
 	[SerializeField]
 	private UILabel _titleLabel;

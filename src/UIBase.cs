@@ -28,6 +28,10 @@ public class UIBase : MonoBehaviour
 	{
 	}
 
+	public virtual void onMove()
+	{
+	}
+
 	/// <summary>UIManager opens and closes the screen through these.</summary>
 	public void Open()
 	{
@@ -41,6 +45,12 @@ public class UIBase : MonoBehaviour
 
 	/// <summary>False for a screen that draws its own background instead of the common one.</summary>
 	public virtual bool IsUseCommonBackground()
+	{
+		return true;
+	}
+
+	/// <summary>Whether the screen may be left now; backupExec runs the leaving later when it may not.</summary>
+	public virtual bool IsGetOutOfScene(System.Action backupExec)
 	{
 		return true;
 	}

@@ -7,7 +7,7 @@ using UnityEngine;
 /// The game scene's UI root: which view scene is showing, the dialogs opened over it, and the
 /// loading and fade covers.
 /// </summary>
-public class UIManager : MonoBehaviour
+public partial class UIManager : MonoBehaviour
 {
 	public enum ViewScene
 	{
@@ -40,7 +40,7 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>How a view scene change is made.</summary>
-	public class ChangeViewSceneParam
+	public partial class ChangeViewSceneParam
 	{
 		public int MyPageMenuIndex;
 		public bool IsCutCardMotion;
@@ -207,18 +207,21 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>Shows the tips of type.</summary>
-	public void StartFirstTips(Wizard.FirstTips.TipsType type)
+	public void StartFirstTips(Wizard.FirstTips.TipsType type, Action onEnd = null)
 	{
 		LastFirstTips = type;
+		onEnd.Call();
 	}
 
 	/// <summary>Puts the top bar on a view scene: its title and the scene its back button returns to.</summary>
-	public UIHeader CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isHideBackButton, ChangeViewSceneParam backParam)
+	public TopBar CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isHideBackButton, ChangeViewSceneParam backParam)
 	{
 		var go = new GameObject("UIHeader");
 		go.transform.SetParent(parent.transform, false);
-		UIHeader header = go.AddComponent<UIHeader>();
+		TopBar header = go.AddComponent<TopBar>();
 		header.Initialize(title, backScene, backParam);
+		header.SetTitleLabel(title);
+		UIEventListener.Get(header.BackButton.gameObject).onClick = _ => header.OnClickBackButton();
 		return header;
 	}
 
@@ -265,6 +268,7 @@ public class UIManager : MonoBehaviour
 	{
 		CurrentViewSceneParam = param;
 		IsReadyViewScene = false;
+		m_CurrentSceneParam = sceneParam;
 		if (m_CurrentUiBase != null) {
 			m_CurrentUiBase.Close();
 			Destroy(m_CurrentUiBase.gameObject);
@@ -393,7 +397,7 @@ public class UIManager : MonoBehaviour
 		return FindObjectOfType<DialogBase>() != null;
 	}
 
-	public void createInSceneLoading(bool isShowImmediately, bool isShowIcon = true)
+	public void createInSceneLoading(bool isShowImmediately, bool isShowIcon = true, bool isNotBlack = false)
 	{
 		IsInSceneLoading = true;
 	}

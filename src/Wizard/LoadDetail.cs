@@ -36,5 +36,8 @@ namespace Wizard
 
 		/// <summary>The card master version the server holds.</summary>
 		public string CardMasterUpdateInfo = "";
+
+		/// <summary>The card sets of the rotation format.</summary>
+		public List<int> RotationCardSetList = new List<int>();
 	}
 }

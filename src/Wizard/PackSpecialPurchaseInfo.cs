@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Wizard
 {
 	/// <summary>A pack's purchase-count reward track: purchases made of the total.</summary>
@@ -5,5 +7,6 @@ namespace Wizard
 	{
 		public int CurrentCount;
 		public int TotalCount;
+		public List<PurchaseRewardInfo> RewardsList = new List<PurchaseRewardInfo>();
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Wizard
 {
 	/// <summary>The state of a new card set's prerelease, as the server last sent it.</summary>
@@ -11,5 +13,10 @@ namespace Wizard
 		}
 
 		public static eStatus Status { get; set; }
+
+		public static Prerelease Instance { get; } = new Prerelease();
+
+		/// <summary>The rotation's card sets once the prerelease set joins it.</summary>
+		public List<int> RotationCardSetList = new List<int>();
 	}
 }

@@ -47,5 +47,25 @@ namespace Wizard
 			}
 			return texType == TexType.currency ? item.currency_path : item.thumbnail_path;
 		}
+	
+		/// <summary>The purchase confirm's frame: Buy runs onBuy, Cancel closes.</summary>
+		public static DialogBase CreateBasePopupPurchaseConfirm(EventDelegate onBuy)
+		{
+			DialogBase dialog = UIManager.GetInstance().CreateDialogClose(false);
+			dialog.SetSize(DialogBase.Size.M);
+			dialog.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_CancelBtn);
+			dialog.SetButtonText(SystemText.Get("Shop_0044"));
+			dialog.SetButtonDelegate(onBuy, null);
+			return dialog;
+		}
+
+		/// <summary>Tells that today's draws of the pack are used up.</summary>
+		public static DialogBase CreateDailyGachaLimits()
+		{
+			DialogBase dialog = UIManager.GetInstance().CreateDialogClose(false);
+			dialog.SetText(SystemText.Get("Nt_Shop_DailyLimit"));
+			dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+			return dialog;
+		}
 	}
 }

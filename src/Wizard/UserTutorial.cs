@@ -5,6 +5,10 @@ namespace Wizard
 	{
 		public int tutorial_step;
 
+		public int TutorialStep {
+			get { return tutorial_step; }
+		}
+
 		/// <summary>True when every resource is downloaded up front, not only the tutorial's.</summary>
 		public bool NeedAllResource;
 	}

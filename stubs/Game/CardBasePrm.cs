@@ -18,6 +18,7 @@ public partial class CardBasePrm
         MAX,
         /// <summary>A leader of no single class (a skin for every class).</summary>
         SHADOW,
+        NUM = MAX,
     }
 
     /// <summary>True for a real class, false for NONE or a value outside the classes.</summary>

@@ -61,4 +61,9 @@ public class UIBase_CardManager : MonoBehaviour
 	{
 		pathList.Add(Cute.Toolbox.ResourcesManager.GetAssetTypePath(sleeve.sleeve_id + "_premium", Cute.ResourcesManager.AssetLoadPathType.SleeveTexture));
 	}
+
+	/// <summary>Lets the sleeve textures loaded go; nothing is held here.</summary>
+	public void UnloadSleeveTexture()
+	{
+	}
 }

@@ -5,4 +5,5 @@ using UnityEngine;
 public class UIAnchor : MonoBehaviour
 {
     public Vector2 pixelOffset;
+    public Camera uiCamera;
 }

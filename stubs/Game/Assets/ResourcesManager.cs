@@ -56,6 +56,7 @@ namespace Cute
             SpellCardMaterial,
             UnitHeader,
             OtherHeader,
+            ShopCardPack,
         }
 
         int m_LoadCount;

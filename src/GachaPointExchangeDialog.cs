@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+using Wizard;
+
+/// <summary>Shows a pack's gacha points and, once enough, offers their exchange; onFinish runs when it closes.</summary>
+public class GachaPointExchangeDialog : MonoBehaviour
+{
+	public DialogBase CreateGachaPointExchangeDialog(int packId, int exchangeablePoint, bool isExchangeable, Action onFinish)
+	{
+		DialogBase dialog = UIManager.GetInstance().CreateDialogClose(false);
+		dialog.SetTitleLabel(Data.SystemText.Get("Shop_0154"));
+		dialog.SetText(Data.SystemText.Get("Shop_0155", exchangeablePoint.ToString()));
+		dialog.SetButtonLayout(isExchangeable ? DialogBase.ButtonLayout.BlueBtn_CancelBtn : DialogBase.ButtonLayout.OkBtn);
+		dialog.OnClose = onFinish;
+		return dialog;
+	}
+}

@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+using Wizard;
+
+/// <summary>What the shop screens use of UIManager: scene params, top bar, footer, counts, tips and jump tips.</summary>
+public partial class UIManager
+{
+	public partial class ChangeViewSceneParam
+	{
+		/// <summary>True when the change skips waiting for the old screen's fade.</summary>
+		public bool IsNotWait { get; private set; }
+
+		public void NotWait()
+		{
+			IsNotWait = true;
+		}
+	}
+
+	private object m_CurrentSceneParam;
+
+	/// <summary>The showing view scene moves each frame.</summary>
+	void Update()
+	{
+		if (m_CurrentUiBase != null) {
+			m_CurrentUiBase.onMove();
+		}
+	}
+
+	/// <summary>The scene param the current view scene was opened with; a default one when none was given.</summary>
+	public T GetCurrentSceneParam<T>() where T : class, new()
+	{
+		return m_CurrentSceneParam as T ?? new T();
+	}
+
+	/// <summary>Where the jump tips toward the crystal and coin shops open.</summary>
+	public GameObject NtJumpTipsObj;
+
+	/// <summary>The view scene is gone for good: its cached screen, if any, is not reused.</summary>
+	public void DestroyView(ViewScene scene)
+	{
+	}
+
+	/// <summary>The counts in the top bars follow PlayerStaticData; their labels are drawn from it.</summary>
+	public int CrystalNum { get; private set; }
+	public int RupyNum { get; private set; }
+
+	public void UpDateCrystalNum()
+	{
+		CrystalNum = PlayerStaticData.UserCrystalCount + PlayerStaticData.UserGachaCrystalCount;
+	}
+
+	public void UpDateRupyNum()
+	{
+		RupyNum = PlayerStaticData.UserRupyCount;
+	}
+
+	public Camera getCamera()
+	{
+		return MyPageUICameraObj != null ? MyPageUICameraObj.GetComponent<Camera>() : null;
+	}
+}

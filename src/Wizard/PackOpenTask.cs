@@ -1,0 +1,74 @@
+using Cute;
+using LitJson;
+using Shop;
+
+namespace Wizard
+{
+	/// <summary>Buys and opens packs: the reply's cards, rewards and counts go to Data.PackOpen and the player's figures.</summary>
+	public class PackOpenTask : BaseTask
+	{
+		private readonly PackConfig _packConfig;
+
+		/// <summary>True when the packs drawn a card that plays the special opening.</summary>
+		public bool IsSpecialEffect { get; private set; }
+
+		/// <summary>True when a free pack gave its leader skin card.</summary>
+		public bool IsExistFreePackLeaderSkin { get; private set; }
+
+		public PackOpenTask(bool isTutorial, PackConfig packConfig)
+		{
+			type = isTutorial ? ApiType.Type.PackOpenTutorial : ApiType.Type.PackOpen;
+			_packConfig = packConfig;
+		}
+
+		public void SetParameter(int packId, int gachaId, int gachaType, int packNum, int[] excludeCardIds)
+		{
+			Params = new PackOpenParam { pack_id = packId, gacha_id = gachaId, gacha_type = gachaType, pack_num = packNum, exclude_card_ids = excludeCardIds };
+		}
+
+		public void SetStarterPackParameter(int packId, int gachaId, int gachaType, int packNum, int[] excludeCardIds, int classId)
+		{
+			Params = new PackOpenParam { pack_id = packId, gacha_id = gachaId, gacha_type = gachaType, pack_num = packNum, exclude_card_ids = excludeCardIds, class_id = classId };
+		}
+
+		protected override int Parse()
+		{
+			int result = base.Parse();
+			if (result != (int)Manager.Result.OK) {
+				return result;
+			}
+			JsonData data = ResponseData["data"];
+			PackOpenDetail detail = Data.PackOpen.data = new PackOpenDetail();
+			JsonData cards = data["pack_list"];
+			for (int i = 0; i < cards.Count; i++) {
+				CardPack card = new CardPack {
+					card_id = cards[i]["card_id"].ToInt(),
+					rarity = cards[i]["rarity"].ToInt(),
+					IsFreePackLeaderSkin = cards[i]["is_free_pack_leader_skin"].ToInt() == 1,
+				};
+				IsExistFreePackLeaderSkin |= card.IsFreePackLeaderSkin;
+				detail.pack_list.Add(card);
+			}
+			JsonData rewards = data["reward_list"];
+			for (int i = 0; i < rewards.Count; i++) {
+				detail.reward_list.Add(new Scripts.Network.Data.TaskData.Arena.Reward(rewards[i]));
+			}
+			IsSpecialEffect = data["is_special_effect"].ToInt() == 1;
+			PlayerStaticData.UserCrystalCount = data["crystal_num"].ToInt();
+			PlayerStaticData.UserGachaCrystalCount = data["gacha_crystal_num"].ToInt();
+			PlayerStaticData.UserRupyCount = data["rupy_num"].ToInt();
+			_packConfig.OpenCount = data["open_count"].ToInt();
+			return result;
+		}
+
+		public class PackOpenParam : BaseParam
+		{
+			public int pack_id;
+			public int gacha_id;
+			public int gacha_type;
+			public int pack_num;
+			public int[] exclude_card_ids;
+			public int class_id;
+		}
+	}
+}
