@@ -44,7 +44,7 @@ namespace Wizard
 				CardPack card = new CardPack {
 					card_id = cards[i]["card_id"].ToInt(),
 					rarity = cards[i]["rarity"].ToInt(),
-					IsFreePackLeaderSkin = cards[i]["is_free_pack_leader_skin"].ToInt() == 1,
+					IsFreePackLeaderSkin = cards[i].Keys.Contains("is_free_pack_leader_skin") && cards[i]["is_free_pack_leader_skin"].ToInt() == 1,
 				};
 				IsExistFreePackLeaderSkin |= card.IsFreePackLeaderSkin;
 				detail.pack_list.Add(card);
