@@ -20,10 +20,4 @@ public static class GameObjectExtension
 	{
 		MotionUtils.SetLayerAll(obj, layer);
 	}
-
-	/// <summary>Puts the object and everything under it on the layer.</summary>
-	public static void SetLayer(this GameObject obj, int layer)
-	{
-		MotionUtils.SetLayerAll(obj, layer);
-	}
 }
