@@ -966,6 +966,11 @@ public class ApiType
 		ExchangeInfo,							// 交換所情報取得
 		ExchangeBuy,							// 交換所購入
 		FriendChatSkin,							// チャットスキン取得・更新
+		ActivityMatch,							// 大会活動のバナー
+		BackFlowActivity,						// 回帰活動
+		ActivityCheerInfo,						// 応援活動情報
+		ActivityCheerSelectCamp,				// 応援活動の陣営選択
+		OfflineSignupInfo,						// 来場者登録情報
 	}
 	// ApiList : 各FormにAPIのURLを追加する場合はこちらに。
 	public static Dictionary<Type, string> ApiList = new Dictionary<Type, string>
@@ -1557,6 +1562,11 @@ public class ApiType
 
 		{Type.ExchangeInfo,                             "exchange/info"},
 		{Type.ExchangeBuy,                              "exchange/buy"},
-		{Type.FriendChatSkin,                           "friend/chat_skin"}
+		{Type.FriendChatSkin,                           "friend/chat_skin"},
+		{Type.ActivityMatch,                            "activity_match/info"},
+		{Type.BackFlowActivity,                         "back_flow/info"},
+		{Type.ActivityCheerInfo,                        "activity_cheer/info"},
+		{Type.ActivityCheerSelectCamp,                  "activity_cheer/select_camp"},
+		{Type.OfflineSignupInfo,                        "offline_signup/info"}
 	};
 }

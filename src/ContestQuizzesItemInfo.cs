@@ -24,4 +24,29 @@ public class ContestQuizzesItemInfo
 	public int maxVoteNum;
 	public List<ContestQuizzesPlayerInfo> playerList = new List<ContestQuizzesPlayerInfo>();
 	public List<PurchaseRewardInfo> rewardInfoList = new List<PurchaseRewardInfo>();
+
+	/// <summary>True once the vote's end time has passed.</summary>
+	public bool isEndtimeFinish()
+	{
+		return DateTime.UtcNow >= endTime;
+	}
+
+	/// <summary>The vote button's text: the item vote or the free vote.</summary>
+	public string getVoteBtnStr()
+	{
+		return Data.SystemText.Get(voteType == VoteType.USE_ITEM ? "Nt_ContestQuizzes_008" : "Nt_ContestQuizzes_007");
+	}
+
+	/// <summary>The name of the player the user voted for; empty before voting.</summary>
+	public string getVotePlayerName()
+	{
+		ContestQuizzesPlayerInfo player = playerList.Find(p => p.playerId == votePlayerId);
+		return player != null ? player.playerName : "";
+	}
+
+	/// <summary>The text of the voted mark.</summary>
+	public string getVotedSign()
+	{
+		return Data.SystemText.Get("Nt_ContestQuizzes_031");
+	}
 }

@@ -18,4 +18,19 @@ public class ContestQuizzesPlayerInfo
 	public string playerIconPic;
 	public PurchaseRewardInfo rewardInfo;
 	public ShopCommonRewardInfo shopInfo;
+
+	/// <summary>The player's picture, playerIconPic; a reward icon has none.</summary>
+	public UnityEngine.Texture getIconTexture()
+	{
+		if (string.IsNullOrEmpty(playerIconPic)) {
+			return null;
+		}
+		return ContestQuizzesManager.GetInstance().getContestQuizzesResTex(playerIconPic);
+	}
+
+	/// <summary>The share of votes as a percentage, e.g. rate 12.5 as "12.5%".</summary>
+	public string getRate()
+	{
+		return rate.ToString("0.#") + "%";
+	}
 }

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using Wizard;
 using static Wizard.Data;
+using SystemText = Wizard.SystemText;
 
 /**
  * アイテムで投票するタイプの購入個数選択ポップアップ.

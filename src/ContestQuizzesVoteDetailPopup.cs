@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using Wizard;
 using static Wizard.Data;
+using SystemText = Wizard.SystemText;
 
 public class ContestQuizzesVoteDetailPopup : UIBase
 {

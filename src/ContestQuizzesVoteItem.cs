@@ -3,6 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using Wizard;
 using static Wizard.Data;
+using SystemText = Wizard.SystemText;
 
 public class ContestQuizzesVoteItem : MonoBehaviour
 {

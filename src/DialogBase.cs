@@ -177,6 +177,19 @@ public partial class DialogBase : MonoBehaviour
 		return PanelDepth;
 	}
 
+	/// <summary>Buttons that are shown but can't be pressed, from the left.</summary>
+	public bool[] DisabledButtons { get; private set; } = new bool[4];
+
+	public void SetButtonDisable(bool isDisable1, bool isDisable2, bool isDisable3, bool isDisable4)
+	{
+		DisabledButtons = new[] { isDisable1, isDisable2, isDisable3, isDisable4 };
+	}
+
+	/// <summary>Shows the dark back of the dialog at its usual alpha.</summary>
+	public void ResetBackViewAlpha()
+	{
+	}
+
 	public void SetFadeButtonEnabled(bool isEnabled)
 	{
 		IsFadeButtonEnabled = isEnabled;
@@ -236,7 +249,7 @@ public partial class DialogBase : MonoBehaviour
 	/// <summary>A press of the button at index, counted from the left.</summary>
 	public void OnClickButton(int index)
 	{
-		if (index == 0 && button1 != null && !button1.isEnabled) {
+		if ((index == 0 && button1 != null && !button1.isEnabled) || (index < DisabledButtons.Length && DisabledButtons[index])) {
 			return;
 		}
 		m_Selected = true;

@@ -5,6 +5,9 @@ public class Footer : MonoBehaviour
 {
 	public int CurrentIndex;
 
+	/// <summary>The colours the tab labels are drawn in while a screen overrides them; null: the usual ones.</summary>
+	public UIBase.eColorCodeId[] OverwriteColors { get; private set; }
+
 	public void UpdateCurrentIndex(int index)
 	{
 		CurrentIndex = index;
@@ -41,5 +44,15 @@ public class Footer : MonoBehaviour
 	public void SetButtonEnableColorChange(int index, bool isEnable)
 	{
 		UIManager.SetObjectToGrey(_underButtons[index].gameObject, !isEnable);
+	}
+
+	public void OverwriteLabelColors(UIBase.eColorCodeId top, UIBase.eColorCodeId bottom, UIBase.eColorCodeId outline)
+	{
+		OverwriteColors = new[] { top, bottom, outline };
+	}
+
+	public void CancelOverwriteLabelColors()
+	{
+		OverwriteColors = null;
 	}
 }

@@ -119,6 +119,14 @@ public partial class MyPageMenu : UIBase
 		IsGoToCompetition = true;
 	}
 
+	/// <summary>Opens the rank match page of the battle menu.</summary>
+	public void GotoRankMactch()
+	{
+		IsRankMatchOpen = true;
+	}
+
+	public bool IsRankMatchOpen { get; private set; }
+
 	/// <summary>Gets the home screen's data again, e.g. after a purchase.</summary>
 	public void RefreshMyPageInfo()
 	{

@@ -7,6 +7,12 @@ public class NgShareMgr
 
 	public int LastShareCode { get; private set; } = -1;
 
+	/// <summary>Whether sharing is open: the share channels as a whole are not closed.</summary>
+	public static bool IsOpenShare()
+	{
+		return NgShareDataMgr.GetInstance().GetState(NgShareDataMgr.ChannelType.ALL_CHANNEL) == NgShareDataMgr.ChannelState.OPEN;
+	}
+
 	public static NgShareMgr getInstance()
 	{
 		if (s_Instance == null) {

@@ -5,6 +5,7 @@ using XESDKUnity;
 using Wizard;
 using Cute;
 using static Cute.Toolbox;
+using ResourcesManager = Cute.ResourcesManager;
 using VBlankCancel = Cute.CoroutineTask.VBlankCancel;
 using EndBehaviour = Cute.CoroutineTask.EndBehaviour;
 using Cute.Http;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using static Wizard.Data;
 using static Cute.Toolbox;
+using ResourcesManager = Cute.ResourcesManager;
 using Wizard;
 using Cute;
 using System;
@@ -111,20 +112,20 @@ public class NtBackFlowRewardItem : MonoBehaviour
                 {
                     return;
                 }
-                assetName = ResourcesManager.GetAssetTypePath(item.thumbnail, ResourcesManager.AssetLoadPathType.Item, false);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(item.thumbnail, ResourcesManager.AssetLoadPathType.Item, true);
+                assetName = Toolbox.ResourcesManager.GetAssetTypePath(item.thumbnail, ResourcesManager.AssetLoadPathType.Item, false);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(item.thumbnail, ResourcesManager.AssetLoadPathType.Item, true);
                 break;
             case UserGoods.Type.Emblem:
-                assetName = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_M, false);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_M, true);
+                assetName = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_M, false);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_M, true);
                 break;
             case UserGoods.Type.Degree:
-                assetName = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Degree_S, false);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Degree_S, true);
+                assetName = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Degree_S, false);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Degree_S, true);
                 break;
             case UserGoods.Type.Emotion:
-                assetName = ResourcesManager.GetAssetTypePath(EmotionPathWrapper(userGoodId.ToString("0000")), ResourcesManager.AssetLoadPathType.ExchangeEmotionItem, false);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(EmotionPathWrapper(userGoodId.ToString("0000")), ResourcesManager.AssetLoadPathType.ExchangeEmotionItem, true);
+                assetName = Toolbox.ResourcesManager.GetAssetTypePath(EmotionPathWrapper(userGoodId.ToString("0000")), ResourcesManager.AssetLoadPathType.ExchangeEmotionItem, false);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(EmotionPathWrapper(userGoodId.ToString("0000")), ResourcesManager.AssetLoadPathType.ExchangeEmotionItem, true);
                 break;
             default:
                 bool isItem = itemID == UserGoods.Type.Item;
@@ -136,22 +137,22 @@ public class NtBackFlowRewardItem : MonoBehaviour
                     {
                         return;
                     }
-                    assetName = ResourcesManager.GetAssetTypePath(item1.thumbnail, ResourcesManager.AssetLoadPathType.Item, false);
-                    loadTexturePath = ResourcesManager.GetAssetTypePath(item1.thumbnail, ResourcesManager.AssetLoadPathType.Item, true);
+                    assetName = Toolbox.ResourcesManager.GetAssetTypePath(item1.thumbnail, ResourcesManager.AssetLoadPathType.Item, false);
+                    loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(item1.thumbnail, ResourcesManager.AssetLoadPathType.Item, true);
                 }
                 else if (isLotteryTicket)
                 {
                     string iconTexName = ShopCommonUtility.GetExchangeTexName(254,
                         userGoodId,
                         ShopCommonUtility.TexType.thumbnail);
-                    assetName = ResourcesManager.GetAssetTypePath(iconTexName, ResourcesManager.AssetLoadPathType.ExchangeTicketItem, false);
-                    loadTexturePath = ResourcesManager.GetAssetTypePath(iconTexName, ResourcesManager.AssetLoadPathType.ExchangeTicketItem, true);
+                    assetName = Toolbox.ResourcesManager.GetAssetTypePath(iconTexName, ResourcesManager.AssetLoadPathType.ExchangeTicketItem, false);
+                    loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(iconTexName, ResourcesManager.AssetLoadPathType.ExchangeTicketItem, true);
                 }
                 else
                 {
                     string name = UserGoods.GetUserGoodsImageName(itemID, 0, false);
-                    assetName = ResourcesManager.GetAssetTypePath(name, ResourcesManager.AssetLoadPathType.Item, false);
-                    loadTexturePath = ResourcesManager.GetAssetTypePath(name, ResourcesManager.AssetLoadPathType.Item, true);
+                    assetName = Toolbox.ResourcesManager.GetAssetTypePath(name, ResourcesManager.AssetLoadPathType.Item, false);
+                    loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(name, ResourcesManager.AssetLoadPathType.Item, true);
                 }
                 break;
         }
@@ -168,7 +169,7 @@ public class NtBackFlowRewardItem : MonoBehaviour
 
             if (itemID == UserGoods.Type.Sleeve)
             {
-                Sleeve currentSleeve = Data.Master.SleeveMgr.Get(userGoodId);
+                Sleeve currentSleeve = SleeveMgr.Get(userGoodId);
                 if (currentSleeve.IsPremiumSleeve)
                 {
                     UIManager.GetInstance().getUIBase_CardManager().SetSleeveTexture(icon, currentSleeve.sleeve_id);

@@ -25,6 +25,9 @@ public class NtBannerList : MonoBehaviour
 	/// <summary>Fills an item with its banner: the item, its slot and the banner's index.</summary>
 	public event Action<GameObject, int, int> OnInitializeItemCallBack;
 
+	/// <summary>Gives an item the tap of its banner: the item, the banner's click action and its index.</summary>
+	public event Action<GameObject, string, int> JumpHandleCallBack;
+
 	public List<BannerInfo> Banners { get; private set; } = new List<BannerInfo>();
 
 	public void ShowBar(bool isShow)
@@ -42,6 +45,9 @@ public class NtBannerList : MonoBehaviour
 			item.name = i.ToString();
 			if (OnInitializeItemCallBack != null) {
 				OnInitializeItemCallBack(item, i, i);
+			}
+			if (JumpHandleCallBack != null) {
+				JumpHandleCallBack(item, banners[i].Click, i);
 			}
 		}
 		ShowBar(banners.Count > 1);

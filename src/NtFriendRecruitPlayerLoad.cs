@@ -1,5 +1,6 @@
 using Cute;
 using static Cute.Toolbox;
+using ResourcesManager = Cute.ResourcesManager;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -45,7 +46,7 @@ public class NtFriendRecruitPlayerLoad
 
         if (LoadedList.Count > 0)
         {
-            ResourcesManager.RemoveAssetGroup(LoadedList);
+            Toolbox.ResourcesManager.RemoveAssetGroup(LoadedList);
         }
 
         LoadedList.Clear();
@@ -58,8 +59,8 @@ public class NtFriendRecruitPlayerLoad
         
         for (int playerIdx = 0; playerIdx < PlayerList.Count; playerIdx++)
         {
-            string emblemPath = ResourcesManager.GetAssetTypePath(PlayerList[playerIdx].EmblemId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_S);
-            string rankIconPath = ResourcesManager.GetAssetTypePath(PlayerList[playerIdx].Rank.ToString("00"), ResourcesManager.AssetLoadPathType.RankIcon_S);
+            string emblemPath = Toolbox.ResourcesManager.GetAssetTypePath(PlayerList[playerIdx].EmblemId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_S);
+            string rankIconPath = Toolbox.ResourcesManager.GetAssetTypePath(PlayerList[playerIdx].Rank.ToString("00"), ResourcesManager.AssetLoadPathType.RankIcon_S);
 
             var resPathList = new List<string>();
             if (!LoadedList.Contains(emblemPath) && !noLoadList.Contains(emblemPath))
@@ -92,7 +93,7 @@ public class NtFriendRecruitPlayerLoad
 
         if (LoadBookingList.Count > 0)
         {
-            yield return mono.StartCoroutine(ResourcesManager.LoadAssetGroupAsync(LoadBookingList, () => 
+            yield return mono.StartCoroutine(Toolbox.ResourcesManager.LoadAssetGroupAsync(LoadBookingList, () => 
             {
                 LoadedList.AddRange(LoadBookingList);
                 if (loadFinish != null) loadFinish();
@@ -118,7 +119,7 @@ public class NtFriendRecruitPlayerLoad
         m_loadQueue.Clear();
         if (LoadedList.Count > 0)
         {
-            ResourcesManager.RemoveAssetGroup(LoadedList);
+            Toolbox.ResourcesManager.RemoveAssetGroup(LoadedList);
         }
     }
 

@@ -1,5 +1,6 @@
 using Cute;
 using static Cute.Toolbox;
+using ResourcesManager = Cute.ResourcesManager;
 using System.Collections.Generic;
 using UnityEngine;
 using Wizard;
@@ -41,33 +42,33 @@ public class NtFriendRecruitRewardItem : UIBase
                 {
                     return;
                 }
-                LoadFramePath = ResourcesManager.GetAssetTypePath(tmp.thumbnail, ResourcesManager.AssetLoadPathType.Item);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(tmp.thumbnail, ResourcesManager.AssetLoadPathType.Item, true);
+                LoadFramePath = Toolbox.ResourcesManager.GetAssetTypePath(tmp.thumbnail, ResourcesManager.AssetLoadPathType.Item);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(tmp.thumbnail, ResourcesManager.AssetLoadPathType.Item, true);
                 break;
             }
             case UserGoods.Type.Emblem:
             {
-                LoadFramePath = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_M);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_M, true);
+                LoadFramePath = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_M);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Emblem_M, true);
                 break;
             }
             case UserGoods.Type.Degree:
             {
-                LoadFramePath = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Degree_S);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Degree_S, true);
+                LoadFramePath = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Degree_S);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.Degree_S, true);
                 break;
             }
             case UserGoods.Type.Emotion:
             {
                 // Emotion ids are padded to four digits, so id 7 gives "nt_emoji_0007_item".
-                LoadFramePath = ResourcesManager.GetAssetTypePath(EmotionPathWrapper(userGoodId.ToString("0000")), ResourcesManager.AssetLoadPathType.ExchangeEmotionItem);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(EmotionPathWrapper(userGoodId.ToString("0000")), ResourcesManager.AssetLoadPathType.ExchangeEmotionItem, true);
+                LoadFramePath = Toolbox.ResourcesManager.GetAssetTypePath(EmotionPathWrapper(userGoodId.ToString("0000")), ResourcesManager.AssetLoadPathType.ExchangeEmotionItem);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(EmotionPathWrapper(userGoodId.ToString("0000")), ResourcesManager.AssetLoadPathType.ExchangeEmotionItem, true);
                 break;
             }
             case UserGoods.Type.Sleeve:
             {
-                LoadFramePath = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.SleeveTexture);
-                loadTexturePath = ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.SleeveTexture, true);
+                LoadFramePath = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.SleeveTexture);
+                loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(userGoodId.ToString(), ResourcesManager.AssetLoadPathType.SleeveTexture, true);
                 break;
             }
             default:
@@ -89,22 +90,22 @@ public class NtFriendRecruitRewardItem : UIBase
                     {
                         return;
                     }
-                    LoadFramePath = ResourcesManager.GetAssetTypePath(tmp.thumbnail, ResourcesManager.AssetLoadPathType.Item);
-                    loadTexturePath = ResourcesManager.GetAssetTypePath(tmp.thumbnail, ResourcesManager.AssetLoadPathType.Item, true);
+                    LoadFramePath = Toolbox.ResourcesManager.GetAssetTypePath(tmp.thumbnail, ResourcesManager.AssetLoadPathType.Item);
+                    loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(tmp.thumbnail, ResourcesManager.AssetLoadPathType.Item, true);
                 }
                 else if (isLotteryTicket)
                 {
                     string texName = ShopCommonUtility.GetExchangeTexName(254, userGoodId, ShopCommonUtility.TexType.thumbnail);
-                    LoadFramePath = ResourcesManager.GetAssetTypePath(texName, ResourcesManager.AssetLoadPathType.ExchangeTicketItem);
-                    loadTexturePath = ResourcesManager.GetAssetTypePath(texName, ResourcesManager.AssetLoadPathType.ExchangeTicketItem, true);
+                    LoadFramePath = Toolbox.ResourcesManager.GetAssetTypePath(texName, ResourcesManager.AssetLoadPathType.ExchangeTicketItem);
+                    loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(texName, ResourcesManager.AssetLoadPathType.ExchangeTicketItem, true);
                 }
                 else
                 {
                     // Other reward types use a generic image keyed by type, with 0 as the second
                     // argument.
                     string fileName = UserGoods.GetUserGoodsImageName(itemID, 0);
-                    LoadFramePath = ResourcesManager.GetAssetTypePath(fileName, ResourcesManager.AssetLoadPathType.Item);
-                    loadTexturePath = ResourcesManager.GetAssetTypePath(fileName, ResourcesManager.AssetLoadPathType.Item, true);
+                    LoadFramePath = Toolbox.ResourcesManager.GetAssetTypePath(fileName, ResourcesManager.AssetLoadPathType.Item);
+                    loadTexturePath = Toolbox.ResourcesManager.GetAssetTypePath(fileName, ResourcesManager.AssetLoadPathType.Item, true);
                 }
                 break;
             }
@@ -114,14 +115,14 @@ public class NtFriendRecruitRewardItem : UIBase
         // アイテムフレーム設定
         resourceHandler.Add(LoadFramePath, () =>
         {
-            Texture texture = ResourcesManager.LoadObject<Texture>(loadTexturePath, true);
+            Texture texture = Toolbox.ResourcesManager.LoadObject<Texture>(loadTexturePath, true);
             _icon.mainTexture = texture;
             _icon.material = null;
 
             // スリーブの場合はタイプを適した形へ入れなおす
             if (itemID == UserGoods.Type.Sleeve)
             {
-                var sleeveData = Wizard.Data.Master.SleeveMgr.Get(userGoodId);
+                var sleeveData = Wizard.SleeveMgr.Get(userGoodId);
                 // A premium sleeve replaces the plain texture through the card manager.
                 if (sleeveData.IsPremiumSleeve)
                 {

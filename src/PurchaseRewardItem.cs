@@ -11,7 +11,16 @@ public class PurchaseRewardItem : MonoBehaviour
 	/// <summary>Title of the detail dialog a tap on the item opens, instead of the goods name.</summary>
 	public string DetailDialogTitleOverride { get; set; }
 
+	/// <summary>The text id of the detail dialog's special note, when the item has one.</summary>
+	public string NtSpecialDialogText { get; set; }
+
 	public PurchaseRewardInfo RewardInfo { get; private set; }
+
+	/// <summary>Shows or hides the reward's count.</summary>
+	public void ItemNumVisible(bool isVisible)
+	{
+		MonoUtils.SetActive(_labelReward, isVisible);
+	}
 	public GameObject CardObj { get; private set; }
 
 	/// <summary>Shows rewardInfo; cardObj is the card object of a card reward, else null.</summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Wizard;
 using UnityEngine;
+using Wizard.Bingo;
 using Wizard.Scripts.Network.Data.TaskData.Arena;
 using Wizard.Scripts.Network.Data.TaskData.Raid;
 
@@ -31,6 +32,12 @@ public class RewardBase : MonoBehaviour
 	{
 		RewardGoodsList.Add(reward.UserGoodsData);
 		RewardNumList.Add(reward.num);
+	}
+
+	public void AddReward(BingoDrawTask.RewardData reward)
+	{
+		RewardGoodsList.Add(new UserGoods((UserGoods.Type)reward.RewardType, reward.RewardUserGoodsId));
+		RewardNumList.Add(reward.RewardNum);
 	}
 
 	public void SetActiveRewardLabel(bool isActive)

@@ -17,6 +17,14 @@ public class TopBar : UIHeader
 		_titleLabel.text = title;
 	}
 
+	/// <summary>The colours the back button's label is drawn in; null: the usual ones.</summary>
+	public UIBase.eColorCodeId[] BackLabelColors { get; private set; }
+
+	public void OverwriteBackLabelColors(UIBase.eColorCodeId top, UIBase.eColorCodeId bottom)
+	{
+		BackLabelColors = new[] { top, bottom };
+	}
+
 	public void SetBackButtonEnable(bool isEnable)
 	{
 		BackButton.isEnabled = isEnable;

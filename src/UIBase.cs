@@ -9,15 +9,20 @@ public class UIBase : MonoBehaviour
 	/// <summary>Whether the footer menu shows over this screen.</summary>
 	public bool IsShowFooterMenu = true;
 
-	public virtual void onFirstStart()
-	{
-	}
-
 	/// <summary>Colour codes of the UI's colour master.</summary>
 	public enum eColorCodeId
 	{
 		DECISION_BTN_2_COLOR,
 		COMPETITION_DECISION_BUTTON_EFFECT_COLOR,
+		QuestBackButtonGradientTop,
+		QuestBackButtonGradientBottom,
+		QuestFooterGradientTop,
+		QuestFooterGradientBottom,
+		QuestFooterOutline,
+	}
+
+	public virtual void onFirstStart()
+	{
 	}
 
 	protected virtual void onOpen()

@@ -142,7 +142,7 @@ public partial class UIManager : MonoBehaviour
 	}
 
 	/// <summary>Greys obj out (or back) and makes its buttons refuse (or take) clicks.</summary>
-	public static void SetObjectToGrey(GameObject obj, bool isGrey, Color? greyColor = null, bool isChildren = true)
+	public static void SetObjectToGrey(GameObject obj, bool isGrey = true, Color? greyColor = null, bool isChildren = true)
 	{
 		Color color = isGrey ? (greyColor ?? Color.gray) : Color.white;
 		foreach (UIWidget widget in obj.GetComponentsInChildren<UIWidget>(true)) {
@@ -214,7 +214,7 @@ public partial class UIManager : MonoBehaviour
 	}
 
 	/// <summary>Puts the top bar on a view scene: its title and the scene its back button returns to.</summary>
-	public TopBar CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isHideBackButton, ChangeViewSceneParam backParam)
+	public TopBar CreateTopBar(GameObject parent, string title, ViewScene backScene, bool isHideBackButton = false, ChangeViewSceneParam backParam = null)
 	{
 		var go = new GameObject("UIHeader");
 		go.transform.SetParent(parent.transform, false);
@@ -292,6 +292,38 @@ public partial class UIManager : MonoBehaviour
 		if (param != null && param.OnChange != null) {
 			param.OnChange();
 		}
+	}
+
+	/// <summary>The root of the system UI above every screen.</summary>
+	public GameObject UIRootSystem;
+
+	private readonly List<UIAtlas> m_AtlasList = new List<UIAtlas>();
+
+	/// <summary>The UI's atlases.</summary>
+	public List<UIAtlas> GetAtlasList()
+	{
+		return m_AtlasList;
+	}
+
+	/// <summary>Opens the tips of tipsType the first time it is asked for; null afterwards.</summary>
+	public DialogBase CheckFirstTips(Wizard.FirstTips.TipsType tipsType, Action onClose = null)
+	{
+		if (!Wizard.FirstTips.IsFirstTipsOpen(tipsType)) {
+			onClose.Call();
+			return null;
+		}
+		Wizard.FirstTips.SaveFinishFirstTips(tipsType);
+		DialogBase dialog = CreateDialogClose(false);
+		dialog.SetButtonLayout(DialogBase.ButtonLayout.CloseBtn);
+		dialog.OnClose = onClose;
+		return dialog;
+	}
+
+	/// <summary>Shows the offline race entry form under root, titled title.</summary>
+	public void CheckSignUp(GameObject root, string title, Action onFinish)
+	{
+		root.SetActive(true);
+		onFinish.Call();
 	}
 
 	/// <summary>Gives the object's sprites their atlases; the art is blank here, so there is none to give.</summary>

@@ -12,16 +12,27 @@ public class WebViewHelper
 		Application.OpenURL(url);
 	}
 
-	public void OpenWebViewZenvalor(string url, string title = "", Action onOpened = null, Action onClosed = null, int type = 0, Action onError = null)
+	/// <summary>Opens url in a dialog titled title; the page itself opens in the system browser.</summary>
+	public DialogBase OpenWebViewZenvalor(string url, string title = "", Action onOpened = null, Action onClosed = null, int type = 0, Action onError = null)
 	{
 		LastUrl = url;
 		Application.OpenURL(url);
+		DialogBase dialog = UIManager.GetInstance() != null ? UIManager.GetInstance().CreateDialogClose(false) : null;
+		if (dialog != null) {
+			dialog.SetTitleLabel(title);
+		}
 		if (onOpened != null) {
 			onOpened();
 		}
 		if (onClosed != null) {
 			onClosed();
 		}
+		return dialog;
+	}
+
+	public void OpenBrowserNtWebView(string url)
+	{
+		OpenUrl(url);
 	}
 
 	/// <summary>The web view shows inside dialog.</summary>

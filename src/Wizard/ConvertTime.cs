@@ -1,10 +1,16 @@
 using System;
+using Cute;
 
 namespace Wizard
 {
 	/// <summary>Converts between the server's time (UTC) and the device's local time.</summary>
 	public static class ConvertTime
 	{
+		public enum FORMAT
+		{
+			TIME_DATE_LONG,
+		}
+
 		public static DateTime ToLocalByDateTime(DateTime utc)
 		{
 			return DateTime.SpecifyKind(utc, DateTimeKind.Utc).ToLocalTime();
@@ -13,6 +19,13 @@ namespace Wizard
 		public static DateTime LocalToUtc(DateTime local)
 		{
 			return DateTime.SpecifyKind(local, DateTimeKind.Local).ToUniversalTime();
+		}
+
+		/// <summary>The period from start to end (server times, China standard time) in local time, e.g. "2020/01/02 10:00 - 2020/01/09 10:00".</summary>
+		public static string ToLocalByNT(string start, string end, FORMAT format)
+		{
+			const string pattern = "yyyy/MM/dd HH:mm";
+			return TimeUtil.CstToUtc(start).ToLocalTime().ToString(pattern) + " - " + TimeUtil.CstToUtc(end).ToLocalTime().ToString(pattern);
 		}
 	}
 }

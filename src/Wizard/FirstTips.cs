@@ -11,6 +11,7 @@ namespace Wizard
 			CompetitionVer2,
 			GachaPointExchange,
 			ShopCardPack,
+			Bingo,
 		}
 
 		private const string KEY = "FIRST_TIPS_";

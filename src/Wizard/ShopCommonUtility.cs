@@ -67,5 +67,11 @@ namespace Wizard
 			dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
 			return dialog;
 		}
+
+		/// <summary>Draws the button's label white while the button can be pressed, grey when it can't.</summary>
+		public static void SetButtonLabelStyle(UIButton button, UILabel label)
+		{
+			label.color = button.isEnabled ? UnityEngine.Color.white : UnityEngine.Color.gray;
+		}
 	}
 }

@@ -30,7 +30,7 @@ namespace Wizard
 		}
 
 		/// <summary>Picture name of goods: "{type}_{id}", e.g. "Item_10001".</summary>
-		public static string GetUserGoodsImageName(Type type, long id)
+		public static string GetUserGoodsImageName(Type type, long id, bool isThumbnail = true)
 		{
 			return type + "_" + id;
 		}

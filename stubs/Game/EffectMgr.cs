@@ -5,6 +5,12 @@ public partial class EffectMgr
     public string CommonEffectPath { get; private set; }
     public int UpdateCount { get; private set; }
 
+    /// <summary>Gives a 2D effect's particles the UI shader; returns the shader assets it loaded (none here).</summary>
+    public System.Collections.Generic.List<string> SetUIParticleShader(UnityEngine.GameObject effect)
+    {
+        return new System.Collections.Generic.List<string>();
+    }
+
     public void InitTouchEffect()
     {
         IsTouchEffectReady = true;

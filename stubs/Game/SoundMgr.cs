@@ -10,6 +10,14 @@ public class SoundMgr
         LastSe = type;
     }
 
+    /// <summary>Plays a sound effect by its cue name in the cue sheet.</summary>
+    public void PlaySeByStr(string cueSheet, string cueName)
+    {
+        LastSeName = cueName;
+    }
+
+    public string LastSeName { get; private set; }
+
     public void PlayBGM(Bgm.BGM_TYPE type, float delay)
     {
         CurrentBgm = type;

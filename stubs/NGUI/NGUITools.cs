@@ -49,6 +49,32 @@ public static class NGUITools
         return path;
     }
 
+    /// <summary>The first T on go or one of its parents.</summary>
+    public static T FindInParents<T>(GameObject go) where T : Component
+    {
+        for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
+        {
+            T comp = t.GetComponent<T>();
+            if (comp != null) return comp;
+        }
+        return null;
+    }
+
+    public static bool GetActive(GameObject go)
+    {
+        return go != null && go.activeInHierarchy;
+    }
+
+    public static bool GetActive(Behaviour mb)
+    {
+        return mb != null && mb.enabled && mb.gameObject.activeInHierarchy;
+    }
+
+    /// <summary>Marks obj changed for the editor; there is no editor here.</summary>
+    public static void SetDirty(Object obj)
+    {
+    }
+
     /// <summary>Detaches every child of t at once and destroys it.</summary>
     public static void DestroyChildren(Transform t)
     {

@@ -12,6 +12,7 @@ public class UIEventListener : MonoBehaviour
     public BoolDelegate onPress;
     public VoidDelegate onDragStart;
     public VectorDelegate onDrag;
+    public VoidDelegate onDragEnd;
 
     void OnPress(bool isPressed)
     {
@@ -21,6 +22,11 @@ public class UIEventListener : MonoBehaviour
     void OnDrag(Vector2 delta)
     {
         if (onDrag != null) onDrag(gameObject, delta);
+    }
+
+    void OnDragEnd()
+    {
+        if (onDragEnd != null) onDragEnd(gameObject);
     }
 
     public static UIEventListener Get(GameObject go)

@@ -2,16 +2,25 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Lays its active children out in one column, cellHeight apart, in child order.</summary>
+/// <summary>
+/// Lays its active children out in child order: in one column cellHeight apart, or, with
+/// maxPerLine set, in rows of maxPerLine cellWidth apart.
+/// </summary>
 public class UIGrid : MonoBehaviour
 {
     public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 
     public float cellWidth = 200f;
     public float cellHeight = 200f;
+    public int maxPerLine;
 
     /// <summary>Set to lay the children out again.</summary>
     public bool repositionNow;
+
+    void Update()
+    {
+        if (repositionNow) Reposition();
+    }
 
     public void Reposition()
     {
@@ -20,7 +29,14 @@ public class UIGrid : MonoBehaviour
         foreach (Transform child in GetChildList())
         {
             if (!child.gameObject.activeSelf) continue;
-            child.localPosition = new Vector3(0f, -index * cellHeight, 0f);
+            if (maxPerLine > 0)
+            {
+                child.localPosition = new Vector3(index % maxPerLine * cellWidth, -(index / maxPerLine) * cellHeight, 0f);
+            }
+            else
+            {
+                child.localPosition = new Vector3(0f, -index * cellHeight, 0f);
+            }
             index++;
         }
     }

@@ -3,4 +3,6 @@ using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
 {
+    /// <summary>The bar's fill, 0 to 1.</summary>
+    public float value { get; set; }
 }

@@ -4,8 +4,28 @@ using UnityEngine;
 /// <summary>A scrolled area; nothing is drawn, so its position is only put back to the start.</summary>
 public class UIScrollView : MonoBehaviour
 {
+    public delegate void OnDragNotification();
+
+    /// <summary>Run when the player starts to drag the list.</summary>
+    public OnDragNotification onDragStarted;
+
+    /// <summary>The panel that clips the list.</summary>
+    public UIPanel panel
+    {
+        get
+        {
+            UIPanel p = GetComponent<UIPanel>();
+            return p != null ? p : gameObject.AddComponent<UIPanel>();
+        }
+    }
+
     public void ResetPosition()
     {
         transform.localPosition = Vector3.zero;
+    }
+
+    /// <summary>Scroll bars are not drawn here.</summary>
+    public void UpdateScrollbars(bool recalculateBounds)
+    {
     }
 }

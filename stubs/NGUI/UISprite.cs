@@ -5,6 +5,8 @@ public class UISprite : UIWidget
 {
     public string spriteName { get; set; }
 
+    public UIAtlas atlas { get; set; }
+
     /// <summary>How much of a filled sprite shows, 0 to 1.</summary>
     public float fillAmount { get; set; } = 1f;
 

@@ -23,6 +23,7 @@ public class iTween : MonoBehaviour
         easeOutExpo,
         easeInOutQuad,
         easeInQuad,
+        easeInOutExpo,
     }
 
     /// <summary>A table of the name/value pairs given in turn.</summary>
@@ -53,6 +54,17 @@ public class iTween : MonoBehaviour
         {
             tween.enabled = false;
             Destroy(tween);
+        }
+    }
+
+    /// <summary>Stops every tween on target and, with includechildren, on everything under it.</summary>
+    public static void Stop(GameObject target, bool includechildren)
+    {
+        Stop(target);
+        if (!includechildren) return;
+        foreach (Transform child in target.transform)
+        {
+            Stop(child.gameObject, true);
         }
     }
 

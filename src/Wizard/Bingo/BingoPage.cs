@@ -3,11 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cute;
-using static Cute.Toolbox;
 using UnityEngine;
 
 namespace Wizard.Bingo
 {
+	using static Cute.Toolbox;
+
 	public class BingoPage : UIBase
     {
         /* 定数------------------------------------------------*/

@@ -57,6 +57,10 @@ namespace Cute
             UnitHeader,
             OtherHeader,
             ShopCardPack,
+            Degree_M,
+            ExchangeTicketItem,
+            QuestAtlas,
+            Bingo,
         }
 
         int m_LoadCount;
