@@ -13,6 +13,9 @@ namespace Cute
 		/// <summary>Set for a build under the licensing authority's rules, which hides some options.</summary>
 		public static bool IsBanshuFlag;
 
+		/// <summary>True where the licensed (banshu) card versions replace the originals.</summary>
+		public static bool IsBanshuOpen;
+
 		/// <summary>Forgets the account and session, so the next start signs up again.</summary>
 		public static void InitializeFileds()
 		{

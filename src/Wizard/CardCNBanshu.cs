@@ -20,8 +20,9 @@ namespace Wizard
 	
 	public class CardCNBanshuMaster
 	{
-		private CardCNBanshuMaster(Master master)
+		private CardCNBanshuMaster(Data.MasterData master)
 		{
+			m_cardCNBanshuDic = master.CardCNBanshuDic;
 		}
 		
 		public static CardCNBanshuMaster GetInstance()

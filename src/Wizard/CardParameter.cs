@@ -12,5 +12,14 @@ namespace Wizard
 		public string CardHashId;
 
 		public int Rarity;
+
+		/// <summary>The card whose art and header this card shows.</summary>
+		public int ResourceCardId;
+
+		/// <summary>How the card art is tiled and offset in its frame, normal and evolved.</summary>
+		public UnityEngine.Vector2 NormalTilling;
+		public UnityEngine.Vector2 EvolTilling;
+		public UnityEngine.Vector2 NormalOffset;
+		public UnityEngine.Vector2 EvolOffset;
 	}
 }

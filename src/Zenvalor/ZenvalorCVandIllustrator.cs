@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using Common.Extensions;
+using Wizard;
 
 namespace Zenvalor
 {

@@ -2,7 +2,7 @@ using Cute;
 using DG.Tweening;
 using UnityEngine;
 using Wizard;
-using Wizard.ToolboxGame;
+using static ToolboxGame;
 using Debug = UnityEngine.Debug;
 
 namespace Zenvalor

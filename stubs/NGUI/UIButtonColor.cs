@@ -20,4 +20,9 @@ public class UIButtonColor : MonoBehaviour
     {
         this.state = state;
     }
+
+    /// <summary>Colours the widget for its state; nothing is drawn here.</summary>
+    public void UpdateColor(bool instant)
+    {
+    }
 }

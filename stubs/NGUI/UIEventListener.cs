@@ -12,6 +12,7 @@ public class UIEventListener : MonoBehaviour
     public BoolDelegate onPress;
     public VoidDelegate onDragStart;
     public VectorDelegate onDrag;
+    public VoidDelegate onDragOut;
     public VoidDelegate onDragEnd;
 
     void OnPress(bool isPressed)

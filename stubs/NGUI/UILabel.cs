@@ -30,4 +30,14 @@ public class UILabel : UIWidget
         }
         return null;
     }
+
+    /// <summary>Loads the label's font; fonts are blank here.</summary>
+    public void InitializeFont()
+    {
+    }
+
+    /// <summary>Lays the text out; nothing is drawn here, so the size stays.</summary>
+    public void ProcessText()
+    {
+    }
 }

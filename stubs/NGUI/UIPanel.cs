@@ -35,6 +35,8 @@ public class UIPanel : UIRect
 
     public int sortingOrder;
 
+    public Vector2 clipSoftness = Vector2.zero;
+
     /// <summary>Nothing is clipped here: a widget is visible while it is active in the hierarchy.</summary>
     public bool IsVisible(UIWidget w)
     {

@@ -19,6 +19,8 @@ public class UIScrollView : MonoBehaviour
         }
     }
 
+    public Vector3 currentMomentum = Vector3.zero;
+
     public void ResetPosition()
     {
         transform.localPosition = Vector3.zero;
@@ -26,6 +28,25 @@ public class UIScrollView : MonoBehaviour
 
     /// <summary>Scroll bars are not drawn here.</summary>
     public void UpdateScrollbars(bool recalculateBounds)
+    {
+    }
+
+    public void UpdateScrollbars()
+    {
+        UpdateScrollbars(true);
+    }
+
+    public void InvalidateBounds()
+    {
+    }
+
+    /// <summary>Pulls the content back inside the panel; nothing is laid out here, so it stays.</summary>
+    public bool RestrictWithinBounds(bool instant)
+    {
+        return false;
+    }
+
+    public void DisableSpring()
     {
     }
 }

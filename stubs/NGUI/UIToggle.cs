@@ -21,4 +21,10 @@ public class UIToggle : MonoBehaviour
             EventDelegate.Execute(onChange);
         }
     }
+
+    /// <summary>NGUI's click message: a click flips the check.</summary>
+    void OnClick()
+    {
+        value = !value;
+    }
 }

@@ -29,4 +29,14 @@ public class UIWidget : UIRect
     public void UpdateAnchors()
     {
     }
+
+    /// <summary>Corners in local space around the centre: bottom-left, top-left, top-right, bottom-right.</summary>
+    public Vector3[] localCorners
+    {
+        get
+        {
+            float x = width / 2f, y = height / 2f;
+            return new[] { new Vector3(-x, -y, 0f), new Vector3(-x, y, 0f), new Vector3(x, y, 0f), new Vector3(x, -y, 0f) };
+        }
+    }
 }

@@ -15,6 +15,9 @@ public class iTween : MonoBehaviour
     Vector3 m_ToV;
     bool m_IsLocal;
     float m_Delay;
+    string m_OnComplete;
+    object m_FromValue;
+    object m_ToValue;
 
     public enum EaseType
     {
@@ -24,6 +27,8 @@ public class iTween : MonoBehaviour
         easeInOutQuad,
         easeInQuad,
         easeInOutExpo,
+        easeOutQuad,
+        easeOutCubic,
     }
 
     /// <summary>A table of the name/value pairs given in turn.</summary>
@@ -41,10 +46,31 @@ public class iTween : MonoBehaviour
     public static void ValueTo(GameObject target, Hashtable args)
     {
         var tween = target.AddComponent<iTween>();
-        tween.m_From = Convert.ToSingle(args["from"]);
-        tween.m_To = Convert.ToSingle(args["to"]);
+        tween.m_FromValue = args["from"];
+        tween.m_ToValue = args["to"];
+        if (!(args["from"] is Vector3))
+        {
+            tween.m_From = Convert.ToSingle(args["from"]);
+            tween.m_To = Convert.ToSingle(args["to"]);
+        }
         tween.m_Time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
         tween.m_OnUpdate = args["onupdate"] as string;
+        tween.m_OnComplete = args["oncomplete"] as string;
+    }
+
+    /// <summary>Moves the object from "x"/"y"/"z" back to where it is; nothing is drawn, so it simply stays there.</summary>
+    public static void MoveFrom(GameObject target, Hashtable args)
+    {
+    }
+
+    object ValueAt(float rate)
+    {
+        if (m_FromValue is Vector3)
+        {
+            return Vector3.Lerp((Vector3)m_FromValue, (Vector3)m_ToValue, rate);
+        }
+        float value = m_From + (m_To - m_From) * rate;
+        return m_FromValue is int ? (object)(int)Math.Round(value) : value;
     }
 
     /// <summary>Stops every tween running on target.</summary>
@@ -161,12 +187,16 @@ public class iTween : MonoBehaviour
         }
         if (m_OnUpdate != null)
         {
-            gameObject.SendMessage(m_OnUpdate, m_From + (m_To - m_From) * rate, SendMessageOptions.DontRequireReceiver);
+            gameObject.SendMessage(m_OnUpdate, ValueAt(rate), SendMessageOptions.DontRequireReceiver);
         }
         if (rate >= 1f)
         {
             enabled = false;
             Destroy(this);
+            if (m_OnComplete != null)
+            {
+                gameObject.SendMessage(m_OnComplete, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 }

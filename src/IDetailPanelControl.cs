@@ -1,0 +1,4 @@
+/// <summary>A card detail panel of the battle.</summary>
+public interface IDetailPanelControl
+{
+}
