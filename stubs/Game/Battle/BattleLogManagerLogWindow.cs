@@ -1,7 +1,18 @@
-// Stand-in for the game's battle engine (not the real engine): the window the battle log is shown in.
+// Stand-in for the game's battle engine (not the real engine): the log window and the rows that card
+// details list as buffs.
 using UnityEngine;
 
 public partial class BattleLogManager
 {
 	public GameObject _logWindow = new GameObject("LogWindow");
+
+	/// <summary>The log row selected last; null when none.</summary>
+	public BattleLogItem _clickSubLogItem;
+
+	public static BattleLogItem CreateBuffLogItem(BattleCardBase card, BattleCardBase logCard, bool isCopied, bool? isPlayer, bool isReserveToken, BattleLogItem.CardTextureOption option)
+	{
+		BattleLogItem item = new GameObject("BuffLogItem").AddComponent<BattleLogItem>();
+		item.Setup(logCard, isCopied, isPlayer ?? card.IsPlayer, option);
+		return item;
+	}
 }
