@@ -61,6 +61,26 @@ public class DataMgr
 		return NewCardIds.Contains(cardId);
 	}
 
+	/// <summary>The sub class id that stands for no sub class.</summary>
+	public const int NO_SUB_CLASS = 10;
+
+	/// <summary>The classes of both sides in the coming battle.</summary>
+	public int m_PlayerClassId;
+	public int m_PlayerSubClassId = NO_SUB_CLASS;
+	public int m_EnemyClassId;
+	public int m_EnemySubClassId = NO_SUB_CLASS;
+
+	public int GetPlayerClassId() { return m_PlayerClassId; }
+	public int GetPlayerSubClassId() { return m_PlayerSubClassId; }
+	public int GetEnemyClassId() { return m_EnemyClassId; }
+	public int GetEnemySubClassId() { return m_EnemySubClassId; }
+
+	/// <summary>The class's name, from the system text "Clan_" and its id.</summary>
+	public string GetClanNameByKey(int clanId)
+	{
+		return SystemText.Get("Clan_" + clanId);
+	}
+
 	/// <summary>The class character that wears the skin, or null.</summary>
 	public ClassCharacterMasterData GetCharaPrmBySkinId(int skinId)
 	{

@@ -55,6 +55,12 @@ public static class LocalLog
 		File.AppendAllText(TraceLogPath, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " " + msg + "\n");
 	}
 
+	/// <summary>Keeps msg as the last trace, for the next inquiry.</summary>
+	public static void AccumulateLastTraceLog(string msg)
+	{
+		PlayerPrefs.SetString(LAST_LOG_KEY, msg);
+	}
+
 	public static void ClearLastLogKey()
 	{
 		PlayerPrefs.DeleteKey(LAST_LOG_KEY);

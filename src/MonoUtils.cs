@@ -4,7 +4,7 @@ using UnityEngine;
 public static class MonoUtils
 {
 	/// <summary>Shows or hides the component's object; a missing component is skipped.</summary>
-	public static void SetActive(this Component component, bool isActive)
+	public static void SetActive(Component component, bool isActive)
 	{
 		if (component != null) {
 			component.gameObject.SetActive(isActive);

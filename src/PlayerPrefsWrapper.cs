@@ -4,6 +4,8 @@ using UnityEngine;
 public static class PlayerPrefsWrapper
 {
 	public const string NT_IS_PC_PROTOCOL = "NT_IS_PC_PROTOCOL";
+	/// <summary>Ask before a follower evolves.</summary>
+	public const string CONFIRM_EVOLVE = "CONFIRM_EVOLVE";
 	public const string NT_IS_CHECK_PERMISSION = "NT_IS_CHECK_PERMISSION";
 	/// <summary>0 undecided, -1 turned off, 1 on, 3 decided off for a device that is not low-end.</summary>
 	public const string NT_SIMPLE_BATTLE_EFFECT = "NT_SIMPLE_BATTLE_EFFECT";

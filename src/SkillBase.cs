@@ -35,6 +35,8 @@ public abstract class SkillBase
         public readonly BuffInfo _buffInfo;
         public readonly int _intValue;
         public readonly string _stringValue;
+        /// <summary>For an attach skill: the skill it gave the target.</summary>
+        public readonly SkillBase _attachSkill;
 
         public BuffInfoContainer(BattleCardBase targetCard, BuffInfo buffInfo, int intValue = -1, string stringValue = "", object value1 = null, int value2 = 0, object value3 = null, object value4 = null, object value5 = null, object value6 = null)
         {
@@ -42,12 +44,24 @@ public abstract class SkillBase
             _buffInfo = buffInfo;
             _intValue = intValue;
             _stringValue = stringValue;
+            _attachSkill = value1 as SkillBase;
         }
     }
 
     public SkillParameter SkillPrm { get; private set; }
     public SkillOptionValue OptionValue { get; private set; }
     public List<BuffInfoContainer> buffInfoContainer = new List<BuffInfoContainer>();
+
+    public List<BuffInfoContainer> GetBuffInfoContainer()
+    {
+        return buffInfoContainer;
+    }
+
+    /// <summary>The attach skill that gave this skill to its card; null for the card's own skill.</summary>
+    public SkillBase GetAttachSkill { get; set; }
+
+    /// <summary>True for a skill given to one card alone (not to every copy of it).</summary>
+    public bool HasIndividualId { get; set; }
     public List<SkillPreprocessBase> PreprocessList { get; } = new List<SkillPreprocessBase>();
 
     /// <summary>スキルパラメーターの対象文字列から作るターゲットフィルター</summary>

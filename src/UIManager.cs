@@ -235,6 +235,10 @@ public partial class UIManager : MonoBehaviour
 		m_VideoHostingHUD = hud;
 	}
 
+	public void AttachAtlas(List<GameObject> objs)
+	{
+	}
+
 	public void AttachAtlas(List<GameObject> objs, bool isIncludeChildren)
 	{
 	}

@@ -26,7 +26,7 @@ public abstract class BattleWorld : TestWorld
 
     protected static BattleCardBase Card(BattlePlayerBase player, List<BattleCardBase> zone, CardBasePrm.CharaType type = CardBasePrm.CharaType.UNIT, int cost = 3)
     {
-        var prm = new CardBasePrm { CardId = ++_nextCardId, BaseCardId = _nextCardId, Atk = 2, Life = 3, Cost = cost, CharType = type };
+        var prm = new Wizard.CardParameter { CardId = ++_nextCardId, BaseCardId = _nextCardId, Atk = 2, Life = 3, Cost = cost, CharType = type };
         CardBasePrm.Register(prm);
         var card = player.CreateNextIndexCard(prm.CardId);
         if (zone != null) zone.Add(card);

@@ -28,7 +28,7 @@ public abstract class SkillsWorld : TestWorld
     /// <summary>Registers a card with at most one skill parameter and makes it for the player, in the zone given.</summary>
     protected static BattleCardBase Card(BattlePlayerBase player, List<BattleCardBase> zone, string skill = null, string option = "", string target = null, string timing = "when_play", CardBasePrm.CharaType type = CardBasePrm.CharaType.UNIT)
     {
-        var prm = new CardBasePrm { CardId = ++_nextCardId, BaseCardId = _nextCardId, Atk = 2, Life = 3, CharType = type };
+        var prm = new Wizard.CardParameter { CardId = ++_nextCardId, BaseCardId = _nextCardId, Atk = 2, Life = 3, CharType = type };
         if (skill != null)
         {
             prm.SkillBuildInfos.Add(new SkillBuildInfo(skill, timing, target, option));

@@ -11,15 +11,21 @@ namespace Wizard
 		/// <summary>The short id that stands for the card in deck share codes.</summary>
 		public string CardHashId;
 
-		public int Rarity;
-
-		/// <summary>The card whose art and header this card shows.</summary>
-		public int ResourceCardId;
-
 		/// <summary>How the card art is tiled and offset in its frame, normal and evolved.</summary>
 		public UnityEngine.Vector2 NormalTilling;
 		public UnityEngine.Vector2 EvolTilling;
 		public UnityEngine.Vector2 NormalOffset;
 		public UnityEngine.Vector2 EvolOffset;
+
+		public ClanType Clan { get; set; }
+		/// <summary>The tribe's name, "ALL" for a card of no tribe.</summary>
+		public string TribeName { get; set; } = "ALL";
+		public int EvoAtk { get; set; }
+		public int EvoLife { get; set; }
+		/// <summary>The texts of the card's abilities, before and after evolving.</summary>
+		public string SkillDescription { get; set; } = "";
+		public string EvoSkillDescription { get; set; } = "";
+		/// <summary>Values of the card's skills worked out before battle, "name=value" comma separated.</summary>
+		public string SkillPreprocess { get; set; } = "";
 	}
 }

@@ -8,5 +8,7 @@ namespace Wizard
 		public int skin_id;
 		public string chara_name = "";
 		public CardBasePrm.ClanType clan;
+		/// <summary>True for a character shown without its class name.</summary>
+		public bool hide_class_name;
 	}
 }

@@ -12,6 +12,7 @@ public partial class EffectMgr
         STT_LOOP_REDUCTION_1,
         CMN_FRAME_BTN_1,
         CMN_RESULT_MATCH_1,
+        CMN_FRAME_BTN_2,
     }
 
     GameObject m_EffectContainer;

@@ -3,6 +3,13 @@ using UnityEngine;
 
 public static class NGUITools
 {
+    /// <summary>The object's component of type T, added first when it has none.</summary>
+    public static T AddMissingComponent<T>(this GameObject go) where T : Component
+    {
+        T comp = go.GetComponent<T>();
+        return comp != null ? comp : go.AddComponent<T>();
+    }
+
     /// <summary>The text the game put on the clipboard last.</summary>
     public static string clipboard { get; set; }
 
@@ -20,14 +27,6 @@ public static class NGUITools
             go.layer = parent.layer;
         }
         return go;
-    }
-
-    /// <summary>The object's path from its root, e.g. "UI Root/Panel/Label".</summary>
-    public static T AddMissingComponent<T>(GameObject go) where T : Component
-    {
-        T comp = go.GetComponent<T>();
-        if (comp == null) comp = go.AddComponent<T>();
-        return comp;
     }
 
     /// <summary>Moves the depth of every widget and panel under go by adjustment.</summary>

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine (not the real engine): Input. There is no pointer here; a test may hold a mouse button down.
 namespace UnityEngine
 {
-    public static class Input
+    public static partial class Input
     {
         public static bool[] MouseButtonsHeld = new bool[3];
 

@@ -61,6 +61,7 @@ namespace Cute
             ExchangeTicketItem,
             QuestAtlas,
             Bingo,
+            ClassCharaHeader,
         }
 
         int m_LoadCount;
@@ -112,6 +113,11 @@ namespace Cute
                 case AssetLoadPathType.RankIcon_S: return "RankIcon/S/" + name;
                 case AssetLoadPathType.RankIcon_M: return "RankIcon/M/" + name;
                 case AssetLoadPathType.RankIcon_L: return "RankIcon/L/" + name;
+                case AssetLoadPathType.UnitHeader: return "Card/Header/Unit/" + name;
+                case AssetLoadPathType.OtherHeader: return "Card/Header/Other/" + name;
+                case AssetLoadPathType.ClassCharaHeader: return "ClassChara/Header/" + name;
+                case AssetLoadPathType.UnitCardMaterial: return "Card/Material/Unit/" + name;
+                case AssetLoadPathType.SpellCardMaterial: return "Card/Material/Spell/" + name;
                 default: return name;
             }
         }
@@ -187,10 +193,23 @@ namespace Cute
             callback?.Invoke();
         }
 
-        /// <summary>Loads one asset; assets are local here, so it is ready the next frame.</summary>
-        public IEnumerator LoadAssetAsync(string asset)
+        readonly HashSet<string> m_LoadedAssets = new HashSet<string>();
+
+        /// <summary>The assets loaded for the battle, released when it ends.</summary>
+        public List<string> BattleListAssetPathList { get; } = new List<string>();
+
+        /// <summary>Loads one asset, then calls back; assets are local here, so it is ready the next frame.</summary>
+        public IEnumerator LoadAssetAsync(string asset, Action callback = null)
         {
             yield return null;
+            m_LoadedAssets.Add(asset);
+            callback?.Invoke();
+        }
+
+        /// <summary>True for an asset loaded before.</summary>
+        public bool IsLoadedAssetBundleAndObjectArrayExist(string asset)
+        {
+            return m_LoadedAssets.Contains(asset);
         }
 
         /// <summary>Loads a group of assets; they are local here, so it ends the next frame.</summary>

@@ -14,7 +14,7 @@ public partial class BattleCardBase : IReadOnlyBattleCardInfo
 	/// <summary>Called once when the card loses its skills, then cleared.</summary>
 	public event LoseSkillEvent OnLoseSkillOneTime;
 
-	public BattleCardBase(CardBasePrm baseParameter, BattlePlayerBase selfBattlePlayer, int index)
+	public BattleCardBase(Wizard.CardParameter baseParameter, BattlePlayerBase selfBattlePlayer, int index)
 	{
 		BaseParameter = baseParameter;
 		SelfBattlePlayer = (BattlePlayer)selfBattlePlayer;
@@ -38,12 +38,12 @@ public partial class BattleCardBase : IReadOnlyBattleCardInfo
 	/// <summary>A card of no player, with only the numbers set on it (for the AI's simulation).</summary>
 	public BattleCardBase()
 	{
-		BaseParameter = new CardBasePrm();
+		BaseParameter = new Wizard.CardParameter();
 		SkillApplyInformation = new SkillApplyInformation(this);
 		Skills = new SkillCollectionBase();
 	}
 
-	public CardBasePrm BaseParameter { get; private set; }
+	public Wizard.CardParameter BaseParameter { get; private set; }
 	public int CardId { get { return BaseParameter.CardId; } set { BaseParameter.CardId = value; } }
 	public SkillApplyInformation SkillApplyInformation { get; private set; }
 	public SkillCollectionBase Skills { get; private set; }

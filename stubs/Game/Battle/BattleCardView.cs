@@ -48,6 +48,14 @@ public class BattleCardView : IBattleCardView
 	}
 
 	/// <summary>Shows the card's white ritual stacks on its icon.</summary>
+	/// <summary>True once the view was told the card has no attacks left this turn.</summary>
+	public bool IsAttackFinishedShown { get; private set; }
+
+	public VfxBase ShowAttackFinished()
+	{
+		return InstantVfx.Create(() => IsAttackFinishedShown = true);
+	}
+
 	public VfxBase UpdateStackWhiteRitualIconNumber()
 	{
 		return InstantVfx.Create(() => ShownWhiteRitualCount = CardInfo.SkillApplyInformation.WhiteRitualCount);

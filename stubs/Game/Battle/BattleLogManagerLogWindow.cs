@@ -4,7 +4,12 @@ using UnityEngine;
 
 public partial class BattleLogManager
 {
-	public GameObject _logWindow = new GameObject("LogWindow");
+	private GameObject m_LogWindow;
+
+	public GameObject _logWindow
+	{
+		get { return m_LogWindow != null ? m_LogWindow : (m_LogWindow = new GameObject("LogWindow")); }
+	}
 
 	/// <summary>The log row selected last; null when none.</summary>
 	public BattleLogItem _clickSubLogItem;

@@ -46,7 +46,7 @@ public abstract partial class BattleManagerBase
 		BattleEnemy.Opponent = BattlePlayer;
 		foreach (var player in new[] { BattlePlayer, BattleEnemy })
 		{
-			player.Class = new ClassBattleCardBase(new CardBasePrm { CharType = CardBasePrm.CharaType.CLASS }, player, -1);
+			player.Class = new ClassBattleCardBase(new Wizard.CardParameter { CharType = CardBasePrm.CharaType.CLASS }, player, -1);
 		}
 	}
 

@@ -7,7 +7,7 @@ using Wizard.Battle;
 using Wizard.Battle.View;
 using Wizard.Battle.View.Vfx;
 
-public class BattlePlayerView : BattlePlayerViewBase, IBattlePlayerView
+public partial class BattlePlayerView : BattlePlayerViewBase, IBattlePlayerView
 {
 	/// <summary>The hand; cards hidden from it leave a gap.</summary>
 	public class HandCardsView

@@ -21,7 +21,7 @@ public partial class CardBasePrm
 		WHITE_RITUAL,
 	}
 
-	private static readonly Dictionary<int, CardBasePrm> _master = new Dictionary<int, CardBasePrm>();
+	private static readonly Dictionary<int, Wizard.CardParameter> _master = new Dictionary<int, Wizard.CardParameter>();
 
 	public int CardId { get; set; }
 	public int BaseCardId { get; set; }
@@ -33,15 +33,15 @@ public partial class CardBasePrm
 	public List<TribeType> Tribes { get; set; } = new List<TribeType>();
 	public List<SkillBuildInfo> SkillBuildInfos { get; set; } = new List<SkillBuildInfo>();
 
-	public static void Register(CardBasePrm prm)
+	public static void Register(Wizard.CardParameter prm)
 	{
 		_master[prm.CardId] = prm;
 	}
 
 	/// <summary>The card of this id; a blank unit when none was registered.</summary>
-	public static CardBasePrm Get(int cardId)
+	public static Wizard.CardParameter Get(int cardId)
 	{
-		CardBasePrm prm;
-		return _master.TryGetValue(cardId, out prm) ? prm : new CardBasePrm { CardId = cardId, BaseCardId = cardId };
+		Wizard.CardParameter prm;
+		return _master.TryGetValue(cardId, out prm) ? prm : new Wizard.CardParameter { CardId = cardId, BaseCardId = cardId };
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the game's battle engine (not the real engine): a player's class (leader) card.
-public class ClassBattleCardBase : BattleCardBase
+public partial class ClassBattleCardBase : BattleCardBase
 {
-	public ClassBattleCardBase(CardBasePrm baseParameter, BattlePlayerBase selfBattlePlayer, int index)
+	public ClassBattleCardBase(Wizard.CardParameter baseParameter, BattlePlayerBase selfBattlePlayer, int index)
 		: base(baseParameter, selfBattlePlayer, index)
 	{
 	}

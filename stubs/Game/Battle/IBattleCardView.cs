@@ -17,6 +17,7 @@ namespace Wizard.Battle.View
 		GameObject GetCardMeshGameObject();
 		void UpdateParameterView(int atk, int life, int cost, string cardName, bool isInplay, bool playEffect);
 		List<int> GetUseCostList(int cost);
+		VfxBase ShowAttackFinished();
 		void UpdateCost(List<int> costList, bool a, bool b, bool c, bool d);
 		void UpdateOffence(int offence);
 		void UpdateLife(int life);

@@ -3,7 +3,7 @@ namespace Wizard.Battle
 {
 	public interface IReadOnlyBattleCardInfo
 	{
-		CardBasePrm BaseParameter { get; }
+		CardParameter BaseParameter { get; }
 		SkillApplyInformation SkillApplyInformation { get; }
 		DeathTypeInfo DeathTypeInfo { get; }
 		BattleCardBase MetamorphoseCard { get; }

@@ -92,6 +92,7 @@ public class SkillApplyInformation
 	public VfxBase ForceDepriveRemoveByDestroy() { return Deprive("remove_by_destroy"); }
 
 	public List<ReflectionInfo> Reflections { get; } = new List<ReflectionInfo>();
+	public List<NotConsumeEpModifierInfo> NotConsumeEpModifierInfoList { get; } = new List<NotConsumeEpModifierInfo>();
 	public VfxBase GiveReflection(ReflectionInfo info) { Reflections.Add(info); return NullVfx.GetInstance(); }
 	public VfxBase DepriveReflection(ReflectionInfo info) { Reflections.Remove(info); return NullVfx.GetInstance(); }
 	public VfxBase ForceDepriveReflection() { if (Reflections.Count > 0) Reflections.RemoveAt(Reflections.Count - 1); return NullVfx.GetInstance(); }

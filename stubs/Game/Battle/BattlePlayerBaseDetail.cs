@@ -1,0 +1,18 @@
+// Stand-in for the game's battle engine (not the real engine): a player's turn and evolve state as a
+// card detail shows it.
+using System.Collections.Generic;
+
+public partial class BattlePlayerBase
+{
+	public List<BattleCardBase> CemeteryList { get; } = new List<BattleCardBase>();
+	public bool IsSelfTurn { get; set; }
+	public bool NowTurnEvol { get; set; }
+	public int EvolveWaitTurnCount { get; set; }
+	public bool IsShowBuffDetail { get; set; }
+
+	/// <summary>True when the card may evolve without spending EP.</summary>
+	public bool CheckNotConsumeEpCard(BattleCardBase card)
+	{
+		return false;
+	}
+}
