@@ -11,6 +11,7 @@ public class DetailMgr
 
 	public DetailMgr(BattleManagerBase battleMgr)
 	{
+		GameMgr.GetIns().GetPrefabMgr().Load(DetailPanelControl.PREFAB_PATH);
 		GameObjMgr objMgr = GameMgr.GetIns().GetGameObjMgr();
 		DetailPanelControl = objMgr.AddUIContainerChildPrefab(DetailPanelControl.PREFAB_PATH).GetComponent<DetailPanelControl>();
 		DetailPanelControl.transform.parent = battleMgr.BtlUIContainer.transform;

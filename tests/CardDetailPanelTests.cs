@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Wizard;
+using Wizard.Battle.Touch;
+using Xunit;
+
+/// <summary>The battle's card detail panel, made by the battle's detail manager from its prefab.</summary>
+public class CardDetailPanelTests : BattleWorld
+{
+    private readonly string _savedRoot = Resources.RootPath;
+    private readonly DetailPanelControl _panel;
+
+    public CardDetailPanelTests()
+    {
+        Resources.RootPath = Path.Combine(Path.GetTempPath(), "carddetail-panel-" + System.Guid.NewGuid());
+        Directory.CreateDirectory(Path.Combine(Resources.RootPath, "Text"));
+        File.WriteAllText(Path.Combine(Resources.RootPath, "Text/SystemText.txt"),
+            "Card_0038,Evolved\nBattle_0114,Evolve in {0} turns\nClan_0,Neutral\n");
+        Data.SystemText.Initialize();
+        // The panel's prefab: the children the panel looks up by name.
+        Resources.RegisterPrefab(DetailPanelControl.PREFAB_PATH, () =>
+        {
+            var root = new GameObject("DetailPanel");
+            root.AddComponent<DetailPanelControl>();
+            new GameObject("AnchorL").AddComponent<UIAnchor>().transform.SetParent(root.transform, false);
+            foreach (var (parent, label) in new[] { ("EvolutionButton", "Label"), ("FusionButton", "Label"), ("NonFollowerFusionButton", "Label"), ("EvoTargetPanel", "Label"), ("_buffPanelSprite", "TitleLabel") })
+            {
+                new GameObject(label).AddComponent<UILabel>().transform.SetParent(root.transform.Find(parent), false);
+            }
+            foreach (var parent in new[] { "FollowerPanel", "EvoPanel" })
+            {
+                new GameObject("LightFrame").transform.SetParent(root.transform.Find(parent), false);
+            }
+            return root;
+        });
+        Mgr.BtlUIContainer = new GameObject("BtlUIContainer");
+        Mgr.TouchControl = new TouchControl(Mgr);
+        Mgr.DetailMgr = new DetailMgr(Mgr);
+        Engine.Frame();
+        _panel = Mgr.DetailMgr.DetailPanelControl;
+    }
+
+    public override void Dispose()
+    {
+        Resources.RootPath = _savedRoot;
+        base.Dispose();
+    }
+
+    private static BattleCardBase Follower(BattlePlayerBase player, List<BattleCardBase> zone, string name)
+    {
+        var card = Card(player, zone);
+        var prm = card.BaseParameter;
+        prm.CardName = name;
+        prm.ResourceCardId = prm.CardId;
+        prm.NormalCardId = prm.CardId;
+        prm.EvoAtk = 4;
+        prm.EvoLife = 5;
+        prm.SkillDescription = name + " text";
+        prm.EvoSkillDescription = name + " evolved text";
+        CardMaster.GetInstanceForBattle().AddCardParameter(prm);
+        return card;
+    }
+
+    private static string Text(Component panel, string path)
+    {
+        return panel.transform.Find(path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void ShowListFillsTheMainPanelAndItsChainedPanel()
+    {
+        var first = Follower(Me, Me.InPlayCards, "Knight");
+        var second = Follower(Foe, Foe.HandCardList, "Archer");
+
+        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { first, second }, DetailPanelControl.ShowRequest.NORMAL, false);
+        Engine.RunFrames(5);
+
+        Assert.True(_panel.IsShow);
+        Assert.Same(first, _panel._card);
+        Assert.Equal("Knight", Text(_panel, "_followerPanel/_nameLabel"));
+        Assert.Equal("Knight text", Text(_panel, "_followerPanel/_detailLabel"));
+        Assert.Equal("Knight evolved text", Text(_panel, "_followerEvoPanel/_detailLabel"));
+        Assert.Equal("2", Text(_panel, "FollowerAtkLabel"));
+        Assert.Equal("4", Text(_panel, "EvoAtkLabel"));
+        Assert.Equal("Evolved", Text(_panel, "EvoTitleLabel"));
+        Assert.Equal(Se.TYPE.SYS_CARD_INFO_SMALL, GameMgr.GetIns().GetSoundMgr().LastSe);
+        var chained = Mgr.BtlUIContainer.GetComponentsInChildren<DetailPanelControl>().Single(p => p._card == second);
+        Assert.True(chained.IsShow);
+        Assert.Equal("Archer", Text(chained, "_followerPanel/_nameLabel"));
+
+        // Hiding the head hides the whole chain.
+        _panel.Hide();
+        Assert.False(_panel.IsShow);
+        Assert.False(chained.IsShow);
+        Assert.False(chained.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EvolveButtonWaitsItsTurnsThenRegistersTheEvolveStep()
+    {
+        var card = Follower(Me, Me.InPlayCards, "Knight");
+        card.AttackableCount = 1;
+        Me.IsSelfTurn = true;
+        Me.NowTurnEvol = true;
+        Me.EvolveWaitTurnCount = 2;
+        var evolve = _panel.EvolveButton;
+
+        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { card }, DetailPanelControl.ShowRequest.NORMAL, false);
+        Engine.RunFrames(5);
+        Assert.False(evolve.gameObject.activeSelf);
+        Assert.Equal("Evolve in 2 turns", Text(_panel, "EvolutionComment"));
+
+        Me.EvolveWaitTurnCount = 0;
+        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { card }, DetailPanelControl.ShowRequest.NORMAL, false);
+        Engine.RunFrames(5);
+        Assert.True(evolve.gameObject.activeSelf);
+        evolve.OnClick();
+
+        // Evolving asks first unless the player turned that off; the panel closes on the answer.
+        Assert.True(_panel.IsShow);
+        Assert.True(Me.PlayerBattleView.IsEvolveDialogueOpen);
+        _panel._evolutionConfirmation.Shown.onPushButton1();
+        Assert.False(_panel.IsShow);
+        var step = Assert.IsType<EvolutionSimpleProcessor>(Mgr.TouchControl.CurrentProcessor);
+        Assert.Same(card, step.Card);
+        Assert.True(Mgr.BattleUIContainer.IsMenuDisabled);
+    }
+
+    [Fact]
+    public void OnlyTheShownCardsDestructionClosesThePanel()
+    {
+        var other = Follower(Me, Me.InPlayCards, "Squire");
+        var shown = Follower(Me, Me.InPlayCards, "Knight");
+        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { other }, DetailPanelControl.ShowRequest.NORMAL, false);
+        Engine.RunFrames(5);
+        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { shown }, DetailPanelControl.ShowRequest.NORMAL, false);
+        Engine.RunFrames(5);
+
+        other.Destroy(null).Play();
+        Assert.True(_panel.IsShow);
+
+        shown.Destroy(null).Play();
+        Assert.False(_panel.IsShow);
+    }
+}
