@@ -4,5 +4,6 @@ namespace Wizard
 	public class AIFusionIngredients
 	{
 		public int FusionCount;
+		public System.Collections.Generic.List<AIVirtualCard> CardList = new System.Collections.Generic.List<AIVirtualCard>();
 	}
 }

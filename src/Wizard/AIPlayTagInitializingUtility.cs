@@ -50,6 +50,7 @@ namespace Wizard
 			{ AIPlayTagType.HealActivateCount, typeof( AIFilteringActivateCountArgument ) },
 			{ AIPlayTagType.NecromanceActivateCount, typeof( AIFilteringActivateCountArgument ) },
 			{ AIPlayTagType.EvoActivateCount, typeof( AIFilteringActivateCountArgument ) },
+			{ AIPlayTagType.ChangeInplayImmediateBarrier, typeof( AIChangeInplayBarrier ) },
 		};
 
 		public static List<string> SplitTagText( string text )
@@ -67,9 +68,11 @@ namespace Wizard
 			}
 			Type argClass;
 			if( !SharedArgumentClasses.TryGetValue( tagType, out argClass ) ) argClass = Type.GetType( "Wizard.AI" + tagType );
-			AIScriptArgumentExpressions argument = argClass != null && typeof( AIScriptArgumentExpressions ).IsAssignableFrom( argClass )
-				? (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "" )
-				: new AIScriptArgumentExpressions( arg );
+			AIScriptArgumentExpressions argument = argClass == null || !typeof( AIScriptArgumentExpressions ).IsAssignableFrom( argClass )
+				? new AIScriptArgumentExpressions( arg )
+				: typeof( AIWhenChangeInplayTagArgument ).IsAssignableFrom( argClass )
+				? (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "", tagType.ToString().StartsWith( "ChangeInplayImmediate" ) )
+				: (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "" );
 			return new AIPlayTag( tagType, new AIConditionExpressions( condition ), argument );
 		}
 

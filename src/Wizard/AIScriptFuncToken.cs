@@ -51,6 +51,16 @@ namespace Wizard
 				case AIScriptTokenFuncType.SKILL_ACTIVATE_COUNT:
 				case AIScriptTokenFuncType.IS_SKILL_OCCURRED:
 					return EvalActivateCount( owner, playPtn, field, situation );
+				case AIScriptTokenFuncType.TAG_COUNT_FROM_ID:
+					return EvalTagCountFromId( owner, playPtn, field, situation );
+				case AIScriptTokenFuncType.FUSION_COUNT:
+					return AIFusionCountUtility.GetFusionCount( owner, ReversedArgs, playPtn, situation );
+				case AIScriptTokenFuncType.NOW_FUSION_COUNT:
+					return AIFusionCountUtility.GetNowFusionCount( owner, Filters, playPtn );
+				case AIScriptTokenFuncType.IS_SELECTABLE:
+					return AIIsSelectableUtility.IsSelectable( Filters.GetRange( 0, System.Math.Max( 0, Filters.Count - 1 ) ), Arg( Arguments.Count - 1, owner, playPtn, field, situation ), owner, field, playPtn, situation ) ? 1f : 0f;
+				case AIScriptTokenFuncType.FIXED_GENERIC_VALUE:
+					return Filters.Count == 0 || owner.BaseCard == null ? 0f : AIGetSkillGenericValueUtility.GetGenericValue( owner, Filters[0] );
 				case AIScriptTokenFuncType.POW:
 					return (float)System.Math.Pow( Arg( 0, owner, playPtn, field, situation ), Arg( 1, owner, playPtn, field, situation ) );
 				case AIScriptTokenFuncType.CEILING:
@@ -70,6 +80,16 @@ namespace Wizard
 		private List<AIScriptTokenBase> ReversedArgs
 		{
 			get { var args = Filters; args.Reverse(); return args; }
+		}
+
+		/// <summary>The first ID argument is the giver's id; the other arguments are filters.</summary>
+		private float EvalTagCountFromId( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation )
+		{
+			var filters = Filters;
+			var idToken = filters.OfType<AIScriptIDToken>().FirstOrDefault();
+			if( idToken == null ) return 0f;
+			filters.Remove( idToken );
+			return AITagCountFromIdUtility.GetTagCountFromId( owner, idToken.ID, filters, field, playPtn, situation );
 		}
 
 		private float EvalActivateCount( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation )

@@ -42,6 +42,8 @@ namespace Wizard
 				case AIScriptTokenVariableType.IS_EVOLVED: return owner.IsEvolution ? 1 : 0;
 				case AIScriptTokenVariableType.IS_GUARD: return owner.IsGuard ? 1 : 0;
 				case AIScriptTokenVariableType.IS_KILLER: return owner.IsKiller ? 1 : 0;
+				case AIScriptTokenVariableType.IS_BERSERK: return field != null && AIBerserkUtility.IsToBeBerserk( field, null, situation, owner.IsAlly ) ? 1 : 0;
+				case AIScriptTokenVariableType.IS_TO_BE_BERSERK: return field != null && AIBerserkUtility.IsToBeBerserk( field, playPtn, situation, owner.IsAlly ) ? 1 : 0;
 			}
 			return 0f;
 		}

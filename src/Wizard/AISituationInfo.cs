@@ -41,6 +41,8 @@ namespace Wizard
 		public AIPreprocessRecorder PreprocessRecorder { get; private set; }
 		/// <summary>The hand card the actor was played from (the actor itself when it did not change).</summary>
 		public AIVirtualCard OriginalCard { get; protected set; }
+		/// <summary>The cards the action discards, or null.</summary>
+		public AIDiscardInfo DiscardInfo { get; private set; }
 
 		/// <summary>The first selected target, or null.</summary>
 		public AIVirtualCard ActionTarget
@@ -65,6 +67,11 @@ namespace Wizard
 		private static AISelectedTargetInfo ToInfo( AIVirtualCard card )
 		{
 			return new AISelectedTargetInfo( card == null ? null : new List<AIVirtualCard> { card } );
+		}
+
+		protected void SetDiscardInfo( AIDiscardInfo discard )
+		{
+			DiscardInfo = discard;
 		}
 
 		public ProcessInfo RegisterNewProcessInfo( AIVirtualCard triggerCard, AISituationTriggerInformation.TriggerType type )

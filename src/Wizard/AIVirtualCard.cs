@@ -6,7 +6,7 @@ namespace Wizard
 	/// A card as the AI simulates it: a copy of a battle card's numbers and states on an
 	/// AIVirtualField, with the card's AI tags kept by type in TagCollectionContainer.
 	/// </summary>
-	public class AIVirtualCard
+	public partial class AIVirtualCard
 	{
 		public BattleCardBase BaseCard { get; private set; }
 		public AIVirtualField SelfField { get; set; }
@@ -79,6 +79,7 @@ namespace Wizard
 				BaseId = baseCard.CardId;
 				CardIndex = baseCard.Index;
 				IsUnit = baseCard.IsUnit;
+				BattleSkillHashList = CardSkillHashUtility.GetSingleSkillHashStringList( baseCard.Skills );
 			}
 			AttackableCount = 1;
 		}

@@ -31,6 +31,9 @@ namespace Wizard
 		/// <summary>Leaders and cards in play holding a ForceAttackUnit tag, or null.</summary>
 		public List<AIVirtualCard> ForceAttackUnitTagHolders { get { return Holders( AIPlayTagType.ForceAttackUnit ); } }
 
+		/// <summary>Leaders and cards in play holding a ForceBerserk tag, or null.</summary>
+		public List<AIVirtualCard> ForceBerserkTagHolders { get { return Holders( AIPlayTagType.ForceBerserk ); } }
+
 		private List<AIVirtualCard> Holders( AIPlayTagType type )
 		{
 			var holders = BothClassAndInplayCards.Where( c => c.TagCollectionContainer.HasTag( type ) ).ToList();

@@ -45,6 +45,8 @@ namespace Wizard
 		public EnemyAI AI { get; set; }
 		/// <summary>Barriers expected on the attackers of the current attack simulation, or null.</summary>
 		public List<AIRemoveBarrierSimulationInfo> AllAttackBarrierList { get; set; }
+		/// <summary>True for the field of the latest action (the battle as it is now), where the opponent's new hand cards count at once.</summary>
+		public bool IsLatestActionField { get; set; }
 
 		public AIVirtualField()
 		{
@@ -81,7 +83,25 @@ namespace Wizard
 			card.SelfField = this;
 			card.IsOnField = true;
 			list.Add( card );
+			ExecuteChangeInplayTags( null );
 			return true;
+		}
+
+		/// <summary>Runs the immediate ChangeInplay tags of the leaders and cards in play (and of a card that just left) after the cards in play changed.</summary>
+		private void ExecuteChangeInplayTags( AIVirtualCard leftCard )
+		{
+			var owners = CardListSet.BothClassAndInplayCards;
+			if( leftCard != null ) owners.Add( leftCard );
+			foreach( var owner in owners )
+			{
+				var tags = owner.TagCollectionContainer.OtherTags;
+				if( tags == null ) continue;
+				foreach( var tag in tags.ToList() )
+				{
+					var arg = tag.ArgumentExpressions as AIWhenChangeInplayTagArgument;
+					if( arg != null && arg.IsImmediate ) arg.Execute( owner, this, BestPlayPtn, null );
+				}
+			}
 		}
 
 		public void AddHandCard( AIVirtualCard card )
@@ -103,6 +123,7 @@ namespace Wizard
 			{
 				( card.IsAlly ? AllyDestroyedCards : EnemyDestroyedCards ).Add( card );
 			}
+			ExecuteChangeInplayTags( card );
 		}
 
 		/// <summary>A copy whose cards are copies, to simulate on without touching this field.</summary>

@@ -44,6 +44,22 @@ namespace Wizard
 			return master;
 		}
 
+		/// <summary>The master the battle reads.</summary>
+		public static CardMaster GetInstanceForBattle()
+		{
+			return GetInstance();
+		}
+
+		public List<int> GetAllCardIds()
+		{
+			return new List<int>(cardParameters.Keys);
+		}
+
+		public IDictionary<int, CardParameter> GetCardParameters()
+		{
+			return cardParameters;
+		}
+
 		/// <summary>Puts a card's parameters in, as the card master data gives them.</summary>
 		public void AddCardParameter(CardParameter param)
 		{

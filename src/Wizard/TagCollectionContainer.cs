@@ -17,6 +17,9 @@ namespace Wizard
 
 		public List<AIPlayTag> OtherTags { get; private set; }
 
+		/// <summary>The tags other cards attached to this card, or null.</summary>
+		public AIAttachedTagCollection AttachedTags { get; private set; }
+
 		private static Dictionary<AIPlayTagType, Type> CollectionTypes
 		{
 			get
@@ -50,6 +53,21 @@ namespace Wizard
 			var collection = _collections.Values.FirstOrDefault( c => c.GetType() == collectionType ) ?? (TagCollection)Activator.CreateInstance( collectionType );
 			_collections[tag.Type] = collection;
 			collection.AddTag( tag );
+		}
+
+		/// <summary>Takes an attached tag: kept with the card's tags and recorded as attached.</summary>
+		public void AttachTag( AIAttachedTagInformation info, AIVirtualCard receiver )
+		{
+			AddTag( info.Tag );
+			if( AttachedTags == null ) AttachedTags = new AIAttachedTagCollection();
+			AttachedTags.AddAttachedTagInformation( info );
+		}
+
+		public void RemoveTag( AIPlayTag tag )
+		{
+			var collection = tag == null ? null : GetTagCollection( tag.Type );
+			if( collection != null ) collection.RemoveTag( tag );
+			else if( OtherTags != null ) OtherTags.Remove( tag );
 		}
 
 		/// <summary>The collection holding the type's tags, or null.</summary>
@@ -86,6 +104,11 @@ namespace Wizard
 				|| OtherTags != null && OtherTags.Any( t => t.Type == type );
 		}
 
+		private static void MapTags( List<AIPlayTag> originals, List<AIPlayTag> copies, Dictionary<AIPlayTag, AIPlayTag> map )
+		{
+			for( int i = 0; originals != null && copies != null && i < originals.Count && i < copies.Count; i++ ) map[originals[i]] = copies[i];
+		}
+
 		/// <summary>A copy whose collections (and their tags) are clones.</summary>
 		public TagCollectionContainer Clone()
 		{
@@ -97,6 +120,19 @@ namespace Wizard
 				copy._collections[pair.Key] = clones[pair.Value];
 			}
 			copy.OtherTags = AIPlayTagInitializingUtility.CloneTagList( OtherTags );
+			if( AttachedTags != null )
+			{
+				// the records point at the copies of their tags
+				var tagCopies = new Dictionary<AIPlayTag, AIPlayTag>();
+				foreach( var pair in clones ) MapTags( pair.Key.TagList, pair.Value.TagList, tagCopies );
+				MapTags( OtherTags, copy.OtherTags, tagCopies );
+				copy.AttachedTags = new AIAttachedTagCollection();
+				foreach( var info in AttachedTags.InformationList )
+				{
+					AIPlayTag tagCopy;
+					copy.AttachedTags.AddAttachedTagInformation( new AIAttachedTagInformation( tagCopies.TryGetValue( info.Tag, out tagCopy ) ? tagCopy : info.Tag, info.RemoveTiming, info.Owner, info.Receiver ) );
+				}
+			}
 			return copy;
 		}
 	}

@@ -55,7 +55,7 @@ namespace Wizard
         public float EvaluatePlay(AIVirtualCard card, List<int> playPtn)
         {
             var bonus = card.TagCollectionContainer.GetTagCollection(AIPlayTagType.PlayBonus) as PlayBonusTagCollection;
-            return bonus == null ? 0f : bonus.GetPlayBonus(card, playPtn, new AISituationInfo(card, AIOperationType.PLAY));
+            return bonus == null ? 0f : bonus.GetPlayBonus(card, playPtn, new AIPlayEvaluationInfo(card, null, null));
         }
 
         /// <summary>The cards the play of the hand card at handIndex puts on the board besides itself (null: none expected).</summary>

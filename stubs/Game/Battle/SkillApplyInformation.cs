@@ -5,7 +5,7 @@ using System.Linq;
 using Ram2;
 using Wizard.Battle.View.Vfx;
 
-public class SkillApplyInformation
+public partial class SkillApplyInformation
 {
 	private readonly BattleCardBase _card;
 	private readonly Dictionary<string, int> _grants = new Dictionary<string, int>();

@@ -1,0 +1,16 @@
+namespace Wizard
+{
+	/// <summary>A fusion: the actor and the hand cards selected to be fused into it.</summary>
+	public class AIFusionSituationInfo : AISituationInfo
+	{
+		public AIFusionSituationInfo( AIVirtualCard actor, AISelectedTargetInfoSet targets ) : base( actor, AIOperationType.PLAY, targets )
+		{
+		}
+
+		public bool IsTargetExists( AIScriptTokenArgType whichTarget )
+		{
+			var target = GetSituationTarget( whichTarget );
+			return target != null && target.HasTarget;
+		}
+	}
+}
