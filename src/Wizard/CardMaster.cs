@@ -66,12 +66,6 @@ namespace Wizard
 			cardParameters[param.CardId] = param;
 		}
 
-		/// <summary>The master the battle reads its cards from.</summary>
-		public static CardMaster GetInstanceForBattle()
-		{
-			return GetInstance(CardMasterId.Default);
-		}
-
 		/// <summary>Null for a card the master does not hold.</summary>
 		public CardParameter GetCardParameterFromId(int cardId)
 		{
