@@ -48,6 +48,16 @@ public class ClassCharaPrm
 		GREETING,
 		THANKS,
 		IDLE,
+		NULL,
+		GREET,
+		THANK,
+		APOLOGY,
+		PRAISE,
+		SURPRISE,
+		CONFUSE,
+		WORRY,
+		PROVOCATION,
+		EVOLUTION_1,
 	}
 
 	public enum MotionType

@@ -87,6 +87,13 @@ public class DataMgr
 		return Data.Master.ClassCharacterList.Find(x => x.skin_id == skinId);
 	}
 
+	/// <summary>The emotions a skin has, with their motions; none for an unknown skin.</summary>
+	public Dictionary<ClassCharaPrm.EmotionType, SkinEmotionData> GetEmotionDataBySkinId(string skinId)
+	{
+		Dictionary<ClassCharaPrm.EmotionType, SkinEmotionData> dic;
+		return Data.Master.SkinEmotionDic.TryGetValue(skinId, out dic) ? dic : new Dictionary<ClassCharaPrm.EmotionType, SkinEmotionData>();
+	}
+
 	/// <summary>The format of the deck the player picked last.</summary>
 	public Format GetSelectDeckFormat()
 	{

@@ -2,4 +2,5 @@
 public enum NgShareConfigTextId
 {
 	GaCha,
+	CardList,
 }

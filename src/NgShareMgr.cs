@@ -21,6 +21,17 @@ public class NgShareMgr
 		return s_Instance;
 	}
 
+	/// <summary>The object last shared as a picture, and the channel and params it went with.</summary>
+	public GameObject LastSharedObj { get; private set; }
+	public ShareConst.ShareChannel LastShareChannel { get; private set; }
+
+	/// <summary>Shares obj drawn as a picture to channel, with the params' QR code and text; the SDK answers through OnShareCallBack.</summary>
+	public void ShareReplaceBgObj(ShareConst.ShareChannel channel, GameObject obj, NgShareParams shareParams)
+	{
+		LastSharedObj = obj;
+		LastShareChannel = channel;
+	}
+
 	public void OnShareCallBack(int code, string msg)
 	{
 		LastShareCode = code;

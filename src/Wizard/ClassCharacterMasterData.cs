@@ -10,5 +10,28 @@ namespace Wizard
 		public CardBasePrm.ClanType clan;
 		/// <summary>True for a character shown without its class name.</summary>
 		public bool hide_class_name;
+
+		/// <summary>A skin any class may wear (shown with the neutral colour).</summary>
+		public bool all;
+
+		/// <summary>False for skins that may not be chosen as a leader.</summary>
+		public bool is_usable = true;
+
+		/// <summary>True once the player owns the skin.</summary>
+		public bool IsAcquired { get; set; }
+
+		/// <summary>True for skins drawn as a 3D model rather than a Spine skeleton.</summary>
+		public bool Is3d { get; set; }
+
+		/// <summary>True until the player has looked at the newly got skin.</summary>
+		public bool IsNew { get; set; }
+
+		/// <summary>The class whose colour the skin's name is shown in.</summary>
+		public CardBasePrm.ClanType ClassColorId { get { return (CardBasePrm.ClanType)class_id; } }
+
+		public void UnsetNew()
+		{
+			IsNew = false;
+		}
 	}
 }

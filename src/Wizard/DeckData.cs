@@ -49,6 +49,15 @@ namespace Wizard
 		public Format DeckCopyFormat { get { return Format; } }
 		public List<int> CardIdList { get; } = new List<int>();
 
+		/// <summary>True when the deck rolls its leader skin from SelectRandomSkinIdList (0 stands for the class's own leader).</summary>
+		public bool IsSkinRandom { get; set; }
+		public List<int> SelectRandomSkinIdList { get; set; } = new List<int>();
+
+		private int _totalMatchCount;
+		private int _totalWin;
+		private int _rankMatchCount;
+		private int _rankWin;
+
 		public DeckData(Format format, DeckAttributeType attributeType)
 		{
 			Format = format;
@@ -64,6 +73,17 @@ namespace Wizard
 			_skinId = json.ContainsKey("leader_skin_id") ? json["leader_skin_id"].ToInt() : 0;
 			_sleeveId = json.ContainsKey("sleeve_id") ? json["sleeve_id"].ToLong() : 0;
 			_deckName = json.ContainsKey("deck_name") ? json["deck_name"].ToString() : "";
+			IsSkinRandom = json.ContainsKey("is_random_leader_skin") && json["is_random_leader_skin"].ToInt() == 1;
+			if (json.ContainsKey("random_leader_skin_id_array")) {
+				for (int i = 0; i < json["random_leader_skin_id_array"].Count; i++) {
+					SelectRandomSkinIdList.Add(json["random_leader_skin_id_array"][i].ToInt());
+				}
+			}
+			_isComplete = json.ContainsKey("is_complete_deck") && json["is_complete_deck"].ToInt() == 1;
+			_totalMatchCount = json.ContainsKey("total_match_count") ? json["total_match_count"].ToInt() : 0;
+			_totalWin = json.ContainsKey("total_win") ? json["total_win"].ToInt() : 0;
+			_rankMatchCount = json.ContainsKey("rank_match_count") ? json["rank_match_count"].ToInt() : 0;
+			_rankWin = json.ContainsKey("rank_win") ? json["rank_win"].ToInt() : 0;
 			if (json.ContainsKey("card_id_array")) {
 				for (int i = 0; i < json["card_id_array"].Count; i++) {
 					CardIdList.Add(json["card_id_array"][i].ToInt());
@@ -91,6 +111,43 @@ namespace Wizard
 		public void SetSkinId(int skinId)
 		{
 			_skinId = skinId;
+		}
+
+		/// <summary>The leader skin as set on the deck, whatever shows it.</summary>
+		public int GetRawSkinId()
+		{
+			return _skinId;
+		}
+
+		public bool GetDeckIsComplete()
+		{
+			return _isComplete;
+		}
+
+		/// <summary>1 for a deck of one class, 3 for one with a sub class (a sub class of 10 is none).</summary>
+		public int GetDeckType()
+		{
+			return _subClassId != 10 ? 3 : 1;
+		}
+
+		public int GetTotalMatchCount()
+		{
+			return _totalMatchCount;
+		}
+
+		public int GetTotalWin()
+		{
+			return _totalWin;
+		}
+
+		public int GetRankMatchCount()
+		{
+			return _rankMatchCount;
+		}
+
+		public int GetRankWin()
+		{
+			return _rankWin;
 		}
 
 		public long GetDeckSleeveID()

@@ -32,6 +32,15 @@ namespace Wizard
 			return Data.SystemText.Get("DeckList_" + attributeType) + " " + pageNumber;
 		}
 
+		/// <summary>Remembers the deck last edited (and whether it is a trial or default deck) as the next battle's default.</summary>
+		public static void SaveLastSelectDeck(int deckId, bool isTrialDeck, bool isDefaultDeck, Format format)
+		{
+			GameMgr.GetIns().GetDataMgr().SetSelectDeck(format, deckId);
+			PlayerPrefsWrapper.SetValue(PlayerPrefsWrapper.LAST_SELECT_DECK_FORMAT, (int)format);
+			PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.LAST_BATTLE_IS_TRIALDECK, isTrialDeck);
+			PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.LAST_BATTLE_IS_DEFDECK, isDefaultDeck);
+		}
+
 		/// <summary>Remembers the deck as the one chosen last, for the next battle's default.</summary>
 		public static void DataMgrSaveLastSelectDeckData(DeckData deck)
 		{

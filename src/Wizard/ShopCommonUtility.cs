@@ -13,6 +13,55 @@ namespace Wizard
 			thumbnail,
 		}
 
+		/// <summary>What a product is paid with.</summary>
+		public enum SalesType
+		{
+			free,
+			crystal,
+			rupy,
+			ticket,
+		}
+
+		/// <summary>
+		/// True when the player holds the crystals or rupies the product costs. Otherwise a shortage
+		/// dialog opens (onOpen), whose button leads to the shop (onGoShop); onClose runs when it closes.
+		/// </summary>
+		public static bool IsHaveEnoughCost(ShopCommonSaleInfo saleInfo, SalesType salesType, System.Action onOpen, System.Action onClose, System.Action onGoShop)
+		{
+			int cost = (salesType == SalesType.crystal ? saleInfo.costCrystal : saleInfo.costRupy) ?? 0;
+			int have = salesType == SalesType.crystal ? PlayerStaticData.UserCrystalCount : PlayerStaticData.UserRupyCount;
+			if (have >= cost) {
+				return true;
+			}
+			onOpen.Call();
+			DialogBase dialog = UIManager.GetInstance().CreateDialogClose(false);
+			dialog.SetText(SystemText.Get(salesType == SalesType.crystal ? "Shop_0045" : "Shop_0046"));
+			dialog.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_CancelBtn);
+			dialog.onPushButton1 = () => onGoShop.Call();
+			dialog.OnClose = onClose;
+			return false;
+		}
+
+		/// <summary>The purchase confirm of a product: its cost and what the player holds; Buy runs onBuy.</summary>
+		public static DialogBase CreatePurchaseConfirmPopup(ShopCommonSaleInfo saleInfo, SalesType salesType, PurchaseConfirm prefab, System.Action onBuy, string message)
+		{
+			DialogBase dialog = CreateBasePopupPurchaseConfirm(new EventDelegate(() => onBuy()));
+			PurchaseConfirm confirm = UnityEngine.Object.Instantiate(prefab);
+			dialog.SetObj(confirm.gameObject);
+			switch (salesType) {
+			case SalesType.crystal:
+				confirm.SetGachaClystalConfirmDialog(saleInfo.costCrystal ?? 0, message, PlayerStaticData.UserCrystalCount, string.Empty);
+				break;
+			case SalesType.rupy:
+				confirm.SetRupyConfirmDialog(saleInfo.costRupy ?? 0, message, PlayerStaticData.UserRupyCount);
+				break;
+			case SalesType.ticket:
+				confirm.SetTicketConfirmDialog(1, message, GetItemAmount(0, saleInfo.costTicketItemId), null);
+				break;
+			}
+			return dialog;
+		}
+
 		/// <summary>The item table's row of the goods type and id; null when there is none.</summary>
 		public static ZenvalorItemData GetItemDataByType(int type, int id)
 		{

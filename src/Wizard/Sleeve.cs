@@ -7,5 +7,8 @@ namespace Wizard
 
 		/// <summary>Premium sleeves have animated art loaded on top of the texture.</summary>
 		public bool IsPremiumSleeve;
+
+		/// <summary>True once the player owns the sleeve.</summary>
+		public bool IsAcquired;
 	}
 }

@@ -9,6 +9,13 @@ namespace Zenvalor
 		public enum QRType
 		{
 			Friend,
+			DeckEdit,
+		}
+
+		/// <summary>Why a QR code was made, for the log.</summary>
+		public enum QRLogType
+		{
+			CreateDeck,
 		}
 
 		/// <summary>Called with the code and the scanned text when a scan ends.</summary>
@@ -16,6 +23,18 @@ namespace Zenvalor
 
 		/// <summary>Called with the code and the image path when a QR code was made.</summary>
 		public static Action<int, string> OnCreated;
+
+		/// <summary>
+		/// Asks the SDK for the QR picture of a deck; onDone gets whether it was made and its path.
+		/// Returns the code's id as "deck=&lt;long code&gt;".
+		/// </summary>
+		public static string GenerateFromDeckEdit(int clan, int deckType, int[] cardIds, Action<bool, string> onDone, QRLogType logType, int subClan)
+		{
+			string longCode = NtDeckLongCode.ConvToLongCode(clan, deckType, cardIds, subClan);
+			OnCreated = (code, path) => onDone(code == 0, path);
+			NtUniSdk.Unity3d.SdkU3d.callSdkApi("ntCreateQRCode");
+			return "deck=" + longCode;
+		}
 
 		public static void OnCodeScannerFinish(int code, string text)
 		{

@@ -10,5 +10,11 @@ namespace Zenvalor
         {
             throw new FormatException("deck long code not readable: " + code);
         }
+
+        /// <summary>A plain text code of the deck (class, type, cards, sub class), not the game's format.</summary>
+        public static string ConvToLongCode(int clan, int deckType, int[] cardIds, int subClan)
+        {
+            return clan + "." + deckType + "." + subClan + "." + string.Join(".", cardIds);
+        }
     }
 }

@@ -18,6 +18,16 @@ public class SoundMgr
 
     public string LastSeName { get; private set; }
 
+    /// <summary>The last voice asked for: its emotion and the skin speaking.</summary>
+    public ClassCharaPrm.EmotionType? LastVoice { get; private set; }
+    public int LastVoiceSkinId { get; private set; }
+
+    public void PlayVoice(ClassCharaPrm.EmotionType emotion, int skinId, System.Collections.Generic.List<string> assetPathList, string option = "")
+    {
+        LastVoice = emotion;
+        LastVoiceSkinId = skinId;
+    }
+
     public void PlayBGM(Bgm.BGM_TYPE type, float delay)
     {
         CurrentBgm = type;

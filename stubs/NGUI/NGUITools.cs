@@ -29,6 +29,22 @@ public static class NGUITools
         return go;
     }
 
+    /// <summary>A new empty object under parent, on the parent's layer.</summary>
+    public static GameObject AddChild(GameObject parent)
+    {
+        GameObject go = new GameObject();
+        go.transform.SetParent(parent.transform, false);
+        go.layer = parent.layer;
+        return go;
+    }
+
+    /// <summary>Puts go and everything under it on layer.</summary>
+    public static void SetLayer(GameObject go, int layer)
+    {
+        go.layer = layer;
+        foreach (Transform child in go.transform) SetLayer(child.gameObject, layer);
+    }
+
     /// <summary>Moves the depth of every widget and panel under go by adjustment.</summary>
     public static void AdjustDepth(GameObject go, int adjustment)
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Spine.Unity
 {
-    public class SkeletonMecanim : MonoBehaviour
+    public class SkeletonMecanim : SkeletonRenderer
     {
         public Skeleton skeleton { get; set; } = new Skeleton();
     }

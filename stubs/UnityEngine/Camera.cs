@@ -25,6 +25,14 @@ namespace UnityEngine
 
         public float depth { get; set; }
 
+        public bool orthographic { get; set; }
+
+        public Color backgroundColor { get; set; }
+
+        public float nearClipPlane { get; set; } = 0.3f;
+
+        public float farClipPlane { get; set; } = 1000f;
+
         public RenderTexture targetTexture { get; set; }
 
         // Nothing is drawn.

@@ -120,6 +120,12 @@ namespace UnityEngine
             obj.DestroyNow();
         }
 
+        /// <summary>With allowDestroyingAssets an asset object may be destroyed too; assets are plain objects here.</summary>
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            DestroyImmediate(obj);
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;

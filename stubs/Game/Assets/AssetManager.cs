@@ -37,6 +37,11 @@ namespace Cute
 
         public bool IsBgDownload { get; private set; }
 
+        // Unloads the bundle of an asset loaded before; assets are plain files here, so there is nothing held.
+        public void UnloadAsset(string assetPath)
+        {
+        }
+
         // Deletes the voice files kept only for the time being (those of a story's temporary download).
         public void ClearTemporaryVoiceFile()
         {

@@ -41,6 +41,8 @@ namespace Cute
             Emblem_M,
             Degree,
             ClassCharaSkinThumbnail,
+            ClassChara3D,
+            ClassCharaIconLevel,
             Exchange,
             ExchangeCurrency,
             ExchangeItem,
@@ -189,6 +191,12 @@ namespace Cute
 
         /// <summary>Loads an asset group; assets are local here, so it calls back at once.</summary>
         public void StartCoroutine_LoadAssetGroupAsync(string asset, Action callback)
+        {
+            callback?.Invoke();
+        }
+
+        /// <summary>Loads a group of assets at once; they are local here, so it calls back at once.</summary>
+        public void StartCoroutine_LoadAssetGroupSync(List<string> assetList, Action callback)
         {
             callback?.Invoke();
         }

@@ -1,0 +1,24 @@
+using Cute;
+
+namespace Wizard.Scripts.Network.Data.TaskData.SkinPurchase
+{
+	/// <summary>Buys one leader skin product with the given currency (a ticket names its item).</summary>
+	public class SkinBuySingleTask : NetworkTask
+	{
+		public override string Url {
+			get { return CustomPreference.GetApplicationServerURL() + ApiType.ApiList[ApiType.Type.SkinBuySingle]; }
+		}
+
+		public void SetParameter(int productId, ShopCommonUtility.SalesType salesType, int ticketItemId = 0)
+		{
+			Params = new SkinBuySingleParam { product_id = productId, sales_type = (int)salesType, item_id = ticketItemId };
+		}
+
+		public class SkinBuySingleParam : BaseParam
+		{
+			public int product_id;
+			public int sales_type;
+			public int item_id;
+		}
+	}
+}
