@@ -10,8 +10,6 @@ public abstract class UIRect : MonoBehaviour
         public Transform target;
         public float relative;
         public int absolute;
-        public Transform target;
-        public float relative;
     }
 
     public AnchorPoint leftAnchor = new AnchorPoint();
