@@ -13,4 +13,7 @@ public class ConventionInfo
 
 	/// <summary>The deck entry deadline as shown to the player.</summary>
 	public string DeckEntryLimitText = "";
+
+	/// <summary>True when the players of a match choose who goes first.</summary>
+	public bool IsSelectableTurn;
 }

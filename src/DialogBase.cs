@@ -27,6 +27,13 @@ public partial class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>Each layout names its buttons from left to right.</summary>
+	/// <summary>An icon on a button.</summary>
+	public enum NTButtonIconType
+	{
+		None,
+		QRCode,
+	}
+
 	public enum ButtonLayout
 	{
 		NONE,
@@ -209,6 +216,25 @@ public partial class DialogBase : MonoBehaviour
 		if (layout != ButtonLayout.NONE) {
 			ButtonTexts.AddRange(layout.ToString().Split('_'));
 		}
+	}
+
+	/// <summary>The icons of the buttons, from the left.</summary>
+	public NTButtonIconType[] ButtonIcons { get; private set; } = new NTButtonIconType[0];
+
+	/// <summary>The x positions of the buttons' edges, from the left.</summary>
+	public int[] ButtonPositions { get; private set; } = new int[0];
+
+	/// <summary>False keeps the back key from closing the dialog.</summary>
+	public bool IsEnableBackKeyChange { get; set; } = true;
+
+	public void SetButtonIcon(NTButtonIconType[] icons)
+	{
+		ButtonIcons = icons;
+	}
+
+	public void NTSetButtonPos(int[] positions)
+	{
+		ButtonPositions = positions;
 	}
 
 	/// <summary>Adds a button after those of the layout.</summary>

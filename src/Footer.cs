@@ -7,6 +7,14 @@ public class Footer : MonoBehaviour
 
 	/// <summary>The colours the tab labels are drawn in while a screen overrides them; null: the usual ones.</summary>
 	public UIBase.eColorCodeId[] OverwriteColors { get; private set; }
+	/// <summary>The mark of waiting room invites.</summary>
+	public GameObject InviteIcon;
+
+	public void InviteIconDisp(bool isDisp)
+	{
+		InviteIcon.SetActive(isDisp);
+	}
+
 
 	public void UpdateCurrentIndex(int index)
 	{

@@ -76,7 +76,7 @@ public class MyPageItem : MonoBehaviour
 	}
 
 	/// <summary>Disables button under a maintenance plate while isMaintenance; returns the plate, made on first need.</summary>
-	protected CardPanelMaintenancePlate SetMaintenanceVisible(bool isMaintenance, UIButton button, CardPanelMaintenancePlate plate, int depth)
+	protected static CardPanelMaintenancePlate SetMaintenanceVisible(bool isMaintenance, UIButton button, CardPanelMaintenancePlate plate, int depth)
 	{
 		if (isMaintenance && plate == null) {
 			plate = CardPanelMaintenancePlate.Create(button.gameObject, depth);
@@ -159,6 +159,34 @@ public class MyPageItem : MonoBehaviour
 		tween.from = to + new Vector3(APPEAR_OFFSET_X, 0, 0);
 		tween.to = to;
 		tween.Sample(0f, false);
+	}
+
+	/// <summary>Shows sprite fully again and drops the fade tweens left on it.</summary>
+	protected void ResetAlphaAndRemoveTween(UISprite sprite)
+	{
+		if (sprite == null) {
+			return;
+		}
+		sprite.alpha = 1f;
+		foreach (TweenAlpha tween in sprite.GetComponents<TweenAlpha>()) {
+			Destroy(tween);
+		}
+	}
+
+	/// <summary>Stops the iTween moves running on go.</summary>
+	protected void RemoveITween(GameObject go)
+	{
+		iTween.Stop(go);
+	}
+
+	/// <summary>Fades tween's object out, then runs onFinish.</summary>
+	protected static void FadeOutObject(UITweenAlpha tween, System.Action onFinish)
+	{
+		tween.duration = ANIMATION_TIME;
+		tween.from = 1f;
+		tween.to = 0f;
+		tween.SetOnFinished(() => onFinish());
+		tween.PlayPingPong(false);
 	}
 
 	private static void Fade(GameObject go, float from, float to)

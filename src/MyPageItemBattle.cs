@@ -1083,12 +1083,12 @@ public class MyPageItemBattle : MyPageItem
                 Wizard.DeckSelectUIDialog.Create(Wizard.DeckSelectUIDialog.GetTitleByBattleType(
                                     GameMgr.GetIns().GetDataMgr().m_BattleType),
                                     deckInfoTask.DeckGroupListData,
-                                    format_: format,
-                                    formatChangeUIType_: Wizard.DeckSelectUIDialog.eFormatChangeUIType.SingleFormat,
-                                    isDefaultDeckSetHide_: true,
-                                    onDecideAction_: (dialog, deckData) =>
+                                    defaultFormat: format,
+                                    formatChangeUIType: Wizard.DeckSelectUIDialog.eFormatChangeUIType.SingleFormat,
+                                    isVisibleCreateNew: false,
+                                    OnSelectDeck: (dialog, deckData) =>
                 {
-                    Wizard.FreeAndRankMatchDeckSelectConfirmDialog.Create(dialog, deckData);
+                    Wizard.FreeAndRankMatchDeckSelectConfirmDialog.Create(dialog, deckData, false);
                 });
             });
         }

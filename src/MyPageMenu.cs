@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using Cute;
 using UnityEngine;
 using Wizard;
@@ -47,6 +48,23 @@ public partial class MyPageMenu : UIBase
 	{
 		Instance = this;
 	}
+
+	/// <summary>The room IDs of the room invites received and not yet answered.</summary>
+	public List<string> RoomInviteList = new List<string>();
+
+	/// <summary>True while a room invite waits.</summary>
+	public bool IsEnableRoomInvite
+	{
+		get { return RoomInviteList.Count > 0; }
+	}
+
+	public void RoomInviteClear()
+	{
+		RoomInviteList.Clear();
+	}
+
+	/// <summary>The battle win campaign's rewards, as the home screen's data last gave them.</summary>
+	public List<CampaignRewardInfo> WinnerRewardInfoCopy = new List<CampaignRewardInfo>();
 
 	/// <summary>The mark on the shop's month card tab.</summary>
 	public GameObject MonthCardTabMark;

@@ -17,4 +17,9 @@ public class NtActivityManager
 
 	/// <summary>Image beside the opponent's hand count in ranked battles.</summary>
 	public string RankBattleEnemyImg { get; set; } = "";
+
+	/// <summary>The event's picture and text on the home screen's rank match card; empty when there is no event.</summary>
+	public string MypageRankBattleImg { get; set; } = "";
+
+	public string MypageRankBattleDes { get; set; } = "";
 }

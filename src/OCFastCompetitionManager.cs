@@ -19,6 +19,9 @@ public class OCFastCompetitionManager
 	/// <summary>Set while the player takes part in a fast competition over its socket.</summary>
 	public bool IsJoined { get; set; }
 
+	/// <summary>How many offline tournament invites wait.</summary>
+	public int oc_inivite_data_count;
+
 	/// <summary>Set while the player watches a competition battle.</summary>
 	public bool IsWatchBattle { get; set; }
 

@@ -42,6 +42,12 @@ public static class PlayerPrefsWrapper
 	public const string GATHERING_BATTLE_HOUR = "GATHERING_BATTLE_HOUR";
 	public const string GATHERING_IS_ENTRY_DECK_ONLY = "GATHERING_IS_ENTRY_DECK_ONLY";
 
+	// The last room match settings, kept for the next room.
+	public const string ROOM_MATCH_FORMAT = "ROOM_MATCH_FORMAT";
+	public const string LAST_ROOM_MATCH_RULE = "LAST_ROOM_MATCH_RULE";
+	public const string LAST_ROOM_MATCH_RULE_2PICK = "LAST_ROOM_MATCH_RULE_2PICK";
+	public const string LAST_ROOM_MATCH_FORMAT_2PICK = "LAST_ROOM_MATCH_FORMAT_2PICK";
+
 	public const string OLD_STAGE_CLEAR_ID_LIST = "STAGE_CLEAR_ID_LIST_INT";
 
 	/// <summary>Moves the old int list of stage clear IDs to the long list, once; nothing when no old list is left.</summary>

@@ -25,6 +25,19 @@ public class TopBar : UIHeader
 		BackLabelColors = new[] { top, bottom };
 	}
 
+	/// <summary>What the back button does: selectSceneBack when given, else going back to singleSceneBack, else topBarBackMenu.</summary>
+	public void SetBackButtonEvent(EventDelegate topBarBackMenu, UIManager.ViewScene singleSceneBack, EventDelegate selectSceneBack)
+	{
+		BackButton.onClick.Clear();
+		if (selectSceneBack != null) {
+			BackButton.onClick.Add(selectSceneBack);
+		} else if (singleSceneBack != UIManager.ViewScene.None) {
+			BackButton.onClick.Add(new EventDelegate(() => UIManager.GetInstance().ChangeViewScene(singleSceneBack)));
+		} else if (topBarBackMenu != null) {
+			BackButton.onClick.Add(topBarBackMenu);
+		}
+	}
+
 	public void SetBackButtonEnable(bool isEnable)
 	{
 		BackButton.isEnabled = isEnable;

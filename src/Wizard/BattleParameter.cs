@@ -6,10 +6,10 @@ namespace Wizard
 	/// <summary>A room battle's settings: its kind, deck format, two pick format and rule.</summary>
 	public class BattleParameter
 	{
-		public NetworkDefine.ServerBattleType BattleType { get; private set; }
-		public Format DeckFormat { get; private set; }
-		public TwoPickFormat TwoPickFormat { get; private set; }
-		public RoomConnectController.BattleRule Rule { get; private set; }
+		public NetworkDefine.ServerBattleType BattleType { get; set; }
+		public Format DeckFormat { get; set; }
+		public TwoPickFormat TwoPickFormat { get; set; }
+		public RoomConnectController.BattleRule Rule { get; set; }
 		public bool IsOpenDeckRoom { get; set; }
 
 		public BattleParameter(NetworkDefine.ServerBattleType battleType, Format deckFormat, TwoPickFormat twoPickFormat, RoomConnectController.BattleRule rule)
@@ -18,6 +18,12 @@ namespace Wizard
 			DeckFormat = deckFormat;
 			TwoPickFormat = twoPickFormat;
 			Rule = rule;
+		}
+
+		public BattleParameter(NetworkDefine.ServerBattleType battleType, Format deckFormat, TwoPickFormat twoPickFormat, RoomConnectController.BattleRule rule, bool isOpenDeckRoom)
+			: this(battleType, deckFormat, twoPickFormat, rule)
+		{
+			IsOpenDeckRoom = isOpenDeckRoom;
 		}
 
 		/// <summary>Reads the settings from the server's room data.</summary>

@@ -6,9 +6,16 @@ namespace Wizard
 	/// <summary>Converts between the server's time (UTC) and the device's local time.</summary>
 	public static class ConvertTime
 	{
+		/// <summary>How a time is written.</summary>
 		public enum FORMAT
 		{
 			TIME_DATE_LONG,
+		}
+
+		/// <summary>The server's time as local time, written in format.</summary>
+		public static string ToLocal(DateTime utc, FORMAT format)
+		{
+			return ToLocalByDateTime(utc).ToString("yyyy/MM/dd HH:mm");
 		}
 
 		public static DateTime ToLocalByDateTime(DateTime utc)

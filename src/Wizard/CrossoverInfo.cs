@@ -5,5 +5,11 @@ namespace Wizard
 	{
 		/// <summary>True while gatherings may be held in crossover.</summary>
 		public bool IsWithinGatheringPeriod;
+
+		/// <summary>True while free matches may be played in crossover.</summary>
+		public bool IsWithinFreeMatchPeriod;
+
+		/// <summary>True while rank matches may be played in crossover.</summary>
+		public bool IsWithinRankMatchPeriod;
 	}
 }

@@ -12,6 +12,10 @@ namespace Wizard
 			GachaPointExchange,
 			ShopCardPack,
 			Bingo,
+			Battle,
+			BattleBeforeFormatUser,
+			Card,
+			DeckBeforeFormatUser,
 		}
 
 		private const string KEY = "FIRST_TIPS_";

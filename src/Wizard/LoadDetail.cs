@@ -12,6 +12,9 @@ namespace Wizard
 		/// <summary>Non-zero while a battle can be recovered.</summary>
 		public int BattleRecoveryStatus;
 
+		/// <summary>How many room invites the player received.</summary>
+		public int _receiveInviteCount;
+
 		/// <summary>The exchange shop as ExchangeInfoTask last read it: products by exchange id, series, currencies and owned rewards by id.</summary>
 		public Dictionary<int, List<ExchangeInfoTask.ExchangeProduct>> _exchangeProducts;
 		public List<ExchangeInfoTask.ExchangeSeries> _exchangeSeries;

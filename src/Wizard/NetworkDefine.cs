@@ -10,6 +10,7 @@ namespace Wizard
 			Room,
 			RoomTwoPick,
 			Gathering,
+			Free,
 		}
 
 		/// <summary>Parts of the game the server can close for maintenance (maintenance_list of the home screen's reply).</summary>

@@ -18,5 +18,7 @@ namespace Wizard
 
 		/// <summary>The rotation's card sets once the prerelease set joins it.</summary>
 		public List<int> RotationCardSetList = new List<int>();
+		/// <summary>True while the prerelease's free match is open.</summary>
+		public bool IsEnableFreeMatch { get; set; }
 	}
 }

@@ -5,6 +5,8 @@ namespace Wizard
 	{
 		public long sleeve_id;
 
+		public string sleeve_name = "";
+
 		/// <summary>Premium sleeves have animated art loaded on top of the texture.</summary>
 		public bool IsPremiumSleeve;
 	}

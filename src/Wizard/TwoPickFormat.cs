@@ -5,5 +5,8 @@ namespace Wizard
 	{
 		None,
 		Backdraft,
+		Normal,
+		Cube,
+		Chaos,
 	}
 }

@@ -13,5 +13,11 @@ namespace Wizard
 			tempStringBuilder.Length = 0;
 			return tempStringBuilder;
 		}
+
+		public static void SetLocalPositionY(UnityEngine.Transform transform, float y)
+		{
+			UnityEngine.Vector3 position = transform.localPosition;
+			transform.localPosition = new UnityEngine.Vector3(position.x, y, position.z);
+		}
 	}
 }

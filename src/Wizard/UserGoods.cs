@@ -35,6 +35,11 @@ namespace Wizard
 			return type + "_" + id;
 		}
 
+		public static string getUserGoodsName(Type type, long id)
+		{
+			return new UserGoods(type, id).Name;
+		}
+
 		public UserGoods(Type type, long id)
 		{
 			GoodsType = type;

@@ -14,6 +14,9 @@ namespace Zenvalor
 		/// <summary>Called with the code and the scanned text when a scan ends.</summary>
 		public static Action<int, string> OnScanned;
 
+		/// <summary>True when a scanned room code is to be watched rather than joined.</summary>
+		public static bool RoomBattleIsWatch;
+
 		/// <summary>Called with the code and the image path when a QR code was made.</summary>
 		public static Action<int, string> OnCreated;
 

@@ -4,6 +4,11 @@ using UnityEngine;
 public class UIPanel : UIRect
 {
     public float alpha = 1f;
+
+    /// <summary>Nothing is drawn here, so there is nothing to rebuild.</summary>
+    public void Refresh()
+    {
+    }
     public int depth;
 
     /// <summary>Clip size of the panel, centred on its position.</summary>

@@ -23,6 +23,16 @@ public class UIWidget : UIRect
     public int depth;
     public float alpha = 1f;
 
+    /// <summary>The panel that draws the widget: the nearest above it, or one made on the root as NGUI does.</summary>
+    public UIPanel panel
+    {
+        get
+        {
+            UIPanel p = GetComponentInParent<UIPanel>();
+            return p != null ? p : NGUITools.AddMissingComponent<UIPanel>(transform.root.gameObject);
+        }
+    }
+
     public Vector2 localSize { get { return new Vector2(width, height); } }
 
     /// <summary>Anchors are not laid out here: the size stays as set.</summary>

@@ -1,3 +1,6 @@
+using System.Collections;
+using Cute;
+
 namespace Wizard.RoomMatch
 {
 	/// <summary>The room match's connection: the room's battle rule and what kind of room it is.</summary>
@@ -11,6 +14,51 @@ namespace Wizard.RoomMatch
 			Bo5,
 			Bo3Ban,
 			Bo5Ban,
+			None,
+		}
+
+		/// <summary>How the player enters the room: makes it, joins it by invite or by ID, or watches it.</summary>
+		public enum PositionMode
+		{
+			OWNER,
+			GUEST,
+			CHALLENGER,
+			VISITOR,
+		}
+
+		/// <summary>How the room entry ended.</summary>
+		public enum ResultType
+		{
+			None,
+			OK,
+			Error,
+		}
+
+		/// <summary>What the room is entered with: position, rule, room ID and what a joined player may do.</summary>
+		public class InitializeParameter
+		{
+			public PositionMode Position { get; private set; }
+
+			public BattleParameter BattleParameterInstance { get; private set; }
+
+			public string RoomID { get; private set; }
+
+			public bool IsPermitFriendWatch;
+
+			public bool IsPermitGuildWatch;
+
+			public bool IsEnableTurnSelect;
+
+			public bool IsGathering;
+
+			public global::ConventionInfo ConventionInfo;
+
+			public InitializeParameter(PositionMode position, BattleParameter battleParameter, string roomId)
+			{
+				Position = position;
+				BattleParameterInstance = battleParameter;
+				RoomID = roomId;
+			}
 		}
 
 		public BattleParameter BattleParameterInstance;
@@ -18,5 +66,38 @@ namespace Wizard.RoomMatch
 		public bool IsConvention;
 
 		public bool IsGathering;
+
+		public InitializeParameter Parameter { get; private set; }
+
+		public ResultType ConnectRoomResultType { get; private set; }
+
+		/// <summary>True when the room refused the entry for the deck count.</summary>
+		public bool IsEnterErrorDeckCount { get; set; }
+
+		public RoomConnectController(InitializeParameter param)
+		{
+			Parameter = param;
+			BattleParameterInstance = param.BattleParameterInstance;
+			IsConvention = param.ConventionInfo != null;
+			IsGathering = param.IsGathering;
+		}
+
+		/// <summary>Makes, enters or watches the room by the parameter's position; ConnectRoomResultType tells how it ended.</summary>
+		public IEnumerator StartConnect(string password)
+		{
+			ConnectRoomResultType = ResultType.None;
+			RoomEnterTask task = new RoomEnterTask();
+			task.SetParameter(Parameter, password);
+			yield return Toolbox.NetworkManager.Connect(task, _ => ConnectRoomResultType = ResultType.OK, _ => ConnectRoomResultType = ResultType.Error, _ => ConnectRoomResultType = ResultType.Error);
+			if (ConnectRoomResultType == ResultType.OK) {
+				RoomBase.ConnectController = this;
+			}
+		}
+
+		/// <summary>True while the room server's error dialog is shown; the room server's socket is not part of this program, so it never is.</summary>
+		public bool IsExistNodeErrorDialog()
+		{
+			return false;
+		}
 	}
 }

@@ -48,6 +48,7 @@ namespace Cute
             RankIcon_S,
             RankIcon_M,
             RankIcon_L,
+            CardMenu,
             Background,
             UiDownLoad,
             Degree_S,
@@ -72,6 +73,12 @@ namespace Cute
 
         /// <summary>Loads a group of assets; assets are local here, so it calls back at once.</summary>
         public void StartCoroutine_LoadAssetGroupAsync(List<string> assetList, Action callback, bool isAsync = false)
+        {
+            callback?.Invoke();
+        }
+
+        /// <summary>The same, loaded in one go.</summary>
+        public void StartCoroutine_LoadAssetGroupSync(List<string> assetList, Action callback, bool isSync = false)
         {
             callback?.Invoke();
         }

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+namespace Wizard
+{
+	/// <summary>The room rule campaigns running and the battle win campaign.</summary>
+	public class MyPageNotificationsDetail
+	{
+		/// <summary>The room formats in campaign, and when each campaign ends (as shown).</summary>
+		public class RoomRuleCampaign
+		{
+			public List<Format> NormalRuleFormatList = new List<Format>();
+
+			public Dictionary<Format, string> NormalRuleFormatEndTime = new Dictionary<Format, string>();
+
+			public List<TwoPickFormat> TwoPickRuleFormatList = new List<TwoPickFormat>();
+
+			public Dictionary<TwoPickFormat, string> TwoPickRuleFormatEndTime = new Dictionary<TwoPickFormat, string>();
+		}
+
+		/// <summary>The campaign that rewards battle wins.</summary>
+		public class BattleWinCampaign
+		{
+			public bool IsInSessionCampaign;
+
+			/// <summary>Wins counted so far.</summary>
+			public int WinCount;
+		}
+
+		public RoomRuleCampaign RoomRule = new RoomRuleCampaign();
+
+		public BattleWinCampaign CampaignBattleWin = new BattleWinCampaign();
+	}
+}
