@@ -93,6 +93,11 @@ namespace Cute
         // Assets are read through Resources: text files from Resources.RootPath, art as blanks.
         public UnityEngine.Object LoadObject(string path, bool isResources = false, bool isAsync = false)
         {
+            // The rank icon and menu card folders hold pictures only.
+            if (path != null && (path.StartsWith("RankIcon/") || path.StartsWith("CardMenu/")))
+            {
+                return Resources.Load<Texture2D>(path);
+            }
             return Resources.Load(path);
         }
 
