@@ -74,6 +74,10 @@ namespace Wizard.RoomMatch
 		/// <summary>True when the room refused the entry for the deck count.</summary>
 		public bool IsEnterErrorDeckCount { get; set; }
 
+		public RoomConnectController()
+		{
+		}
+
 		public RoomConnectController(InitializeParameter param)
 		{
 			Parameter = param;

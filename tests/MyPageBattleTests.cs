@@ -1,0 +1,179 @@
+using System.Reflection;
+using Cute;
+using GameServer;
+using UnityEngine;
+using Wizard;
+using Wizard.RoomMatch;
+using Xunit;
+
+/// <summary>The home screen's battle item: laid out from the home screen's data, its rank match layouts and the room it makes.</summary>
+public class MyPageBattleTests : TestWorld
+{
+    const string MyPageReply = "{\"data_headers\":{\"result_code\":1},\"data\":{\"server_time\":1000," +
+        "\"sub_banner_list\":[],\"nt_banner_list\":[],\"maintenance_list\":[],\"crystal_new_icon\":false," +
+        "\"user_rank_list\":[{\"format\":2,\"rank\":12,\"battle_point\":5000,\"battle_point_each_rank\":300,\"next_rank_exp\":700,\"master_point\":0,\"is_master_rank\":0,\"is_max_rank\":0}," +
+        "{\"format\":1,\"rank\":3,\"battle_point\":100,\"battle_point_each_rank\":100,\"next_rank_exp\":50,\"master_point\":0,\"is_master_rank\":0,\"is_max_rank\":0}]," +
+        "\"class_win_list\":[]}}";
+
+    const string CrystalReply = "{\"data_headers\":{\"result_code\":1},\"data\":{\"product_list\":[]}}";
+
+    static object Get(object target, string field)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (f != null) return f.GetValue(target);
+        }
+        throw new System.MissingFieldException(field);
+    }
+
+    static T Get<T>(object target, string field) => (T)Get(target, field);
+
+    static void Set(object target, string field, object value)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (f != null) { f.SetValue(target, value); return; }
+        }
+        throw new System.MissingFieldException(field);
+    }
+
+    /// <summary>The MyPage view scene with the battle item as its menu item: three card panels and the rank match buttons with their rank icons.</summary>
+    static GameObject BuildMyPagePrefab()
+    {
+        var root = new GameObject("MyPage");
+        var menu = root.AddComponent<MyPageMenu>();
+        var itemObj = new GameObject("Battle");
+        itemObj.transform.SetParent(root.transform, false);
+        var item = itemObj.AddComponent<MyPageItemBattle>();
+        var panels = new MyPageCardPanel[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var go = new GameObject("Panel" + i);
+            go.transform.SetParent(item.transform, false);
+            go.AddComponent<UIButton>();
+            panels[i] = go.AddComponent<MyPageCardPanel>();
+        }
+        Set(item, "_cardPanelList", panels);
+        Set(item, "_freeMatchCardPanel", panels[0]);
+        Set(item, "_rankMatchCardPanel", panels[1]);
+        Set(item, "_roomMatchCardPanel", panels[2]);
+        Set(item, "_freeMatchButton", panels[0].GetComponent<UIButton>());
+        Set(item, "_rankMatchButton", panels[1].GetComponent<UIButton>());
+        Set(item, "_roomMatchButton", panels[2].GetComponent<UIButton>());
+        var layouts = Get(item, "_rankMatchLayouts");
+        foreach (var name in new[] { "Rotation", "Unlimited", "Crossover" })
+        {
+            var button = new GameObject(name).AddComponent<UIButton>();
+            Set(layouts, name + "Button", button);
+            Set(layouts, name + "Label", button.gameObject.AddComponent<UILabel>());
+            Set(layouts, name + "RankTexture", new GameObject(name + "Rank").AddComponent<UITexture>());
+        }
+        Set(layouts, "WinRewardButton", new GameObject("WinReward").AddComponent<UIButton>());
+        foreach (var name in new[] { "_offlineCreateButton", "_offlineJoinButton", "_offlineWatchButton" })
+        {
+            var go = Get<GameObject>(item, name);
+            go.AddComponent<UIButton>();
+            new GameObject("Label").AddComponent<UILabel>().transform.SetParent(go.transform, false);
+        }
+        menu.MenuItems = new MyPageItem[] { item };
+        var bannerImage = new GameObject("BannerImage");
+        bannerImage.AddComponent<UITexture>();
+        Set(menu.SubBanner, "_bannerImagePrefab", bannerImage);
+        return root;
+    }
+
+    static MyPageItemBattle OpenMyPage(GameServerStandIn server)
+    {
+        server.Put("mypage/index", MyPageReply);
+        server.Put("mypage/get_special_crystal_info", CrystalReply);
+        CustomPreference.SetApplicationServerURL(server.Url);
+        new GameObject("NetworkManager").AddComponent<NetworkManager>();
+        Toolbox.ResourcesManager = new ResourcesManager();
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
+            return container;
+        });
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("GameManager"));
+        new GameObject("UIManager").AddComponent<UIManager>();
+        NtBannerTextureHelper.instance.Clear();
+        PlayerStaticData.UserRankList.Clear();
+        Data.MyPageNotifications = new MyPageNotifications();
+        Data.Crossover.IsWithinRankMatchPeriod = false;
+        Resources.RegisterPrefab("UI/ViewScene/MyPage", BuildMyPagePrefab);
+
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = 0 });
+        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Engine.RunUntil(() => menu.IsSetupComplete, 300);
+        Engine.RunFrames(5);
+        return (MyPageItemBattle)menu.MenuItems[0];
+    }
+
+    [Fact]
+    public void BattleItemLaysOutItsCardsWithTheRankIcons()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = OpenMyPage(server);
+            var layouts = Get(item, "_rankMatchLayouts");
+
+            Assert.True(item.gameObject.activeSelf);
+            Assert.All(item.CardPanelList, p => Assert.True(p.gameObject.activeSelf));
+            Assert.Equal("12", Get<UITexture>(layouts, "RotationRankTexture").mainTexture.name);
+            Assert.Equal("03", Get<UITexture>(layouts, "UnlimitedRankTexture").mainTexture.name);
+            Assert.Equal("00", Get<UITexture>(layouts, "CrossoverRankTexture").mainTexture.name);
+        }
+    }
+
+    [Fact]
+    public void RankMatchWithCrossoverAndWinCampaignShowsAllRowsAndTheReward()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = OpenMyPage(server);
+            Data.Crossover.IsWithinRankMatchPeriod = true;
+            Data.MyPageNotifications.data.CampaignBattleWin.IsInSessionCampaign = true;
+
+            item.GotoRankMactch();
+
+            var layouts = Get(item, "_rankMatchLayouts");
+            Assert.True(Get<UIButton>(layouts, "CrossoverButton").gameObject.activeSelf);
+            var reward = Get<UIButton>(layouts, "WinRewardButton");
+            Assert.True(reward.gameObject.activeSelf);
+            Assert.Equal(new Vector3(381f, -190f, 0f), reward.transform.localPosition);
+            Assert.Equal(131f, Get<UIGrid>(item, "_rankMatchGrid").cellHeight);
+            Assert.False(item.CardPanelList[0].gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void RoomCreateSendsTheLastRuleAndAFailedJoinKeepsTheMenu()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = OpenMyPage(server);
+            PlayerPrefs.DeleteKey(PlayerPrefsWrapper.ROOM_MATCH_FORMAT);
+            PlayerPrefsWrapper.SetValue(PlayerPrefsWrapper.ROOM_MATCH_FORMAT, (int)Format.Unlimited);
+            PlayerPrefsWrapper.SetValue(PlayerPrefsWrapper.LAST_ROOM_MATCH_RULE, (int)RoomConnectController.BattleRule.Bo3);
+            server.Put("open_room/create_room", "{\"data_headers\":{\"result_code\":201},\"data\":{}}");
+
+            item.CardPanelList[2].GetComponent<UIButton>().OnClick();
+            Get<UIButton>(item, "_roomCreateButton").OnClick();
+            Get<UIButton>(item, "_roomCreateNormalBattleButton").OnClick();
+            var dialog = Object.FindObjectOfType<RoomRuleSelectDialog>();
+            dialog.Dialog.OnClickButton(0);
+            Engine.RunFrames(20);
+
+            var sent = System.Linq.Enumerable.Last(server.Received, r => r.Key.EndsWith("open_room/create_room")).Value;
+            Assert.Contains("\"battle_rule\":1", sent);
+            Assert.Contains("\"deck_format\":1", sent);
+            Assert.Equal(RoomConnectController.ResultType.Error, MyPageItemBattle.RoomConnectControllerInstance.ConnectRoomResultType);
+            Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
+            Assert.False(item.IsStopSendMyPageRefreshTask());
+        }
+    }
+}
