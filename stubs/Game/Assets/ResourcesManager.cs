@@ -50,6 +50,7 @@ namespace Cute
             RankIcon_S,
             RankIcon_M,
             RankIcon_L,
+            CardMenu,
             Background,
             UiDownLoad,
             Degree_S,
@@ -78,6 +79,12 @@ namespace Cute
             callback?.Invoke();
         }
 
+        /// <summary>The same, loaded in one go.</summary>
+        public void StartCoroutine_LoadAssetGroupSync(List<string> assetList, Action callback, bool isSync = false)
+        {
+            callback?.Invoke();
+        }
+
         public BackgroundDownloadState BgDownloadState { get; set; }
 
         public void ClearLoadCount()
@@ -88,6 +95,11 @@ namespace Cute
         // Assets are read through Resources: text files from Resources.RootPath, art as blanks.
         public UnityEngine.Object LoadObject(string path, bool isResources = false, bool isAsync = false)
         {
+            // The rank icon and menu card folders hold pictures only.
+            if (path != null && (path.StartsWith("RankIcon/") || path.StartsWith("CardMenu/")))
+            {
+                return Resources.Load<Texture2D>(path);
+            }
             return Resources.Load(path);
         }
 
