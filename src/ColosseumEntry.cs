@@ -104,7 +104,7 @@ public class ColosseumEntry : ArenaEntryBase {
   private void FreeEntry() {
     ColosseumEntryTask task = new ColosseumEntryTask();
     task.SetParameter(ArenaData.eARENA_PAY.Free);
-    this.StartCoroutine(NetworkManager.Connect((NetworkTask) task, new Action<NetworkTask.ResultCode>(this.FreeEntryTaskSuccess), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+    this.StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, new Action<NetworkTask.ResultCode>(this.FreeEntryTaskSuccess), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
   }
 
   /// <summary>
@@ -134,7 +134,7 @@ public class ColosseumEntry : ArenaEntryBase {
       Data.CurrentFormat = Data.ArenaData.ColosseumData.DeckFormat;
       DeckInfoTask task = new DeckInfoTask(false);
       task.SetParameter(Data.ArenaData.ColosseumData.DeckFormat);
-      UIManager.GetInstance().StartCoroutine(NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (result => {
+      UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (result => {
         // Set before the special-rule check so that every deck dialog opened from here runs in
         // tournament mode.
         DeckSelectUI.ntIsColosseum = true;
@@ -163,7 +163,7 @@ public class ColosseumEntry : ArenaEntryBase {
     if (Data.ArenaData.ColosseumData.Rule == ArenaColosseum.eRule.HOF) {
       GameMgr.GetIns().GetDataMgr().m_BattleType = DataMgr.BattleType.ColosseumHof;
       ColosseumHOFDeckInfoTask task = new ColosseumHOFDeckInfoTask();
-      UIManager.GetInstance().StartCoroutine(NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (result => {
+      UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (result => {
         List<DeckGroup> deckGroupList = new List<DeckGroup>();
         // Server decks are wrapped as a single custom-deck group under Format.Max, because they
         // are not tied to one of the player's formats.
@@ -177,7 +177,7 @@ public class ColosseumEntry : ArenaEntryBase {
     }
     GameMgr.GetIns().GetDataMgr().m_BattleType = DataMgr.BattleType.ColosseumWindFall;
     ColosseumWindFallDeckInfoTask task1 = new ColosseumWindFallDeckInfoTask();
-    UIManager.GetInstance().StartCoroutine(NetworkManager.Connect((NetworkTask) task1, (Action<NetworkTask.ResultCode>) (result => {
+    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task1, (Action<NetworkTask.ResultCode>) (result => {
       List<DeckGroup> deckGroupList = new List<DeckGroup>();
       deckGroupList.Add(new DeckGroup(task1.DeckList, Format.Max, DeckAttributeType.CustomDeck));
       DeckSelectUIDialog.Create(Data.SystemText.Get("Colosseum_0117"), new DeckGroupListData(deckGroupList), Format.Max, DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, false, (Action<DialogBase, DeckData>) ((dialogDeckList, deck) => this.CreateDeckSelectConfirmDialog(dialogDeckList, deck)), (DeckSelectUI.InitOptions) null, false);
@@ -189,12 +189,12 @@ public class ColosseumEntry : ArenaEntryBase {
     // Decks that are not usable under the tournament's non-owned-card rule only get the
     // incomplete-deck dialog and can never be submitted.
     if (!deck.IsUsable(Data.ArenaData.ColosseumData.CanUseNonPossessionCard)) {
-      InCompleteDeckDecideDialog.Create(dialogDeckList, deck, (Action) null, false, (Action) null);
+      InCompleteDeckDecideDialog.Create(dialogDeckList, deck, null, false, null);
     } else {
       CompleteDeckDecideDialog dialog = CompleteDeckDecideDialog.CreateForSingleDeck(dialogDeckList, deck, true, (Action) (() => {
         GameMgr.GetIns().GetSoundMgr().PlaySe(Se.TYPE.SYS_BTN_DECIDE);
         this.DeckSetAndMoveColosseum(deck);
-      }), (Action) null);
+      }), null);
       // Flavor text, voice and evolution buttons are hidden in card detail while a deck is being
       // confirmed.
       dialog.DecisionUI.CardDetailCustomize = (Action<CardDetailUI>) (detailUI => {
@@ -269,14 +269,14 @@ public class ColosseumEntry : ArenaEntryBase {
       to.SetParameter(Data.ArenaData.ColosseumData.DeckList, inPublishedSetting);
       task = (BaseTask) to;
     }
-    UIManager.GetInstance().StartCoroutine(NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (resultCode => {
+    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (resultCode => {
       UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Colosseum);
     }), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
   }
 
   public void OpenDetail() {
     ColosseumDetailTask task = new ColosseumDetailTask();
-    UIManager.GetInstance().StartCoroutine(NetworkManager.Connect((NetworkTask) task, new Action<NetworkTask.ResultCode>(this.DetailTaskSuccess), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, new Action<NetworkTask.ResultCode>(this.DetailTaskSuccess), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
   }
 
   private void DetailTaskSuccess(NetworkTask.ResultCode inResultCode) {

@@ -18,6 +18,8 @@ public class DataMgr
 		Practice,
 		TwoPickBackdraft,
 		Competition,
+		ColosseumTwoPick,
+		ColosseumWindFall,
 	}
 
 	public BattleType m_BattleType;

@@ -37,6 +37,7 @@ public class Footer : MonoBehaviour
 	/// <summary>The arena and solo play badges follow the home screen's data.</summary>
 	public void UpdateArenaBadgeIcon()
 	{
+		ArenaBadgeIcon.SetActive(Wizard.Data.MyPageNotifications.data.IsCompetitionBadge);
 	}
 
 	public void UpdateSoloPlayBadgeIcon()

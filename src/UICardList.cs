@@ -28,6 +28,12 @@ public class UICardList : MonoBehaviour
 		Clan = inClanType;
 	}
 
+	/// <summary>The most cards the list's deck may hold.</summary>
+	public void SetMaxCardNum(int maxCardNum)
+	{
+		MaxPage = maxCardNum;
+	}
+
 	public void SetActive(bool isActive)
 	{
 		gameObject.SetActive(isActive);

@@ -15,5 +15,9 @@ namespace Wizard
 			AttributeType = attributeType;
 			DeckDataList = deckDataList;
 		}
+
+		public DeckGroup(List<DeckData> deckDataList, Format deckFormat, DeckAttributeType attributeType) : this(deckFormat, attributeType, deckDataList)
+		{
+		}
 	}
 }

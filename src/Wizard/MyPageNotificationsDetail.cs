@@ -29,5 +29,8 @@ namespace Wizard
 		public RoomRuleCampaign RoomRule = new RoomRuleCampaign();
 
 		public BattleWinCampaign CampaignBattleWin = new BattleWinCampaign();
+
+		/// <summary>True while a tournament waits for the player's entry.</summary>
+		public bool IsCompetitionBadge;
 	}
 }

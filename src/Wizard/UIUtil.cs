@@ -19,5 +19,22 @@ namespace Wizard
 			UnityEngine.Vector3 position = transform.localPosition;
 			transform.localPosition = new UnityEngine.Vector3(position.x, y, position.z);
 		}
+
+		/// <summary>The name of a format that has one; empty for the others.</summary>
+		public static string GetFormatName(Format format)
+		{
+			switch (format) {
+			case Format.Rotation:
+				return Data.SystemText.Get("Common_0154");
+			case Format.PreRotation:
+				return Data.SystemText.Get("Common_0163");
+			case Format.Unlimited:
+				return Data.SystemText.Get("Common_0155");
+			case Format.Crossover:
+				return Data.SystemText.Get("Common_0166");
+			default:
+				return string.Empty;
+			}
+		}
 	}
 }
