@@ -51,12 +51,16 @@ namespace Wizard
 			StartCoroutine(_InitCoroutine());
 		}
 
+		/// <summary>
+		/// Runs the arena's init and shows entry or resume. An arena without an init function (the
+		/// tournament) is brought up to date by its card panel instead.
+		/// </summary>
 		protected virtual IEnumerator _InitCoroutine()
 		{
 			if (_initFunc != null) {
 				_initFunc();
+				UpdateEntryResumeButton();
 			}
-			UpdateEntryResumeButton();
 			yield break;
 		}
 
@@ -68,10 +72,10 @@ namespace Wizard
 			ButtonResume.gameObject.SetActive(isJoin);
 		}
 
-		/// <summary>Brings the card's buttons up to date.</summary>
+		/// <summary>Brings the costs and counts of the headline up to date.</summary>
 		protected void UpdateMenu()
 		{
-			UpdateEntryResumeButton();
+			HeadLineObject.SendMessage("UpdateHeadLine", SendMessageOptions.DontRequireReceiver);
 		}
 
 		/// <summary>A free entry is sent at once; otherwise the dialog asks how to pay.</summary>
