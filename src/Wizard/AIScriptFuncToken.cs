@@ -53,6 +53,8 @@ namespace Wizard
 					return EvalActivateCount( owner, playPtn, field, situation );
 				case AIScriptTokenFuncType.TAG_COUNT_FROM_ID:
 					return EvalTagCountFromId( owner, playPtn, field, situation );
+				case AIScriptTokenFuncType.HEAL_COUNT:
+					return AIHealCountUtility.GetHealCount( owner, field, situation, playPtn, Filters );
 				case AIScriptTokenFuncType.FUSION_COUNT:
 					return AIFusionCountUtility.GetFusionCount( owner, ReversedArgs, playPtn, situation );
 				case AIScriptTokenFuncType.NOW_FUSION_COUNT:

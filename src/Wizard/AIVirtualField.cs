@@ -47,6 +47,8 @@ namespace Wizard
 		public List<AIRemoveBarrierSimulationInfo> AllAttackBarrierList { get; set; }
 		/// <summary>True for the field of the latest action (the battle as it is now), where the opponent's new hand cards count at once.</summary>
 		public bool IsLatestActionField { get; set; }
+		/// <summary>Heals each side got on its own turns in the battle so far.</summary>
+		public AIHealRecorderCollection HealRecorderCollection { get; set; }
 
 		public AIVirtualField()
 		{
@@ -59,6 +61,7 @@ namespace Wizard
 			CardListSet = new AIVirtualCardListSet( this );
 			BestPlayPtn = new List<int>();
 			ActivateCountRecorder = new AISkillActivateCountRecorder();
+			HealRecorderCollection = new AIHealRecorderCollection();
 			IsAllyTurn = true;
 			AllyClass = new AIVirtualCard( this, null, true ) { IsLeader = true, Life = 20, MaxLife = 20 };
 			EnemyClass = new AIVirtualCard( this, null, false ) { IsLeader = true, Life = 20, MaxLife = 20 };
@@ -144,6 +147,7 @@ namespace Wizard
 			copy.AllyBattlePlayer = AllyBattlePlayer;
 			copy.EnemyBattlePlayer = EnemyBattlePlayer;
 			copy.ActivateCountRecorder = ActivateCountRecorder.Clone();
+			copy.HealRecorderCollection = HealRecorderCollection.Clone();
 			copy.BestPlayPtn = new List<int>( BestPlayPtn );
 			copy.AllyClass = AllyClass.Clone( copy );
 			copy.EnemyClass = EnemyClass.Clone( copy );
