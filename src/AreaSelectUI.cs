@@ -3,19 +3,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Wizard;
-using Card;
 using System.Linq;
-using Wizard.Scripts.Network.Data.TaskData.BuildDeckPurchase;
-using Wizard.Story.ApiResponse;
-using Wizard.Scripts.Network.Data.ApiResponse.story;
 using Cute;
 using static Cute.Toolbox;
 using Wizard.Story;
 using Wizard.Story.ChapterSelection;
 using Wizard.Story.ChapterSelection.SelectionProcessing.Main;
-using Wizard.Story.ChapterSelection.Steady;
-using Wizard.Story.Preload;
-using ResourcesManager = Cute.Toolbox.ResourcesManager;
 
 public partial class AreaSelectUI : UIBase
 {
@@ -70,11 +63,11 @@ public partial class AreaSelectUI : UIBase
     private void LoadUnlockChapterResources(Action onFinish)
     {
         _loadEffectResources.Clear();
-        _loadEffectResources.Add(ResourcesManager.GetAssetTypePath("cmn_ui_clear_1", Cute.ResourcesManager.AssetLoadPathType.Effect2D, false));
-        _loadEffectResources.Add(ResourcesManager.GetAssetTypePath("cmn_ui_clear_2", Cute.ResourcesManager.AssetLoadPathType.Effect2D, false));
+        _loadEffectResources.Add(Toolbox.ResourcesManager.GetAssetTypePath("cmn_ui_clear_1", Cute.ResourcesManager.AssetLoadPathType.Effect2D, false));
+        _loadEffectResources.Add(Toolbox.ResourcesManager.GetAssetTypePath("cmn_ui_clear_2", Cute.ResourcesManager.AssetLoadPathType.Effect2D, false));
 
         // Effect creation waits until the asset group has finished loading.
-        ResourcesManager.StartCoroutine_LoadAssetGroupAsync(_loadEffectResources, () => { this.StartCoroutine(this.CreateEffect(onFinish)); }, true);
+        Toolbox.ResourcesManager.StartCoroutine_LoadAssetGroupAsync(_loadEffectResources, () => { this.StartCoroutine(this.CreateEffect(onFinish)); }, true);
     }
     private IEnumerator CreateEffect(Action onFinish)
     {
@@ -112,7 +105,7 @@ public partial class AreaSelectUI : UIBase
     }
     private void UnloadUnlockChapterResources()
     {
-        ResourcesManager.RemoveAssetGroup(_loadEffectResources);
+        Toolbox.ResourcesManager.RemoveAssetGroup(_loadEffectResources);
         _loadEffectResources.Clear();
     }
 
@@ -691,7 +684,7 @@ public partial class AreaSelectUI : UIBase
 
         // Assets are released in the reverse of how they were loaded: headers, SE cue sheet,
         // unlock effects, background, summary and reward panel.
-        ResourcesManager.RemoveAssetGroup(_resourcePathList);
+        Toolbox.ResourcesManager.RemoveAssetGroup(_resourcePathList);
         _resourcePathList.Clear();
 
         GameMgr.GetIns().GetSoundMgr().UnloadSe(CUESHEETNAME_MAP);
@@ -708,7 +701,7 @@ public partial class AreaSelectUI : UIBase
 
         _chapterRewardPanel.ReleaseClearPresent();
 
-        ResourcesManager.RemoveAssetGroup(Cute.Toolbox.ResourcesManager.CardListAssetPathList);
+        Toolbox.ResourcesManager.RemoveAssetGroup(Cute.Toolbox.ResourcesManager.CardListAssetPathList);
         Cute.Toolbox.ResourcesManager.CardListAssetPathList.Clear();
 
         InitBGStartMove();
@@ -1180,7 +1173,7 @@ public partial class AreaSelectUI : UIBase
         GameMgr.GetIns().GetSoundMgr().LoadSe(CUESHEETNAME_MAP, null);
 
         _scenarioSummary = new ScenarioSummary(SectionId, SectionClassId);
-        yield return StartCoroutine(ResourcesManager.LoadAssetGroupAsync(_resourcePathList, null));
+        yield return StartCoroutine(Toolbox.ResourcesManager.LoadAssetGroupAsync(_resourcePathList, null));
 
         var isLoadedClearEffect = false;
         LoadUnlockChapterResources(() =>
@@ -1651,13 +1644,13 @@ public partial class AreaSelectUI : UIBase
     private Parameter CreateSelectionProcessingParameter()
     {
         return new Parameter(
-            areaSelectUI: this,
+            coroutineObject: this,
             commonPrefabContainer: _commonPrefabContainer,
             scenarioSummary: _scenarioSummary,
             selectedStoryInfo: SelectedStoryInfo,
-            selectChapterData: _selectChapterData,
-            nowAreaAllNum: nowAreaAllNum,
-            selectedChapterIndex: _selectChapterData.IsPlayedChapter ? (int?)_selectChapterIndex : null
+            chapterData: _selectChapterData,
+            releasedChapterNum: nowAreaAllNum,
+            replayChapterIndex: _selectChapterData.IsPlayedChapter ? (int?)_selectChapterIndex : null
         );
     }
 

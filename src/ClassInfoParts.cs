@@ -10,6 +10,11 @@ public class ClassInfoParts : MonoBehaviour
 	[SerializeField]
 	private UISprite _subClassSprite;
 
+	public void InitByCharaId(int charaId)
+	{
+		InitByCharaPrm(GameMgr.GetIns().GetDataMgr().GetCharaPrmByCharaId(charaId));
+	}
+
 	public void InitByCharaPrm(ClassCharacterMasterData charaData)
 	{
 		_charaNameLabel.text = charaData != null ? charaData.chara_name : "";

@@ -130,6 +130,24 @@ public class DataMgr
 	/// <summary>The class the enemy leader stands for.</summary>
 	public int EnemyClassId { get; private set; }
 
+	/// <summary>The leaders, emotions and sleeves of the coming battle.</summary>
+	public int PlayerCharaId { get; private set; }
+	public string PlayerEmotionId { get; private set; }
+	public string EnemyEmotionId { get; private set; }
+	public long PlayerSleeveId { get; private set; }
+	public long EnemySleeveId { get; private set; }
+	/// <summary>The class, AI, field and BGM of a story battle's enemy.</summary>
+	public int StoryEnemyClassId;
+	public int StoryEnemyAiId { get; private set; }
+	public int SoroPlay3DFieldId { get; private set; }
+	public int StoryBgmId { get; private set; }
+
+	/// <summary>The AI decks read from the shipped AI data.</summary>
+	public AIDataLibrary m_AIDataLibrary = new AIDataLibrary();
+
+	/// <summary>Ids of the cards under maintenance, as the server sent them.</summary>
+	public System.Collections.Generic.List<int> MaintenanceCardIdList = new System.Collections.Generic.List<int>();
+
 	public ClassCharacterMasterData GetCharaPrmByCharaId(int charaId)
 	{
 		return Data.Master.ClassCharacterList.Find(x => x.chara_id == charaId);
@@ -141,9 +159,46 @@ public class DataMgr
 		return Data.Master.ClassCharacterList.Find(x => x.class_id == classId);
 	}
 
+	public bool IsMaintenanceCard(int cardId)
+	{
+		return MaintenanceCardIdList.Contains(cardId);
+	}
+
+	public void SetPlayerCharaId(int charaId)
+	{
+		PlayerCharaId = charaId;
+	}
+
 	public void SetEnemyCharaId(int charaId)
 	{
 		EnemyCharaId = charaId;
+	}
+
+	public void SetPlayerEmotionId(string emotionId)
+	{
+		PlayerEmotionId = emotionId;
+	}
+
+	public void SetEnemyEmotionId(string emotionId)
+	{
+		EnemyEmotionId = emotionId;
+	}
+
+	public void SetPlayerSleeveId(long sleeveId)
+	{
+		PlayerSleeveId = sleeveId;
+	}
+
+	public void SetEnemySleeveId(long sleeveId)
+	{
+		EnemySleeveId = sleeveId;
+	}
+
+	/// <summary>The story enemy's class and AI setting, whose deck the enemy plays.</summary>
+	public void SetStoryAILogicAndDeckData(int enemyClassId, int enemyAiId)
+	{
+		StoryEnemyClassId = enemyClassId;
+		StoryEnemyAiId = enemyAiId;
 	}
 
 	/// <summary>Reads the enemy's class character for the set enemy leader.</summary>
@@ -153,5 +208,15 @@ public class DataMgr
 		if (enemy != null) {
 			EnemyClassId = enemy.class_id;
 		}
+	}
+
+	public void SetSoroPlay3DFieldID(int fieldId)
+	{
+		SoroPlay3DFieldId = fieldId;
+	}
+
+	public void SetStoryBgmID(int bgmId)
+	{
+		StoryBgmId = bgmId;
 	}
 }

@@ -56,7 +56,7 @@ public class DeckDecisionUI : MonoBehaviour
 	protected static int DetailLayer = 0;
     protected const float CARD_DETAIL_Z = -300.0f;
 
-	public void SetDeckData ( DeckData deck, Wizard.ConventionDeckList deckList )
+	public void SetDeckData ( DeckData deck, Wizard.ConventionDeckList deckList = null )
 	{
 		this.DeckData = deck;
 		conventionDeckList = deckList;

@@ -10,6 +10,12 @@ public static class DelegateExtensions
 		}
 	}
 
+	/// <summary>The function's result, or the type's default for a null function.</summary>
+	public static TResult Call<T, TResult>(this Func<T, TResult> func, T arg)
+	{
+		return func != null ? func(arg) : default(TResult);
+	}
+
 	public static void Call<T>(this Action<T> action, T arg)
 	{
 		if (action != null) {

@@ -74,9 +74,13 @@ public partial class DialogBase : MonoBehaviour
 	/// <summary>Run when the dialog closes with no button pressed.</summary>
 	public Action onCloseWithoutSelect;
 
-	/// <summary>The sound of the first and second buttons.</summary>
+	/// <summary>The sounds of the first, second and third buttons.</summary>
 	public Se.TYPE ClickSe_Btn1 = Se.TYPE.SYS_BTN_DECIDE;
 	public Se.TYPE ClickSe_Btn2 = Se.TYPE.SYS_BTN_DECIDE;
+	public Se.TYPE ClickSe_Btn3 = Se.TYPE.SYS_BTN_DECIDE;
+
+	/// <summary>False when the text is shown without its scroll view.</summary>
+	public bool IsScrollViewActive { get; private set; } = true;
 
 	/// <summary>The input area of an input dialog.</summary>
 	public NguiObjs InputAreaObjs;
@@ -195,6 +199,17 @@ public partial class DialogBase : MonoBehaviour
 	/// <summary>Shows the dark back of the dialog at its usual alpha.</summary>
 	public void ResetBackViewAlpha()
 	{
+	}
+
+	public void SetScrollViewActive(bool isActive)
+	{
+		IsScrollViewActive = isActive;
+	}
+
+	/// <summary>Draws this dialog over another one still open.</summary>
+	public void SetPanelDepthAboveDialog(DialogBase dialog)
+	{
+		SetPanelDepth(dialog.PanelDepth + 10);
 	}
 
 	public void SetFadeButtonEnabled(bool isEnabled)

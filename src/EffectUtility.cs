@@ -4,7 +4,7 @@ using static Cute.Toolbox;
 /// <summary>Makes the 2D (UI) effects.</summary>
 public static class EffectUtility
 {
-	/// <summary>Puts the effect's object under param.Parent; its asset joins param.UnloadAssetList.</summary>
+	/// <summary>Puts the effect's object under param.Parent; its asset joins param.UnloadAssetList; its materials are set at once here.</summary>
 	public static GameObject CreateEffect2D(Effect2dCreateParam param)
 	{
 		string path = ResourcesManager.GetAssetTypePath(param.EffectName, Cute.ResourcesManager.AssetLoadPathType.Effect2D, true);
@@ -14,6 +14,7 @@ public static class EffectUtility
 		if (param.UnloadAssetList != null && !param.UnloadAssetList.Contains(path)) {
 			param.UnloadAssetList.Add(path);
 		}
+		param.MaterialSetEndCallback?.Invoke();
 		return effect;
 	}
 }

@@ -12,7 +12,6 @@ public static class PlayerPrefsWrapper
 	public const string NT_FIRST_SETTING_BASE = "NT_FIRST_SETTING_BASE";
 	public const string NT_SCENARIO_EFFECT = "NT_SCENARIO_EFFECT";
 	public const string SHOW_LEADER_ANIMATION = "SHOW_LEADER_ANIMATION";
-	public const string LAST_SELECT_DECK_FORMAT = "LAST_SELECT_DECK_FORMAT";
 	public const string LAST_BATTLE_IS_TRIALDECK = "LAST_BATTLE_IS_TRIALDECK";
 	public const string LAST_BATTLE_IS_DEFDECK = "LAST_BATTLE_IS_DEFDECK";
 	public const string SIMPLE_STAGE = "SIMPLE_STAGE";
@@ -80,6 +79,11 @@ public static class PlayerPrefsWrapper
 			Key = key;
 		}
 	}
+
+	public const string IS_SKIP_CLEARED_STORY_BATTLE = "IS_SKIP_CLEARED_STORY_BATTLE";
+	public const string MOVIE_SUBTITLES = "MOVIE_SUBTITLES";
+	public const string LAST_BATTLE_DECK_ID = "LAST_BATTLE_DECK_ID";
+	public const string LAST_SELECT_DECK_FORMAT = "LAST_SELECT_DECK_FORMAT";
 
 	public static int GetValue(string key)
 	{

@@ -12,6 +12,20 @@ public class TopBar : UIHeader
 
 	public UIButton BuyRupyButton;
 
+	private UIManager.ViewScene _backScene;
+	private UIManager.ChangeViewSceneParam _changeViewSceneParam;
+
+	public int SortingOrder { get; private set; }
+
+	/// <summary>Sets the title and makes the back button go to backScene.</summary>
+	public void Init(string title, UIManager.ViewScene backScene, UIManager.ChangeViewSceneParam changeViewSceneParam)
+	{
+		SetTitleLabel(title);
+		_backScene = backScene;
+		_changeViewSceneParam = changeViewSceneParam;
+		EventDelegate.Add(BackButton.onClick, () => UIManager.GetInstance().ChangeViewScene(_backScene, _changeViewSceneParam));
+	}
+
 	public void SetTitleLabel(string title)
 	{
 		_titleLabel.text = title;
@@ -36,6 +50,11 @@ public class TopBar : UIHeader
 		} else if (topBarBackMenu != null) {
 			BackButton.onClick.Add(topBarBackMenu);
 		}
+	}
+
+	public void SetSortingOrder(int sortingOrder)
+	{
+		SortingOrder = sortingOrder;
 	}
 
 	public void SetBackButtonEnable(bool isEnable)

@@ -1,8 +1,10 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// Base of a view scene's screen. UIManager calls onFirstStart once when the screen is first
-/// made, onOpen each time it is shown and onClose when another view scene replaces it.
+/// made, onOpen each time it is shown, onMove each frame while it shows and onClose when another
+/// view scene replaces it.
 /// </summary>
 public class UIBase : MonoBehaviour
 {
@@ -58,6 +60,12 @@ public class UIBase : MonoBehaviour
 	public virtual bool IsGetOutOfScene(System.Action backupExec)
 	{
 		return true;
+	}
+
+	/// <summary>Gives the screen's widgets their atlases and fonts; the art is blank here.</summary>
+	public virtual IEnumerator assetSetting()
+	{
+		yield break;
 	}
 
 	protected virtual void OnDestroy()

@@ -37,6 +37,7 @@ public partial class UIManager : MonoBehaviour
 		ClassTutorialBattle,
 		BuildDeckPurchasePage,
 		Bingo,
+		StoryChapterSelection,
 	}
 
 	/// <summary>How a view scene change is made.</summary>
@@ -52,6 +53,8 @@ public partial class UIManager : MonoBehaviour
 
 		/// <summary>Runs once the new view scene is open.</summary>
 		public Action OnFinishChangeView;
+		public bool IsDestroy_CurrentView = true;
+		public bool IsDestroy_AllDialog = true;
 	}
 
 	/// <summary>The prefab of the reward panel of dialogs.</summary>

@@ -78,6 +78,7 @@ namespace Cute
 				onErrorCode.Call(result);
 				yield break;
 			}
+			task.IsResultSuccess = true;
 			task.CallbackOnSuccess.Call(NetworkTask.ResultCode.Success);
 		}
 	}

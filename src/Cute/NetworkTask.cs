@@ -32,6 +32,9 @@ namespace Cute
 
 		public Action<ResultCode> CallbackOnSuccess;
 
+		/// <summary>True once the server answered this task with Manager.Result.OK.</summary>
+		public bool IsResultSuccess { get; set; }
+
 		private readonly List<int> m_skipCuteCheckResultCodes = new List<int>();
 
 		/// <summary>Exempts a result code from the shared error dialog; the caller handles it alone.</summary>

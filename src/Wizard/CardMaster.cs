@@ -21,6 +21,14 @@ namespace Wizard
 
 		private readonly Dictionary<int, CardParameter> cardParameters = new Dictionary<int, CardParameter>();
 
+		/// <summary>The card master the coming battle reads its cards from.</summary>
+		public static CardMasterId BattleCardMasterId { get; private set; }
+
+		public static void SetBattleCardMasterId(CardMasterId id)
+		{
+			BattleCardMasterId = id;
+		}
+
 		/// <summary>The version the device holds.</summary>
 		public static string Version {
 			get { return PlayerPrefs.GetString(KEY_VERSION, ""); }

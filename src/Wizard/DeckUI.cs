@@ -11,6 +11,8 @@ namespace Wizard
 		{
 			Empty,
 			Normal,
+			/// <summary>The same as Normal: a tile that shows a deck.</summary>
+			DECKUI = Normal,
 			CreateNew,
 		}
 
@@ -49,6 +51,8 @@ namespace Wizard
 		public eViewType ViewType { get; private set; }
 		public bool IsSelectable { get; private set; } = true;
 		public string CenterText { get; private set; }
+		/// <summary>The note shown at the tile's left, such as the deck the quest suggests.</summary>
+		public string AppealTextLeft { get; private set; }
 
 		public void Initialize(Action<DeckUI> onClick, Action<DeckUI> onLongPress)
 		{
@@ -73,6 +77,11 @@ namespace Wizard
 		public void SetSelectable(bool isSelectable)
 		{
 			IsSelectable = isSelectable;
+		}
+
+		public void SetTextAppealLabelLeft(string text)
+		{
+			AppealTextLeft = text;
 		}
 
 		public void SetTextCenterLabe(string text)

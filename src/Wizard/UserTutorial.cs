@@ -4,6 +4,8 @@ namespace Wizard
 	public class UserTutorial
 	{
 		public int tutorial_step;
+		/// <summary>The step of the tutorial chapter replayed from the story.</summary>
+		public int tutorial_replay_step;
 
 		public int TutorialStep {
 			get { return tutorial_step; }

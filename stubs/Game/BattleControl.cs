@@ -18,4 +18,15 @@ public class BattleController
     {
         onEnd?.Invoke();
     }
+
+    /// <summary>True once the battle running has been ended.</summary>
+    public bool IsBattleEnded { get; private set; }
+
+    /// <summary>Ends the battle running, over a frame, then calls back.</summary>
+    public System.Collections.IEnumerator BattleEnd(System.Action callback)
+    {
+        yield return null;
+        IsBattleEnded = true;
+        if (callback != null) callback();
+    }
 }

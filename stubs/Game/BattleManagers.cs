@@ -21,6 +21,14 @@ public abstract partial class BattleManagerBase
     }
 
     /// <summary>The manager built last.</summary>
+    /// <summary>True once the battle's setting info was cleared for the next battle.</summary>
+    public bool IsBattleSettingInfoCleared { get; private set; }
+
+    public void OnBattleSettingInfoClearIsNullClear()
+    {
+        IsBattleSettingInfoCleared = true;
+    }
+
     public static BattleManagerBase GetIns()
     {
         return _ins;

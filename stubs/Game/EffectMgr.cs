@@ -1,6 +1,24 @@
 // Stand-in for the game's effects (not the real effects system): it records what was set up.
 public partial class EffectMgr
 {
+    /// <summary>Plays a one-shot effect at a screen place.</summary>
+    public void Start(EffectType type, float x, float y)
+    {
+    }
+
+    public void DisposeLatestMadeEffects()
+    {
+    }
+
+    /// <summary>Loads a 2D effect and makes an inactive copy; calls back with it and the assets loaded.</summary>
+    public static System.Collections.IEnumerator LoadAndInstantiate2dEffectCoroutine(string effectName, System.Action<UnityEngine.GameObject, System.Collections.Generic.List<string>> callback)
+    {
+        yield return null;
+        var effect = new UnityEngine.GameObject(effectName);
+        effect.SetActive(false);
+        callback?.Invoke(effect, new System.Collections.Generic.List<string> { effectName });
+    }
+
     public bool IsTouchEffectReady { get; private set; }
     public string CommonEffectPath { get; private set; }
     public int UpdateCount { get; private set; }

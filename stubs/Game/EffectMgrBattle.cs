@@ -13,6 +13,9 @@ public partial class EffectMgr
         CMN_FRAME_BTN_1,
         CMN_RESULT_MATCH_1,
         CMN_FRAME_BTN_2,
+        CMN_MAP_PLAYERICON,
+        CMN_TUTORIAL_TAP_1,
+        CMN_MAP_CHAPTER_1,
     }
 
     GameObject m_EffectContainer;
@@ -33,10 +36,11 @@ public partial class EffectMgr
         StartedEffects.Add(type);
     }
 
-    /// <summary>Starts a looping effect on the object.</summary>
-    public void StartBuff(EffectType type, GameObject target)
+    /// <summary>Starts a looping effect on the object; the effect is on the object.</summary>
+    public Effect StartBuff(EffectType type, GameObject target)
     {
         m_Buffs.Add(new KeyValuePair<EffectType, GameObject>(type, target));
+        return target.GetComponent<Effect>() ?? target.AddComponent<Effect>();
     }
 
     public void StopBuff(EffectType type, GameObject target)

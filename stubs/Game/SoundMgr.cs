@@ -5,6 +5,29 @@ public class SoundMgr
     public Bgm.BGM_TYPE? CurrentBgm { get; private set; }
     public Se.TYPE? LastSe { get; private set; }
 
+    /// <summary>Sound effect cue sheets loaded.</summary>
+    public readonly System.Collections.Generic.List<string> LoadedSeSheets = new System.Collections.Generic.List<string>();
+
+    public void LoadSe(string cueSheetName, System.Action callback)
+    {
+        if (!LoadedSeSheets.Contains(cueSheetName)) LoadedSeSheets.Add(cueSheetName);
+        if (callback != null) callback();
+    }
+
+    public void UnloadSe(string cueSheetName)
+    {
+        LoadedSeSheets.Remove(cueSheetName);
+    }
+
+    public void PlaySe(SoundDefine.SE_ID id)
+    {
+    }
+
+    public void StopAllBGM(float fadeTime)
+    {
+        CurrentBgm = null;
+    }
+
     public void PlaySe(Se.TYPE type)
     {
         LastSe = type;

@@ -47,4 +47,7 @@ public class UIPanel : UIRect
     {
         return w != null && w.gameObject.activeInHierarchy;
     }
+
+    public Vector2 clipOffset { get; set; }
+    public Vector4 baseClipRegion { get; set; }
 }

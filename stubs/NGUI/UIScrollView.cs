@@ -1,7 +1,8 @@
 // Stand-in for the NGUI UI plug-in (not the real plug-in): only the members the game calls.
 using UnityEngine;
 
-/// <summary>A scrolled area; nothing is drawn, so its position is only put back to the start.</summary>
+/// <summary>A dragged list clipped by its panel; ResetPosition puts the content back at its start.</summary>
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
     public delegate void OnDragNotification();

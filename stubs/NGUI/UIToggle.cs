@@ -27,4 +27,9 @@ public class UIToggle : MonoBehaviour
     {
         value = !value;
     }
+
+    public void Set(bool state)
+    {
+        value = state;
+    }
 }

@@ -29,6 +29,7 @@ public class iTween : MonoBehaviour
         easeInOutExpo,
         easeOutQuad,
         easeOutCubic,
+        easeInOutCubic,
     }
 
     /// <summary>A table of the name/value pairs given in turn.</summary>
@@ -97,7 +98,8 @@ public class iTween : MonoBehaviour
     /// <summary>Moves the object to "position" (or the last point of "path") over "time" seconds.</summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
-        Vector3 to = args.ContainsKey("path") ? ((Vector3[])args["path"])[((Vector3[])args["path"]).Length - 1] : (Vector3)args["position"];
+        Vector3 to = args.ContainsKey("path") ? ((Vector3[])args["path"])[((Vector3[])args["path"]).Length - 1]
+            : args.ContainsKey("position") ? (Vector3)args["position"] : Axes(args, Current(target, args, "move"));
         StartVector(target, args, "move", to);
     }
 
@@ -108,7 +110,36 @@ public class iTween : MonoBehaviour
 
     public static void RotateTo(GameObject target, Hashtable args)
     {
-        StartVector(target, args, "rotate", (Vector3)args["rotation"]);
+        StartVector(target, args, "rotate", args.ContainsKey("rotation") ? (Vector3)args["rotation"] : Axes(args, Current(target, args, "rotate")));
+    }
+
+    /// <summary>Called every frame by the game: goes straight to "x"/"y"/"z" (local with "islocal").</summary>
+    public static void MoveUpdate(GameObject target, Hashtable args)
+    {
+        bool isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
+        Vector3 to = Axes(args, Current(target, args, "move"));
+        if (isLocal) target.transform.localPosition = to; else target.transform.position = to;
+    }
+
+    public static void RotateUpdate(GameObject target, Vector3 rotation, float time)
+    {
+        target.transform.localEulerAngles = rotation;
+    }
+
+    static Vector3 Current(GameObject target, Hashtable args, string type)
+    {
+        bool isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
+        if (type == "move") return isLocal ? target.transform.localPosition : target.transform.position;
+        return isLocal ? target.transform.localEulerAngles : target.transform.eulerAngles;
+    }
+
+    /// <summary>The "x", "y" and "z" given, the current value's for the others.</summary>
+    static Vector3 Axes(Hashtable args, Vector3 current)
+    {
+        return new Vector3(
+            args.ContainsKey("x") ? Convert.ToSingle(args["x"]) : current.x,
+            args.ContainsKey("y") ? Convert.ToSingle(args["y"]) : current.y,
+            args.ContainsKey("z") ? Convert.ToSingle(args["z"]) : current.z);
     }
 
     /// <summary>Colours the object's renderer to "color" after "time"; nothing is drawn, so the colour is set at the end.</summary>

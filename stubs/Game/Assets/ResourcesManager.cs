@@ -65,6 +65,9 @@ namespace Cute
             QuestAtlas,
             Bingo,
             ClassCharaHeader,
+            StorySubChapterBtnTexture,
+            ClassCharaStory,
+            StoryChapterHeader,
         }
 
         int m_LoadCount;

@@ -3,10 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cute;
-using static Cute.Toolbox;
 
 namespace Wizard.Story.ChapterSelection
 {
+	using static Cute.Toolbox;
+
 	//
 	// デッキ選択ダイアログ。
 	//

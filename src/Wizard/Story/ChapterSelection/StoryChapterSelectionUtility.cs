@@ -3,17 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Cute;
-using static Cute.Toolbox;
 
 namespace Wizard.Story.ChapterSelection
 {
+  using static Cute.Toolbox;
+
   /// <summary>
   /// Helpers shared by the chapter selection screen and its processing steps for panels, AI
   /// preloading, maintenance flags and battle registration.
   /// </summary>
   public static class StoryChapterSelectionUtility
   {
-    public static TopBar CreateTopBar(GameObject parent, SelectedStoryInfo storyInfo, UIManager.ChangeViewSceneParam changeViewSceneParam, int sortingOrder)
+    public static TopBar CreateTopBar(GameObject parent, SelectedStoryInfo storyInfo, UIManager.ChangeViewSceneParam changeViewSceneParam = null, int sortingOrder = 0)
     {
       TopBar topBar = UIManager.GetInstance().CreateTopBar(parent, Data.SystemText.Get("Story_0002"), GetBackScene(storyInfo), false, changeViewSceneParam);
       topBar.SetSortingOrder(sortingOrder);

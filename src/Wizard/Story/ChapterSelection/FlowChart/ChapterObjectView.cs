@@ -4,11 +4,11 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Cute;
-using static Cute.Toolbox;
-using ResourcesManager = Cute.Toolbox.ResourcesManager;
 
 namespace Wizard.Story.ChapterSelection.FlowChart
 {
+    using static Cute.Toolbox;
+
     /// <summary>
     /// Builds the scrollable chain of chapter nodes, tracks which one is focused, and sequences the
     /// entrance and clear animations.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cute;
 using UnityEngine;
-using Wizard.Story.ChapterSelection.ObjectViewModel;
 using Wizard.Story.ChapterSelection.SelectionProcessing.Main;
 
 namespace Wizard.Story.ChapterSelection.FlowChart
@@ -324,7 +323,7 @@ namespace Wizard.Story.ChapterSelection.FlowChart
         /// </summary>
         SelectionProcessing.Main.Parameter CreateChapterSelectionProcessingParameter(StoryChapterData chapterData)
         {
-            return new SelectionProcessing.Main.Parameter(this, _commonPrefabContainer, _scenarioSummary, SelectedStoryInfo, chapterData, _clearedChapterNum);
+            return new SelectionProcessing.Main.Parameter(this, _commonPrefabContainer, _scenarioSummary, SelectedStoryInfo, chapterData, _clearedChapterNum, null);
         }
 
         /// <summary>

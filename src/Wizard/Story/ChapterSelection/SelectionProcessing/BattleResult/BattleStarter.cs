@@ -1,11 +1,12 @@
 using Cute;
-using static Cute.Toolbox;
 using Wizard.Battle;
 using System;
 using System.Collections;
 
 namespace Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult
 {
+  using static Cute.Toolbox;
+
   /// <summary>
   /// Starts a battle from the battle result screen: register, notify the server, fade out, end the
   /// current battle, then load the new one.

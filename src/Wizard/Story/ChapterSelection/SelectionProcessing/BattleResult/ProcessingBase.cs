@@ -4,19 +4,6 @@ using UnityEngine;
 namespace Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult
 {
     /// <summary>
-    /// バトル後の処理
-    /// </summary>
-    public interface IProcessing
-    {
-        /// <summary>
-        /// A step must call the next one itself when done, either at once or from a callback, or
-        /// the chain stops.
-        /// </summary>
-        void Execute(Parameter param);
-        IProcessing NextProcessing { get; set; }
-    }
-
-    /// <summary>
     /// バトル後の処理基底クラス
     /// </summary>
     public abstract class ProcessingBase : IProcessing

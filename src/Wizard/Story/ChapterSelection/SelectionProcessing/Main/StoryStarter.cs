@@ -1,9 +1,10 @@
 using Cute;
-using static Cute.Toolbox;
 using System.Collections;
 
 namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
 {
+  using static Cute.Toolbox;
+
   /// <summary>
   /// Registers the selection, deck and battle data, tells the server the story is starting, then
   /// changes scene.

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Wizard
+{
+	public static partial class Data
+	{
+		public partial class MasterData
+		{
+			/// <summary>AI deck id to the name of its file under "ai/".</summary>
+			public AIDeckFileNameDataSet AIDeckFileNameList = new AIDeckFileNameDataSet();
+
+			/// <summary>The AI CSV sets loaded so far.</summary>
+			public List<AICsvLoadingInfo> LoadedAICsvList = new List<AICsvLoadingInfo>();
+
+			/// <summary>Loads the AI CSV sets not loaded yet, then calls back.</summary>
+			public void LoadAICsvList(List<AICsvLoadingInfo> infos, Action onFinish)
+			{
+				foreach (var info in infos) {
+					if (!LoadedAICsvList.Any(x => x.DeckId == info.DeckId && x.StyleId == info.StyleId && x.EmoteId == info.EmoteId)) {
+						LoadedAICsvList.Add(info);
+					}
+				}
+				onFinish?.Invoke();
+			}
+		}
+
+		public class AIDeckFileNameDataSet
+		{
+			public Dictionary<int, string> FileNames = new Dictionary<int, string>();
+
+			/// <summary>The deck's file name; "deck_" and the id when the master does not name it.</summary>
+			public string GetFileName(int deckId)
+			{
+				return FileNames.TryGetValue(deckId, out string name) ? name : "deck_" + deckId;
+			}
+		}
+	}
+}
