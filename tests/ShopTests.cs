@@ -190,6 +190,7 @@ public class TradeScrollItemTests : TestWorld
     {
         // The item master is read on first use; an earlier test may have read it from another resources folder.
         typeof(Data.MasterData).GetField("m_ZenvalorItemDic", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Data.Master, null);
+        Toolbox.ResourcesManager = new ResourcesManager();
         Data.Load.data._exchangeCurrency = new System.Collections.Generic.Dictionary<long, int> { { 900, 90 } };
         Data.Load.data._exchangeOwnReward = new System.Collections.Generic.Dictionary<long, int> { { 6, 2 } };
         var series = new ExchangeInfoTask.ExchangeSeries { currency_type = 7, currency_id = 900 };
