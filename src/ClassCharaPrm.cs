@@ -58,6 +58,7 @@ public class ClassCharaPrm
 		WORRY,
 		PROVOCATION,
 		EVOLUTION_1,
+		SELECT,
 	}
 
 	public enum MotionType

@@ -49,6 +49,15 @@ public class Footer : MonoBehaviour
 		_underButtons[index].isEnabled = isEnable;
 	}
 
+	/// <summary>Turns every menu button on or off, greying the off ones.</summary>
+	public void SetAllButtonEnableColorChange(bool isEnable)
+	{
+		for (int i = 0; i < _underButtons.Length; i++) {
+			SetButtonEnable(i, isEnable);
+			SetButtonEnableColorChange(i, isEnable);
+		}
+	}
+
 	/// <summary>Greys a menu button out (or back), without changing whether it works.</summary>
 	public void SetButtonEnableColorChange(int index, bool isEnable)
 	{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cute;
 using UnityEngine;
 using Wizard;
+using Story = Wizard.Story;
 using static Cute.Toolbox;
 
 /// <summary>
@@ -236,10 +237,10 @@ public class MyPageItemSoroPlay : MyPageItem
         bool isLoadEffect = false;
 
         _loadEffectResources.Clear();
-        _loadEffectResources.Add(ResourcesManager.GetAssetTypePath("cmn_tutorial_tap_1", ResourcesManager.AssetLoadPathType.Effect2D));
+        _loadEffectResources.Add(Toolbox.ResourcesManager.GetAssetTypePath("cmn_tutorial_tap_1", Cute.ResourcesManager.AssetLoadPathType.Effect2D));
         // The effect is created in the load callback, and isLoadEffect turns true only once its
         // materials are set.
-        ResourcesManager.StartCoroutine_LoadAssetGroupAsync(_loadEffectResources, () =>
+        Toolbox.ResourcesManager.StartCoroutine_LoadAssetGroupAsync(_loadEffectResources, () =>
         {
             _firstTipsTapEffect = EffectUtility.CreateEffect2D(new Effect2dCreateParam
             {
@@ -390,7 +391,7 @@ public class MyPageItemSoroPlay : MyPageItem
 
         // Run on the UIManager so that the request is not tied to this object's lifetime. The deck
         // dialog opens only from the success callback.
-        UIManager.GetInstance().StartCoroutine(NetworkManager.Connect(task, (result) =>
+        UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task, (result) =>
         {
             // The stored value is cast straight to Format and used as the dialog's starting
             // format.
@@ -436,7 +437,7 @@ public class MyPageItemSoroPlay : MyPageItem
         // that it cannot be released twice.
         if (_loadEffectResources.Count > 0)
         {
-            ResourcesManager.RemoveAssetGroup(_loadEffectResources);
+            Toolbox.ResourcesManager.RemoveAssetGroup(_loadEffectResources);
             _loadEffectResources.Clear();
         }
     }

@@ -74,10 +74,13 @@ public class TitleUI : UIBase
 		}
 	}
 
+	/// <summary>The single battle found saved, which the story recovery step rebuilds the story for.</summary>
+	public Wizard.Battle.Recovery.BattleRecovery BattleRecovery = new Wizard.Battle.Recovery.BattleRecovery();
+
 	/// <summary>
 	/// The steps in the order their own code needs: the agreement and local data first, the queue
 	/// before the load, the load before the resources (tutorial state) and the name (stored name),
-	/// the download buffer freed before the name, the recoveries after the load.
+	/// the download buffer freed before the name, the recoveries after the load (the story's after the resources).
 	/// </summary>
 	private IEnumerable<ITitleProc> CreateTitleProcs()
 	{
@@ -88,6 +91,7 @@ public class TitleUI : UIBase
 			new NtLoginQueueProc(this),
 			new UserInfoRequest(this),
 			new ResourceDownloader(this),
+			new StoryRecovery(this, BattleRecovery),
 			new UserNameInput(this),
 			new SocialAchievementSignIn(),
 			new TraceLogSender(),

@@ -38,6 +38,7 @@ public partial class UIManager : MonoBehaviour
 		BuildDeckPurchasePage,
 		Bingo,
 		StoryChapterSelection,
+		Prologue,
 	}
 
 	/// <summary>How a view scene change is made.</summary>
@@ -210,10 +211,15 @@ public partial class UIManager : MonoBehaviour
 	}
 
 	/// <summary>Shows the tips of type.</summary>
-	public void StartFirstTips(Wizard.FirstTips.TipsType type, Action onEnd = null)
+	public DialogBase StartFirstTips(Wizard.FirstTips.TipsType type, Action onEnd = null)
 	{
 		LastFirstTips = type;
 		onEnd.Call();
+		// Closing the tips marks them seen.
+		DialogBase dialog = CreateDialogClose(false);
+		dialog.SetButtonLayout(DialogBase.ButtonLayout.CloseBtn);
+		dialog.OnClose = () => Wizard.FirstTips.SaveFinishFirstTips(type);
+		return dialog;
 	}
 
 	/// <summary>Puts the top bar on a view scene: its title and the scene its back button returns to.</summary>

@@ -23,6 +23,12 @@ namespace Wizard
 			return DateTime.SpecifyKind(utc, DateTimeKind.Utc).ToLocalTime();
 		}
 
+		/// <summary>The server time as the device's local time, written in the format.</summary>
+		public static string ToLocalByNT(DateTime utc, FORMAT format)
+		{
+			return ToLocal(utc, format);
+		}
+
 		public static DateTime LocalToUtc(DateTime local)
 		{
 			return DateTime.SpecifyKind(local, DateTimeKind.Local).ToUniversalTime();

@@ -16,6 +16,8 @@ namespace Wizard
 			BattleBeforeFormatUser,
 			Card,
 			DeckBeforeFormatUser,
+			SoroPlay,
+			SoroPlayOnlydAssist,
 		}
 
 		private const string KEY = "FIRST_TIPS_";

@@ -32,5 +32,18 @@ namespace Wizard
 
 		/// <summary>True while a tournament waits for the player's entry.</summary>
 		public bool IsCompetitionBadge;
+
+		/// <summary>The quest open now, if any; the story card's ribbon and badge; the practice puzzle badge.</summary>
+		public QuestOpenInfo QuestOpenInfo = new QuestOpenInfo();
+
+		public StoryNotificationInfo StoryNotification = new StoryNotificationInfo();
+
+		public bool IsPracticePuzzleBadgeEnable;
+
+		public class StoryNotificationInfo
+		{
+			public bool IsDisplayRibbon;
+			public bool IsDisplayBadge;
+		}
 	}
 }

@@ -31,6 +31,9 @@ namespace Wizard
 					EndUnixTime = campaign["end_time"].ToLong(),
 				};
 			}
+			if (data.Keys.Contains("quest_open_info")) {
+				Data.MyPageNotifications.data.QuestOpenInfo.SetOpenInfo(data["quest_open_info"]);
+			}
 			Data.MyPage = new MyPage { data = detail };
 
 			Data.MaintenanceCodeList.Clear();

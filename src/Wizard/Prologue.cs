@@ -1,9 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UIManager = Wizard.UIManager;
 using Story = Wizard.Story;
-using StorySection = Wizard.StorySection;
+using StorySection = Wizard.StorySectionData;
 using Wizard.Battle.Tutorial;
 
 namespace Wizard

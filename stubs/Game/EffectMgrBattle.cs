@@ -8,6 +8,7 @@ public partial class EffectMgr
     public enum EffectType
     {
         CMN_CARD_DAMAGE_1,
+        CMN_PROLOGUE_NAME_1,
         CMN_CARD_DAMAGE_3,
         STT_LOOP_REDUCTION_1,
         CMN_FRAME_BTN_1,

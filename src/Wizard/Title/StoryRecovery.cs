@@ -7,6 +7,7 @@ using Wizard.Battle.Recovery;
 using Wizard.Story;
 using Wizard.Story.ChapterSelection;
 using Wizard.BattleMgr;
+using Cute;
 
 namespace Wizard.Title
 {

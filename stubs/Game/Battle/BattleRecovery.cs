@@ -1,0 +1,9 @@
+// Stand-in for the game's battle engine (not the real engine): the battle found saved at the title.
+namespace Wizard.Battle.Recovery
+{
+	/// <summary>The saved single battle to recover, or null when there is none.</summary>
+	public class BattleRecovery
+	{
+		public Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator SingleBattleRecoveryContentsCreator { get; set; }
+	}
+}

@@ -1,0 +1,28 @@
+// Stand-in for the game's battle engine (not the real engine): the parts of a single battle rebuilt from its records.
+using Wizard.Battle.Recovery;
+
+namespace Wizard.BattleMgr
+{
+	public class RecoverySingleBattleMgrContentsCreator
+	{
+		/// <summary>The recovered battle's kind.</summary>
+		public class Recovery
+		{
+			public DataMgr.BattleType BattleType;
+		}
+
+		public Recovery RecoveryManager { get; }
+		private readonly SetupConditionInfo _setupConditionInfo;
+
+		public RecoverySingleBattleMgrContentsCreator(DataMgr.BattleType battleType, SetupConditionInfo setupConditionInfo)
+		{
+			RecoveryManager = new Recovery { BattleType = battleType };
+			_setupConditionInfo = setupConditionInfo;
+		}
+
+		public SetupConditionInfo GetSetupConditionInfo()
+		{
+			return _setupConditionInfo;
+		}
+	}
+}
