@@ -28,7 +28,7 @@ public class MyPageTests : TestWorld
         "{\"product_id\":\"c\",\"purchase_count\":0,\"purchase_limit\":1,\"end_time\":260200}," +
         "{\"product_id\":\"d\",\"purchase_count\":0,\"purchase_limit\":1,\"end_time\":87400}]}}";
 
-    static void Set(object target, string field, object value)
+    internal static void Set(object target, string field, object value)
     {
         for (var t = target.GetType(); t != null; t = t.BaseType)
         {
@@ -49,7 +49,7 @@ public class MyPageTests : TestWorld
     }
 
     /// <summary>The MyPage view scene as its scene data holds it: the menu with one item of two card panels, the rank panel and the banner parts.</summary>
-    static GameObject BuildMyPagePrefab()
+    internal static GameObject BuildMyPagePrefab()
     {
         var root = new GameObject("MyPage");
         var menu = root.AddComponent<MyPageMenu>();
@@ -83,7 +83,7 @@ public class MyPageTests : TestWorld
         return root;
     }
 
-    static MyPageMenu OpenMyPage(GameServerStandIn server)
+    internal static MyPageMenu OpenMyPage(GameServerStandIn server, System.Func<GameObject> build = null)
     {
         server.Put("mypage/index", MyPageReply);
         server.Put("mypage/get_special_crystal_info", CrystalReply);
@@ -100,7 +100,7 @@ public class MyPageTests : TestWorld
         GameMgr.GetIns().CreateMgrIns(new GameObject("GameManager"));
         new GameObject("UIManager").AddComponent<UIManager>();
         NtBannerTextureHelper.instance.Clear();
-        Resources.RegisterPrefab("UI/ViewScene/MyPage", BuildMyPagePrefab);
+        Resources.RegisterPrefab("UI/ViewScene/MyPage", build ?? BuildMyPagePrefab);
 
         UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = 0 });
         var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
