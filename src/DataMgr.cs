@@ -140,7 +140,7 @@ public class DataMgr
 	public int StoryEnemyClassId;
 	public int StoryEnemyAiId { get; private set; }
 	public int SoroPlay3DFieldId { get; private set; }
-	public int StoryBgmId { get; private set; }
+	public string StoryBgmId { get; private set; }
 
 	/// <summary>The AI decks read from the shipped AI data.</summary>
 	public AIDataLibrary m_AIDataLibrary = new AIDataLibrary();
@@ -215,8 +215,23 @@ public class DataMgr
 		SoroPlay3DFieldId = fieldId;
 	}
 
-	public void SetStoryBgmID(int bgmId)
+	public void SetStoryBgmID(string bgmId)
 	{
 		StoryBgmId = bgmId;
+	}
+
+	/// <summary>True when the coming story battle's result screen is skipped.</summary>
+	public bool IsSkipStorySpecialBattleResult { get; private set; }
+
+	public void ResetStorySpecialBattleResultSkipFlag()
+	{
+		IsSkipStorySpecialBattleResult = false;
+	}
+
+	/// <summary>Drops the story battle's own enemy AI and field.</summary>
+	public void ClearSpecialBattleSettingInfo()
+	{
+		StoryEnemyAiId = 0;
+		SoroPlay3DFieldId = 0;
 	}
 }

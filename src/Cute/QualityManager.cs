@@ -8,5 +8,13 @@ namespace Cute
 		{
 			return false;
 		}
+
+		/// <summary>True once the settings chosen after the first battle are applied.</summary>
+		public bool IsFirstSettingDone { get; private set; }
+
+		public void SetFirstSetting()
+		{
+			IsFirstSettingDone = true;
+		}
 	}
 }

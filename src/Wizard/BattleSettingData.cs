@@ -14,7 +14,7 @@ namespace Wizard
 		public string EnemyEmotionId { get; }
 		public int EnemyAiId { get; }
 		public int FieldId { get; }
-		public int BgmId { get; }
+		public string BgmId { get; }
 
 		public BattleSettingData(JsonData json)
 		{
@@ -27,7 +27,7 @@ namespace Wizard
 			EnemyEmotionId = json.ContainsKey("enemy_emotion_id") ? json["enemy_emotion_id"].ToString() : "";
 			EnemyAiId = json["enemy_ai_id"].ToInt();
 			FieldId = json.ContainsKey("field_id") ? json["field_id"].ToInt() : 0;
-			BgmId = json.ContainsKey("bgm_id") ? json["bgm_id"].ToInt() : 0;
+			BgmId = json.ContainsKey("bgm_id") ? json["bgm_id"].ToString() : "NONE";
 		}
 	}
 }

@@ -13,6 +13,9 @@ namespace Wizard
 		/// <summary>The story sections as the story section API last sent them.</summary>
 		public static StorySectionList StorySection { get; } = new StorySectionList();
 
+		/// <summary>The last chapter finish report's result.</summary>
+		public static StoryFinish StoryFinish { get; set; } = new StoryFinish();
+
 		public class StoryInfoData
 		{
 			public List<StoryChapterData> ChapterDataList { get; set; } = new List<StoryChapterData>();

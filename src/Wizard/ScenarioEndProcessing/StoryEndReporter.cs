@@ -47,7 +47,7 @@ namespace Wizard.ScenarioEndProcessing
             // ストーリーの結果を報告する
             bool isSuccess = result == ScenarioResultType.Success;
 
-            BaseTask task = GetReportTask(storyInfo, isSuccess);
+            Cute.BaseTask task = GetReportTask(storyInfo, isSuccess);
 
             yield return NetworkManager.Connect(task);
             
@@ -62,7 +62,7 @@ namespace Wizard.ScenarioEndProcessing
         /// <summary>
         /// クリア報告を行うタスクを取得
         /// </summary>
-        static BaseTask GetReportTask(SelectedStoryInfo storyInfo, bool isSuccess)
+        static Cute.BaseTask GetReportTask(SelectedStoryInfo storyInfo, bool isSuccess)
         {
             // 全章クリアか、章クリアかにより呼ぶプロトコルを変える
             if (storyInfo.SubChapterId == StoryChapterData.SUB_CHAPTER_ALL)
