@@ -6,11 +6,5 @@ namespace Wizard
 		public AIFusionSituationInfo( AIVirtualCard actor, AISelectedTargetInfoSet targets ) : base( actor, AIOperationType.PLAY, targets )
 		{
 		}
-
-		public bool IsTargetExists( AIScriptTokenArgType whichTarget )
-		{
-			var target = GetSituationTarget( whichTarget );
-			return target != null && target.HasTarget;
-		}
 	}
 }

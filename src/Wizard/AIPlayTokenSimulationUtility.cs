@@ -15,6 +15,8 @@ namespace Wizard
 			{
 				var token = tag.ArgumentExpressions as AICommonTokenArgument;
 				if( token != null && token.IsTokenAlly() ) ids = AIParamQuery.AddRangeToList( token.GetTokenIds( actor, playPtn, situation ), ids, false );
+				var summon = tag.ArgumentExpressions as AIWhenPlaySummonToken;
+				if( summon != null ) ids = AIParamQuery.AddRangeToList( summon.GetAllyTokenIdList( actor, field, playPtn, situation, true ), ids, false );
 			}
 			return ids;
 		}

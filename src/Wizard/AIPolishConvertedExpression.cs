@@ -19,6 +19,12 @@ namespace Wizard
 			TokenList = ConvertToPolish( Tokenize( Text ) );
 		}
 
+		/// <summary>True when the expression gives a number (not a lone argument or id).</summary>
+		public bool IsMathematicExpress()
+		{
+			return TokenList.Exists( t => t.Type != AIScriptTokenType.ARG && t.Type != AIScriptTokenType.ID );
+		}
+
 		public float EvalArg( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation = null )
 		{
 			var stack = new Stack<float>();

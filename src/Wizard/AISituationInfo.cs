@@ -43,6 +43,10 @@ namespace Wizard
 		public AIVirtualCard OriginalCard { get; protected set; }
 		/// <summary>The cards the action discards, or null.</summary>
 		public AIDiscardInfo DiscardInfo { get; private set; }
+		/// <summary>How the action's skill removes its targets (None when it removes none).</summary>
+		public AIRemovalType RemovalType { get; set; }
+		/// <summary>The targets the cards' skills really took in the battle, or null.</summary>
+		public List<RealSkillTargetAIVirtualInformation> RealTargetInformationList { get; set; }
 
 		/// <summary>The first selected target, or null.</summary>
 		public AIVirtualCard ActionTarget
@@ -55,7 +59,7 @@ namespace Wizard
 			Actor = actor;
 			OriginalCard = actor;
 			ActionType = type;
-			SelectedTargets = targetSet;
+			SelectedTargets = targetSet ?? new AISelectedTargetInfoSet( null, null );
 			PreprocessRecorder = new AIPreprocessRecorder();
 		}
 
@@ -115,11 +119,25 @@ namespace Wizard
 			return first == null || !first.HasTarget ? null : first.Targets.ConvertAll( c => c.BaseId );
 		}
 
-		/// <summary>The selection a SELECTED_TARGET or SECOND_SELECTED_TARGET argument names.</summary>
+		/// <summary>The selection a SELECTED_TARGET or SECOND_SELECTED_TARGET argument (or a TARGET_SELECT or SECOND_TARGET_SELECT select type) names.</summary>
 		public AISelectedTargetInfo GetSituationTarget( AIScriptTokenArgType whichTarget )
 		{
 			if( SelectedTargets == null ) return null;
-			return whichTarget == AIScriptTokenArgType.SECOND_SELECTED_TARGET ? SelectedTargets.Second : SelectedTargets.First;
+			return SelectedTargets.Get( whichTarget );
+		}
+
+		public bool IsTargetExists( AIScriptTokenArgType whichTarget )
+		{
+			var target = GetSituationTarget( whichTarget );
+			return target != null && target.HasTarget;
+		}
+
+		/// <summary>Makes target the only target of the selection selectType names, keeping its removal type.</summary>
+		public void SetSingleTargetInInfo( AIVirtualCard target, TargetSelectType type, AIScriptTokenArgType selectType )
+		{
+			var info = SelectedTargets.GetOrCreate( selectType );
+			info.Targets = target == null ? null : new List<AIVirtualCard> { target };
+			info.Type = type;
 		}
 	}
 }

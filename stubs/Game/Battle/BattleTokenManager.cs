@@ -20,6 +20,12 @@ namespace Wizard
             Register(card.BaseCard, isAlly);
         }
 
+        /// <summary>Registers the card the battle makes for a card id on a side, unless there is one.</summary>
+        public void AddTokenFromId(int id, bool isAlly, bool isForce)
+        {
+            if (isForce || GetTokenFromId(id, isAlly) == null) Register(new BattleCardBase { CardId = id }, isAlly);
+        }
+
         public BattleCardBase GetTokenFromId(int id, bool isAlly)
         {
             BattleCardBase card;
