@@ -34,6 +34,16 @@ namespace Wizard
 		/// <summary>Leaders and cards in play holding a ForceBerserk tag, or null.</summary>
 		public List<AIVirtualCard> ForceBerserkTagHolders { get { return Holders( AIPlayTagType.ForceBerserk ); } }
 
+		/// <summary>Leaders and cards in play holding a RemoveTag tag, or null.</summary>
+		public List<AIVirtualCard> RemoveTagHolders { get { return Holders( AIPlayTagType.RemoveTag ); } }
+
+		public bool HasRemoveTagHolders { get { return RemoveTagHolders != null; } }
+
+		/// <summary>The holder lists are read from the cards' tags when asked for, so a card without the tag's type has already left them.</summary>
+		public void RemoveCardFromTagHolder( AIVirtualCard owner, AIPlayTag tag )
+		{
+		}
+
 		private List<AIVirtualCard> Holders( AIPlayTagType type )
 		{
 			var holders = BothClassAndInplayCards.Where( c => c.TagCollectionContainer.HasTag( type ) ).ToList();

@@ -67,6 +67,12 @@ namespace Wizard
 			EnemyClass = new AIVirtualCard( this, null, false ) { IsLeader = true, Life = 20, MaxLife = 20 };
 		}
 
+		/// <summary>The virtual card made from a battle card (leader, in play or in hand), or null.</summary>
+		public AIVirtualCard SearchVirtualCard( BattleCardBase card )
+		{
+			return card == null ? null : CardListSet.AllReferableCards.Concat( EnemyHandCards ).FirstOrDefault( c => c.BaseCard == card );
+		}
+
 		public List<AIVirtualCard> GetEnemyHandCardList()
 		{
 			return EnemyHandCards;

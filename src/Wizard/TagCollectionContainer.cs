@@ -70,6 +70,20 @@ namespace Wizard
 			else if( OtherTags != null ) OtherTags.Remove( tag );
 		}
 
+		/// <summary>
+		/// Removes the held tag that is tag or has its type and argument text (a tag named by a
+		/// RemoveTag or recorded on another field); true when no tag of the type is left.
+		/// </summary>
+		public bool RemoveTagAndCheckIsRemovedAllThisType( AIPlayTag tag )
+		{
+			if( tag == null ) return false;
+			var collection = GetTagCollection( tag.Type );
+			var held = collection != null && collection.TagList != null ? collection.TagList : OtherTags;
+			var match = held == null ? null : held.Find( t => t == tag ) ?? held.Find( t => t.Type == tag.Type && t.ArgumentExpressions.Text == tag.ArgumentExpressions.Text );
+			if( match != null ) RemoveTag( match );
+			return !HasTag( tag.Type );
+		}
+
 		/// <summary>The collection holding the type's tags, or null.</summary>
 		public TagCollection GetTagCollection( AIPlayTagType type )
 		{
@@ -94,6 +108,8 @@ namespace Wizard
 		public CountdownShieldTagCollection CountdownShieldTags { get { return GetTagCollection( AIPlayTagType.CountdownShield ) as CountdownShieldTagCollection; } }
 
 		public ClashTagCollection ClashTags { get { return GetTagCollection<ClashTagCollection>(); } }
+
+		public RemoveTagTagCollection RemoveTags { get { return GetTagCollection( AIPlayTagType.RemoveTag ) as RemoveTagTagCollection; } }
 
 		public RemoveBarrierTagCollection RemoveBarrierTags { get { return GetTagCollection( AIPlayTagType.RemoveBarrier ) as RemoveBarrierTagCollection; } }
 

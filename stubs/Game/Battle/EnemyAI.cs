@@ -51,6 +51,15 @@ namespace Wizard
             }
         }
 
+        /// <summary>Tags removed in the battle, to remove again from the cards of the fields the AI builds.</summary>
+        public AIRemovedTagCollection RemovedTagCollection { get; } = new AIRemovedTagCollection();
+
+        /// <summary>The battle tells the AI that attacker is about to attack target.</summary>
+        public void OnBeforeAttack(BattleCardBase attacker, BattleCardBase target)
+        {
+            AIRemoveTagUtility.OnBeforeAttack(attacker, target, CurrentVirtualField, RemovedTagCollection);
+        }
+
         /// <summary>The play bonus of a hand card: its PlayBonus tags summed.</summary>
         public float EvaluatePlay(AIVirtualCard card, List<int> playPtn)
         {
