@@ -45,3 +45,27 @@ public class AiRemoveTagTests
 		Assert.False(nextField.EnemyInplayCards[0].TagCollectionContainer.HasTag(AIPlayTagType.AttackBonus));
 	}
 }
+
+/// <summary>The tags a card in play attaches when another card is played.</summary>
+public class AiPlayOtherAttachTagTests
+{
+	[Fact]
+	public void PlayOfAnAllyFollowerPassesTheTriggerAndGivesTheReceiverInformation()
+	{
+		var field = new AIVirtualField();
+		var owner = new AIVirtualCard(field, new BattleCardBase { CardId = 100000001, Index = 1, IsUnit = true }, true) { Life = 2 };
+		field.AddInplayCard(owner);
+		var allyPlayed = new AIVirtualCard(field, new BattleCardBase { CardId = 100000002, Index = 2, IsUnit = true }, true) { Life = 2 };
+		var enemyPlayed = new AIVirtualCard(field, new BattleCardBase { CardId = 100000003, Index = 3, IsUnit = true }, false) { Life = 2 };
+		field.AddInplayCard(allyPlayed);
+		field.AddInplayCard(enemyPlayed);
+		owner.TagCollectionContainer.AddTag(AIPlayTagInitializingUtility.CreateAIPlayTagFromWords("PlayOtherAttachTag", "", "ALLY, FOLLOWER, ALLY, FOLLOWER, ALL_SELECT, 0, WHEN_TURNEND|AttackBonus||3"));
+		var collection = owner.TagCollectionContainer.GetTagCollection<PlayOtherAttachTagTagCollection>();
+
+		var infos = collection.GetConditionPassedAttachTagReceiverInfoList(owner, field, EnemyAI.EmptyPlayPtn, new AISituationInfo(allyPlayed, AIOperationType.PLAY));
+
+		Assert.Equal(AIPlayTagType.AttackBonus, Assert.Single(infos).ReceiveTag.Type);
+		Assert.Equal(AIScriptTokenArgType.WHEN_TURNEND, infos[0].RemoveTiming);
+		Assert.Null(collection.GetConditionPassedAttachTagReceiverInfoList(owner, field, EnemyAI.EmptyPlayPtn, new AISituationInfo(enemyPlayed, AIOperationType.PLAY)));
+	}
+}

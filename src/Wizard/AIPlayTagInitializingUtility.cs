@@ -40,6 +40,7 @@ namespace Wizard
 			{ AIPlayTagType.PlayToken, typeof( AICommonTokenArgument ) },
 			{ AIPlayTagType.FanfareToken, typeof( AIWhenPlaySummonToken ) },
 			{ AIPlayTagType.FanfareBounce, typeof( AIWhenPlayBounce ) },
+			{ AIPlayTagType.PlayOtherAttachTag, typeof( AIPlayAttachTag ) },
 			{ AIPlayTagType.TurnEndActivateCount, typeof( AIActivateCountTagArgument ) },
 			{ AIPlayTagType.PlayActivateCount, typeof( AIFilteringActivateCountArgument ) },
 			{ AIPlayTagType.AttackActivateCount, typeof( AIFilteringActivateCountArgument ) },

@@ -68,6 +68,14 @@ namespace Wizard
 			return TriggerFilters.Count == 0 || AIFilteringUtility.CheckMatchTargetFiltering( trigger, null, TriggerFilters, playPtn, tagOwner, situation );
 		}
 
+		/// <summary>True when one of the trigger candidates passes the trigger filters (or there are none).</summary>
+		public bool CheckTriggerLegal( List<AIVirtualCard> triggers, AIVirtualCard tagOwner, List<int> playPtn, AISituationInfo situation, bool isBlockDead )
+		{
+			if( TriggerFilters.Count == 0 ) return true;
+			var passed = AIFilteringUtility.MultipleFiltering( triggers, TriggerFilters, tagOwner, playPtn, situation, isBlockDead );
+			return passed != null && passed.Count > 0;
+		}
+
 		public List<AIVirtualCard> GetTargets( AIVirtualCard tagOwner, AIVirtualField field, List<int> playPtn, AISituationInfo situation )
 		{
 			return GetFilteredTargets( GetCandidateRange( field ), tagOwner, playPtn, situation );
