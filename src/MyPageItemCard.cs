@@ -148,7 +148,7 @@ public class MyPageItemCard : MyPageItem
         CardAnimation.OnClicked(CARD_INDEX_DECK);
         ShowDeckMenu();
 
-        if(Wizard.PlayerPrefsWrapper.GetBool(Wizard.PlayerPrefsWrapper.FIRST_TIPS_AFTER_ROTATION_USER_FLAG))
+        if(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.FIRST_TIPS_AFTER_ROTATION_USER_FLAG))
         {
             // ローテ後チュートリアルが開かれていなければ
             // 使用投入後チュートリアルの開始

@@ -128,7 +128,7 @@ public class NtMyPageItemCard : MyPageItem
 	/// </summary>
 	private void OnSecondTutorialGuid()
 	{
-		if (!Wizard.PlayerPrefsWrapper.GetBool(Wizard.PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE))
+		if (!PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE))
 		{
 			_deckButton.enabled = true;
 			_cardListButton.enabled = false;
@@ -192,7 +192,7 @@ public class NtMyPageItemCard : MyPageItem
 
 	private void SetDeckTutorialMode(bool isTutorial)
 	{
-		Wizard.Footer footer = UIManager.GetInstance()._Footer;
+		Footer footer = UIManager.GetInstance()._Footer;
 		for (int i = 0; i < footer._underButtons.Length; i++)
 		{
 			footer.SetButtonEnable(i, !isTutorial);
@@ -244,7 +244,7 @@ public class NtMyPageItemCard : MyPageItem
 		}
 		ResetButtons();
 		// Marks the guide as done so OnSecondTutorialGuid skips it next time.
-		Wizard.PlayerPrefsWrapper.SetBool(Wizard.PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
+		PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
 	}
 
 	private void OnPushCrossOver()

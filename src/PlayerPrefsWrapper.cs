@@ -84,6 +84,10 @@ public static class PlayerPrefsWrapper
 	public const string MOVIE_SUBTITLES = "MOVIE_SUBTITLES";
 	public const string LAST_BATTLE_DECK_ID = "LAST_BATTLE_DECK_ID";
 	public const string LAST_SELECT_DECK_FORMAT = "LAST_SELECT_DECK_FORMAT";
+	/// <summary>Set for a user who started after the format change; off unless set.</summary>
+	public const string FIRST_TIPS_AFTER_ROTATION_USER_FLAG = "FIRST_TIPS_AFTER_ROTATION_USER_FLAG";
+	/// <summary>Set once the first-time deck guide of the card menu is done; off unless set.</summary>
+	public const string NT_DECK_CARD_FIRST_TIPS_GUIDE = "NT_DECK_CARD_FIRST_TIPS_GUIDE";
 
 	public static int GetValue(string key)
 	{
@@ -108,10 +112,10 @@ public static class PlayerPrefsWrapper
 		PlayerPrefs.Save();
 	}
 
-	/// <summary>A switch on the device; on unless set off.</summary>
+	/// <summary>A switch on the device; on unless set off (the first setting and first-time guide flags: off unless set).</summary>
 	public static bool GetBool(string key)
 	{
-		return PlayerPrefs.GetInt(key, key == NT_FIRST_SETTING_BASE ? 0 : 1) == 1;
+		return PlayerPrefs.GetInt(key, key == NT_FIRST_SETTING_BASE || key == FIRST_TIPS_AFTER_ROTATION_USER_FLAG || key == NT_DECK_CARD_FIRST_TIPS_GUIDE ? 0 : 1) == 1;
 	}
 
 	public static void SetBool(string key, bool value)

@@ -11,5 +11,11 @@ namespace Wizard
 
 		/// <summary>True while rank matches may be played in crossover.</summary>
 		public bool IsWithinRankMatchPeriod;
+
+		/// <summary>True while crossover may be played in any way.</summary>
+		public bool IsWithinAnyPeriod
+		{
+			get { return IsWithinGatheringPeriod || IsWithinFreeMatchPeriod || IsWithinRankMatchPeriod; }
+		}
 	}
 }

@@ -18,6 +18,14 @@ namespace Wizard
 			NtFormat = format;
 		}
 
+		/// <summary>Opens the deck list of format as the deck page.</summary>
+		public static void ChangeSceneToDeckList(Format format)
+		{
+			Data.CurrentFormat = format;
+			ntSetFormat(format);
+			UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.NtDeckPage, null, new DeckListUIParam(format, null));
+		}
+
 		/// <summary>Opens the detail dialog of a deck of the list; editing and deleting are offered for the player's own decks.</summary>
 		public NtDeckDetailDialog OpenDeckDetailDialog(DeckData deck, Action editAction, Action deleteAction, Action viewerAction)
 		{

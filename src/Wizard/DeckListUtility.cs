@@ -6,6 +6,16 @@ namespace Wizard
 	/// <summary>Helpers over deck lists shared by the deck choosing screens.</summary>
 	public static class DeckListUtility
 	{
+		/// <summary>Copies of the deck groups of the deck list last received; none before any.</summary>
+		public static List<DeckGroup> DeckGroupDataBaseClone()
+		{
+			DeckGroupListData data = GameMgr.GetIns().GetDataMgr().CurrentDeckListParamData;
+			if (data == null) {
+				return new List<DeckGroup>();
+			}
+			return data.DeckGroupList.Select(x => new DeckGroup(x.DeckFormat, x.AttributeType, x.DeckDataList.Select(d => d.Clone()).ToList())).ToList();
+		}
+
 		/// <summary>Keeps only the decks of the class in each group.</summary>
 		public static List<DeckGroup> StoryDeckSelectClass(List<DeckGroup> deckGroups, int classId)
 		{

@@ -3,6 +3,13 @@ using UnityEngine;
 
 public class Effect : MonoBehaviour
 {
+    public void Play(Vector3 position, Quaternion rotation)
+    {
+        transform.position = position;
+        transform.rotation = rotation;
+        gameObject.SetActive(true);
+    }
+
     public void Stop()
     {
         gameObject.SetActive(false);

@@ -34,10 +34,22 @@ public partial class EffectMgr
         IsTouchEffectReady = true;
     }
 
-    public void InitCommonEffect(string path, bool flag1, bool flag2, bool flag3, System.Action callback)
+    /// <summary>Loads the effect data at path and calls back; returns the assets loaded (the path).</summary>
+    public System.Collections.Generic.List<string> InitCommonEffect(string path, bool regist, bool play, bool cache, System.Action func)
     {
         CommonEffectPath = path;
-        if (callback != null) callback();
+        if (func != null) func();
+        return new System.Collections.Generic.List<string> { path };
+    }
+
+    /// <summary>Starts an effect at position with rotation, shown in EffectContainer; layer is unused here.</summary>
+    public Effect Start(EffectType type, UnityEngine.Vector3 position, UnityEngine.Quaternion rotation, int layer)
+    {
+        Start(type, position);
+        var effect = new UnityEngine.GameObject(type.ToString()).AddComponent<Effect>();
+        effect.transform.SetParent(EffectContainer.transform, false);
+        effect.Play(position, rotation);
+        return effect;
     }
 
     /// <summary>Starts an effect at position (under parent when given).</summary>

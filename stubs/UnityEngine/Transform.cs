@@ -166,6 +166,11 @@ namespace UnityEngine
             return this.position + position;
         }
 
+        public Vector3 TransformPoint(float x, float y, float z)
+        {
+            return TransformPoint(new Vector3(x, y, z));
+        }
+
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             return position - this.position;

@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using Wizard;
+using Xunit;
+
+/// <summary>The home screen's card items: the card item's deck menu layout and the first-time deck guide of NtMyPageItemCard.</summary>
+public class MyPageCardTests : TestWorld
+{
+    static T Get<T>(object target, string field)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (f != null) return (T)f.GetValue(target);
+        }
+        throw new System.MissingFieldException(field);
+    }
+
+    /// <summary>The MyPage view scene with the card item (index 1) and NtMyPageItemCard (index 2) after the plain item.</summary>
+    static GameObject BuildMyPagePrefab()
+    {
+        var root = MyPageTests.BuildMyPagePrefab();
+        var menu = root.GetComponent<MyPageMenu>();
+        var card = new GameObject("Card");
+        card.transform.SetParent(root.transform, false);
+        var cardItem = card.AddComponent<MyPageItemCard>();
+        var typeRoots = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            typeRoots[i] = new GameObject("DeckMenuType" + i);
+            typeRoots[i].transform.SetParent(card.transform, false);
+        }
+        MyPageTests.Set(cardItem, "_deckEditMenuTypeRoots", typeRoots);
+
+        // Awake picks the panels, so it waits until the item is first shown, as in the scene.
+        var nt = new GameObject("NtCard");
+        nt.SetActive(false);
+        nt.transform.SetParent(root.transform, false);
+        var ntItem = nt.AddComponent<NtMyPageItemCard>();
+        Get<MyPageCardPanel>(ntItem, "_deckCardPanel").gameObject.AddComponent<UIButton>();
+        Get<MyPageCardPanel>(ntItem, "_deckUnlimitedCardPanel").gameObject.AddComponent<UIButton>();
+        menu.MenuItems = new MyPageItem[] { menu.MenuItems[0], cardItem, ntItem };
+        return root;
+    }
+
+    static void SetCrossoverPeriod(bool within)
+    {
+        Data.Crossover.IsWithinGatheringPeriod = false;
+        Data.Crossover.IsWithinFreeMatchPeriod = within;
+        Data.Crossover.IsWithinRankMatchPeriod = false;
+    }
+
+    [Fact]
+    public void CardItemLaysOutTheCrossoverDeckMenuAndOpensTheDeckPage()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            Prerelease.Status = Prerelease.eStatus.NONE;
+            var menu = MyPageTests.OpenMyPage(server, BuildMyPagePrefab);
+            GameMgr.GetIns().GetDataMgr().CurrentDeckListParamData = new DeckGroupListData(new List<DeckGroup> {
+                new DeckGroup(Format.Rotation, DeckAttributeType.CustomDeck, new List<DeckData>()),
+                new DeckGroup(Format.Crossover, DeckAttributeType.CustomDeck, new List<DeckData>()) });
+            var card = menu.MenuItems[1];
+
+            menu.ShowItem(1);
+
+            var roots = Get<GameObject[]>(card, "_deckEditMenuTypeRoots");
+            Assert.False(roots[0].activeSelf);
+            Assert.False(roots[1].activeSelf);
+            Assert.True(roots[2].activeSelf);
+            Assert.False(Get<GameObject>(card, "_deckEditMenuRoot").activeSelf);
+            Assert.Equal(UIManager.ViewScene.NtDeckPage, UIManager.GetInstance().GetCurrentScene());
+        }
+    }
+
+    [Fact]
+    public void NtCardItemShowsItsFirstTimeDeckGuideOnce()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            SetCrossoverPeriod(false);
+            var menu = MyPageTests.OpenMyPage(server, BuildMyPagePrefab);
+            var item = menu.MenuItems[2];
+
+            menu.ShowItem(2);
+            // The card tips come first; the deck guide follows when they close.
+            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+
+            var deckButton = Get<UIButton>(item, "_deckButton");
+            Assert.Same(Get<MyPageCardPanel>(item, "_deckCardPanel").gameObject, deckButton.gameObject);
+            Assert.False(Get<UIButton>(item, "_cardListButton").enabled);
+            Assert.False(Get<UIButton>(item, "_deckUnlimiteButton").enabled);
+            var effect = Get<Effect>(item, "_firstTipsEffect");
+            Assert.Same(deckButton.transform, effect.transform.parent);
+
+            EventDelegate.Execute(deckButton.onClick);
+            Assert.Equal(UIManager.ViewScene.NtDeckPage, UIManager.GetInstance().GetCurrentScene());
+            Assert.Equal(Format.Rotation, DeckListUI.NtFormat);
+
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = 2 });
+            item = ((MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene()).MenuItems[2];
+            Engine.Frame();
+            Assert.Null(Object.FindObjectOfType<DialogBase>());
+            Assert.True(Get<UIButton>(item, "_cardListButton").enabled);
+            Assert.Null(Get<Effect>(item, "_firstTipsEffect"));
+        }
+    }
+
+    [Fact]
+    public void NtCardCrossoverButtonOnlyInformsOutsideTheCrossoverPeriod()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            SetCrossoverPeriod(false);
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
+            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
+            var menu = MyPageTests.OpenMyPage(server, BuildMyPagePrefab);
+            menu.ShowItem(2);
+            var crossover = Get<UIButton>(menu.MenuItems[2], "_crossoverButton");
+
+            EventDelegate.Execute(crossover.onClick);
+            Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
+            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+
+            SetCrossoverPeriod(true);
+            EventDelegate.Execute(crossover.onClick);
+            Assert.Equal(UIManager.ViewScene.NtDeckPage, UIManager.GetInstance().GetCurrentScene());
+            Assert.Equal(Format.Crossover, Data.CurrentFormat);
+        }
+    }
+}
