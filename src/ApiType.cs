@@ -971,6 +971,8 @@ public class ApiType
 		ActivityCheerInfo,						// 応援活動情報
 		ActivityCheerSelectCamp,				// 応援活動の陣営選択
 		OfflineSignupInfo,						// 来場者登録情報
+		OpenRoomBattleGetRecoveryParam,			// ルーム戦復帰パラメータ取得
+		OpenRoomBattleAbortRecovery,			// ルーム戦復帰しない
 	}
 	// ApiList : 各FormにAPIのURLを追加する場合はこちらに。
 	public static Dictionary<Type, string> ApiList = new Dictionary<Type, string>
@@ -1567,6 +1569,8 @@ public class ApiType
 		{Type.BackFlowActivity,                         "back_flow/info"},
 		{Type.ActivityCheerInfo,                        "activity_cheer/info"},
 		{Type.ActivityCheerSelectCamp,                  "activity_cheer/select_camp"},
-		{Type.OfflineSignupInfo,                        "offline_signup/info"}
+		{Type.OfflineSignupInfo,                        "offline_signup/info"},
+		{Type.OpenRoomBattleGetRecoveryParam,           "open_room/get_recovery_params"},
+		{Type.OpenRoomBattleAbortRecovery,              "open_room/abort_recovery"}
 	};
 }

@@ -61,6 +61,19 @@ public static class LocalLog
 		PlayerPrefs.SetString(LAST_LOG_KEY, msg);
 	}
 
+	/// <summary>Sends the last trace kept, if any, and forgets it.</summary>
+	public static void SendLastTraceLog()
+	{
+		string msg = PlayerPrefs.GetString(LAST_LOG_KEY, "");
+		if (string.IsNullOrEmpty(msg)) {
+			return;
+		}
+		var task = new Wizard.SendTraceLogTask();
+		task.SetParameter(msg);
+		Cute.Toolbox.NetworkManager.StartCoroutine(Cute.Toolbox.NetworkManager.Connect(task, null, null, null, true, false, false, false));
+		ClearLastLogKey();
+	}
+
 	public static void ClearLastLogKey()
 	{
 		PlayerPrefs.DeleteKey(LAST_LOG_KEY);

@@ -44,6 +44,31 @@ public class NetworkUserInfoData
 		SelfDeck = deck;
 	}
 
+	/// <summary>The opening hands of the two players as the battle's Deal sent them.</summary>
+	public List<CardDataModel> _selfFirstCards;
+	public List<CardDataModel> _oppoFirstCards;
+
+	/// <summary>The opening hands the battle is set up with; set from the Deal's hands by ReplaceFirstCardData.</summary>
+	public List<CardDataModel> SelfFirstCards { get; private set; }
+	public List<CardDataModel> OppoFirstCards { get; private set; }
+
+	public void ReplaceFirstCardData()
+	{
+		SelfFirstCards = _selfFirstCards;
+		OppoFirstCards = _oppoFirstCards;
+	}
+
+	/// <summary>The player's viewer id from the player's information; -1 when there is none.</summary>
+	public int GetSelfViewerId()
+	{
+		object viewerId;
+		if (SelfInfo == null || !SelfInfo.TryGetValue("viewer_id", out viewerId) || viewerId == null)
+		{
+			return -1;
+		}
+		return System.Convert.ToInt32(viewerId);
+	}
+
 	/// <summary>The player's chaos id from the player's information; -1 when there is none.</summary>
 	public int GetSelfChaosId()
 	{

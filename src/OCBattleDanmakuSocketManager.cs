@@ -19,6 +19,14 @@ public class OCBattleDanmakuSocketManager
 		return IsConnected;
 	}
 
+	/// <summary>Set once the watched battle has loaded, so comments can be shown over it.</summary>
+	public bool IsBattleLoadReady { get; private set; }
+
+	public void OnBattleLoadReady()
+	{
+		IsBattleLoadReady = true;
+	}
+
 	/// <summary>Sends a comment over the socket; as with the competition's, the broadcast comes back to the open overlay.</summary>
 	public void EmitCommentMsg(string content, int colorIndex)
 	{

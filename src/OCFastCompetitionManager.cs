@@ -30,6 +30,23 @@ public class OCFastCompetitionManager
 	/// <summary>Set when the next round's history is to be shown.</summary>
 	public bool IsSetHistoryNextRound { get; private set; }
 
+	/// <summary>The room of the competition battle to go back to; 0 when none.</summary>
+	public int RecoverJpRoomId { get; set; }
+
+	/// <summary>Set when the watcher chose to catch up with the battle from its start.</summary>
+	public bool IsChooseToWatchRecovery { get; set; }
+
+	/// <summary>Set while a watched battle is being caught up with.</summary>
+	public bool IsWatchRecovery { get; set; }
+
+	/// <summary>How far the catch-up has come, from 0 to 1.</summary>
+	public float watchRecoveryProgress;
+
+	/// <summary>Set when comments may be shown over the battle.</summary>
+	public bool CanTalkOnScreen { get; set; }
+
+	public OCFastWatchType OCFastWatchType { get; set; }
+
 	public static OCFastCompetitionManager GetInstance()
 	{
 		if (s_Instance == null) {
@@ -41,6 +58,19 @@ public class OCFastCompetitionManager
 	public bool IsInOCFastCompetition()
 	{
 		return IsJoined;
+	}
+
+	/// <summary>True while the player takes part in a competition, so the title goes back to it.</summary>
+	public bool isNeedReturn()
+	{
+		return IsJoined;
+	}
+
+	/// <summary>The player does not go back: the player leaves the competition, then onRefused runs.</summary>
+	public void OCFastRefuseReturn(System.Action onRefused)
+	{
+		IsJoined = false;
+		onRefused.Call();
 	}
 
 	public void setHistoryNextRoundData(bool isSet)

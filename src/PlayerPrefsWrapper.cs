@@ -7,6 +7,8 @@ public static class PlayerPrefsWrapper
 	/// <summary>Ask before a follower evolves.</summary>
 	public const string CONFIRM_EVOLVE = "CONFIRM_EVOLVE";
 	public const string NT_IS_CHECK_PERMISSION = "NT_IS_CHECK_PERMISSION";
+	/// <summary>All sound muted by the player.</summary>
+	public const string SOUND_MUTE = "SOUND_MUTE";
 	/// <summary>0 undecided, -1 turned off, 1 on, 3 decided off for a device that is not low-end.</summary>
 	public const string NT_SIMPLE_BATTLE_EFFECT = "NT_SIMPLE_BATTLE_EFFECT";
 	public const string NT_FIRST_SETTING_BASE = "NT_FIRST_SETTING_BASE";

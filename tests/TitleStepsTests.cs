@@ -12,7 +12,7 @@ public class TitleStepsTests : TestWorld
     [System.Runtime.InteropServices.DllImport("windowsProject")] static extern void StandIn_Reset();
 
     /// <summary>The boot, changing to the game scene, whose UI manager opens the title.</summary>
-    static void BootToTitle(GameServerStandIn server)
+    internal static void BootToTitle(GameServerStandIn server)
     {
         StandIn_Reset();
         CustomPreference.SetApplicationServerURL(server.Url);

@@ -9,6 +9,7 @@ namespace Cute
 	{
 		private const string KEY_SCHEME = "CustomPreference_Scheme";
 		private const string KEY_APPLICATION_SERVER_URL = "CustomPreference_ApplicationServerURL";
+		private const string KEY_NODE_SERVER_URL = "CustomPreference_NodeServerURL";
 		private const string KEY_IS_NEW_ACCOUNT = "CustomPreference_IsNewAccount";
 		private const string KEY_SHOW_ANN_WHEN_START_GAME = "CustomPreference_ShowAnnWhenStartGame";
 		private const string KEY_NORMAL_RESOURCE = "CustomPreference_NormalResource";
@@ -75,6 +76,17 @@ namespace Cute
 		public static void SetScemeMode(string scheme)
 		{
 			PlayerPrefs.SetString(KEY_SCHEME, scheme);
+		}
+
+		/// <summary>The room server of the room being recovered.</summary>
+		public static void SetNodeServerURL(string url)
+		{
+			PlayerPrefs.SetString(KEY_NODE_SERVER_URL, url);
+		}
+
+		public static string GetNodeServerURL()
+		{
+			return PlayerPrefs.GetString(KEY_NODE_SERVER_URL, "");
 		}
 
 		public static void SetApplicationServerURL(string url)

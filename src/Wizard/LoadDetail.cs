@@ -37,6 +37,13 @@ namespace Wizard
 		/// <summary>Non-zero while a room battle can be recovered.</summary>
 		public int RoomRecoveryStatus;
 
+		/// <summary>Clears the battle and room recovery statuses: nothing is left to recover.</summary>
+		public void InitRecoveryStatus()
+		{
+			BattleRecoveryStatus = 0;
+			RoomRecoveryStatus = 0;
+		}
+
 		/// <summary>The card master version the server holds.</summary>
 		public string CardMasterUpdateInfo = "";
 

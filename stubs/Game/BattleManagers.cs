@@ -75,7 +75,7 @@ public class NetworkReplayBattleMgr : BattleManagerBase
     public NetworkReplayBattleMgr(Wizard.BattleMgr.BattleMgrContentsCreatorBase c) : base(c) { }
 }
 
-public class NetworkWatchBattleMgr : BattleManagerBase
+public partial class NetworkWatchBattleMgr : BattleManagerBase
 {
     public NetworkWatchBattleMgr(Wizard.BattleMgr.BattleMgrContentsCreatorBase c) : base(c) { }
 }

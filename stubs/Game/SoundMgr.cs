@@ -28,6 +28,13 @@ public class SoundMgr
         CurrentBgm = null;
     }
 
+    public bool IsAllMute { get; private set; }
+
+    public void AllMute(bool isMute)
+    {
+        IsAllMute = isMute;
+    }
+
     public void PlaySe(Se.TYPE type)
     {
         LastSe = type;

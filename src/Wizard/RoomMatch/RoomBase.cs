@@ -30,6 +30,22 @@ namespace Wizard.RoomMatch
 			IsDialogLoading = false;
 		}
 
+		/// <summary>Forgets the room the player was in.</summary>
+		public static void DestroyMyRoomInfo()
+		{
+			ConnectController = null;
+		}
+
+		/// <summary>Tells the player that leaving the room failed; the game goes back to the title.</summary>
+		public static void ExitFailuredErrorDialog()
+		{
+			DialogBase dialog = UIManager.GetInstance().CreateDialogClose(true);
+			dialog.SetTitleLabel(Data.SystemText.Get("System_0003"));
+			dialog.SetText(Data.SystemText.Get("Battle_0300"), false);
+			dialog.SetButtonLayout(DialogBase.ButtonLayout.BackToTitleBtn);
+			dialog.SetButtonDelegate(SoftwareResetBase.SoftwareReset);
+		}
+
 		public static RoomBase GetInstance()
 		{
 			return s_Instance;

@@ -71,6 +71,27 @@ namespace Wizard.RoomMatch
 
 		public ResultType ConnectRoomResultType { get; private set; }
 
+		/// <summary>The room's connection to the room server; made by InitPlayerController.</summary>
+		public RealTimeNetworkAgent NetworkAgent { get; private set; }
+
+		/// <summary>The player's side of the room: a watcher's when watching, a player's otherwise.</summary>
+		public PlayerController OwnCtrl { get; private set; }
+
+		public string RoomID {
+			get { return Parameter.RoomID; }
+		}
+
+		public bool IsOwner {
+			get { return Parameter.Position == PositionMode.OWNER; }
+		}
+
+		/// <summary>The room ID shown to the players.</summary>
+		public string DisplayRoomID;
+
+		public int FirstTurnType;
+
+		public bool CanUseNonPossessionCard;
+
 		/// <summary>True when the room refused the entry for the deck count.</summary>
 		public bool IsEnterErrorDeckCount { get; set; }
 
@@ -95,6 +116,28 @@ namespace Wizard.RoomMatch
 			yield return Toolbox.NetworkManager.Connect(task, _ => ConnectRoomResultType = ResultType.OK, _ => ConnectRoomResultType = ResultType.Error, _ => ConnectRoomResultType = ResultType.Error);
 			if (ConnectRoomResultType == ResultType.OK) {
 				RoomBase.ConnectController = this;
+			}
+		}
+
+		/// <summary>Makes the room server connection and the player's controller for the parameter's position.</summary>
+		public void InitPlayerController()
+		{
+			NetworkAgent = new UnityEngine.GameObject("RealTimeNetworkAgent").AddComponent<RealTimeNetworkAgent>();
+			if (Parameter.Position == PositionMode.VISITOR) {
+				OwnCtrl = new PlayerControllerForWatching(this);
+			}
+			else {
+				OwnCtrl = new PlayerControllerForOwn(this);
+			}
+		}
+
+		/// <summary>Reconnects to the recovered room on the room server set in CustomPreference; ConnectRoomResultType tells how it ended.</summary>
+		public IEnumerator ConnectRecoveryRoom(OpenRoomBattleGetRecoveryParamTask task)
+		{
+			ConnectRoomResultType = ResultType.None;
+			NetworkAgent.Connect(CustomPreference.GetNodeServerURL(), task.RoomID, isConnected => ConnectRoomResultType = isConnected ? ResultType.OK : ResultType.Error);
+			while (ConnectRoomResultType == ResultType.None) {
+				yield return null;
 			}
 		}
 

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Cute;
 using static Cute.NetworkTask;
-using static Cute.Toolbox;
 
 using UnityEngine;
 
@@ -13,6 +12,8 @@ using Wizard.RoomMatch;
 
 namespace Wizard.Title
 {
+    using static Cute.Toolbox;
+
     /// <summary>
     /// ルーム戦の復帰画面を出す処理（CompetitionRecovery参照）
     /// タイトル画面に起動直後に飛ばされた時の処理
@@ -269,7 +270,7 @@ namespace Wizard.Title
             yield return UIManager.GetInstance().StartCoroutine(room.ConnectRecoveryRoom(recoveryTask));
             // If the connection fails, the coroutine ends without setting IsFinished or
             // IsCanceled.
-            if (room.ConnectRoomResultType != RoomConnectController.ConnectRoomResult.SUCCESS)
+            if (room.ConnectRoomResultType != RoomConnectController.ResultType.OK)
             {
                 yield break;
             }
