@@ -80,8 +80,9 @@ public class TitleUI : UIBase
 	/// <summary>
 	/// The steps in the order their own code needs: the agreement and local data first, the queue
 	/// before the load, the load before the resources (tutorial state) and the name (stored name),
-	/// the download buffer freed before the name, the recoveries after the load (the story's after the resources, the room's before the story's,
-	/// which it leaves to run when a battle is being recovered).
+	/// the download buffer freed before the name, the recoveries after the load (the story's after
+	/// the resources; the room's before the story's, which it leaves to run when a battle is being
+	/// recovered).
 	/// </summary>
 	private IEnumerable<ITitleProc> CreateTitleProcs()
 	{
