@@ -223,6 +223,21 @@ public partial class DialogBase : MonoBehaviour
 		obj.transform.SetParent(transform, false);
 	}
 
+	/// <summary>Adds obj to the dialog's content at localPos.</summary>
+	public void SetObj(GameObject obj, Vector3 localPos)
+	{
+		SetObj(obj);
+		obj.transform.localPosition = localPos;
+	}
+
+	/// <summary>The dialog's content scrolls in scrollView, starting at startValue (0 top, 1 bottom).</summary>
+	public UIScrollView ScrollView { get; private set; }
+
+	public void AttachScrollView(UIScrollView scrollView, float startValue)
+	{
+		ScrollView = scrollView;
+	}
+
 	/// <summary>Sets the buttons of a layout, one a word between underscores.</summary>
 	public void SetButtonLayout(ButtonLayout layout)
 	{

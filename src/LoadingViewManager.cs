@@ -20,6 +20,11 @@ public class LoadingViewManager
 		IsBackgroundDownloadInfoShown = true;
 	}
 
+	public void DestroyBackgroundDownloadInfo()
+	{
+		IsBackgroundDownloadInfoShown = false;
+	}
+
 	public void CloseResourceDownload()
 	{
 		IsResourceDownloadShown = false;

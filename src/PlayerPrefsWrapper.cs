@@ -11,6 +11,8 @@ public static class PlayerPrefsWrapper
 	public const string NT_SIMPLE_BATTLE_EFFECT = "NT_SIMPLE_BATTLE_EFFECT";
 	public const string NT_FIRST_SETTING_BASE = "NT_FIRST_SETTING_BASE";
 	public const string NT_SCENARIO_EFFECT = "NT_SCENARIO_EFFECT";
+	/// <summary>Scenario messages go on by themselves.</summary>
+	public const string AUTO_MESSAGE = "AUTO_MESSAGE";
 	public const string SHOW_LEADER_ANIMATION = "SHOW_LEADER_ANIMATION";
 	public const string LAST_BATTLE_IS_TRIALDECK = "LAST_BATTLE_IS_TRIALDECK";
 	public const string LAST_BATTLE_IS_DEFDECK = "LAST_BATTLE_IS_DEFDECK";

@@ -9,6 +9,14 @@ namespace Wizard
 
 		public UserConfig _userConfig = new UserConfig();
 
+		/// <summary>The login bonus the load API gave; null when none.</summary>
+		public LitJson.JsonData login_bonus;
+
+		public bool IsExistLoginBonusData()
+		{
+			return login_bonus != null;
+		}
+
 		/// <summary>Non-zero while a battle can be recovered.</summary>
 		public int BattleRecoveryStatus;
 

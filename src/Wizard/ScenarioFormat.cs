@@ -11,5 +11,21 @@ namespace Wizard
             OFF,
             ON,
         }
+
+        /// <summary>立ち絵のレイヤー (話し手が前, 同じグループの他は後ろ).</summary>
+        public enum CHARA_LAYER
+        {
+            FRONT,
+            BACK,
+        }
+
+        /// <summary>UI表示モード.</summary>
+        public enum DISP_UI_TYPE
+        {
+            通常,
+            非表示,
+            アニメーション,
+            動画,
+        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the game's sound system (not the real one): nothing is played; it keeps the music
 // that would be playing and the last sound effect, so callers can be checked.
-public class SoundMgr
+public partial class SoundMgr
 {
     public Bgm.BGM_TYPE? CurrentBgm { get; private set; }
     public Se.TYPE? LastSe { get; private set; }

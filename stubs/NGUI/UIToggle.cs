@@ -28,6 +28,14 @@ public class UIToggle : MonoBehaviour
         value = !value;
     }
 
+    /// <summary>Whether onChange runs for the value set at the start; kept, as nothing is set here at start.</summary>
+    public bool NtIsFirstStartUseOnChange { get; private set; } = true;
+
+    public void setNtIsFirstStartUseOnChange(bool isUse)
+    {
+        NtIsFirstStartUseOnChange = isUse;
+    }
+
     public void Set(bool state)
     {
         value = state;

@@ -38,6 +38,11 @@ namespace Cute
         public bool IsBgDownload { get; private set; }
 
         // Unloads the bundle of an asset loaded before; assets are plain files here, so there is nothing held.
+        /// <summary>Cancels the asset downloads started in the background; downloads here run to their end in their coroutine.</summary>
+        public void CancelDownloadAsyncJob()
+        {
+        }
+
         public void UnloadAsset(string assetPath)
         {
         }

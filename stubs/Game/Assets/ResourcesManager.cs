@@ -253,6 +253,30 @@ namespace Cute
             return sleeveId;
         }
 
+        /// <summary>A movie or the main download stops the background download.</summary>
+        public void RequestDownloadStopForMovie()
+        {
+            BgDownloadState = BackgroundDownloadState.None;
+        }
+
+        public void RequestDownloadStopForMainDownload()
+        {
+            BgDownloadState = BackgroundDownloadState.None;
+        }
+
+        /// <summary>A download can start when no asset group is being fetched and no process holds the lock.</summary>
+        public bool CanStartDownload()
+        {
+            return m_LoadCount <= 0 && !IsDownloadProcessLock;
+        }
+
+        public bool IsDownloadProcessLock { get; private set; }
+
+        public void SetDownloadProcessLock(bool isLock)
+        {
+            IsDownloadProcessLock = isLock;
+        }
+
         /// <summary>Releases an asset loaded before.</summary>
         public void RemoveAsset(string asset)
         {
