@@ -58,8 +58,8 @@ public class GameMgrTests : TestWorld
         Assert.Throws<System.NotImplementedException>(() => GameMgr.GetIns().SetClassTutorialBattleManager(CardBasePrm.ClanType.NONE));
     }
 
-    [Fact]
-    public void UiContainersAreMadeOnceAndDisposeCleansTrackedChildren()
+    /// <summary>The sub UI container prefab holds the camera that CreateUIContainer looks up.</summary>
+    static void RegisterSubUIContainer()
     {
         Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
         {
@@ -69,6 +69,12 @@ public class GameMgrTests : TestWorld
             camera.transform.SetParent(container.transform);
             return container;
         });
+    }
+
+    [Fact]
+    public void UiContainersAreMadeOnceAndDisposeCleansTrackedChildren()
+    {
+        RegisterSubUIContainer();
         var root = new GameObject("_GameManager");
         GameMgr.CreateIns();
         GameMgr.GetIns().CreateMgrIns(root);
@@ -150,5 +156,29 @@ public class GameMgrTests : TestWorld
         Engine.SendApplicationMessage("OnApplicationPause", true);
         Assert.False(FocusMgr.HasFocus);
         Engine.SendApplicationMessage("OnApplicationFocus", true);
+    }
+
+    [Fact]
+    public void ReleaseFarFromThePressIsAFlickAndANearOneIsNot()
+    {
+        RegisterSubUIContainer();
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        var input = GameMgr.GetIns().GetInputMgr();
+
+        bool Swipe(float distance)
+        {
+            Input.mousePosition = Vector3.zero;
+            Input.MouseButtonsHeld[0] = true;
+            GameMgr.GetIns().Update();
+            Input.mousePosition = new Vector3(distance, 0f, 0f);
+            Input.MouseButtonsHeld[0] = false;
+            GameMgr.GetIns().Update();
+            return input.IsFlick();
+        }
+
+        Assert.True(Swipe(120f));
+        Assert.Equal(new Vector2(120f, 0f), input.GetFlickVec());
+        Assert.False(Swipe(10f));
     }
 }
