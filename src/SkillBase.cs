@@ -75,6 +75,8 @@ public abstract class SkillBase
     public bool UsedRandom { get; protected set; }
     /// <summary>ドロー時に発動するスキルなら0以外</summary>
     public int OnWhenDraw { get { return SkillPrm.buildInfo._timing == "when_draw" ? 1 : 0; } }
+    /// <summary>自分か他のカードの回復時に発動するスキルなら1ビット目が立つ</summary>
+    public uint OnWhenHealingSelfAndOtherStart { get { return SkillPrm.buildInfo._timing == "when_healing" ? 1u : 0u; } }
     /// <summary>作るカードを公開するか(is_openオプション)</summary>
     public bool IsOpen { get { return OptionValue.GetOption(SkillFilterCreator.ContentKeyword.is_open) == ContentKeywordExt.ToStringCustom(SkillFilterCreator.ContentKeyword._true); } }
     /// <summary>予測中はログを出さない</summary>

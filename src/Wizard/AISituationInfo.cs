@@ -85,6 +85,12 @@ namespace Wizard
 			return process;
 		}
 
+		/// <summary>Makes process the one running, as ExecuteAllSkillProcess does.</summary>
+		public void SetExecutingSkillProcess( ProcessInfo process )
+		{
+			_currentProcess = process;
+		}
+
 		public void InsertProcessesFirst( List<ProcessInfo> processes )
 		{
 			_processQueue.InsertRange( 0, processes );

@@ -39,6 +39,31 @@ namespace Wizard
 
 		public bool HasRemoveTagHolders { get { return RemoveTagHolders != null; } }
 
+		public List<AIVirtualCard> SummonTagHolders { get { return Holders( AIPlayTagType.SummonAttachTag ); } }
+
+		public List<AIVirtualCard> TurnStartTagHolders { get { return Holders( AIPlayTagType.TurnStartAttachTag ); } }
+
+		public List<AIVirtualCard> PlayAttachTagHolders { get { return Holders( AIPlayTagType.PlayOtherAttachTag ); } }
+
+		public bool HasPlayAttachTagHolders { get { return PlayAttachTagHolders != null; } }
+
+		public List<AIVirtualCard> WhenNecromanceTagHolders { get { return Holders( AIPlayTagType.NecromanceAttachTag ); } }
+
+		public bool HasWhenNecromanceHolder { get { return WhenNecromanceTagHolders != null; } }
+
+		public List<AIVirtualCard> ResonanceTagHolders { get { return Holders( AIPlayTagType.ResonanceAttachTag ); } }
+
+		public bool HasResonanceHolder { get { return ResonanceTagHolders != null; } }
+
+		public List<AIVirtualCard> SelfTurnEndTagHolders { get { return Holders( AIPlayTagType.TurnEndAttachTag ); } }
+
+		public bool HasSelfTurnEndHolder { get { return SelfTurnEndTagHolders != null; } }
+
+		public List<AIVirtualCard> GetTagHolders( CardListsForReference.TagHolderReferenceType type )
+		{
+			return Holders( AIPlayTagType.HealAttachTag );
+		}
+
 		/// <summary>The holder lists are read from the cards' tags when asked for, so a card without the tag's type has already left them.</summary>
 		public void RemoveCardFromTagHolder( AIVirtualCard owner, AIPlayTag tag )
 		{

@@ -49,6 +49,9 @@ namespace Wizard
 		public bool IsLatestActionField { get; set; }
 		/// <summary>Heals each side got on its own turns in the battle so far.</summary>
 		public AIHealRecorderCollection HealRecorderCollection { get; set; }
+		/// <summary>Plays the simulation found impossible, and the turn-end stops it records.</summary>
+		public List<AICannotPlayInformation> CannotPlayInformationList { get; set; }
+		public AITurnEndStopInfoContainer TurnEndStopInfoContainer { get; set; }
 
 		public AIVirtualField()
 		{
@@ -71,6 +74,12 @@ namespace Wizard
 		public AIVirtualCard SearchVirtualCard( BattleCardBase card )
 		{
 			return card == null ? null : CardListSet.AllReferableCards.Concat( EnemyHandCards ).FirstOrDefault( c => c.BaseCard == card );
+		}
+
+		/// <summary>The virtual card made from a battle card among searchList (null: the field's cards), or null.</summary>
+		public AIVirtualCard SearchVirtualCard( BattleCardBase card, List<AIVirtualCard> searchList )
+		{
+			return searchList == null ? SearchVirtualCard( card ) : searchList.FirstOrDefault( c => c.BaseCard == card );
 		}
 
 		public List<AIVirtualCard> GetEnemyHandCardList()

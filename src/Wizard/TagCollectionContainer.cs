@@ -109,6 +109,10 @@ namespace Wizard
 
 		public ClashTagCollection ClashTags { get { return GetTagCollection<ClashTagCollection>(); } }
 
+		public SummonTagCollection SummonTags { get { return GetTagCollection<SummonTagCollection>(); } }
+
+		public HealTagCollection HealTags { get { return GetTagCollection<HealTagCollection>(); } }
+
 		public RemoveTagTagCollection RemoveTags { get { return GetTagCollection( AIPlayTagType.RemoveTag ) as RemoveTagTagCollection; } }
 
 		public RemoveBarrierTagCollection RemoveBarrierTags { get { return GetTagCollection( AIPlayTagType.RemoveBarrier ) as RemoveBarrierTagCollection; } }

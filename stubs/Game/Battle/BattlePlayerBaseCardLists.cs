@@ -5,8 +5,8 @@ using System.Linq;
 
 public partial class BattlePlayerBase
 {
-	public IEnumerable<BattleCardBase> ClassAndInPlayCardList
+	public List<BattleCardBase> ClassAndInPlayCardList
 	{
-		get { return (Class == null ? Enumerable.Empty<BattleCardBase>() : new BattleCardBase[] { Class }).Concat(InPlayCards); }
+		get { return (Class == null ? Enumerable.Empty<BattleCardBase>() : new BattleCardBase[] { Class }).Concat(InPlayCards).ToList(); }
 	}
 }

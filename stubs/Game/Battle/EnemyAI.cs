@@ -16,6 +16,17 @@ namespace Wizard
             return a - b > 0.0001f;
         }
 
+        /// <summary>The card's base id; the stand-in's cards have no variants.</summary>
+        public static int GetBaseId(int cardId)
+        {
+            return cardId;
+        }
+
+        /// <summary>The AI's turns so far, and the player it plays against.</summary>
+        public int TurnCount { get; set; }
+
+        public BattlePlayerBase OPPONENT { get; set; }
+
         private AIVirtualField _currentVirtualField;
 
         /// <summary>The field the AI simulates on; it is given the AI and its query.</summary>
@@ -53,6 +64,45 @@ namespace Wizard
 
         /// <summary>Tags removed in the battle, to remove again from the cards of the fields the AI builds.</summary>
         public AIRemovedTagCollection RemovedTagCollection { get; } = new AIRemovedTagCollection();
+
+        /// <summary>Tags the cards' skills attached in the battle, the skills' generated tags, and what the battle told the AI.</summary>
+        public AIAttachedTagCollection AttachedTagCollection { get; } = new AIAttachedTagCollection();
+        public AIGenerateTagOwnerTable GenerateTagOwnerTable { get; } = new AIGenerateTagOwnerTable();
+        public AIBattleInfoReceivedData BattleInfoReceivedData { get; } = new AIBattleInfoReceivedData();
+        public AIAttachedEventRecordCollection AttachedEventRecordCollection { get; } = new AIAttachedEventRecordCollection();
+
+        /// <summary>The targets the battle's random skills chose since the field was last updated.</summary>
+        public List<BattleCardBase> SelectedSkillTargets { get; } = new List<BattleCardBase>();
+
+        /// <summary>The battle played originalCard (as playCard) on selectedCards: its attach styles and tags go onto the field.</summary>
+        public void OnSetCardSuccess(BattleCardBase originalCard, BattleCardBase playCard, IEnumerable<BattleCardBase> selectedCards)
+        {
+            AIAttachTagExecutingInformation information = null;
+            AIAttachSkillUtility.OnSetCardSuccess(originalCard, playCard, selectedCards, CurrentVirtualField, CurrentVirtualField.BestPlayPtn, true, ref information);
+            if (information != null)
+            {
+                AIAttachSkillUtility.ExecuteAttachTagOnField(information, CurrentVirtualField, AttachedTagCollection);
+            }
+        }
+
+        /// <summary>Before the battle runs skills: the random heal attach tags' skills record the targets they choose.</summary>
+        public void BeforeSkillProcess()
+        {
+            AIAttachRandomSelectEvent.AttachEventToRandomAttachTagHolders(CurrentVirtualField, SelectedSkillTargets, AttachedEventRecordCollection, AttachedTagCollection);
+        }
+
+        /// <summary>The battle's board changed as diff tells: the AI's field takes the tags and counts of the change.</summary>
+        public void OnFieldChanged(AIFieldDiffSituationInfo diff)
+        {
+            AIVirtualFieldInitializeUtility.ExecuteAIProcesses(CurrentVirtualField, diff, SelectedSkillTargets, AttachedTagCollection, RemovedTagCollection, CurrentVirtualField.ActivateCountRecorder, GenerateTagOwnerTable, BattleInfoReceivedData);
+            SelectedSkillTargets.Clear();
+        }
+
+        /// <summary>What a new field built from the battle takes over from the current one.</summary>
+        public AIVirtualFieldBuildParameterCollction CreateFieldBuildParameter()
+        {
+            return AIVirtualFieldInitializeUtility.GenerateBuildParameter(CurrentVirtualField, AttachedTagCollection, RemovedTagCollection);
+        }
 
         /// <summary>The battle tells the AI that attacker is about to attack target.</summary>
         public void OnBeforeAttack(BattleCardBase attacker, BattleCardBase target)

@@ -21,6 +21,11 @@ public class SkillCollectionBase : IEnumerable<SkillBase>
 		return new SkillActivation(_skills.Where(s => s.SkillPrm.buildInfo._timing == TIMING_WHEN_ATTACH_ABILITY).ToList(), cards);
 	}
 
+	public SkillBase Get(int index)
+	{
+		return _skills[index];
+	}
+
 	public IEnumerator<SkillBase> GetEnumerator() { return _skills.GetEnumerator(); }
 	IEnumerator IEnumerable.GetEnumerator() { return _skills.GetEnumerator(); }
 }
