@@ -16,16 +16,7 @@ public abstract class ActivitiesWorld : TestWorld
     {
         CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("GameManager"));
-        ui = new GameObject("UIManager").AddComponent<UIManager>();
+        ui = BuildGameManagers();
         Data.Load.data._exchangeCurrency = new Dictionary<long, int>();
     }
 

@@ -16,16 +16,7 @@ public class CompetitionEntryCardTests : TestWorld
     {
         CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         Data.ArenaData.ColosseumData = new ArenaColosseum { Rule = ArenaColosseum.eRule.TwoPick, ticketCost = 1, rupyCost = 1000, crystalCost = 100, RetryRemainingNum = 2, IsRoundPeriod = true };
         PlayerStaticData.UserColosseumTicketNum = 2;
         PlayerStaticData.UserRupyCount = 999;

@@ -12,16 +12,7 @@ public class CompetitionOfflineTests : TestWorld
 {
     public CompetitionOfflineTests()
     {
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        Cute.Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         OCFastCompetitionManager.GetInstance().RoomState = OCFastCompetitionManager.ERoomState.battle;
         OCFastCompetitionManager.GetInstance().IsJoined = false;
         OCFastCompetitionManager.GetInstance().IsWatchBattle = false;

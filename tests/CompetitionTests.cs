@@ -17,16 +17,7 @@ public class CompetitionTests : TestWorld
     {
         CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         Data.ArenaData.CompetitionData = new ArenaCompetition { crystalCost = 300, ticketCost = 1 };
         PlayerStaticData.UserCrystalCount = 500;
         PlayerStaticData.UserColosseumTicketNum = 0;

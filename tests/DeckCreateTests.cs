@@ -12,16 +12,7 @@ public class DeckCreateTests : TestWorld
 {
     public DeckCreateTests()
     {
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        Cute.Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         Resources.RegisterPrefab("UI/ViewScene/NtDeckCreatePage", () =>
         {

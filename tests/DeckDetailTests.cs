@@ -16,18 +16,9 @@ public class DeckDetailTests : TestWorld
 
     public DeckDetailTests()
     {
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        Cute.Toolbox.ResourcesManager = new Cute.ResourcesManager();
+        var ui = BuildGameManagers();
         Cute.Toolbox.QualityManager = new Cute.QualityManager();
         Cute.Toolbox.AssetManager = new Cute.AssetManager();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
-        var ui = new GameObject("UIManager").AddComponent<UIManager>();
         ui.MyPageUICameraObj = new GameObject("UICamera");
         ui.MyPageUICameraObj.AddComponent<Camera>();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();

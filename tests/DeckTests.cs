@@ -9,16 +9,7 @@ public class DeckTests : TestWorld
 {
     public DeckTests()
     {
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        Cute.Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         Resources.RegisterPrefab("UI/DeckList/DeckSelectUI/DeckSelectUI", () =>
         {
             var go = new GameObject("DeckSelectUI");

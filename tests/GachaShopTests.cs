@@ -15,17 +15,8 @@ public class GachaShopTests : TestWorld
     public GachaShopTests()
     {
         CustomPreference.SetApplicationServerURL(server.Url);
-        Toolbox.ResourcesManager = new ResourcesManager();
+        BuildGameManagers();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        new GameObject("UIManager").AddComponent<UIManager>();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
         Data.Load.data._userTutorial.tutorial_step = Data.UserData.TUTORIAL_END;
         PlayerStaticData.LootBoxRegulationList.Clear();
         FirstTips.SaveFinishFirstTips(FirstTips.TipsType.GachaPointExchange);

@@ -49,16 +49,7 @@ public class GachaTests : TestWorld
     [Fact]
     public void ResultDialogShowsTheDrawnCardsByRarityWithTheirCounts()
     {
-        Cute.Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        new GameObject("UIManager").AddComponent<UIManager>();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        BuildGameManagers();
         var master = CardMaster.GetInstance(CardMaster.CardMasterId.Default);
         master.AddCardParameter(new CardParameter { CardId = 100, Rarity = 4 });
         master.AddCardParameter(new CardParameter { CardId = 200, Rarity = 1 });

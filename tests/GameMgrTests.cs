@@ -58,19 +58,6 @@ public class GameMgrTests : TestWorld
         Assert.Throws<System.NotImplementedException>(() => GameMgr.GetIns().SetClassTutorialBattleManager(CardBasePrm.ClanType.NONE));
     }
 
-    /// <summary>The sub UI container prefab holds the camera that CreateUIContainer looks up.</summary>
-    static void RegisterSubUIContainer()
-    {
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            var camera = new GameObject("Camera");
-            camera.AddComponent<Camera>();
-            camera.transform.SetParent(container.transform);
-            return container;
-        });
-    }
-
     [Fact]
     public void UiContainersAreMadeOnceAndDisposeCleansTrackedChildren()
     {

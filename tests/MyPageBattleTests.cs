@@ -90,16 +90,7 @@ public class MyPageBattleTests : TestWorld
         server.Put("mypage/get_special_crystal_info", CrystalReply);
         CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Toolbox.ResourcesManager = new ResourcesManager();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("GameManager"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         NtBannerTextureHelper.instance.Clear();
         PlayerStaticData.UserRankList.Clear();
         Data.MyPageNotifications = new MyPageNotifications();

@@ -89,16 +89,7 @@ public class MyPageTests : TestWorld
         server.Put("mypage/get_special_crystal_info", CrystalReply);
         CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Toolbox.ResourcesManager = new ResourcesManager();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("GameManager"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         NtBannerTextureHelper.instance.Clear();
         Resources.RegisterPrefab("UI/ViewScene/MyPage", build ?? BuildMyPagePrefab);
 

@@ -163,12 +163,7 @@ public class SdkTests : TestWorld
         OpenFlagMgr.Set(OpenFlagType.APP_COMMENT_FLAG, true);
         Wizard.PlayerStaticData.UserRankHigh = 5;
         Wizard.PlayerStaticData.UserViewerID = 100;
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
+        RegisterSubUIContainer();
         GameMgr.CreateIns();
         GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
         var rater = GameMgr.GetIns().GetAppRater();

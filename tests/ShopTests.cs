@@ -18,17 +18,8 @@ public class ShopTests : TestWorld
     public ShopTests()
     {
         CustomPreference.SetApplicationServerURL(server.Url);
-        Toolbox.ResourcesManager = new ResourcesManager();
+        BuildGameManagers();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        new GameObject("UIManager").AddComponent<UIManager>();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
         Resources.RootPath = resourcesRoot;
     }
 

@@ -19,18 +19,9 @@ public abstract class StoryWorld : TestWorld
     protected StoryWorld()
     {
         Resources.RootPath = _root;
-        Toolbox.ResourcesManager = new Cute.ResourcesManager();
         CustomPreference.SetApplicationServerURL(Server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        new GameObject("UIManager").AddComponent<UIManager>();
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform, false);
-            return container;
-        });
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("GameManager"));
+        BuildGameManagers();
         Data.Master.ClassCharacterList.Clear();
         Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 11, class_id = 1, skin_id = 11, chara_name = "Arisa" });
         Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 12, class_id = 1, skin_id = 12, chara_name = "Luna" });

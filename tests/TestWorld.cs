@@ -49,6 +49,27 @@ public abstract class TestWorld : IDisposable
         new GameObject("BootApp").AddComponent<BootApp>();
     }
 
+    /// <summary>The sub UI container prefab holds the camera that GameObjMgr.CreateUIContainer looks up.</summary>
+    protected static void RegisterSubUIContainer()
+    {
+        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
+        {
+            var container = new GameObject("_SubUIContainer");
+            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
+            return container;
+        });
+    }
+
+    /// <summary>The game scene's managers: GameMgr with its UI containers, and the UIManager.</summary>
+    protected static UIManager BuildGameManagers()
+    {
+        RegisterSubUIContainer();
+        Toolbox.ResourcesManager = new Cute.ResourcesManager();
+        GameMgr.CreateIns();
+        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        return new GameObject("UIManager").AddComponent<UIManager>();
+    }
+
     protected static bool Loaded(string scene)
     {
         return SceneManager.LoadedSceneNames.Contains(scene);

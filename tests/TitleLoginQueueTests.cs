@@ -37,12 +37,7 @@ public class TitleLoginQueueTests : TestWorld
     /// <summary>What the game scene holds for the title: network, UI manager and the game's managers.</summary>
     internal static void BuildGameScene()
     {
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
+        RegisterSubUIContainer();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         new GameObject("UIManager").AddComponent<UIManager>();
         GameMgr.CreateIns();

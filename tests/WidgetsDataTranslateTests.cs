@@ -61,16 +61,7 @@ public class WidgetsDataTranslateTests : TestWorld
         NtDataTranslateManager.GetInstance().TranslateInfo = Info();
         BuildBootScene();
         Engine.RunFrames(5);
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").transform.SetParent(container.transform);
-            container.transform.Find("Camera").gameObject.AddComponent<Camera>();
-            return container;
-        });
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("GameMgr"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         var translate = new GameObject("Translate").AddComponent<NtDataTranslate>();
         Engine.Frame();
 
