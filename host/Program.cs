@@ -1,11 +1,11 @@
-// The start: does Unity's part for the boot scene. It builds the boot scene's objects, runs
-// frames on the engine stand-in and prints what the program logs. A scene name given on the
-// command line becomes BootApp.BootScene.
+// The start: does Unity's part. It starts the game server stand-in on this machine and points the
+// client's settings at it, registers the game's scenes and prefabs with the engine stand-in, builds
+// the boot scene's objects, runs frames and prints what the program logs, until the home screen is
+// reached. A scene name given on the command line becomes BootApp.BootScene.
 using System;
-using System.Linq;
 using Cute;
+using GameServer;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public static class HostProgram
 {
@@ -16,22 +16,42 @@ public static class HostProgram
             BootApp.BootScene = args[0];
         }
 
-        new GameObject("BootSystem").AddComponent<BootSystem>();
-        var network = new GameObject("NetworkManager");
-        network.AddComponent<NetworkManager>();
-        network.AddComponent<BootNetwork>();
-        new GameObject("BootApp").AddComponent<BootApp>();
-
-        string target = BootApp.BootScene ?? SceneType._Splash.ToString();
-        bool reached = Engine.RunUntil(() => SceneManager.LoadedSceneNames.Contains(target) || Application.IsQuitRequested, 3000);
-        Engine.RunFrames(10);
-
-        if (Application.IsQuitRequested)
+        using (var server = new GameServerStandIn())
         {
-            Console.WriteLine("Boot: the application quit.");
-            return 2;
+            PointAt("GAME_SERVER_URL", server.Url);
+            PointAt("RESOURCE_SERVER_URL", server.Url);
+            GameScenes.Register();
+
+            new GameObject("BootSystem").AddComponent<BootSystem>();
+            var network = new GameObject("NetworkManager");
+            network.AddComponent<NetworkManager>();
+            network.AddComponent<BootNetwork>();
+            new GameObject("BootApp").AddComponent<BootApp>();
+
+            bool reached = Engine.RunUntil(() => HomeScreenReady() || Application.IsQuitRequested, 20000);
+            Engine.RunFrames(10);
+
+            if (Application.IsQuitRequested)
+            {
+                Console.WriteLine("Host: the application quit.");
+                return 2;
+            }
+            Console.WriteLine(reached ? "Host: reached the home screen" : "Host: did not reach the home screen");
+            return reached ? 0 : 1;
         }
-        Console.WriteLine(reached ? "Boot: reached scene " + target : "Boot: did not reach " + target);
-        return reached ? 0 : 1;
+    }
+
+    static void PointAt(string setting, string url)
+    {
+        if (Environment.GetEnvironmentVariable(setting) == null)
+        {
+            Environment.SetEnvironmentVariable(setting, url);
+        }
+    }
+
+    static bool HomeScreenReady()
+    {
+        UIManager ui = UIManager.GetInstance();
+        return ui != null && ui.GetCurrentScene() == UIManager.ViewScene.MyPage && ui.IsReadyViewScene;
     }
 }

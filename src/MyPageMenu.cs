@@ -129,6 +129,7 @@ public partial class MyPageMenu : UIBase
 		StartCoroutine(BannerListWrap.LoadBanner());
 		StartCoroutine(ShopCrystalApeal.Initialize(Data.MyPage.data.ServerUnixTime));
 		IsSetupComplete = true;
+		UIManager.GetInstance().OnReadyViewScene();
 	}
 
 	/// <summary>Opens the arena tab's competition screen.</summary>

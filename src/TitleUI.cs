@@ -27,6 +27,7 @@ public class TitleUI : UIBase
 			IsFinished = false;
 			foreach (ITitleProc proc in procs) {
 				CurrentProc = proc;
+				Debug.Log("Title step " + proc.GetType().Name);
 				proc.Start();
 				while (!proc.IsFinished && !proc.IsCanceled) {
 					yield return null;

@@ -279,6 +279,7 @@ public partial class UIManager : MonoBehaviour
 	/// </summary>
 	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null, object sceneParam = null)
 	{
+		Debug.Log("ChangeViewScene " + scene);
 		CurrentViewSceneParam = param;
 		IsReadyViewScene = false;
 		m_CurrentSceneParam = sceneParam;

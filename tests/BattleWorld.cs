@@ -12,11 +12,7 @@ public abstract class BattleWorld : TestWorld
 
     protected BattleWorld()
     {
-        Cute.Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        GameMgr.CreateIns();
-        Prefab("Prefab/Container/_SubUIContainer", ("Camera", With(typeof(Camera))));
-        GameMgr.GetIns().CreateMgrIns(new GameObject("GameManager"));
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         BattleLogManager.Reset();
         Mgr = new SingleBattleMgr(null);
         Mgr.SetupBattlePlayers();

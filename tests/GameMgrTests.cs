@@ -61,10 +61,8 @@ public class GameMgrTests : TestWorld
     [Fact]
     public void UiContainersAreMadeOnceAndDisposeCleansTrackedChildren()
     {
-        RegisterSubUIContainer();
-        var root = new GameObject("_GameManager");
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(root);
+        BuildGameManagers();
+        var root = GameMgr.GetIns().m_GameManagerObj;
         var objMgr = GameMgr.GetIns().GetGameObjMgr();
         var container = objMgr.GetUIContainer();
 
@@ -109,7 +107,7 @@ public class GameMgrTests : TestWorld
             server.Put("tutorial/gift_top", "{\"data_headers\":{\"result_code\":12},\"data\":{}}");
             CustomPreference.SetApplicationServerURL(server.Url);
             new GameObject("NetworkManager").AddComponent<NetworkManager>();
-            new GameObject("UIManager").AddComponent<UIManager>();
+            BuildGameManagers();
             new GameObject("TaskManager").AddComponent<TaskManager>();
             var receiver = new GameObject("Receiver").AddComponent<Receiver>();
 
@@ -148,9 +146,7 @@ public class GameMgrTests : TestWorld
     [Fact]
     public void ReleaseFarFromThePressIsAFlickAndANearOneIsNot()
     {
-        RegisterSubUIContainer();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        BuildGameManagers();
         var input = GameMgr.GetIns().GetInputMgr();
 
         bool Swipe(float distance)

@@ -111,7 +111,7 @@ public class GuideTests : TestWorld
 
     static ZenvalorNoticeWidget MakeNoticeWidget()
     {
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         var widget = new GameObject("Notice").AddComponent<ZenvalorNoticeWidget>();
         Engine.Frame();
         return widget;

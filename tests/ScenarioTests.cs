@@ -76,7 +76,7 @@ public class ScenarioTests : TestWorld
     [Fact]
     public void TemporaryVoicesOfBothHalvesAreListedOnceAndDownloaded()
     {
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         // The diff list names a diff file for the second half only.
         WriteResource("Story/ParamDiff/scenario_param_diff_list.csv", "name\nscenario_param_diff_1_0_2_2.csv\n");
         WriteResource("Story/Param/scenario_param_1_0_2_1.csv", "command,count,names\n3,2,t01,n01\n15,1,t09\n");

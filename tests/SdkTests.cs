@@ -30,7 +30,7 @@ public class SdkTests : TestWorld
         var network = new GameObject("NetworkManager");
         network.AddComponent<NetworkManager>();
         network.AddComponent<BootNetwork>();
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         Engine.RunFrames(1);
     }
 
@@ -65,7 +65,7 @@ public class SdkTests : TestWorld
         Assert.Equal(UnisdkMgr.GameStatus.LOGIN, sdk.gameStatus);
         Assert.Equal(SdkU3d.getPropStr("UID"), sdk.UID);
         Assert.Equal("netease", sdk.Login_channel);
-        Assert.Equal(ApiType.ApiList[ApiType.Type.ChannelFunction], server.Received.Single().Key);
+        Assert.Contains(ApiType.ApiList[ApiType.Type.ChannelFunction], server.Received.Select(r => r.Key));
     }
 
     [Fact]
@@ -163,9 +163,7 @@ public class SdkTests : TestWorld
         OpenFlagMgr.Set(OpenFlagType.APP_COMMENT_FLAG, true);
         Wizard.PlayerStaticData.UserRankHigh = 5;
         Wizard.PlayerStaticData.UserViewerID = 100;
-        RegisterSubUIContainer();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        BuildGameManagers();
         var rater = GameMgr.GetIns().GetAppRater();
 
         rater.CallRater();

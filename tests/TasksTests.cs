@@ -90,7 +90,7 @@ public class TasksTests : TestWorld
     [Fact]
     public void FailingResultShowsTheSharedErrorAndLeavesLoadDataUnread()
     {
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         var before = Data.Load.data._exchangeSeries = new System.Collections.Generic.List<ExchangeInfoTask.ExchangeSeries>();
         server.Put("exchange/info", "{\"data_headers\":{\"result_code\":12}}");
 
@@ -103,7 +103,7 @@ public class TasksTests : TestWorld
     [Fact]
     public void ExchangeBuyOverloadShowsItsOwnDialogOnTop()
     {
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         server.Put("exchange/buy", "{\"data_headers\":{\"result_code\":98502}}");
 
         Assert.Equal(98502, Send(new ExchangeBuyTask()));
@@ -116,7 +116,7 @@ public class TasksTests : TestWorld
     [Fact]
     public void OfflineSignupExemptCodeReachesTheCallerWithTheServerMessage()
     {
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         server.Put("offline_signup/signup", Reply("{\"err_msg\":\"full\"}", 98402));
         var task = new OfflineSignupTask();
         task.SetParameter(4, "555", "12", "N", "A");

@@ -24,6 +24,7 @@ public abstract class TestWorld : IDisposable
         Toolbox.AssetManager = null;
         BootNetwork.IsDoneLanguageSetting = false;
         BootApp.BootScene = null;
+        GameScenes.Register();
     }
 
     public virtual void Dispose()
@@ -49,25 +50,15 @@ public abstract class TestWorld : IDisposable
         new GameObject("BootApp").AddComponent<BootApp>();
     }
 
-    /// <summary>The sub UI container prefab holds the camera that GameObjMgr.CreateUIContainer looks up.</summary>
-    protected static void RegisterSubUIContainer()
+    /// <summary>
+    /// The game scene's objects, built by the scene's own builder: GameMgr with its UI containers,
+    /// and the UIManager (which opens the title on its first frame unless a view is opened first).
+    /// </summary>
+    internal static UIManager BuildGameManagers()
     {
-        Resources.RegisterPrefab("Prefab/Container/_SubUIContainer", () =>
-        {
-            var container = new GameObject("_SubUIContainer");
-            new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
-            return container;
-        });
-    }
-
-    /// <summary>The game scene's managers: GameMgr with its UI containers, and the UIManager.</summary>
-    protected static UIManager BuildGameManagers()
-    {
-        RegisterSubUIContainer();
         Toolbox.ResourcesManager = new Cute.ResourcesManager();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
-        return new GameObject("UIManager").AddComponent<UIManager>();
+        GameScenes.BuildGame();
+        return UIManager.GetInstance();
     }
 
     protected static bool Loaded(string scene)

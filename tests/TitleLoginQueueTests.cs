@@ -27,9 +27,6 @@ public class TitleLoginQueueTests : TestWorld
         File.WriteAllText(Path.Combine(Resources.RootPath, "Text/SystemText.txt"),
             "Nt_Queue_004,pos {0}\nNt_Queue_005,wait {0}\nSystem_0007,s\nSystem_0008,min\n");
         Data.SystemText.Initialize();
-        Resources.RegisterPrefab(LoginQueueManager.WAITING_POPUP_PATH, () => new GameObject("Wait").AddComponent<NtLoginQueueUI>().gameObject);
-        Resources.RegisterPrefab(LoginQueueManager.CANCEL_POPUP_PATH, () => new GameObject("Cancel").AddComponent<NtLoginQueueCancelUI>().gameObject);
-        Resources.RegisterPrefab(LoginQueueManager.ENTER_POPUP_PATH, () => new GameObject("Enter").AddComponent<NtLoginQueueEnterUI>().gameObject);
         BuildGameScene();
         return server;
     }
@@ -37,11 +34,8 @@ public class TitleLoginQueueTests : TestWorld
     /// <summary>What the game scene holds for the title: network, UI manager and the game's managers.</summary>
     internal static void BuildGameScene()
     {
-        RegisterSubUIContainer();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        new GameObject("UIManager").AddComponent<UIManager>();
-        GameMgr.CreateIns();
-        GameMgr.GetIns().CreateMgrIns(new GameObject("_GameManager"));
+        BuildGameManagers();
     }
 
     static void PutQueue(GameServerStandIn server, int ret, int pos, int wait)

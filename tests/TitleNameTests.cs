@@ -12,11 +12,10 @@ public class TitleNameTests : TestWorld
     {
         new GameObject("BootSystem").AddComponent<BootSystem>();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         Engine.RunFrames(1);
         CustomPreference.SetApplicationServerURL(server.Url);
         server.Put("account/update_name", reply);
-        Resources.RegisterPrefab("UI/CreateNameView", () => new GameObject("CreateNameView").AddComponent<CreateNameDynamicView>().gameObject);
         PlayerStaticData.UserName = "";
         var step = new UserNameInput(new GameObject("Title").AddComponent<TitleUI>());
         step.Start();

@@ -21,7 +21,6 @@ public class TitleRoomRecoveryTests : TestWorld
                 + "\"user_info\":{\"name\":\"P\"},\"account_delete_status\":0,\"room_recovery_status\":1}}");
             server.Put("open_room/get_recovery_params", "{\"data_headers\":{\"result_code\":1},\"data\":{\"room_id\":\"4321\",\"is_owner\":0,"
                 + "\"node_url\":\"ws://localhost/node\",\"battle_type\":1,\"deck_format\":1,\"battle_rule\":1,\"gathering_info\":{\"id\":7}}}");
-            Resources.RegisterPrefab("UI/layoutParts/Dialog/DialogSubText", () => new GameObject("DialogSubText").AddComponent<DialogSubText>().gameObject);
             TitleStepsTests.BootToTitle(server);
 
             Assert.True(Engine.RunUntil(() => Toolbox.TitleUI != null && Toolbox.TitleUI.m_gameSetup.CurrentProc is RoomRecovery && Object.FindObjectOfType<DialogBase>() != null, 600));

@@ -18,8 +18,6 @@ public class TitleStepsTests : TestWorld
         CustomPreference.SetApplicationServerURL(server.Url);
         server.Put("queue", "{\"data_headers\":{\"result_code\":1},\"data\":{\"ret\":0,\"pos\":0,\"wait_time\":0}}");
         server.Put("rank_battle/add_client_log", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
-        Resources.RegisterPrefab(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Title, () => new GameObject("Title").AddComponent<TitleUI>().gameObject);
-        SceneManager.RegisterScene("_Game", TitleLoginQueueTests.BuildGameScene);
         BootApp.BootScene = "_Game";
         BuildBootScene();
     }

@@ -52,7 +52,7 @@ public class UtilsDownloadTests : TestWorld
     /// <summary>Starts the patch download as ResourceDownloader does, and runs frames until it ends, noting each state.</summary>
     bool Download(params AssetHandle[] patches)
     {
-        var runner = new GameObject("UIManager").AddComponent<UIManager>();
+        var runner = BuildGameManagers();
         bool finished = false;
         TelreVanMgr mgr = TelreVanMgr.GetInstance();
         mgr.StarDownLoadZipPatchList(new ResourceDownloader(runner), runner, patches.ToList(), patches.Sum(p => p.fileSize), () => finished = true, true, true);

@@ -17,7 +17,7 @@ public class WidgetsDataTranslateTests : TestWorld
     static NtDataTranslateInput MakeInput()
     {
         NtDataTranslateManager.GetInstance().TranslateInfo = Info();
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         var input = new GameObject("Input").AddComponent<NtDataTranslateInput>();
         Engine.Frame();
         return input;
@@ -67,11 +67,11 @@ public class WidgetsDataTranslateTests : TestWorld
 
         translate.BtnTranslate.SendMessage("OnClick");
         Engine.RunFrames(5);
-        Assert.Null(UIManager.GetInstance().GetComponentInChildren<DialogBase>());
+        DialogBase Bound() => UIManager.GetInstance().GetComponentsInChildren<DialogBase>().FirstOrDefault(d => d.Text == "Bound to me@example.com");
+        Assert.Null(Bound());
         UnisdkMgr.GetInstance().LoginSuccess(); // the platform's login reply
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetComponentInChildren<DialogBase>() != null, 600));
+        Assert.True(Engine.RunUntil(() => Bound() != null, 600));
         Assert.Equal("Transfer", translate.TxtTranslate.text);
-        Assert.Equal("Bound to me@example.com", UIManager.GetInstance().GetComponentInChildren<DialogBase>().Text);
         Assert.Equal(2, server.Received.Count(r => r.Key.Contains("data_translate/info")));
     }
 }

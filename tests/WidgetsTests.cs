@@ -35,7 +35,7 @@ public class WidgetsTests : TestWorld
     [Fact]
     public void ClickOnALinkOpensItsUrl()
     {
-        new GameObject("UIManager").AddComponent<UIManager>();
+        BuildGameManagers();
         var label = new GameObject("Label").AddComponent<UILabel>();
         label.text = "See [url=https://example.com/news]news[/url] here";
         var opener = label.gameObject.AddComponent<OpenURLOnClick>();

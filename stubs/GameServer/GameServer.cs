@@ -1,5 +1,7 @@
 // Stand-in for the game's server (not the real server): an HTTP listener on this machine that
-// answers each API path with the reply a run or a test put in for it, and records what was sent.
+// answers each API path with the reply a run or a test put in for it, else with the reply file kept
+// for it under Replies/ (Replies/load/index.json for "load/index"), else with a plain success and
+// empty data; and records what was sent.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -18,6 +20,9 @@ namespace GameServer
         private readonly ConcurrentDictionary<string, byte[]> _files = new ConcurrentDictionary<string, byte[]>();
         private readonly ConcurrentQueue<KeyValuePair<string, string>> _received = new ConcurrentQueue<KeyValuePair<string, string>>();
 
+        /// <summary>The reply to a path that has none of its own: success, with empty data.</summary>
+        public const string PlainSuccess = "{\"data_headers\":{\"result_code\":1},\"data\":{}}";
+
         /// <summary>The base URL, ending in '/', that the client's settings point at.</summary>
         public string Url { get; private set; }
 
@@ -30,7 +35,23 @@ namespace GameServer
             Url = "http://localhost:" + port + "/";
             _listener.Prefixes.Add(Url);
             _listener.Start();
+            LoadReplyFiles();
             new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        /// <summary>The reply files kept beside the program: each file's path under Replies/, less ".json", is its API path.</summary>
+        private void LoadReplyFiles()
+        {
+            string root = Path.Combine(AppContext.BaseDirectory, "Replies");
+            if (!Directory.Exists(root))
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles(root, "*.json", SearchOption.AllDirectories))
+            {
+                string path = Path.GetRelativePath(root, file).Replace('\\', '/');
+                Put(path.Substring(0, path.Length - ".json".Length), File.ReadAllText(file));
+            }
         }
 
         /// <summary>Sets the JSON reply for an API path such as "mail/top".</summary>
@@ -78,7 +99,10 @@ namespace GameServer
                 }
                 else
                 {
-                    ctx.Response.StatusCode = 404;
+                    ctx.Response.StatusCode = 200;
+                    byte[] bytes = Encoding.UTF8.GetBytes(PlainSuccess);
+                    ctx.Response.ContentType = "application/json";
+                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 }
                 ctx.Response.Close();
             }
