@@ -7,6 +7,23 @@ using Xunit;
 public class BootTests : TestWorld
 {
     [Fact]
+    public void BootGoesThroughTheSplashAndTheTitleStepsToTheHomeScreen()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            CustomPreference.SetApplicationServerURL(server.Url);
+            BuildBootScene();
+
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage
+                && UIManager.GetInstance().IsReadyViewScene, 3000));
+            Assert.Equal(new[] { "_Splash", "_Game" }, UnityEngine.SceneManagement.SceneManager.LoadedSceneNames);
+            Assert.True(Toolbox.TitleUI == null);
+            Assert.Equal("Player", Wizard.PlayerStaticData.UserName);
+            Assert.Contains("mypage/index", System.Linq.Enumerable.Select(server.Received, r => r.Key));
+        }
+    }
+
+    [Fact]
     public void BootReachesTheSplashAndStopsItsTraceLog()
     {
         File.Delete(LocalLog.TraceInquiryLogPath);

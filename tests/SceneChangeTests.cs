@@ -5,22 +5,18 @@ using Xunit;
 public class SceneChangeTests : TestWorld
 {
     [Fact]
-    public void BlankSceneUnloadsAssetsLoadsSceneAndSetsState()
+    public void BlankSceneUnloadsAssetsAndLoadsTheGameSceneWithItsManagers()
     {
         new GameObject("BootSystem").AddComponent<BootSystem>();
         Engine.RunFrames(1);
-        UnityEngine.SceneManagement.SceneManager.RegisterScene("_Game", () =>
-        {
-            var machine = new GameObject("StateMachine").AddComponent<SceneState>();
-            machine.StateTypes = new string[0];
-        });
 
         Toolbox.SceneManager.ChangeScene(SceneType._Game, "Next");
         Assert.True(Engine.RunUntil(() => Loaded("_Game"), 100));
         Engine.RunFrames(3);
 
         Assert.Equal(1, Toolbox.AssetManager.UnloadAllCount);
-        Assert.Equal("Next", GameObject.Find("StateMachine").GetComponent<SceneState>().ActiveState);
+        Assert.NotNull(GameMgr.GetIns().GetGameObjMgr().GetUIContainer());
+        Assert.Equal(UIManager.ViewScene.Title, UIManager.GetInstance().GetCurrentScene());
         Assert.Null(GameObject.Find("BlankScene"));
     }
 
