@@ -10,6 +10,11 @@ public static class SkillCreator
         var name = skillPrm.buildInfo._type;
         var networkMgr = skillPrm.selfBattlePlayer.BattleMgr as NetworkBattleManagerBase;
         var type = (networkMgr != null ? Type.GetType("NetworkSkill_" + name) : null) ?? Type.GetType("Skill_" + name);
+        // 他のカードから写したスキル(skillオプションが写す種類)
+        if (name == "copy")
+        {
+            type = typeof(SkillBaseCopy);
+        }
         if (type == null)
         {
             throw new ArgumentException("unknown skill: " + name);

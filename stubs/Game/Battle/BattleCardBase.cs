@@ -108,9 +108,10 @@ public partial class BattleCardBase : IReadOnlyBattleCardInfo
 		BuffInfoList.Remove(buffInfo);
 	}
 
-	/// <summary>The card loses what skills gave it: each lose handler runs once.</summary>
+	/// <summary>The card loses its own skills (they no longer run) and what skills gave it: each lose handler runs once.</summary>
 	public VfxBase LoseSkill(SkillBase loseSkill, SkillProcessor skillProcessor)
 	{
+		Skills = new SkillCollectionBase();
 		var handlers = OnLoseSkillOneTime;
 		OnLoseSkillOneTime = null;
 		var vfx = ParallelVfxPlayer.Create();

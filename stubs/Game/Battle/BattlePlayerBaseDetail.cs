@@ -1,6 +1,7 @@
 // Stand-in for the game's battle engine (not the real engine): a player's turn and evolve state as a
 // card detail shows it.
 using System.Collections.Generic;
+using System.Linq;
 
 public partial class BattlePlayerBase
 {
@@ -13,6 +14,6 @@ public partial class BattlePlayerBase
 	/// <summary>True when the card may evolve without spending EP.</summary>
 	public bool CheckNotConsumeEpCard(BattleCardBase card)
 	{
-		return false;
+		return InPlayCards.Any(c => c.SkillApplyInformation.NotConsumeEpModifierInfoList.Any(b => (b.TargetCard == null || b.TargetCard == card) && b.CheckNotConsumedCard(card)));
 	}
 }

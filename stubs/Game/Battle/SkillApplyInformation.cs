@@ -52,6 +52,7 @@ public partial class SkillApplyInformation
 	public bool IsAttractSkillTarget { get { return Has("attract_skill_target"); } }
 	public bool IsNotBeAttacked { get { return Has("not_be_attacked"); } }
 	public bool IsUntouchable { get { return Has("untouchable"); } }
+	public bool IsIgnoreGuard { get { return Has("ignore_guard"); } }
 
 	public VfxBase GiveQuick() { return Give("quick"); }
 	public VfxBase DepriveQuick() { return Deprive("quick"); }
@@ -71,6 +72,18 @@ public partial class SkillApplyInformation
 	public VfxBase GiveUntouchable() { return Give("untouchable"); }
 	public VfxBase DepriveUntouchable() { return Deprive("untouchable"); }
 	public VfxBase ForceDepriveUntouchable() { return Deprive("untouchable"); }
+	public VfxBase GiveGuard() { return Give("guard"); }
+	public VfxBase DepriveGuard() { return Deprive("guard"); }
+	public VfxBase ForceDepriveGuard() { return Deprive("guard"); }
+	public VfxBase GiveDrain() { return Give("drain"); }
+	public VfxBase DepriveDrain() { return Deprive("drain"); }
+	public VfxBase ForceDepriveDrain() { return Deprive("drain"); }
+	public VfxBase GiveIndestructible() { return Give("indestructible"); }
+	public VfxBase DepriveIndestructible() { return Deprive("indestructible"); }
+	public VfxBase ForceDepriveIndestructible() { return Deprive("indestructible"); }
+	public VfxBase GiveIgnoreGuard() { return Give("ignore_guard"); }
+	public VfxBase DepriveIgnoreGuard() { return Deprive("ignore_guard"); }
+	public VfxBase ForceDepriveIgnoreGuard() { return Deprive("ignore_guard"); }
 	public VfxBase GiveShield(string type) { return Give("shield:" + type); }
 	public VfxBase DepriveShield(string type) { return Deprive("shield:" + type); }
 	public VfxBase ForceDepriveShield(string type) { return Deprive("shield:" + type); }
@@ -99,6 +112,9 @@ public partial class SkillApplyInformation
 
 	public List<RepeatSkillInfo> RepeatSkillTimingList { get; } = new List<RepeatSkillInfo>();
 	public VfxBase GiveRepeatSkill(string timing, string target, SkillBase skill) { RepeatSkillTimingList.Add(new RepeatSkillInfo(timing, target, skill)); return NullVfx.GetInstance(); }
+
+	/// <summary>The hand cards this card fused with.</summary>
+	public List<BattleCardBase> FusedCards { get; } = new List<BattleCardBase>();
 
 	public List<int[]> SkillRandomArrays { get; } = new List<int[]>();
 	public VfxBase GiveSkillRandomArray(int[] counts) { SkillRandomArrays.Add(counts); return NullVfx.GetInstance(); }

@@ -21,6 +21,11 @@ public class SkillCollectionBase : IEnumerable<SkillBase>
 		return new SkillActivation(_skills.Where(s => s.SkillPrm.buildInfo._timing == TIMING_WHEN_ATTACH_ABILITY).ToList(), cards);
 	}
 
+	public void Remove(SkillBase skill)
+	{
+		_skills.Remove(skill);
+	}
+
 	public SkillBase Get(int index)
 	{
 		return _skills[index];
