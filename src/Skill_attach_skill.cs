@@ -55,8 +55,11 @@ public class Skill_attach_skill : SkillBase
     public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
     {
         targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
-            buffInfoContainer.Remove(container);
-            Detach(container);
+            // Stopで戻し済みなら何もしない
+            if (buffInfoContainer.Remove(container))
+            {
+                Detach(container);
+            }
             return NullVfx.GetInstance();
         };
     }

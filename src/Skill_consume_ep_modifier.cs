@@ -52,8 +52,11 @@ public class Skill_consume_ep_modifier : SkillBase
     public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
     {
         targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
-            buffInfoContainer.Remove(container);
-            Restore(container);
+            // Stopで戻し済みなら何もしない
+            if (buffInfoContainer.Remove(container))
+            {
+                Restore(container);
+            }
             return NullVfx.GetInstance();
         };
     }

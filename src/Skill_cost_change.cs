@@ -50,8 +50,8 @@ public class Skill_cost_change : SkillBase
     public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
     {
         targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
-            buffInfoContainer.Remove(container);
-            return Restore(container);
+            // Stopで戻し済みなら何もしない
+            return buffInfoContainer.Remove(container) ? Restore(container) : NullVfx.GetInstance();
         };
     }
 

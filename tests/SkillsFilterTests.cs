@@ -35,6 +35,32 @@ public class SkillsFilterTests : SkillsWorld
     }
 
     [Fact]
+    public void TargetStringsPickZoneAndSideThenNarrowByCardFilters()
+    {
+        var owner = Card(Me, Me.InPlayCards, "killer", "", "inplay_other_self");
+        var mine = Card(Me, Me.InPlayCards);
+        var foeUnit = Card(Foe, Foe.HandCardList);
+        var foeSpell = Card(Foe, Foe.HandCardList, type: CardBasePrm.CharaType.SPELL);
+        var guard = Card(Foe, Foe.InPlayCards, "guard", "", "self");
+        var plain = Card(Foe, Foe.InPlayCards);
+
+        Processor.Activate(SkillOf(owner));
+        Assert.Equal(new[] { mine }, Processor.LastTargetCards);
+        Assert.True(mine.SkillApplyInformation.IsKiller);
+
+        Processor.Activate(SkillOf(guard));
+        var expected = new[] { ("hand_opponent&unit", foeUnit), ("inplay_both&guard=", guard), ("inplay_opponent&guard!=", plain),
+            ("inplay_both&killer=&buff_count>=1", mine), ("class", Me.Class) };
+        foreach (var (target, card) in expected)
+        {
+            Processor.Activate(SkillOf(Card(Me, null, "pp_modifier", "add=0", target)));
+            Assert.Equal(new[] { card }, Processor.LastTargetCards);
+        }
+        Assert.Null(SkillFilterCreator.CreateTargetFilter("inplay_nobody"));
+        Assert.Null(SkillFilterCreator.CreateTargetFilter("hand&wings="));
+    }
+
+    [Fact]
     public void ChantCountFilterReadsItsThresholdFromTheSkillOption()
     {
         var low = Card(Me, null);

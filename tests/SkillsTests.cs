@@ -21,6 +21,10 @@ public class SkillsTests : SkillsWorld
     [InlineData("remove_by_destroy", "", "remove_by_destroy", 1)]
     [InlineData("random_attack", "", "random_attack", 0)]
     [InlineData("remove_by_banish", "", "remove_by_banish", 0)]
+    [InlineData("guard", "", "guard", 1)]
+    [InlineData("drain", "", "drain", 1)]
+    [InlineData("indestructible", "", "indestructible", 1)]
+    [InlineData("ignore_guard", "", "ignore_guard", 1)]
     public void GrantSkillGivesAbilityOnStartAndTakesItBackOnStop(string skillName, string option, string ability, int buffs)
     {
         var owner = Card(Me, Me.InPlayCards, skillName, option, "hand");
@@ -78,6 +82,144 @@ public class SkillsTests : SkillsWorld
         Processor.Activate(SkillOf(otherQuick));
         Processor.Stop(SkillOf(quick));
         Assert.Equal(1, target.SkillApplyInformation.GrantCount("quick"));
+    }
+
+    [Fact]
+    public void ACardThatLostItsSkillsNoLongerRunsThem()
+    {
+        var target = Card(Me, Me.HandCardList, "rush", "", "self", SkillCollectionBase.TIMING_WHEN_ATTACH_ABILITY);
+        Processor.Activate(SkillOf(Card(Me, Me.InPlayCards, "lose", "", "hand")));
+        Assert.Empty(target.Skills);
+
+        Processor.Activate(SkillOf(Card(Me, Me.InPlayCards, "quick", "", "hand")));
+        Processor.Run();
+        Assert.True(target.SkillApplyInformation.IsQuick);
+        Assert.False(target.SkillApplyInformation.IsRush);
+    }
+
+    [Fact]
+    public void PowerDownLowersAttackNotBelowZeroAndLifeAndDestroysAtZeroLife()
+    {
+        var owner = Card(Me, Me.InPlayCards, "power_down", "offense=-3&life=-2", "inplay_opponent");
+        var strong = Card(Foe, Foe.InPlayCards);
+        var weak = Card(Foe, Foe.InPlayCards);
+        strong.Atk = 5;
+        weak.Life = 2;
+
+        Processor.Activate(SkillOf(owner));
+        Assert.Equal(new[] { 2, 1 }, new[] { strong.Atk, strong.Life });
+        Assert.Equal(0, weak.Atk);
+        Assert.True(weak.IsDead);
+        Assert.Equal(new[] { strong }, Foe.InPlayCards);
+        Assert.Contains(weak, Foe.SkillInfoCemeterys);
+        Assert.Single(strong.BuffInfoList);
+    }
+
+    [Fact]
+    public void CostChangeAndAttackCountAreTakenBackOnStopAndOnLose()
+    {
+        var cost = Card(Me, Me.InPlayCards, "cost_change", "add=-2", "hand");
+        var attacks = Card(Me, Me.InPlayCards, "attack_count", "count=3", "hand");
+        var target = Card(Me, Me.HandCardList);
+        var cheap = Card(Me, Me.HandCardList);
+        target.Cost = 5;
+        cheap.Cost = 1;
+
+        Processor.Activate(SkillOf(cost));
+        Processor.Activate(SkillOf(attacks));
+        Assert.Equal(new[] { 3, 0 }, new[] { target.Cost, cheap.Cost });
+        Assert.Equal(3, target.MaxAttackableCount);
+
+        Processor.Stop(SkillOf(cost));
+        Assert.Equal(new[] { 5, 1 }, new[] { target.Cost, cheap.Cost });
+        Processor.Activate(SkillOf(cost));
+        Processor.Activate(SkillOf(Card(Me, Me.InPlayCards, "lose", "", "hand")));
+        Assert.Equal(new[] { 5, 1 }, new[] { target.Cost, cheap.Cost });
+        Assert.Equal(1, target.MaxAttackableCount);
+        Assert.Empty(target.BuffInfoList);
+    }
+
+    [Fact]
+    public void AttachSkillGivesTheTargetASkillThatRunsOnItAndStopTakesBoth()
+    {
+        var owner = Card(Me, Me.InPlayCards, "attach_skill", "skill=shield&skill_timing=when_play&skill_target=self&skill_option=type:spell", "inplay_other_self");
+        var target = Card(Me, Me.InPlayCards);
+
+        Processor.Activate(SkillOf(owner));
+        var attached = Assert.IsType<Skill_shield>(target.Skills.Single());
+        Assert.Same(SkillOf(owner), attached.GetAttachSkill);
+        Assert.Equal(new[] { owner.CardId }, target.SkillApplyInformation.AttachedSkillsInfo.OwnerCardIdList);
+        Assert.Empty(owner.Skills.Skip(1));
+
+        Processor.Activate(attached);
+        Assert.Equal(1, target.SkillApplyInformation.GrantCount("shield:spell"));
+
+        Processor.Stop(SkillOf(owner));
+        Assert.Empty(target.Skills);
+        Assert.Equal(0, target.SkillApplyInformation.GrantCount("shield:spell"));
+        Assert.Empty(target.BuffInfoList);
+        Assert.Empty(target.SkillApplyInformation.AttachedSkillsInfo.OwnerCardIdList);
+    }
+
+    [Fact]
+    public void ConsumeEpModifierLetsTheSidesUnitsEvolveFreeWhileItHolds()
+    {
+        var owner = Card(Me, Me.InPlayCards, "consume_ep_modifier", "", "self");
+        var mine = Card(Me, Me.HandCardList);
+        var foes = Card(Foe, Foe.HandCardList);
+        Assert.False(DetailPanelControl.IsNeedNoConsumeEp(mine));
+
+        Processor.Activate(SkillOf(owner));
+        Assert.True(DetailPanelControl.IsNeedNoConsumeEp(mine));
+        Assert.False(DetailPanelControl.IsNeedNoConsumeEp(foes));
+        Assert.True(BuffDetailInfoUI.NeedNoConsumeEpText(owner));
+
+        Processor.Stop(SkillOf(owner));
+        Assert.False(DetailPanelControl.IsNeedNoConsumeEp(mine));
+        Assert.Empty(owner.BuffInfoList);
+    }
+
+    [Fact]
+    public void TokenDrawModifierPutsTheTokensInTheHandItNames()
+    {
+        var token = Card(Me, null);
+        var owner = Card(Me, Me.InPlayCards, "token_draw_modifier", "token_id=" + token.CardId + "&repeat_count=2&target=opponent", "self");
+
+        Processor.Activate(SkillOf(owner));
+        Assert.Equal(new[] { token.CardId, token.CardId }, Foe.HandCardList.Select(c => c.CardId));
+        Assert.Empty(Me.HandCardList);
+        Assert.IsType<Skill_token_draw_modifier>(owner.BuffInfoList.Single().SkillFrom);
+    }
+
+    [Fact]
+    public void FusionTakesTheOtherOwnHandCardsIntoTheFusingCard()
+    {
+        var owner = Card(Me, Me.HandCardList, "fusion", "", "hand_other_self");
+        var material = Card(Me, Me.HandCardList);
+        Assert.True(owner.HasFusionSkill);
+
+        Processor.Activate(SkillOf(owner), new[] { owner, material, Card(Foe, Foe.HandCardList) });
+        Assert.Equal(new[] { material }, owner.SkillApplyInformation.FusedCards);
+        Assert.Equal(new[] { owner }, Me.HandCardList);
+        Assert.Single(Foe.HandCardList);
+    }
+
+    [Fact]
+    public void CopiedSkillGivesItsAbilityAsACopiedBuffAndStopTakesItBack()
+    {
+        var owner = Card(Me, Me.InPlayCards, "copy", "skill=rush", "hand");
+        var target = Card(Me, Me.HandCardList);
+
+        Processor.Activate(SkillOf(owner));
+        Assert.True(target.SkillApplyInformation.IsRush);
+        var buff = target.BuffInfoList.Single();
+        Assert.True(buff.IsCopied);
+        Assert.Equal("rush", Assert.IsType<SkillBaseCopy>(buff.SkillFrom).SkillType);
+        Assert.True(BuffDetailInfoUI.NeedBuffDetailText(target));
+
+        Processor.Stop(SkillOf(owner));
+        Assert.False(target.SkillApplyInformation.IsRush);
+        Assert.Empty(target.BuffInfoList);
     }
 
     [Fact]
