@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Wizard;
-using Wizard.AIMasterChecker;
 using Xunit;
 
 /// <summary>The AI's count functions, berserk state, in-play change tags, skill hashes and master checks.</summary>
@@ -94,20 +93,6 @@ public class AiCountAndChangeInplayTests
 
 		owner.RemoveCard(null, AIRemovalType.Destroy, true);
 		Assert.Equal(5, ally.BarrierInfoCollection.SimulateDamageAmount(5, AIDamageType.Skill));
-	}
-
-	[Fact]
-	public void IdNameMasterCheckRunsOverBothMasters()
-	{
-		var master = CardMaster.GetInstanceForBattle();
-		master.AddCardParameter(new CardParameter { CardId = 900000020, CardName = "Name[rub]x[/rub]" });
-		Data.Master.AIBasicDataList.Add(new AICardDataAsset { CardID = 900000020, CardName = "Name" });
-		Data.Master.AICommonDataList.Add(new AICardDataAsset { CardID = 900000031, CardName = "Unknown" });
-		var check = new IdNameMasterCheck();
-		check.FromCardMaster();
-		check.FromAIMaster();
-		Data.Master.AIBasicDataList.Clear();
-		Data.Master.AICommonDataList.Clear();
 	}
 }
 

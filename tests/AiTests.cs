@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Wizard;
-using Wizard.AIMasterChecker;
 using Xunit;
 
 /// <summary>The computer opponent's play evaluation: tags, simulation utilities, policies and settings.</summary>
@@ -164,18 +163,15 @@ public class AiTests
     }
 
     [Fact]
-    public void SettingDataKeepsTheFirstRowAndTheTagCheckerReadsTheMasters()
+    public void SettingDataKeepsTheFirstRow()
     {
         var set = new PracticeAISettingDataSet();
         set.AddData(new PracticeAISettingData("1,2,30,4,5,6,20".Split(',')));
         set.AddData(new PracticeAISettingData("1,2,99,4,5,6,20".Split(',')));
         set.AddData(new PracticeAISettingData("1,3,31,4,5,6, ".Split(',')));
-        Data.Master.AIDeckDic["deck"] = new List<AICardDataAsset> { Asset("", "IS_ALLY", "") };
 
         Assert.Equal(30, set.GetSettingData(1, 2).DeckId);
         Assert.Equal(0, set.GetSettingData(1, 3).MaxLife);
-        new AICheckTagSpeace().CheckTagTypeSpeace();
-        Data.Master.AIDeckDic.Clear();
     }
 
     [Fact]

@@ -70,7 +70,7 @@ namespace Wizard
 			return ( text ?? "" ).Split( TAG_WORD_SEPARATOR ).ToList();
 		}
 
-		/// <summary>Null for an empty or unknown type word.</summary>
+		/// <summary>Null for an empty or unknown type word, or an argument the type's class cannot read.</summary>
 		public static AIPlayTag CreateAIPlayTagFromWords( string type, string condition, string arg )
 		{
 			AIPlayTagType tagType;
@@ -80,11 +80,21 @@ namespace Wizard
 			}
 			Type argClass;
 			if( !SharedArgumentClasses.TryGetValue( tagType, out argClass ) ) argClass = Type.GetType( "Wizard.AI" + tagType );
-			AIScriptArgumentExpressions argument = argClass == null || !typeof( AIScriptArgumentExpressions ).IsAssignableFrom( argClass )
-				? new AIScriptArgumentExpressions( arg )
-				: typeof( AIWhenChangeInplayTagArgument ).IsAssignableFrom( argClass )
-				? (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "", tagType.ToString().StartsWith( "ChangeInplayImmediate" ) )
-				: (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "" );
+			AIScriptArgumentExpressions argument;
+			try
+			{
+				argument = argClass == null || !typeof( AIScriptArgumentExpressions ).IsAssignableFrom( argClass )
+					? new AIScriptArgumentExpressions( arg )
+					: typeof( AIWhenChangeInplayTagArgument ).IsAssignableFrom( argClass )
+					? (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "", tagType.ToString().StartsWith( "ChangeInplayImmediate" ) )
+					: (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "" );
+			}
+			catch( System.Reflection.TargetInvocationException e )
+			{
+				// An argument its class cannot read (too few expressions, say) rejects the tag as a mistyped type does.
+				AIConsoleUtility.LogError( "AIPlayTag: " + type + " cannot read its argument [" + arg + "]: " + e.InnerException.Message );
+				return null;
+			}
 			return new AIPlayTag( tagType, new AIConditionExpressions( condition ), argument );
 		}
 

@@ -20,7 +20,8 @@ namespace Wizard
 		{
 			Type = type;
 			Condition = new AIConditionExpressions( condition );
-			var argClass = System.Type.GetType( "Wizard.AI" + type );
+			// The player emote policies (PlayerEmoOnTurnEnd ...) take the class of the full word (AIPlayerEmoteOnTurnEnd).
+			var argClass = System.Type.GetType( "Wizard.AI" + type ) ?? System.Type.GetType( "Wizard.AI" + type.ToString().Replace( "Emo", "Emote" ) );
 			Argument = argClass != null && typeof( AIScriptArgumentExpressions ).IsAssignableFrom( argClass )
 				? (AIScriptArgumentExpressions)Activator.CreateInstance( argClass, arg ?? "" )
 				: new AIScriptArgumentExpressions( arg );

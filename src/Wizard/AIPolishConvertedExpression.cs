@@ -88,6 +88,15 @@ namespace Wizard
 				}
 				var token = AIScriptTokenBase.Create( text.Substring( start, i - start ) );
 
+				// A minus at the start, after an operator or after an opening bracket negates the operand after it.
+				var last = tokens.Count > 0 ? tokens[tokens.Count - 1] : null;
+				if( token.Type == AIScriptTokenType.MINUS && ( last == null || !last.IsOperand && last.Type != AIScriptTokenType.RIGHT_BLACKET ) )
+				{
+					tokens.Add( new AIScriptNumericToken( -1f ) );
+					tokens.Add( AIScriptOperatorToken.CreateNegation() );
+					continue;
+				}
+
 				// A function or MAX/MIN takes the bracketed arguments that follow it.
 				var args = ReadArguments( text, ref i, token );
 				if( token is AIScriptFuncToken ) ( (AIScriptFuncToken)token ).Arguments = args;

@@ -4,8 +4,9 @@ using System.Linq;
 namespace Wizard
 {
 	/// <summary>
-	/// A function with bracketed arguments. Count functions take filter arguments; EVAL_ functions
-	/// are the estimations run by the play search (IsHoldingEVAL) and read as 0 here.
+	/// A function with bracketed arguments. Count functions take filter arguments (ALLY is the tag
+	/// owner's side, OPPONENT the other); EVAL_ functions are the estimations run by the play search
+	/// (IsHoldingEVAL), the change an effect makes to the board's worth (AIEvalFunctionUtility).
 	/// </summary>
 	public class AIScriptFuncToken : AIScriptTokenBase
 	{
@@ -39,11 +40,69 @@ namespace Wizard
 			switch( FuncType )
 			{
 				case AIScriptTokenFuncType.MEMBER_COUNT:
-					return AIFilteringUtility.MultipleFiltering( field.AllyInplayCards.Where( c => c.IsUnit ).ToList(), Filters, owner, playPtn, situation ).Count;
+					return Filter( field.CardListSet.BothInplayCards.Where( c => c.IsUnit ).ToList(), owner, playPtn, situation ).Count;
 				case AIScriptTokenFuncType.HAND_COUNT:
-					return AIFilteringUtility.MultipleFiltering( field.AllyHandCards, Filters, owner, playPtn, situation ).Count;
+					return Filters.Count == 0 ? field.AllyHandCards.Count + field.VirtualDrawCount : AIHandCountUtility.GetHandCount( field, Filters, owner, situation, playPtn );
 				case AIScriptTokenFuncType.INPLAY_COUNT:
-					return AIFilteringUtility.MultipleFiltering( field.CardListSet.BothInplayCards, Filters, owner, playPtn, situation ).Count;
+					return Filter( field.CardListSet.BothInplayCards, owner, playPtn, situation ).Count;
+				case AIScriptTokenFuncType.DECK_COUNT:
+					return Filter( DeckCards( field, owner ), owner, playPtn, situation ).Count;
+				case AIScriptTokenFuncType.DECK_MAX_COST:
+					return Filter( DeckCards( field, owner ), owner, playPtn, situation ).Select( c => c.Cost ).DefaultIfEmpty( 0 ).Max();
+				case AIScriptTokenFuncType.LIFE:
+					return AIGetStatusUtility.GetLife( owner, field, playPtn, situation, Filters );
+				case AIScriptTokenFuncType.ATTACK:
+					return AIGetStatusUtility.GetAttack( owner, field, playPtn, situation, Filters );
+				case AIScriptTokenFuncType.BASE_COST:
+					return AIFilteringUtility.MultipleFiltering( field.CardListSet.AllReferableCards, Filters, owner, playPtn, situation, false ).Select( c => c.BaseCost ).FirstOrDefault();
+				case AIScriptTokenFuncType.LEADER_MAX_LIFE:
+					return Filter( new List<AIVirtualCard> { field.AllyClass, field.EnemyClass }, owner, playPtn, situation ).Select( c => c.MaxLife ).FirstOrDefault();
+				case AIScriptTokenFuncType.MEMBER_MAX_ATK:
+					return Filter( field.CardListSet.BothInplayCards.Where( c => c.IsUnit ).ToList(), owner, playPtn, situation ).Select( c => c.Attack ).DefaultIfEmpty( 0 ).Max();
+				case AIScriptTokenFuncType.HAND_MAX_ATTACK:
+					return Filter( field.AllyHandCards.Concat( field.EnemyHandCards ).ToList(), owner, playPtn, situation ).Select( c => c.Attack ).DefaultIfEmpty( 0 ).Max();
+				case AIScriptTokenFuncType.INPLAY_LARGEST_LIFE:
+					var largest = Filter( field.CardListSet.BothInplayCards.Where( c => c.IsUnit ).ToList(), owner, playPtn, situation ).OrderByDescending( c => c.Life ).FirstOrDefault();
+					return largest == null || largest.MaxLife <= 0 ? 0f : (float)largest.Life / largest.MaxLife;
+				case AIScriptTokenFuncType.BUFF_COUNT:
+					return Filter( field.CardListSet.BothClassAndInplayCards, owner, playPtn, situation ).Sum( c => c.BuffCount );
+				case AIScriptTokenFuncType.DAMAGE_COUNT:
+					return Filter( field.CardListSet.BothClassAndInplayCards, owner, playPtn, situation ).Sum( c => c.SelfTurnDamagedCount + c.OpponentTurnDamagedCount );
+				case AIScriptTokenFuncType.TOTAL_DAMAGE:
+					return Filter( field.CardListSet.BothClassAndInplayCards, owner, playPtn, situation ).Sum( c => System.Math.Max( 0, c.MaxLife - c.Life ) );
+				case AIScriptTokenFuncType.STACK_COUNT:
+					return AIStackCountUtility.GetStackCount( field, IsOpponentSide() ? !owner.IsAlly : owner.IsAlly );
+				case AIScriptTokenFuncType.BROKEN_COST_SUM:
+					return AIBrokenCostSumUtility.GetBrokenCostSum( field, owner, Filters, playPtn, situation );
+				case AIScriptTokenFuncType.BROKEN_COUNT:
+				case AIScriptTokenFuncType.DESTROYED_COUNT:
+				case AIScriptTokenFuncType.LEAVE_COUNT:
+					return Filter( field.AllyDestroyedCards.Concat( field.EnemyDestroyedCards ).ToList(), owner, playPtn, situation, false ).Count;
+				case AIScriptTokenFuncType.BANISHED_THIS_TURN_COUNT:
+					return Filter( field.AllyDestroyedCards.Concat( field.EnemyDestroyedCards ).Where( c => c.RemovedBy == AIRemovalType.Banish ).ToList(), owner, playPtn, situation, false ).Count;
+				case AIScriptTokenFuncType.PLAYED_COUNT:
+					var player = field.GetBattlePlayer( owner.IsAlly );
+					return ( player == null ? 0 : player.GetCurrentTurnPlayCount() ) + ( owner.IsAlly && playPtn != null ? playPtn.Count : 0 );
+				case AIScriptTokenFuncType.PLAY_TOKEN_COUNT:
+					return ( playPtn ?? EnemyAI.EmptyPlayPtn ).Where( i => i >= 0 && i < field.AllyHandCards.Count ).Sum( i => TokenCount( field, field.AllyHandCards[i], playPtn ) );
+				case AIScriptTokenFuncType.IS_TRIBE:
+					return AIFilteringUtility.CheckMatchTargetFiltering( owner, null, Filters, playPtn, owner, situation ) ? 1f : 0f;
+				case AIScriptTokenFuncType.IS_ATTACK_TARGET:
+					return situation != null && situation.ActionType == AIOperationType.ATTACK && AIFilteringUtility.CheckMatchTargetFiltering( situation.ActionTarget, null, Filters, playPtn, owner, situation ) ? 1f : 0f;
+				case AIScriptTokenFuncType.IS_CLASH_TARGET:
+					var clashTarget = situation == null || situation.ActionType != AIOperationType.ATTACK ? null : owner.IsSameCard( situation.Actor ) ? situation.ActionTarget : situation.Actor;
+					return clashTarget != null && !clashTarget.IsLeader && AIFilteringUtility.CheckMatchTargetFiltering( clashTarget, null, Filters, playPtn, owner, situation ) ? 1f : 0f;
+				case AIScriptTokenFuncType.IS_SELECTED_TARGET:
+					var selected = situation == null ? null : situation.GetSituationTarget( AIScriptTokenArgType.SELECTED_TARGET );
+					return selected != null && selected.HasTarget && selected.Targets.Exists( t => AIFilteringUtility.CheckMatchTargetFiltering( t, null, Filters, playPtn, owner, situation ) ) ? 1f : 0f;
+				case AIScriptTokenFuncType.IS_DISCARD_TARGET:
+					return situation != null && situation.DiscardInfo != null && situation.DiscardInfo.DiscardCards.Exists( c => c.IsSameCard( owner ) ) ? 1f : 0f;
+				case AIScriptTokenFuncType.DISCARD_COUNT:
+					return situation == null || situation.DiscardInfo == null ? 0f : Filter( situation.DiscardInfo.DiscardCards, owner, playPtn, situation, false ).Count;
+				case AIScriptTokenFuncType.IS_REANIMATE:
+					return owner.BaseCard != null && owner.BaseCard.IsReanimate ? 1f : 0f;
+				case AIScriptTokenFuncType.RANDOM:
+					return Arguments.Count < 2 ? UnityEngine.Random.Range( 0, (int)Arg( 0, owner, playPtn, field, situation ) ) : UnityEngine.Random.Range( (int)Arg( 0, owner, playPtn, field, situation ), (int)Arg( 1, owner, playPtn, field, situation ) + 1 );
 				case AIScriptTokenFuncType.PLAYOUT_ATTACKER_COUNT:
 					return AIPlayoutAttackerCountUtility.GetPlayoutAttackerCount( field, owner, playPtn ?? EnemyAI.EmptyPlayPtn, Filters, situation );
 				case AIScriptTokenFuncType.DRAW_COUNT:
@@ -71,6 +130,42 @@ namespace Wizard
 					return (float)System.Math.Floor( Arg( 0, owner, playPtn, field, situation ) );
 			}
 			return 0f;
+		}
+
+		private List<AIVirtualCard> Filter( List<AIVirtualCard> cards, AIVirtualCard owner, List<int> playPtn, AISituationInfo situation, bool isBlockDead = true )
+		{
+			return AIFilteringUtility.MultipleFiltering( cards, Filters, owner, playPtn, situation, isBlockDead );
+		}
+
+		/// <summary>True when the first filter names the tag owner's opponent.</summary>
+		private bool IsOpponentSide()
+		{
+			var first = Filters.FirstOrDefault() as AIScriptArgumentToken;
+			return first != null && first.ArgumentType == AIScriptTokenArgType.OPPONENT;
+		}
+
+		/// <summary>The cards of both decks as the battle's players hold them, as virtual cards of their side.</summary>
+		private static List<AIVirtualCard> DeckCards( AIVirtualField field, AIVirtualCard owner )
+		{
+			var cards = new List<AIVirtualCard>();
+			foreach( var isAlly in new[] { true, false } )
+			{
+				var player = field.GetBattlePlayer( isAlly );
+				if( player == null ) continue;
+				foreach( var card in player.DeckCardList )
+				{
+					var deckCard = field.ParamQuery == null ? new AIParamQuery().processToken( card, field ) : field.ParamQuery.processToken( card, field );
+					deckCard.IsAlly = isAlly;
+					cards.Add( deckCard );
+				}
+			}
+			return cards;
+		}
+
+		private static int TokenCount( AIVirtualField field, AIVirtualCard card, List<int> playPtn )
+		{
+			var ids = AIPlayTokenSimulationUtility.GetAllySideTokenIdsOfPlaySituation( field, card, playPtn, new AISituationInfo( card, AIOperationType.PLAY ) );
+			return ids == null ? 0 : ids.Count;
 		}
 
 		private AIScriptTokenArgType ArgType( int i )

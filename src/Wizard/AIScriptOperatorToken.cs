@@ -22,9 +22,17 @@ namespace Wizard
 			{ "OR", AIScriptTokenType.OR }, { "||", AIScriptTokenType.OR }, { "AND", AIScriptTokenType.AND }, { "&&", AIScriptTokenType.AND },
 		};
 
+		/// <summary>A minus in front of an operand: a multiplication by -1 that binds before any other operator.</summary>
+		private bool _isNegation;
+
 		private AIScriptOperatorToken( AIScriptTokenType type )
 		{
 			Type = type;
+		}
+
+		public static AIScriptOperatorToken CreateNegation()
+		{
+			return new AIScriptOperatorToken( AIScriptTokenType.MULTI ) { _isNegation = true };
 		}
 
 		public static bool TryCreate( string word, out AIScriptOperatorToken token )
@@ -38,6 +46,7 @@ namespace Wizard
 		{
 			get
 			{
+				if( _isNegation ) return 6;
 				switch( Type )
 				{
 					case AIScriptTokenType.MULTI: case AIScriptTokenType.DIV: case AIScriptTokenType.REMAIN: return 5;

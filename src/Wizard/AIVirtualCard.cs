@@ -44,6 +44,11 @@ namespace Wizard
 		public bool IsIgnoreGuard { get; set; }
 		public bool IsSneak { get; set; }
 		public int ChantCount { get; set; }
+		/// <summary>A card that is no follower, amulet or leader.</summary>
+		public bool IsSpell { get { return !IsUnit && !IsAmulet && !IsLeader; } }
+		/// <summary>Rush and quick (storm) as the battle card holds them.</summary>
+		public bool IsRush { get { return BaseCard != null && BaseCard.SkillApplyInformation.IsRush; } }
+		public bool IsQuick { get { return BaseCard != null && BaseCard.SkillApplyInformation.IsQuick; } }
 		/// <summary>An amulet that counts down (holds a chant count).</summary>
 		public bool IsCountdownAmulet { get { return IsAmulet && ChantCount > 0; } }
 		public bool IsSkillCantAttackClass { get; set; }
@@ -236,15 +241,22 @@ namespace Wizard
 			return BarrierInfoCollection.SimulateDamageAmount( damage, !isSkill ? AIDamageType.Attack : isSpell ? AIDamageType.Spell : AIDamageType.Skill );
 		}
 
-		/// <summary>Damage in a fight: after barriers it lowers life and marks a card at 0 dead; the caller removes it.</summary>
+		/// <summary>
+		/// Damage in a fight: after barriers it lowers life and marks a card at 0 dead; the caller removes it.
+		/// A follower the other card of the fight damages with killer, or that a medusa attacker
+		/// attacks, is marked dead too, unless it is indestructible.
+		/// </summary>
 		public int AddDamage( AISituationInfo situation, int damage, bool isSkill )
 		{
 			damage = SimulateDamageAmount( damage, isSkill, false );
+			var source = isSkill || situation == null ? null : IsSameCard( situation.ActionTarget ) ? situation.Actor : situation.ActionTarget;
+			bool isMedusaAttacked = source != null && source.IsDestroyWhenAttack && source.IsSameCard( situation.Actor ) && !IsLeader && !IsIndestructible;
+			if( isMedusaAttacked && !IsDead && damage <= 0 ) IsDead = true;
 			if( damage <= 0 || IsDead ) return 0;
 			Life -= damage;
 			if( IsSelfTurn ) SelfTurnDamagedCount++;
 			else OpponentTurnDamagedCount++;
-			if( Life <= 0 && !IsLeader ) IsDead = true;
+			if( Life <= 0 && !IsLeader || isMedusaAttacked || source != null && source.IsKiller && IsUnit && !IsIndestructible ) IsDead = true;
 			return damage;
 		}
 

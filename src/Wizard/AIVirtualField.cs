@@ -82,6 +82,12 @@ namespace Wizard
 			return searchList == null ? SearchVirtualCard( card ) : searchList.FirstOrDefault( c => c.BaseCard == card );
 		}
 
+		/// <summary>The battle's player of a side, or null for a field not made from the battle.</summary>
+		public BattlePlayerBase GetBattlePlayer( bool isAlly )
+		{
+			return isAlly ? AllyBattlePlayer : EnemyBattlePlayer;
+		}
+
 		public List<AIVirtualCard> GetEnemyHandCardList()
 		{
 			return EnemyHandCards;
