@@ -106,6 +106,26 @@ public class AiScriptTests
 	}
 
 	[Fact]
+	public void EvalFunctionsGiveTheBoardWorthTheirEffectAdds()
+	{
+		var ai = Ai();
+		var field = ai.CurrentVirtualField;
+		var hand = Card(field, 1, true, 1, 1, false);
+		Card(field, 2, false, 2, 2);
+		Card(field, 3, false, 4, 4);
+		var ally = Card(field, 4, true, 1, 3);
+		ally.Life = 1;
+
+		Assert.Equal(4f, Eval(ai, hand, "EVAL_TARGETING_DAMAGE(OPPONENT, FOLLOWER, 3)"));
+		Assert.Equal(7f, Eval(ai, hand, "EVAL_ALL_DAMAGE(OPPONENT, FOLLOWER, 3)"));
+		Assert.Equal(6f, Eval(ai, hand, "EVAL_RANDOM_DESTROY(OPPONENT, FOLLOWER)"));
+		Assert.Equal(5f, Eval(ai, hand, "EVAL_LEADER_DAMAGE(5)"));
+		Assert.Equal(2f, Eval(ai, hand, "EVAL_TARGETING_HEAL(ALLY, FOLLOWER, 4)"));
+		Assert.Equal(-4f, Eval(ai, hand, "EVAL_ALL_DESTROY(ALLY, FOLLOWER) * 2"));
+		Assert.Equal(0f, field.EnemyDestroyedCards.Count);
+	}
+
+	[Fact]
 	public void KeywordFiltersMatchTheirCardsAndUnkeptOnesNone()
 	{
 		var ai = Ai();

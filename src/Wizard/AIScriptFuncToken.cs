@@ -37,6 +37,7 @@ namespace Wizard
 
 		public override float Eval( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation )
 		{
+			if( IsEval ) return AIEvalFunctionUtility.Evaluate( FuncType, Arguments, owner, playPtn, field, situation );
 			switch( FuncType )
 			{
 				case AIScriptTokenFuncType.MEMBER_COUNT:
