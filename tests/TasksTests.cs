@@ -101,6 +101,19 @@ public class TasksTests : TestWorld
     }
 
     [Fact]
+    public void TaskSkippingAllCodesGetsNoSharedError()
+    {
+        BuildGameManagers();
+        server.Put("month_card/receive", "{\"data_headers\":{\"result_code\":98101}}");
+        var task = new NtShopNetwork.MonthCardRecieveTask();
+        task.SkipAllCuteResultCodeCheckErrorPopup();
+
+        Assert.Equal(98101, Send(task));
+
+        Assert.Null(UnityEngine.Object.FindObjectOfType<DialogBase>());
+    }
+
+    [Fact]
     public void ExchangeBuyOverloadShowsItsOwnDialogOnTop()
     {
         BuildGameManagers();

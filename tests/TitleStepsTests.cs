@@ -67,4 +67,21 @@ public class TitleStepsTests : TestWorld
             Assert.Equal(UIManager.ViewScene.Title, UIManager.GetInstance().GetCurrentScene());
         }
     }
+
+    [Theory]
+    [InlineData(5607, "ErrorHeader_0001")]
+    [InlineData(12, "ErrorHeader_0012")]
+    public void RefusedLoadShowsOneDialog(int code, string title)
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("load/index", "{\"data_headers\":{\"result_code\":" + code + "},\"data\":{}}");
+            BootToTitle(server);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 600));
+            Engine.RunFrames(3);
+
+            Assert.Equal(title, Object.FindObjectsOfType<DialogBase>().Single().Title);
+            Assert.IsType<UserInfoRequest>(Toolbox.TitleUI.m_gameSetup.CurrentProc);
+        }
+    }
 }

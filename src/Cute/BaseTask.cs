@@ -5,7 +5,8 @@ namespace Cute
 	/// <summary>
 	/// A task sent to the application server at the path that ApiType lists for its type, and the
 	/// shared failure handlers of the screen tasks: a lost connection offers a retry or a return to
-	/// the title; a server error code shows its message.
+	/// the title; a server error code shows its message once, through the shared check of
+	/// NetworkManager.Connect.
 	/// </summary>
 	public abstract class BaseTask : NetworkTask
 	{
@@ -28,7 +29,14 @@ namespace Cute
 			dialog.SetButtonDelegate(SoftwareResetBase.SoftwareReset);
 		}
 
+		/// <summary>The screens' error handler: the shared check has already shown the code's message.</summary>
 		public static void OnFailedErrorCode(int code)
+		{
+			Debug.LogWarning("Server error " + code + " handled by the shared check");
+		}
+
+		/// <summary>The shared check's dialog: the message and title the code looks up.</summary>
+		public static void ShowErrorCode(int code)
 		{
 			string msg;
 			string title;

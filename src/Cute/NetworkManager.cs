@@ -71,9 +71,9 @@ namespace Cute
 			}
 
 			if (result != (int)Manager.Result.OK) {
-				// The shared check shows the error unless the task exempts the code; the caller is told either way.
-				if (xIfShowGlobalError && !task.IsSkipCuteCheckResultCode(result)) {
-					BaseTask.OnFailedErrorCode(result);
+				// The shared check shows the error unless the task skips all codes or this one; the caller is told either way.
+				if (xIfShowGlobalError && !task.IsSkipAllCuteResultCodeCheckErrorPopup && !task.IsSkipCuteCheckResultCode(result)) {
+					BaseTask.ShowErrorCode(result);
 				}
 				onErrorCode.Call(result);
 				yield break;

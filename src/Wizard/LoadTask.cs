@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Cute;
 using LitJson;
 
@@ -17,9 +16,6 @@ namespace Wizard
 			CAN_NOT_RESET_RESERVE,
 		}
 
-		/// <summary>Result codes the caller handles itself instead of the shared error check.</summary>
-		public List<int> SkipCuteCheckResultCodes { get; } = new List<int>();
-
 		public AccountDeleteStatus DeleteStatus { get; private set; }
 
 		/// <summary>Until when a reserved deletion can still be called off, as the server wrote it.</summary>
@@ -32,11 +28,6 @@ namespace Wizard
 		public void SetParameter()
 		{
 			Params = new LoadParam { viewer_id = Certification.ViewerId };
-		}
-
-		public void AddSkipCuteCheckResultCode(int code)
-		{
-			SkipCuteCheckResultCodes.Add(code);
 		}
 
 		protected override int Parse()
