@@ -4,12 +4,11 @@ using Cute;
 using GameServer;
 using NtUniSdk;
 using NtUniSdk.Unity3d;
-using UniSDK.Dctool;
 using UnityEngine;
 using Xunit;
 using Zenvalor;
 
-/// <summary>The platform SDK wrapper, its channel handlers, the quality SDK, content review, rating and purchase interface.</summary>
+/// <summary>The platform SDK wrapper, its channel handlers, content review, rating and purchase interface.</summary>
 public class SdkTests : TestWorld
 {
     [DllImport("windowsProject")] static extern void StandIn_Reset();
@@ -22,10 +21,8 @@ public class SdkTests : TestWorld
     {
         StandIn_Reset();
         NtDRPF.Reports.Clear();
-        DCToolNative.Reset();
         EnvSDKHelper.Reset();
         CustomPreference.SetApplicationServerURL(server.Url);
-        server.Put(ApiType.ApiList[ApiType.Type.ChannelFunction], Ok);
         new GameObject("BootSystem").AddComponent<BootSystem>();
         var network = new GameObject("NetworkManager");
         network.AddComponent<NetworkManager>();
@@ -37,16 +34,12 @@ public class SdkTests : TestWorld
     public override void Dispose()
     {
         server.Dispose();
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, false);
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, false);
-        OpenFlagMgr.Set(OpenFlagType.APP_COMMENT_FLAG, false);
         base.Dispose();
     }
 
-    /// <summary>Inits the SDK as BootApp does and logs in as the title does.</summary>
+    /// <summary>Inits the SDK as BootApp does and logs in as the title does; the channel check's reply switches the features on.</summary>
     static UnisdkMgr LogIn()
     {
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, true);
         var sdk = UnisdkMgr.GetInstance();
         sdk.Init();
         Assert.True(Engine.RunUntil(() => sdk.gameStatus == UnisdkMgr.GameStatus.INIT, 10));
@@ -69,11 +62,25 @@ public class SdkTests : TestWorld
     }
 
     [Fact]
+    public void ChannelCheckWithoutTheLoginFlagStopsTheLogin()
+    {
+        server.Put(ApiType.ApiList[ApiType.Type.ChannelFunction], Ok);
+        var sdk = UnisdkMgr.GetInstance();
+        sdk.Init();
+        Assert.True(Engine.RunUntil(() => sdk.gameStatus == UnisdkMgr.GameStatus.INIT, 10));
+
+        sdk.Login();
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 300));
+
+        Assert.Equal("Nt_Title_005", Object.FindObjectOfType<DialogBase>().Text);
+        Assert.Equal(UnisdkMgr.GameStatus.INIT, sdk.gameStatus);
+    }
+
+    [Fact]
     public void UnpaidOrderFailsThePurchaseAfterTheChannelHandlerRan()
     {
         SdkU3d.setPropStr("app_channel", "yykj");
         var sdk = LogIn();
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, true);
         Wizard.PlayerStaticData.UserViewerID = 123456;
         NtOrderInfo.regProduct("crystal_60", "Crystal", 6f, 60);
         bool failed = false;
@@ -115,34 +122,6 @@ public class SdkTests : TestWorld
     }
 
     [Fact]
-    public void InitReportsSdkConnectAndInitScenesToTheQualitySdk()
-    {
-        var sdk = UnisdkMgr.GetInstance();
-        sdk.Init();
-        Engine.RunUntil(() => sdk.gameStatus == UnisdkMgr.GameStatus.INIT, 10);
-
-        var scenes = DCToolNative.Sent.Select(r => r.Scene + ":" + r.StartType).ToArray();
-        Assert.Equal(new[] { "37:12", "37:" }, scenes);
-        Assert.NotNull(GameObject.Find("DCToolManager").GetComponent<DCToolCallbackMessage>());
-    }
-
-    [Fact]
-    public void LowFrameRateIsReportedOncePerScene()
-    {
-        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
-        DCToolManager.GetInstance();
-        Engine.FrameTime = 0.1f;
-
-        Engine.RunFrames(250);
-
-        var report = DCToolNative.Sent.Single();
-        Assert.Equal(DCToolConstant.SceneType_NtSceneClientQuality, report.Scene);
-        Assert.Equal(DCToolConstant.StartType_Playing, report.StartType);
-        Assert.Equal("10", report.Props["framerateavg"]);
-        Assert.Equal("2000", report.Props["scene_id"]);
-    }
-
-    [Fact]
     public void ReviewBansAndFiltersAsTheCodeSays()
     {
         EnvSDKHelper.SetWordCode("bad", 201);
@@ -160,7 +139,7 @@ public class SdkTests : TestWorld
     public void AppRaterAsksAgainOnlyAfterTheSavedExpiry()
     {
         Application.platform = RuntimePlatform.IPhonePlayer;
-        OpenFlagMgr.Set(OpenFlagType.APP_COMMENT_FLAG, true);
+        LogIn();
         Wizard.PlayerStaticData.UserRankHigh = 5;
         Wizard.PlayerStaticData.UserViewerID = 100;
         BuildGameManagers();

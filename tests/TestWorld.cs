@@ -24,6 +24,8 @@ public abstract class TestWorld : IDisposable
         Toolbox.AssetManager = null;
         BootNetwork.IsDoneLanguageSetting = false;
         BootApp.BootScene = null;
+        foreach (Zenvalor.OpenFlagType flag in Enum.GetValues(typeof(Zenvalor.OpenFlagType)))
+            Zenvalor.OpenFlagMgr.Set(flag, false);
         GameScenes.Register();
     }
 

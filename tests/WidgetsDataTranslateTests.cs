@@ -60,16 +60,13 @@ public class WidgetsDataTranslateTests : TestWorld
         server.Put("data_translate/info", "{\"data_headers\":{\"result_code\":1},\"data\":{\"email_address\":\"me@example.com\"}}");
         NtDataTranslateManager.GetInstance().TranslateInfo = Info();
         BuildBootScene();
-        Engine.RunFrames(5);
-        BuildGameManagers();
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage, 600));
         var translate = new GameObject("Translate").AddComponent<NtDataTranslate>();
         Engine.Frame();
 
         translate.BtnTranslate.SendMessage("OnClick");
-        Engine.RunFrames(5);
         DialogBase Bound() => UIManager.GetInstance().GetComponentsInChildren<DialogBase>().FirstOrDefault(d => d.Text == "Bound to me@example.com");
         Assert.Null(Bound());
-        UnisdkMgr.GetInstance().LoginSuccess(); // the platform's login reply
         Assert.True(Engine.RunUntil(() => Bound() != null, 600));
         Assert.Equal("Transfer", translate.TxtTranslate.text);
         Assert.Equal(2, server.Received.Count(r => r.Key.Contains("data_translate/info")));
