@@ -53,4 +53,26 @@ public class TitleNameTests : TestWorld
             Assert.NotNull(Object.FindObjectOfType<CreateNameDynamicView>());
         }
     }
+
+    [Fact]
+    public void NameTheReviewBansIsWipedAndNotSent()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            EnvSDKHelper.SetWordCode("Ali", 201);
+            try
+            {
+                var step = StartNameStep(server, "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
+
+                Assert.False(step.IsFinished || step.IsCanceled);
+                Assert.DoesNotContain(server.Received, r => r.Key == "account/update_name");
+                Assert.Equal("", Object.FindObjectOfType<CreateNameDynamicView>().nameInput.value);
+                Assert.Equal("Nt_ChangeName_002", Object.FindObjectOfType<DialogBase>().Text);
+            }
+            finally
+            {
+                EnvSDKHelper.Reset();
+            }
+        }
+    }
 }

@@ -25,12 +25,26 @@ namespace Wizard
 			return nameInput.value;
 		}
 
-		/// <summary>The create button: a name that is not blank is taken.</summary>
+		/// <summary>
+		/// The create button: a name that is not blank and passes the content review (EnvSDK, set
+		/// up by the opener) is taken; one the review refuses is wiped and a notice shown, as the
+		/// deck rename does.
+		/// </summary>
 		public void OnClickCreate()
 		{
-			if (!string.IsNullOrEmpty(GetUserName().Trim())) {
-				OnCreateSuccessCallback.Call();
+			string name = GetUserName();
+			if (string.IsNullOrEmpty(name.Trim())) {
+				return;
 			}
+			if (!EnvSDK.instance.ReviewNickname(name, null, 8)) {
+				nameInput.value = string.Empty;
+				DialogBase dialog = UIManager.GetInstance().CreateDialogClose(false);
+				dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+				dialog.SetTitleLabel(Data.SystemText.Get("Nt_ChangeName_001"));
+				dialog.SetText(Data.SystemText.Get("Nt_ChangeName_002"), false);
+				return;
+			}
+			OnCreateSuccessCallback.Call();
 		}
 
 		/// <summary>The close button: the view closes and the name step is canceled.</summary>
