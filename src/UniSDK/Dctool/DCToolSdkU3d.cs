@@ -3,8 +3,8 @@ using UnityEngine;
 namespace UniSDK.Dctool
 {
 	/// <summary>
-	/// Unity-facing wrapper for the quality SDK; in this build the report document (scene, start
-	/// type, properties) goes to the SDK's native side, the other settings go nowhere.
+	/// Unity-facing wrapper for the quality SDK; every call in this build is a no-op, so reports go
+	/// nowhere.
 	/// </summary>
 	public class DCToolSdkU3d : MonoBehaviour
 	{
@@ -18,7 +18,6 @@ namespace UniSDK.Dctool
 
 		public static void ntStart ()
 		{
-			DCToolNative.Start();
 		}
 
 		public static void ntSetLogOpen (bool v)
@@ -69,7 +68,6 @@ namespace UniSDK.Dctool
 
 		public static void ntSetStartType (string result)
 		{
-			DCToolNative.SetStartType(result);
 		}
 
 		public static void ntSetUserName (string result)
@@ -94,7 +92,6 @@ namespace UniSDK.Dctool
 
 		public static void ntSetScene (int scene)
 		{
-			DCToolNative.SetScene(scene);
 		}
 
 		public static void ntSetServerName (string host)
@@ -126,7 +123,6 @@ namespace UniSDK.Dctool
 		/// </summary>
 		public static void ntResetDocument ()
 		{
-			DCToolNative.ResetDocument();
 		}
 
 		/// <summary>
@@ -134,7 +130,6 @@ namespace UniSDK.Dctool
 		/// </summary>
 		public static void ntSetProp (string key, string value)
 		{
-			DCToolNative.SetProp(key, value);
 		}
 
         private static void log(string msg){
