@@ -372,8 +372,8 @@ public partial class UIManager : MonoBehaviour
 		return dialog;
 	}
 
-	/// <summary>A dialog with an OK button that runs callback when closed.</summary>
-	public DialogBase CreateConfirmationDialog(string title, string text, Action callback = null, string buttonText = "")
+	/// <summary>A dialog of text, under title, with an OK button that runs callback when closed.</summary>
+	public DialogBase CreateConfirmationDialog(string text, string title, Action callback = null, string buttonText = "")
 	{
 		DialogBase dialog = CreateDialogClose(true);
 		dialog.SetTitleLabel(title);

@@ -69,9 +69,9 @@ public class TitleStepsTests : TestWorld
     }
 
     [Theory]
-    [InlineData(5607, "ErrorHeader_0001")]
-    [InlineData(12, "ErrorHeader_0012")]
-    public void RefusedLoadShowsOneDialog(int code, string title)
+    [InlineData(5607, "ErrorHeader_0001", "MyPage_0097")]
+    [InlineData(12, "ErrorHeader_0012", "Error_0012")]
+    public void RefusedLoadShowsOneDialog(int code, string title, string text)
     {
         using (var server = new GameServerStandIn())
         {
@@ -81,6 +81,7 @@ public class TitleStepsTests : TestWorld
             Engine.RunFrames(3);
 
             Assert.Equal(title, Object.FindObjectsOfType<DialogBase>().Single().Title);
+            Assert.Equal(text, Object.FindObjectsOfType<DialogBase>().Single().Text);
             Assert.IsType<UserInfoRequest>(Toolbox.TitleUI.m_gameSetup.CurrentProc);
         }
     }
