@@ -62,9 +62,19 @@ public class TitleUI : UIBase
 		}
 	}
 
+	/// <summary>
+	/// The steps run once the player is signed in: the SDK login (unless the SDK still holds one),
+	/// then the server's sign-up login, as the data-transfer button does.
+	/// </summary>
 	private void StartGameSetup()
 	{
-		StartCoroutine(RunGameSetup());
+		UnisdkMgr sdk = UnisdkMgr.GetInstance();
+		if (NtUniSdk.Unity3d.SdkU3d.hasLogin()) {
+			sdk.SignUpLogin(() => StartCoroutine(RunGameSetup()));
+			return;
+		}
+		sdk.LoginDoneCallback = () => sdk.SignUpLogin(() => StartCoroutine(RunGameSetup()));
+		sdk.Login();
 	}
 
 	private IEnumerator RunGameSetup()

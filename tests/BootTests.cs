@@ -19,7 +19,11 @@ public class BootTests : TestWorld
             Assert.Equal(new[] { "_Splash", "_Game" }, UnityEngine.SceneManagement.SceneManager.LoadedSceneNames);
             Assert.True(Toolbox.TitleUI == null);
             Assert.Equal("Player", Wizard.PlayerStaticData.UserName);
-            Assert.Contains("mypage/index", System.Linq.Enumerable.Select(server.Received, r => r.Key));
+            var paths = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(server.Received, r => r.Key));
+            // Signed in (the SDK's channel check switches the features on, then the server's sign-up) before the steps.
+            Assert.True(paths.IndexOf("check/click_game") < paths.IndexOf("sdk/sign_up") && paths.IndexOf("sdk/sign_up") < paths.IndexOf("load/index"));
+            Assert.True(Zenvalor.OpenFlagMgr.IsEnabled(Zenvalor.OpenFlagType.PC_PLATFORM_LOGIN_FLAG));
+            Assert.Contains("mypage/index", paths);
         }
     }
 
