@@ -85,12 +85,6 @@ public class UtilsTests : TestWorld
     [Fact]
     public void NetworkLogViewerShowsTheAgentStateAndCopiesIt()
     {
-        Resources.RegisterPrefab("_Debug/Network/Prefab/NetworkLogViewer", () =>
-        {
-            var go = new GameObject("NetworkLogViewer");
-            go.AddComponent<NetworkLogViewer>();
-            return go;
-        });
         var agent = new GameObject("Agent").AddComponent<RealTimeNetworkAgent>();
         agent.MaxMessageSequenceNumber = 7;
         agent.StockEmitCount = 2;
