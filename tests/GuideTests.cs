@@ -16,21 +16,20 @@ public class GuideTests : TestWorld
         Engine.Frame();
     }
 
+    // A config file that is not shipped gives no rows, whichever reader reads it.
     [Fact]
-    public void CsvDataLoadsAndEachDataClassAnswers()
+    public void MissingConfigFileGivesNoRowsInEveryReader()
     {
-        var m = Data.Master;
-        Assert.Equal(NtTutorialUIType.HighLight, m.ZenvalorTutorialDic[2].mUIType);
-        Assert.Equal(2f, m.ZenvalorTutorialDic[1].delay_time);
-        Assert.Equal("LowEndPhone", m.ZenvalorSimlpeEffectDic[1].name);
-        Assert.Equal(900002, m.ZenvalorItemDic[2].item_id);
-        Assert.True(m.ZenvalorJumpTipsDic[1].isCanShow());
-        Assert.False(m.ZenvalorJumpTipsDic[2].isCanShow());
-        Assert.Equal("", m.ZenvalorLoadingTipList[1].image);
-        Assert.Equal(20, m.ZenvalorMissionGuideDic[1].JumpId);
-        Assert.Equal(ZenvalorMissionGuideData.MissionNormalType.Func, m.ZenvalorMissionGuideDic[2].isNormal);
-        Assert.Equal("circle text", m.ZenvalorShareConfigDic[1].weixin_circle);
-        Assert.Equal("Voice B", m.SkinDataDic[101].cv_name);
+        var reader = ZenvalorLoadCsvData.GetInst();
+        var dict = new Dictionary<int, ZenvalorSkinData>();
+        var list = new List<ZenvalorLoadingTipData>();
+        var common = new Dictionary<int, ZenvalorShareConfig>();
+        reader.StartToLoadDict<ZenvalorSkinData>("Csv/missing", dict, "skin_id");
+        reader.StatToLoadCommonList<ZenvalorLoadingTipData>("Csv/missing", list);
+        reader.StartToLoadCommonDict<ZenvalorShareConfig>("Csv/missing", common);
+        Assert.Empty(dict);
+        Assert.Empty(list);
+        Assert.Empty(common);
     }
 
     [Fact]

@@ -68,6 +68,11 @@ namespace Wizard
 			}
 
 			TextAsset csv = ResourcesManager.LoadObject(fileName, true) as TextAsset;
+
+			if (csv == null) {
+				return;
+			}
+
 			var templist = Utility.ConvertCSV(csv.ToString());
 
 			foreach (ArrayList row in templist) {
@@ -117,6 +122,11 @@ namespace Wizard
 		public void StatToLoadCommonList<T>(string fileName, object list, IDictionary<string, string> txtDic = null) where T : class
 		{
 			TextAsset csv = ResourcesManager.LoadObject(fileName, true) as TextAsset;
+
+			if (csv == null) {
+				return;
+			}
+
 			var templist = Utility.ConvertCSV(csv.ToString());
 
 			// 辞書に登録する

@@ -10,11 +10,7 @@ namespace Wizard
 			Dictionary<int, ZenvalorTutorialData> m_ZenvalorTutorialDic;
 			Dictionary<int, ZenvalorSimpleEffect> m_ZenvalorSimlpeEffectDic;
 			Dictionary<int, ZenvalorItemData> m_ZenvalorItemDic;
-			Dictionary<int, ZenvalorJumpTipsData> m_ZenvalorJumpTipsDic;
-			Dictionary<int, ZenvalorMissionGuideData> m_ZenvalorMissionGuideDic;
-			Dictionary<int, ZenvalorShareConfig> m_ZenvalorShareConfigDic;
 			Dictionary<int, ZenvalorSkinData> m_SkinDataDic;
-			List<ZenvalorLoadingTipData> m_ZenvalorLoadingTipList;
 
 			public Dictionary<int, ZenvalorTutorialData> ZenvalorTutorialDic {
 				get { return m_ZenvalorTutorialDic ?? (m_ZenvalorTutorialDic = LoadCommonDict<ZenvalorTutorialData>("Csv/tutorial")); }
@@ -29,18 +25,6 @@ namespace Wizard
 				get { return m_ZenvalorItemDic ?? (m_ZenvalorItemDic = LoadCommonDict<ZenvalorItemData>("Csv/item")); }
 			}
 
-			public Dictionary<int, ZenvalorJumpTipsData> ZenvalorJumpTipsDic {
-				get { return m_ZenvalorJumpTipsDic ?? (m_ZenvalorJumpTipsDic = LoadCommonDict<ZenvalorJumpTipsData>("Csv/jump_tips")); }
-			}
-
-			public Dictionary<int, ZenvalorMissionGuideData> ZenvalorMissionGuideDic {
-				get { return m_ZenvalorMissionGuideDic ?? (m_ZenvalorMissionGuideDic = LoadCommonDict<ZenvalorMissionGuideData>("Csv/mission_guide")); }
-			}
-
-			public Dictionary<int, ZenvalorShareConfig> ZenvalorShareConfigDic {
-				get { return m_ZenvalorShareConfigDic ?? (m_ZenvalorShareConfigDic = LoadCommonDict<ZenvalorShareConfig>("Csv/share_config")); }
-			}
-
 			/// <summary>Skins by skin_id.</summary>
 			public Dictionary<int, ZenvalorSkinData> SkinDataDic {
 				get {
@@ -49,16 +33,6 @@ namespace Wizard
 						ZenvalorLoadCsvData.GetInst().StartToLoadDict<ZenvalorSkinData>("Csv/skin", m_SkinDataDic, "skin_id");
 					}
 					return m_SkinDataDic;
-				}
-			}
-
-			public List<ZenvalorLoadingTipData> ZenvalorLoadingTipList {
-				get {
-					if (m_ZenvalorLoadingTipList == null) {
-						m_ZenvalorLoadingTipList = new List<ZenvalorLoadingTipData>();
-						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<ZenvalorLoadingTipData>("Csv/loading_tips", m_ZenvalorLoadingTipList);
-					}
-					return m_ZenvalorLoadingTipList;
 				}
 			}
 
