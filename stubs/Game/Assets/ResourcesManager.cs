@@ -95,11 +95,13 @@ namespace Cute
             m_LoadCount = 0;
         }
 
-        // Assets are read through Resources: text files from Resources.RootPath, art as blanks.
+        // The folders that hold pictures only.
+        static readonly string[] PictureFolders = { "RankIcon/", "CardMenu/", "UiDownLoad/", "Emblem/", "ClassChara/Textures/", "ClassChara/Header/", "Card/Header/" };
+
+        // Assets are read through Resources: text files from Resources.RootPath, a picture's path as a blank texture, other art as blanks.
         public UnityEngine.Object LoadObject(string path, bool isResources = false, bool isAsync = false)
         {
-            // The rank icon and menu card folders hold pictures only.
-            if (path != null && (path.StartsWith("RankIcon/") || path.StartsWith("CardMenu/")))
+            if (path != null && Array.Exists(PictureFolders, path.StartsWith))
             {
                 return Resources.Load<Texture2D>(path);
             }
@@ -135,6 +137,7 @@ namespace Cute
                 case AssetLoadPathType.ClassCharaHeader: return "ClassChara/Header/" + name;
                 case AssetLoadPathType.UnitCardMaterial: return "Card/Material/Unit/" + name;
                 case AssetLoadPathType.SpellCardMaterial: return "Card/Material/Spell/" + name;
+                case AssetLoadPathType.UiDownLoad: return "UiDownLoad/" + name;
                 default: return name;
             }
         }
