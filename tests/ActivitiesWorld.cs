@@ -15,6 +15,7 @@ public abstract class ActivitiesWorld : TestWorld
     protected ActivitiesWorld()
     {
         CustomPreference.SetApplicationServerURL(server.Url);
+        new GameObject("BootSystem").AddComponent<BootSystem>();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         ui = BuildGameManagers();
         Data.Load.data._exchangeCurrency = new Dictionary<long, int>();

@@ -22,6 +22,12 @@ public abstract class TestWorld : IDisposable
         Toolbox.NetworkManager = null;
         Toolbox.SceneManager = null;
         Toolbox.AssetManager = null;
+        Toolbox.SavedataManager = null;
+        Toolbox.ResourcesManager = null;
+        Toolbox.QualityManager = null;
+        Toolbox.ServerListManager = null;
+        Toolbox.DeviceManager = null;
+        Toolbox.TitleUI = null;
         BootNetwork.IsDoneLanguageSetting = false;
         BootApp.BootScene = null;
         GameScenes.Register();
