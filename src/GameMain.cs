@@ -11,6 +11,8 @@ public class GameMain : MonoBehaviour
 		GameMgr.CreateIns();
 		GameMgr.GetIns().CreateMgrIns(gameObject);
 		GameMgr.GetIns().Init();
+		// The device's first check for the simple battle effects, once the master data is read.
+		StartCoroutine(Zenvalor.NtSimpleEffectMgr.GetInstance().CorointeFirstCheckDevicePerformance());
 	}
 
 	void Update()

@@ -64,15 +64,13 @@ public class GuideTests : TestWorld
         Assert.Equal(new[] { "引导ID:1", "引导ID:2" }, list);
     }
 
-    class Runner : MonoBehaviour { }
-
+    // The game scene's start runs the device check.
     static void RunDeviceCheck(string model)
     {
         SystemInfo.deviceModel = model;
         try
         {
-            var runner = new GameObject("Runner").AddComponent<Runner>();
-            runner.StartCoroutine(NtSimpleEffectMgr.GetInstance().CorointeFirstCheckDevicePerformance());
+            BuildGameManagers();
             Engine.RunFrames(3);
         }
         finally
