@@ -1,7 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Linq;
 using Cute;
+using GameServer;
 using Tutorial;
 using UnityEngine;
 using Wizard;
@@ -10,10 +12,20 @@ using Zenvalor;
 
 public class GuideTests : TestWorld
 {
+    readonly GameServerStandIn server = new GameServerStandIn();
+
     public GuideTests()
     {
+        CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("BootSystem").AddComponent<BootSystem>();
+        new GameObject("NetworkManager").AddComponent<NetworkManager>();
         Engine.Frame();
+    }
+
+    public override void Dispose()
+    {
+        server.Dispose();
+        base.Dispose();
     }
 
     // A config file that is not shipped gives no rows, whichever reader reads it.
@@ -32,26 +44,54 @@ public class GuideTests : TestWorld
         Assert.Empty(common);
     }
 
-    [Fact]
-    public void PageRunsItsGuidanceStepsWithTheirTimingAndUi()
+    static bool Done(int id)
     {
-        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, null);
+        return NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, id);
+    }
+
+    // The gacha page's steps, on the page's draw button: a wait, a press of the button, then a
+    // masked highlight of the step's size with its hands, whose press is passed on to the button.
+    [Fact]
+    public void PageRunsItsGuidanceStepsOnItsComponent()
+    {
+        var page = new GameObject("Gacha").AddComponent<UIPanel>();
+        var anchor = new GameObject("Anchor");
+        anchor.transform.SetParent(page.transform, false);
+        var button = new GameObject("BtnDraw").AddComponent<UIButton>();
+        button.transform.SetParent(anchor.transform, false);
+
+        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, page);
         Engine.RunFrames(10);
-        Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+        Assert.False(Done(1));
+        Assert.True(Engine.RunUntil(() => Done(1), 200));
 
-        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtTutorialHighLight>() != null, 200));
-        Assert.True(NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, 1));
-        var highLight = Object.FindObjectOfType<NtTutorialHighLight>();
         Engine.RunFrames(5);
-        Assert.True(highLight.gameObject.activeSelf);
+        Assert.False(Done(2));
+        button.OnClick();
+        Engine.RunFrames(2);
+        Assert.True(Done(2));
 
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtTutorialHighLight>() != null, 100));
+        var highLight = Object.FindObjectOfType<NtTutorialHighLight>();
+        Assert.Same(button.transform, highLight.transform.parent);
+        Assert.Equal(new Vector3(120f, -40f, 0f), highLight.transform.localPosition);
+        Assert.Equal(new Vector2(200f, 80f), highLight.GetComponent<UIWidget>().localSize);
+        Assert.Equal(new Vector3(10f, 20f, 0f), highLight.transform.Find("SmallHand_Arrow").localPosition);
+        Assert.NotNull(highLight.transform.Find("BigHand_RightBottom"));
+
+        int presses = 0;
+        EventDelegate.Add(button.onClick, () => presses++);
         highLight.SendMessage("OnClick");
         Engine.RunFrames(2);
-        Assert.True(NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, 2));
+        Assert.Equal(1, presses);
+        Assert.True(Done(3));
         Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+        Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "tutorial/update_action") == 3, 120));
+        Assert.Contains("\"tutorial_id\":3", server.Received.Last(r => r.Key == "tutorial/update_action").Value);
 
         // Done steps are not shown again when the page opens once more.
-        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, null);
+        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, page);
+        button.OnClick();
         Engine.RunFrames(200);
         Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
     }
@@ -61,7 +101,7 @@ public class GuideTests : TestWorld
     {
         var gui = new GameObject("NtTutorialGUI").AddComponent<NtTutorialGUI>();
         var list = (List<string>)typeof(NtTutorialGUI).GetField("mListStr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gui);
-        Assert.Equal(new[] { "引导ID:1", "引导ID:2" }, list);
+        Assert.Equal(new[] { "引导ID:1", "引导ID:2", "引导ID:3" }, list);
     }
 
     // The game scene's start runs the device check.
