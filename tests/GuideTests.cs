@@ -1,7 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Linq;
 using Cute;
+using GameServer;
 using Tutorial;
 using UnityEngine;
 using Wizard;
@@ -10,49 +12,86 @@ using Zenvalor;
 
 public class GuideTests : TestWorld
 {
+    readonly GameServerStandIn server = new GameServerStandIn();
+
     public GuideTests()
     {
+        CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("BootSystem").AddComponent<BootSystem>();
+        new GameObject("NetworkManager").AddComponent<NetworkManager>();
         Engine.Frame();
     }
 
-    [Fact]
-    public void CsvDataLoadsAndEachDataClassAnswers()
+    public override void Dispose()
     {
-        var m = Data.Master;
-        Assert.Equal(NtTutorialUIType.HighLight, m.ZenvalorTutorialDic[2].mUIType);
-        Assert.Equal(2f, m.ZenvalorTutorialDic[1].delay_time);
-        Assert.Equal("LowEndPhone", m.ZenvalorSimlpeEffectDic[1].name);
-        Assert.Equal(900002, m.ZenvalorItemDic[2].item_id);
-        Assert.True(m.ZenvalorJumpTipsDic[1].isCanShow());
-        Assert.False(m.ZenvalorJumpTipsDic[2].isCanShow());
-        Assert.Equal("", m.ZenvalorLoadingTipList[1].image);
-        Assert.Equal(20, m.ZenvalorMissionGuideDic[1].JumpId);
-        Assert.Equal(ZenvalorMissionGuideData.MissionNormalType.Func, m.ZenvalorMissionGuideDic[2].isNormal);
-        Assert.Equal("circle text", m.ZenvalorShareConfigDic[1].weixin_circle);
-        Assert.Equal("Voice B", m.SkinDataDic[101].cv_name);
+        server.Dispose();
+        base.Dispose();
     }
 
+    // A config file that is not shipped gives no rows, whichever reader reads it.
     [Fact]
-    public void PageRunsItsGuidanceStepsWithTheirTimingAndUi()
+    public void MissingConfigFileGivesNoRowsInEveryReader()
     {
-        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, null);
+        var reader = ZenvalorLoadCsvData.GetInst();
+        var dict = new Dictionary<int, ZenvalorSkinData>();
+        var list = new List<ZenvalorLoadingTipData>();
+        var common = new Dictionary<int, ZenvalorShareConfig>();
+        reader.StartToLoadDict<ZenvalorSkinData>("Csv/missing", dict, "skin_id");
+        reader.StatToLoadCommonList<ZenvalorLoadingTipData>("Csv/missing", list);
+        reader.StartToLoadCommonDict<ZenvalorShareConfig>("Csv/missing", common);
+        Assert.Empty(dict);
+        Assert.Empty(list);
+        Assert.Empty(common);
+    }
+
+    static bool Done(int id)
+    {
+        return NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, id);
+    }
+
+    // The gacha page's steps, on the page's draw button: a wait, a press of the button, then a
+    // masked highlight of the step's size with its hands, whose press is passed on to the button.
+    [Fact]
+    public void PageRunsItsGuidanceStepsOnItsComponent()
+    {
+        var page = new GameObject("Gacha").AddComponent<UIPanel>();
+        var anchor = new GameObject("Anchor");
+        anchor.transform.SetParent(page.transform, false);
+        var button = new GameObject("BtnDraw").AddComponent<UIButton>();
+        button.transform.SetParent(anchor.transform, false);
+
+        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, page);
         Engine.RunFrames(10);
-        Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+        Assert.False(Done(1));
+        Assert.True(Engine.RunUntil(() => Done(1), 200));
 
-        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtTutorialHighLight>() != null, 200));
-        Assert.True(NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, 1));
-        var highLight = Object.FindObjectOfType<NtTutorialHighLight>();
         Engine.RunFrames(5);
-        Assert.True(highLight.gameObject.activeSelf);
+        Assert.False(Done(2));
+        button.OnClick();
+        Engine.RunFrames(2);
+        Assert.True(Done(2));
 
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtTutorialHighLight>() != null, 100));
+        var highLight = Object.FindObjectOfType<NtTutorialHighLight>();
+        Assert.Same(button.transform, highLight.transform.parent);
+        Assert.Equal(new Vector3(120f, -40f, 0f), highLight.transform.localPosition);
+        Assert.Equal(new Vector2(200f, 80f), highLight.GetComponent<UIWidget>().localSize);
+        Assert.Equal(new Vector3(10f, 20f, 0f), highLight.transform.Find("SmallHand_Arrow").localPosition);
+        Assert.NotNull(highLight.transform.Find("BigHand_RightBottom"));
+
+        int presses = 0;
+        EventDelegate.Add(button.onClick, () => presses++);
         highLight.SendMessage("OnClick");
         Engine.RunFrames(2);
-        Assert.True(NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, 2));
+        Assert.Equal(1, presses);
+        Assert.True(Done(3));
         Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+        Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "tutorial/update_action") == 3, 120));
+        Assert.Contains("\"tutorial_id\":3", server.Received.Last(r => r.Key == "tutorial/update_action").Value);
 
         // Done steps are not shown again when the page opens once more.
-        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, null);
+        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, page);
+        button.OnClick();
         Engine.RunFrames(200);
         Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
     }
@@ -62,18 +101,16 @@ public class GuideTests : TestWorld
     {
         var gui = new GameObject("NtTutorialGUI").AddComponent<NtTutorialGUI>();
         var list = (List<string>)typeof(NtTutorialGUI).GetField("mListStr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gui);
-        Assert.Equal(new[] { "引导ID:1", "引导ID:2" }, list);
+        Assert.Equal(new[] { "引导ID:1", "引导ID:2", "引导ID:3" }, list);
     }
 
-    class Runner : MonoBehaviour { }
-
+    // The game scene's start runs the device check.
     static void RunDeviceCheck(string model)
     {
         SystemInfo.deviceModel = model;
         try
         {
-            var runner = new GameObject("Runner").AddComponent<Runner>();
-            runner.StartCoroutine(NtSimpleEffectMgr.GetInstance().CorointeFirstCheckDevicePerformance());
+            BuildGameManagers();
             Engine.RunFrames(3);
         }
         finally

@@ -85,12 +85,6 @@ public class UtilsTests : TestWorld
     [Fact]
     public void NetworkLogViewerShowsTheAgentStateAndCopiesIt()
     {
-        Resources.RegisterPrefab("_Debug/Network/Prefab/NetworkLogViewer", () =>
-        {
-            var go = new GameObject("NetworkLogViewer");
-            go.AddComponent<NetworkLogViewer>();
-            return go;
-        });
         var agent = new GameObject("Agent").AddComponent<RealTimeNetworkAgent>();
         agent.MaxMessageSequenceNumber = 7;
         agent.StockEmitCount = 2;
@@ -253,6 +247,17 @@ public class UtilsTests : TestWorld
         Assert.Equal(64, tex.width);
         Assert.Equal(Color.green, tex.GetPixel(10, 10));
         Assert.Equal(new byte[] { 0, 255, 0, 255 }, FirstPixel(png));
+    }
+
+    // The tournament's free battle dialog shows the picture its name gives, loaded from the UI download folder.
+    [Fact]
+    public void FreeBattleDialogShowsItsPicture()
+    {
+        new GameObject("BootSystem").AddComponent<BootSystem>();
+        var dialog = new GameObject("FreeBattleDialog").AddComponent<CompetitionFreeBattleDialog>();
+        dialog.Init("competition_dialog_0012_win");
+        var texture = dialog.GetComponentInChildren<UITexture>(true).mainTexture;
+        Assert.Equal("competition_dialog_0012_win", texture.name);
     }
 
     static Texture2D Filled(int w, int h, Color c)
