@@ -220,12 +220,12 @@ public class DataMgr
 		StoryBgmId = bgmId;
 	}
 
-	/// <summary>True when the coming story battle's result screen is skipped.</summary>
-	public bool IsSkipStorySpecialBattleResult { get; private set; }
+	/// <summary>True when the story battle's result screen was skipped: the scenario after it shows the rewards.</summary>
+	public bool SkipStorySpecialBatlleResult;
 
 	public void ResetStorySpecialBattleResultSkipFlag()
 	{
-		IsSkipStorySpecialBattleResult = false;
+		SkipStorySpecialBatlleResult = false;
 	}
 
 	/// <summary>Drops the story battle's own enemy AI and field.</summary>

@@ -77,8 +77,8 @@ public partial class UIManager : MonoBehaviour
 
 	private ViewScene m_CurrentScene = ViewScene.None;
 
-	/// <summary>Parent of the dialogs and covers.</summary>
-	public GameObject UIManagerRoot;
+	/// <summary>The UI's root: parent of the view scenes, dialogs and covers.</summary>
+	public UIRoot UIManagerRoot;
 
 	public LoadingViewManager LoadingViewManager = new LoadingViewManager();
 
@@ -116,7 +116,7 @@ public partial class UIManager : MonoBehaviour
 		s_Instance = this;
 		ToolboxGame.UIManager = this;
 		if (UIManagerRoot == null) {
-			UIManagerRoot = gameObject;
+			UIManagerRoot = gameObject.AddComponent<UIRoot>();
 		}
 	}
 
@@ -136,7 +136,7 @@ public partial class UIManager : MonoBehaviour
 	/// <summary>Opens a UI prefab over the view scene and returns it; its UIBase gets onFirstStart.</summary>
 	public GameObject ViewOpen(string path)
 	{
-		GameObject view = NGUITools.AddChild(UIManagerRoot, Resources.Load<GameObject>(path));
+		GameObject view = NGUITools.AddChild(UIManagerRoot.gameObject, Resources.Load<GameObject>(path));
 		view.SetActive(true);
 		UIBase uiBase = view.GetComponent<UIBase>();
 		if (uiBase != null) {
@@ -276,6 +276,8 @@ public partial class UIManager : MonoBehaviour
 
 	/// <summary>
 	/// Closes the current view scene and opens scene from its prefab: onFirstStart, then onOpen.
+	/// The closed view is destroyed unless the param keeps it (until DestroyView), and so are its
+	/// open dialogs unless the param keeps them.
 	/// </summary>
 	public void ChangeViewScene(ViewScene scene, ChangeViewSceneParam param = null, object sceneParam = null)
 	{
@@ -285,14 +287,24 @@ public partial class UIManager : MonoBehaviour
 		m_CurrentSceneParam = sceneParam;
 		if (m_CurrentUiBase != null) {
 			m_CurrentUiBase.Close();
-			Destroy(m_CurrentUiBase.gameObject);
+			if (param == null || param.IsDestroy_CurrentView) {
+				Destroy(m_CurrentUiBase.gameObject);
+			} else {
+				DestroyView(m_CurrentScene);
+				m_KeptViews[m_CurrentScene] = m_CurrentUiBase.gameObject;
+			}
 			m_CurrentUiBase = null;
+			if (param == null || param.IsDestroy_AllDialog) {
+				foreach (DialogBase dialog in UIManagerRoot.GetComponentsInChildren<DialogBase>(true)) {
+					Destroy(dialog.gameObject);
+				}
+			}
 		}
 		m_CurrentScene = scene;
 		m_IsViewSceneFading = true;
 		GameObject prefab = Resources.Load<GameObject>(VIEW_SCENE_PATH + scene);
 		if (prefab != null) {
-			GameObject view = NGUITools.AddChild(UIManagerRoot, prefab);
+			GameObject view = NGUITools.AddChild(UIManagerRoot.gameObject, prefab);
 			view.SetActive(true);
 			m_CurrentUiBase = view.GetComponent<UIBase>();
 		}

@@ -35,9 +35,16 @@ public partial class UIManager
 	/// <summary>Where the jump tips toward the crystal and coin shops open.</summary>
 	public GameObject NtJumpTipsObj;
 
-	/// <summary>The view scene is gone for good: its cached screen, if any, is not reused.</summary>
+	/// <summary>The views that a scene change kept (IsDestroy_CurrentView false), by their scene.</summary>
+	private readonly System.Collections.Generic.Dictionary<ViewScene, GameObject> m_KeptViews = new System.Collections.Generic.Dictionary<ViewScene, GameObject>();
+
+	/// <summary>The view scene is gone for good: the view a scene change kept for it is destroyed.</summary>
 	public void DestroyView(ViewScene scene)
 	{
+		if (m_KeptViews.TryGetValue(scene, out GameObject view)) {
+			m_KeptViews.Remove(scene);
+			Destroy(view);
+		}
 	}
 
 	/// <summary>The counts in the top bars follow PlayerStaticData; their labels are drawn from it.</summary>

@@ -657,7 +657,7 @@ namespace Wizard
             // シナリオ終了の情報を取得
             var data = new ScenarioEndProcessing.EndProcessingParameter(
                 SelectedStoryInfo,
-                GameMgr.GetIns().GetDataMgr().IsSkipStorySpecialBattleResult,
+                GameMgr.GetIns().GetDataMgr().SkipStorySpecialBatlleResult,
                 endType,
                 m_scenario.Result);
 
@@ -1151,9 +1151,9 @@ namespace Wizard
             var screenAspect = (float)UnityEngine.Screen.width / (float)UnityEngine.Screen.height;
             if (screenAspect < CHARA_STILL_ASPECT)
             {
-                return UIManager.GetInstance().UIManagerRoot.GetComponent<UIRoot>().manualHeight / CHARA_STILL_HEIGHT;
+                return UIManager.GetInstance().UIManagerRoot.manualHeight / CHARA_STILL_HEIGHT;
             }
-            return UIManager.GetInstance().UIManagerRoot.GetComponent<UIRoot>().manualHeight * screenAspect / CHARA_STILL_WIDTH;
+            return UIManager.GetInstance().UIManagerRoot.manualHeight * screenAspect / CHARA_STILL_WIDTH;
         }
 
 
