@@ -17,12 +17,6 @@ public class StoryPrologueTests : StoryWorld
     {
         Data.SelectedStoryInfo = new SelectedStoryInfo(StoryType.MainStory);
         Data.SelectedStoryInfo.SetSectionChara(11);
-        Resources.RegisterPrefab(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Prologue, () =>
-        {
-            var prologue = new GameObject("Prologue").AddComponent<Prologue>();
-            Field<ParticleSystem>(prologue, "BgEffect").gameObject.AddComponent<EffectSetUp>();
-            return prologue.gameObject;
-        });
         UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Prologue);
         var view = (Prologue)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         var tapIcon = Field<UISprite>(view, "TapIcon");

@@ -5,7 +5,6 @@ using System.Linq;
 using Cute;
 using GameServer;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using Wizard;
 using Wizard.Story;
 
@@ -18,6 +17,13 @@ public abstract class StoryWorld : TestWorld
 
     protected StoryWorld()
     {
+        // The shipped data, with what a test writes over it.
+        foreach (var file in Directory.GetFiles(_savedRoot, "*", SearchOption.AllDirectories))
+        {
+            var copy = Path.Combine(_root, Path.GetRelativePath(_savedRoot, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
         Resources.RootPath = _root;
         CustomPreference.SetApplicationServerURL(Server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
@@ -68,42 +74,12 @@ public abstract class StoryWorld : TestWorld
         Server.Put("story/info", "{\"data_headers\":{\"result_code\":1},\"data\":{\"chapter_list\":[" + string.Join(",", chapters) + "]}}");
     }
 
-    /// <summary>Registers the view scene's prefab, its parts wired as in the scene data, and opens it.</summary>
+    /// <summary>Opens the view scene from its prefab.</summary>
     protected static T Open<T>(UIManager.ViewScene scene) where T : UIBase
     {
-        Resources.RegisterPrefab(UIManager.VIEW_SCENE_PATH + scene, () =>
-        {
-            var go = new GameObject(scene.ToString());
-            Wire(go.AddComponent<T>(), 3);
-            return go;
-        });
         UIManager.GetInstance().ChangeViewScene(scene);
         return (T)UIManager.GetInstance().GetUiBaseOfCurrentScene();
     }
-
-    /// <summary>Gives the game's parts of a prefab parts of their own, depth levels down (the engine fills two).</summary>
-    static void Wire(Component component, int depth)
-    {
-        for (var type = component.GetType(); depth > 0 && type != typeof(MonoBehaviour); type = type.BaseType)
-        {
-            foreach (var field in type.GetFields(Flags))
-            {
-                if (!typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) || field.FieldType.GetFields(Flags).Length == 0) continue;
-                var blank = field.GetValue(component) as Component;
-                if (blank != null)
-                {
-                    blank.transform.SetParent(null);
-                    Object.Destroy(blank.gameObject);
-                }
-                var part = new GameObject(field.Name).AddComponent(field.FieldType);
-                part.transform.SetParent(component.transform, false);
-                field.SetValue(component, part);
-                Wire(part, depth - 1);
-            }
-        }
-    }
-
-    const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
 
     protected static List<DialogBase> Dialogs()
     {

@@ -28,6 +28,10 @@ namespace Wizard
 		private const string NAME_TEXT = "scenario_text_name";
 		private const string MESSAGE_PARAM = "scenario_message";
 		private const int DEFAULT_MESSAGE_SPEED = 30;
+		private const int BG_COMMAND_ID = 10;
+		private const int MOVIE_PLAY_COMMAND_ID = 25;
+		private const int ITEM_EFFECT_COMMAND_ID = 39;
+		private const string MOVIE_PATH = "Movie/";
 
 		private readonly ScenarioUI _view;
 		private readonly List<string> _loadedAssets = new List<string>();
@@ -76,7 +80,9 @@ namespace Wizard
 				{
 					MessageList.Add(row[0], new ScenarioData.MessageData(row[1], row[2]));
 				}
-				_commandController = new CommandController(_view, this, ReadCommandDatas(paramPath));
+				var commandDatas = ReadCommandDatas(paramPath);
+				ReadCommandAssets(commandDatas);
+				_commandController = new CommandController(_view, this, commandDatas);
 				_isValid = true;
 			});
 		}
@@ -119,6 +125,43 @@ namespace Wizard
 				commandDatas.Add(datas.ToArray());
 			}
 			return commandDatas;
+		}
+
+		/// <summary>
+		/// The assets the commands name in their first slot: each background's sprites
+		/// (Story/Background/ID, ID_front, ID_filter), each movie with its subtitles (Movie/ID) and
+		/// each item effect (Effect/2D/NAME), put in the item window's effect manager.
+		/// </summary>
+		private void ReadCommandAssets(List<string[]> commandDatas)
+		{
+			var resourcesManager = Toolbox.ResourcesManager;
+			var effectNames = new List<string>();
+			var effects = new List<GameObject>();
+			foreach (var datas in commandDatas)
+			{
+				string name = datas != null && datas.Length > 2 && datas[1] == "0" ? datas[2] : null;
+				if (name == null) continue;
+				switch (int.Parse(datas[0]))
+				{
+					case BG_COMMAND_ID:
+						if (BgList.ContainsKey(name)) break;
+						var bgPath = resourcesManager.GetAssetTypePath(name, ResourcesManager.AssetLoadPathType.StoryBackground);
+						BgList.Add(name, new ScenarioData.BgData(Resources.Load<Sprite>(bgPath), Resources.Load<Sprite>(bgPath + "_front"), Resources.Load<Sprite>(bgPath + "_filter")));
+						break;
+					case MOVIE_PLAY_COMMAND_ID:
+						MovieSubtitlesList[name] = MOVIE_PATH + name;
+						break;
+					case ITEM_EFFECT_COMMAND_ID:
+						if (effectNames.Contains(name)) break;
+						effectNames.Add(name);
+						effects.Add(UnityEngine.Object.Instantiate(Resources.Load<GameObject>(resourcesManager.GetAssetTypePath(name, ResourcesManager.AssetLoadPathType.Effect2D))));
+						break;
+				}
+			}
+			if (effectNames.Count > 0)
+			{
+				_view.ItemWindow.EffectManager.RegisterEffects(effectNames, effects);
+			}
 		}
 
 		public bool IsValid()
@@ -307,6 +350,7 @@ namespace Wizard
 			_commandController = null;
 			BgList.Clear();
 			CharaList.Clear();
+			MovieSubtitlesList.Clear();
 		}
 	}
 }

@@ -7,5 +7,14 @@ namespace Wizard
 		public int story_id;
 		public bool exists_battle;
 		public int tutorial_step;
+
+		/// <summary>A master row: chapter id, story id, battle (1) or none (0), tutorial step.</summary>
+		public TutorialAreaSelectData(string[] columns)
+		{
+			chapter_id = int.Parse(columns[0]);
+			story_id = int.Parse(columns[1]);
+			exists_battle = columns[2] == "1";
+			tutorial_step = int.Parse(columns[3]);
+		}
 	}
 }

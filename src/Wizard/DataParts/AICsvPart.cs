@@ -14,11 +14,22 @@ namespace Wizard
 			/// <summary>The AI CSV sets loaded so far.</summary>
 			public List<AICsvLoadingInfo> LoadedAICsvList = new List<AICsvLoadingInfo>();
 
-			/// <summary>Loads the AI CSV sets not loaded yet, then calls back.</summary>
+			/// <summary>
+			/// Loads the AI CSV sets not loaded yet, then calls back: the AI tags of every card
+			/// (Csv/ai/ai_basic) once, and each deck's own tags (Csv/ai/ + the deck's file name) into
+			/// AIDeckDic under that name. Play styles and emotes have no CSV of their own here.
+			/// </summary>
 			public void LoadAICsvList(List<AICsvLoadingInfo> infos, Action onFinish)
 			{
+				if (AIBasicDataList.Count == 0) {
+					ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<AICardDataAsset>("Csv/ai/ai_basic", AIBasicDataList);
+				}
 				foreach (var info in infos) {
 					if (!LoadedAICsvList.Any(x => x.DeckId == info.DeckId && x.StyleId == info.StyleId && x.EmoteId == info.EmoteId)) {
+						string fileName = AIDeckFileNameList.GetFileName(info.DeckId);
+						var deckTags = new List<AICardDataAsset>();
+						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<AICardDataAsset>("Csv/ai/" + fileName, deckTags);
+						AIDeckDic[fileName] = deckTags;
 						LoadedAICsvList.Add(info);
 					}
 				}

@@ -39,11 +39,35 @@ namespace Wizard
 			}
 		}
 
+		/// <summary>The story's masters shipped under Resources/Csv, each read on its first use.</summary>
 		public partial class MasterData
 		{
+			List<TutorialAreaSelectData> m_TutorialAreaSelectList;
+			StoryAISettingDataSet m_StoryAISettingList;
+
 			/// <summary>The tutorial's chapters, which the server does not send.</summary>
-			public List<TutorialAreaSelectData> TutorialAreaSelectList = new List<TutorialAreaSelectData>();
-			public StoryAISettingDataSet StoryAISettingList = new StoryAISettingDataSet();
+			public List<TutorialAreaSelectData> TutorialAreaSelectList {
+				get {
+					if (m_TutorialAreaSelectList == null) {
+						m_TutorialAreaSelectList = new List<TutorialAreaSelectData>();
+						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<TutorialAreaSelectData>("Csv/tutorial_area_select", m_TutorialAreaSelectList);
+					}
+					return m_TutorialAreaSelectList;
+				}
+			}
+
+			/// <summary>The story battles' enemy AI settings by enemy AI id.</summary>
+			public StoryAISettingDataSet StoryAISettingList {
+				get {
+					if (m_StoryAISettingList == null) {
+						var rows = new List<StoryAISettingData>();
+						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<StoryAISettingData>("Csv/story_ai_setting", rows);
+						m_StoryAISettingList = new StoryAISettingDataSet();
+						rows.ForEach(m_StoryAISettingList.AddData);
+					}
+					return m_StoryAISettingList;
+				}
+			}
 		}
 	}
 }

@@ -121,6 +121,7 @@ namespace Cute
                 case AssetLoadPathType.StortyParam: return "Story/Param/" + name;
                 case AssetLoadPathType.StoryParamDiff: return "Story/ParamDiff/" + name;
                 case AssetLoadPathType.StoryItem: return "Story/Item/" + name;
+                case AssetLoadPathType.StoryBackground: return "Story/Background/" + name;
                 case AssetLoadPathType.Effect2D: return "Effect/2D/" + name;
                 case AssetLoadPathType.ClassCharaTexture: return "ClassChara/Textures/" + name;
                 case AssetLoadPathType.ClassCharaMaterial: return "ClassChara/Materials/" + name;

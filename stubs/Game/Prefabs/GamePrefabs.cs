@@ -14,6 +14,7 @@ public static partial class GamePrefabs
     {
         RegisterTitle();
         RegisterMyPage();
+        RegisterStory();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>
