@@ -1,15 +1,28 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Wizard;
 using Wizard.Story;
 using Wizard.Story.ChapterSelection.FlowChart;
 using Xunit;
 
-/// <summary>The story's section list, from the shipped section and chapter replies to the chosen chapter's start.</summary>
+/// <summary>The story from its section list to a chapter's scenario and back, on the shipped replies and scenario files.</summary>
 public class StorySelectPageTests : StoryWorld
 {
+    static void Tap(ScenarioUI view)
+    {
+        view.Background.GetColliderEventListener().onClick(null);
+        Engine.RunFrames(2);
+    }
+
+    static string MessageText(ScenarioUI view)
+    {
+        var window = typeof(ScenarioUI).GetField("_messageWindow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        return ((UILabel)typeof(ScenarioMessageWindow).GetField("_messageLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window)).text;
+    }
+
     [Fact]
-    public void SectionListOpensTheSectionsChaptersWhoseChapterStarts()
+    public void SectionChapterScenarioFinishAndBackToTheChapters()
     {
         Data.SelectedStoryInfo = new SelectedStoryInfo(StoryType.MainStory);
         var page = Open<StorySelectPage>(UIManager.ViewScene.StorySelectPage);
@@ -26,9 +39,27 @@ public class StorySelectPageTests : StoryWorld
         view.GetComponentsInChildren<ChapterObject>().Where(x => x.ChapterData != null).Select(x => x.GetComponentInChildren<FocusedChapterObjectParts>())
             .Single(x => x != null).GetComponentsInChildren<UIEventListener>().Single().SendMessage("OnClick");
         Dialogs().Single().OnClickButton(0);
-
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.StoryBattle, 120));
         Assert.Contains("\"story_id\":101", Server.Received.Single(x => x.Key == "story/start").Value);
-        Assert.Equal(1, Data.SelectedStoryInfo.ChapterId);
+
+        // The story battle view (the battle's own) plays the first half's scenario.
+        var scenario = Open<ScenarioUI>(UIManager.ViewScene.Scenario);
+        Assert.True(Engine.RunUntil(() => MessageText(scenario) == "A new day begins.", 300));
+        Tap(scenario);
+        Tap(scenario);
+        Assert.Equal("Let us go.", MessageText(scenario));
+        Tap(scenario);
+        Tap(scenario);
+        Engine.RunFrames(120);
+        Tap(scenario);
+        Assert.True(Engine.RunUntil(() => GameObject.Find("BattleResult") != null, 300));
+        var result = GameObject.Find("BattleResult");
+        Assert.Equal(new[] { "UserGoods_Item_1 x100" }, result.GetComponentsInChildren<UILabel>().Select(x => x.text));
+        UIEventListener.Get(result).onClick(result);
+
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.StoryChapterSelection, 300));
+        Assert.Contains("\"chapter_id\":1", Server.Received.Single(x => x.Key == "story/finish").Value);
+        Engine.RunFrames(2);
+        Assert.True(scenario == null);
     }
 }
