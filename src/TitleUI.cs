@@ -70,10 +70,38 @@ public class TitleUI : UIBase
 	private IEnumerator RunGameSetup()
 	{
 		yield return StartCoroutine(m_gameSetup.Run(CreateTitleProcs()));
-		if (m_gameSetup.IsFinished) {
+		if (!m_gameSetup.IsFinished) {
+			yield break;
+		}
+		if (Wizard.Data.Load.data._userTutorial.tutorial_step != Wizard.Data.UserData.TUTORIAL_END) {
+			yield return StartCoroutine(StartTutorial());
+		} else {
 			UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
 		}
 	}
+
+	/// <summary>
+	/// A player whose tutorial is not done goes to the prologue, which leads to the tutorial's area
+	/// map (Prologue.GoToNextScene selects the tutorial section, which the story's sections hold,
+	/// and its leader).
+	/// </summary>
+	private IEnumerator StartTutorial()
+	{
+		var storyInfo = new Wizard.Story.SelectedStoryInfo(Wizard.Story.StoryType.MainStory);
+		Wizard.Data.SelectedStoryInfo = storyInfo;
+		var task = new Wizard.Story.StorySectionTask(storyInfo);
+		task.SetParameter(false);
+		yield return Toolbox.NetworkManager.Connect(task, null, null, null, true, false, true, true);
+		while (!task.IsResultSuccess) {
+			yield return null;
+		}
+		storyInfo.SetSectionChara(TUTORIAL_CHARA_ID);
+		UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Prologue);
+		((Wizard.Prologue)UIManager.GetInstance().GetUiBaseOfCurrentScene()).SetNextScene(UIManager.ViewScene.AreaSelect);
+	}
+
+	/// <summary>The tutorial's leader, whom the prologue shows (the one Prologue.GoToNextScene selects).</summary>
+	private const int TUTORIAL_CHARA_ID = 500008;
 
 	/// <summary>The single battle found saved, which the story recovery step rebuilds the story for.</summary>
 	public Wizard.Battle.Recovery.BattleRecovery BattleRecovery = new Wizard.Battle.Recovery.BattleRecovery();

@@ -1,37 +1,55 @@
+using System.Linq;
 using System.Reflection;
+using GameServer;
 using UnityEngine;
 using Wizard;
-using Wizard.Story;
 using Xunit;
 
-/// <summary>The opening story view: taps walk it from the typed text to the next scene.</summary>
-public class StoryPrologueTests : StoryWorld
+/// <summary>The opening story view: the title hands a player in the tutorial to it, and taps walk it to the tutorial's map.</summary>
+public class StoryPrologueTests : TestWorld
 {
+    public override void Dispose()
+    {
+        System.Environment.SetEnvironmentVariable("RESOURCE_SERVER_URL", null);
+        base.Dispose();
+    }
+
     static T Field<T>(Prologue prologue, string name)
     {
         return (T)typeof(Prologue).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(prologue);
     }
 
     [Fact]
-    public void TapsFinishTheTextStartTheSequenceAndGoToTheScenario()
+    public void TitleOpensThePrologueForATutorialPlayerWhoseTapsLeadToTheTutorialMap()
     {
-        Data.SelectedStoryInfo = new SelectedStoryInfo(StoryType.MainStory);
-        Data.SelectedStoryInfo.SetSectionChara(11);
-        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Prologue);
-        var view = (Prologue)UIManager.GetInstance().GetUiBaseOfCurrentScene();
-        var tapIcon = Field<UISprite>(view, "TapIcon");
-        var typeWriter = Field<TypewriterEffect>(view, "m_PrologueTypeWriter");
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":0},\"user_info\":{\"name\":\"P\"}}}");
+            server.Put("story/section", "{\"data_headers\":{\"result_code\":1},\"data\":{\"section_list\":[{\"story_section_id\":0,\"name\":\"Tutorial\",\"is_leader_select\":false}]}}");
+            Data.Master.ClassCharacterList.Clear();
+            Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 500008, class_id = 1, skin_id = 1, chara_name = "Arisa" });
+            System.Environment.SetEnvironmentVariable("RESOURCE_SERVER_URL", server.Url);
+            TitleStepsTests.BootToTitle(server);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Prologue, 600));
+            var view = (Prologue)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            var tapIcon = Field<UISprite>(view, "TapIcon");
+            var typeWriter = Field<TypewriterEffect>(view, "m_PrologueTypeWriter");
 
-        Assert.True(Engine.RunUntil(() => typeWriter.gameObject.activeSelf, 300));
-        Assert.Equal("Arisa", Field<ClassInfoParts>(view, "_classInfo").GetComponentInChildren<UILabel>(true).text);
-        var bgArea = Field<UIButton>(view, "BgArea");
-        EventDelegate.Execute(bgArea.onClick);
-        Assert.True(tapIcon.gameObject.activeSelf);
-        EventDelegate.Execute(bgArea.onClick);
-        Assert.False(tapIcon.gameObject.activeSelf);
-        Engine.RunFrames(2);
-        EventDelegate.Execute(bgArea.onClick);
+            Assert.True(Engine.RunUntil(() => typeWriter.gameObject.activeSelf, 300));
+            Assert.Equal("Arisa", Field<ClassInfoParts>(view, "_classInfo").GetComponentInChildren<UILabel>(true).text);
+            var bgArea = Field<UIButton>(view, "BgArea");
+            EventDelegate.Execute(bgArea.onClick);
+            Assert.True(tapIcon.gameObject.activeSelf);
+            EventDelegate.Execute(bgArea.onClick);
+            Assert.False(tapIcon.gameObject.activeSelf);
+            Engine.RunFrames(2);
+            EventDelegate.Execute(bgArea.onClick);
 
-        Assert.Equal(UIManager.ViewScene.Scenario, UIManager.GetInstance().GetCurrentScene());
+            Assert.Equal(UIManager.ViewScene.AreaSelect, UIManager.GetInstance().GetCurrentScene());
+            Assert.True(Data.SelectedStoryInfo.IsTutorial);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300));
+            var chapters = UIManager.GetInstance().GetUiBaseOfCurrentScene().GetComponentsInChildren<ChapterSelectButton>().Where(x => x.name.StartsWith("chapterlist_"));
+            Assert.Equal(new[] { 1 }, chapters.Select(x => x.ChapterData.ChapterId));
+        }
     }
 }
