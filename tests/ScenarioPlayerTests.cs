@@ -93,4 +93,22 @@ public class ScenarioPlayerTests : StoryWorld
         Assert.Equal(ScenarioResultType.Lose, Field<Scenario>(view, "m_scenario").Result);
         Assert.Equal(new[] { "Night falls.", "Who goes there?", "Begone!" }, view.LogsManager.LogDatas.Select(x => x.Message));
     }
+
+    [Fact]
+    public void BackgroundItemEffectAndMovieCommandsUseTheAssetsTheScenarioLoaded()
+    {
+        var info = SelectSection(UIManager.ViewScene.StoryChapterSelection);
+        info.SetChapter(new StoryChapterData(LitJson.JsonMapper.ToObject(Chapter(1, 0))), null);
+        info.SetPart(ScenarioPart.FirstHalf);
+        var id = ScenarioId.GetScenarioId(7, null, 1, null, info.Part);
+        // 10 background, 39 item effect (name, shown), 25 movie.
+        WriteResource("Story/Param/scenario_param_" + id + ".csv", "command,count,values\n10,1,forest\n39,2,spark,1\n25,1,opening\n36,1,n1\n\n");
+        WriteResource("Story/Text/scenario_text_" + id + ".csv", "id,text\nn1,Night falls.\n");
+        var view = Open<ScenarioUI>(UIManager.ViewScene.Scenario);
+        Assert.True(Engine.RunUntil(() => MessageText(view) == "Night falls.", 300));
+
+        Assert.Equal("forest", Field<UnityEngine.UI.Image>(view.Background, "_backSprite").sprite.name);
+        Assert.True(view.ItemWindow.EffectManager.GetComponentsInChildren<Transform>(true).Single(x => x.name.StartsWith("spark")).gameObject.activeSelf);
+        Assert.Equal("Movie/opening", MovieManager.PlayingMovie);
+    }
 }

@@ -23,4 +23,20 @@ public class StoryFlowChartTests : StoryWorld
         Assert.False(chapters[1].GetComponentInChildren<FocusedChapterObjectParts>(true).gameObject.activeSelf);
         Assert.Equal(new[] { "2nd", "Road" }, focused.GetComponentsInChildren<UILabel>(true).Select(x => x.text).Where(x => x != "").Take(2));
     }
+
+    [Fact]
+    public void ABattleChapterHasItsEnemysAiLoadedFromTheShippedCsvsBeforeTheChartIsReady()
+    {
+        Data.Master.LoadedAICsvList.Clear();
+        Data.Master.AIDeckDic.Clear();
+        SelectSection(UIManager.ViewScene.StoryChapterSelection);
+        PutStoryInfo(Chapter(1, 1), Chapter(2, 0, ",\"exists_battle\":true,\"enemy_ai_id\":1"));
+
+        Open<ChapterSelectionView>(UIManager.ViewScene.StoryChapterSelection);
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300));
+
+        Assert.Equal(new[] { 100011010 }, Data.Master.AIDeckDic["deck_1"].Select(x => x.CardID));
+        Assert.Contains(Data.Master.AIBasicDataList, x => x.CardID == 100011010);
+        Assert.False(Data.StoryInfo.FindChapterData(2).IsMaintenanceChapter);
+    }
 }
