@@ -50,6 +50,15 @@ public class StoryPrologueTests : TestWorld
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300));
             var chapters = UIManager.GetInstance().GetUiBaseOfCurrentScene().GetComponentsInChildren<ChapterSelectButton>().Where(x => x.name.StartsWith("chapterlist_"));
             Assert.Equal(new[] { 1 }, chapters.Select(x => x.ChapterData.ChapterId));
+
+            // The tutorial chapter starts with no server call, through its summary.
+            Engine.RunFrames(300);
+            chapters.Single().GetComponentInChildren<BoxCollider>(true).SendMessage("OnClick");
+            Engine.RunFrames(2);
+            Object.FindObjectsOfType<DialogBase>().Single().OnClickButton(0);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Scenario, 120));
+            Assert.Equal((1, ScenarioPart.FirstHalf), (Data.SelectedStoryInfo.ChapterId, Data.SelectedStoryInfo.Part));
+            Assert.DoesNotContain(server.Received, x => x.Key == "story/start");
         }
     }
 }
