@@ -15,6 +15,7 @@ public static partial class GamePrefabs
         RegisterTitle();
         RegisterMyPage();
         RegisterUtils();
+        RegisterStory();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>
