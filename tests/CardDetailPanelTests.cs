@@ -19,22 +19,6 @@ public class CardDetailPanelTests : BattleWorld
         File.WriteAllText(Path.Combine(Resources.RootPath, "Text/SystemText.txt"),
             "Card_0038,Evolved\nBattle_0114,Evolve in {0} turns\nClan_0,Neutral\n");
         Data.SystemText.Initialize();
-        // The panel's prefab: the children the panel looks up by name.
-        Resources.RegisterPrefab(DetailPanelControl.PREFAB_PATH, () =>
-        {
-            var root = new GameObject("DetailPanel");
-            root.AddComponent<DetailPanelControl>();
-            new GameObject("AnchorL").AddComponent<UIAnchor>().transform.SetParent(root.transform, false);
-            foreach (var (parent, label) in new[] { ("EvolutionButton", "Label"), ("FusionButton", "Label"), ("NonFollowerFusionButton", "Label"), ("EvoTargetPanel", "Label"), ("_buffPanelSprite", "TitleLabel") })
-            {
-                new GameObject(label).AddComponent<UILabel>().transform.SetParent(root.transform.Find(parent), false);
-            }
-            foreach (var parent in new[] { "FollowerPanel", "EvoPanel" })
-            {
-                new GameObject("LightFrame").transform.SetParent(root.transform.Find(parent), false);
-            }
-            return root;
-        });
         Mgr.BtlUIContainer = new GameObject("BtlUIContainer");
         Mgr.TouchControl = new TouchControl(Mgr);
         Mgr.DetailMgr = new DetailMgr(Mgr);

@@ -14,24 +14,6 @@ public class DeckCreateTests : TestWorld
     {
         BuildGameManagers();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Resources.RegisterPrefab("UI/ViewScene/NtDeckCreatePage", () =>
-        {
-            var go = new GameObject("NtDeckCreatePage");
-            var page = go.AddComponent<NtDeckCreatePage>();
-            // The prefab's class button carries the class info parts too; the marks pulse.
-            var button = new GameObject("ClassButton");
-            button.AddComponent<ClassInfoParts>();
-            SetField(page, "_classButtonParts", button.AddComponent<ClassSelectionButton>());
-            Child<UISprite>(go, "_selectMarkSprite").gameObject.AddComponent<TweenAlpha>();
-            Child<UISprite>(go, "_selectSubMarkSprite").gameObject.AddComponent<TweenAlpha>();
-            return go;
-        });
-        Resources.RegisterPrefab("UI/ViewScene/DeckCardEdit", () =>
-        {
-            var go = new GameObject("DeckCardEdit");
-            go.AddComponent<DeckCardEditUI>();
-            return go;
-        });
         Data.Master.ClassCharacterList.Clear();
         for (int classId = 1; classId <= 8; classId++)
         {
@@ -40,11 +22,6 @@ public class DeckCreateTests : TestWorld
         Data.MaintenanceCodeList.Clear();
         DeckCardEditUI.ClassSet = new ClassSet(0, 10);
         NtDeckCreatePage.UsedClassIdList.Clear();
-    }
-
-    private static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
     }
 
     private static T Child<T>(GameObject root, string name) where T : Component
@@ -234,13 +211,6 @@ public class DeckCreateTests : TestWorld
             master.AddCardParameter(new CardParameter { CardId = 601, ResourceCardId = 601, CharType = CardBasePrm.CharaType.SPELL, Cost = 2 });
             master.AddCardParameter(new CardParameter { CardId = 602, ResourceCardId = 602, CharType = CardBasePrm.CharaType.CHANT_FIELD, Cost = 9 });
             master.AddCardParameter(new CardParameter { CardId = 603, ResourceCardId = 603, CharType = CardBasePrm.CharaType.CLASS, Cost = 0 });
-            Resources.RegisterPrefab("UI/layoutParts/MyPage/DeckIntroduction", () =>
-            {
-                var go = new GameObject("DeckIntroduction");
-                var item = new GameObject("Item").AddComponent<DeckIntroductionItem>();
-                SetField(go.AddComponent<DeckIntroduction>(), "_itemPrefab", item);
-                return go;
-            });
             Data.CurrentFormat = Format.Rotation;
             var page = OpenCreatePage();
 

@@ -10,40 +10,8 @@ public class DeckTests : TestWorld
     public DeckTests()
     {
         BuildGameManagers();
-        Resources.RegisterPrefab("UI/DeckList/DeckSelectUI/DeckSelectUI", () =>
-        {
-            var go = new GameObject("DeckSelectUI");
-            go.AddComponent<UIPanel>();
-            go.AddComponent<DeckSelectUI>();
-            return go;
-        });
-        Resources.RegisterPrefab("UI/DeckList/DeckSelectUI/DeckSelectUIDialogTitle", () =>
-        {
-            var go = new GameObject("DeckSelectUIDialogTitle");
-            go.AddComponent<DeckSelectUIDialogTitle>();
-            return go;
-        });
-        Resources.RegisterPrefab("UI/DeckList/DeckDecision", () =>
-        {
-            var go = new GameObject("DeckDecision");
-            go.AddComponent<UIWidget>();
-            var ui = go.AddComponent<DeckDecisionUI>();
-            // The prefab's links to the card list and card detail prefabs.
-            var list = new GameObject("UICardList");
-            list.AddComponent<UICardList>();
-            var detail = new GameObject("CardDetail");
-            detail.AddComponent<CardDetailUI>();
-            SetField(ui, "_uiCardListPrefab", list);
-            SetField(ui, "_cardDetailPrefab", detail);
-            return go;
-        });
         Data.CurrentFormat = Format.Rotation;
         GameMgr.GetIns().GetDataMgr().m_RecommendDeckDataDict.Clear();
-    }
-
-    private static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
     }
 
     internal static DeckData Deck(Format format, int id, int cardCount, DeckAttributeType type = DeckAttributeType.CustomDeck)

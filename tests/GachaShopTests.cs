@@ -24,27 +24,6 @@ public class GachaShopTests : TestWorld
         var master = CardMaster.GetInstance(CardMaster.CardMasterId.Default);
         master.AddCardParameter(new CardParameter { CardId = 100, Rarity = 4 });
         master.AddCardParameter(new CardParameter { CardId = 200, Rarity = 1 });
-        Resources.RegisterPrefab("GachaResultBuyCardPack", () =>
-        {
-            // The page indicator toggle sits in its own row of the prefab.
-            var page = new GameObject("GachaResultBuyCardPack", typeof(UIPanel)).AddComponent<GachaResultBuyCardPack>();
-            var indicatorRow = new GameObject("Indicator", typeof(UIGrid));
-            indicatorRow.transform.SetParent(page.transform, false);
-            Field<UIToggle>(page, "m_IndicatorBase").transform.SetParent(indicatorRow.transform, false);
-            return page.gameObject;
-        });
-        Resources.RegisterPrefab("UI/ViewScene/Gacha", () =>
-        {
-            var ui = new GameObject("Gacha").AddComponent<GachaUI>();
-            // Parts below the screen's own fields, as the prefab lays them out.
-            Part<GachaPackPointLayout>(Field<GachaPackAreaLayout>(ui, "_packAreaLayout"), "_packPointLayout");
-            Part<DrumrollScrollManager>(Field<ShopDrumrollScrollManager>(ui, "_drumrollManager"), "_drumrollScrollManagaer");
-            var resultDialog = Field<GachaResultBuyCardPackDialog>(ui, "_gachaResultDialog");
-            var pageField = resultDialog.GetType().GetField("_prefabGachaResultBuyCardPack", Any);
-            Object.DestroyImmediate(((Component)pageField.GetValue(resultDialog)).gameObject);
-            pageField.SetValue(resultDialog, Resources.Load<GameObject>("GachaResultBuyCardPack").GetComponent<GachaResultBuyCardPack>());
-            return ui.gameObject;
-        });
     }
 
     public override void Dispose()
@@ -56,16 +35,6 @@ public class GachaShopTests : TestWorld
     static T Field<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, Any).GetValue(o);
-    }
-
-    static T Part<T>(Component owner, string name) where T : Component
-    {
-        var part = new GameObject(name).AddComponent<T>();
-        part.transform.SetParent(owner.transform, false);
-        var field = owner.GetType().GetField(name, Any);
-        Object.DestroyImmediate(((Component)field.GetValue(owner)).gameObject);
-        field.SetValue(owner, part);
-        return part;
     }
 
     // One rotation pack, bought with gacha crystals ("pack_type" 2) or rupies (7).
@@ -125,6 +94,13 @@ public class GachaShopTests : TestWorld
         confirm.OnClickButton(0);
         var result = Field<GachaResultBuyCardPackDialog>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_gachaResultDialog");
         Assert.True(Engine.RunUntil(() => result.Dialog != null && !result.IsLoading && result.Dialog.ContentObj.GetComponentsInChildren<CardListTemplate>().Length == 2, 3000));
+
+        // The cards drawn, by rarity with their counts.
+        var page = result.Dialog.ContentObj.GetComponent<GachaResultBuyCardPack>();
+        Assert.Equal("1", Field<UIGrid>(page, "gridLegendary").GetChildList().Single().GetComponent<CardListTemplate>()._numLabel.text);
+        Assert.Equal("2", Field<UIGrid>(page, "gridBronze").GetChildList().Single().GetComponent<CardListTemplate>()._numLabel.text);
+        Assert.Equal("Card_Rarity_0004", Field<UILabel>(page, "labelLegendary").text);
+        Assert.False(Field<UILabel>(page, "labelGold").gameObject.activeSelf);
 
         var sent = server.Received.First(r => r.Key == "pack/open").Value;
         Assert.Contains("\"pack_id\":10001", sent);

@@ -1069,8 +1069,30 @@ namespace Wizard
 		void OnClickDeckQRCode( GameObject g )
 		{
 			GameMgr.GetIns().GetSoundMgr().PlaySe(Se.TYPE.SYS_BTN_DECIDE);
+			Zenvalor.QRCodeMgr.OnScanned = OnScannedDeckQRCode;
 			SdkU3d.ntScannerQRCode( "" );
             DeckCardEdit.DeckCardEditUI.CurrentDeckName = null;
+		}
+
+		// A scanned deck share link builds the deck as a deck code does; a cancelled scan does nothing.
+		void OnScannedDeckQRCode( int code, string text )
+		{
+			if ( code != 0 ) return;
+			if ( !QRCodeUtility.SetDeckFromQRCodeText( text, CardMaster.CardMasterId.Default ) )
+			{
+				DialogBase dialogClose = UIManager.GetInstance().CreateDialogClose( false );
+				dialogClose.SetButtonLayout( DialogBase.ButtonLayout.OkBtn );
+				dialogClose.SetSize( DialogBase.Size.S );
+				dialogClose.SetPanelDepth( 500 );
+				dialogClose.SetTitleLabel( Data.SystemText.Get( "Nt_DeckEdit_048" ) );
+				dialogClose.SetText( Data.SystemText.Get( "Nt_DeckEdit_049" ) );
+				return;
+			}
+			QRCodeUtility.DeckDataFromQRCode qr = QRCodeUtility.deckDataFromQRCode;
+			Data.DeckDataFromDeckCode.ClanId = (int)qr.ClanId;
+			Data.DeckDataFromDeckCode.SubClanId = qr.IsSubClassSet ? (int)qr.SubClanId : 10;
+			Data.DeckDataFromDeckCode.CardIds = qr.CardIds;
+			OnSuccessDeckCodeInfo( NetworkTask.ResultCode.Success );
 		}
 		// デッキコード入力実行時の処理
 		void OnClickDeckCodeNew( GameObject g )

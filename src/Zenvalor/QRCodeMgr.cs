@@ -28,20 +28,29 @@ namespace Zenvalor
 		public static Action<int, string> OnCreated;
 
 		/// <summary>
-		/// Asks the SDK for the QR picture of a deck; onDone gets whether it was made and its path.
+		/// Asks the SDK for the QR picture of a deck's share link (deck type 3 for a deck with a sub
+		/// class: the crossover link); onDone gets whether it was made and its path.
 		/// Returns the code's id as "deck=&lt;long code&gt;".
 		/// </summary>
 		public static string GenerateFromDeckEdit(int clan, int deckType, int[] cardIds, Action<bool, string> onDone, QRLogType logType, int subClan)
 		{
 			string longCode = NtDeckLongCode.ConvToLongCode(clan, deckType, cardIds, subClan);
+			Wizard.Format format = deckType == 3 ? Wizard.Format.Crossover : Wizard.Format.Unlimited;
+			string link = Wizard.Sns.ClickConversion.DECK_SHARE_HEAD + (deckType == 3 ? "/deck_co/" : "/deck/")
+				+ Wizard.QRCodeUtility.GenerateQRCodeText(new System.Collections.Generic.List<int>(cardIds), (CardBasePrm.ClanType)clan,
+					new Wizard.ClassSet(clan, subClan), Wizard.FormatBehaviorManager.Create(format, null), format);
+			NtUniSdk.Unity3d.SdkU3d.setPropStr("QRCODE_CONTENT", link);
 			OnCreated = (code, path) => onDone(code == 0, path);
 			NtUniSdk.Unity3d.SdkU3d.callSdkApi("ntCreateQRCode");
 			return "deck=" + longCode;
 		}
 
+		/// <summary>Hands a scan's result to the one who asked for the scan (OnScanned), once.</summary>
 		public static void OnCodeScannerFinish(int code, string text)
 		{
-			OnScanned.Call(code, text);
+			Action<int, string> onScanned = OnScanned;
+			OnScanned = null;
+			onScanned.Call(code, text);
 		}
 
 		public static void OnCreateQRCodeDone(int code, string data)

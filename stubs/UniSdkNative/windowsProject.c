@@ -248,6 +248,10 @@ EXPORT void NtShowCompactView(int isRead)
 /* Stand-in only: the next NtCheckOrder answers paid (non-zero) or unpaid (0). One shot. */
 EXPORT void StandIn_SetNextPayResult(int paid) { nextPayResult = paid ? 1 : 0; }
 
+/* Stand-in only: queues an answer made on the C# side of the stand-in (stubs/NtUniSdk/SdkApi.cs: the
+   QR code maker and scanner), delivered on the next RunLoop like every other answer. */
+EXPORT void StandIn_Answer(int code, const char *type, const char *data) { queue(code, type, data); }
+
 /* Stand-in only: forgets all state (props, queued answers, sign-in, agreement, pending pay result,
    made udid). The two registered callbacks stay: the C# side registers them once per process. */
 EXPORT void StandIn_Reset(void)

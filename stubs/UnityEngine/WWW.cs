@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine (not the real engine): WWW, a real HTTP GET with HttpClient, done when constructed.
+// Stand-in for UnityEngine (not the real engine): WWW, a real HTTP GET with HttpClient (a file:// URL
+// reads the file), done when constructed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,6 +50,12 @@ namespace UnityEngine
             responseHeaders = new Dictionary<string, string>();
             try
             {
+                if (url.StartsWith("file://"))
+                {
+                    bytes = System.IO.File.ReadAllBytes(url.Substring(7));
+                    isDone = true;
+                    return;
+                }
                 using (HttpResponseMessage response = s_Client.Send(new HttpRequestMessage(HttpMethod.Get, url)))
                 {
                     int code = (int)response.StatusCode;

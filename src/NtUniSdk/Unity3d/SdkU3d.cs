@@ -373,6 +373,9 @@ namespace NtUniSdk.Unity3d
 
         public static void callSdkApi(string name)
         {
+#if UNITY_STANDALONE_WIN
+            SdkApi.Call(name);
+#endif
         }
         #endregion
 
@@ -387,6 +390,7 @@ namespace NtUniSdk.Unity3d
             }
             else
                 log(" ImagePath is null");
+            callSdkApi("ntScannerQRCode");
         }
         #endregion
 

@@ -14,6 +14,8 @@ public static partial class GamePrefabs
     {
         RegisterTitle();
         RegisterMyPage();
+        RegisterDeck();
+        RegisterGacha();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>

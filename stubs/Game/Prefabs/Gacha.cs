@@ -1,0 +1,35 @@
+// Stand-in for the game's prefab assets (not the real prefabs): the card pack shop's view, with its
+// pack area, drum roll, result dialog (whose page prefab holds the page indicator in a row of its
+// own) and the rotation starter pack's class choice.
+using UnityEngine;
+using Wizard;
+
+public static partial class GamePrefabs
+{
+    static void RegisterGacha()
+    {
+        Prefab<GachaUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Gacha, ui =>
+        {
+            Part<GachaPackPointLayout>(Field<GachaPackAreaLayout>(ui, "_packAreaLayout"), "_packPointLayout");
+            Part<DrumrollScrollManager>(Field<ShopDrumrollScrollManager>(ui, "_drumrollManager"), "_drumrollScrollManagaer");
+            var page = new GameObject("GachaResultBuyCardPack", typeof(UIPanel)).AddComponent<GachaResultBuyCardPack>();
+            var indicatorRow = new GameObject("Indicator", typeof(UIGrid));
+            indicatorRow.transform.SetParent(page.transform, false);
+            Field<UIToggle>(page, "m_IndicatorBase").transform.SetParent(indicatorRow.transform, false);
+            var resultDialog = Field<GachaResultBuyCardPackDialog>(ui, "_gachaResultDialog");
+            Object.DestroyImmediate(Field<GachaResultBuyCardPack>(resultDialog, "_prefabGachaResultBuyCardPack").gameObject);
+            SetField(resultDialog, "_prefabGachaResultBuyCardPack", page);
+            ui.StarterClassSelectDialog = new GameObject("StarterClassSelectDialog", typeof(StarterClassSelectDialog));
+        });
+    }
+
+    // A part below the owner's blank one, of the type the prefab holds there.
+    static T Part<T>(Component owner, string name) where T : Component
+    {
+        var part = new GameObject(name).AddComponent<T>();
+        part.transform.SetParent(owner.transform, false);
+        Object.DestroyImmediate(Field<Component>(owner, name).gameObject);
+        SetField(owner, name, part);
+        return part;
+    }
+}
