@@ -185,12 +185,13 @@ public class DeckCreateTests : TestWorld
     }
 
     [Fact]
-    public void LongDeckCodeWithoutItsPrefixIsRefused()
+    public void AlteredLongDeckCodeIsRefused()
     {
         var page = OpenCreatePage();
 
+        // "AADEAgEKZAAAAQAAcg" is class 2's three 100s and three 101s; one card changed breaks its check byte.
         var codeDialog = OpenDeckCodeDialog(page);
-        codeDialog.GetComponentInChildren<UIInput>().value = "XXXX0123456789abcdef";
+        codeDialog.GetComponentInChildren<UIInput>().value = "AADEAgEKZAAAAQABcg";
         codeDialog.OnClickButton(0);
 
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "Nt_DeckEdit_048");

@@ -1,9 +1,14 @@
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using Cute;
 using GameServer;
+using NtUniSdk.Unity3d;
 using UnityEngine;
 using Wizard;
+using Wizard.DeckCardEdit;
 using Xunit;
 
 /// <summary>The deck detail dialog, opened from the deck list, and the skin list it opens.</summary>
@@ -23,8 +28,8 @@ public class DeckDetailTests : TestWorld
         ui.MyPageUICameraObj.AddComponent<Camera>();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         Data.CurrentFormat = Format.Rotation;
-        CardMaster.GetInstance().AddCardParameter(new CardParameter { CardId = 100, ResourceCardId = 100, Cost = 2 });
-        CardMaster.GetInstance().AddCardParameter(new CardParameter { CardId = 101, ResourceCardId = 101, Cost = 3 });
+        CardMaster.GetInstance().AddCardParameter(new CardParameter { CardId = 100, ResourceCardId = 100, NormalCardId = 100, CardHashId = "h100", Cost = 2 });
+        CardMaster.GetInstance().AddCardParameter(new CardParameter { CardId = 101, ResourceCardId = 101, NormalCardId = 101, CardHashId = "h101", Cost = 3 });
         Data.Master.ClassCharacterList.Clear();
         Data.SkinPurchaseInfo.seriesList.Clear();
         // Class 2's own leader (skin 200, owned), another owned skin, one on sale, and a skin of class 3.
@@ -44,12 +49,18 @@ public class DeckDetailTests : TestWorld
         Set(DeckList, "_deckDetailDialogPrefab", detail);
     }
 
+    public override void Dispose()
+    {
+        Zenvalor.OpenFlagMgr.Set(Zenvalor.OpenFlagType.QRCODE_SCAN_FLAG, false);
+        base.Dispose();
+    }
+
     protected static void Set(object o, string name, object value) { o.GetType().GetField(name, Any).SetValue(o, value); }
     protected static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
 
-    protected static DeckData Deck(int skinId)
+    protected static DeckData Deck(int skinId, string cards = "100,101")
     {
-        var json = LitJson.JsonMapper.ToObject("{\"deck_no\":5,\"class_id\":2,\"leader_skin_id\":" + skinId + ",\"deck_name\":\"Blue\",\"is_complete_deck\":1,\"total_match_count\":4,\"total_win\":3,\"rank_match_count\":0,\"rank_win\":0,\"card_id_array\":[100,101]}");
+        var json = LitJson.JsonMapper.ToObject("{\"deck_no\":5,\"class_id\":2,\"leader_skin_id\":" + skinId + ",\"deck_name\":\"Blue\",\"is_complete_deck\":1,\"total_match_count\":4,\"total_win\":3,\"rank_match_count\":0,\"rank_win\":0,\"card_id_array\":[" + cards + "]}");
         return new DeckData(json, Format.Rotation, DeckAttributeType.CustomDeck);
     }
 
@@ -120,6 +131,111 @@ public class DeckDetailTests : TestWorld
 
             Assert.Equal(201, list.CurSkinID);
             Assert.DoesNotContain(server.Received, r => r.Key == "deck/update_leader_skin");
+        }
+    }
+
+    // The pixels of a PNG as the stand-in engine writes it (8-bit RGBA, no row filters), bottom row first as in a texture.
+    static Color32[] PngPixels(string path, out int width, out int height)
+    {
+        byte[] png = File.ReadAllBytes(path);
+        var idat = new MemoryStream();
+        width = height = 0;
+        for (int at = 8; at < png.Length; )
+        {
+            int length = png[at] << 24 | png[at + 1] << 16 | png[at + 2] << 8 | png[at + 3];
+            string type = System.Text.Encoding.ASCII.GetString(png, at + 4, 4);
+            if (type == "IHDR") { width = png[at + 11] | png[at + 10] << 8; height = png[at + 15] | png[at + 14] << 8; }
+            if (type == "IDAT") idat.Write(png, at + 8, length);
+            at += length + 12;
+        }
+        idat.Position = 0;
+        var raw = new MemoryStream();
+        using (var z = new ZLibStream(idat, CompressionMode.Decompress)) z.CopyTo(raw);
+        byte[] rows = raw.ToArray();
+        var pixels = new Color32[width * height];
+        for (int y = 0; y < height; y++)
+            for (int x = 0; x < width; x++)
+            {
+                int o = y * (width * 4 + 1) + 1 + x * 4;
+                pixels[(height - 1 - y) * width + x] = new Color32(rows[o], rows[o + 1], rows[o + 2], rows[o + 3]);
+            }
+        return pixels;
+    }
+
+    static NtDeckCreatePage OpenCreatePage()
+    {
+        foreach (int classId in new[] { 1, 4, 5, 6, 7, 8 })
+            Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { class_id = classId, skin_id = 100 + classId, clan = (CardBasePrm.ClanType)classId });
+        DeckCardEditUI.CurrentDeckId = 5;
+        GameMgr.GetIns().GetDataMgr().CurrentDeckListParamData = new DeckGroupListData(new List<DeckGroup> { new DeckGroup(Format.Rotation, DeckAttributeType.CustomDeck, new List<DeckData> { Deck(200) }) });
+        NtDeckCreatePage.ShowDeckCreatePage(null);
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 10));
+        return (NtDeckCreatePage)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+    }
+
+    const string SharedCards = "100,100,100,101,101,101";
+
+    // The deck read from a code opens in the editor once the success dialog is closed.
+    static void AssertReadIntoTheEditor()
+    {
+        DialogBase success = null;
+        Assert.True(Engine.RunUntil(() => (success = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0142")) != null, 60));
+        success.OnClickButton(0);
+        Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
+        Assert.Equal(SharedCards, string.Join(",", DeckCardEditUI.CopySrcDeckData.GetCardIdList()));
+        Assert.Equal(CardBasePrm.ClanType.ROYAL, DeckCardEditUI.ClassSet.MainClass);
+    }
+
+    /// <summary>The deck code button: the server's code with the QR picture of the deck's share link, and the long code kept to copy.</summary>
+    string MakeDeckCode(GameServerStandIn server)
+    {
+        CustomPreference.SetApplicationServerURL(server.Url);
+        server.Put("deck_code", Ok + "{\"deck_code\":\"x1y2\"}}");
+        new GameObject("BootSystem").AddComponent<BootSystem>();
+        UnisdkMgr.GetInstance().Init();
+        var detail = DeckList.OpenDeckDetailDialog(Deck(201, SharedCards), null, null, null);
+        Engine.RunFrames(2);
+        Get<UIButton>(detail, "_deckCodeCreateButton").GetComponent<UIEventListener>().OnClick();
+        DialogBase shown = null;
+        Assert.True(Engine.RunUntil(() => (shown = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0120")) != null, 120));
+        Assert.Equal("x1y2", shown.Text);
+        Assert.Equal(400, shown.GetComponentInChildren<UITexture>().mainTexture.width);
+        Color32[] pixels = PngPixels(Data.GenerateDeckCode.deck_qr_path, out int width, out int height);
+        return QRCodeUtility.DecodeContentText(pixels, width, height);
+    }
+
+    [Fact]
+    public void DeckSharedAsALongCodeIsReadBackIntoTheEditor()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var page = OpenCreatePage();
+            MakeDeckCode(server);
+            string longCode = UIManager.GetInstance().ntCopyQRCode;
+
+            var before = Object.FindObjectsOfType<DialogBase>();
+            page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_deckCodeButton").SendMessage("OnClick");
+            var codeDialog = Object.FindObjectsOfType<DialogBase>().Except(before).Single(d => d.InputAreaObjs != null);
+            codeDialog.GetComponentInChildren<UIInput>().value = longCode;
+            codeDialog.OnClickButton(0);
+
+            AssertReadIntoTheEditor();
+        }
+    }
+
+    [Fact]
+    public void DeckSharedAsAQRCodeIsScannedIntoTheEditor()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            Zenvalor.OpenFlagMgr.Set(Zenvalor.OpenFlagType.QRCODE_SCAN_FLAG, true);
+            var page = OpenCreatePage();
+            string link = MakeDeckCode(server);
+
+            SdkU3d.setPropStr(SdkApi.SCAN_TEXT, link);
+            page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_deckQRCodeButton").SendMessage("OnClick");
+
+            AssertReadIntoTheEditor();
         }
     }
 }

@@ -18,7 +18,8 @@ namespace Wizard
 
 		private int _deckId;
 		private int _classId;
-		private int _subClassId;
+		// 10 is no sub class, as the deck screens read it.
+		private int _subClassId = 10;
 		private bool _isComplete;
 		private int _skinId;
 		private long _sleeveId;
