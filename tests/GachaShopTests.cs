@@ -38,12 +38,12 @@ public class GachaShopTests : TestWorld
     }
 
     // One rotation pack, bought with gacha crystals ("pack_type" 2) or rupies (7).
-    void PutPackInfo(int crystal, int gachaCrystal, int dailyDraw = 0, int dailyMax = 0)
+    void PutPackInfo(int crystal, int gachaCrystal, int dailyDraw = 0, int dailyMax = 0, int packType = 2)
     {
         server.Put("pack/info", Ok + "{\"crystal_num\":" + crystal + ",\"gacha_crystal_num\":" + gachaCrystal + ",\"rupy_num\":500,\"is_show_badge\":0,"
             + "\"rotation_card_set_list\":[10001],\"fake_limit\":0,\"pack_list\":[{\"pack_id\":10001,\"base_pack_id\":10001,\"gacha_type\":1,"
             + "\"title\":\"Set 1\",\"description\":\"[PACK] cards\",\"is_new\":1,\"ticket_id\":9001,\"ticket_num\":0,\"card_ids\":[100,200],\"gacha_list\":["
-            + "{\"gacha_id\":11,\"pack_type\":2,\"cost\":100,\"daily_draw\":" + dailyDraw + ",\"daily_draw_max\":" + dailyMax + "},"
+            + "{\"gacha_id\":11,\"pack_type\":" + packType + ",\"cost\":100,\"daily_draw\":" + dailyDraw + ",\"daily_draw_max\":" + dailyMax + "},"
             + "{\"gacha_id\":12,\"pack_type\":7,\"cost\":100,\"daily_draw\":0,\"daily_draw_max\":0}]}]}}");
     }
 
@@ -150,5 +150,22 @@ public class GachaShopTests : TestWorld
         Assert.Null(ChooseCount(layout, 0, 0));
 
         Assert.Contains(UIManager.GetInstance().GetComponentsInChildren<DialogBase>(), d => d.Text == Data.SystemText.Get("Nt_Shop_DailyLimit"));
+    }
+
+    [Fact]
+    public void RotationStarterPackBuysTenPacksOfTheChosenClass()
+    {
+        PutPackInfo(0, 1000, packType: 12);
+        var layout = OpenGacha();
+
+        layout.PurchaseButtons[0].OnClick();
+        var choice = Content<StarterClassSelectDialog>().ContentObj.GetComponent<StarterClassSelectDialog>();
+        choice.SelectClass(3);
+        Field<UIButton>(choice, "_decideButton").OnClick();
+
+        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "pack/open"), 300));
+        var sent = server.Received.First(r => r.Key == "pack/open").Value;
+        Assert.Contains("\"pack_num\":10", sent);
+        Assert.Contains("\"class_id\":3", sent);
     }
 }
