@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -25,6 +26,7 @@ public class CardDetailTests : TestWorld
     {
         Resources.RootPath = Path.Combine(Path.GetTempPath(), "carddetail-texts-" + System.Guid.NewGuid());
         Directory.CreateDirectory(Path.Combine(Resources.RootPath, "Text"));
+        Directory.CreateSymbolicLink(Path.Combine(Resources.RootPath, "Csv"), Path.Combine(AppContext.BaseDirectory, "Resources", "Csv"));
         File.WriteAllText(Path.Combine(Resources.RootPath, "Text/SystemText.txt"), lines);
         Data.SystemText.Initialize();
     }
@@ -34,16 +36,11 @@ public class CardDetailTests : TestWorld
         TitleLoginQueueTests.BuildGameScene();
     }
 
-    /// <summary>Two categories of keywords; only keywords of cards in the list are offered.</summary>
+    /// <summary>The shipped keyword master's two categories; only keywords of cards in the list are offered.</summary>
     private static CardDetailFilterDialog OpenFilter(List<string> saveList)
     {
         Texts("Card_0227,Filter\nCat_Skill,Skills\nCat_Other,Other\n");
         GameScene();
-        var master = Data.Master;
-        master.CardFilterKeyWord = new CardFilterKeyWordMaster();
-        master.CardFilterKeyWord.AddCategory("Cat_Skill", new List<string> { "kw_ward", "kw_rush" });
-        master.CardFilterKeyWord.AddCategory("Cat_Other", new List<string> { "kw_bane" });
-        master.BattleKeyWordTitleDic = new Dictionary<string, string> { { "kw_ward", "Ward" }, { "kw_rush", "Rush" }, { "kw_bane", "Bane" } };
         var prefab = new GameObject("FilterDialog").AddComponent<CardDetailFilterDialog>().gameObject;
         var exist = new Dictionary<string, bool> { { "Ward", true }, { "Rush", true } };
         var filter = CardDetailFilterDialog.Create(prefab, saveList, exist);
@@ -114,7 +111,6 @@ public class CardDetailTests : TestWorld
     private static CardCommentNtManager CommentManager(GameServerStandIn server)
     {
         Texts("Nt_CardComment_001,http://forum.invalid/card?id={0}&name={1}&vid={2}\nNt_CardComment_002," + server.Url + "bbs/cards\n");
-        Data.Master.CardShortIdDic = new Dictionary<int, int> { { 100011010, 5 }, { 100011020, 6 } };
         var manager = new CardCommentNtManager();
         new GameObject("Runner").AddComponent<BattleCoroutine>().StartCoroutine(manager.sendGetCardCommentNumCoroutine());
         Engine.RunUntil(() => manager.isJsonCorrect || !manager.isGetingData, 200);
@@ -152,7 +148,6 @@ public class CardDetailTests : TestWorld
     public void LicensedVersionsReplaceCardsAndIconsOnlyWhenOpen()
     {
         CardCNBanshuMaster.DeleteInstance();
-        Data.Master.CardCNBanshuDic = new Dictionary<int, CardCNBanshu> { { 100, new CardCNBanshu(new[] { "100", "900" }) } };
         CardMaster.GetInstance(CardMaster.CardMasterId.Default).AddCardParameter(new CardParameter { CardId = 900, NormalTilling = new Vector2(2, 3), EvolOffset = new Vector2(4, 5) });
         var master = CardCNBanshuMaster.GetInstance();
         var icons = ZenvaLorBanshuBattleIconReplaceMgr.GetInstance();
