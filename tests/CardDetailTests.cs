@@ -111,6 +111,7 @@ public class CardDetailTests : TestWorld
     private static CardCommentNtManager CommentManager(GameServerStandIn server)
     {
         Texts("Nt_CardComment_001,http://forum.invalid/card?id={0}&name={1}&vid={2}\nNt_CardComment_002," + server.Url + "bbs/cards\n");
+        GameScene();
         var manager = new CardCommentNtManager();
         new GameObject("Runner").AddComponent<BattleCoroutine>().StartCoroutine(manager.sendGetCardCommentNumCoroutine());
         Engine.RunUntil(() => manager.isJsonCorrect || !manager.isGetingData, 200);
@@ -148,6 +149,7 @@ public class CardDetailTests : TestWorld
     public void LicensedVersionsReplaceCardsAndIconsOnlyWhenOpen()
     {
         CardCNBanshuMaster.DeleteInstance();
+        GameScene();
         CardMaster.GetInstance(CardMaster.CardMasterId.Default).AddCardParameter(new CardParameter { CardId = 900, NormalTilling = new Vector2(2, 3), EvolOffset = new Vector2(4, 5) });
         var master = CardCNBanshuMaster.GetInstance();
         var icons = ZenvaLorBanshuBattleIconReplaceMgr.GetInstance();
