@@ -24,27 +24,6 @@ public class GachaShopTests : TestWorld
         var master = CardMaster.GetInstance(CardMaster.CardMasterId.Default);
         master.AddCardParameter(new CardParameter { CardId = 100, Rarity = 4 });
         master.AddCardParameter(new CardParameter { CardId = 200, Rarity = 1 });
-        Resources.RegisterPrefab("GachaResultBuyCardPack", () =>
-        {
-            // The page indicator toggle sits in its own row of the prefab.
-            var page = new GameObject("GachaResultBuyCardPack", typeof(UIPanel)).AddComponent<GachaResultBuyCardPack>();
-            var indicatorRow = new GameObject("Indicator", typeof(UIGrid));
-            indicatorRow.transform.SetParent(page.transform, false);
-            Field<UIToggle>(page, "m_IndicatorBase").transform.SetParent(indicatorRow.transform, false);
-            return page.gameObject;
-        });
-        Resources.RegisterPrefab("UI/ViewScene/Gacha", () =>
-        {
-            var ui = new GameObject("Gacha").AddComponent<GachaUI>();
-            // Parts below the screen's own fields, as the prefab lays them out.
-            Part<GachaPackPointLayout>(Field<GachaPackAreaLayout>(ui, "_packAreaLayout"), "_packPointLayout");
-            Part<DrumrollScrollManager>(Field<ShopDrumrollScrollManager>(ui, "_drumrollManager"), "_drumrollScrollManagaer");
-            var resultDialog = Field<GachaResultBuyCardPackDialog>(ui, "_gachaResultDialog");
-            var pageField = resultDialog.GetType().GetField("_prefabGachaResultBuyCardPack", Any);
-            Object.DestroyImmediate(((Component)pageField.GetValue(resultDialog)).gameObject);
-            pageField.SetValue(resultDialog, Resources.Load<GameObject>("GachaResultBuyCardPack").GetComponent<GachaResultBuyCardPack>());
-            return ui.gameObject;
-        });
     }
 
     public override void Dispose()
@@ -58,23 +37,13 @@ public class GachaShopTests : TestWorld
         return (T)o.GetType().GetField(name, Any).GetValue(o);
     }
 
-    static T Part<T>(Component owner, string name) where T : Component
-    {
-        var part = new GameObject(name).AddComponent<T>();
-        part.transform.SetParent(owner.transform, false);
-        var field = owner.GetType().GetField(name, Any);
-        Object.DestroyImmediate(((Component)field.GetValue(owner)).gameObject);
-        field.SetValue(owner, part);
-        return part;
-    }
-
     // One rotation pack, bought with gacha crystals ("pack_type" 2) or rupies (7).
-    void PutPackInfo(int crystal, int gachaCrystal, int dailyDraw = 0, int dailyMax = 0)
+    void PutPackInfo(int crystal, int gachaCrystal, int dailyDraw = 0, int dailyMax = 0, int packType = 2)
     {
         server.Put("pack/info", Ok + "{\"crystal_num\":" + crystal + ",\"gacha_crystal_num\":" + gachaCrystal + ",\"rupy_num\":500,\"is_show_badge\":0,"
             + "\"rotation_card_set_list\":[10001],\"fake_limit\":0,\"pack_list\":[{\"pack_id\":10001,\"base_pack_id\":10001,\"gacha_type\":1,"
             + "\"title\":\"Set 1\",\"description\":\"[PACK] cards\",\"is_new\":1,\"ticket_id\":9001,\"ticket_num\":0,\"card_ids\":[100,200],\"gacha_list\":["
-            + "{\"gacha_id\":11,\"pack_type\":2,\"cost\":100,\"daily_draw\":" + dailyDraw + ",\"daily_draw_max\":" + dailyMax + "},"
+            + "{\"gacha_id\":11,\"pack_type\":" + packType + ",\"cost\":100,\"daily_draw\":" + dailyDraw + ",\"daily_draw_max\":" + dailyMax + "},"
             + "{\"gacha_id\":12,\"pack_type\":7,\"cost\":100,\"daily_draw\":0,\"daily_draw_max\":0}]}]}}");
     }
 
@@ -126,6 +95,13 @@ public class GachaShopTests : TestWorld
         var result = Field<GachaResultBuyCardPackDialog>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_gachaResultDialog");
         Assert.True(Engine.RunUntil(() => result.Dialog != null && !result.IsLoading && result.Dialog.ContentObj.GetComponentsInChildren<CardListTemplate>().Length == 2, 3000));
 
+        // The cards drawn, by rarity with their counts.
+        var page = result.Dialog.ContentObj.GetComponent<GachaResultBuyCardPack>();
+        Assert.Equal("1", Field<UIGrid>(page, "gridLegendary").GetChildList().Single().GetComponent<CardListTemplate>()._numLabel.text);
+        Assert.Equal("2", Field<UIGrid>(page, "gridBronze").GetChildList().Single().GetComponent<CardListTemplate>()._numLabel.text);
+        Assert.Equal("Card_Rarity_0004", Field<UILabel>(page, "labelLegendary").text);
+        Assert.False(Field<UILabel>(page, "labelGold").gameObject.activeSelf);
+
         var sent = server.Received.First(r => r.Key == "pack/open").Value;
         Assert.Contains("\"pack_id\":10001", sent);
         Assert.Contains("\"gacha_id\":11", sent);
@@ -174,5 +150,22 @@ public class GachaShopTests : TestWorld
         Assert.Null(ChooseCount(layout, 0, 0));
 
         Assert.Contains(UIManager.GetInstance().GetComponentsInChildren<DialogBase>(), d => d.Text == Data.SystemText.Get("Nt_Shop_DailyLimit"));
+    }
+
+    [Fact]
+    public void RotationStarterPackBuysTenPacksOfTheChosenClass()
+    {
+        PutPackInfo(0, 1000, packType: 12);
+        var layout = OpenGacha();
+
+        layout.PurchaseButtons[0].OnClick();
+        var choice = Content<StarterClassSelectDialog>().ContentObj.GetComponent<StarterClassSelectDialog>();
+        choice.SelectClass(3);
+        Field<UIButton>(choice, "_decideButton").OnClick();
+
+        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "pack/open"), 300));
+        var sent = server.Received.First(r => r.Key == "pack/open").Value;
+        Assert.Contains("\"pack_num\":10", sent);
+        Assert.Contains("\"class_id\":3", sent);
     }
 }

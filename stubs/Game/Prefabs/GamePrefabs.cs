@@ -16,6 +16,8 @@ public static partial class GamePrefabs
         RegisterMyPage();
         RegisterUtils();
         RegisterStory();
+        RegisterDeck();
+        RegisterGacha();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>
