@@ -28,6 +28,11 @@ public abstract class TestWorld : IDisposable
         Toolbox.ServerListManager = null;
         Toolbox.DeviceManager = null;
         Toolbox.TitleUI = null;
+        // The masters read on first use are read again, from the shipped files, as at the program's start.
+        foreach (var field in typeof(Wizard.Data.MasterData).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+        {
+            if (field.Name.StartsWith("m_")) field.SetValue(Wizard.Data.Master, null);
+        }
         BootNetwork.IsDoneLanguageSetting = false;
         BootApp.BootScene = null;
         foreach (Zenvalor.OpenFlagType flag in Enum.GetValues(typeof(Zenvalor.OpenFlagType)))
