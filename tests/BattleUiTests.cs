@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Wizard;
@@ -132,24 +131,13 @@ public class BattleUiTests : BattleWorld
     [Fact]
     public void DefeatHintIsTheFirstWhoseConditionsAllHold()
     {
-        var saved = Resources.RootPath;
-        Resources.RootPath = Path.Combine(Path.GetTempPath(), "battle-fail-" + System.Guid.NewGuid());
-        try
-        {
-            Directory.CreateDirectory(Path.Combine(Resources.RootPath, "Csv"));
-            File.WriteAllText(Path.Combine(Resources.RootPath, "Csv", "battle_fail_condition.csv"),
-                "#id,content,conditions\n3,301,none\n1,101#102,rank_high#5,deck_rate_low#40\n");
-            PlayerStaticData.UserRankHigh = 6;
-            PlayerStaticData.UserRankCardDeckWinRate = 0.456f;
-            Assert.Equal(3, BattleFailedNtManager.GetInstance().getBattleFailContent().id);
+        PlayerStaticData.UserRankHigh = 6;
+        PlayerStaticData.UserRankCardDeckWinRate = 0.456f;
+        Assert.Equal(3, BattleFailedNtManager.GetInstance().getBattleFailContent().id);
 
-            PlayerStaticData.UserRankCardDeckWinRate = 0.4f;
-            var hint = BattleFailedNtManager.GetInstance().getBattleFailContent();
-            Assert.Equal(new[] { 101, 102 }, hint.contentIds);
-        }
-        finally
-        {
-            Resources.RootPath = saved;
-        }
+        PlayerStaticData.UserRankCardDeckWinRate = 0.4f;
+        var hint = BattleFailedNtManager.GetInstance().getBattleFailContent();
+        Assert.Equal(new[] { 101, 102 }, hint.contentIds);
+        Assert.Equal("Battle_Fail_Rank", BattleFailedNtManager.GetInstance().getBattleJumpItem(102).text_id);
     }
 }

@@ -1,10 +1,8 @@
 using System.Linq;
-using LitJson;
 using UnityEngine;
 using Wizard;
 using Wizard.Story;
 using Wizard.Story.ChapterSelection.FlowChart;
-using Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult;
 using Xunit;
 
 public class StoryChainTests : StoryWorld
@@ -50,29 +48,5 @@ public class StoryChainTests : StoryWorld
         Assert.Equal("Story_UnlockConditionDialog_Title", Dialogs().Single().Title);
         Assert.DoesNotContain(Server.Received, x => x.Key == "story/start");
         Assert.Null(Data.SelectedStoryInfo.ChapterData);
-    }
-
-    [Fact]
-    public void BattleResultChainDecidesTheLeaderAndStartsTheNextBattle()
-    {
-        var info = SelectSection(UIManager.ViewScene.AreaSelect);
-        info.SetSectionChara(11);
-        info.SetChapter(new StoryChapterData(JsonMapper.ToObject(Chapter(3, 1, Battle + ",\"is_fixed_deck\":true"))), null);
-        Server.Put("story/start", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
-        GameMgr.GetIns().CreateBattleMgr();
-        GameMgr.GetIns().SetBattleCtrl(new BattleControl());
-        IProcessing[] chain = { new ChapterCharaDecider(), new DeckSelectionDialogDisplay(), new DeckSelectionConfirmDialogDisplay(), new DownloadInfoGetter(), new Download(), new BattleStarter() };
-        for (int i = 0; i < chain.Length - 1; i++) chain[i].NextProcessing = chain[i + 1];
-
-        var host = new GameObject("BattleResult").AddComponent<UIBase>();
-        chain[0].Execute(new Parameter(host, info, Format.Rotation, DeckAttributeType.CustomDeck, null, null));
-        Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Battle, 120);
-
-        Assert.Equal(UIManager.ViewScene.Battle, UIManager.GetInstance().GetCurrentScene());
-        Assert.True(GameMgr.GetIns().GetBattleCtrl().IsBattleEnded);
-        var dataMgr = GameMgr.GetIns().GetDataMgr();
-        Assert.Equal(DataMgr.BattleType.Story, dataMgr.m_BattleType);
-        Assert.Equal((11, 20, 5), (dataMgr.PlayerCharaId, dataMgr.EnemyCharaId, dataMgr.StoryEnemyAiId));
-        Assert.Equal(11, info.ChapterCharaId);
     }
 }

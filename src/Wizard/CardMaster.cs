@@ -47,6 +47,7 @@ namespace Wizard
 			if (!instances.TryGetValue(id, out master))
 			{
 				master = new CardMaster();
+				master.LoadCsv(CARD_MASTER_CSV);
 				instances[id] = master;
 			}
 			return master;
@@ -56,6 +57,38 @@ namespace Wizard
 		public static CardMaster GetInstanceForBattle()
 		{
 			return GetInstance();
+		}
+
+		/// <summary>The cards the game ships: card id, clan, kind, cost, attack, life, evolved attack and life, chant count, card name, then skill, timing, target and option (one skill).</summary>
+		private const string CARD_MASTER_CSV = "Csv/card_master";
+
+		private void LoadCsv(string path)
+		{
+			TextAsset csv = Resources.Load<TextAsset>(path);
+			if (csv == null)
+			{
+				return;
+			}
+			foreach (string line in csv.text.Split('\n'))
+			{
+				string[] cols = line.Trim().Split(',');
+				if (cols.Length < 13 || line.StartsWith("#"))
+				{
+					continue;
+				}
+				int cardId = int.Parse(cols[0]);
+				CardParameter param = new CardParameter {
+					CardId = cardId, BaseCardId = cardId, NormalCardId = cardId, ResourceCardId = cardId,
+					Clan = (CardBasePrm.ClanType)int.Parse(cols[1]), CharType = (CardBasePrm.CharaType)Enum.Parse(typeof(CardBasePrm.CharaType), cols[2]),
+					Cost = int.Parse(cols[3]), Atk = int.Parse(cols[4]), Life = int.Parse(cols[5]), EvoAtk = int.Parse(cols[6]), EvoLife = int.Parse(cols[7]),
+					ChantCount = int.Parse(cols[8]), CardName = cols[9],
+				};
+				if (cols[10] != "")
+				{
+					param.SkillBuildInfos.Add(new SkillBuildInfo(cols[10], cols[11], cols[12], cols.Length > 13 ? cols[13] : ""));
+				}
+				AddCardParameter(param);
+			}
 		}
 
 		public List<int> GetAllCardIds()

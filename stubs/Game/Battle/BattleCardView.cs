@@ -20,6 +20,7 @@ public class BattleCardView : IBattleCardView
 		_cardTemplate = _gameObject.AddComponent<CardTemplate>();
 		_cardTemplate.CardWrapObjTemp.transform.SetParent(_gameObject.transform, false);
 		_cardTemplate.CardNormalTemp.transform.SetParent(_cardTemplate.CardWrapObjTemp.transform, false);
+		new GameObject("Collider").AddComponent<BoxCollider>().transform.SetParent(_gameObject.transform, false);
 	}
 
 	public BattleCardBase CardInfo { get; private set; }

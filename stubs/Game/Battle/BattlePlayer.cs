@@ -9,6 +9,7 @@ public class BattlePlayer : BattlePlayerBase
 	public BattlePlayer()
 	{
 		PlayerBattleView = new BattlePlayerView();
+		new GameObject("FieldCollider").AddComponent<BoxCollider>().transform.SetParent(Field.transform, false);
 	}
 
 	public BattlePlayerView PlayerBattleView { get; private set; }

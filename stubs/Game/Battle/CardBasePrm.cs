@@ -29,6 +29,8 @@ public partial class CardBasePrm
 	public int Cost { get; set; }
 	public int Atk { get; set; }
 	public int Life { get; set; }
+	/// <summary>The turns an amulet counts down before it leaves play (0: none).</summary>
+	public int ChantCount { get; set; }
 	public CharaType CharType { get; set; }
 	public List<TribeType> Tribes { get; set; } = new List<TribeType>();
 	public List<SkillBuildInfo> SkillBuildInfos { get; set; } = new List<SkillBuildInfo>();
@@ -38,10 +40,11 @@ public partial class CardBasePrm
 		_master[prm.CardId] = prm;
 	}
 
-	/// <summary>The card of this id; a blank unit when none was registered.</summary>
+	/// <summary>The card of this id: registered, else the battle's card master's, else a blank unit.</summary>
 	public static Wizard.CardParameter Get(int cardId)
 	{
 		Wizard.CardParameter prm;
-		return _master.TryGetValue(cardId, out prm) ? prm : new Wizard.CardParameter { CardId = cardId, BaseCardId = cardId };
+		return _master.TryGetValue(cardId, out prm) ? prm
+			: Wizard.CardMaster.GetInstanceForBattle().GetCardParameterFromId(cardId) ?? new Wizard.CardParameter { CardId = cardId, BaseCardId = cardId };
 	}
 }

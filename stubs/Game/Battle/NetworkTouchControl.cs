@@ -55,7 +55,7 @@ public class NetworkTouchControl : TouchControl
 	}
 
 	/// <summary>A tap on what the ray hit; while watching, the tapped card's detail is asked for.</summary>
-	public void Touch(RaycastHit hit)
+	public override void Touch(RaycastHit hit)
 	{
 		StopDraggingArrow();
 		var card = GetHitCardFromRayCastHit(hit);

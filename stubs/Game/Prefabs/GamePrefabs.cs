@@ -18,6 +18,7 @@ public static partial class GamePrefabs
         RegisterStory();
         RegisterDeck();
         RegisterGacha();
+        RegisterBattle();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>

@@ -1,0 +1,214 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Wizard;
+using Wizard.Story;
+using BattleResult = Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult;
+
+/// <summary>
+/// The battle scene (the view of ViewScene.Battle, StoryBattle, ClassTutorialBattle and
+/// PracticePuzzle): it builds the battle's managers for a battle against the computer, sets up
+/// the player's deck and the opponent's (for a story chapter, the AI deck of the story's AI
+/// setting), then runs the turns: the player's by touches and the turn end button, the
+/// opponent's by the AI, until a leader falls.
+/// </summary>
+public class BattleControl : BattleController
+{
+	/// <summary>The turn end button; a click ends the player's turn.</summary>
+	public GameObject TurnEndButton { get; private set; }
+
+	/// <summary>Counts down the player's turn and ends it when the time runs out.</summary>
+	public TurnEndTimeController TurnEndTimeController { get; private set; }
+
+	private BattleManagerBase _battleMgr;
+
+	private bool _isPlayerTurnEnd;
+
+	/// <summary>Seconds between the opponent's moves, so each can be followed.</summary>
+	private const float ENEMY_ACTION_INTERVAL = 0.5f;
+
+	public override void onFirstStart()
+	{
+		IsShowFooterMenu = false;
+		GameMgr game = GameMgr.GetIns();
+		game.SetBattleCtrl(this);
+		// A battle against the computer: CreateBattleMgr reads these flags.
+		game.IsNetworkBattle = false;
+		game.IsWatchBattle = false;
+		game.IsReplayBattle = false;
+		game.IsPuzzleQuest = UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.PracticePuzzle);
+		game.CreateBattleMgr();
+		_battleMgr = BattleManagerBase.GetIns();
+		DataMgr dataMgr = game.GetDataMgr();
+		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
+		_battleMgr.TouchControl = new TouchControl(_battleMgr);
+		_battleMgr.CreateEnemyAI();
+		_battleMgr.BattlePlayer.OnTurnEndFinish += () =>
+		{
+			_isPlayerTurnEnd = true;
+			return null;
+		};
+		TurnEndButton = new GameObject("TurnEndButton");
+		TurnEndButton.transform.SetParent(transform, false);
+		TurnEndButton.AddComponent<BoxCollider>();
+		TurnEndButton.AddComponent<UIButton>();
+		UIEventListener.Get(TurnEndButton).onClick = _ => OnClickTurnEnd();
+		TurnEndTimeController = new TurnEndTimeController(_battleMgr, _battleMgr.BattlePlayer, new NullTurnEndButtonUi());
+		UIManager.GetInstance().OnReadyViewScene();
+		StartCoroutine(RunBattle());
+	}
+
+	/// <summary>The cards of the deck chosen for the battle; a chapter with a fixed deck plays its class's AI deck.</summary>
+	private static List<int> GetPlayerDeck(DataMgr dataMgr)
+	{
+		DeckData deck = dataMgr.CurrentDeckListParamData == null ? null
+			: dataMgr.CurrentDeckListParamData.SelectDeckGroupList(dataMgr.GetSelectDeckFormat()).SelectMany(x => x.DeckDataList).FirstOrDefault(x => x.GetDeckID() == dataMgr.GetSelectDeckId());
+		if (deck != null && !deck.IsNoCard())
+		{
+			return deck.GetCardIdList();
+		}
+		ClassCharacterMasterData chara = dataMgr.GetCharaPrmByCharaId(dataMgr.PlayerCharaId);
+		return GetAIDeck(dataMgr, chara == null ? dataMgr.GetPlayerClassId() : chara.class_id);
+	}
+
+	/// <summary>The opponent's cards: a story battle's from its AI setting, another's from the AI deck of the enemy's class.</summary>
+	private static List<int> GetEnemyDeck(DataMgr dataMgr)
+	{
+		if (dataMgr.m_BattleType == DataMgr.BattleType.Story)
+		{
+			return GetAIDeck(dataMgr, Data.Master.StoryAISettingList.GetSettingData(dataMgr.StoryEnemyAiId).DeckId);
+		}
+		return GetAIDeck(dataMgr, dataMgr.EnemyClassId);
+	}
+
+	private static List<int> GetAIDeck(DataMgr dataMgr, int deckId)
+	{
+		AIDataLibrary.DeckData deck = dataMgr.m_AIDataLibrary.SearchDeckData("ai/" + Data.Master.AIDeckFileNameList.GetFileName(deckId));
+		return deck.CardDic.SelectMany(x => Enumerable.Repeat(x.Key, x.Value)).ToList();
+	}
+
+	private void OnClickTurnEnd()
+	{
+		if (_battleMgr.TurnPlayer == _battleMgr.BattlePlayer && !_isPlayerTurnEnd)
+		{
+			_battleMgr.TurnEnd(_battleMgr.BattlePlayer);
+		}
+	}
+
+	private IEnumerator RunBattle()
+	{
+		while (!_battleMgr.IsBattleEnd)
+		{
+			yield return PlayerTurn();
+			if (_battleMgr.IsBattleEnd)
+			{
+				break;
+			}
+			yield return EnemyTurn();
+		}
+		OnBattleFinish(_battleMgr.IsPlayerWin.Value);
+	}
+
+	private IEnumerator PlayerTurn()
+	{
+		_isPlayerTurnEnd = false;
+		_battleMgr.TurnStart(_battleMgr.BattlePlayer);
+		TurnEndTimeController = new TurnEndTimeController(_battleMgr, _battleMgr.BattlePlayer, new NullTurnEndButtonUi());
+		while (!_isPlayerTurnEnd && !_battleMgr.IsBattleEnd)
+		{
+			yield return null;
+			TurnEndTimeController.Update(Time.deltaTime);
+		}
+	}
+
+	/// <summary>The opponent plays the cards the AI picks, then attacks with each follower where the AI picks.</summary>
+	private IEnumerator EnemyTurn()
+	{
+		BattleEnemy enemy = _battleMgr.BattleEnemy;
+		_battleMgr.TurnStart(enemy);
+		_battleMgr.EnemyAI.TurnCount = enemy.Turn;
+		BattleCardBase play;
+		while (!_battleMgr.IsBattleEnd && (play = _battleMgr.ChooseEnemyPlay()) != null)
+		{
+			_battleMgr.PlayEnemyCard(play);
+			yield return new WaitForSeconds(ENEMY_ACTION_INTERVAL);
+		}
+		foreach (BattleCardBase attacker in _battleMgr.EnemyAttackers())
+		{
+			if (_battleMgr.IsBattleEnd || !attacker.IsInplay)
+			{
+				continue;
+			}
+			_battleMgr.EnemyAttack(attacker, _battleMgr.ChooseEnemyAttackTarget(attacker));
+			yield return new WaitForSeconds(ENEMY_ACTION_INTERVAL);
+		}
+		yield return new WaitForSeconds(_battleMgr.EnemyAI.GetTurnEndDelay(_battleMgr.BuildAIVirtualField().AllyClass));
+		_battleMgr.TurnEnd(enemy);
+	}
+
+	/// <summary>The result dialog of the battle ended last; null before.</summary>
+	public DialogBase ResultDialog { get; private set; }
+
+	/// <summary>
+	/// The battle is over: a dialog tells the result (with the defeat hint on a loss). A story
+	/// battle offers a retry, which runs the story's battle result processing (deck choice, then
+	/// the battle again), or goes on: to the chapter's second half after a win, to the chapter
+	/// selection after a loss. Any other battle goes back to the home screen.
+	/// </summary>
+	private void OnBattleFinish(bool isPlayerWin)
+	{
+		ResultDialog = UIManager.GetInstance().CreateDialogClose(true);
+		ResultDialog.SetTitleLabel(Data.SystemText.Get(isPlayerWin ? "Battle_Result_Win" : "Battle_Result_Lose"));
+		if (!isPlayerWin)
+		{
+			NtBattleFailConditionMaster hint = BattleFailedNtManager.GetInstance().getBattleFailContent();
+			if (hint != null)
+			{
+				ResultDialog.SetText(string.Join("\n", hint.contentIds.Select(id => BattleFailedNtManager.GetInstance().getBattleJumpItem(id))
+					.Where(item => item != null).Select(item => Data.SystemText.Get(item.text_id))));
+			}
+		}
+		SelectedStoryInfo storyInfo = Data.SelectedStoryInfo;
+		if (GameMgr.GetIns().GetDataMgr().m_BattleType != DataMgr.BattleType.Story || storyInfo == null)
+		{
+			ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+			ResultDialog.OnClose = () => BattleEnd(UIManager.ViewScene.MyPage, null, null);
+			return;
+		}
+		ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_GrayBtn);
+		ResultDialog.SetButtonText(Data.SystemText.Get("Battle_Result_Retry"), Data.SystemText.Get("Battle_Result_Next"));
+		ResultDialog.onPushButton1 = () => StartBattleResultProcessing(storyInfo);
+		ResultDialog.onPushButton2 = () =>
+		{
+			if (!isPlayerWin)
+			{
+				BattleEnd(storyInfo.ChapterSelectionView, null, null);
+				return;
+			}
+			Data.StoryInfo.IsStoryBattleDone = true;
+			storyInfo.SetPart(ScenarioPart.SecondHalf);
+			BattleEnd(UIManager.ViewScene.Scenario, null, null);
+		};
+	}
+
+	/// <summary>The story's battle result processing, run on the UI manager as it outlives this scene.</summary>
+	private static void StartBattleResultProcessing(SelectedStoryInfo storyInfo)
+	{
+		BattleResult.IProcessing[] processings =
+		{
+			new BattleResult.ChapterCharaDecider(),
+			new BattleResult.DeckSelectionDialogDisplay(),
+			new BattleResult.DeckSelectionConfirmDialogDisplay(),
+			new BattleResult.DownloadInfoGetter(),
+			new BattleResult.Download(),
+			new BattleResult.BattleStarter(),
+		};
+		for (int i = 0; i < processings.Length - 1; i++)
+		{
+			processings[i].NextProcessing = processings[i + 1];
+		}
+		DataMgr dataMgr = GameMgr.GetIns().GetDataMgr();
+		processings[0].Execute(new BattleResult.Parameter(UIManager.GetInstance(), storyInfo, dataMgr.GetSelectDeckFormat(), DeckAttributeType.CustomDeck, null, null));
+	}
+}
