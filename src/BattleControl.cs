@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Wizard;
+using Wizard.Battle.Player.ClassCharacter;
+using Wizard.Battle.UI;
 using Wizard.Story;
 using BattleResult = Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult;
 
@@ -55,8 +57,66 @@ public class BattleControl : BattleController
 		TurnEndButton.AddComponent<UIButton>();
 		UIEventListener.Get(TurnEndButton).onClick = _ => OnClickTurnEnd();
 		TurnEndTimeController = new TurnEndTimeController(_battleMgr, _battleMgr.BattlePlayer, new NullTurnEndButtonUi());
+		CreateBattleUI(dataMgr);
 		UIManager.GetInstance().OnReadyViewScene();
 		StartCoroutine(RunBattle());
+	}
+
+	/// <summary>The class info widgets of the player's class and the opponent's (for the classes that have one).</summary>
+	public ClassInfomationUIBase PlayerClassInfomationUI { get; private set; }
+	public ClassInfomationUIBase EnemyClassInfomationUI { get; private set; }
+
+	/// <summary>The leaders' figures.</summary>
+	public ClassCharacterBase PlayerClassCharacter { get; private set; }
+	public ClassCharacterBase EnemyClassCharacter { get; private set; }
+
+	public BattleLogButton BattleLogButton { get; private set; }
+
+	/// <summary>The battle's UI: each side's class info and leader figure, and the battle log button.</summary>
+	private void CreateBattleUI(DataMgr dataMgr)
+	{
+		ClassCharacterMasterData playerChara = dataMgr.GetCharaPrmByCharaId(dataMgr.PlayerCharaId);
+		ClassCharacterMasterData enemyChara = dataMgr.GetCharaPrmByCharaId(dataMgr.EnemyCharaId);
+		PlayerClassInfomationUI = CreateClassInfomationUI(_battleMgr.BattlePlayer, playerChara == null ? dataMgr.GetPlayerClassId() : playerChara.class_id, true);
+		EnemyClassInfomationUI = CreateClassInfomationUI(_battleMgr.BattleEnemy, dataMgr.m_BattleType == DataMgr.BattleType.Story ? dataMgr.StoryEnemyClassId : dataMgr.EnemyClassId, false);
+		PlayerClassCharacter = CreateClassCharacter(_battleMgr.BattlePlayer, playerChara, true);
+		EnemyClassCharacter = CreateClassCharacter(_battleMgr.BattleEnemy, enemyChara, false);
+		GameObject logButton = new GameObject("BattleLogButton");
+		logButton.transform.SetParent(transform, false);
+		BattleLogButton = logButton.AddComponent<BattleLogButton>();
+	}
+
+	private ClassInfomationUIBase CreateClassInfomationUI(BattlePlayer player, int classId, bool isPlayer)
+	{
+		ClassInfomationUIBase ui;
+		switch ((CardBasePrm.ClanType)classId)
+		{
+			case CardBasePrm.ClanType.MIN:
+				ui = new ElfInfomationUI(player, player.BattleView, 1, 1);
+				break;
+			case CardBasePrm.ClanType.DRAGON:
+				ui = new DragonInfomationUI(player, player.BattleView, 1, 1);
+				break;
+			default:
+				return null;
+		}
+		GameObject status = new GameObject(isPlayer ? "PlayerStatus" : "EnemyStatus");
+		status.transform.SetParent(transform, false);
+		ui.LoadResources(status.transform, isPlayer).Play();
+		ui.SetUpEvent(player);
+		ui.ShowInfomation();
+		return ui;
+	}
+
+	private static ClassCharacterBase CreateClassCharacter(BattlePlayer player, ClassCharacterMasterData chara, bool isPlayer)
+	{
+		if (chara == null)
+		{
+			return null;
+		}
+		ClassCharacterBase character = new ClassCharacterBase(isPlayer);
+		character.Load(chara.skin_id.ToString(), player.Class.BattleCardView.CardWrapObject.transform);
+		return character;
 	}
 
 	/// <summary>The cards of the deck chosen for the battle; a chapter with a fixed deck plays its class's AI deck.</summary>

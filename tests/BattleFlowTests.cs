@@ -21,7 +21,7 @@ public class BattleFlowTests : TestWorld
         BuildGameManagers();
         BattleLogManager.Reset();
         Data.Master.ClassCharacterList.Clear();
-        Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 11, class_id = 1, skin_id = 11, chara_name = "Arisa" });
+        Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 11, class_id = 1, skin_id = 100, chara_name = "Arisa" });
     }
 
     public override void Dispose()
@@ -95,6 +95,7 @@ public class BattleFlowTests : TestWorld
         Assert.True(_mgr.EnemyAI.TurnCount > 1);
         Assert.Same(_mgr.BattlePlayer, _mgr.EnemyAI.OPPONENT);
         Assert.True(knightBuffed);
+        Assert.Contains(GameMgr.GetIns().GetEffectMgr().StartedEffects, e => e.ToString().StartsWith("CMN_CARD_DAMAGE"));
         _view.ResultDialog.OnClickButton(1);
         Assert.Equal(_mgr.IsPlayerWin == true ? UIManager.ViewScene.Scenario : UIManager.ViewScene.StoryChapterSelection, UIManager.GetInstance().GetCurrentScene());
     }

@@ -8,35 +8,23 @@ using Xunit;
 /// <summary>Jobs 2 to 4: class info UIs, battle log, Spine figure, watch mode and the defeat hint.</summary>
 public class BattleUiTests : BattleWorld
 {
-    private GameObject LoadClassInfo(ClassInfomationUIBase ui, string prefab, params string[] labels)
-    {
-        Prefab("UI/Battle/HandCount", ("Label", With(typeof(UILabel))), ("Icon", With(typeof(UISprite))), ("TextureActivity", With(typeof(UITexture))));
-        Prefab(prefab, new[] { ("", With(typeof(WizardUIButton), typeof(BoxCollider))), ("ChainSprite", With()), ("PPSprite", With(typeof(UISprite))) }
-            .Concat(labels.Select(l => (l, With(typeof(UILabel))))).ToArray());
-        var parent = new GameObject("Status");
-        ui.LoadResources(parent.transform, true).Play();
-        ui.SetUpEvent(Me);
-        ui.ShowInfomation();
-        return ui.GetInfomationUI();
-    }
-
     [Fact]
     public void DragonInfoCountsDownToAwakening()
     {
-        var info = LoadClassInfo(new DragonInfomationUI(Me, Me.BattleView, 1, 1), "UI/Battle/ClassInfomation_4", "Label_1", "Label_2");
+        var info = OpenBattle(4).PlayerClassInfomationUI.GetInfomationUI();
         var count = info.transform.Find("Label_2").GetComponent<UILabel>();
-        Assert.Equal("7", count.text);
+        Assert.Equal((7 - Me.PpTotal).ToString(), count.text);
 
-        Me.AddPpTotal(4);
-        Assert.Equal("3", count.text);
-        Me.AddPpTotal(3);
+        Me.AddPpTotal(6 - Me.PpTotal);
+        Assert.Equal("1", count.text);
+        Me.AddPpTotal(1);
         Assert.False(count.gameObject.activeSelf);
     }
 
     [Fact]
     public void ElfInfoCountsThisTurnsPlaysAndTheHand()
     {
-        var info = LoadClassInfo(new ElfInfomationUI(Me, Me.BattleView, 1, 1), "UI/Battle/ClassInfomation_1", "Label");
+        var info = OpenBattle(1).PlayerClassInfomationUI.GetInfomationUI();
         var count = info.transform.Find("Label").GetComponent<UILabel>();
         var card = Card(Me, null);
         Me.AddHandCard(card);
@@ -58,10 +46,9 @@ public class BattleUiTests : BattleWorld
     [Fact]
     public void LogButtonCancelsTheSelectionAndListsTheLog()
     {
-        Mgr.TouchControl = new TouchControl(Mgr);
+        var button = OpenBattle(1).BattleLogButton;
         Me.PlayerBattleView.IsSelecting = true;
         BattleLogManager.GetInstance().Entries.Add("played");
-        var button = new GameObject("BattleLogButton").AddComponent<BattleLogButton>();
         Engine.Frame();
         button.GetComponentsInChildren<UIButton>(true).First().gameObject.SendMessage("OnClick");
 
@@ -73,21 +60,7 @@ public class BattleUiTests : BattleWorld
     [Fact]
     public void SpineFigureWearsTheClassCharactersFaces()
     {
-        Resources.RegisterPrefab("ClassChara/Spine/100", () =>
-        {
-            var root = new GameObject("class_100");
-            new GameObject("AnimationTransform").transform.SetParent(root.transform, false);
-            var figure = new GameObject("Figure");
-            figure.transform.SetParent(root.transform, false);
-            figure.AddComponent<MeshRenderer>();
-            figure.AddComponent<Animator>();
-            var skeleton = figure.AddComponent<Spine.Unity.SkeletonMecanim>().skeleton;
-            skeleton.Data.Skins.Add(new Spine.Skin("skin_01"));
-            skeleton.Data.Skins.Add(new Spine.Skin("skin_02"));
-            return root;
-        });
-        var character = new ClassCharacterBase(true);
-        character.Load("100", new GameObject("Wrap").transform);
+        var character = OpenBattle(1).PlayerClassCharacter;
 
         character.ChangeFace(ClassCharaPrm.FaceType.skin_02);
         Assert.Equal("skin_02", character.Spine._skeletonMecanim.skeleton.Skin.Name);

@@ -6,12 +6,6 @@ using Xunit;
 /// <summary>Job 1: the battle's VFX play through the sequential and parallel players.</summary>
 public class BattleVfxTests : BattleWorld
 {
-    private static void NumberPrefab(string effect)
-    {
-        var digit = With(typeof(ParticleSystem), typeof(ParticleSystemRenderer));
-        Prefab("Effect/2D/" + effect, ("d0", digit), ("d1", digit), ("d2", digit), ("d3", digit));
-    }
-
     private static float[] Frames(GameObject number)
     {
         return Enumerable.Range(0, number.transform.childCount).Select(i => number.transform.GetChild(i))
@@ -22,7 +16,6 @@ public class BattleVfxTests : BattleWorld
     [Fact]
     public void DamageShowsItsDigitsAndTheDamageSign()
     {
-        NumberPrefab("cmn_battle_damage_1");
         var card = Card(Me, Me.InPlayCards);
         new DamageVfx(card.BattleCardView, 25).Play();
         Engine.RunFrames(2);
@@ -35,7 +28,6 @@ public class BattleVfxTests : BattleWorld
     [Fact]
     public void HealingShowsTheHealingSign()
     {
-        NumberPrefab("cmn_battle_heal_1");
         var card = Card(Me, Me.InPlayCards);
         new HealingVfx(card.BattleCardView, 3).Play();
         Engine.RunFrames(2);
@@ -47,7 +39,6 @@ public class BattleVfxTests : BattleWorld
     [Fact]
     public void ChantCountIsShownChangedAndRemoved()
     {
-        Prefab("UI/Battle/ChantCountLabel", ("Label", With(typeof(UILabel))));
         var field = Card(Me, Me.InPlayCards, CardBasePrm.CharaType.CHANT_FIELD);
         var view = (FieldBattleCardView)field.BattleCardView;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>A battle of the engine stand-in with the game's managers, for the battle view and UI.</summary>
 public abstract class BattleWorld : TestWorld
@@ -29,21 +28,18 @@ public abstract class BattleWorld : TestWorld
         return card;
     }
 
-    /// <summary>A prefab whose children are named, each with the components given.</summary>
-    protected static void Prefab(string path, params (string name, System.Type[] components)[] children)
+    /// <summary>The battle scene opened as a practice battle does, the player leading class classId; the world's battle becomes its.</summary>
+    protected BattleControl OpenBattle(int classId)
     {
-        Resources.RegisterPrefab(path, () =>
-        {
-            var root = new GameObject(path);
-            foreach (var (name, components) in children)
-            {
-                var child = name == "" ? root : new GameObject(name);
-                if (child != root) child.transform.SetParent(root.transform, false);
-                foreach (var c in components) child.AddComponent(c);
-            }
-            return root;
-        });
+        Wizard.Data.Master.ClassCharacterList.Clear();
+        Wizard.Data.Master.ClassCharacterList.Add(new Wizard.ClassCharacterMasterData { chara_id = 11, class_id = classId, skin_id = 100, chara_name = "Arisa" });
+        var dataMgr = GameMgr.GetIns().GetDataMgr();
+        dataMgr.m_BattleType = DataMgr.BattleType.None;
+        dataMgr.SetPlayerCharaId(11);
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle);
+        Mgr = BattleManagerBase.GetIns();
+        Me = Mgr.BattlePlayer;
+        Foe = Mgr.BattleEnemy;
+        return (BattleControl)UIManager.GetInstance().GetUiBaseOfCurrentScene();
     }
-
-    protected static System.Type[] With(params System.Type[] components) { return components; }
 }

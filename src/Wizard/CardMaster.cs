@@ -47,8 +47,11 @@ namespace Wizard
 			if (!instances.TryGetValue(id, out master))
 			{
 				master = new CardMaster();
-				master.LoadCsv(CARD_MASTER_CSV);
 				instances[id] = master;
+			}
+			if (!master.isCsvLoaded)
+			{
+				master.isCsvLoaded = master.LoadCsv(CARD_MASTER_CSV);
 			}
 			return master;
 		}
@@ -62,12 +65,15 @@ namespace Wizard
 		/// <summary>The cards the game ships: card id, clan, kind, cost, attack, life, evolved attack and life, chant count, card name, then skill, timing, target and option (one skill).</summary>
 		private const string CARD_MASTER_CSV = "Csv/card_master";
 
-		private void LoadCsv(string path)
+		private bool isCsvLoaded;
+
+		/// <summary>False when the file is not there (yet).</summary>
+		private bool LoadCsv(string path)
 		{
 			TextAsset csv = Resources.Load<TextAsset>(path);
 			if (csv == null)
 			{
-				return;
+				return false;
 			}
 			foreach (string line in csv.text.Split('\n'))
 			{
@@ -89,6 +95,7 @@ namespace Wizard
 				}
 				AddCardParameter(param);
 			}
+			return true;
 		}
 
 		public List<int> GetAllCardIds()

@@ -26,7 +26,11 @@ public static partial class GamePrefabs
         {
             Parts("Effect/2D/" + effect, ("d0", digit), ("d1", digit), ("d2", digit), ("d3", digit));
         }
-        Resources.RegisterPrefab("ClassChara/Spine/100", ClassCharaSpine);
+        // The figures of the leader skins the game ships (Resources/Csv/skin.csv).
+        foreach (var skin in new[] { "100", "101" })
+        {
+            Resources.RegisterPrefab("ClassChara/Spine/" + skin, () => ClassCharaSpine(skin));
+        }
     }
 
     /// <summary>A prefab whose children are named, each with the components given ("" is the root).</summary>
@@ -46,9 +50,9 @@ public static partial class GamePrefabs
     }
 
     // A class character's Spine figure with its faces as skins.
-    static GameObject ClassCharaSpine()
+    static GameObject ClassCharaSpine(string skin)
     {
-        var root = new GameObject("class_100");
+        var root = new GameObject("class_" + skin);
         new GameObject("AnimationTransform").transform.SetParent(root.transform, false);
         var figure = new GameObject("Figure");
         figure.transform.SetParent(root.transform, false);
