@@ -5,6 +5,7 @@ using UnityEngine;
 using Wizard;
 using Wizard.Battle.Player.ClassCharacter;
 using Wizard.Battle.UI;
+using Wizard.RoomMatch;
 using Wizard.Story;
 using BattleResult = Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult;
 
@@ -35,6 +36,11 @@ public class BattleControl : BattleController
 		IsShowFooterMenu = false;
 		GameMgr game = GameMgr.GetIns();
 		game.SetBattleCtrl(this);
+		if (game.IsNetworkBattle && game.IsWatchBattle)
+		{
+			StartWatch(game);
+			return;
+		}
 		// A battle against the computer: CreateBattleMgr reads these flags.
 		game.IsNetworkBattle = false;
 		game.IsWatchBattle = false;
@@ -60,6 +66,44 @@ public class BattleControl : BattleController
 		CreateBattleUI(dataMgr);
 		UIManager.GetInstance().OnReadyViewScene();
 		StartCoroutine(RunBattle());
+	}
+
+	/// <summary>Seconds the watch waits between the room's messages it replays.</summary>
+	private const float WATCH_WAIT_TIME = 0.5f;
+
+	private bool _isWatch;
+
+	/// <summary>A watch of the room's battle: its messages are replayed, the watcher only looks (touches show a card's detail).</summary>
+	private void StartWatch(GameMgr game)
+	{
+		_isWatch = true;
+		game.CreateBattleMgr();
+		NetworkWatchBattleMgr watchMgr = (NetworkWatchBattleMgr)BattleManagerBase.GetIns();
+		_battleMgr = watchMgr;
+		watchMgr.SetupBattlePlayers();
+		watchMgr.TouchControl = new WatchTouchControl(watchMgr, new BattleCamera(), new BackGroundBase());
+		TurnEndTimeController = new WatchTurnEndTimeController(watchMgr, watchMgr.BattlePlayer, new NullTurnEndButtonUi());
+		watchMgr.StartWatch(RoomBase.ConnectController, WATCH_WAIT_TIME);
+		UIManager.GetInstance().OnReadyViewScene();
+	}
+
+	/// <summary>The watch's turn timer runs with the frames.</summary>
+	void Update()
+	{
+		if (_isWatch)
+		{
+			TurnEndTimeController.Update(Time.deltaTime);
+		}
+	}
+
+	/// <summary>Leaving a watch ends the watch mode, so the next battle is the player's own.</summary>
+	protected override void onClose()
+	{
+		if (_isWatch)
+		{
+			GameMgr.GetIns().IsWatchBattle = false;
+			GameMgr.GetIns().IsNetworkBattle = false;
+		}
 	}
 
 	/// <summary>The class info widgets of the player's class and the opponent's (for the classes that have one).</summary>

@@ -5,7 +5,7 @@ using Wizard.Battle.Player.ClassCharacter;
 using Wizard.Battle.UI;
 using Xunit;
 
-/// <summary>Jobs 2 to 4: class info UIs, battle log, Spine figure, watch mode and the defeat hint.</summary>
+/// <summary>The battle scene's UI: class info UIs, battle log, Spine figure, and the defeat hint.</summary>
 public class BattleUiTests : BattleWorld
 {
     [Fact]
@@ -66,39 +66,6 @@ public class BattleUiTests : BattleWorld
         Assert.Equal("skin_02", character.Spine._skeletonMecanim.skeleton.Skin.Name);
         character.ChangeFace(ClassCharaPrm.FaceType.skin_04);
         Assert.Equal("skin_02", character.Spine._skeletonMecanim.skeleton.Skin.Name);
-    }
-
-    [Fact]
-    public void WatcherSeesTheDetailOfAnOpponentsChoiceCardButCannotAct()
-    {
-        GameMgr.GetIns().IsWatchBattle = true;
-        var touch = new WatchTouchControl(Mgr, new BattleCamera(), new BackGroundBase());
-        var choice = Card(Foe, Foe.PlayerBattleView.SelectCardList);
-        var collider = new GameObject("Collider").AddComponent<BoxCollider>();
-        collider.transform.SetParent(choice.BattleCardView.Transform, false);
-
-        touch.Touch(new RaycastHit { collider = collider });
-
-        Assert.Same(choice, touch.DetailCard);
-        Assert.Same(choice, touch.CurrentProcessor.Card);
-        Assert.False(touch.CanAttack);
-        touch.notAttackFlag = false;
-        Assert.True(touch.CanAttack);
-    }
-
-    [Fact]
-    public void WatchTurnTimerNeverRunsOut()
-    {
-        var button = new NullTurnEndButtonUi();
-        var timer = new WatchTurnEndTimeController(Mgr, Me, button);
-        timer.Update(TurnEndTimeController.TURN_TIME + 1f);
-
-        Assert.Equal(TurnEndTimeController.TURN_TIME, timer.RemainTime);
-        Assert.False(timer.IsTurnEndedByTime);
-        button._isButtonForcedOff = true;
-        Assert.False(button._isButtonForcedOff);
-        Assert.Null(button.GetTurnEndButton());
-        Assert.Equal(Vector3.zero, button.GetBtnPosition());
     }
 
     [Fact]

@@ -1,10 +1,32 @@
+using System.Collections.Generic;
+
 namespace Wizard.RoomMatch
 {
-	/// <summary>The controller of a player who watches the room's battle.</summary>
+	/// <summary>
+	/// The controller of a player who watches the room's battle: the room's first watch data
+	/// opens the battle scene as a watch battle, whose handler replays it and all that follow.
+	/// </summary>
 	public class PlayerControllerForWatching : PlayerController
 	{
+		private const string WATCH_URI = "Watch";
+
 		public PlayerControllerForWatching(RoomConnectController room) : base(room)
 		{
+			room.NetworkAgent.OnReceivedEvent += OnReceived;
+		}
+
+		private void OnReceived(Dictionary<string, object> received)
+		{
+			NetworkWatchBattleMgr watching = BattleManagerBase.GetIns() as NetworkWatchBattleMgr;
+			if (received["uri"].ToString() != WATCH_URI || (watching != null && watching.WatchDataHandler != null))
+			{
+				return;
+			}
+			GameMgr game = GameMgr.GetIns();
+			game.IsNetworkBattle = true;
+			game.IsWatchBattle = true;
+			UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle);
+			((NetworkWatchBattleMgr)BattleManagerBase.GetIns()).WatchDataHandler.OnBattleReceived(received);
 		}
 	}
 }

@@ -116,6 +116,8 @@ namespace Wizard.RoomMatch
 			yield return Toolbox.NetworkManager.Connect(task, _ => ConnectRoomResultType = ResultType.OK, _ => ConnectRoomResultType = ResultType.Error, _ => ConnectRoomResultType = ResultType.Error);
 			if (ConnectRoomResultType == ResultType.OK) {
 				RoomBase.ConnectController = this;
+				InitPlayerController();
+				NetworkAgent.Connect(CustomPreference.GetNodeServerURL(), Parameter.RoomID, isConnected => { });
 			}
 		}
 
