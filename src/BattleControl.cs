@@ -166,8 +166,12 @@ public class BattleControl : BattleController
 	/// <summary>The cards of the deck chosen for the battle; a chapter with a fixed deck plays its class's AI deck.</summary>
 	private static List<int> GetPlayerDeck(DataMgr dataMgr)
 	{
-		DeckData deck = dataMgr.CurrentDeckListParamData == null ? null
-			: dataMgr.CurrentDeckListParamData.SelectDeckGroupList(dataMgr.GetSelectDeckFormat()).SelectMany(x => x.DeckDataList).FirstOrDefault(x => x.GetDeckID() == dataMgr.GetSelectDeckId());
+		DeckData deck = dataMgr.SelectDeckData;
+		if (deck == null || deck.GetDeckID() != dataMgr.GetSelectDeckId() || deck.Format != dataMgr.GetSelectDeckFormat())
+		{
+			deck = dataMgr.CurrentDeckListParamData == null ? null
+				: dataMgr.CurrentDeckListParamData.SelectDeckGroupList(dataMgr.GetSelectDeckFormat()).SelectMany(x => x.DeckDataList).FirstOrDefault(x => x.GetDeckID() == dataMgr.GetSelectDeckId());
+		}
 		if (deck != null && !deck.IsNoCard())
 		{
 			return deck.GetCardIdList();

@@ -114,6 +114,9 @@ public class DataMgr
 		return m_SelectDeckId;
 	}
 
+	/// <summary>The deck chosen last for a battle, as the deck choice gave it; null before any.</summary>
+	public DeckData SelectDeckData { get; set; }
+
 	public void SetRecoveryData(object recoveryData)
 	{
 		m_RecoveryData = recoveryData;

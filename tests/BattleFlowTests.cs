@@ -115,4 +115,28 @@ public class BattleFlowTests : TestWorld
         Assert.NotSame(_mgr, BattleManagerBase.GetIns());
         Assert.Equal(11, Data.SelectedStoryInfo.ChapterCharaId);
     }
+
+    [Fact]
+    public void PracticeBattlePlaysTheChosenDeckAgainstTheClassAIAndGoesHome()
+    {
+        Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 1, class_id = 1, skin_id = 101, chara_name = "Elf" });
+        var dataMgr = GameMgr.GetIns().GetDataMgr();
+        dataMgr.m_BattleType = DataMgr.BattleType.Practice;
+        var deck = new DeckData(Format.Rotation, DeckAttributeType.CustomDeck);
+        deck.SetDeckID(4);
+        deck.SetCardIdList(Enumerable.Repeat(100011020, 40).ToList(), false);
+        DeckListUtility.DataMgrSaveLastSelectDeckData(deck);
+        dataMgr.Load();
+        dataMgr.SetEnemyCharaId(1);
+        dataMgr.LoadEnemyClassData();
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle);
+        _view = (BattleControl)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        _mgr = BattleManagerBase.GetIns();
+
+        Assert.All(_mgr.BattlePlayer.HandCardList, c => Assert.Equal(100011020, c.CardId));
+        Assert.True(PlayToTheEnd());
+        _view.ResultDialog.OnClickButton(0);
+
+        Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
+    }
 }

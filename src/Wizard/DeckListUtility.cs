@@ -55,6 +55,7 @@ namespace Wizard
 		public static void DataMgrSaveLastSelectDeckData(DeckData deck)
 		{
 			GameMgr.GetIns().GetDataMgr().SetSelectDeck(deck.Format, deck.GetDeckID());
+			GameMgr.GetIns().GetDataMgr().SelectDeckData = deck;
 			PlayerPrefsWrapper.SetValue(PlayerPrefsWrapper.LAST_SELECT_DECK_FORMAT, (int)deck.Format);
 		}
 	}

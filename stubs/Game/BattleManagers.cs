@@ -1,5 +1,5 @@
 // Stand-in for the game's battle engine (not the real engine): the battle managers that GameMgr
-// picks for each kind of match. Each one only records how it was built.
+// picks for each kind of match. Each one is the battle stand-in as built (the contents creator kept).
 using UnityEngine;
 using Wizard.Battle.Recovery;
 
