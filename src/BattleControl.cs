@@ -21,7 +21,7 @@ public class BattleControl : BattleController
 	/// <summary>The turn end button; a click ends the player's turn.</summary>
 	public GameObject TurnEndButton { get; private set; }
 
-	/// <summary>Counts down the player's turn and ends it when the time runs out.</summary>
+	/// <summary>Counts down the player's turn (a new one each turn) and ends it when the time runs out; a watch's never runs out.</summary>
 	public TurnEndTimeController TurnEndTimeController { get; private set; }
 
 	private BattleManagerBase _battleMgr;
@@ -62,7 +62,6 @@ public class BattleControl : BattleController
 		TurnEndButton.AddComponent<BoxCollider>();
 		TurnEndButton.AddComponent<UIButton>();
 		UIEventListener.Get(TurnEndButton).onClick = _ => OnClickTurnEnd();
-		TurnEndTimeController = new TurnEndTimeController(_battleMgr, _battleMgr.BattlePlayer, new NullTurnEndButtonUi());
 		CreateBattleUI(dataMgr);
 		UIManager.GetInstance().OnReadyViewScene();
 		StartCoroutine(RunBattle());

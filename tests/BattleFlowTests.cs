@@ -94,6 +94,7 @@ public class BattleFlowTests : TestWorld
         Assert.True(enemyPlays > 0);
         Assert.True(_mgr.EnemyAI.TurnCount > 1);
         Assert.Same(_mgr.BattlePlayer, _mgr.EnemyAI.OPPONENT);
+        Assert.Same(_mgr.BattleEnemy, _mgr.EnemyAI.CurrentVirtualField.AllyBattlePlayer);
         Assert.True(knightBuffed);
         Assert.Contains(GameMgr.GetIns().GetEffectMgr().StartedEffects, e => e.ToString().StartsWith("CMN_CARD_DAMAGE"));
         _view.ResultDialog.OnClickButton(1);

@@ -165,12 +165,6 @@ public abstract partial class BattleManagerBase
 		}
 	}
 
-	public void Heal(BattleCardBase card, int heal)
-	{
-		card.Life += heal;
-		new HealingVfx(card.BattleCardView, heal).Play();
-	}
-
 	/// <summary>A leader at 0 life loses.</summary>
 	public void CheckBattleEnd()
 	{
