@@ -182,11 +182,15 @@ public class BattleControl : BattleController
 	/// <summary>The opponent's cards: a story battle's from its AI setting, another's from the AI deck of the enemy's class.</summary>
 	private static List<int> GetEnemyDeck(DataMgr dataMgr)
 	{
+		AICsvLoadingInfo info = new AICsvLoadingInfo(dataMgr.EnemyClassId, 0, 0);
 		if (dataMgr.m_BattleType == DataMgr.BattleType.Story)
 		{
-			return GetAIDeck(dataMgr, Data.Master.StoryAISettingList.GetSettingData(dataMgr.StoryEnemyAiId).DeckId);
+			StoryAISettingData setting = Data.Master.StoryAISettingList.GetSettingData(dataMgr.StoryEnemyAiId);
+			info = new AICsvLoadingInfo(setting.DeckId, setting.StyleId, setting.EmoteId);
 		}
-		return GetAIDeck(dataMgr, dataMgr.EnemyClassId);
+		// The AI's tags for the opponent's choices.
+		Data.Master.LoadAICsvList(new List<AICsvLoadingInfo> { info }, null);
+		return GetAIDeck(dataMgr, info.DeckId);
 	}
 
 	private static List<int> GetAIDeck(DataMgr dataMgr, int deckId)

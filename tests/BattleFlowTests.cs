@@ -88,7 +88,12 @@ public class BattleFlowTests : TestWorld
         _mgr.BattleEnemy.OnAddPlayCardAfterEvent += () => enemyPlays++;
         var knightBuffed = false;
 
-        Assert.True(PlayToTheEnd(() => knightBuffed |= _mgr.BattlePlayer.InPlayCards.Any(c => c.CardId == 100011030 && c.Atk == 3)));
+        var aiTagged = false;
+        Assert.True(PlayToTheEnd(() =>
+        {
+            knightBuffed |= _mgr.BattlePlayer.InPlayCards.Any(c => c.CardId == 100011030 && c.Atk == 3);
+            aiTagged |= _mgr.EnemyAI.CurrentVirtualField?.AllyHandCards.Any(c => c.TagCollectionContainer.GetTagCollection(AIPlayTagType.PlayBonus) != null) == true;
+        }));
 
         Assert.True(_mgr.BattlePlayer.Class.Life <= 0 || _mgr.BattleEnemy.Class.Life <= 0);
         Assert.True(enemyPlays > 0);
@@ -96,6 +101,7 @@ public class BattleFlowTests : TestWorld
         Assert.Same(_mgr.BattlePlayer, _mgr.EnemyAI.OPPONENT);
         Assert.Same(_mgr.BattleEnemy, _mgr.EnemyAI.CurrentVirtualField.AllyBattlePlayer);
         Assert.True(knightBuffed);
+        Assert.True(aiTagged);
         Assert.Contains(GameMgr.GetIns().GetEffectMgr().StartedEffects, e => e.ToString().StartsWith("CMN_CARD_DAMAGE"));
         _view.ResultDialog.OnClickButton(1);
         Assert.Equal(_mgr.IsPlayerWin == true ? UIManager.ViewScene.Scenario : UIManager.ViewScene.StoryChapterSelection, UIManager.GetInstance().GetCurrentScene());
