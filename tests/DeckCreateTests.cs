@@ -14,11 +14,6 @@ public class DeckCreateTests : TestWorld
     {
         BuildGameManagers();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Data.Master.ClassCharacterList.Clear();
-        for (int classId = 1; classId <= 8; classId++)
-        {
-            Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = classId, class_id = classId, skin_id = 100 + classId, chara_name = "leader " + classId, clan = (CardBasePrm.ClanType)classId });
-        }
         Data.MaintenanceCodeList.Clear();
         DeckCardEditUI.ClassSet = new ClassSet(0, 10);
         NtDeckCreatePage.UsedClassIdList.Clear();

@@ -26,8 +26,6 @@ public class StoryPrologueTests : TestWorld
         {
             server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":0},\"user_info\":{\"name\":\"P\"}}}");
             server.Put("story/section", "{\"data_headers\":{\"result_code\":1},\"data\":{\"section_list\":[{\"story_section_id\":0,\"name\":\"Tutorial\",\"is_leader_select\":false}]}}");
-            Data.Master.ClassCharacterList.Clear();
-            Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 500008, class_id = 1, skin_id = 1, chara_name = "Arisa" });
             System.Environment.SetEnvironmentVariable("RESOURCE_SERVER_URL", server.Url);
             TitleStepsTests.BootToTitle(server);
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Prologue, 600));

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Cute;
+using LitJson;
 using UnityEngine;
 
 namespace Wizard
@@ -34,11 +37,87 @@ namespace Wizard
 			get { return PlayerPrefs.GetString(KEY_VERSION, ""); }
 		}
 
-		/// <summary>Takes updateInfo as the version the device now holds, then calls back.</summary>
+		/// <summary>The device's copy of the cards the server last sent.</summary>
+		private static string SavePath {
+			get { return Path.Combine(Application.persistentDataPath, "card_master.json"); }
+		}
+
+		/// <summary>
+		/// Reads the device's copy of the cards while it is of the server's version (updateInfo);
+		/// else gets the cards from the server, then takes updateInfo as the version the device
+		/// holds. Calls back once the cards are in.
+		/// </summary>
 		public static void InitializeCardMaster(string updateInfo, Action onFinish)
 		{
-			PlayerPrefs.SetString(KEY_VERSION, updateInfo ?? "");
-			onFinish.Call();
+			updateInfo = updateInfo ?? "";
+			if (updateInfo == Version && File.Exists(SavePath)) {
+				GetInstance().SetCards(JsonMapper.ToObject(File.ReadAllText(SavePath)));
+				onFinish.Call();
+				return;
+			}
+			Toolbox.NetworkManager.StartCoroutine(Toolbox.NetworkManager.Connect(new CardMasterTask(), result => {
+				PlayerPrefs.SetString(KEY_VERSION, updateInfo);
+				onFinish.Call();
+			}, BaseTask.OnRequestFailed));
+		}
+
+		/// <summary>Keeps the server's card list on the device.</summary>
+		public static void SaveCards(JsonData cards)
+		{
+			File.WriteAllText(SavePath, cards.ToJson());
+		}
+
+		/// <summary>Takes the card list (as the card master API sends it) as the master's cards.</summary>
+		public void SetCards(JsonData cards)
+		{
+			cardParameters.Clear();
+			for (int i = 0; i < cards.Count; i++) {
+				AddCardParameter(ToCardParameter(cards[i]));
+			}
+		}
+
+		/// <summary>One card; the ids it leaves out are its own id, the numbers it leaves out 0.</summary>
+		private static CardParameter ToCardParameter(JsonData card)
+		{
+			int cardId = card["card_id"].ToInt();
+			var param = new CardParameter {
+				CardId = cardId,
+				BaseCardId = Int(card, "base_card_id", cardId),
+				NormalCardId = Int(card, "normal_card_id", cardId),
+				ResourceCardId = Int(card, "resource_card_id", cardId),
+				CardHashId = Text(card, "card_hash_id", ""),
+				CardName = Text(card, "card_name", ""),
+				Clan = (CardBasePrm.ClanType)Int(card, "clan", 0),
+				CharType = (CardBasePrm.CharaType)Int(card, "char_type", 0),
+				TribeName = Text(card, "tribe_name", "ALL"),
+				Rarity = Int(card, "rarity", 0),
+				Cost = Int(card, "cost", 0),
+				Atk = Int(card, "atk", 0),
+				Life = Int(card, "life", 0),
+				EvoAtk = Int(card, "evo_atk", 0),
+				EvoLife = Int(card, "evo_life", 0),
+				SkillDescription = Text(card, "skill_description", ""),
+				EvoSkillDescription = Text(card, "evo_skill_description", ""),
+				SkillPreprocess = Text(card, "skill_preprocess", ""),
+			};
+			if (card.Keys.Contains("skills")) {
+				JsonData skills = card["skills"];
+				for (int i = 0; i < skills.Count; i++) {
+					JsonData skill = skills[i];
+					param.SkillBuildInfos.Add(new SkillBuildInfo(Text(skill, "type", ""), Text(skill, "timing", ""), Text(skill, "target", ""), Text(skill, "option", ""), Text(skill, "condition", "")));
+				}
+			}
+			return param;
+		}
+
+		private static int Int(JsonData json, string key, int missing)
+		{
+			return json.Keys.Contains(key) ? json[key].ToInt() : missing;
+		}
+
+		private static string Text(JsonData json, string key, string missing)
+		{
+			return json.Keys.Contains(key) ? json[key].ToString() : missing;
 		}
 
 		public static CardMaster GetInstance(CardMasterId id = CardMasterId.Default)

@@ -29,6 +29,23 @@ namespace Wizard
 		/// <summary>The class whose colour the skin's name is shown in.</summary>
 		public CardBasePrm.ClanType ClassColorId { get { return (CardBasePrm.ClanType)class_id; } }
 
+		public ClassCharacterMasterData()
+		{
+		}
+
+		/// <summary>A master row: chara id, class id, skin id, name, clan, hide class name, all, usable (1 or 0).</summary>
+		public ClassCharacterMasterData(string[] columns)
+		{
+			chara_id = int.Parse(columns[0]);
+			class_id = int.Parse(columns[1]);
+			skin_id = int.Parse(columns[2]);
+			chara_name = columns[3];
+			clan = (CardBasePrm.ClanType)int.Parse(columns[4]);
+			hide_class_name = columns[5] == "1";
+			all = columns[6] == "1";
+			is_usable = columns[7] == "1";
+		}
+
 		public void UnsetNew()
 		{
 			IsNew = false;

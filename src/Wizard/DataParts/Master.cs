@@ -9,7 +9,18 @@ namespace Wizard
 
 		public partial class MasterData
 		{
-			public List<ClassCharacterMasterData> ClassCharacterList = new List<ClassCharacterMasterData>();
+			List<ClassCharacterMasterData> m_ClassCharacterList;
+
+			/// <summary>The class characters (leaders and their skins), shipped under Resources/Csv and read on first use.</summary>
+			public List<ClassCharacterMasterData> ClassCharacterList {
+				get {
+					if (m_ClassCharacterList == null) {
+						m_ClassCharacterList = new List<ClassCharacterMasterData>();
+						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<ClassCharacterMasterData>("Csv/class_character", m_ClassCharacterList);
+					}
+					return m_ClassCharacterList;
+				}
+			}
 			public EmblemMgr EmblemMgr { get; } = new EmblemMgr();
 			public DegreeMgr DegreeMgr { get; } = new DegreeMgr();
 			public SleeveMaster SleeveMgr { get; } = new SleeveMaster();
