@@ -19,6 +19,7 @@ public class BattleFlowTests : TestWorld
         Cute.CustomPreference.SetApplicationServerURL(_server.Url);
         new GameObject("NetworkManager").AddComponent<Cute.NetworkManager>();
         BuildGameManagers();
+        LoadCardMaster();
         BattleLogManager.Reset();
         Data.Master.ClassCharacterList.Clear();
         Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 11, class_id = 1, skin_id = 100, chara_name = "Arisa" });

@@ -28,6 +28,7 @@ public abstract class TestWorld : IDisposable
         Toolbox.ServerListManager = null;
         Toolbox.DeviceManager = null;
         Toolbox.TitleUI = null;
+        Wizard.CardMaster.GetInstance().GetCardParameters().Clear();
         // The masters read on first use are read again, from the shipped files, as at the program's start.
         foreach (var field in typeof(Wizard.Data.MasterData).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
         {
@@ -72,6 +73,14 @@ public abstract class TestWorld : IDisposable
         Toolbox.ResourcesManager = new Cute.ResourcesManager();
         GameScenes.BuildGame();
         return UIManager.GetInstance();
+    }
+
+    /// <summary>The card master from the server stand-in's reply, loaded as the title's load step does.</summary>
+    internal static void LoadCardMaster()
+    {
+        bool loaded = false;
+        Wizard.CardMaster.InitializeCardMaster("test", () => loaded = true);
+        Xunit.Assert.True(Engine.RunUntil(() => loaded, 300));
     }
 
     protected static bool Loaded(string scene)

@@ -96,6 +96,7 @@ namespace Wizard
 				Life = Int(card, "life", 0),
 				EvoAtk = Int(card, "evo_atk", 0),
 				EvoLife = Int(card, "evo_life", 0),
+				ChantCount = Int(card, "chant_count", 0),
 				SkillDescription = Text(card, "skill_description", ""),
 				EvoSkillDescription = Text(card, "evo_skill_description", ""),
 				SkillPreprocess = Text(card, "skill_preprocess", ""),
@@ -128,10 +129,6 @@ namespace Wizard
 				master = new CardMaster();
 				instances[id] = master;
 			}
-			if (!master.isCsvLoaded)
-			{
-				master.isCsvLoaded = master.LoadCsv(CARD_MASTER_CSV);
-			}
 			return master;
 		}
 
@@ -139,42 +136,6 @@ namespace Wizard
 		public static CardMaster GetInstanceForBattle()
 		{
 			return GetInstance();
-		}
-
-		/// <summary>The cards the game ships: card id, clan, kind, cost, attack, life, evolved attack and life, chant count, card name, then skill, timing, target and option (one skill).</summary>
-		private const string CARD_MASTER_CSV = "Csv/card_master";
-
-		private bool isCsvLoaded;
-
-		/// <summary>False when the file is not there (yet).</summary>
-		private bool LoadCsv(string path)
-		{
-			TextAsset csv = Resources.Load<TextAsset>(path);
-			if (csv == null)
-			{
-				return false;
-			}
-			foreach (string line in csv.text.Split('\n'))
-			{
-				string[] cols = line.Trim().Split(',');
-				if (cols.Length < 13 || line.StartsWith("#"))
-				{
-					continue;
-				}
-				int cardId = int.Parse(cols[0]);
-				CardParameter param = new CardParameter {
-					CardId = cardId, BaseCardId = cardId, NormalCardId = cardId, ResourceCardId = cardId,
-					Clan = (CardBasePrm.ClanType)int.Parse(cols[1]), CharType = (CardBasePrm.CharaType)Enum.Parse(typeof(CardBasePrm.CharaType), cols[2]),
-					Cost = int.Parse(cols[3]), Atk = int.Parse(cols[4]), Life = int.Parse(cols[5]), EvoAtk = int.Parse(cols[6]), EvoLife = int.Parse(cols[7]),
-					ChantCount = int.Parse(cols[8]), CardName = cols[9],
-				};
-				if (cols[10] != "")
-				{
-					param.SkillBuildInfos.Add(new SkillBuildInfo(cols[10], cols[11], cols[12], cols.Length > 13 ? cols[13] : ""));
-				}
-				AddCardParameter(param);
-			}
-			return true;
 		}
 
 		public List<int> GetAllCardIds()
