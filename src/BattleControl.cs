@@ -51,6 +51,7 @@ public class BattleControl : BattleController
 		DataMgr dataMgr = game.GetDataMgr();
 		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
 		_battleMgr.TouchControl = new TouchControl(_battleMgr);
+		CreateDetailMgr();
 		_battleMgr.CreateEnemyAI();
 		_battleMgr.BattlePlayer.OnTurnEndFinish += () =>
 		{
@@ -65,6 +66,14 @@ public class BattleControl : BattleController
 		CreateBattleUI(dataMgr);
 		UIManager.GetInstance().OnReadyViewScene();
 		StartCoroutine(RunBattle());
+	}
+
+	/// <summary>The battle UI's container and, in it, the card detail panels that the touches open.</summary>
+	private void CreateDetailMgr()
+	{
+		_battleMgr.BtlUIContainer = new GameObject("BtlUIContainer");
+		_battleMgr.BtlUIContainer.transform.SetParent(transform, false);
+		_battleMgr.DetailMgr = new DetailMgr(_battleMgr);
 	}
 
 	/// <summary>Seconds the watch waits between the room's messages it replays.</summary>

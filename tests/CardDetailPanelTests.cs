@@ -3,10 +3,9 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Wizard;
-using Wizard.Battle.Touch;
 using Xunit;
 
-/// <summary>The battle's card detail panel, made by the battle's detail manager from its prefab.</summary>
+/// <summary>The battle's card detail panel, made by the detail manager of a battle the battle scene opened.</summary>
 public class CardDetailPanelTests : BattleWorld
 {
     private readonly string _savedRoot = Resources.RootPath;
@@ -14,14 +13,12 @@ public class CardDetailPanelTests : BattleWorld
 
     public CardDetailPanelTests()
     {
+        OpenBattle(1);
         Resources.RootPath = Path.Combine(Path.GetTempPath(), "carddetail-panel-" + System.Guid.NewGuid());
         Directory.CreateDirectory(Path.Combine(Resources.RootPath, "Text"));
         File.WriteAllText(Path.Combine(Resources.RootPath, "Text/SystemText.txt"),
             "Card_0038,Evolved\nBattle_0114,Evolve in {0} turns\nClan_0,Neutral\n");
         Data.SystemText.Initialize();
-        Mgr.BtlUIContainer = new GameObject("BtlUIContainer");
-        Mgr.TouchControl = new TouchControl(Mgr);
-        Mgr.DetailMgr = new DetailMgr(Mgr);
         Engine.Frame();
         _panel = Mgr.DetailMgr.DetailPanelControl;
     }
@@ -58,7 +55,7 @@ public class CardDetailPanelTests : BattleWorld
         var first = Follower(Me, Me.InPlayCards, "Knight");
         var second = Follower(Foe, Foe.HandCardList, "Archer");
 
-        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { first, second }, DetailPanelControl.ShowRequest.NORMAL, false);
+        _panel.ShowList(Mgr, Mgr.OperateMgr, new List<BattleCardBase> { first, second }, DetailPanelControl.ShowRequest.NORMAL, false);
         Engine.RunFrames(5);
 
         Assert.True(_panel.IsShow);
@@ -82,22 +79,20 @@ public class CardDetailPanelTests : BattleWorld
     }
 
     [Fact]
-    public void EvolveButtonWaitsItsTurnsThenRegistersTheEvolveStep()
+    public void EvolveButtonWaitsTheEvolveTurnThenAsksBeforeEvolving()
     {
         var card = Follower(Me, Me.InPlayCards, "Knight");
         card.AttackableCount = 1;
-        Me.IsSelfTurn = true;
-        Me.NowTurnEvol = true;
-        Me.EvolveWaitTurnCount = 2;
         var evolve = _panel.EvolveButton;
 
-        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { card }, DetailPanelControl.ShowRequest.NORMAL, false);
+        // The side that goes first evolves from its 5th turn.
+        _panel.ShowList(Mgr, Mgr.OperateMgr, new List<BattleCardBase> { card }, DetailPanelControl.ShowRequest.NORMAL, false);
         Engine.RunFrames(5);
         Assert.False(evolve.gameObject.activeSelf);
-        Assert.Equal("Evolve in 2 turns", Text(_panel, "EvolutionComment"));
+        Assert.Equal("Evolve in 4 turns", Text(_panel, "EvolutionComment"));
 
         Me.EvolveWaitTurnCount = 0;
-        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { card }, DetailPanelControl.ShowRequest.NORMAL, false);
+        _panel.ShowList(Mgr, Mgr.OperateMgr, new List<BattleCardBase> { card }, DetailPanelControl.ShowRequest.NORMAL, false);
         Engine.RunFrames(5);
         Assert.True(evolve.gameObject.activeSelf);
         evolve.OnClick();
@@ -105,10 +100,11 @@ public class CardDetailPanelTests : BattleWorld
         // Evolving asks first unless the player turned that off; the panel closes on the answer.
         Assert.True(_panel.IsShow);
         Assert.True(Me.PlayerBattleView.IsEvolveDialogueOpen);
+        Assert.False(card.IsEvolution);
         _panel._evolutionConfirmation.Shown.onPushButton1();
         Assert.False(_panel.IsShow);
-        var step = Assert.IsType<EvolutionSimpleProcessor>(Mgr.TouchControl.CurrentProcessor);
-        Assert.Same(card, step.Card);
+        Assert.Equal(new[] { 4, 5 }, new[] { card.Atk, card.Life });
+        Assert.Equal(1, Me.Ep);
         Assert.True(Mgr.BattleUIContainer.IsMenuDisabled);
     }
 
@@ -117,9 +113,9 @@ public class CardDetailPanelTests : BattleWorld
     {
         var other = Follower(Me, Me.InPlayCards, "Squire");
         var shown = Follower(Me, Me.InPlayCards, "Knight");
-        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { other }, DetailPanelControl.ShowRequest.NORMAL, false);
+        _panel.ShowList(Mgr, Mgr.OperateMgr, new List<BattleCardBase> { other }, DetailPanelControl.ShowRequest.NORMAL, false);
         Engine.RunFrames(5);
-        _panel.ShowList(Mgr, new OperateMgr(), new List<BattleCardBase> { shown }, DetailPanelControl.ShowRequest.NORMAL, false);
+        _panel.ShowList(Mgr, Mgr.OperateMgr, new List<BattleCardBase> { shown }, DetailPanelControl.ShowRequest.NORMAL, false);
         Engine.RunFrames(5);
 
         other.Destroy(null).Play();

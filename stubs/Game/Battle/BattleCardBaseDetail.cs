@@ -24,10 +24,14 @@ public partial class BattleCardBase
 		return other != null && CardId == other.CardId;
 	}
 
-	/// <summary>An unevolved card can evolve.</summary>
+	/// <summary>An unevolved follower can evolve; with isCheckEp, only while its side has EP (or needs none for it);
+	/// with isCheckTurn, only once its side's evolve turn has come and it has evolved none this turn.</summary>
 	public bool CanEvolution(bool isCheckEp, bool isCheckTurn)
 	{
-		return !IsEvolution;
+		var player = SelfBattlePlayer;
+		return !IsEvolution && IsUnit
+			&& (!isCheckEp || player.Ep > 0 || player.CheckNotConsumeEpCard(this))
+			&& (!isCheckTurn || (player.NowTurnEvol && player.EvolveWaitTurnCount == 0));
 	}
 
 	public string SkillDescription(SkillProcessor skillProcessor, bool isSkipOption, bool isRobBuff, string divergenceId = "")

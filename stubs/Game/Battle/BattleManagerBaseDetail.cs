@@ -29,6 +29,8 @@ public abstract partial class BattleManagerBase
 	}
 
 	public DetailMgr DetailMgr { get; set; }
+	/// <summary>The player's operations, handed to the detail panel the touches open.</summary>
+	public OperateMgr OperateMgr { get; } = new OperateMgr();
 	public UIContainer BattleUIContainer { get; } = new UIContainer();
 	public PredictionView Prediction { get; } = new PredictionView();
 	public bool IsStopOperate { get; set; }

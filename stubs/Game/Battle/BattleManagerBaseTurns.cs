@@ -3,8 +3,10 @@
 // draws a card and readies the followers in play; a played card pays its cost, goes into play (a
 // spell to the cemetery) and runs its when-play skills through the skill processor; a follower
 // attacks once a turn (not on the turn it was played), dealing its attack to a follower (which hits
-// back) or to the leader. The battle ends when a leader's life reaches 0. There is no mulligan,
-// evolve, fatigue, ward or other keyword rule.
+// back) or to the leader. The battle ends when a leader's life reaches 0. Evolving: the side that
+// goes first has 2 EP and may evolve from its 5th turn, the other 3 EP from its 4th; one follower a
+// turn evolves, spending an EP, and takes the card's evolved numbers (+2/+2 for a card without
+// them). There is no mulligan, fatigue, ward or other keyword rule, and no evolve skill.
 using System.Collections.Generic;
 using System.Linq;
 using Wizard.Battle.View.Vfx;
@@ -15,6 +17,10 @@ public abstract partial class BattleManagerBase
 	public const int PP_MAX = 10;
 	public const int HAND_MAX = 9;
 	public const int FIRST_HAND_NUM = 3;
+	public const int EVOLVE_BUFF = 2;
+	/// <summary>EP and the turn evolving opens, for the side that goes first and the other.</summary>
+	private static readonly int[] START_EP = { 2, 3 };
+	private static readonly int[] EVOLVE_TURN = { 5, 4 };
 
 	public SkillProcessor SkillProcessor { get; } = new SkillProcessor();
 
@@ -35,6 +41,8 @@ public abstract partial class BattleManagerBase
 		{
 			var player = players[i];
 			player.Class.Life = LEADER_LIFE;
+			player.Ep = START_EP[i];
+			player.EvolveWaitTurnCount = EVOLVE_TURN[i];
 			var ids = decks[i];
 			while (ids.Count > 0)
 			{
@@ -74,6 +82,11 @@ public abstract partial class BattleManagerBase
 		player.IsSelfTurn = true;
 		player.Opponent.IsSelfTurn = false;
 		player.AddPpTotal(player.PpTotal < PP_MAX ? 1 : 0);
+		if (player.EvolveWaitTurnCount > 0)
+		{
+			player.EvolveWaitTurnCount--;
+		}
+		player.NowTurnEvol = player.Ep > 0;
 		foreach (var card in player.InPlayCards.ToList())
 		{
 			card.AttackableCount = card.MaxAttackableCount;
@@ -135,6 +148,30 @@ public abstract partial class BattleManagerBase
 			new CostChangeVfx(pair.Key, () => !pair.Key.IsInHand).Play();
 		}
 		player.UpdateHandCardsPlayability(true);
+	}
+
+	/// <summary>A follower of the side whose turn it is, while that side may evolve it.</summary>
+	public bool CanEvolve(BattleCardBase card)
+	{
+		return !IsBattleEnd && TurnPlayer == card.SelfBattlePlayer && card.IsInplay && card.CanEvolution(true, true);
+	}
+
+	/// <summary>The follower evolves: an EP is spent (unless a grant spares it), its side evolves no other this
+	/// turn, and it takes its evolved numbers (the card's, else +2/+2), shown by the evolve effect.</summary>
+	public void Evolve(BattleCardBase card)
+	{
+		var player = card.SelfBattlePlayer;
+		if (!player.CheckNotConsumeEpCard(card))
+		{
+			player.Ep--;
+		}
+		player.NowTurnEvol = false;
+		var prm = card.BaseParameter;
+		var hasEvoNumbers = prm.EvoAtk > 0 || prm.EvoLife > 0;
+		card.Atk += hasEvoNumbers ? prm.EvoAtk - prm.Atk : EVOLVE_BUFF;
+		card.Life += hasEvoNumbers ? prm.EvoLife - prm.Life : EVOLVE_BUFF;
+		card.IsEvolution = true;
+		new EvolveVfx(card, card.ResourceMgr).Play();
 	}
 
 	/// <summary>The attacker hits the target; a follower hit back. Destroyed followers leave play.</summary>

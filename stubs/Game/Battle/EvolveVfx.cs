@@ -1,5 +1,5 @@
 // Stand-in for the game's battle engine (not the real engine): a card evolves; nothing is drawn,
-// the view shows whether the card was turned face up.
+// the view shows whether the card was turned face up, and its view takes the card's evolved numbers.
 using Wizard.Battle.Resource;
 
 namespace Wizard.Battle.View.Vfx
@@ -26,6 +26,10 @@ namespace Wizard.Battle.View.Vfx
 		{
 			_card.IsEvolution = true;
 			IsShownFront = IsCardFront(_card);
+			if (_card.BattleCardView != null)
+			{
+				_card.BattleCardView.UpdateParameterView(_card.Atk, _card.Life, _card.Cost, _card.BaseParameter.CardName, _card.IsInplay, true);
+			}
 			IsEnd = true;
 		}
 	}

@@ -1,7 +1,10 @@
 // Stand-in for the game's battle engine (not the real engine): a player's touches in battle. A tap
 // on a hand card picks it and a tap on the player's field then plays it; a tap on a follower in
 // play picks it and a tap on an enemy follower or the enemy leader then attacks with it. Any other
-// tap lets go of the card picked. Dragging is not stood in for.
+// tap lets go of the card picked. A tap on a card (the player's in hand or in play, the enemy's in
+// play) that is not a move opens its detail in the battle's detail panel, and any tap closes the
+// detail shown before. A touch step (evolve, fusion) runs as it is registered. Dragging and long
+// presses are not stood in for.
 using System.Linq;
 using UnityEngine;
 using Wizard.Battle.Touch;
@@ -13,7 +16,7 @@ public class TouchControl
 	/// <summary>How many times a card selection was cancelled.</summary>
 	public int SelectCancelCount { get; private set; }
 
-	/// <summary>The step that takes the next touches; null when none.</summary>
+	/// <summary>The touch step registered last.</summary>
 	public SimpleProcessorBase CurrentProcessor { get; private set; }
 
 	/// <summary>The card picked by the last tap, waiting for its target; null when none.</summary>
@@ -33,6 +36,7 @@ public class TouchControl
 	public void RegisterTouchProcessor(SimpleProcessorBase processor)
 	{
 		CurrentProcessor = processor;
+		processor.Process();
 	}
 
 	public SimpleProcessorBase CreateEvolutionSimpleProcessor(BattleCardBase card)
@@ -48,6 +52,11 @@ public class TouchControl
 		var root = hit.collider.gameObject.transform.parent.gameObject;
 		var picked = PickedCard;
 		PickedCard = null;
+		var detail = _battleMgr.DetailMgr == null ? null : _battleMgr.DetailMgr.DetailPanelControl;
+		if (detail != null && detail.IsShow)
+		{
+			detail.Hide();
+		}
 		if (picked != null && picked.IsInHand && root == me.Field && _battleMgr.CanPlay(picked))
 		{
 			_battleMgr.PlayHandCard(picked);
@@ -63,6 +72,11 @@ public class TouchControl
 		if (card != null && (card.IsInHand || card.IsInplay) && card != picked)
 		{
 			PickedCard = card;
+		}
+		card = card ?? (foeCard != null && !foeCard.IsClass ? foeCard : null);
+		if (detail != null && card != null && (card.IsInHand || card.IsInplay) && card != picked)
+		{
+			detail.Show(_battleMgr, _battleMgr.OperateMgr, card, DetailPanelControl.ShowRequest.NORMAL);
 		}
 	}
 }
