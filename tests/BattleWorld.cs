@@ -29,10 +29,22 @@ public abstract class BattleWorld : TestWorld
     }
 
     /// <summary>The battle scene opened as a practice battle does, the player leading class classId; the world's battle becomes its.</summary>
+    private GameServer.GameServerStandIn _server;
+
+    public override void Dispose()
+    {
+        _server?.Dispose();
+        base.Dispose();
+    }
+
     protected BattleControl OpenBattle(int classId)
     {
         Wizard.Data.Master.ClassCharacterList.Clear();
         Wizard.Data.Master.ClassCharacterList.Add(new Wizard.ClassCharacterMasterData { chara_id = 11, class_id = classId, skin_id = 100, chara_name = "Arisa" });
+        _server = new GameServer.GameServerStandIn();
+        Cute.CustomPreference.SetApplicationServerURL(_server.Url);
+        new UnityEngine.GameObject("NetworkManager").AddComponent<Cute.NetworkManager>();
+        LoadCardMaster();
         var dataMgr = GameMgr.GetIns().GetDataMgr();
         dataMgr.m_BattleType = DataMgr.BattleType.None;
         dataMgr.SetPlayerCharaId(11);
