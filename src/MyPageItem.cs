@@ -67,11 +67,14 @@ public class MyPageItem : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	/// <summary>The home screen's data came: the panels show their maintenance again.</summary>
+	/// <summary>The home screen's data came: the panels show their maintenance again, and the item's top, if shown, is laid out from the data.</summary>
 	public virtual void OnMyPageInfoReceive()
 	{
 		foreach (MyPageCardPanel panel in _cardPanelList) {
 			panel.CheckMaintenanceType();
+		}
+		if (gameObject.activeSelf && !IsEnableFooterCurrentMenu) {
+			Show(true);
 		}
 	}
 

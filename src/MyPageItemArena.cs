@@ -1,8 +1,84 @@
+using System.Collections;
+using Cute;
 using UnityEngine;
+using Wizard;
 
-/// <summary>The arena menu of the home screen: the colosseum's card panel and entry card.</summary>
+/// <summary>
+/// The arena menu of the home screen: the colosseum's card panel and entry card, and the
+/// tournament's card, whose entry menu is the arena's competition page. The cards are shown once
+/// the arena's data (ColosseumTopTask) has come.
+/// </summary>
 public class MyPageItemArena : MyPageItem
 {
 	[SerializeField]
 	public MyPageCardPanel _colosseumCardPanel;
+
+	[SerializeField]
+	private ColosseumEntry _colosseumEntry;
+
+	[SerializeField]
+	private CompetitionCardPanel _competitionCardPanel;
+
+	[SerializeField]
+	private GameObject _competitionEntryRoot;
+
+	/// <summary>True once the arena's data came for this showing.</summary>
+	public bool IsArenaDataLoaded { get; private set; }
+
+	public override void Initialize(MyPageMenu parent)
+	{
+		base.Initialize(parent);
+		CompetitionEntry competitionEntry = _competitionEntryRoot.GetComponentInChildren<CompetitionEntry>(true);
+		// A free battle's entry makes the player entered: the card counts down the tournament.
+		competitionEntry.EntryAction = () => {
+			_competitionCardPanel.IsEntry = true;
+			_competitionCardPanel.PanelImageUpdate(false);
+		};
+		_competitionCardPanel.GetComponent<UIButton>().onClick.Add(new EventDelegate(OpenCompetition));
+	}
+
+	public override void Show(bool skipCardAnimation = false)
+	{
+		base.Show(skipCardAnimation);
+		IsArenaDataLoaded = false;
+		_colosseumCardPanel.gameObject.SetActive(false);
+		_colosseumEntry.gameObject.SetActive(false);
+		_competitionCardPanel.gameObject.SetActive(false);
+		_competitionEntryRoot.SetActive(false);
+		StartCoroutine(LoadArenaData());
+	}
+
+	private IEnumerator LoadArenaData()
+	{
+		yield return Toolbox.NetworkManager.Connect(new ColosseumTopTask(), _ => ShowCards(), BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode);
+	}
+
+	/// <summary>The colosseum's cards while one is held; the tournament's card while one is.</summary>
+	private void ShowCards()
+	{
+		ArenaColosseum colosseum = Data.ArenaData.ColosseumData;
+		bool isColosseum = colosseum != null && colosseum.IsColosseumPeriod;
+		_colosseumCardPanel.gameObject.SetActive(isColosseum);
+		_colosseumEntry.gameObject.SetActive(isColosseum);
+		_competitionCardPanel.IsEntry = Data.ArenaData.CompetitionData.IsEntry;
+		_competitionCardPanel.gameObject.SetActive(Data.ArenaData.CompetitionData.CompetitionId > 0);
+		IsArenaDataLoaded = true;
+	}
+
+	/// <summary>The competition page: the tournament's entry menu, once the arena's data came.</summary>
+	public void OpenCompetition()
+	{
+		StartCoroutine(OpenCompetitionWhenLoaded());
+	}
+
+	private IEnumerator OpenCompetitionWhenLoaded()
+	{
+		while (!IsArenaDataLoaded) {
+			yield return null;
+		}
+		IsEnableFooterCurrentMenu = true;
+		_colosseumCardPanel.gameObject.SetActive(false);
+		_colosseumEntry.gameObject.SetActive(false);
+		_competitionEntryRoot.SetActive(true);
+	}
 }

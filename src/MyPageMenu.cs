@@ -41,9 +41,6 @@ public partial class MyPageMenu : UIBase
 	/// <summary>True while the solo play guide leads to the story card.</summary>
 	public bool IsStoryFirstTips { get; set; }
 
-	/// <summary>True once the competition screen was asked for.</summary>
-	public bool IsGoToCompetition { get; private set; }
-
 	void Awake()
 	{
 		Instance = this;
@@ -86,11 +83,9 @@ public partial class MyPageMenu : UIBase
 		}
 	}
 
-	/// <summary>Shows the menu item the scene change asked for, then gets the home screen's data.</summary>
+	/// <summary>Gets the home screen's data, then shows the menu item the scene change asked for.</summary>
 	protected override void onOpen()
 	{
-		UIManager.ChangeViewSceneParam param = UIManager.GetInstance().CurrentViewSceneParam;
-		ShowItem(param != null ? param.MyPageMenuIndex : 0);
 		StartCoroutine(LoadMyPageInfo());
 	}
 
@@ -117,13 +112,20 @@ public partial class MyPageMenu : UIBase
 	private IEnumerator LoadMyPageInfo()
 	{
 		IsSetupComplete = false;
-		yield return Toolbox.NetworkManager.Connect(GameMgr.GetIns().GetMyPageTask(), _ => OnMyPageInfoReceive(), BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode);
+		// The task is the game manager's one: its callback is this menu's, not the last menu's.
+		MyPageTask task = GameMgr.GetIns().GetMyPageTask();
+		task.CallbackOnSuccess = _ => OnMyPageInfoReceive();
+		yield return Toolbox.NetworkManager.Connect(task, null, BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode);
 	}
 
 	private void OnMyPageInfoReceive()
 	{
 		foreach (MyPageItem item in MenuItems) {
 			item.OnMyPageInfoReceive();
+		}
+		if (CurrentIndex < 0) {
+			UIManager.ChangeViewSceneParam param = UIManager.GetInstance().CurrentViewSceneParam;
+			ShowItem(param != null ? param.MyPageMenuIndex : 0);
 		}
 		SubBanner.CreateBanner();
 		StartCoroutine(BannerListWrap.LoadBanner());
@@ -132,19 +134,26 @@ public partial class MyPageMenu : UIBase
 		UIManager.GetInstance().OnReadyViewScene();
 	}
 
-	/// <summary>Opens the arena tab's competition screen.</summary>
+	/// <summary>Opens the arena tab's competition screen once the home screen is set up.</summary>
 	public void GoToCompetition()
 	{
-		IsGoToCompetition = true;
+		StartCoroutine(ShowItemWhenSetup(MenuIndex.Arena, item => ((MyPageItemArena)item).OpenCompetition()));
 	}
 
-	/// <summary>Opens the rank match page of the battle menu.</summary>
+	/// <summary>Opens the rank match page of the battle menu once the home screen is set up.</summary>
 	public void GotoRankMactch()
 	{
-		IsRankMatchOpen = true;
+		StartCoroutine(ShowItemWhenSetup(MenuIndex.Battle, item => ((MyPageItemBattle)item).GotoRankMactch()));
 	}
 
-	public bool IsRankMatchOpen { get; private set; }
+	private IEnumerator ShowItemWhenSetup(MenuIndex index, System.Action<MyPageItem> open)
+	{
+		while (!IsSetupComplete) {
+			yield return null;
+		}
+		ShowItem((int)index);
+		open(MenuItems[(int)index]);
+	}
 
 	/// <summary>Gets the home screen's data again, e.g. after a purchase.</summary>
 	public void RefreshMyPageInfo()

@@ -8,9 +8,10 @@ public partial class MyPageMenu
 	{
 		Battle,
 		SoloPlay,
-		Card,
+		Arena,
 		Shop,
-		Other,
+		Card,
+		NtCard,
 	}
 
 	/// <summary>True when the card list is to be read again next time the card menu shows.</summary>

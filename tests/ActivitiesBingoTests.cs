@@ -19,15 +19,6 @@ public class ActivitiesBingoTests : ActivitiesWorld
 
     public ActivitiesBingoTests()
     {
-        Resources.RegisterPrefab("UI/ViewScene/Bingo", () => {
-            var go = new GameObject("Bingo");
-            go.AddComponent<UIPanel>();
-            go.AddComponent<BingoPage>();
-            go.transform.Find("_originBingoSheetBlock").gameObject.AddComponent<BingoSheetBlock>();
-            go.transform.Find("_bingoMissionItemPrefab").gameObject.AddComponent<AchievementWindowBase>();
-            go.transform.Find("_skipButton").gameObject.AddComponent<UIAnchor>();
-            return go;
-        });
         ui.MyPageUICameraObj = new GameObject("MyPageCamera");
         ui.UIRootSystem = new GameObject("UIRootSystem");
         ui._Footer = new GameObject("Footer").AddComponent<Footer>();

@@ -12,11 +12,6 @@ public class ActivitiesContestTests : ActivitiesWorld
 
     public ActivitiesContestTests()
     {
-        Resources.RegisterPrefab("UI/ContestQuizzes/ContestQuizzesVoteByItem", () => {
-            var go = new GameObject("ContestQuizzesVoteByItem");
-            go.AddComponent<ContestQuizzesVoteByItem>();
-            return go;
-        });
         server.Put("contest_quizzes/vote", Reply("{}"));
         var manager = ContestQuizzesManager.GetInstance();
         manager.currencyId = 900;

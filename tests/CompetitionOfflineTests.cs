@@ -23,17 +23,6 @@ public class CompetitionOfflineTests : TestWorld
     [Fact]
     public void CommentOverlaySendsAPostedCommentToThePanelAndRefusesASecondWithinTheSendLimit()
     {
-        Resources.RegisterPrefab(OCFastCompetitionDanmakuUI.UIPath, () =>
-        {
-            var go = new GameObject("Danmaku");
-            var ui = go.AddComponent<OCFastCompetitionDanmakuUI>();
-            // The comment label template carries the staff mark as its first child.
-            new GameObject("GMMark").transform.SetParent(ui.DanmakuPanel.TxtItem.transform);
-            ui.ObjInputArea.AddComponent<UIAnchor>();
-            ui.DanmakuPanel.ObjRect.width = 600;
-            ui.DanmakuPanel.ObjRect.height = 660;
-            return go;
-        });
         Engine.RunFrames(40);
         var ui = OCFastCompetitionDanmakuUI.LoadUI().GetComponent<OCFastCompetitionDanmakuUI>();
         Assert.False(ui.ObjInputArea.activeSelf);
@@ -150,13 +139,6 @@ public class CompetitionOfflineTests : TestWorld
             BattleParameterInstance = new BattleParameter(NetworkDefine.ServerBattleType.Room, Format.Rotation, TwoPickFormat.None, RoomConnectController.BattleRule.Bo3),
             IsConvention = true,
         };
-        Resources.RegisterPrefab("UI/ViewScene/Room", () =>
-        {
-            var go = new GameObject("Room");
-            var root = go.AddComponent<RoomRoot>();
-            Get<GameObject>(root, "_roomTournamentPrefab").AddComponent<RoomBase>();
-            return go;
-        });
         UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Room);
         var room = RoomBase.GetInstance();
         Assert.Equal("_roomTournamentPrefab(Clone)", room.name.Replace(" ", ""));

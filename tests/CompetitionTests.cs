@@ -22,28 +22,6 @@ public class CompetitionTests : TestWorld
         PlayerStaticData.UserCrystalCount = 500;
         PlayerStaticData.UserColosseumTicketNum = 0;
         PlayerStaticData.UserRupyCount = 0;
-        Resources.RegisterPrefab("UI/ViewScene/CompetitionLobby", () =>
-        {
-            var go = new GameObject("CompetitionLobby");
-            var lobby = go.AddComponent<CompetitionLobby>();
-            var orb = new GameObject("Orb");
-            orb.AddComponent<CompetitionOrb>();
-            var reward = new GameObject("Reward");
-            reward.AddComponent<RewardBase>();
-            reward.AddComponent<UIPanel>();
-            var entry = new GameObject("EntryDialog");
-            Set(entry.AddComponent<CompetitionEntryDialog>(), "_prefabRewardDialog", reward);
-            var detail = new GameObject("CardDetail");
-            detail.AddComponent<CardDetailUI>();
-            var deckView = new GameObject("DeckView");
-            deckView.AddComponent<UICardList>();
-            Set(lobby, "_orbPrefab", orb);
-            Set(lobby, "_competitionEntryDialog", entry);
-            Set(lobby, "_cardDetailPrefab", detail);
-            Set(lobby, "_deckViewPrefab", deckView);
-            Get<UIButton>(lobby, "_battleButton").gameObject.AddComponent<UISprite>();
-            return go;
-        });
     }
 
     public override void Dispose()
@@ -141,13 +119,8 @@ public class CompetitionTests : TestWorld
     public void LobbyDetailButtonShowsTheTournamentsLimits()
     {
         var lobby = OpenLobby();
-        var detailPrefab = new GameObject("Detail");
-        var reward = new GameObject("Reward");
-        reward.AddComponent<RewardBase>();
-        Set(detailPrefab.AddComponent<CompetitionDetail>(), "_prefabRewardDialog", reward);
-        Set(lobby, "_competitionDetailPrefab", detailPrefab);
         Get<UIButton>(lobby, "_detailButton").OnClick();
-        var detail = Object.FindObjectsOfType<CompetitionDetail>().Single(d => d.gameObject != detailPrefab);
+        var detail = Object.FindObjectsOfType<CompetitionDetail>().Single();
         Assert.Equal("Competition_0023", Get<UILabel>(detail, "_maxNumLabel").text);
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "Common_0022");
     }

@@ -29,61 +29,6 @@ public class MyPageBattleTests : TestWorld
 
     static T Get<T>(object target, string field) => (T)Get(target, field);
 
-    static void Set(object target, string field, object value)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new System.MissingFieldException(field);
-    }
-
-    /// <summary>The MyPage view scene with the battle item as its menu item: three card panels and the rank match buttons with their rank icons.</summary>
-    static GameObject BuildMyPagePrefab()
-    {
-        var root = new GameObject("MyPage");
-        var menu = root.AddComponent<MyPageMenu>();
-        var itemObj = new GameObject("Battle");
-        itemObj.transform.SetParent(root.transform, false);
-        var item = itemObj.AddComponent<MyPageItemBattle>();
-        var panels = new MyPageCardPanel[3];
-        for (int i = 0; i < 3; i++)
-        {
-            var go = new GameObject("Panel" + i);
-            go.transform.SetParent(item.transform, false);
-            go.AddComponent<UIButton>();
-            panels[i] = go.AddComponent<MyPageCardPanel>();
-        }
-        Set(item, "_cardPanelList", panels);
-        Set(item, "_freeMatchCardPanel", panels[0]);
-        Set(item, "_rankMatchCardPanel", panels[1]);
-        Set(item, "_roomMatchCardPanel", panels[2]);
-        Set(item, "_freeMatchButton", panels[0].GetComponent<UIButton>());
-        Set(item, "_rankMatchButton", panels[1].GetComponent<UIButton>());
-        Set(item, "_roomMatchButton", panels[2].GetComponent<UIButton>());
-        var layouts = Get(item, "_rankMatchLayouts");
-        foreach (var name in new[] { "Rotation", "Unlimited", "Crossover" })
-        {
-            var button = new GameObject(name).AddComponent<UIButton>();
-            Set(layouts, name + "Button", button);
-            Set(layouts, name + "Label", button.gameObject.AddComponent<UILabel>());
-            Set(layouts, name + "RankTexture", new GameObject(name + "Rank").AddComponent<UITexture>());
-        }
-        Set(layouts, "WinRewardButton", new GameObject("WinReward").AddComponent<UIButton>());
-        foreach (var name in new[] { "_offlineCreateButton", "_offlineJoinButton", "_offlineWatchButton" })
-        {
-            var go = Get<GameObject>(item, name);
-            go.AddComponent<UIButton>();
-            new GameObject("Label").AddComponent<UILabel>().transform.SetParent(go.transform, false);
-        }
-        menu.MenuItems = new MyPageItem[] { item };
-        var bannerImage = new GameObject("BannerImage");
-        bannerImage.AddComponent<UITexture>();
-        Set(menu.SubBanner, "_bannerImagePrefab", bannerImage);
-        return root;
-    }
-
     static MyPageItemBattle OpenMyPage(GameServerStandIn server)
     {
         server.Put("mypage/index", MyPageReply);
@@ -95,7 +40,6 @@ public class MyPageBattleTests : TestWorld
         PlayerStaticData.UserRankList.Clear();
         Data.MyPageNotifications = new MyPageNotifications();
         Data.Crossover.IsWithinRankMatchPeriod = false;
-        Resources.RegisterPrefab("UI/ViewScene/MyPage", BuildMyPagePrefab);
 
         UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = 0 });
         var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
@@ -129,7 +73,18 @@ public class MyPageBattleTests : TestWorld
             Data.Crossover.IsWithinRankMatchPeriod = true;
             Data.MyPageNotifications.data.CampaignBattleWin.IsInSessionCampaign = true;
 
-            item.GotoRankMactch();
+            // As the event panel's battle button does: the home screen on another item, then its rank match.
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam
+            {
+                MyPageMenuIndex = (int)MyPageMenu.MenuIndex.SoloPlay,
+                OnFinishChangeView = () => MyPageMenu.Instance.GotoRankMactch(),
+            });
+            var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            Engine.RunUntil(() => menu.IsSetupComplete, 300);
+            Engine.RunFrames(5);
+            Assert.Equal((int)MyPageMenu.MenuIndex.Battle, menu.CurrentIndex);
+            item = (MyPageItemBattle)menu.MenuItems[0];
 
             var layouts = Get(item, "_rankMatchLayouts");
             Assert.True(Get<UIButton>(layouts, "CrossoverButton").gameObject.activeSelf);

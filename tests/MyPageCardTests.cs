@@ -18,33 +18,6 @@ public class MyPageCardTests : TestWorld
         throw new System.MissingFieldException(field);
     }
 
-    /// <summary>The MyPage view scene with the card item (index 1) and NtMyPageItemCard (index 2) after the plain item.</summary>
-    static GameObject BuildMyPagePrefab()
-    {
-        var root = MyPageTests.BuildMyPagePrefab();
-        var menu = root.GetComponent<MyPageMenu>();
-        var card = new GameObject("Card");
-        card.transform.SetParent(root.transform, false);
-        var cardItem = card.AddComponent<MyPageItemCard>();
-        var typeRoots = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            typeRoots[i] = new GameObject("DeckMenuType" + i);
-            typeRoots[i].transform.SetParent(card.transform, false);
-        }
-        MyPageTests.Set(cardItem, "_deckEditMenuTypeRoots", typeRoots);
-
-        // Awake picks the panels, so it waits until the item is first shown, as in the scene.
-        var nt = new GameObject("NtCard");
-        nt.SetActive(false);
-        nt.transform.SetParent(root.transform, false);
-        var ntItem = nt.AddComponent<NtMyPageItemCard>();
-        Get<MyPageCardPanel>(ntItem, "_deckCardPanel").gameObject.AddComponent<UIButton>();
-        Get<MyPageCardPanel>(ntItem, "_deckUnlimitedCardPanel").gameObject.AddComponent<UIButton>();
-        menu.MenuItems = new MyPageItem[] { menu.MenuItems[0], cardItem, ntItem };
-        return root;
-    }
-
     static void SetCrossoverPeriod(bool within)
     {
         Data.Crossover.IsWithinGatheringPeriod = false;
@@ -58,13 +31,13 @@ public class MyPageCardTests : TestWorld
         using (var server = new GameServerStandIn())
         {
             Prerelease.Status = Prerelease.eStatus.NONE;
-            var menu = MyPageTests.OpenMyPage(server, BuildMyPagePrefab);
+            var menu = MyPageTests.OpenMyPage(server);
             GameMgr.GetIns().GetDataMgr().CurrentDeckListParamData = new DeckGroupListData(new List<DeckGroup> {
                 new DeckGroup(Format.Rotation, DeckAttributeType.CustomDeck, new List<DeckData>()),
                 new DeckGroup(Format.Crossover, DeckAttributeType.CustomDeck, new List<DeckData>()) });
-            var card = menu.MenuItems[1];
+            var card = menu.MenuItems[(int)MyPageMenu.MenuIndex.Card];
 
-            menu.ShowItem(1);
+            menu.ShowItem((int)MyPageMenu.MenuIndex.Card);
 
             var roots = Get<GameObject[]>(card, "_deckEditMenuTypeRoots");
             Assert.False(roots[0].activeSelf);
@@ -81,10 +54,9 @@ public class MyPageCardTests : TestWorld
         using (var server = new GameServerStandIn())
         {
             SetCrossoverPeriod(false);
-            var menu = MyPageTests.OpenMyPage(server, BuildMyPagePrefab);
-            var item = menu.MenuItems[2];
+            var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
+            var item = menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard];
 
-            menu.ShowItem(2);
             // The card tips come first; the deck guide follows when they close.
             Object.FindObjectOfType<DialogBase>().OnClickButton(0);
 
@@ -99,8 +71,8 @@ public class MyPageCardTests : TestWorld
             Assert.Equal(UIManager.ViewScene.NtDeckPage, UIManager.GetInstance().GetCurrentScene());
             Assert.Equal(Format.Rotation, DeckListUI.NtFormat);
 
-            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = 2 });
-            item = ((MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene()).MenuItems[2];
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = (int)MyPageMenu.MenuIndex.NtCard });
+            item = ((MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene()).MenuItems[(int)MyPageMenu.MenuIndex.NtCard];
             Engine.Frame();
             Assert.Null(Object.FindObjectOfType<DialogBase>());
             Assert.True(Get<UIButton>(item, "_cardListButton").enabled);
@@ -116,9 +88,9 @@ public class MyPageCardTests : TestWorld
             SetCrossoverPeriod(false);
             FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
             PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
-            var menu = MyPageTests.OpenMyPage(server, BuildMyPagePrefab);
-            menu.ShowItem(2);
-            var crossover = Get<UIButton>(menu.MenuItems[2], "_crossoverButton");
+            var menu = MyPageTests.OpenMyPage(server);
+            menu.ShowItem((int)MyPageMenu.MenuIndex.NtCard);
+            var crossover = Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_crossoverButton");
 
             EventDelegate.Execute(crossover.onClick);
             Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());

@@ -28,16 +28,6 @@ public class MyPageTests : TestWorld
         "{\"product_id\":\"c\",\"purchase_count\":0,\"purchase_limit\":1,\"end_time\":260200}," +
         "{\"product_id\":\"d\",\"purchase_count\":0,\"purchase_limit\":1,\"end_time\":87400}]}}";
 
-    internal static void Set(object target, string field, object value)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new System.MissingFieldException(field);
-    }
-
     static T Get<T>(object target, string field)
     {
         for (var t = target.GetType(); t != null; t = t.BaseType)
@@ -48,42 +38,7 @@ public class MyPageTests : TestWorld
         throw new System.MissingFieldException(field);
     }
 
-    /// <summary>The MyPage view scene as its scene data holds it: the menu with one item of two card panels, the rank panel and the banner parts.</summary>
-    internal static GameObject BuildMyPagePrefab()
-    {
-        var root = new GameObject("MyPage");
-        var menu = root.AddComponent<MyPageMenu>();
-        var item = new GameObject("Item").AddComponent<MyPageItem>();
-        item.transform.SetParent(root.transform, false);
-        var panels = new MyPageCardPanel[2];
-        for (int i = 0; i < 2; i++)
-        {
-            var go = new GameObject("Panel" + i);
-            go.transform.SetParent(item.transform, false);
-            go.AddComponent<UIButton>();
-            panels[i] = go.AddComponent<MyPageCardPanel>();
-        }
-        Set(panels[1], "_maintenanceType", NetworkDefine.MAINTENANCE_TYPE.PRACTICE_PUZZLE);
-        Set(item, "_cardPanelList", panels);
-        menu.MenuItems = new MyPageItem[] { item };
-
-        var bannerImage = new GameObject("BannerImage");
-        bannerImage.AddComponent<UITexture>();
-        Set(menu.SubBanner, "_bannerImagePrefab", bannerImage);
-
-        var detailObj = new GameObject("TopBarDetail");
-        detailObj.SetActive(false);
-        detailObj.transform.SetParent(root.transform, false);
-        var detail = detailObj.AddComponent<TopBarDetail>();
-        var winItem = new GameObject("WinNumItem");
-        winItem.AddComponent<ClassWinNumItem>();
-        detail.partsWinNumItem = winItem;
-        detail.obj_parent.AddComponent<UISprite>();
-        detailObj.SetActive(true);
-        return root;
-    }
-
-    internal static MyPageMenu OpenMyPage(GameServerStandIn server, System.Func<GameObject> build = null)
+    internal static MyPageMenu OpenMyPage(GameServerStandIn server, int menuIndex = 0)
     {
         server.Put("mypage/index", MyPageReply);
         server.Put("mypage/get_special_crystal_info", CrystalReply);
@@ -91,9 +46,8 @@ public class MyPageTests : TestWorld
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         BuildGameManagers();
         NtBannerTextureHelper.instance.Clear();
-        Resources.RegisterPrefab("UI/ViewScene/MyPage", build ?? BuildMyPagePrefab);
 
-        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = 0 });
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = menuIndex });
         var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         Engine.RunUntil(() => menu.IsSetupComplete && Get<GameObject>(menu.SubBanner, "_bannerRoot").transform.childCount == 3
             && Get<bool>(menu.SubBanner, "_isCreate") && Get<UILabel>(menu.ShopCrystalApeal, "_timeLimit").text.Length > 0, 300);
@@ -109,17 +63,16 @@ public class MyPageTests : TestWorld
 
             Assert.Same(menu, MyPageMenu.Instance);
             Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
-            var panels = menu.MenuItems[0].CardPanelList;
             Assert.True(menu.MenuItems[0].gameObject.activeSelf);
-            Assert.True(panels[0].GetComponent<UIButton>().isEnabled);
-            Assert.False(panels[1].GetComponent<UIButton>().isEnabled);
-            Assert.True(panels[1].GetComponentInChildren<CardPanelMaintenancePlate>().gameObject.activeSelf);
 
             var bannerRoot = Get<GameObject>(menu.SubBanner, "_bannerRoot").transform;
             Assert.Equal(new[] { 0f, -73f, -146f }, Enumerable.Range(0, 3).Select(i => bannerRoot.GetChild(i).localPosition.y));
             Assert.Equal(new[] { "0", "1", "2" }, Enumerable.Range(0, 3).Select(i => bannerRoot.GetChild(i).name));
             Assert.NotNull(bannerRoot.GetChild(1).GetComponent<UITexture>().mainTexture);
-            Assert.Equal(2, menu.BannerListWrap.ntBannerList.Banners.Count);
+            var bannerItems = Get<GameObject>(menu.BannerListWrap.ntBannerList, "_grid").GetComponentsInChildren<NtMyPageBannerItem>(true);
+            Assert.Equal(new[] { "0", "1" }, bannerItems.Select(b => b.name));
+            Assert.Equal(new[] { true, false }, bannerItems.Select(b => b.newText.activeSelf));
+            Assert.True(Get<GameObject>(menu.BannerListWrap.ntBannerList, "_bar").activeSelf);
 
             // The shortest offer within 48 hours that is not sold out: a, 2 hours.
             var timeLimit = Get<UILabel>(menu.ShopCrystalApeal, "_timeLimit");

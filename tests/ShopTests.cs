@@ -110,12 +110,6 @@ public class ShopTests : TestWorld
     [Fact]
     public void MonthCardRowOpensTheMonthCardWithItsOffer()
     {
-        Resources.RegisterPrefab("UI/layoutParts/Dialog/NtShopMonthCard", () =>
-        {
-            var card = new GameObject("NtShopMonthCard").AddComponent<NtShopMonthCard>();
-            card.btnGetMonthCard.AddComponent<UIButton>();
-            return card.gameObject;
-        });
         NtOrderInfo.regProduct("month_1", "Month card", 30f, 300);
         NtOrderInfo.AddProductToList(NtOrderInfo.getProduct("month_1"));
         var shop = OpenShop(0);
@@ -133,17 +127,6 @@ public class ShopTests : TestWorld
     [Fact]
     public void PurchaseRewardDialogPagesItsListsInStepsOfFive()
     {
-        Resources.RegisterPrefab("UI/layoutParts/Dialog/NTPurchaseRewardDialog10", () =>
-        {
-            var go = new GameObject("NTPurchaseRewardDialog10");
-            var dialog = go.AddComponent<NTPurchaseRewardDialog>();
-            dialog.GetType().GetField("_useLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, new GameObject("UseLabel", typeof(UILabel)));
-            var itemOriginal = new GameObject("PurchaseRewardItem");
-            itemOriginal.AddComponent<PurchaseRewardItem>();
-            typeof(NTPurchaseRewardDialog).GetField("_purchaseRewardItemOriginal", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, itemOriginal);
-            typeof(NTPurchaseRewardDialog).GetField("_rewardNumParPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, 5);
-            return go;
-        });
         var normal = Enumerable.Range(0, 3).Select(i => Reward(i)).ToList();
         var appended = Enumerable.Range(0, 7).Select(i => Reward(i)).ToList();
         var pack = new PackConfig { AppendSpecialGraceGachaInfo = new PackSpecialPurchaseInfo { CurrentCount = 2, TotalCount = 7 } };

@@ -14,6 +14,9 @@ public static partial class GamePrefabs
     {
         RegisterTitle();
         RegisterMyPage();
+        RegisterCompetition();
+        RegisterActivities();
+        RegisterShop();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>

@@ -1,0 +1,51 @@
+// Stand-in for the game's prefab assets (not the real prefabs): the tournament lobby's, the
+// offline event's comment overlay and the room screen.
+using UnityEngine;
+using Wizard;
+using Wizard.RoomMatch;
+
+public static partial class GamePrefabs
+{
+    static void RegisterCompetition()
+    {
+        Prefab<CompetitionLobby>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.CompetitionLobby, lobby =>
+        {
+            var orb = new GameObject("Orb");
+            orb.AddComponent<CompetitionOrb>();
+            var entry = new GameObject("EntryDialog");
+            SetField(entry.AddComponent<CompetitionEntryDialog>(), "_prefabRewardDialog", RewardPanel());
+            var detail = new GameObject("CardDetail");
+            detail.AddComponent<CardDetailUI>();
+            var deckView = new GameObject("DeckView");
+            deckView.AddComponent<UICardList>();
+            var competitionDetail = new GameObject("CompetitionDetail");
+            SetField(competitionDetail.AddComponent<CompetitionDetail>(), "_prefabRewardDialog", RewardPanel());
+            SetField(lobby, "_orbPrefab", orb);
+            SetField(lobby, "_competitionEntryDialog", entry);
+            SetField(lobby, "_cardDetailPrefab", detail);
+            SetField(lobby, "_deckViewPrefab", deckView);
+            SetField(lobby, "_competitionDetailPrefab", competitionDetail);
+            Field<UIButton>(lobby, "_battleButton").gameObject.AddComponent<UISprite>();
+        });
+
+        Prefab<OCFastCompetitionDanmakuUI>(OCFastCompetitionDanmakuUI.UIPath, ui =>
+        {
+            // The comment label template carries the staff mark as its first child.
+            new GameObject("GMMark").transform.SetParent(ui.DanmakuPanel.TxtItem.transform);
+            ui.ObjInputArea.AddComponent<UIAnchor>();
+            ui.DanmakuPanel.ObjRect.width = 600;
+            ui.DanmakuPanel.ObjRect.height = 660;
+        });
+
+        Prefab<RoomRoot>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Room, root =>
+            Field<GameObject>(root, "_roomTournamentPrefab").AddComponent<RoomBase>());
+    }
+
+    static GameObject RewardPanel()
+    {
+        var reward = new GameObject("Reward");
+        reward.AddComponent<RewardBase>();
+        reward.AddComponent<UIPanel>();
+        return reward;
+    }
+}
