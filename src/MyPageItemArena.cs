@@ -5,8 +5,8 @@ using Wizard;
 
 /// <summary>
 /// The arena menu of the home screen: the colosseum's card panel and entry card, and the
-/// tournament's card, whose entry menu is the arena's competition page. The cards are shown once
-/// the arena's data (ColosseumTopTask) has come.
+/// tournament's card with its entry menu; the competition page shows the tournament alone. The
+/// cards are shown once the arena's data (ColosseumTopTask) has come.
 /// </summary>
 public class MyPageItemArena : MyPageItem
 {
@@ -60,12 +60,15 @@ public class MyPageItemArena : MyPageItem
 		bool isColosseum = colosseum != null && colosseum.IsColosseumPeriod;
 		_colosseumCardPanel.gameObject.SetActive(isColosseum);
 		_colosseumEntry.gameObject.SetActive(isColosseum);
+		bool isCompetition = Data.ArenaData.CompetitionData.CompetitionId > 0;
 		_competitionCardPanel.IsEntry = Data.ArenaData.CompetitionData.IsEntry;
-		_competitionCardPanel.gameObject.SetActive(Data.ArenaData.CompetitionData.CompetitionId > 0);
+		// The entry menu is shown first: the card brings it up to date when shown.
+		_competitionEntryRoot.SetActive(isCompetition);
+		_competitionCardPanel.gameObject.SetActive(isCompetition);
 		IsArenaDataLoaded = true;
 	}
 
-	/// <summary>The competition page: the tournament's entry menu, once the arena's data came.</summary>
+	/// <summary>The competition page: the tournament's card and entry menu alone, once the arena's data came.</summary>
 	public void OpenCompetition()
 	{
 		StartCoroutine(OpenCompetitionWhenLoaded());
@@ -79,6 +82,5 @@ public class MyPageItemArena : MyPageItem
 		IsEnableFooterCurrentMenu = true;
 		_colosseumCardPanel.gameObject.SetActive(false);
 		_colosseumEntry.gameObject.SetActive(false);
-		_competitionEntryRoot.SetActive(true);
 	}
 }

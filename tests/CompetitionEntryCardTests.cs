@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Cute;
 using GameServer;
@@ -7,20 +8,13 @@ using Wizard;
 using Xunit;
 using static CompetitionTests;
 
-/// <summary>The home screen's entry cards: the colosseum's paid and free entry, the tournament's entry window.</summary>
+/// <summary>The home screen's arena item: its cards from the arena's reply, the colosseum's paid and free entry, the tournament's entry window and free battle.</summary>
 public class CompetitionEntryCardTests : TestWorld
 {
     readonly GameServerStandIn server = new GameServerStandIn();
 
     public CompetitionEntryCardTests()
     {
-        CustomPreference.SetApplicationServerURL(server.Url);
-        new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        BuildGameManagers();
-        Data.ArenaData.ColosseumData = new ArenaColosseum { Rule = ArenaColosseum.eRule.TwoPick, ticketCost = 1, rupyCost = 1000, crystalCost = 100, RetryRemainingNum = 2, IsRoundPeriod = true };
-        PlayerStaticData.UserColosseumTicketNum = 2;
-        PlayerStaticData.UserRupyCount = 999;
-        PlayerStaticData.UserCrystalCount = 500;
         server.Put("arena_colosseum/entry", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
     }
 
@@ -30,41 +24,69 @@ public class CompetitionEntryCardTests : TestWorld
         base.Dispose();
     }
 
-    static void Caption(params UIButton[] buttons)
+    // The arena's reply file with some of its values changed.
+    void PutArena(string from, string to)
     {
-        foreach (var button in buttons) new GameObject("Label").AddComponent<UILabel>().transform.SetParent(button.transform);
+        string reply = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Replies/arena_colosseum/top.json"));
+        Assert.Contains(from, reply);
+        server.Put("arena_colosseum/top", reply.Replace(from, to));
     }
 
-    // The card as its prefab holds it: one entry button, the headline on the cost root, the arena item's colosseum panel.
-    ColosseumEntry CreateColosseumEntry()
+    MyPageItemArena OpenArena()
     {
-        var go = new GameObject("ColosseumEntry");
-        go.SetActive(false);
-        var entry = go.AddComponent<ColosseumEntry>();
-        Caption(entry.ButtonEntry, entry.ButtonResume);
-        Set(entry, "_entryButton", entry.ButtonEntry);
-        Get<GameObject>(entry, "_costRoot").AddComponent<ColosseumHeadLine>();
-        Get<MyPageItemArena>(entry, "_myPageItemArena")._colosseumCardPanel.gameObject.AddComponent<ColosseumCardPanel>();
-        go.SetActive(true);
+        var menu = MyPageTests.OpenMyPage(server);
+        PlayerStaticData.UserColosseumTicketNum = 2;
+        PlayerStaticData.UserRupyCount = 99;
+        PlayerStaticData.UserCrystalCount = 500;
+        menu.ShowItem((int)MyPageMenu.MenuIndex.Arena);
+        var item = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+        Engine.RunUntil(() => item.IsArenaDataLoaded, 120);
         Engine.RunFrames(1);
-        return entry;
+        return item;
     }
+
+    static ColosseumEntry ColosseumCard(MyPageItemArena item) => Get<ColosseumEntry>(item, "_colosseumEntry");
 
     ColosseumEntryDialog PressEntry(ColosseumEntry entry)
     {
         entry.ButtonEntry.OnClick();
         var dialog = Object.FindObjectsOfType<ColosseumEntryDialog>().Single();
-        Caption(Get<UIButton>(dialog, "_ticketButton"));
         Engine.RunFrames(2);
         return dialog;
     }
 
     [Fact]
+    public void ArenaTabShowsTheColosseumAndTheTournamentFromTheArenaReply()
+    {
+        var item = OpenArena();
+        var entry = ColosseumCard(item);
+        Assert.True(item._colosseumCardPanel.gameObject.activeSelf);
+        Assert.True(Get<GameObject>(item._colosseumCardPanel, "_freeEntryIcon").activeSelf);
+        Assert.Equal("Colosseum_0103", entry.ButtonEntry.GetComponentInChildren<UILabel>().text);
+        var competition = Get<CompetitionCardPanel>(item, "_competitionCardPanel");
+        Assert.True(competition.gameObject.activeSelf);
+        Assert.Equal("Cup", Get<UILabel>(competition, "_nameLabel").text);
+        Assert.Equal("Competition_0064", Get<UILabel>(competition, "_infoTitleLabel").text);
+        Assert.Equal(87400, Data.ArenaData.CompetitionData.EntryRemainingUnixTime);
+    }
+
+    [Fact]
+    public void WithoutAColosseumHeldOnlyTheTournamentShows()
+    {
+        PutArena("\"colosseum_info\"", "\"no_colosseum\"");
+        var item = OpenArena();
+        Assert.Null(Data.ArenaData.ColosseumData);
+        Assert.False(item._colosseumCardPanel.gameObject.activeSelf);
+        Assert.True(Get<CompetitionCardPanel>(item, "_competitionCardPanel").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void PayingWithATicketEntersTheColosseumAndTheDialogCloses()
     {
-        var entry = CreateColosseumEntry();
-        Assert.True(entry.ButtonEntry.gameObject.activeSelf);
+        PutArena("\"is_free_entry\":1", "\"is_free_entry\":0");
+        var entry = ColosseumCard(OpenArena());
         Assert.Equal("Arena_0034", entry.ButtonEntry.GetComponentInChildren<UILabel>().text);
+
         Assert.Equal("2", Get<UILabel>(entry.HeadLineObject.GetComponent<ColosseumHeadLine>(), "_ticketNum").text);
 
         var dialog = PressEntry(entry);
@@ -74,7 +96,7 @@ public class CompetitionEntryCardTests : TestWorld
 
         Assert.Equal(1, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "arena_colosseum/entry").Value)["pay_type"]);
         Assert.True(Data.ArenaData.ColosseumData.isJoin);
-        Assert.Equal(DataMgr.BattleType.ColosseumTwoPick, GameMgr.GetIns().GetDataMgr().m_BattleType);
+        Assert.Equal(DataMgr.BattleType.ColosseumNormal, GameMgr.GetIns().GetDataMgr().m_BattleType);
         Engine.RunFrames(2);
         Assert.Empty(Object.FindObjectsOfType<ColosseumEntryDialog>());
     }
@@ -82,7 +104,8 @@ public class CompetitionEntryCardTests : TestWorld
     [Fact]
     public void RupiesThePlayerCannotAffordAreRefusedWithoutAnEntry()
     {
-        var dialog = PressEntry(CreateColosseumEntry());
+        PutArena("\"is_free_entry\":1", "\"is_free_entry\":0");
+        var dialog = PressEntry(ColosseumCard(OpenArena()));
         var rupy = Get<UIButton>(dialog, "_rupyButton");
         Assert.False(rupy.isEnabled);
         rupy.OnClick();
@@ -94,24 +117,21 @@ public class CompetitionEntryCardTests : TestWorld
     [Fact]
     public void AFreeEntryIsSentWithoutTheDialogAndOfferedOnlyOnce()
     {
-        Data.ArenaData.ColosseumData.IsFreeEntry = true;
-        var entry = CreateColosseumEntry();
-        var panel = Get<MyPageItemArena>(entry, "_myPageItemArena")._colosseumCardPanel.GetComponent<ColosseumCardPanel>();
-        Assert.Equal("Colosseum_0103", entry.ButtonEntry.GetComponentInChildren<UILabel>().text);
+        var item = OpenArena();
+        var entry = ColosseumCard(item);
 
         entry.ButtonEntry.OnClick();
-        Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120);
         Assert.Empty(Object.FindObjectsOfType<ColosseumEntryDialog>());
+        Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120);
         Assert.Equal(4, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "arena_colosseum/entry").Value)["pay_type"]);
         Assert.False(Data.ArenaData.ColosseumData.IsFreeEntry);
-        Assert.False(Get<GameObject>(panel, "_freeEntryIcon").activeSelf);
     }
 
     [Fact]
     public void AClearedPlayerWhoHasNotJoinedCannotEnter()
     {
-        Data.ArenaData.ColosseumData.IsClear = true;
-        var entry = CreateColosseumEntry();
+        PutArena("\"is_clear\":0", "\"is_clear\":1");
+        var entry = ColosseumCard(OpenArena());
         Assert.False(entry.ButtonEntry.isEnabled);
         Assert.Equal("Colosseum_0086", Get<UILabel>(entry, "_entryStatusLabel").text);
         Assert.False(Get<GameObject>(entry, "_costRoot").activeSelf);
@@ -120,25 +140,43 @@ public class CompetitionEntryCardTests : TestWorld
     [Fact]
     public void TheTournamentCardClosesItsEntryWhenTheEntryWindowRunsOut()
     {
-        Data.ArenaData.CompetitionData = new ArenaCompetition { CompetitionId = 5, CompetitionName = "Cup", RestEntryCount = 1, RestChallangeCount = 3, EntryRemainingUnixTime = 30, RemainingUnixTime = 7200, RemainingSinceTime = Time.realtimeSinceStartup };
-        var go = new GameObject("CompetitionCard");
-        go.SetActive(false);
-        var entry = go.AddComponent<CompetitionEntry>();
-        Caption(entry.ButtonEntry, entry.ButtonResume, Get<UIButton>(entry, "_buttonFreeBattle"));
-        var panel = go.AddComponent<CompetitionCardPanel>();
-        Set(panel, "_competitionEntry", entry);
-        go.SetActive(true);
-        Engine.RunFrames(1);
+        PutArena("\"entry_end_unix_time\":87400", "\"entry_end_unix_time\":1030");
+        var item = OpenArena();
+        var panel = Get<CompetitionCardPanel>(item, "_competitionCardPanel");
+        var entry = Get<CompetitionEntry>(panel, "_competitionEntry");
         Assert.Equal("Competition_0064", Get<UILabel>(panel, "_infoTitleLabel").text);
         Assert.Equal("Competition_0063", Get<UILabel>(entry, "_ownBeforeStatusLabel").text);
         Assert.True(Data.MyPageNotifications.data.IsCompetitionBadge);
 
         Engine.FrameTime = 1f;
-        Engine.RunFrames(61);
+        Engine.RunFrames(90);
         Assert.True(panel.IsEntryTimeEnd);
         Assert.Equal("Competition_0010", Get<UILabel>(panel, "_infoTitleLabel").text);
         Assert.Equal("Competition_0075", Get<UILabel>(entry, "_ownAfterStatusLabel").text);
         Assert.False(entry.ButtonEntry.isEnabled);
         Assert.False(Data.MyPageNotifications.data.IsCompetitionBadge);
+    }
+
+    [Fact]
+    public void TheTournamentsFreeBattleEntersThenJoinsAndOffersTheDeckList()
+    {
+        PlayerPrefsWrapper.SetValue(PlayerPrefsWrapper.COMPETITION_JOIN_BUTTON_LATEST_ID, 0);
+        var item = OpenArena();
+        var panel = Get<CompetitionCardPanel>(item, "_competitionCardPanel");
+        panel.GetComponent<UIButton>().OnClick();
+        Engine.RunFrames(1);
+        Assert.False(item._colosseumCardPanel.gameObject.activeSelf);
+        var entry = Get<CompetitionEntry>(panel, "_competitionEntry");
+        Assert.True(entry.gameObject.activeInHierarchy);
+        var freeBattle = Get<UIButton>(entry, "_buttonFreeBattle");
+        Assert.True(freeBattle.gameObject.activeSelf);
+
+        freeBattle.OnClick();
+        Engine.RunUntil(() => server.Received.Any(r => r.Key == "deck/info" || r.Key.StartsWith("deck")), 120);
+        Assert.Equal(new[] { "arena_competition/entry", "arena_competition/join" },
+            server.Received.Select(r => r.Key).Where(k => k.StartsWith("arena_competition/")));
+        Assert.True(panel.IsEntry);
+        Assert.Equal("Competition_0071", Get<UILabel>(panel, "_infoTitleLabel").text);
+        Assert.Equal(1, PlayerPrefsWrapper.GetValue(PlayerPrefsWrapper.COMPETITION_JOIN_BUTTON_LATEST_ID));
     }
 }

@@ -103,6 +103,23 @@ public class CompetitionTests : TestWorld
     }
 
     [Fact]
+    public void LobbyBackButtonReturnsToTheArenasCompetitionPage()
+    {
+        server.Put("mypage/index", Reply("{\"server_time\":1000}"));
+        var lobby = OpenLobby();
+        var back = lobby.GetComponentInChildren<TopBar>().BackButton;
+        UIEventListener.Get(back.gameObject).onClick(back.gameObject);
+        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+        Engine.RunUntil(() => arena.IsArenaDataLoaded && arena.IsEnableFooterCurrentMenu, 300);
+
+        Assert.Equal((int)MyPageMenu.MenuIndex.Arena, menu.CurrentIndex);
+        Assert.False(menu.MenuItems[(int)MyPageMenu.MenuIndex.Battle].gameObject.activeSelf);
+        Assert.False(arena._colosseumCardPanel.gameObject.activeSelf);
+        Assert.True(Get<GameObject>(arena, "_competitionEntryRoot").activeInHierarchy);
+    }
+
+    [Fact]
     public void AWayToPayThePlayerCannotAffordIsGreyedAndSendsNoEntry()
     {
         PlayerStaticData.UserCrystalCount = 299;

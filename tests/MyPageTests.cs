@@ -85,6 +85,30 @@ public class MyPageTests : TestWorld
     }
 
     [Fact]
+    public void SoloPlayItemShowsTheQuestCardTheHomeReplyOpensAndARefreshClosesIt()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
+            const string quest = "\"quest_open_info\":{\"is_open\":true,\"name\":\"Band\",\"is_display_badge\":false,\"end_time\":\"2030-01-02 03:04:05\"},";
+            server.Put("mypage/index", MyPageReply.Replace("\"server_time\":1000,", "\"server_time\":1000," + quest));
+            CustomPreference.SetApplicationServerURL(server.Url);
+            new GameObject("NetworkManager").AddComponent<NetworkManager>();
+            BuildGameManagers();
+            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = (int)MyPageMenu.MenuIndex.SoloPlay });
+            var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            Engine.RunUntil(() => menu.IsSetupComplete, 300);
+            var questPanel = menu.MenuItems[(int)MyPageMenu.MenuIndex.SoloPlay].CardPanelList[2];
+            Assert.True(questPanel.gameObject.activeSelf);
+
+            server.Put("mypage/index", MyPageReply.Replace("\"server_time\":1000,", "\"server_time\":1000," + quest.Replace("true", "false")));
+            menu.RefreshMyPageInfo();
+            Engine.RunUntil(() => menu.IsSetupComplete, 300);
+            Assert.False(questPanel.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
     public void TopBarDetailShowsRankPointsProgressAndClassWins()
     {
         using (var server = new GameServerStandIn())

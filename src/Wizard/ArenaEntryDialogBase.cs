@@ -57,8 +57,10 @@ namespace Wizard
 			if (!string.IsNullOrEmpty(_ticketSpriteName)) {
 				_ticketSprite.spriteName = _ticketSpriteName;
 			}
-			if (!string.IsNullOrEmpty(_ticketButtonTitleId)) {
-				_ticketButton.GetComponentInChildren<UILabel>().text = Data.SystemText.Get(_ticketButtonTitleId);
+			// The content is a component added at run time (EntryDialogCreate): its ticket button may have no caption.
+			UILabel ticketCaption = _ticketButton.GetComponentInChildren<UILabel>();
+			if (!string.IsNullOrEmpty(_ticketButtonTitleId) && ticketCaption != null) {
+				ticketCaption.text = Data.SystemText.Get(_ticketButtonTitleId);
 			}
 			InitPayButton(_ticketButton, ArenaData.eARENA_PAY.Ticket);
 			InitPayButton(_rupyButton, ArenaData.eARENA_PAY.Rupy);

@@ -52,6 +52,7 @@ namespace Wizard
 				isJoin = info["is_join"].ToBoolean(),
 				IsDeckEntry = info["is_deck_entry"].ToBoolean(),
 				IsFreeEntry = info["is_free_entry"].ToBoolean(),
+				IsClear = info["is_clear"].ToBoolean(),
 				RetryRemainingNum = info["retry_remaining_num"].ToInt(),
 				ticketCost = info["ticket_cost"].ToInt(),
 				rupyCost = info["rupy_cost"].ToInt(),

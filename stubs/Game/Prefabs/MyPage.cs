@@ -131,7 +131,10 @@ public static partial class GamePrefabs
         colosseumEntry.gameObject.SetActive(false);
         SetField(colosseumEntry, "_myPageItemArena", item);
         Field<GameObject>(colosseumEntry, "_costRoot").AddComponent<ColosseumHeadLine>();
-        foreach (var button in new[] { Field<UIButton>(colosseumEntry, "_entryButton"), colosseumEntry.ButtonEntry, colosseumEntry.ButtonResume })
+        // The card's one entry button is the entry base's.
+        Object.DestroyImmediate(Field<UIButton>(colosseumEntry, "_entryButton").gameObject);
+        SetField(colosseumEntry, "_entryButton", colosseumEntry.ButtonEntry);
+        foreach (var button in new[] { colosseumEntry.ButtonEntry, colosseumEntry.ButtonResume })
         {
             Child<UILabel>(button.gameObject, "Label");
         }
