@@ -10,6 +10,9 @@ using Wizard;
 /// </summary>
 public class NtShopCrystalBuy : MonoBehaviour
 {
+	/// <summary>The shop's prefab, opened over the screen by the top bar's crystal button.</summary>
+	public const string PREFAB_PATH = "UI/layoutParts/Dialog/NtShopCrystalBuy";
+
 	private static NtShopCrystalBuy s_Instance;
 
 	public DialogBase nsDialog;
@@ -47,6 +50,12 @@ public class NtShopCrystalBuy : MonoBehaviour
 	public static NtShopCrystalBuy GetInstance()
 	{
 		return s_Instance;
+	}
+
+	/// <summary>Opens the shop over the current screen.</summary>
+	public static NtShopCrystalBuy Open()
+	{
+		return UIManager.GetInstance().ViewOpen(PREFAB_PATH).GetComponent<NtShopCrystalBuy>();
 	}
 
 	/// <summary>Gets the month card, the purchase rewards, the spending rewards and the products, then shows them.</summary>

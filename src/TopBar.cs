@@ -17,6 +17,12 @@ public class TopBar : UIHeader
 
 	public int SortingOrder { get; private set; }
 
+	/// <summary>The crystal button opens the crystal shop.</summary>
+	void Awake()
+	{
+		EventDelegate.Add(BuyCrystalButton.onClick, () => NtShopCrystalBuy.Open());
+	}
+
 	/// <summary>Sets the title and makes the back button go to backScene.</summary>
 	public void Init(string title, UIManager.ViewScene backScene, UIManager.ChangeViewSceneParam changeViewSceneParam)
 	{

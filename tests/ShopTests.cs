@@ -44,11 +44,14 @@ public class ShopTests : TestWorld
             + "\"purchase_activity_info\":{\"activity_id\":7,\"reward_info\":{\"100\":{\"receive_status\":" + receiveStatus + ",\"reward_img\":\"\",\"reward_list\":[{\"reward_type\":1,\"reward_detail_id\":10001,\"reward_number\":2}]}}}}}");
         server.Put("consume_reward/info", Ok + "{\"activity_id\":8,\"reward_info\":{}}}");
         server.Put("sdk/payment", Ok + "{\"goods_list\":[]}}");
-        var shop = new GameObject("NtShopCrystalBuy").AddComponent<NtShopCrystalBuy>();
-        // The prefab parts the rows use: the web view button's collider, the claim button and its label.
-        shop.itemOriginal.btnGoWebView.AddComponent<BoxCollider>();
-        shop.rewardItemOriginal.BtnGet.AddComponent<UIButton>();
-        new GameObject("Label").AddComponent<UILabel>().transform.SetParent(shop.rewardItemOriginal.BtnGet.transform);
+        // The home screen's top bar: its crystal button opens the shop (the battle item's tips seen).
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Battle);
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.BattleBeforeFormatUser);
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
+        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Engine.RunUntil(() => menu.IsSetupComplete, 300);
+        menu.TopBar.BuyCrystalButton.OnClick();
+        var shop = NtShopCrystalBuy.GetInstance();
         Engine.RunUntil(() => shop.itemGrid.transform.childCount > 0, 300);
         return shop;
     }
