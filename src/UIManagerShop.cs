@@ -26,10 +26,14 @@ public partial class UIManager
 		}
 	}
 
-	/// <summary>The scene param the current view scene was opened with; a default one when none was given.</summary>
-	public T GetCurrentSceneParam<T>() where T : class, new()
+	/// <summary>The scene param the current view scene was opened with; when none was given, a default one where T has one, else null.</summary>
+	public T GetCurrentSceneParam<T>() where T : class
 	{
-		return m_CurrentSceneParam as T ?? new T();
+		T param = m_CurrentSceneParam as T;
+		if (param == null && typeof(T).GetConstructor(Type.EmptyTypes) != null) {
+			param = (T)Activator.CreateInstance(typeof(T));
+		}
+		return param;
 	}
 
 	/// <summary>Where the jump tips toward the crystal and coin shops open.</summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
 using GameServer;
@@ -100,6 +101,40 @@ public class MyPageCardTests : TestWorld
             EventDelegate.Execute(crossover.onClick);
             Assert.Equal(UIManager.ViewScene.NtDeckPage, UIManager.GetInstance().GetCurrentScene());
             Assert.Equal(Format.Crossover, Data.CurrentFormat);
+        }
+    }
+
+    [Fact]
+    public void DeckButtonListsTheFormatsDecksAndARowOpensItsDetailAndSkinList()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            SetCrossoverPeriod(false);
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
+            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
+            // The class leaders' master (read by nothing yet): the deck's leader.
+            var leader = new ClassCharacterMasterData { class_id = 1, skin_id = 100, chara_name = "Leader", IsAcquired = true };
+            Data.Master.ClassCharacterList.Add(leader);
+            Cute.Toolbox.QualityManager = new Cute.QualityManager();
+            Cute.Toolbox.AssetManager = new Cute.AssetManager();
+            var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
+            UIManager.GetInstance().MyPageUICameraObj = new GameObject("UICamera");
+            UIManager.GetInstance().MyPageUICameraObj.AddComponent<Camera>();
+
+            EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
+            var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 120);
+            Assert.Contains("\"deck_format\":2", server.Received.Last(r => r.Key == "deck/info").Value);
+            var rows = Get<UIGrid>(page, "_deckGrid").GetComponentsInChildren<UIButton>();
+            Assert.Equal(new[] { "Rotation deck" }, rows.Select(r => r.GetComponentInChildren<UILabel>().text));
+
+            rows[0].OnClick();
+            var detail = Object.FindObjectsOfType<NtDeckDetailDialog>().Single(d => d.transform.parent.GetComponent<DialogBase>() != null);
+            Engine.RunFrames(2);
+            Assert.Equal("Rotation deck", Get<UILabel>(detail, "_deckNameLabel").text);
+            Get<UIButton>(detail, "_skinChangeButton").GetComponent<UIEventListener>().OnClick();
+            Assert.NotNull(Get<NtSkinSelectList>(detail, "SkinSelectList"));
+            Data.Master.ClassCharacterList.Remove(leader);
         }
     }
 }

@@ -20,7 +20,6 @@ public class ShopTests : TestWorld
         CustomPreference.SetApplicationServerURL(server.Url);
         BuildGameManagers();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Resources.RootPath = resourcesRoot;
     }
 
     public override void Dispose()
@@ -50,6 +49,8 @@ public class ShopTests : TestWorld
         UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
         var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         Engine.RunUntil(() => menu.IsSetupComplete, 300);
+        // The shop's item table is read from this test's resources; the home screen's data from the shipped ones.
+        Resources.RootPath = resourcesRoot;
         menu.TopBar.BuyCrystalButton.OnClick();
         var shop = NtShopCrystalBuy.GetInstance();
         Engine.RunUntil(() => shop.itemGrid.transform.childCount > 0, 300);

@@ -17,6 +17,7 @@ public static partial class GamePrefabs
         RegisterCompetition();
         RegisterActivities();
         RegisterShop();
+        RegisterDeckPage();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>

@@ -1,0 +1,27 @@
+// Stand-in for the game's prefab assets (not the real prefabs): the deck page's, with the deck
+// detail dialog and the skin list it opens.
+using System.Linq;
+using UnityEngine;
+using Wizard;
+using Zenvalor;
+
+public static partial class GamePrefabs
+{
+    static void RegisterDeckPage()
+    {
+        Prefab<NtDeckPage>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.NtDeckPage, page =>
+        {
+            var detail = new GameObject("NtDeckDetailDialog").AddComponent<NtDeckDetailDialog>();
+            SetField(detail, "m_statisticsLabels", Enumerable.Range(0, 4).Select(i => Child<UILabel>(detail.gameObject, "Statistics" + i)).ToArray());
+            var skinList = new GameObject("NtSkinSelectList").AddComponent<NtSkinSelectList>();
+            skinList.gameObject.AddComponent<UIPanel>();
+            Field<GameObject>(skinList, "_anchorObj").AddComponent<UIWidget>();
+            SetField(detail, "_skinSelectOriginal", skinList);
+            SetField(Field<DeckListUI>(page, "_deckListUI"), "_deckDetailDialogPrefab", detail);
+
+            var row = Field<UIButton>(page, "_deckItemOriginal");
+            Child<UILabel>(row.gameObject, "Label");
+            row.gameObject.SetActive(false);
+        });
+    }
+}
