@@ -1086,6 +1086,7 @@ public class MyPageItemBattle : MyPageItem
                                     defaultFormat: format,
                                     formatChangeUIType: Wizard.DeckSelectUIDialog.eFormatChangeUIType.SingleFormat,
                                     isVisibleCreateNew: false,
+                                    isDefaultDeckSetHide_: true,
                                     OnSelectDeck: (dialog, deckData) =>
                 {
                     Wizard.FreeAndRankMatchDeckSelectConfirmDialog.Create(dialog, deckData, false);

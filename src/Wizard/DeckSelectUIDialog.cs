@@ -52,8 +52,14 @@ namespace Wizard
         /// <summary>
         /// デッキセレクトUI(DialogBase)を生成
         /// </summary>
-        public static DeckSelectUIDialog Create(string dialogTitle, DeckGroupListData deckGroupListData, Format defaultFormat, eFormatChangeUIType formatChangeUIType, bool isVisibleCreateNew, Action<DialogBase, DeckData> OnSelectDeck, DeckSelectUI.InitOptions initOptions = null, bool isCopyState = false)
+        public static DeckSelectUIDialog Create(string dialogTitle, DeckGroupListData deckGroupListData, Format defaultFormat, eFormatChangeUIType formatChangeUIType, bool isVisibleCreateNew, Action<DialogBase, DeckData> OnSelectDeck, DeckSelectUI.InitOptions initOptions = null, bool isCopyState = false, bool isDefaultDeckSetHide_ = false)
         {
+            // The default decks are left out of the list when hidden.
+            if (isDefaultDeckSetHide_)
+            {
+                deckGroupListData = new DeckGroupListData(deckGroupListData.DeckGroupList.Where(x => x.AttributeType != DeckAttributeType.DefaultDeck).ToList());
+            }
+
             // フォーマットは、直近の使用フォーマットを使う
             if (defaultFormat == Format.All)
             {
