@@ -148,6 +148,24 @@ public class ShopTests : TestWorld
         Assert.False(ntRight.activeSelf);
     }
 
+    [Fact]
+    public void PackListReadsTheSpecialStarterAndPurchaseRewardFieldsOfThePackReply()
+    {
+        var task = new PackInfoTask(ApiType.Type.PackInfo);
+        task.SetParameter();
+        UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task));
+        Engine.RunUntil(() => task.IsResultSuccess, 100);
+
+        var basic = Data.PackInfo.dataList[0];
+        Assert.Equal(new[] { 2, 7 }, new[] { basic.NtSpecialPurchaseInfo.CurrentCount, basic.NtSpecialPurchaseInfo.TotalCount });
+        Assert.Equal(10002, basic.AppendSpecialGraceGachaInfo.RewardsList.Single().RewardInfoList.Single().UserGoodsId);
+        Assert.True(basic.NtSpecialPurchaseInfo.RewardsList.Single().IsGet);
+        var starter = Data.PackInfo.dataList[1];
+        Assert.True(starter.IsRotationStarterCardPack);
+        Assert.Equal(1, starter.OpenCountLimit);
+        Assert.Null(starter.NtSpecialPurchaseInfo);
+    }
+
     static int ActiveItems(UIGrid grid)
     {
         return grid.GetChildList().Count(t => t.gameObject.activeSelf);

@@ -7,7 +7,8 @@ namespace Wizard
 {
 	/// <summary>
 	/// Reads the packs on sale into Data.PackInfo, with the player's crystal, gacha crystal and rupy
-	/// counts, the rotation's card sets and the pack newly announced to the player, if any.
+	/// counts, the rotation's card sets and the pack newly announced to the player, if any. A pack
+	/// may carry its special, starter, purchase-count reward, appended reward and prerelease fields.
 	/// </summary>
 	public class PackInfoTask : BaseTask
 	{
@@ -106,6 +107,36 @@ namespace Wizard
 					GachaPointPackId = point["pack_id"].ToInt(),
 				};
 			}
+			// A special pack opens with another pack's effect; a starter pack is opened a limited number of times.
+			pack.IsSpecialCardPack = json.Keys.Contains("is_special_card_pack") && json["is_special_card_pack"].ToInt() == 1;
+			if (json.Keys.Contains("override_draw_effect_pack_id")) {
+				pack.OverrideDrawEffectPackId = json["override_draw_effect_pack_id"].ToInt();
+			}
+			pack.IsHideNotEnoughBuy = json.Keys.Contains("is_hide_not_enough_buy") && json["is_hide_not_enough_buy"].ToInt() == 1;
+			pack.IsRotationStarterCardPack = json.Keys.Contains("is_rotation_starter_card_pack") && json["is_rotation_starter_card_pack"].ToInt() == 1;
+			if (json.Keys.Contains("open_count_limit")) {
+				pack.OpenCount = json["open_count"].ToInt();
+				pack.OpenCountLimit = json["open_count_limit"].ToInt();
+			}
+			if (json.Keys.Contains("expiry_info")) {
+				pack.ExpirtyInfo = json["expiry_info"].ToString();
+			}
+			if (json.Keys.Contains("special_purchase_info")) {
+				pack.NtSpecialPurchaseInfo = ReadSpecialPurchase(json["special_purchase_info"]);
+			}
+			if (json.Keys.Contains("append_special_grace_gacha_info")) {
+				pack.AppendSpecialGraceGachaInfo = ReadSpecialPurchase(json["append_special_grace_gacha_info"]);
+			}
+			if (json.Keys.Contains("prerelease_purchase_info")) {
+				JsonData prerelease = json["prerelease_purchase_info"];
+				pack.PrereleasePurchaseInfo = new PrereleasePurchaseInfo {
+					IsCountLimitedPrerelease = prerelease["is_count_limited"].ToInt() == 1,
+					TicketRupyCountRemain = prerelease["ticket_rupy_count_remain"].ToInt(),
+					CrystalCountRemain = prerelease["crystal_count_remain"].ToInt(),
+					PreReleasePointCurent = prerelease["point_current"].ToInt(),
+					PreReleasePointLimit = prerelease["point_limit"].ToInt(),
+				};
+			}
 			JsonData gachaList = json["gacha_list"];
 			for (int i = 0; i < gachaList.Count; i++) {
 				JsonData gacha = gachaList[i];
@@ -131,6 +162,32 @@ namespace Wizard
 				pack.GachaInfoList.Add(info);
 			}
 			return pack;
+		}
+
+		/// <summary>Purchase-count rewards: the count bought of the total, and each step's rewards.</summary>
+		private static PackSpecialPurchaseInfo ReadSpecialPurchase(JsonData json)
+		{
+			PackSpecialPurchaseInfo info = new PackSpecialPurchaseInfo {
+				CurrentCount = json["current_count"].ToInt(),
+				TotalCount = json["total_count"].ToInt(),
+			};
+			JsonData steps = json["reward_list"];
+			for (int i = 0; i < steps.Count; i++) {
+				PurchaseRewardInfo step = new PurchaseRewardInfo {
+					PurchaseNthText = steps[i]["purchase_nth_text"].ToString(),
+					IsGet = steps[i]["is_get"].ToInt() == 1,
+				};
+				JsonData rewards = steps[i]["rewards"];
+				for (int j = 0; j < rewards.Count; j++) {
+					step.RewardInfoList.Add(new ShopCommonRewardInfo {
+						Type = rewards[j]["reward_type"].ToInt(),
+						UserGoodsId = rewards[j]["reward_detail_id"].ToLong(),
+						Num = rewards[j]["reward_num"].ToInt(),
+					});
+				}
+				info.RewardsList.Add(step);
+			}
+			return info;
 		}
 	}
 }
