@@ -10,6 +10,8 @@ using Xunit;
 
 public class ShopTests : TestWorld
 {
+    [System.Runtime.InteropServices.DllImport("windowsProject")] static extern void StandIn_SetNextPayResult(int paid);
+
     const string Ok = "{\"data_headers\":{\"result_code\":1},\"data\":";
     readonly GameServerStandIn server = new GameServerStandIn();
     readonly string resourcesRoot = Path.Combine(Path.GetTempPath(), "shoptests_" + System.Guid.NewGuid().ToString("N"));
@@ -18,8 +20,12 @@ public class ShopTests : TestWorld
     public ShopTests()
     {
         CustomPreference.SetApplicationServerURL(server.Url);
+        // The boot scene's network, as the platform sign-in needs it, then the game scene.
+        new GameObject("BootSystem").AddComponent<BootSystem>();
+        var network = new GameObject("NetworkManager");
+        network.AddComponent<NetworkManager>();
+        network.AddComponent<BootNetwork>();
         BuildGameManagers();
-        new GameObject("NetworkManager").AddComponent<NetworkManager>();
     }
 
     public override void Dispose()
@@ -27,6 +33,8 @@ public class ShopTests : TestWorld
         server.Dispose();
         Resources.RootPath = oldRoot;
         NtOrderInfo.GetAllProduct().RemoveAll(p => p.id == "month_1");
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, false);
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, false);
         base.Dispose();
     }
 
@@ -58,23 +66,42 @@ public class ShopTests : TestWorld
     }
 
     [Fact]
-    public void CrystalShopShowsProductAndBuysThroughTestPayment()
+    public void CrystalShopShowsProductAndAPaidOrderIsConfirmedWithTheServer()
     {
+        // The platform SDK starts before the screens, as at boot; the player signs in to it.
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, true);
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, true);
+        server.Put(ApiType.ApiList[ApiType.Type.ChannelFunction], Ok + "{}}");
+        var sdk = UnisdkMgr.GetInstance();
+        sdk.Init();
         var shop = OpenShop(0);
         var item = shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>();
         Assert.Equal("60 crystals", item.txtName.text);
         Assert.Equal("thumbnail_crystal_03", item.spIcon.spriteName);
         Assert.Equal("Common_0201×60", item.txtNum.text);
         Assert.Equal("Nt_Shop_031×10 Nt_Shop_032", item.txtDes.text);
+        Assert.Equal(UnisdkMgr.GameStatus.INIT, sdk.gameStatus);
+        bool loggedIn = false;
+        sdk.LoginDoneCallback = () => loggedIn = true;
+        sdk.Login();
+        Assert.True(Engine.RunUntil(() => loggedIn, 300));
 
-        server.Put("payment/dummy", Ok + "{}}");
-        UnisdkMgr.GetInstance().IsRealPay = false;
+        // The platform answers this order paid; the server has delivered it.
+        StandIn_SetNextPayResult(1);
+        server.Put("sdk/confirm_receipt", Ok + "{\"is_delivered\":1}}");
+        int listed = server.Received.Count(r => r.Key == "month_card/info");
+
         UIEventListener.Get(item.btnBuy).OnClick();
-        var confirm = UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single();
-        Assert.False(shop.AnimateObj.activeSelf);
-        confirm.OnClickButton(0);
-        Engine.RunUntil(() => server.Received.Any(r => r.Key == "payment/dummy"), 100);
-        Assert.Contains("\"crystal_num\":60", server.Received.Last(r => r.Key == "payment/dummy").Value);
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(0);
+        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "sdk/confirm_receipt"), 300));
+        Engine.RunFrames(5);
+
+        Assert.Contains("\"product_id\":\"crystal_60\"", server.Received.Single(r => r.Key == "sdk/confirm_receipt").Value);
+        Assert.Contains(UIManager.GetInstance().GetComponentsInChildren<DialogBase>(), d => d.Title == "Dia_BuyCrystal_004_Button");
+        Assert.Equal(UnisdkMgr.GameStatus.LOGIN, sdk.gameStatus);
+        // The shop lists again after the purchase.
+        Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "month_card/info") > listed, 100));
+        Assert.DoesNotContain(server.Received, r => r.Key == "payment/dummy");
     }
 
     [Fact]
