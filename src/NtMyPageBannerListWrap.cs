@@ -50,7 +50,17 @@ public class NtMyPageBannerListWrap : MonoBehaviour
         // The handler is added on every call, so running this coroutine twice makes each item
         // initialise twice.
         ntBannerList.OnInitializeItemCallBack += new Action<GameObject, int, int>(_OnInitializeItem);
+        ntBannerList.JumpHandleCallBack += JumpHandle;
         ntBannerList.SetBannerData(bannerList);
+    }
+
+    /// <summary>A banner whose click value is a web address opens it in the browser, as the sub banners do.</summary>
+    protected void JumpHandle(GameObject go, string click, int wrapIndex)
+    {
+        if (click.StartsWith("http"))
+        {
+            UIEventListener.Get(go).onClick = _ => Application.OpenURL(click);
+        }
     }
 
     protected void _OnInitializeItem(GameObject go, int wrapIndex, int realIndex)

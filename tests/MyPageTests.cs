@@ -14,7 +14,7 @@ public class MyPageTests : TestWorld
 {
     const string MyPageReply = "{\"data_headers\":{\"result_code\":1},\"data\":{\"server_time\":1000," +
         "\"sub_banner_list\":[{\"image_name\":\"b/s1\",\"click\":\"a\"},{\"image_name\":\"b/s2\",\"click\":\"room\",\"need_badge\":1},{\"image_name\":\"b/s3\",\"click\":\"c\"}]," +
-        "\"nt_banner_list\":[{\"id\":1,\"image_name\":\"n1\",\"tag_type\":1,\"click\":\"x\",\"status\":\"\"},{\"id\":2,\"image_name\":\"n2\",\"tag_type\":0,\"click\":\"y\",\"status\":\"\"}]," +
+        "\"nt_banner_list\":[{\"id\":1,\"image_name\":\"n1\",\"tag_type\":1,\"click\":\"x\",\"status\":\"\"},{\"id\":2,\"image_name\":\"n2\",\"tag_type\":0,\"click\":\"https://example.invalid/event\",\"status\":\"\"}]," +
         "\"maintenance_list\":[11],\"crystal_new_icon\":true," +
         "\"room_non_possession_card_campaign\":{\"start_time\":900,\"end_time\":2000}," +
         "\"user_rank_list\":[{\"format\":2,\"rank\":12,\"battle_point\":5000,\"battle_point_each_rank\":300,\"next_rank_exp\":700,\"master_point\":0,\"is_master_rank\":0,\"is_max_rank\":0}," +
@@ -73,6 +73,8 @@ public class MyPageTests : TestWorld
             Assert.Equal(new[] { "0", "1" }, bannerItems.Select(b => b.name));
             Assert.Equal(new[] { true, false }, bannerItems.Select(b => b.newText.activeSelf));
             Assert.True(Get<GameObject>(menu.BannerListWrap.ntBannerList, "_bar").activeSelf);
+            UIEventListener.Get(bannerItems[1].gameObject).OnClick();
+            Assert.Equal("https://example.invalid/event", Application.LastOpenedURL);
 
             // The shortest offer within 48 hours that is not sold out: a, 2 hours.
             var timeLimit = Get<UILabel>(menu.ShopCrystalApeal, "_timeLimit");
