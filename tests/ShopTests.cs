@@ -71,7 +71,6 @@ public class ShopTests : TestWorld
         // The platform SDK starts before the screens, as at boot; the player signs in to it.
         OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, true);
         OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, true);
-        server.Put(ApiType.ApiList[ApiType.Type.ChannelFunction], Ok + "{}}");
         var sdk = UnisdkMgr.GetInstance();
         sdk.Init();
         var shop = OpenShop(0);
