@@ -333,11 +333,20 @@ public partial class UIManager : MonoBehaviour
 		return dialog;
 	}
 
-	/// <summary>Shows the offline race entry form under root, titled title.</summary>
+	/// <summary>Shows the offline race's sign-up form (root) with a dialog titled title, whose OK sends it; once signed up the form goes and onFinish runs.</summary>
 	public void CheckSignUp(GameObject root, string title, Action onFinish)
 	{
 		root.SetActive(true);
-		onFinish.Call();
+		OfflineSignUpForm form = root.GetComponent<OfflineSignUpForm>();
+		DialogBase dialog = CreateDialogClose(false);
+		dialog.SetTitleLabel(title);
+		dialog.SetButtonLayout(DialogBase.ButtonLayout.DecisionBtn);
+		dialog.isNotCloseWindowButton1 = true;
+		dialog.onPushButton1 = () => form.Send(() => {
+			dialog.Close();
+			root.SetActive(false);
+			onFinish.Call();
+		});
 	}
 
 	/// <summary>Gives the object's sprites their atlases; the art is blank here, so there is none to give.</summary>

@@ -16,6 +16,9 @@ namespace Wizard
 
 		public eOfflineRaceState RaceState;
 
+		/// <summary>The race visitors sign up for.</summary>
+		public int OfflineId;
+
 		/// <summary>Time.realtimeSinceStartup when the times below were received.</summary>
 		public float RemainTime;
 

@@ -28,6 +28,7 @@ namespace Wizard
 			if (data.Keys.Contains("offline_race_info")) {
 				JsonData race = data["offline_race_info"];
 				ArenaOfflineRaceData raceData = Data.ArenaData.OfflineRaceData;
+				raceData.OfflineId = race["offline_id"].ToInt();
 				raceData.RaceState = (ArenaOfflineRaceData.eOfflineRaceState)race["state"].ToInt();
 				raceData.ToStartTime = race["to_start_time"].ToInt();
 				raceData.ToEndTime = race["to_end_time"].ToInt();
