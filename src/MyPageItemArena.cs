@@ -5,8 +5,8 @@ using Wizard;
 
 /// <summary>
 /// The arena menu of the home screen: the colosseum's card panel and entry card, and the
-/// tournament's card with its entry menu; the competition page shows the tournament alone. The
-/// cards are shown once the arena's data (ColosseumTopTask) has come.
+/// tournament's card with its entry menu, and the offline race's countdown; the competition page
+/// shows the tournament alone. The cards are shown once the arena's data (ColosseumTopTask) has come.
 /// </summary>
 public class MyPageItemArena : MyPageItem
 {
@@ -21,6 +21,9 @@ public class MyPageItemArena : MyPageItem
 
 	[SerializeField]
 	private GameObject _competitionEntryRoot;
+
+	[SerializeField]
+	private OfflineRaceCardPanel _offlineRaceCardPanel;
 
 	/// <summary>True once the arena's data came for this showing.</summary>
 	public bool IsArenaDataLoaded { get; private set; }
@@ -45,6 +48,7 @@ public class MyPageItemArena : MyPageItem
 		_colosseumEntry.gameObject.SetActive(false);
 		_competitionCardPanel.gameObject.SetActive(false);
 		_competitionEntryRoot.SetActive(false);
+		_offlineRaceCardPanel.gameObject.SetActive(false);
 		StartCoroutine(LoadArenaData());
 	}
 
@@ -65,6 +69,7 @@ public class MyPageItemArena : MyPageItem
 		// The entry menu is shown first: the card brings it up to date when shown.
 		_competitionEntryRoot.SetActive(isCompetition);
 		_competitionCardPanel.gameObject.SetActive(isCompetition);
+		_offlineRaceCardPanel.gameObject.SetActive(Data.ArenaData.OfflineRaceData.RaceState != ArenaOfflineRaceData.eOfflineRaceState.None);
 		IsArenaDataLoaded = true;
 	}
 
@@ -82,5 +87,6 @@ public class MyPageItemArena : MyPageItem
 		IsEnableFooterCurrentMenu = true;
 		_colosseumCardPanel.gameObject.SetActive(false);
 		_colosseumEntry.gameObject.SetActive(false);
+		_offlineRaceCardPanel.gameObject.SetActive(false);
 	}
 }

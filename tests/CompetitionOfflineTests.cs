@@ -66,16 +66,19 @@ public class CompetitionOfflineTests : TestWorld
     [Fact]
     public void OfflineRaceCardCountsDownToTheStartEverySecond()
     {
+        // The arena tab, whose reply has the race taking entries for an hour.
+        using var server = new GameServer.GameServerStandIn();
+        var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.Arena);
+        var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+        Engine.RunUntil(() => arena.IsArenaDataLoaded, 120);
         var race = Data.ArenaData.OfflineRaceData;
-        race.RaceState = ArenaOfflineRaceData.eOfflineRaceState.Entry;
-        race.ToStartTime = 600;
-        race.RemainTime = Time.realtimeSinceStartup;
-        var panel = new GameObject("Race").AddComponent<OfflineRaceCardPanel>();
+        var panel = Get<OfflineRaceCardPanel>(arena, "_offlineRaceCardPanel");
         Engine.RunFrames(2);
+        Assert.True(panel.gameObject.activeSelf);
         Assert.True(panel.CType1.activeSelf);
-        Assert.Equal("0:10:00", panel.texTime.text);
+        Assert.Equal("1:00:00", panel.texTime.text);
         Engine.RunFrames(30 * 16);
-        Assert.Equal("0:09:44", panel.texTime.text);
+        Assert.Equal("0:59:44", panel.texTime.text);
         race.RaceState = ArenaOfflineRaceData.eOfflineRaceState.Finish;
         Engine.RunFrames(31);
         Assert.False(panel.CType1.activeSelf);

@@ -18,7 +18,10 @@ public class CompetitionTests : TestWorld
         CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         BuildGameManagers();
-        Data.ArenaData.CompetitionData = new ArenaCompetition { crystalCost = 300, ticketCost = 1 };
+        // The arena's data, as the home screen's arena tab gets it: the tournament costs 300 crystals or a ticket.
+        var arena = new ColosseumTopTask();
+        UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(arena));
+        Engine.RunUntil(() => arena.IsResultSuccess, 100);
         PlayerStaticData.UserCrystalCount = 500;
         PlayerStaticData.UserColosseumTicketNum = 0;
         PlayerStaticData.UserRupyCount = 0;
@@ -145,7 +148,7 @@ public class CompetitionTests : TestWorld
     [Fact]
     public void HeadlinesShowOwnedCountsAndCostsAndTheColosseumCrystalLabelIsListedWhileAlive()
     {
-        Data.ArenaData.ColosseumData = new ArenaColosseum { ticketCost = 1, rupyCost = 100, crystalCost = 50 };
+        // The colosseum of the arena's reply costs a ticket, 100 rupies or 50 crystals.
         PlayerStaticData.UserColosseumTicketNum = 2;
         PlayerStaticData.UserRupyCount = 80;
         var go = new GameObject("HeadLine");

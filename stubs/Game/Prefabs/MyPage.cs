@@ -117,8 +117,8 @@ public static partial class GamePrefabs
         return item;
     }
 
-    // The colosseum's card panel and entry card, and the tournament's card with its entry menu
-    // (the competition page); the cards wait hidden for the arena's data.
+    // The colosseum's card panel and entry card, the tournament's card with its entry menu (the
+    // competition page) and the offline race's card; the cards wait hidden for the arena's data.
     static MyPageItem ArenaItem(GameObject root)
     {
         var item = Child<MyPageItemArena>(root, "Arena");
@@ -144,7 +144,9 @@ public static partial class GamePrefabs
         competition.gameObject.SetActive(false);
         competition.gameObject.AddComponent<UIButton>();
         var competitionPanel = competition.gameObject.AddComponent<MyPageCardPanel>();
-        SetField(item, "_cardPanelList", new MyPageCardPanel[] { colosseum, competitionPanel });
+        var race = Field<OfflineRaceCardPanel>(item, "_offlineRaceCardPanel");
+        race.gameObject.SetActive(false);
+        SetField(item, "_cardPanelList", new MyPageCardPanel[] { colosseum, competitionPanel, race });
 
         // The entry menu is active in the prefab, so its entry card wakes with the screen.
         var entryRoot = Field<GameObject>(competition, "_competitionEntryRoot");
