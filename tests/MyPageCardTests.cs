@@ -112,12 +112,12 @@ public class MyPageCardTests : TestWorld
             SetCrossoverPeriod(false);
             FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
             PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
-            // The class leaders' master (read by nothing yet): the deck's leader.
-            var leader = new ClassCharacterMasterData { class_id = 1, skin_id = 100, chara_name = "Leader", IsAcquired = true };
-            Data.Master.ClassCharacterList.Add(leader);
             Cute.Toolbox.QualityManager = new Cute.QualityManager();
             Cute.Toolbox.AssetManager = new Cute.AssetManager();
             var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
+            // The deck's leader in the class leaders' master.
+            var leader = new ClassCharacterMasterData { class_id = 1, skin_id = 100, chara_name = "Leader", IsAcquired = true };
+            Data.Master.ClassCharacterList.Add(leader);
             UIManager.GetInstance().MyPageUICameraObj = new GameObject("UICamera");
             UIManager.GetInstance().MyPageUICameraObj.AddComponent<Camera>();
 
