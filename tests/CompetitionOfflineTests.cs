@@ -23,17 +23,6 @@ public class CompetitionOfflineTests : TestWorld
     [Fact]
     public void CommentOverlaySendsAPostedCommentToThePanelAndRefusesASecondWithinTheSendLimit()
     {
-        Resources.RegisterPrefab(OCFastCompetitionDanmakuUI.UIPath, () =>
-        {
-            var go = new GameObject("Danmaku");
-            var ui = go.AddComponent<OCFastCompetitionDanmakuUI>();
-            // The comment label template carries the staff mark as its first child.
-            new GameObject("GMMark").transform.SetParent(ui.DanmakuPanel.TxtItem.transform);
-            ui.ObjInputArea.AddComponent<UIAnchor>();
-            ui.DanmakuPanel.ObjRect.width = 600;
-            ui.DanmakuPanel.ObjRect.height = 660;
-            return go;
-        });
         Engine.RunFrames(40);
         var ui = OCFastCompetitionDanmakuUI.LoadUI().GetComponent<OCFastCompetitionDanmakuUI>();
         Assert.False(ui.ObjInputArea.activeSelf);
@@ -77,16 +66,19 @@ public class CompetitionOfflineTests : TestWorld
     [Fact]
     public void OfflineRaceCardCountsDownToTheStartEverySecond()
     {
+        // The arena tab, whose reply has the race taking entries for an hour.
+        using var server = new GameServer.GameServerStandIn();
+        var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.Arena);
+        var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+        Engine.RunUntil(() => arena.IsArenaDataLoaded, 120);
         var race = Data.ArenaData.OfflineRaceData;
-        race.RaceState = ArenaOfflineRaceData.eOfflineRaceState.Entry;
-        race.ToStartTime = 600;
-        race.RemainTime = Time.realtimeSinceStartup;
-        var panel = new GameObject("Race").AddComponent<OfflineRaceCardPanel>();
+        var panel = Get<OfflineRaceCardPanel>(arena, "_offlineRaceCardPanel");
         Engine.RunFrames(2);
+        Assert.True(panel.gameObject.activeSelf);
         Assert.True(panel.CType1.activeSelf);
-        Assert.Equal("0:10:00", panel.texTime.text);
+        Assert.Equal("1:00:00", panel.texTime.text);
         Engine.RunFrames(30 * 16);
-        Assert.Equal("0:09:44", panel.texTime.text);
+        Assert.Equal("0:59:44", panel.texTime.text);
         race.RaceState = ArenaOfflineRaceData.eOfflineRaceState.Finish;
         Engine.RunFrames(31);
         Assert.False(panel.CType1.activeSelf);
@@ -150,13 +142,6 @@ public class CompetitionOfflineTests : TestWorld
             BattleParameterInstance = new BattleParameter(NetworkDefine.ServerBattleType.Room, Format.Rotation, TwoPickFormat.None, RoomConnectController.BattleRule.Bo3),
             IsConvention = true,
         };
-        Resources.RegisterPrefab("UI/ViewScene/Room", () =>
-        {
-            var go = new GameObject("Room");
-            var root = go.AddComponent<RoomRoot>();
-            Get<GameObject>(root, "_roomTournamentPrefab").AddComponent<RoomBase>();
-            return go;
-        });
         UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Room);
         var room = RoomBase.GetInstance();
         Assert.Equal("_roomTournamentPrefab(Clone)", room.name.Replace(" ", ""));
@@ -185,5 +170,41 @@ public class CompetitionOfflineTests : TestWorld
         Assert.Equal(9, deckUI.Deck.GetDeckSleeveID());
         UIEventListener.Get(deckUI.gameObject).onClick(deckUI.gameObject);
         Assert.Equal(1, clicked);
+    }
+
+    [Fact]
+    public void SignUpFormSendsTheVisitorsDetailsForTheRaceAndShowsARefusalsMessage()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            Cute.CustomPreference.SetApplicationServerURL(server.Url);
+            new GameObject("NetworkManager").AddComponent<Cute.NetworkManager>();
+            Data.ArenaData.OfflineRaceData.OfflineId = 4;
+            // The activity match screen's entry root, which holds the form (that screen has no opener yet).
+            var root = new GameObject("OfflineRaceEntry");
+            root.SetActive(false);
+            var form = root.AddComponent<OfflineSignUpForm>();
+            Get<UIInput>(form, "_mobileNumberInput").value = "100";
+            Get<UIInput>(form, "_smsCodeInput").value = "2";
+            Get<UIInput>(form, "_nameInput").value = "N";
+            Get<UIInput>(form, "_addressInput").value = "A";
+            bool finished = false;
+            server.Put("offline_signup/signup", "{\"data_headers\":{\"result_code\":98402},\"data\":{\"err_msg\":\"full\"}}");
+
+            UIManager.GetInstance().CheckSignUp(root, "Nt_Arena_OfflineRace_009", () => finished = true);
+            Assert.True(root.activeSelf);
+            var dialog = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Nt_Arena_OfflineRace_009");
+            dialog.OnClickButton(0);
+            Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Text == "full"), 100);
+            Assert.False(finished);
+            var sent = JsonMapper.ToObject(server.Received.Single(r => r.Key == "offline_signup/signup").Value);
+            Assert.Equal(4, (int)sent["offline_id"]);
+            Assert.Equal("100", (string)sent["mobile_number"]);
+
+            server.Put("offline_signup/signup", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
+            dialog.OnClickButton(0);
+            Engine.RunUntil(() => finished, 100);
+            Assert.False(root.activeSelf);
+        }
     }
 }

@@ -18,32 +18,13 @@ public class CompetitionTests : TestWorld
         CustomPreference.SetApplicationServerURL(server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         BuildGameManagers();
-        Data.ArenaData.CompetitionData = new ArenaCompetition { crystalCost = 300, ticketCost = 1 };
+        // The arena's data, as the home screen's arena tab gets it: the tournament costs 300 crystals or a ticket.
+        var arena = new ColosseumTopTask();
+        UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(arena));
+        Engine.RunUntil(() => arena.IsResultSuccess, 100);
         PlayerStaticData.UserCrystalCount = 500;
         PlayerStaticData.UserColosseumTicketNum = 0;
         PlayerStaticData.UserRupyCount = 0;
-        Resources.RegisterPrefab("UI/ViewScene/CompetitionLobby", () =>
-        {
-            var go = new GameObject("CompetitionLobby");
-            var lobby = go.AddComponent<CompetitionLobby>();
-            var orb = new GameObject("Orb");
-            orb.AddComponent<CompetitionOrb>();
-            var reward = new GameObject("Reward");
-            reward.AddComponent<RewardBase>();
-            reward.AddComponent<UIPanel>();
-            var entry = new GameObject("EntryDialog");
-            Set(entry.AddComponent<CompetitionEntryDialog>(), "_prefabRewardDialog", reward);
-            var detail = new GameObject("CardDetail");
-            detail.AddComponent<CardDetailUI>();
-            var deckView = new GameObject("DeckView");
-            deckView.AddComponent<UICardList>();
-            Set(lobby, "_orbPrefab", orb);
-            Set(lobby, "_competitionEntryDialog", entry);
-            Set(lobby, "_cardDetailPrefab", detail);
-            Set(lobby, "_deckViewPrefab", deckView);
-            Get<UIButton>(lobby, "_battleButton").gameObject.AddComponent<UISprite>();
-            return go;
-        });
     }
 
     public override void Dispose()
@@ -125,6 +106,23 @@ public class CompetitionTests : TestWorld
     }
 
     [Fact]
+    public void LobbyBackButtonReturnsToTheArenasCompetitionPage()
+    {
+        server.Put("mypage/index", Reply("{\"server_time\":1000}"));
+        var lobby = OpenLobby();
+        var back = lobby.GetComponentInChildren<TopBar>().BackButton;
+        UIEventListener.Get(back.gameObject).onClick(back.gameObject);
+        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+        Engine.RunUntil(() => arena.IsArenaDataLoaded && arena.IsEnableFooterCurrentMenu, 300);
+
+        Assert.Equal((int)MyPageMenu.MenuIndex.Arena, menu.CurrentIndex);
+        Assert.False(menu.MenuItems[(int)MyPageMenu.MenuIndex.Battle].gameObject.activeSelf);
+        Assert.False(arena._colosseumCardPanel.gameObject.activeSelf);
+        Assert.True(Get<GameObject>(arena, "_competitionEntryRoot").activeInHierarchy);
+    }
+
+    [Fact]
     public void AWayToPayThePlayerCannotAffordIsGreyedAndSendsNoEntry()
     {
         PlayerStaticData.UserCrystalCount = 299;
@@ -141,13 +139,8 @@ public class CompetitionTests : TestWorld
     public void LobbyDetailButtonShowsTheTournamentsLimits()
     {
         var lobby = OpenLobby();
-        var detailPrefab = new GameObject("Detail");
-        var reward = new GameObject("Reward");
-        reward.AddComponent<RewardBase>();
-        Set(detailPrefab.AddComponent<CompetitionDetail>(), "_prefabRewardDialog", reward);
-        Set(lobby, "_competitionDetailPrefab", detailPrefab);
         Get<UIButton>(lobby, "_detailButton").OnClick();
-        var detail = Object.FindObjectsOfType<CompetitionDetail>().Single(d => d.gameObject != detailPrefab);
+        var detail = Object.FindObjectsOfType<CompetitionDetail>().Single();
         Assert.Equal("Competition_0023", Get<UILabel>(detail, "_maxNumLabel").text);
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "Common_0022");
     }
@@ -155,7 +148,7 @@ public class CompetitionTests : TestWorld
     [Fact]
     public void HeadlinesShowOwnedCountsAndCostsAndTheColosseumCrystalLabelIsListedWhileAlive()
     {
-        Data.ArenaData.ColosseumData = new ArenaColosseum { ticketCost = 1, rupyCost = 100, crystalCost = 50 };
+        // The colosseum of the arena's reply costs a ticket, 100 rupies or 50 crystals.
         PlayerStaticData.UserColosseumTicketNum = 2;
         PlayerStaticData.UserRupyCount = 80;
         var go = new GameObject("HeadLine");

@@ -10,6 +10,8 @@ using Xunit;
 
 public class ShopTests : TestWorld
 {
+    [System.Runtime.InteropServices.DllImport("windowsProject")] static extern void StandIn_SetNextPayResult(int paid);
+
     const string Ok = "{\"data_headers\":{\"result_code\":1},\"data\":";
     readonly GameServerStandIn server = new GameServerStandIn();
     readonly string resourcesRoot = Path.Combine(Path.GetTempPath(), "shoptests_" + System.Guid.NewGuid().ToString("N"));
@@ -18,9 +20,12 @@ public class ShopTests : TestWorld
     public ShopTests()
     {
         CustomPreference.SetApplicationServerURL(server.Url);
+        // The boot scene's network, as the platform sign-in needs it, then the game scene.
+        new GameObject("BootSystem").AddComponent<BootSystem>();
+        var network = new GameObject("NetworkManager");
+        network.AddComponent<NetworkManager>();
+        network.AddComponent<BootNetwork>();
         BuildGameManagers();
-        new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        Resources.RootPath = resourcesRoot;
     }
 
     public override void Dispose()
@@ -28,6 +33,8 @@ public class ShopTests : TestWorld
         server.Dispose();
         Resources.RootPath = oldRoot;
         NtOrderInfo.GetAllProduct().RemoveAll(p => p.id == "month_1");
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, false);
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, false);
         base.Dispose();
     }
 
@@ -44,33 +51,56 @@ public class ShopTests : TestWorld
             + "\"purchase_activity_info\":{\"activity_id\":7,\"reward_info\":{\"100\":{\"receive_status\":" + receiveStatus + ",\"reward_img\":\"\",\"reward_list\":[{\"reward_type\":1,\"reward_detail_id\":10001,\"reward_number\":2}]}}}}}");
         server.Put("consume_reward/info", Ok + "{\"activity_id\":8,\"reward_info\":{}}}");
         server.Put("sdk/payment", Ok + "{\"goods_list\":[]}}");
-        var shop = new GameObject("NtShopCrystalBuy").AddComponent<NtShopCrystalBuy>();
-        // The prefab parts the rows use: the web view button's collider, the claim button and its label.
-        shop.itemOriginal.btnGoWebView.AddComponent<BoxCollider>();
-        shop.rewardItemOriginal.BtnGet.AddComponent<UIButton>();
-        new GameObject("Label").AddComponent<UILabel>().transform.SetParent(shop.rewardItemOriginal.BtnGet.transform);
+        // The home screen's top bar: its crystal button opens the shop (the battle item's tips seen).
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Battle);
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.BattleBeforeFormatUser);
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
+        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Engine.RunUntil(() => menu.IsSetupComplete, 300);
+        // The shop's item table is read from this test's resources; the home screen's data from the shipped ones.
+        Resources.RootPath = resourcesRoot;
+        menu.TopBar.BuyCrystalButton.OnClick();
+        var shop = NtShopCrystalBuy.GetInstance();
         Engine.RunUntil(() => shop.itemGrid.transform.childCount > 0, 300);
         return shop;
     }
 
     [Fact]
-    public void CrystalShopShowsProductAndBuysThroughTestPayment()
+    public void CrystalShopShowsProductAndAPaidOrderIsConfirmedWithTheServer()
     {
+        // The platform SDK starts before the screens, as at boot; the player signs in to it.
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, true);
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, true);
+        var sdk = UnisdkMgr.GetInstance();
+        sdk.Init();
         var shop = OpenShop(0);
         var item = shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>();
         Assert.Equal("60 crystals", item.txtName.text);
         Assert.Equal("thumbnail_crystal_03", item.spIcon.spriteName);
         Assert.Equal("Common_0201×60", item.txtNum.text);
         Assert.Equal("Nt_Shop_031×10 Nt_Shop_032", item.txtDes.text);
+        Assert.Equal(UnisdkMgr.GameStatus.INIT, sdk.gameStatus);
+        bool loggedIn = false;
+        sdk.LoginDoneCallback = () => loggedIn = true;
+        sdk.Login();
+        Assert.True(Engine.RunUntil(() => loggedIn, 300));
 
-        server.Put("payment/dummy", Ok + "{}}");
-        UnisdkMgr.GetInstance().IsRealPay = false;
+        // The platform answers this order paid; the server has delivered it.
+        StandIn_SetNextPayResult(1);
+        server.Put("sdk/confirm_receipt", Ok + "{\"is_delivered\":1}}");
+        int listed = server.Received.Count(r => r.Key == "month_card/info");
+
         UIEventListener.Get(item.btnBuy).OnClick();
-        var confirm = UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single();
-        Assert.False(shop.AnimateObj.activeSelf);
-        confirm.OnClickButton(0);
-        Engine.RunUntil(() => server.Received.Any(r => r.Key == "payment/dummy"), 100);
-        Assert.Contains("\"crystal_num\":60", server.Received.Last(r => r.Key == "payment/dummy").Value);
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(0);
+        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "sdk/confirm_receipt"), 300));
+        Engine.RunFrames(5);
+
+        Assert.Contains("\"product_id\":\"crystal_60\"", server.Received.Single(r => r.Key == "sdk/confirm_receipt").Value);
+        Assert.Contains(UIManager.GetInstance().GetComponentsInChildren<DialogBase>(), d => d.Title == "Dia_BuyCrystal_004_Button");
+        Assert.Equal(UnisdkMgr.GameStatus.LOGIN, sdk.gameStatus);
+        // The shop lists again after the purchase.
+        Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "month_card/info") > listed, 100));
+        Assert.DoesNotContain(server.Received, r => r.Key == "payment/dummy");
     }
 
     [Fact]
@@ -110,12 +140,6 @@ public class ShopTests : TestWorld
     [Fact]
     public void MonthCardRowOpensTheMonthCardWithItsOffer()
     {
-        Resources.RegisterPrefab("UI/layoutParts/Dialog/NtShopMonthCard", () =>
-        {
-            var card = new GameObject("NtShopMonthCard").AddComponent<NtShopMonthCard>();
-            card.btnGetMonthCard.AddComponent<UIButton>();
-            return card.gameObject;
-        });
         NtOrderInfo.regProduct("month_1", "Month card", 30f, 300);
         NtOrderInfo.AddProductToList(NtOrderInfo.getProduct("month_1"));
         var shop = OpenShop(0);
@@ -133,17 +157,6 @@ public class ShopTests : TestWorld
     [Fact]
     public void PurchaseRewardDialogPagesItsListsInStepsOfFive()
     {
-        Resources.RegisterPrefab("UI/layoutParts/Dialog/NTPurchaseRewardDialog10", () =>
-        {
-            var go = new GameObject("NTPurchaseRewardDialog10");
-            var dialog = go.AddComponent<NTPurchaseRewardDialog>();
-            dialog.GetType().GetField("_useLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, new GameObject("UseLabel", typeof(UILabel)));
-            var itemOriginal = new GameObject("PurchaseRewardItem");
-            itemOriginal.AddComponent<PurchaseRewardItem>();
-            typeof(NTPurchaseRewardDialog).GetField("_purchaseRewardItemOriginal", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, itemOriginal);
-            typeof(NTPurchaseRewardDialog).GetField("_rewardNumParPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dialog, 5);
-            return go;
-        });
         var normal = Enumerable.Range(0, 3).Select(i => Reward(i)).ToList();
         var appended = Enumerable.Range(0, 7).Select(i => Reward(i)).ToList();
         var pack = new PackConfig { AppendSpecialGraceGachaInfo = new PackSpecialPurchaseInfo { CurrentCount = 2, TotalCount = 7 } };
@@ -159,6 +172,24 @@ public class ShopTests : TestWorld
         UIEventListener.Get(ntRight).OnClick();
         Assert.Equal(new[] { "5", "6" }, ntGrid.GetChildList().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray());
         Assert.False(ntRight.activeSelf);
+    }
+
+    [Fact]
+    public void PackListReadsTheSpecialStarterAndPurchaseRewardFieldsOfThePackReply()
+    {
+        var task = new PackInfoTask(ApiType.Type.PackInfo);
+        task.SetParameter();
+        UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task));
+        Engine.RunUntil(() => task.IsResultSuccess, 100);
+
+        var basic = Data.PackInfo.dataList[0];
+        Assert.Equal(new[] { 2, 7 }, new[] { basic.NtSpecialPurchaseInfo.CurrentCount, basic.NtSpecialPurchaseInfo.TotalCount });
+        Assert.Equal(10002, basic.AppendSpecialGraceGachaInfo.RewardsList.Single().RewardInfoList.Single().UserGoodsId);
+        Assert.True(basic.NtSpecialPurchaseInfo.RewardsList.Single().IsGet);
+        var starter = Data.PackInfo.dataList[1];
+        Assert.True(starter.IsRotationStarterCardPack);
+        Assert.Equal(1, starter.OpenCountLimit);
+        Assert.Null(starter.NtSpecialPurchaseInfo);
     }
 
     static int ActiveItems(UIGrid grid)

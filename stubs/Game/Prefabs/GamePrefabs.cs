@@ -19,6 +19,10 @@ public static partial class GamePrefabs
         RegisterDeck();
         RegisterGacha();
         RegisterBattle();
+        RegisterCompetition();
+        RegisterActivities();
+        RegisterShop();
+        RegisterDeckPage();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>
