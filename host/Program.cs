@@ -1,7 +1,8 @@
-// The start: does Unity's part. It starts the game server stand-in on this machine and points the
-// client's settings at it, registers the game's scenes and prefabs with the engine stand-in, builds
-// the boot scene's objects, runs frames and prints what the program logs, until the home screen is
-// reached. A scene name given on the command line becomes BootApp.BootScene.
+// The start: does Unity's part. It starts the game server and comment server stand-ins on this
+// machine and points the client's settings at them, registers the game's scenes and prefabs with
+// the engine stand-in, builds the boot scene's objects, runs frames and prints what the program
+// logs, until the home screen is reached. A scene name given on the command line becomes
+// BootApp.BootScene.
 using System;
 using Cute;
 using GameServer;
@@ -17,8 +18,10 @@ public static class HostProgram
         }
 
         using (var server = new GameServerStandIn())
+        using (var comments = new CommentServerStandIn())
         {
             PointAt("GAME_SERVER_URL", server.Url);
+            PointAt("DANMAKU_SERVER_URL", comments.Url);
             PointAt("RESOURCE_SERVER_URL", server.Url);
             GameScenes.Register();
 

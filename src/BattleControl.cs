@@ -104,13 +104,18 @@ public class BattleControl : BattleController
 		}
 	}
 
-	/// <summary>Leaving a watch ends the watch mode, so the next battle is the player's own.</summary>
+	/// <summary>Leaving a watch ends the watch mode (and a competition's watch), so the next battle is the player's own.</summary>
 	protected override void onClose()
 	{
 		if (_isWatch)
 		{
 			GameMgr.GetIns().IsWatchBattle = false;
 			GameMgr.GetIns().IsNetworkBattle = false;
+			// A competition's watch ends too: its comment overlay and comment socket go.
+			OCFastCompetitionManager.GetInstance().IsWatchBattle = false;
+			OCFastCompetitionManager.GetInstance().CanTalkOnScreen = false;
+			OCFastCompetitionDanmakuUI.RemoveUI();
+			OCBattleDanmakuSocketManager.GetInstance().Close();
 		}
 	}
 

@@ -91,26 +91,17 @@ public class OCFastCompetitionManager
 		return _competitors.TryGetValue(viewerId, out competitor) ? competitor : null;
 	}
 
-	/// <summary>Sends a comment over the competition's socket; colorIndex is 1-based.</summary>
+	/// <summary>Sends a comment over the competition's socket; colorIndex is 1-based. The competition's own socket is not
+	/// part of this program, so the comment goes to the comment server, which hands it to every viewer.</summary>
 	public void SendDanmakuSocket(string content, int colorIndex)
 	{
-		Broadcast(content, colorIndex);
+		OCBattleDanmakuSocketManager.GetInstance().EmitCommentMsg(content, colorIndex);
 	}
 
-	/// <summary>Sends a comment over HTTP while no socket is open; colorIndex is 1-based.</summary>
+	/// <summary>Sends a comment while no comment socket is open; colorIndex is 1-based. No API path of the game names
+	/// the comment post, so the comment server's socket is opened and the comment goes over it.</summary>
 	public void SendDanmakuPhp(string content, int colorIndex)
 	{
-		Broadcast(content, colorIndex);
-	}
-
-	/// <summary>
-	/// The comment server is not on this machine: what it broadcasts to the viewers, the sender
-	/// included, comes straight back to the open comment overlay.
-	/// </summary>
-	private void Broadcast(string content, int colorIndex)
-	{
-		if (OCFastCompetitionDanmakuUI.Instance != null) {
-			OCFastCompetitionDanmakuUI.Instance.GetComponent<OCFastCompetitionDanmakuUI>().OnDanmakuReturn(content, colorIndex, false);
-		}
+		OCBattleDanmakuSocketManager.GetInstance().EmitCommentMsg(content, colorIndex);
 	}
 }

@@ -16,13 +16,74 @@ public class CompetitionOfflineTests : TestWorld
         OCFastCompetitionManager.GetInstance().RoomState = OCFastCompetitionManager.ERoomState.battle;
         OCFastCompetitionManager.GetInstance().IsJoined = false;
         OCFastCompetitionManager.GetInstance().IsWatchBattle = false;
-        OCBattleDanmakuSocketManager.GetInstance().IsConnected = false;
+        OCBattleDanmakuSocketManager.GetInstance().Close();
         OCFastCompetitionDanmakuUI.Instance = null;
+    }
+
+    static string[] Shown(OCFastCompetitionDanmakuUI ui)
+    {
+        return ui.DanmakuPanel.ObjNormalDanmakuParent.GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+    }
+
+    /// <summary>Runs frames while the comment socket's frames go to the comment server and back.</summary>
+    static bool RunUntilBack(System.Func<bool> done)
+    {
+        for (int i = 0; i < 500 && !done(); i++)
+        {
+            Engine.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        return done();
+    }
+
+    static string[] Sent(GameServer.CommentServerStandIn comments)
+    {
+        return comments.Received.Select(b => (string)JsonMapper.ToObject(System.Text.Encoding.UTF8.GetString(b))["content"]).ToArray();
+    }
+
+    [Fact]
+    public void HomeScreenWatchOpensTheCompetitionBattleWithTheCommentOverlayAndAPostedCommentComesBackFromTheServer()
+    {
+        using var server = new GameServer.GameServerStandIn();
+        using var comments = new GameServer.CommentServerStandIn();
+        System.Environment.SetEnvironmentVariable("DANMAKU_SERVER_URL", comments.Url);
+        OpenFlagMgr.Set(OpenFlagType.OC_FLAG, true);
+        var item = (MyPageItemBattle)MyPageTests.OpenMyPage(server).MenuItems[0];
+
+        // The room card's menu, its offline watch button, the room's ID and the watch button.
+        item.CardPanelList[2].GetComponent<UIButton>().OnClick();
+        var watchButton = Get<GameObject>(item, "_offlineWatchButton");
+        Assert.True(watchButton.activeSelf);
+        UIEventListener.Get(watchButton).onClick(watchButton);
+        var view = Assert.IsType<OCFastCompetitionWatch>(UIManager.GetInstance().GetUiBaseOfCurrentScene());
+        Get<UIInput>(view.GetComponentInChildren<IDInput>(), "_input").value = "12345";
+        Get<UIButton>(view, "_watchButton").OnClick();
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Room), 120));
+        Assert.Contains(server.Received, r => r.Key == "open_room/watch_room_offline" && r.Value.Contains("\"12345\""));
+        Assert.False(UIManager.GetInstance().GetUiBaseOfCurrentScene().IsShowFooterMenu);
+
+        // The room server's first watch data opens the battle, and the comment overlay over it.
+        GameMgr.GetIns().GetNetworkUserInfoData().SetSelfInfo(new System.Collections.Generic.Dictionary<string, object> { { "viewer_id", 10 } }, false);
+        MyPageItemBattle.RoomConnectControllerInstance.NetworkAgent.Receive(new System.Collections.Generic.Dictionary<string, object> { { "uri", "Watch" }, { "playlist", new System.Collections.Generic.List<object>() } });
+        Assert.Equal(UIManager.ViewScene.Battle, UIManager.GetInstance().GetCurrentScene());
+        Assert.NotNull(OCFastCompetitionDanmakuUI.Instance);
+        var ui = OCFastCompetitionDanmakuUI.Instance.GetComponent<OCFastCompetitionDanmakuUI>();
+        Assert.True(RunUntilBack(() => OCBattleDanmakuSocketManager.GetInstance().IsInOCDanmakuSocket()));
+        Engine.RunFrames(60); // the first post waits the send limit from the game's start
+
+        UIEventListener.Get(ui.BtnShowInput).onClick(ui.BtnShowInput);
+        ui.InputField.value = "hello";
+        UIEventListener.Get(ui.BtnSend).onClick(ui.BtnSend);
+        Assert.True(RunUntilBack(() => Shown(ui).Contains("hello")));
+        Assert.Equal(new[] { "hello" }, Sent(comments));
     }
 
     [Fact]
     public void CommentOverlaySendsAPostedCommentToThePanelAndRefusesASecondWithinTheSendLimit()
     {
+        // With no comment socket open yet the overlay's post opens it and sends over it.
+        using var comments = new GameServer.CommentServerStandIn();
+        System.Environment.SetEnvironmentVariable("DANMAKU_SERVER_URL", comments.Url);
         Engine.RunFrames(40);
         var ui = OCFastCompetitionDanmakuUI.LoadUI().GetComponent<OCFastCompetitionDanmakuUI>();
         Assert.False(ui.ObjInputArea.activeSelf);
@@ -40,10 +101,9 @@ public class CompetitionOfflineTests : TestWorld
         Assert.Equal("again", ui.InputField.value);
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Text == "Nt_Offline_138");
 
-        // A comment waits up to its random delay before it runs across.
-        Engine.RunUntil(() => ui.DanmakuPanel.ObjNormalDanmakuParent.GetComponentsInChildren<UILabel>().Any(l => l.text == "hello"), 300);
-        Assert.Contains(ui.DanmakuPanel.ObjNormalDanmakuParent.GetComponentsInChildren<UILabel>(), l => l.text == "hello");
+        Assert.True(RunUntilBack(() => Shown(ui).Contains("hello")));
         Assert.DoesNotContain(ui.DanmakuPanel.ObjNormalDanmakuParent.GetComponentsInChildren<UILabel>(true), l => l.text == "again");
+        Assert.Equal(new[] { "hello" }, Sent(comments));
     }
 
     [Fact]

@@ -2,7 +2,7 @@ using Cute;
 
 namespace Wizard.RoomMatch
 {
-	/// <summary>Makes a room (owner), enters one by its ID (challenger, guest) or watches one (visitor).</summary>
+	/// <summary>Makes a room (owner), enters one by its ID (challenger, guest) or watches one (visitor; an offline competition's room by its own path).</summary>
 	public class RoomEnterTask : NetworkTask
 	{
 		private ApiType.Type _api = ApiType.Type.OpenRoomBattleEnterRoom;
@@ -18,7 +18,8 @@ namespace Wizard.RoomMatch
 				_api = ApiType.Type.OpenRoomBattleCreateRoom;
 				break;
 			case RoomConnectController.PositionMode.VISITOR:
-				_api = ApiType.Type.OpenRoomBattleWatch;
+				// An offline competition's battle is watched through its own path.
+				_api = OCFastCompetitionManager.GetInstance().IsWatchBattle ? ApiType.Type.OCFastCompetitionWatchRoom : ApiType.Type.OpenRoomBattleWatch;
 				break;
 			}
 			BattleParameter battle = param.BattleParameterInstance;

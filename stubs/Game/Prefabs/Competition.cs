@@ -1,5 +1,5 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the tournament lobby's, the
-// offline event's comment overlay and the room screen.
+// offline event's comment overlay, the offline competition's watch screen and the room screen.
 using UnityEngine;
 using Wizard;
 using Wizard.RoomMatch;
@@ -36,6 +36,8 @@ public static partial class GamePrefabs
             ui.DanmakuPanel.ObjRect.width = 600;
             ui.DanmakuPanel.ObjRect.height = 660;
         });
+
+        Prefab<OCFastCompetitionWatch>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.OCFastCompetitionWatch);
 
         Prefab<RoomRoot>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Room, root =>
             Field<GameObject>(root, "_roomTournamentPrefab").AddComponent<RoomBase>());
