@@ -10,10 +10,10 @@ using Wizard.Story;
 using BattleResult = Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult;
 
 /// <summary>
-/// The battle scene (the view of ViewScene.Battle, StoryBattle, ClassTutorialBattle and
-/// PracticePuzzle): it builds the battle's managers for a battle against the computer, sets up
-/// the player's deck and the opponent's (for a story chapter, the AI deck of the story's AI
-/// setting), then runs the turns: the player's by touches and the turn end button, the
+/// The battle scene (the view of ViewScene.Battle and PracticePuzzle; a story chapter's battle is
+/// the Battle its first half's scenario opens): it builds the battle's managers for a battle
+/// against the computer, sets up the player's deck and the opponent's (for a story battle, as its
+/// registered battle data says, the AI deck of the story's AI setting), then runs the turns: the player's by touches and the turn end button, the
 /// opponent's by the AI, until a leader falls.
 /// </summary>
 public class BattleControl : BattleController
@@ -322,10 +322,11 @@ public class BattleControl : BattleController
 	{
 		BattleResult.IProcessing[] processings =
 		{
-			new BattleResult.ChapterCharaDecider(),
 			new BattleResult.DeckSelectionDialogDisplay(),
-			new BattleResult.DeckSelectionConfirmDialogDisplay(),
+			// The chapter's character follows the deck chosen; the download info, its class.
+			new BattleResult.ChapterCharaDecider(),
 			new BattleResult.DownloadInfoGetter(),
+			new BattleResult.DeckSelectionConfirmDialogDisplay(),
 			new BattleResult.Download(),
 			new BattleResult.BattleStarter(),
 		};

@@ -49,6 +49,11 @@ public partial class UIManager
 			m_KeptViews.Remove(scene);
 			Destroy(view);
 		}
+		// The scenario view also plays a story chapter's first half, opened as StoryBattle or ClassTutorialBattle.
+		if (scene == ViewScene.Scenario) {
+			DestroyView(ViewScene.StoryBattle);
+			DestroyView(ViewScene.ClassTutorialBattle);
+		}
 	}
 
 	/// <summary>The counts in the top bars follow PlayerStaticData; their labels are drawn from it.</summary>

@@ -1,65 +1,33 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Wizard;
-using Wizard.Story;
-using Wizard.Story.ChapterSelection.FlowChart;
 using Xunit;
 
-/// <summary>The story from its section list to a chapter's scenario and back, on the shipped replies and scenario files.</summary>
+/// <summary>A story chapter from the story page through its battle and back, on the shipped replies and scenario files.</summary>
 public class StorySelectPageTests : StoryWorld
 {
-    static void Tap(ScenarioUI view)
-    {
-        view.Background.GetColliderEventListener().onClick(null);
-        Engine.RunFrames(2);
-    }
-
-    static string MessageText(ScenarioUI view)
-    {
-        var window = typeof(ScenarioUI).GetField("_messageWindow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-        return ((UILabel)typeof(ScenarioMessageWindow).GetField("_messageLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window)).text;
-    }
-
     [Fact]
-    public void SectionChapterScenarioFinishAndBackToTheChapters()
+    public void ChapterPlaysItsFirstHalfItsBattleAndItsSecondHalfThenBackToTheChapters()
     {
-        Data.SelectedStoryInfo = new SelectedStoryInfo(StoryType.MainStory);
-        var page = Open<StorySelectPage>(UIManager.ViewScene.StorySelectPage);
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300));
-        var buttons = page.GetComponentsInChildren<UIButton>().Where(x => x.name.StartsWith("section_")).ToList();
-        Assert.Equal(new[] { "Main Story" }, buttons.Select(x => x.GetComponentInChildren<UILabel>().text));
-
-        EventDelegate.Execute(buttons[0].onClick);
-        Assert.Equal(UIManager.ViewScene.StoryChapterSelection, UIManager.GetInstance().GetCurrentScene());
-        Assert.Equal(2, Data.SelectedStoryInfo.SectionId);
-        var view = (ChapterSelectionView)UIManager.GetInstance().GetUiBaseOfCurrentScene();
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300));
-        Engine.RunFrames(300);
-        view.GetComponentsInChildren<ChapterObject>().Where(x => x.ChapterData != null).Select(x => x.GetComponentInChildren<FocusedChapterObjectParts>())
-            .Single(x => x != null).GetComponentsInChildren<UIEventListener>().Single().SendMessage("OnClick");
-        Dialogs().Single().OnClickButton(0);
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.StoryBattle, 120));
+        // The section, the chapter, its summary, a deck, story/start, then the first half in StoryBattle.
+        var battle = PlayToTheBattle(out var firstHalf);
+        Assert.Equal(new[] { "", "A new day begins.", "Let us go." }, firstHalf);
         Assert.Contains("\"story_id\":101", Server.Received.Single(x => x.Key == "story/start").Value);
 
-        // The story battle view (the battle's own) plays the first half's scenario.
-        var scenario = Open<ScenarioUI>(UIManager.ViewScene.Scenario);
-        Assert.True(Engine.RunUntil(() => MessageText(scenario) == "A new day begins.", 300));
-        Tap(scenario);
-        Tap(scenario);
-        Assert.Equal("Let us go.", MessageText(scenario));
-        Tap(scenario);
-        Tap(scenario);
-        Engine.RunFrames(120);
-        Tap(scenario);
-        Assert.True(Engine.RunUntil(() => GameObject.Find("BattleResult") != null, 300));
-        var result = GameObject.Find("BattleResult");
-        Assert.Equal(new[] { "UserGoods_Item_1 x100" }, result.GetComponentsInChildren<UILabel>().Select(x => x.text));
-        UIEventListener.Get(result).onClick(result);
+        // The battle against the chapter's AI, with the deck chosen.
+        Assert.Equal(UIManager.ViewScene.Battle, UIManager.GetInstance().GetCurrentScene());
+        Assert.All(BattleManagerBase.GetIns().BattlePlayer.HandCardList, c => Assert.Contains(c.CardId, new[] { 100011020, 100011030 }));
+        Assert.True(PlayToTheEnd(battle));
+        Assert.True(BattleManagerBase.GetIns().IsPlayerWin);
+        battle.ResultDialog.OnClickButton(1);
 
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.StoryChapterSelection, 300));
-        Assert.Contains("\"chapter_id\":1", Server.Received.Single(x => x.Key == "story/finish").Value);
-        Engine.RunFrames(2);
+        // The second half, then the chapter selection.
+        Assert.Equal(UIManager.ViewScene.Scenario, UIManager.GetInstance().GetCurrentScene());
+        var scenario = (ScenarioUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Assert.Equal(new[] { "", "The battle is won.", "We go on." }, TapThrough(scenario));
+        Assert.Equal(UIManager.ViewScene.StoryChapterSelection, UIManager.GetInstance().GetCurrentScene());
+        Engine.RunFrames(150);
         Assert.True(scenario == null);
+        Assert.Empty(Object.FindObjectsOfType<ScenarioUI>());
     }
 }

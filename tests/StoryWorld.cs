@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Cute;
 using GameServer;
 using UnityEngine;
 using Wizard;
 using Wizard.Story;
+using Wizard.Story.ChapterSelection.FlowChart;
 
 /// <summary>The game scene's managers, a server stand-in and a story section, for the story tests.</summary>
 public abstract class StoryWorld : TestWorld
@@ -28,7 +30,7 @@ public abstract class StoryWorld : TestWorld
         CustomPreference.SetApplicationServerURL(Server.Url);
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         BuildGameManagers();
-        Data.Master.ClassCharacterList.Clear();
+        // The shipped leaders, with the section characters the tests' own chapters name.
         Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 11, class_id = 1, skin_id = 11, chara_name = "Arisa" });
         Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { chara_id = 12, class_id = 1, skin_id = 12, chara_name = "Luna" });
         Data.StorySection.DataList.Clear();
@@ -84,5 +86,96 @@ public abstract class StoryWorld : TestWorld
     protected static List<DialogBase> Dialogs()
     {
         return UnityEngine.Object.FindObjectsOfType<DialogBase>().ToList();
+    }
+
+    protected static string MessageText(ScenarioUI view)
+    {
+        var window = typeof(ScenarioUI).GetField("_messageWindow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        return ((UILabel)typeof(ScenarioMessageWindow).GetField("_messageLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window)).text;
+    }
+
+    /// <summary>Taps the scenario's background until it leaves its view scene; the lines shown on the way.</summary>
+    protected static List<string> TapThrough(ScenarioUI view)
+    {
+        var lines = new List<string>();
+        var scene = UIManager.GetInstance().GetCurrentScene();
+        Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300);
+        Engine.RunUntil(() =>
+        {
+            if (!lines.Contains(MessageText(view))) lines.Add(MessageText(view));
+            view.Background.GetColliderEventListener().onClick(null);
+            Engine.RunFrames(30);
+            return UIManager.GetInstance().GetCurrentScene() != scene || GameObject.Find("BattleResult") != null;
+        }, 100);
+        return lines;
+    }
+
+    /// <summary>
+    /// The player's way from the story page to the first chapter's battle, on the shipped replies and
+    /// scenario files: the section, the chapter, its summary, a deck and its confirmation, then the
+    /// chapter's first half played in StoryBattle, whose end opens the battle.
+    /// </summary>
+    protected BattleControl PlayToTheBattle(out List<string> firstHalf)
+    {
+        Data.SelectedStoryInfo = new SelectedStoryInfo(StoryType.MainStory);
+        var page = Open<StorySelectPage>(UIManager.ViewScene.StorySelectPage);
+        Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300);
+        EventDelegate.Execute(page.GetComponentsInChildren<UIButton>().First(x => x.name.StartsWith("section_")).onClick);
+        var view = (ChapterSelectionView)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300);
+        Engine.RunFrames(300);
+        view.GetComponentsInChildren<ChapterObject>().Where(x => x.ChapterData != null).Select(x => x.GetComponentInChildren<FocusedChapterObjectParts>())
+            .Single(x => x != null).GetComponentsInChildren<UIEventListener>().Single().SendMessage("OnClick");
+        Dialogs().Single().OnClickButton(0);
+        ChooseDeck();
+        Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.StoryBattle, 120);
+        firstHalf = TapThrough((ScenarioUI)UIManager.GetInstance().GetUiBaseOfCurrentScene());
+        return UIManager.GetInstance().GetUiBaseOfCurrentScene() as BattleControl;
+    }
+
+    /// <summary>The player taps the first deck the deck choice shows, then the confirmation's next button.</summary>
+    protected static void ChooseDeck()
+    {
+        Engine.RunUntil(() => Dialogs().Any(d => d.Title == "Story_0018"), 120);
+        // The deck table in view stands at the origin.
+        var tile = Dialogs().Single(d => d.Title == "Story_0018").GetComponentsInChildren<UIGrid>().Single(g => g.transform.localPosition == Vector3.zero)
+            .GetComponentInChildren<DeckUI>().gameObject;
+        UIEventListener.Get(tile).onClick(tile);
+        Engine.RunFrames(5);
+        Dialogs().Single(d => d.Title == "Dia_DeckSelect_001_Title").OnClickButton(0);
+    }
+
+    static void Tap(BattleManagerBase mgr, GameObject root)
+    {
+        mgr.TouchControl.Touch(new RaycastHit { collider = root.transform.Find(root.name == "Field" ? "FieldCollider" : "Collider").GetComponent<BoxCollider>() });
+    }
+
+    /// <summary>The player plays what it can (a tap on the card, then on its field) and attacks the leader with every follower, then ends the turn.</summary>
+    static void PlayTurn(BattleControl view, BattleManagerBase mgr)
+    {
+        var me = mgr.BattlePlayer;
+        foreach (var card in me.HandCardList.ToList().Where(c => mgr.CanPlay(c)))
+        {
+            Tap(mgr, card.BattleCardView.GameObject);
+            Tap(mgr, me.Field);
+        }
+        foreach (var card in me.InPlayCards.ToList().Where(c => c.IsUnit && c.AttackableCount > 0))
+        {
+            Tap(mgr, card.BattleCardView.GameObject);
+            Tap(mgr, mgr.BattleEnemy.Class.BattleCardView.GameObject);
+        }
+        view.TurnEndButton.SendMessage("OnClick");
+    }
+
+    /// <summary>Plays the battle of the view to its result dialog.</summary>
+    protected static bool PlayToTheEnd(BattleControl view, System.Action eachFrame = null)
+    {
+        var mgr = BattleManagerBase.GetIns();
+        return Engine.RunUntil(() =>
+        {
+            if (mgr.TurnPlayer == mgr.BattlePlayer && !mgr.IsBattleEnd) PlayTurn(view, mgr);
+            eachFrame?.Invoke();
+            return view.ResultDialog != null;
+        }, 20000);
     }
 }

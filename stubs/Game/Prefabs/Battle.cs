@@ -1,5 +1,5 @@
-// Stand-in for the game's prefab assets (not the real prefabs): the battle scene's, its UI parts,
-// its number effects and the class characters' figures.
+// Stand-in for the game's prefab assets (not the real prefabs): the battle scene's (Battle and
+// PracticePuzzle), its UI parts, its number effects and the class characters' figures.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -9,7 +9,7 @@ public static partial class GamePrefabs
 {
     static void RegisterBattle()
     {
-        foreach (var scene in new[] { UIManager.ViewScene.Battle, UIManager.ViewScene.StoryBattle, UIManager.ViewScene.ClassTutorialBattle, UIManager.ViewScene.PracticePuzzle })
+        foreach (var scene in new[] { UIManager.ViewScene.Battle, UIManager.ViewScene.PracticePuzzle })
         {
             Prefab<BattleControl>(UIManager.VIEW_SCENE_PATH + scene);
         }
@@ -26,8 +26,8 @@ public static partial class GamePrefabs
         {
             Parts("Effect/2D/" + effect, ("d0", digit), ("d1", digit), ("d2", digit), ("d3", digit));
         }
-        // The figures of the leader skins the game ships (Resources/Csv/skin.csv).
-        foreach (var skin in new[] { "100", "101" })
+        // The figures of the leader skins the game ships (Resources/Csv/skin.csv) and of the shipped story's enemy leader.
+        foreach (var skin in new[] { "100", "101", "102" })
         {
             Resources.RegisterPrefab("ClassChara/Spine/" + skin, () => ClassCharaSpine(skin));
         }

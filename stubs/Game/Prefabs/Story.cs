@@ -1,5 +1,7 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the story's view scenes (section
-// list, chapter flow chart, area map, prologue, scenario player).
+// list, chapter flow chart, area map, prologue, scenario player; the scenario player is also the
+// view of StoryBattle and ClassTutorialBattle, where a chapter's first half plays before its battle;
+// the deck confirmation of a chapter's battle).
 using System.Reflection;
 using UnityEngine;
 using Wizard;
@@ -14,7 +16,17 @@ public static partial class GamePrefabs
             new GameObject("Label").AddComponent<UILabel>().transform.SetParent(Field<UIButton>(page, "_sectionButton").transform, false));
         Prefab<ChapterSelectionView>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.StoryChapterSelection, view => Parts(view, 3));
         Prefab<AreaSelectUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.AreaSelect, view => Parts(view, 3));
-        Prefab<ScenarioUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Scenario, view => Parts(view, 3));
+        foreach (var scene in new[] { UIManager.ViewScene.Scenario, UIManager.ViewScene.StoryBattle, UIManager.ViewScene.ClassTutorialBattle })
+        {
+            Prefab<ScenarioUI>(UIManager.VIEW_SCENE_PATH + scene, view => Parts(view, 3));
+        }
+        Prefab<DeckDecisionUI>(ResourcesLoadPathDefine.DECK_SELECTIION_CONFIRM_DIALOG, ui =>
+        {
+            ui.gameObject.AddComponent<UIWidget>();
+            // Its links to the card list and card detail prefabs.
+            SetField(ui, "_uiCardListPrefab", new GameObject("UICardList", typeof(UICardList)));
+            SetField(ui, "_cardDetailPrefab", new GameObject("CardDetail", typeof(CardDetailUI)));
+        });
         Prefab<Prologue>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Prologue, view =>
             Field<ParticleSystem>(view, "BgEffect").gameObject.AddComponent<EffectSetUp>());
     }
