@@ -1,10 +1,6 @@
 using System.Linq;
-using GameServer;
-using LitJson;
 using UnityEngine;
 using Wizard;
-using Wizard.Story;
-using Wizard.Story.ChapterSelection;
 using Xunit;
 
 /// <summary>A story chapter's battle, reached as the player reaches it (StoryWorld.PlayToTheBattle), played against the computer; a practice battle.</summary>
