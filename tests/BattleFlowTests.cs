@@ -11,6 +11,7 @@ public class BattleFlowTests : StoryWorld
 
     public BattleFlowTests()
     {
+        LoadCardMaster();
         BattleLogManager.Reset();
     }
 

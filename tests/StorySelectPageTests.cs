@@ -6,6 +6,12 @@ using Xunit;
 /// <summary>A story chapter from the story page through its battle and back, on the shipped replies and scenario files.</summary>
 public class StorySelectPageTests : StoryWorld
 {
+    public StorySelectPageTests()
+    {
+        // As the title's load step does before the home screen.
+        LoadCardMaster();
+    }
+
     [Fact]
     public void ChapterPlaysItsFirstHalfItsBattleAndItsSecondHalfThenBackToTheChapters()
     {
