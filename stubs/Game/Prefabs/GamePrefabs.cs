@@ -23,6 +23,7 @@ public static partial class GamePrefabs
         RegisterActivities();
         RegisterShop();
         RegisterDeckPage();
+        RegisterViews();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>
