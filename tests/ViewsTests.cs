@@ -44,4 +44,35 @@ public class ViewsTests : TestWorld
             Assert.Same(cards[1], detail.CardBaseGameObject);
         }
     }
+
+    [Fact]
+    public void ADeckChosenForARankMatchIsMatchedWithAndTheBattleOpens()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            // A complete deck of the rotation format.
+            server.Put("deck/info", "{\"data_headers\":{\"result_code\":1},\"data\":{\"deck_groups\":[{\"deck_format\":2,\"attribute_type\":1,\"decks\":[" +
+                "{\"deck_no\":7,\"class_id\":1,\"leader_skin_id\":100,\"deck_name\":\"Rotation deck\",\"is_complete_deck\":1,\"card_id_array\":[" +
+                string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]}]}]}}");
+            var menu = MyPageTests.OpenMyPage(server);
+            LoadCardMaster();
+            var item = menu.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+
+            EventDelegate.Execute(Get<UIButton>(item, "_rankMatchButton").onClick);
+            EventDelegate.Execute(Get<UIButton>(Get<object>(item, "_rankMatchLayouts"), "RotationButton").onClick);
+            DeckUI tile = null;
+            Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
+            tile.gameObject.SendMessage("OnClick");
+            Engine.RunFrames(2);
+            Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().OnClickButton(0);
+
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
+            Assert.Equal(DataMgr.BattleType.RankBattle, GameMgr.GetIns().GetDataMgr().m_BattleType);
+            Assert.Equal(7, (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "rotation_rank_battle/do_matching").Value)["deck_no"]);
+            // The battle is played with the deck chosen.
+            var player = BattleManagerBase.GetIns().BattlePlayer;
+            Assert.Equal(40, player.DeckCardList.Count + player.HandCardList.Count);
+            Assert.All(player.DeckCardList, c => Assert.InRange(c.CardId, 100011010, 100011040));
+        }
+    }
 }

@@ -8,5 +8,6 @@ public static partial class GamePrefabs
     static void RegisterViews()
     {
         Prefab<CardAllListUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.CardAllList);
+        Prefab<RankMatchUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.RankMatch);
     }
 }
