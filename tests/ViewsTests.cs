@@ -45,34 +45,78 @@ public class ViewsTests : TestWorld
         }
     }
 
+    // A complete deck of the format.
+    static string DeckInfo(Format format) =>
+        "{\"data_headers\":{\"result_code\":1},\"data\":{\"deck_groups\":[{\"deck_format\":" + (int)format + ",\"attribute_type\":1,\"decks\":[" +
+        "{\"deck_no\":7,\"class_id\":1,\"leader_skin_id\":100,\"deck_name\":\"My deck\",\"is_complete_deck\":1,\"card_id_array\":[" +
+        string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]}]}]}}";
+
+    // Taps the deck of the deck list opened and decides it.
+    static void ChooseTheDeck()
+    {
+        DeckUI tile = null;
+        Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
+        tile.gameObject.SendMessage("OnClick");
+        Engine.RunFrames(2);
+        Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().OnClickButton(0);
+    }
+
+    // The battle scene opened after the match, played with the deck chosen.
+    static void AssertTheBattleIsPlayedWithTheDeck()
+    {
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
+        var player = BattleManagerBase.GetIns().BattlePlayer;
+        Assert.Equal(40, player.DeckCardList.Count + player.HandCardList.Count);
+        Assert.All(player.DeckCardList, c => Assert.InRange(c.CardId, 100011010, 100011040));
+    }
+
     [Fact]
     public void ADeckChosenForARankMatchIsMatchedWithAndTheBattleOpens()
     {
         using (var server = new GameServerStandIn())
         {
-            // A complete deck of the rotation format.
-            server.Put("deck/info", "{\"data_headers\":{\"result_code\":1},\"data\":{\"deck_groups\":[{\"deck_format\":2,\"attribute_type\":1,\"decks\":[" +
-                "{\"deck_no\":7,\"class_id\":1,\"leader_skin_id\":100,\"deck_name\":\"Rotation deck\",\"is_complete_deck\":1,\"card_id_array\":[" +
-                string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]}]}]}}");
+            server.Put("deck/info", DeckInfo(Format.Rotation));
             var menu = MyPageTests.OpenMyPage(server);
             LoadCardMaster();
             var item = menu.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
 
             EventDelegate.Execute(Get<UIButton>(item, "_rankMatchButton").onClick);
             EventDelegate.Execute(Get<UIButton>(Get<object>(item, "_rankMatchLayouts"), "RotationButton").onClick);
-            DeckUI tile = null;
-            Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
-            tile.gameObject.SendMessage("OnClick");
-            Engine.RunFrames(2);
-            Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().OnClickButton(0);
+            ChooseTheDeck();
 
-            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
+            AssertTheBattleIsPlayedWithTheDeck();
             Assert.Equal(DataMgr.BattleType.RankBattle, GameMgr.GetIns().GetDataMgr().m_BattleType);
             Assert.Equal(7, (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "rotation_rank_battle/do_matching").Value)["deck_no"]);
-            // The battle is played with the deck chosen.
-            var player = BattleManagerBase.GetIns().BattlePlayer;
-            Assert.Equal(40, player.DeckCardList.Count + player.HandCardList.Count);
-            Assert.All(player.DeckCardList, c => Assert.InRange(c.CardId, 100011010, 100011040));
+        }
+    }
+
+    [Fact]
+    public void TheColosseumEnteredShowsItsDeckAndItsBattleButtonMatchesWithIt()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            // The arena reply's colosseum: a free entry, normal rule, of the unlimited format, in its first stage.
+            server.Put("deck/info", DeckInfo(Format.Unlimited));
+            var menu = MyPageTests.OpenMyPage(server);
+            LoadCardMaster();
+            menu.ShowItem((int)MyPageMenu.MenuIndex.Arena);
+            var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+            Engine.RunUntil(() => arena.IsArenaDataLoaded, 120);
+            Engine.RunFrames(1);
+
+            Get<ColosseumEntry>(arena, "_colosseumEntry").ButtonEntry.OnClick();
+            ChooseTheDeck();
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120));
+            var colosseum = (ColosseumUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            Assert.Equal("Colosseum", Get<UILabel>(colosseum, "_nameLabel").text);
+            Assert.Equal("Colosseum_0007Colosseum_0101", Get<UILabel>(colosseum, "_stageLabel").text);
+            Assert.Equal("My deck", Get<UILabel>(colosseum, "_deckNameLabel").text);
+
+            Get<UIButton>(colosseum, "_battleButton").OnClick();
+            Assert.Equal(UIManager.ViewScene.RankMatch, UIManager.GetInstance().GetCurrentScene());
+            AssertTheBattleIsPlayedWithTheDeck();
+            Assert.Equal(DataMgr.BattleType.ColosseumNormal, GameMgr.GetIns().GetDataMgr().m_BattleType);
+            Assert.Equal(7, (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "colosseum_rank_battle/do_matching").Value)["deck_no"]);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Wizard
 {
 	/// <summary>
 	/// The matching screen (ViewScene.RankMatch), opened once a deck is chosen for a free or rank
-	/// match or the tournament lobby's battle starts: it reads the battle type, the format and the
+	/// match or the tournament lobby's or colosseum's battle starts: it reads the battle type, the format and the
 	/// deck saved as last chosen, asks the server's matching API of that battle for an opponent and
 	/// then opens the network battle.
 	/// </summary>
@@ -37,12 +37,20 @@ namespace Wizard
 			}));
 		}
 
-		/// <summary>The tournament matches as a rank match while IsRankMatching is set, else in its own battle.</summary>
+		/// <summary>
+		/// The tournament matches as a rank match while IsRankMatching is set, else in its own
+		/// battle; the colosseum's final stage has its own matching, its other rounds match as a
+		/// rank match.
+		/// </summary>
 		private static ApiType.Type GetMatchingType(DataMgr.BattleType battleType, Format format)
 		{
 			switch (battleType) {
 			case DataMgr.BattleType.Competition:
 				return Data.ArenaData.CompetitionData.IsRankMatching ? ApiType.Type.CompetitionBattleDoMatchingRankMatch : ApiType.Type.CompetitionBattleDoMatching;
+			case DataMgr.BattleType.ColosseumNormal:
+			case DataMgr.BattleType.ColosseumHof:
+			case DataMgr.BattleType.ColosseumWindFall:
+				return Data.ArenaData.ColosseumData.IsFinalRound() ? ApiType.Type.ColosseumDoMatching : ApiType.Type.ColosseumDoMatchingRankMatch;
 			case DataMgr.BattleType.FreeBattle:
 				return FreeMatchingTypes[format];
 			default:

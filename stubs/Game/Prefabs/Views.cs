@@ -8,6 +8,7 @@ public static partial class GamePrefabs
     static void RegisterViews()
     {
         Prefab<CardAllListUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.CardAllList);
+        Prefab<ColosseumUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Colosseum);
         Prefab<RankMatchUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.RankMatch);
     }
 }
