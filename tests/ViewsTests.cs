@@ -23,7 +23,6 @@ public class ViewsTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            Data.Crossover.IsWithinFreeMatchPeriod = false;
             FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
             PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
             var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
