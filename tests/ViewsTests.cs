@@ -1,0 +1,121 @@
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using Wizard;
+using Xunit;
+
+/// <summary>The screens the home screen's items and dialogs open: the card list, the colosseum and the matching screen.</summary>
+public class ViewsTests : TestWorld
+{
+    static T Get<T>(object target, string field)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (f != null) return (T)f.GetValue(target);
+        }
+        throw new System.MissingFieldException(field);
+    }
+
+    [Fact]
+    public void CardListButtonListsTheCardMasterAndATappedCardOpensItsDetail()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
+            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
+            var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
+            LoadCardMaster();
+
+            EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_cardListButton").onClick);
+            Assert.Equal(UIManager.ViewScene.CardAllList, UIManager.GetInstance().GetCurrentScene());
+            var list = (CardAllListUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            Assert.True(UIManager.GetInstance().IsReadyViewScene);
+            var cards = Get<UIGrid>(list, "_grid").transform.Cast<Transform>().Select(t => t.gameObject).ToList();
+            var ids = CardMaster.GetInstance().GetAllCardIds().OrderBy(id => id).ToList();
+            Assert.Equal(ids.Select(id => "Card_" + id), cards.Select(c => c.name));
+
+            var detail = Get<CardDetailUI>(list, "_cardDetail");
+            Assert.False(detail.GetIsDetailOn());
+            cards[1].SendMessage("OnClick");
+            Assert.True(detail.GetIsDetailOn());
+            Assert.Same(cards[1], detail.CardBaseGameObject);
+        }
+    }
+
+    // A complete deck of the format.
+    static string DeckInfo(Format format) =>
+        "{\"data_headers\":{\"result_code\":1},\"data\":{\"deck_groups\":[{\"deck_format\":" + (int)format + ",\"attribute_type\":1,\"decks\":[" +
+        "{\"deck_no\":7,\"class_id\":1,\"leader_skin_id\":100,\"deck_name\":\"My deck\",\"is_complete_deck\":1,\"card_id_array\":[" +
+        string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]}]}]}}";
+
+    // Taps the deck of the deck list opened and decides it.
+    static void ChooseTheDeck()
+    {
+        DeckUI tile = null;
+        Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
+        tile.gameObject.SendMessage("OnClick");
+        Engine.RunFrames(2);
+        Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().OnClickButton(0);
+    }
+
+    // The battle scene opened after the match, played with the deck chosen.
+    static void AssertTheBattleIsPlayedWithTheDeck()
+    {
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
+        var player = BattleManagerBase.GetIns().BattlePlayer;
+        Assert.Equal(40, player.DeckCardList.Count + player.HandCardList.Count);
+        Assert.All(player.DeckCardList, c => Assert.InRange(c.CardId, 100011010, 100011040));
+    }
+
+    [Fact]
+    public void ADeckChosenForARankMatchIsMatchedWithAndTheBattleOpens()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("deck/info", DeckInfo(Format.Rotation));
+            var menu = MyPageTests.OpenMyPage(server);
+            LoadCardMaster();
+            var item = menu.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+
+            EventDelegate.Execute(Get<UIButton>(item, "_rankMatchButton").onClick);
+            EventDelegate.Execute(Get<UIButton>(Get<object>(item, "_rankMatchLayouts"), "RotationButton").onClick);
+            ChooseTheDeck();
+
+            AssertTheBattleIsPlayedWithTheDeck();
+            Assert.Equal(DataMgr.BattleType.RankBattle, GameMgr.GetIns().GetDataMgr().m_BattleType);
+            Assert.Equal(7, (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "rotation_rank_battle/do_matching").Value)["deck_no"]);
+        }
+    }
+
+    [Fact]
+    public void TheColosseumEnteredShowsItsDeckAndItsBattleButtonMatchesWithIt()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            // The arena reply's colosseum: a free entry, normal rule, of the unlimited format, in its first stage.
+            server.Put("deck/info", DeckInfo(Format.Unlimited));
+            var menu = MyPageTests.OpenMyPage(server);
+            LoadCardMaster();
+            menu.ShowItem((int)MyPageMenu.MenuIndex.Arena);
+            var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+            Engine.RunUntil(() => arena.IsArenaDataLoaded, 120);
+            Engine.RunFrames(1);
+
+            Get<ColosseumEntry>(arena, "_colosseumEntry").ButtonEntry.OnClick();
+            ChooseTheDeck();
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120));
+            var colosseum = (ColosseumUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            Assert.Equal("Colosseum", Get<UILabel>(colosseum, "_nameLabel").text);
+            Assert.Equal("Colosseum_0007Colosseum_0101", Get<UILabel>(colosseum, "_stageLabel").text);
+            Assert.Equal("My deck", Get<UILabel>(colosseum, "_deckNameLabel").text);
+
+            Get<UIButton>(colosseum, "_battleButton").OnClick();
+            Assert.Equal(UIManager.ViewScene.RankMatch, UIManager.GetInstance().GetCurrentScene());
+            AssertTheBattleIsPlayedWithTheDeck();
+            Assert.Equal(DataMgr.BattleType.ColosseumNormal, GameMgr.GetIns().GetDataMgr().m_BattleType);
+            Assert.Equal(7, (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "colosseum_rank_battle/do_matching").Value)["deck_no"]);
+        }
+    }
+}
