@@ -24,6 +24,7 @@ public static partial class GamePrefabs
         RegisterShop();
         RegisterDeckPage();
         RegisterViews();
+        RegisterStoryPages();
     }
 
     /// <summary>A prefab whose root holds the component T.</summary>
