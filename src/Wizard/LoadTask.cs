@@ -42,6 +42,7 @@ namespace Wizard
 			// Only a player past the tutorial's end needs every resource up front.
 			detail._userTutorial.NeedAllResource = detail._userTutorial.tutorial_step == 100;
 			detail.RoomRecoveryStatus = data.Keys.Contains("room_recovery_status") ? data["room_recovery_status"].ToInt() : 0;
+			detail.login_bonus = data.Keys.Contains("login_bonus") ? data["login_bonus"] : null;
 			detail.CardMasterUpdateInfo = data.Keys.Contains("card_master_update_info") ? data["card_master_update_info"].ToString() : "";
 			PlayerStaticData.UserName = data["user_info"]["name"].ToString();
 			DeleteStatus = data.Keys.Contains("account_delete_status") ? (AccountDeleteStatus)data["account_delete_status"].ToInt() : AccountDeleteStatus.NONE;

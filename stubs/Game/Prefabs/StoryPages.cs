@@ -3,6 +3,7 @@
 using UnityEngine;
 using Wizard;
 using Wizard.Story;
+using Wizard.UI.LoginBonus;
 
 public static partial class GamePrefabs
 {
@@ -11,6 +12,7 @@ public static partial class GamePrefabs
         Prefab<QuestSelectionPage>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.QuestSelectionPage, page =>
             new GameObject("Label").AddComponent<UILabel>().transform.SetParent(Field<UIButton>(page, "_sectionButton").transform, false));
         Prefab<ClassSelectionPage>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.ClassSelectionPage);
+        Prefab<LoginBonusUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.LoginBonus);
         Prefab<BuildDeckPurchasePage>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.BuildDeckPurchasePage);
     }
 }
