@@ -7,7 +7,7 @@ using Wizard;
 using Wizard.Story;
 using Xunit;
 
-/// <summary>The solo play's further screens: the quest's sections and the class selection, reached from the home screen.</summary>
+/// <summary>The solo play's further screens: the quest's sections and the class selection from the home screen, the login bonus after the tutorial.</summary>
 public class StoryPagesTests : TestWorld
 {
     const string QuestOpenReply = "{\"data_headers\":{\"result_code\":1},\"data\":{\"server_time\":1000," +
@@ -36,7 +36,7 @@ public class StoryPagesTests : TestWorld
         Assert.True(Engine.RunUntil(() => menu.IsSetupComplete, 300));
         Engine.RunFrames(60);
         var item = (MyPageItemSoroPlay)menu.MenuItems[(int)MyPageMenu.MenuIndex.SoloPlay];
-        var questButton = (UIButton)typeof(MyPageItemSoroPlay).GetField("_questButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+        var questButton = Field<UIButton>(item, "_questButton");
         EventDelegate.Execute(questButton.onClick);
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300));
         return (QuestSelectionPage)UIManager.GetInstance().GetUiBaseOfCurrentScene();
@@ -48,7 +48,7 @@ public class StoryPagesTests : TestWorld
         var page = OpenQuest();
         Assert.Equal(StoryType.EventStory, Data.SelectedStoryInfo.StoryType);
         Assert.Contains(_server.Received, x => x.Key == "event_story/section");
-        Assert.Equal("Wonder Quest", ((UILabel)typeof(TopBar).GetField("_titleLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page.GetComponentInChildren<TopBar>())).text);
+        Assert.Equal("Wonder Quest", Field<UILabel>(page.GetComponentInChildren<TopBar>(), "_titleLabel").text);
         var buttons = page.GetComponentsInChildren<UIButton>().Where(x => x.name.StartsWith("section_")).ToList();
         Assert.Equal(new[] { "Quest" }, buttons.Select(x => x.GetComponentInChildren<UILabel>().text));
 
