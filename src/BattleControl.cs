@@ -279,7 +279,8 @@ public class BattleControl : BattleController
 	/// The battle is over: a dialog tells the result (with the defeat hint on a loss). A story
 	/// battle offers a retry, which runs the story's battle result processing (deck choice, then
 	/// the battle again), or goes on: to the chapter's second half after a win, to the chapter
-	/// selection after a loss. Any other battle goes back to the home screen.
+	/// selection after a loss. A story battle's end sends the chapter's finish report; a win's next
+	/// shows the chapter's rewards first. Any other battle goes back to the home screen.
 	/// </summary>
 	private void OnBattleFinish(bool isPlayerWin)
 	{
@@ -301,6 +302,10 @@ public class BattleControl : BattleController
 			ResultDialog.OnClose = () => BattleEnd(UIManager.ViewScene.MyPage, null, null);
 			return;
 		}
+		// The chapter's finish report belongs to its battle's end (sent on the UI manager, which outlives a retry's scene change).
+		StoryFinishTask report = new StoryFinishTask(storyInfo);
+		report.SetParameter(isPlayerWin);
+		UIManager.GetInstance().StartCoroutine(Cute.Toolbox.NetworkManager.Connect(report));
 		ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_GrayBtn);
 		ResultDialog.SetButtonText(Data.SystemText.Get("Battle_Result_Retry"), Data.SystemText.Get("Battle_Result_Next"));
 		ResultDialog.onPushButton1 = () => StartBattleResultProcessing(storyInfo);
@@ -311,10 +316,21 @@ public class BattleControl : BattleController
 				BattleEnd(storyInfo.ChapterSelectionView, null, null);
 				return;
 			}
+			StartCoroutine(ShowRewardsThenSecondHalf());
+		};
+
+		// A win shows the chapter's rewards (the report's missions among them) on the battle's result, then plays the second half.
+		IEnumerator ShowRewardsThenSecondHalf()
+		{
+			while (!report.IsResultSuccess)
+			{
+				yield return null;
+			}
+			yield return new StoryResultAnimationAgent().RunUI(new BattleResultUIController(), null, true, false);
 			Data.StoryInfo.IsStoryBattleDone = true;
 			storyInfo.SetPart(ScenarioPart.SecondHalf);
 			BattleEnd(UIManager.ViewScene.Scenario, null, null);
-		};
+		}
 	}
 
 	/// <summary>The story's battle result processing, run on the UI manager as it outlives this scene.</summary>

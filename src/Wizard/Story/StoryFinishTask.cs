@@ -29,6 +29,12 @@ namespace Wizard.Story
 			};
 		}
 
+		/// <summary>The report of a chapter's battle: cleared when the battle is won.</summary>
+		public void SetParameter(bool isWin)
+		{
+			SetParameterNoBattle(isWin);
+		}
+
 		protected override int Parse()
 		{
 			int result = base.Parse();
