@@ -39,7 +39,9 @@ public class StorySelectPageTests : StoryWorld
         Assert.Equal(UIManager.ViewScene.Battle, UIManager.GetInstance().GetCurrentScene());
         UIEventListener.Get(result).onClick(result);
 
-        // The second half, then the chapter selection.
+        // The second half, then the chapter selection, whose chapters enter with no fault.
+        var faults = new System.Collections.Generic.List<string>();
+        Application.logMessageReceived += (condition, stack, type) => { if (type == LogType.Exception) faults.Add(condition); };
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Scenario, 10));
         var scenario = (ScenarioUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         Assert.Equal(new[] { "", "The battle is won.", "We go on." }, TapThrough(scenario));
@@ -48,5 +50,6 @@ public class StorySelectPageTests : StoryWorld
         Assert.True(scenario == null);
         Assert.Empty(Object.FindObjectsOfType<ScenarioUI>());
         Assert.Single(Server.Received, x => x.Key == "story/finish");
+        Assert.Empty(faults);
     }
 }

@@ -43,7 +43,7 @@ public static partial class GamePrefabs
         {
             foreach (var field in type.GetFields(PartFields))
             {
-                if (!typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) || field.FieldType.GetFields(PartFields).Length == 0) continue;
+                if (!field.IsDefined(typeof(SerializeField), true) || !typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) || field.FieldType.GetFields(PartFields).Length == 0) continue;
                 var blank = field.GetValue(component) as Component;
                 if (blank != null)
                 {
