@@ -71,6 +71,8 @@ public class StoryPagesTests : TestWorld
         Assert.Equal(UIManager.ViewScene.StoryChapterSelection, UIManager.GetInstance().GetCurrentScene());
         Assert.True(Engine.RunUntil(() => _server.Received.Any(x => x.Key == "event_story/info"), 300));
         Assert.Contains("\"chara_id\":3", _server.Received.Last(x => x.Key == "event_story/info").Value);
+        var chapters = UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Assert.True(Engine.RunUntil(() => chapters.GetComponentsInChildren<Wizard.Story.ChapterSelection.FlowChart.ChapterObject>().Any(x => x.ChapterData?.ChapterId == 1), 300));
     }
 
     static T Field<T>(object owner, string name)
