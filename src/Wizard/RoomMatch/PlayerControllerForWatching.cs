@@ -17,12 +17,13 @@ namespace Wizard.RoomMatch
 
 		private void OnReceived(Dictionary<string, object> received)
 		{
+			// A watch battle still open takes the data through its own handler; one that has ended does not.
+			GameMgr game = GameMgr.GetIns();
 			NetworkWatchBattleMgr watching = BattleManagerBase.GetIns() as NetworkWatchBattleMgr;
-			if (received["uri"].ToString() != WATCH_URI || (watching != null && watching.WatchDataHandler != null))
+			if (received["uri"].ToString() != WATCH_URI || (game.IsWatchBattle && watching != null && watching.WatchDataHandler != null))
 			{
 				return;
 			}
-			GameMgr game = GameMgr.GetIns();
 			game.IsNetworkBattle = true;
 			game.IsWatchBattle = true;
 			UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle);

@@ -113,12 +113,16 @@ namespace Wizard.RoomMatch
 			ConnectRoomResultType = ResultType.None;
 			RoomEnterTask task = new RoomEnterTask();
 			task.SetParameter(Parameter, password);
-			yield return Toolbox.NetworkManager.Connect(task, _ => ConnectRoomResultType = ResultType.OK, _ => ConnectRoomResultType = ResultType.Error, _ => ConnectRoomResultType = ResultType.Error);
-			if (ConnectRoomResultType == ResultType.OK) {
-				RoomBase.ConnectController = this;
-				InitPlayerController();
-				NetworkAgent.Connect(CustomPreference.GetNodeServerURL(), Parameter.RoomID, isConnected => { });
-			}
+			// The room's connection is made before the result is told, so whoever waits on it finds the room ready.
+			yield return Toolbox.NetworkManager.Connect(task, _ => OnEntered(), _ => ConnectRoomResultType = ResultType.Error, _ => ConnectRoomResultType = ResultType.Error);
+		}
+
+		void OnEntered()
+		{
+			RoomBase.ConnectController = this;
+			InitPlayerController();
+			NetworkAgent.Connect(CustomPreference.GetNodeServerURL(), Parameter.RoomID, isConnected => { });
+			ConnectRoomResultType = ResultType.OK;
 		}
 
 		/// <summary>Makes the room server connection and the player's controller for the parameter's position.</summary>
