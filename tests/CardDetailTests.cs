@@ -9,7 +9,8 @@ using Wizard;
 using Xunit;
 using Zenvalor;
 
-/// <summary>Card filters, forum comment counts, licensed card versions and the card art views.</summary>
+/// <summary>Card filters, forum comment counts, licensed card versions and the card art views: no line of the
+/// project creates or calls these parts (README, card detail), so the tests drive them directly.</summary>
 public class CardDetailTests : TestWorld
 {
     private readonly string _savedRoot = Resources.RootPath;
