@@ -46,54 +46,62 @@ public class GuideTests : TestWorld
 
     static bool Done(int id)
     {
-        return NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, id);
+        return NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.BattlePage, id);
     }
 
-    // The gacha page's steps, on the page's draw button: a wait, a press of the button, then a
-    // masked highlight of the step's size with its hands, whose press is passed on to the button.
-    [Fact]
-    public void PageRunsItsGuidanceStepsOnItsComponent()
+    static bool AtHome()
     {
-        var page = new GameObject("Gacha").AddComponent<UIPanel>();
-        var anchor = new GameObject("Anchor");
-        anchor.transform.SetParent(page.transform, false);
-        var button = new GameObject("BtnDraw").AddComponent<UIButton>();
-        button.transform.SetParent(anchor.transform, false);
+        return UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage && UIManager.GetInstance().IsReadyViewScene;
+    }
 
-        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, page);
-        Engine.RunFrames(10);
+    // The home screen's battle item runs its page's steps: a wait, a press of the free match card
+    // (which opens its formats), then a masked highlight of the step's size with its hands on the
+    // rotation format button, whose press is passed on to the button (the decks are asked for).
+    [Fact]
+    public void HomeScreenBattleItemRunsItsGuidanceStepsOnItsCards()
+    {
+        TitleStepsTests.BootToTitle(server);
+        Assert.True(Engine.RunUntil(AtHome, 3000));
+        var battle = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+        var card = battle.transform.Find("Panel0").GetComponent<UIButton>();
+        var rotation = battle.transform.Find("_rotationButtonFreeMatch").GetComponent<UIButton>();
+
         Assert.False(Done(1));
         Assert.True(Engine.RunUntil(() => Done(1), 200));
-
         Engine.RunFrames(5);
         Assert.False(Done(2));
-        button.OnClick();
+        card.OnClick();
         Engine.RunFrames(2);
         Assert.True(Done(2));
+        Assert.True(battle.transform.Find("_formatSelectRootFreeMatch").gameObject.activeSelf);
 
         Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtTutorialHighLight>() != null, 100));
         var highLight = Object.FindObjectOfType<NtTutorialHighLight>();
-        Assert.Same(button.transform, highLight.transform.parent);
+        Assert.Same(rotation.transform, highLight.transform.parent);
         Assert.Equal(new Vector3(120f, -40f, 0f), highLight.transform.localPosition);
         Assert.Equal(new Vector2(200f, 80f), highLight.GetComponent<UIWidget>().localSize);
         Assert.Equal(new Vector3(10f, 20f, 0f), highLight.transform.Find("SmallHand_Arrow").localPosition);
         Assert.NotNull(highLight.transform.Find("BigHand_RightBottom"));
 
-        int presses = 0;
-        EventDelegate.Add(button.onClick, () => presses++);
+        Assert.DoesNotContain(server.Received, r => r.Key == "deck/info");
         highLight.SendMessage("OnClick");
         Engine.RunFrames(2);
-        Assert.Equal(1, presses);
         Assert.True(Done(3));
         Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "deck/info"), 120));
+        Assert.Equal(Format.Rotation, Data.CurrentFormat);
         Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "tutorial/update_action") == 3, 120));
         Assert.Contains("\"tutorial_id\":3", server.Received.Last(r => r.Key == "tutorial/update_action").Value);
 
-        // Done steps are not shown again when the page opens once more.
-        NtTutorialMgr.Instance.OpenTutorialByPageId(NtTutorialPageId.GachaPage, page);
-        button.OnClick();
+        // Done steps are not shown again when the home screen opens once more.
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
+        Assert.True(Engine.RunUntil(AtHome, 600));
         Engine.RunFrames(200);
+        battle = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+        battle.transform.Find("Panel0").GetComponent<UIButton>().OnClick();
+        Engine.RunFrames(100);
         Assert.Null(Object.FindObjectOfType<NtTutorialHighLight>());
+        Assert.Equal(3, server.Received.Count(r => r.Key == "tutorial/update_action"));
     }
 
     [Fact]

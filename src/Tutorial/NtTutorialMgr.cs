@@ -127,7 +127,9 @@ namespace Tutorial
             bool isClickStep = data.emerce_type == 1 || data.emerce_type == 5;
             if (isClickStep && button != null)
             {
-                EventDelegate.Add(button.onClick, onPress);
+                // First in the list: the page's own handler may clear the button's list (the home
+                // screen's battle cards do) and end the run before a later delegate.
+                button.onClick.Insert(0, new EventDelegate(onPress));
             }
             else if (isClickStep && target != null)
             {
