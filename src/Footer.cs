@@ -21,6 +21,33 @@ public class Footer : MonoBehaviour
 		CurrentIndex = index;
 	}
 
+	void Start()
+	{
+		for (int i = 0; i < _underButtons.Length; i++) {
+			int index = i;
+			UIEventListener.Get(_underButtons[i].gameObject).onClick = _ => OnClickMenu(index);
+		}
+	}
+
+	/// <summary>
+	/// A menu button: the shop's opens the card packs (the Gacha view, which keeps the shop's
+	/// button as its tab); any other shows its item of the home screen, from its top.
+	/// </summary>
+	public void OnClickMenu(int index)
+	{
+		UpdateCurrentIndex(index);
+		UIManager ui = UIManager.GetInstance();
+		if (index == (int)MyPageMenu.MenuIndex.Shop) {
+			ui.ChangeViewScene(UIManager.ViewScene.Gacha);
+		}
+		else if (ui.GetCurrentScene() == UIManager.ViewScene.MyPage && MyPageMenu.Instance != null) {
+			MyPageMenu.Instance.ShowItem(index);
+		}
+		else {
+			ui.ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = index });
+		}
+	}
+
 	/// <summary>The menu buttons, by MyPageMenu.MenuIndex.</summary>
 	public UIButton[] _underButtons = new UIButton[0];
 

@@ -21,7 +21,6 @@ public class ActivitiesBingoTests : ActivitiesWorld
     {
         ui.MyPageUICameraObj = new GameObject("MyPageCamera");
         ui.UIRootSystem = new GameObject("UIRootSystem");
-        ui._Footer = new GameObject("Footer").AddComponent<Footer>();
     }
 
     [Fact]

@@ -38,7 +38,7 @@ public class CompetitionEntryCardTests : TestWorld
         PlayerStaticData.UserColosseumTicketNum = 2;
         PlayerStaticData.UserRupyCount = 99;
         PlayerStaticData.UserCrystalCount = 500;
-        menu.ShowItem((int)MyPageMenu.MenuIndex.Arena);
+        UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Arena].gameObject.SendMessage("OnClick");
         var item = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
         Engine.RunUntil(() => item.IsArenaDataLoaded, 120);
         Engine.RunFrames(1);

@@ -47,9 +47,13 @@ public class GachaShopTests : TestWorld
             + "{\"gacha_id\":12,\"pack_type\":7,\"cost\":100,\"daily_draw\":0,\"daily_draw_max\":0}]}]}}");
     }
 
+    // From the home screen, the footer's shop button.
     GachaPackAreaLayout OpenGacha()
     {
-        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Gacha);
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
+        Engine.Frame();
+        UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Shop].gameObject.SendMessage("OnClick");
+        Assert.Equal(UIManager.ViewScene.Gacha, UIManager.GetInstance().GetCurrentScene());
         var layout = UIManager.GetInstance().GetUiBaseOfCurrentScene().GetComponentInChildren<GachaPackAreaLayout>();
         Engine.RunUntil(() => layout.PurchaseButtons.Count > 0, 100);
         return layout;

@@ -20,6 +20,15 @@ public static class GameScenes
     public static void BuildGame()
     {
         new GameObject("_GameManager").AddComponent<GameMain>();
-        new GameObject("UIManager").AddComponent<UIManager>();
+        UIManager ui = new GameObject("UIManager").AddComponent<UIManager>();
+        // The footer: a menu button for each of the home screen's menus.
+        ui._Footer = new GameObject("Footer").AddComponent<Footer>();
+        ui._Footer.transform.SetParent(ui.transform, false);
+        ui._Footer._underButtons = new UIButton[System.Enum.GetValues(typeof(MyPageMenu.MenuIndex)).Length];
+        for (int i = 0; i < ui._Footer._underButtons.Length; i++)
+        {
+            ui._Footer._underButtons[i] = new GameObject(((MyPageMenu.MenuIndex)i).ToString()).AddComponent<UIButton>();
+            ui._Footer._underButtons[i].transform.SetParent(ui._Footer.transform, false);
+        }
     }
 }
