@@ -52,12 +52,6 @@ public class NtShopCrystalBuy : MonoBehaviour
 		return s_Instance;
 	}
 
-	/// <summary>Opens the shop over the current screen.</summary>
-	public static NtShopCrystalBuy Open()
-	{
-		return UIManager.GetInstance().ViewOpen(PREFAB_PATH).GetComponent<NtShopCrystalBuy>();
-	}
-
 	/// <summary>Gets the month card, the purchase rewards, the spending rewards and the products, then shows them.</summary>
 	private void RequestData()
 	{

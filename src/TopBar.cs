@@ -20,7 +20,7 @@ public class TopBar : UIHeader
 	/// <summary>The crystal button opens the crystal shop.</summary>
 	void Awake()
 	{
-		EventDelegate.Add(BuyCrystalButton.onClick, () => NtShopCrystalBuy.Open());
+		EventDelegate.Add(BuyCrystalButton.onClick, () => UIManager.GetInstance().ViewOpen(NtShopCrystalBuy.PREFAB_PATH));
 	}
 
 	/// <summary>Sets the title and makes the back button go to backScene.</summary>
