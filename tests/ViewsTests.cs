@@ -1,23 +1,13 @@
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Wizard;
 using Xunit;
+using static CompetitionTests;
 
 /// <summary>The screens the home screen's items and dialogs open: the card list, the colosseum and the matching screen.</summary>
 public class ViewsTests : TestWorld
 {
-    static T Get<T>(object target, string field)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (f != null) return (T)f.GetValue(target);
-        }
-        throw new System.MissingFieldException(field);
-    }
-
     [Fact]
     public void CardListButtonListsTheCardMasterAndATappedCardOpensItsDetail()
     {
