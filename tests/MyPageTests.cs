@@ -59,11 +59,17 @@ public class MyPageTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
             var menu = OpenMyPage(server);
 
             Assert.Same(menu, MyPageMenu.Instance);
             Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
             Assert.True(menu.MenuItems[0].gameObject.activeSelf);
+            // The reply's maintenance: the practice puzzles, whose card is disabled under its plate.
+            var panels = menu.MenuItems[(int)MyPageMenu.MenuIndex.SoloPlay].CardPanelList;
+            Assert.True(panels[0].GetComponent<UIButton>().isEnabled);
+            Assert.False(panels[1].GetComponent<UIButton>().isEnabled);
+            Assert.True(panels[1].GetComponentInChildren<CardPanelMaintenancePlate>(true).gameObject.activeSelf);
 
             var bannerRoot = Get<GameObject>(menu.SubBanner, "_bannerRoot").transform;
             Assert.Equal(new[] { 0f, -73f, -146f }, Enumerable.Range(0, 3).Select(i => bannerRoot.GetChild(i).localPosition.y));
