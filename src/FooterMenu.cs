@@ -1,12 +1,12 @@
-/// <summary>The footer's tabs.</summary>
+/// <summary>The footer's tabs, numbered as its buttons are: by the home screen's menus (MyPageMenu.MenuIndex).</summary>
 public class FooterMenu
 {
 	public enum FooterType
 	{
-		MYPAGE,
-		STORY,
-		BATTLE,
-		CARD,
-		SHOP,
+		BATTLE = MyPageMenu.MenuIndex.Battle,
+		STORY = MyPageMenu.MenuIndex.SoloPlay,
+		ARENA = MyPageMenu.MenuIndex.Arena,
+		SHOP = MyPageMenu.MenuIndex.Shop,
+		CARD = MyPageMenu.MenuIndex.Card,
 	}
 }
