@@ -1,5 +1,5 @@
 // Stand-in for the platform SDK's API calls by name (SdkU3d.callSdkApi), not the real SDK: the QR
-// code maker draws the text of the SDK property QRCODE_CONTENT through ZXing.Net into a PNG file
+// code maker draws the text of the SDK property QRCODE_CONTENT (with the game's QRCodeUtility) into a PNG file
 // and answers OnCreateQRCodeDone with its path; the scanner (no camera) answers
 // OnCodeScannerFinish with the text a run or test put in the property SCAN_TEXT, or as cancelled
 // when there is none. Answers go through the native stand-in's queue, so they come on the next
@@ -8,8 +8,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using LitJson;
 using UnityEngine;
-using ZXing;
-using ZXing.QrCode;
 
 namespace NtUniSdk.Unity3d
 {
@@ -34,11 +32,8 @@ namespace NtUniSdk.Unity3d
                         StandIn_Answer(1, "OnCreateQRCodeDone", "");
                         break;
                     }
-                    var writer = new BarcodeWriter { Format = BarcodeFormat.QR_CODE, Options = new QrCodeEncodingOptions { Width = QRCODE_SIZE, Height = QRCODE_SIZE } };
-                    var picture = new Texture2D(QRCODE_SIZE, QRCODE_SIZE);
-                    picture.SetPixels32(writer.Write(content));
                     string path = Path.Combine(Application.temporaryCachePath, "qrcode_" + (++s_Made) + ".png");
-                    File.WriteAllBytes(path, picture.EncodeToPNG());
+                    File.WriteAllBytes(path, Wizard.QRCodeUtility.CreateQrCodeTexture(QRCODE_SIZE, QRCODE_SIZE, content).EncodeToPNG());
                     StandIn_Answer(0, "OnCreateQRCodeDone", path);
                     break;
                 case "ntScannerQRCode":
