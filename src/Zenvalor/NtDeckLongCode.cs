@@ -17,14 +17,8 @@ namespace Zenvalor
 		/// <summary>Reads a code (without its prefix); throws FormatException for what is not one.</summary>
 		public static DeckBuilder.GetDeckDataFromCode ConvToCardList(string code)
 		{
-			byte[] bytes;
-			try {
-				string b64 = code.Replace('-', '+').Replace('_', '/');
-				bytes = Convert.FromBase64String(b64.PadRight(b64.Length + (4 - b64.Length % 4) % 4, '='));
-			}
-			catch (FormatException) {
-				throw new FormatException("deck long code not base64: " + code);
-			}
+			string b64 = code.Replace('-', '+').Replace('_', '/');
+			byte[] bytes = Convert.FromBase64String(b64.PadRight(b64.Length + (4 - b64.Length % 4) % 4, '='));
 			int last = bytes.Length - 1;
 			if (last < 3 || bytes[last] != Sum(bytes, last)) {
 				throw new FormatException("deck long code damaged: " + code);
