@@ -17,7 +17,7 @@ namespace Wizard
 				get {
 					if (m_CardShortIdDic == null) {
 						m_CardShortIdDic = new Dictionary<int, int>();
-						foreach (CsvRow row in LoadRows("Csv/card_short_id")) {
+						foreach (CsvRow row in LoadRows<CsvRow>("Csv/card_short_id")) {
 							m_CardShortIdDic[int.Parse(row.columns[0])] = int.Parse(row.columns[1]);
 						}
 					}
@@ -30,7 +30,7 @@ namespace Wizard
 				get {
 					if (m_CardFilterKeyWord == null) {
 						m_CardFilterKeyWord = new CardFilterKeyWordMaster();
-						foreach (CsvRow row in LoadRows("Csv/card_filter_keyword")) {
+						foreach (CsvRow row in LoadRows<CsvRow>("Csv/card_filter_keyword")) {
 							if (!m_CardFilterKeyWord.CategoryList.Contains(row.columns[0])) {
 								m_CardFilterKeyWord.AddCategory(row.columns[0], new List<string>());
 							}
@@ -46,7 +46,7 @@ namespace Wizard
 				get {
 					if (m_BattleKeyWordTitleDic == null) {
 						m_BattleKeyWordTitleDic = new Dictionary<string, string>();
-						foreach (CsvRow row in LoadRows("Csv/battle_keyword_title")) {
+						foreach (CsvRow row in LoadRows<CsvRow>("Csv/battle_keyword_title")) {
 							m_BattleKeyWordTitleDic[row.columns[0]] = row.columns[1];
 						}
 					}
@@ -59,9 +59,7 @@ namespace Wizard
 				get {
 					if (m_CardCNBanshuDic == null) {
 						m_CardCNBanshuDic = new Dictionary<int, CardCNBanshu>();
-						var list = new List<CardCNBanshu>();
-						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<CardCNBanshu>("Csv/card_cn_banshu", list);
-						foreach (CardCNBanshu banshu in list) {
+						foreach (CardCNBanshu banshu in LoadRows<CardCNBanshu>("Csv/card_cn_banshu")) {
 							m_CardCNBanshuDic[int.Parse(banshu.card_id)] = banshu;
 						}
 					}
@@ -69,10 +67,10 @@ namespace Wizard
 				}
 			}
 
-			static List<CsvRow> LoadRows(string fileName)
+			static List<T> LoadRows<T>(string fileName) where T : class
 			{
-				var list = new List<CsvRow>();
-				ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<CsvRow>(fileName, list);
+				var list = new List<T>();
+				ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<T>(fileName, list);
 				return list;
 			}
 
