@@ -24,12 +24,11 @@ public static partial class GamePrefabs
     }
 
     // A part below the owner's blank one, of the type the prefab holds there.
-    static T Part<T>(Component owner, string name) where T : Component
+    static void Part<T>(Component owner, string name) where T : Component
     {
         var part = new GameObject(name).AddComponent<T>();
         part.transform.SetParent(owner.transform, false);
         Object.DestroyImmediate(Field<Component>(owner, name).gameObject);
         SetField(owner, name, part);
-        return part;
     }
 }
