@@ -10,23 +10,14 @@ public static partial class GamePrefabs
 {
     static void RegisterDeck()
     {
-        Resources.RegisterPrefab("UI/DeckList/DeckSelectUI/DeckSelectUI", () =>
-        {
-            var go = new GameObject("DeckSelectUI");
-            go.AddComponent<UIPanel>();
-            go.AddComponent<DeckSelectUI>();
-            return go;
-        });
+        Prefab<DeckSelectUI>("UI/DeckList/DeckSelectUI/DeckSelectUI", ui => ui.gameObject.AddComponent<UIPanel>());
         Prefab<DeckSelectUIDialogTitle>("UI/DeckList/DeckSelectUI/DeckSelectUIDialogTitle");
-        Resources.RegisterPrefab("UI/DeckList/DeckDecision", () =>
+        Prefab<DeckDecisionUI>("UI/DeckList/DeckDecision", ui =>
         {
-            var go = new GameObject("DeckDecision");
-            go.AddComponent<UIWidget>();
-            var ui = go.AddComponent<DeckDecisionUI>();
+            ui.gameObject.AddComponent<UIWidget>();
             // Its links to the card list and card detail prefabs.
             SetField(ui, "_uiCardListPrefab", new GameObject("UICardList", typeof(UICardList)));
             SetField(ui, "_cardDetailPrefab", new GameObject("CardDetail", typeof(CardDetailUI)));
-            return go;
         });
         Prefab<NtDeckCreatePage>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.NtDeckCreatePage, page =>
         {
