@@ -29,7 +29,7 @@ public class DeckCreateTests : TestWorld
         go.SendMessage("OnClick");
     }
 
-    private static NtDeckCreatePage OpenCreatePage()
+    internal static NtDeckCreatePage OpenCreatePage()
     {
         NtDeckCreatePage.ShowDeckCreatePage(null);
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 10));

@@ -168,9 +168,7 @@ public class DeckDetailTests : TestWorld
             Data.Master.ClassCharacterList.Add(new ClassCharacterMasterData { class_id = classId, skin_id = 100 + classId, clan = (CardBasePrm.ClanType)classId });
         DeckCardEditUI.CurrentDeckId = 5;
         GameMgr.GetIns().GetDataMgr().CurrentDeckListParamData = new DeckGroupListData(new List<DeckGroup> { new DeckGroup(Format.Rotation, DeckAttributeType.CustomDeck, new List<DeckData> { Deck(200) }) });
-        NtDeckCreatePage.ShowDeckCreatePage(null);
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 10));
-        return (NtDeckCreatePage)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        return DeckCreateTests.OpenCreatePage();
     }
 
     const string SharedCards = "100,100,100,101,101,101";
