@@ -25,15 +25,15 @@ namespace Wizard
 			}
 			string name = type.ToString();
 			int amount = numbers.Count > 0 ? numbers[0] : 0;
-			System.Action<AIVirtualCard> effect = null;
+			System.Action<List<AIVirtualCard>> effect = null;
 			bool isOwnSide = false;
-			if( name.Contains( "DAMAGE" ) ) effect = c => c.AddDamage( c.SimulateDamageAmount( amount ) );
-			else if( name.Contains( "DESTROY" ) ) effect = c => { if( !c.IsIndestructible && !c.IsLeader ) c.RemoveCard( null, AIRemovalType.Destroy, true ); };
-			else if( name.Contains( "BANISH" ) ) effect = c => { if( !c.IsLeader ) c.RemoveCard( null, AIRemovalType.Banish, true ); };
-			else if( name.Contains( "BOUNCE" ) ) effect = c => { if( !c.IsLeader ) c.RemoveCard( null, AIRemovalType.Bounce, true ); };
-			else if( name.Contains( "METAMORPHOSE" ) ) effect = c => { if( !c.IsLeader ) c.RemoveCard( null, AIRemovalType.Metamorphose, true ); };
-			else if( name.Contains( "HEAL" ) ) { effect = c => c.Heal( amount ); isOwnSide = true; }
-			else if( name.Contains( "BUFF" ) ) { effect = c => c.Buff( amount, numbers.Count > 1 ? numbers[1] : 0, false ); isOwnSide = true; }
+			if( name.Contains( "DAMAGE" ) ) effect = cards => AISkillSimulationUtility.DamageAll( cards, owner, null, amount, null );
+			else if( name.Contains( "DESTROY" ) ) effect = cards => cards.ForEach( c => { if( !c.IsIndestructible && !c.IsLeader ) c.RemoveCard( null, AIRemovalType.Destroy, true ); } );
+			else if( name.Contains( "BANISH" ) ) effect = cards => AIBanishSimulationUtility.BanishAll( cards, null );
+			else if( name.Contains( "BOUNCE" ) ) effect = cards => AIBounceSimulationUtility.BounceAll( cards, null );
+			else if( name.Contains( "METAMORPHOSE" ) ) effect = cards => cards.ForEach( c => { if( !c.IsLeader ) c.RemoveCard( null, AIRemovalType.Metamorphose, true ); } );
+			else if( name.Contains( "HEAL" ) ) { effect = cards => AISkillSimulationUtility.HealAll( cards, null, amount, playPtn, null ); isOwnSide = true; }
+			else if( name.Contains( "BUFF" ) ) { effect = cards => AISkillSimulationUtility.BuffAll( cards, null, amount, numbers.Count > 1 ? numbers[1] : 0, false, playPtn, null ); isOwnSide = true; }
 			if( effect == null || field == null || owner == null ) return 0f;
 
 			List<AIVirtualCard> candidates;
@@ -59,15 +59,10 @@ namespace Wizard
 		}
 
 		/// <summary>The rise of the owner's side's worth when the effect hits the targets on a copy of the field.</summary>
-		private static float Gain( AIVirtualField field, AIVirtualCard owner, List<AIVirtualCard> targets, System.Action<AIVirtualCard> effect )
+		private static float Gain( AIVirtualField field, AIVirtualCard owner, List<AIVirtualCard> targets, System.Action<List<AIVirtualCard>> effect )
 		{
 			var copy = field.Clone();
-			var cards = copy.CardListSet.BothClassAndInplayCards;
-			foreach( var target in targets )
-			{
-				var same = cards.FirstOrDefault( c => c.IsSameCard( target ) && c.IsLeader == target.IsLeader );
-				if( same != null ) effect( same );
-			}
+			effect( copy.CardListSet.BothClassAndInplayCards.FindAll( c => targets.Exists( t => c.IsSameCard( t ) && c.IsLeader == t.IsLeader ) ) );
 			return Worth( copy, owner.IsAlly ) - Worth( field, owner.IsAlly );
 		}
 
