@@ -14,9 +14,6 @@ namespace Wizard
 
 		public override bool IsOperand { get { return true; } }
 
-		/// <summary>PP one side can have at most.</summary>
-		private const int PP_MAX = 10;
-
 		public AIScriptVariableToken( AIScriptTokenVariableType type )
 		{
 			Type = AIScriptTokenType.VARIABLE;
@@ -91,7 +88,7 @@ namespace Wizard
 				case AIScriptTokenVariableType.ALLY_MAX_PP: return player == null ? 0 : player.PpTotal;
 				case AIScriptTokenVariableType.ENEMY_MAX_PP: return opponent == null ? 0 : opponent.PpTotal;
 				case AIScriptTokenVariableType.REST_PP: return RestPp( player, field, playPtn, side );
-				case AIScriptTokenVariableType.NOW_REST_PP: return player == null ? 0 : System.Math.Min( PP_MAX, player.PpTotal + 1 ) - ( player.Pp - RestPp( player, field, playPtn, side ) );
+				case AIScriptTokenVariableType.NOW_REST_PP: return player == null ? 0 : System.Math.Min( BattleManagerBase.PP_MAX, player.PpTotal + 1 ) - ( player.Pp - RestPp( player, field, playPtn, side ) );
 				case AIScriptTokenVariableType.USED_PP_COUNT: return player == null ? 0 : player.PpTotal - RestPp( player, field, playPtn, side );
 				case AIScriptTokenVariableType.ALLY_EP: return player == null ? 0 : player.Ep;
 				case AIScriptTokenVariableType.ENEMY_EP: return opponent == null ? 0 : opponent.Ep;
@@ -112,8 +109,8 @@ namespace Wizard
 				case AIScriptTokenVariableType.MAX_ATTACKABLE_COUNT: return owner.AttackableCount;
 				case AIScriptTokenVariableType.HAND_MIN_COST: return Min( hand.Where( c => !c.IsDead ).Select( c => c.Cost ) );
 				case AIScriptTokenVariableType.HAND_MAX_COST: return Max( hand.Where( c => !c.IsDead ).Select( c => c.Cost ) );
-				case AIScriptTokenVariableType.EARTH_RITE_COUNT: return situation == null ? 0 : AIGetPreprocessInformationUtility.GetEarthRiteCount( owner, situation );
-				case AIScriptTokenVariableType.NECROMANCE_COUNT: return situation == null ? 0 : AIGetPreprocessInformationUtility.GetNecromanceCount( owner, situation );
+				case AIScriptTokenVariableType.EARTH_RITE_COUNT: return AIGetPreprocessInformationUtility.GetEarthRiteCount( owner, situation );
+				case AIScriptTokenVariableType.NECROMANCE_COUNT: return AIGetPreprocessInformationUtility.GetNecromanceCount( owner, situation );
 				case AIScriptTokenVariableType.IS_EVO_TURN: return IsEvoTurn( player ) ? 1 : 0;
 				case AIScriptTokenVariableType.IS_ABLE_EVO: return IsEvoTurn( player ) && player.Ep > 0 && owner.IsUnit && owner.IsOnField && !owner.IsEvolution ? 1 : 0;
 				case AIScriptTokenVariableType.IS_F_ADV: return IsEvoTurn( player ) && player.Ep >= 2 ? 1 : 0;
