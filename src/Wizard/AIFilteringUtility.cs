@@ -106,7 +106,7 @@ namespace Wizard
 				case AIScriptTokenArgType.IN_PLAY: return card.IsOnField;
 				case AIScriptTokenArgType.BANISHED_TARGET: return card.IsDead && card.RemovedBy == AIRemovalType.Banish;
 				case AIScriptTokenArgType.PLAYED:
-				case AIScriptTokenArgType.PLAYPTN: return card.IsInHand && card.SelfField != null && playPtn != null && playPtn.Exists( i => i < card.SelfField.AllyHandCards.Count && card.SelfField.AllyHandCards[i] == card );
+				case AIScriptTokenArgType.PLAYPTN: return card.IsInHand && card.SelfField != null && card.SelfField.GetPlayPtnCards( playPtn ).Contains( card );
 				case AIScriptTokenArgType.ATTACKER:
 				case AIScriptTokenArgType.EVOLVER:
 				case AIScriptTokenArgType.SUMMON_FOLLOWER:

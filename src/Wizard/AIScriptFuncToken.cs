@@ -85,7 +85,7 @@ namespace Wizard
 					var player = field.GetBattlePlayer( owner.IsAlly );
 					return ( player == null ? 0 : player.GetCurrentTurnPlayCount() ) + ( owner.IsAlly && playPtn != null ? playPtn.Count : 0 );
 				case AIScriptTokenFuncType.PLAY_TOKEN_COUNT:
-					return ( playPtn ?? EnemyAI.EmptyPlayPtn ).Where( i => i >= 0 && i < field.AllyHandCards.Count ).Sum( i => TokenCount( field, field.AllyHandCards[i], playPtn ) );
+					return field.GetPlayPtnCards( playPtn ).Sum( c => TokenCount( field, c, playPtn ) );
 				case AIScriptTokenFuncType.IS_TRIBE:
 					return AIFilteringUtility.CheckMatchTargetFiltering( owner, null, Filters, playPtn, owner, situation ) ? 1f : 0f;
 				case AIScriptTokenFuncType.IS_ATTACK_TARGET:

@@ -30,25 +30,6 @@ namespace Wizard
 
 		private static float Min( IEnumerable<int> values ) { return values.DefaultIfEmpty( 0 ).Min(); }
 
-		/// <summary>The ally hand cards the play pattern plays.</summary>
-		private static List<AIVirtualCard> PatternCards( AIVirtualField field, List<int> playPtn )
-		{
-			if( field == null || playPtn == null ) return new List<AIVirtualCard>();
-			return playPtn.Where( i => i >= 0 && i < field.AllyHandCards.Count ).Select( i => field.AllyHandCards[i] ).ToList();
-		}
-
-		/// <summary>PP left on the side after the play pattern's costs (the pattern is the ally's).</summary>
-		private static int RestPp( BattlePlayerBase player, AIVirtualField field, List<int> playPtn, bool isAlly )
-		{
-			if( player == null ) return 0;
-			return player.Pp - ( isAlly ? PatternCards( field, playPtn ).Sum( c => c.Cost ) : 0 );
-		}
-
-		private static bool IsEvoTurn( BattlePlayerBase player )
-		{
-			return player != null && player.NowTurnEvol;
-		}
-
 		public override float Eval( AIVirtualCard owner, List<int> playPtn, AIVirtualField field, AISituationInfo situation )
 		{
 			bool side = owner == null || owner.IsAlly;
@@ -59,6 +40,10 @@ namespace Wizard
 			var opponent = field == null ? null : field.GetBattlePlayer( !side );
 			var leader = field == null ? null : side ? field.AllyClass : field.EnemyClass;
 			var hand = field == null ? new List<AIVirtualCard>() : side ? field.AllyHandCards : field.EnemyHandCards;
+			var played = field == null ? new List<AIVirtualCard>() : field.GetPlayPtnCards( playPtn );
+			// PP left on the side after the play pattern's costs (the pattern is the ally's).
+			int restPp = player == null ? 0 : player.Pp - ( side ? played.Sum( c => c.Cost ) : 0 );
+			bool isEvoTurn = player != null && player.NowTurnEvol;
 			switch( VariableType )
 			{
 				case AIScriptTokenVariableType.NOW_TURN: return field == null ? 0 : field.Turn;
@@ -78,7 +63,7 @@ namespace Wizard
 				case AIScriptTokenVariableType.HAND_COUNT_E: return field == null ? 0 : ( side ? field.GetEnemyHandCardList() : field.AllyHandCards ).Count( c => !c.IsDead );
 				case AIScriptTokenVariableType.DECK_COUNT_E: return opponent == null ? 0 : opponent.DeckCardList.Count;
 				case AIScriptTokenVariableType.PLAYPTN_COUNT: return playPtn == null ? 0 : playPtn.Count;
-				case AIScriptTokenVariableType.PLAYPTN_TOTAL_SPACE: return PatternCards( field, playPtn ).Count( c => c.IsUnit || c.IsAmulet );
+				case AIScriptTokenVariableType.PLAYPTN_TOTAL_SPACE: return played.Count( c => c.IsUnit || c.IsAmulet );
 				case AIScriptTokenVariableType.MEMBER_MAX_LIFE: return Max( units.Select( c => c.Life ) );
 				case AIScriptTokenVariableType.MEMBER_ATK_SUM: return units.Sum( c => c.Attack );
 				case AIScriptTokenVariableType.MEMBER_LIFE_SUM: return units.Sum( c => c.Life );
@@ -87,9 +72,9 @@ namespace Wizard
 				case AIScriptTokenVariableType.GRAVE_COUNT: return player == null ? 0 : player.CemeteryList.Count;
 				case AIScriptTokenVariableType.ALLY_MAX_PP: return player == null ? 0 : player.PpTotal;
 				case AIScriptTokenVariableType.ENEMY_MAX_PP: return opponent == null ? 0 : opponent.PpTotal;
-				case AIScriptTokenVariableType.REST_PP: return RestPp( player, field, playPtn, side );
-				case AIScriptTokenVariableType.NOW_REST_PP: return player == null ? 0 : System.Math.Min( BattleManagerBase.PP_MAX, player.PpTotal + 1 ) - ( player.Pp - RestPp( player, field, playPtn, side ) );
-				case AIScriptTokenVariableType.USED_PP_COUNT: return player == null ? 0 : player.PpTotal - RestPp( player, field, playPtn, side );
+				case AIScriptTokenVariableType.REST_PP: return restPp;
+				case AIScriptTokenVariableType.NOW_REST_PP: return player == null ? 0 : System.Math.Min( BattleManagerBase.PP_MAX, player.PpTotal + 1 ) - ( player.Pp - restPp );
+				case AIScriptTokenVariableType.USED_PP_COUNT: return player == null ? 0 : player.PpTotal - restPp;
 				case AIScriptTokenVariableType.ALLY_EP: return player == null ? 0 : player.Ep;
 				case AIScriptTokenVariableType.ENEMY_EP: return opponent == null ? 0 : opponent.Ep;
 				case AIScriptTokenVariableType.RALLY_COUNT: return player == null ? 0 : player.RallyCount;
@@ -98,7 +83,7 @@ namespace Wizard
 				case AIScriptTokenVariableType.OWN_COST: return owner.Cost;
 				case AIScriptTokenVariableType.OWN_BASE_ATK: return owner.BaseAttack;
 				case AIScriptTokenVariableType.OWN_BASE_LIFE: return owner.BaseLife;
-				case AIScriptTokenVariableType.ENHANCE_COST: return owner.EnhanceCostList == null ? 0 : Max( owner.EnhanceCostList.Where( c => c <= RestPp( player, field, playPtn, side ) ) );
+				case AIScriptTokenVariableType.ENHANCE_COST: return owner.EnhanceCostList == null ? 0 : Max( owner.EnhanceCostList.Where( c => c <= restPp ) );
 				case AIScriptTokenVariableType.CHOICE_TRANSFORM_COST:
 					var choice = owner.ChoiceTransformCostList == null ? null : owner.ChoiceTransformCostList.FirstOrDefault( c => c.CheckCondition( owner, field, playPtn, situation ) );
 					return choice == null ? 0 : choice.Cost.EvalArg( owner, playPtn, field, situation );
@@ -111,10 +96,10 @@ namespace Wizard
 				case AIScriptTokenVariableType.HAND_MAX_COST: return Max( hand.Where( c => !c.IsDead ).Select( c => c.Cost ) );
 				case AIScriptTokenVariableType.EARTH_RITE_COUNT: return AIGetPreprocessInformationUtility.GetEarthRiteCount( owner, situation );
 				case AIScriptTokenVariableType.NECROMANCE_COUNT: return AIGetPreprocessInformationUtility.GetNecromanceCount( owner, situation );
-				case AIScriptTokenVariableType.IS_EVO_TURN: return IsEvoTurn( player ) ? 1 : 0;
-				case AIScriptTokenVariableType.IS_ABLE_EVO: return IsEvoTurn( player ) && player.Ep > 0 && owner.IsUnit && owner.IsOnField && !owner.IsEvolution ? 1 : 0;
-				case AIScriptTokenVariableType.IS_F_ADV: return IsEvoTurn( player ) && player.Ep >= 2 ? 1 : 0;
-				case AIScriptTokenVariableType.IS_F_DISADV: return IsEvoTurn( player ) && player.Ep <= 1 ? 1 : 0;
+				case AIScriptTokenVariableType.IS_EVO_TURN: return isEvoTurn ? 1 : 0;
+				case AIScriptTokenVariableType.IS_ABLE_EVO: return isEvoTurn && player.Ep > 0 && owner.IsUnit && owner.IsOnField && !owner.IsEvolution ? 1 : 0;
+				case AIScriptTokenVariableType.IS_F_ADV: return isEvoTurn && player.Ep >= 2 ? 1 : 0;
+				case AIScriptTokenVariableType.IS_F_DISADV: return isEvoTurn && player.Ep <= 1 ? 1 : 0;
 				case AIScriptTokenVariableType.IS_AWAKE: return player != null && player.PpTotal >= 7 ? 1 : 0;
 				case AIScriptTokenVariableType.IS_BERSERK: return field != null && AIBerserkUtility.IsToBeBerserk( field, null, situation, side ) ? 1 : 0;
 				case AIScriptTokenVariableType.IS_TO_BE_BERSERK: return field != null && AIBerserkUtility.IsToBeBerserk( field, playPtn, situation, side ) ? 1 : 0;
@@ -123,7 +108,7 @@ namespace Wizard
 				case AIScriptTokenVariableType.IS_FIRST_TURN: return ( player == null ? field != null && field.Turn == 1 : player.Turn == 1 ) ? 1 : 0;
 				case AIScriptTokenVariableType.IS_ON_FIELD: return owner.IsOnField ? 1 : 0;
 				case AIScriptTokenVariableType.IS_IN_HAND: return owner.IsInHand ? 1 : 0;
-				case AIScriptTokenVariableType.IS_IN_PLAYPTN: return PatternCards( field, playPtn ).Contains( owner ) ? 1 : 0;
+				case AIScriptTokenVariableType.IS_IN_PLAYPTN: return played.Contains( owner ) ? 1 : 0;
 				case AIScriptTokenVariableType.IS_OWNER_TURN: return owner.IsSelfTurn ? 1 : 0;
 				case AIScriptTokenVariableType.IS_ALLY: return owner.IsAlly ? 1 : 0;
 				case AIScriptTokenVariableType.IS_ENEMY: return owner.IsAlly ? 0 : 1;
@@ -135,8 +120,8 @@ namespace Wizard
 				case AIScriptTokenVariableType.IS_RUSH: return owner.IsRush ? 1 : 0;
 				case AIScriptTokenVariableType.IS_QUICK: return owner.IsQuick ? 1 : 0;
 				case AIScriptTokenVariableType.IS_PLAYOUT_ATTACKER: return owner.IsUnit && ( owner.IsRush || owner.IsQuick ) ? 1 : 0;
-				case AIScriptTokenVariableType.IS_ENHANCED: return owner.EnhanceCostList != null && owner.EnhanceCostList.Exists( c => c <= RestPp( player, field, playPtn, side ) ) ? 1 : 0;
-				case AIScriptTokenVariableType.IS_CRYSTALIZE: return owner.CrystalizeCostList != null && RestPp( player, field, playPtn, side ) < owner.Cost && owner.CrystalizeCostList.Exists( c => c.Cost <= RestPp( player, field, playPtn, side ) ) ? 1 : 0;
+				case AIScriptTokenVariableType.IS_ENHANCED: return owner.EnhanceCostList != null && owner.EnhanceCostList.Exists( c => c <= restPp ) ? 1 : 0;
+				case AIScriptTokenVariableType.IS_CRYSTALIZE: return owner.CrystalizeCostList != null && restPp < owner.Cost && owner.CrystalizeCostList.Exists( c => c.Cost <= restPp ) ? 1 : 0;
 				case AIScriptTokenVariableType.IS_ATTACK_LEADER: return situation != null && situation.ActionType == AIOperationType.ATTACK && situation.ActionTarget != null && situation.ActionTarget.IsLeader ? 1 : 0;
 				case AIScriptTokenVariableType.IS_FANFARE: return situation != null && situation.ActionType == AIOperationType.PLAY && owner.IsSameCard( situation.Actor ) ? 1 : 0;
 				case AIScriptTokenVariableType.IS_SKILL_REMOVED: return owner.IsSkillRemoved ? 1 : 0;

@@ -88,6 +88,13 @@ namespace Wizard
 			return isAlly ? AllyBattlePlayer : EnemyBattlePlayer;
 		}
 
+		/// <summary>The ally hand cards the play pattern plays.</summary>
+		public List<AIVirtualCard> GetPlayPtnCards( List<int> playPtn )
+		{
+			if( playPtn == null ) return new List<AIVirtualCard>();
+			return playPtn.Where( i => i >= 0 && i < AllyHandCards.Count ).Select( i => AllyHandCards[i] ).ToList();
+		}
+
 		public List<AIVirtualCard> GetEnemyHandCardList()
 		{
 			return EnemyHandCards;
