@@ -55,7 +55,7 @@ namespace Wizard
 				case AIScriptTokenFuncType.ATTACK:
 					return AIGetStatusUtility.GetAttack( owner, field, playPtn, situation, Filters );
 				case AIScriptTokenFuncType.BASE_COST:
-					return AIFilteringUtility.MultipleFiltering( field.CardListSet.AllReferableCards, Filters, owner, playPtn, situation, false ).Select( c => c.BaseCost ).FirstOrDefault();
+					return Filter( field.CardListSet.AllReferableCards, owner, playPtn, situation, false ).Select( c => c.BaseCost ).FirstOrDefault();
 				case AIScriptTokenFuncType.LEADER_MAX_LIFE:
 					return Filter( new List<AIVirtualCard> { field.AllyClass, field.EnemyClass }, owner, playPtn, situation ).Select( c => c.MaxLife ).FirstOrDefault();
 				case AIScriptTokenFuncType.MEMBER_MAX_ATK:
@@ -155,7 +155,7 @@ namespace Wizard
 				if( player == null ) continue;
 				foreach( var card in player.DeckCardList )
 				{
-					var deckCard = field.ParamQuery == null ? new AIParamQuery().processToken( card, field ) : field.ParamQuery.processToken( card, field );
+					var deckCard = ( field.ParamQuery ?? new AIParamQuery() ).processToken( card, field );
 					deckCard.IsAlly = isAlly;
 					cards.Add( deckCard );
 				}
