@@ -64,8 +64,12 @@ public abstract class AbilityGivingSkillBase : SkillBase
     public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
     {
         targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
+            // Stopで戻し済みなら何もしない
+            if (!buffInfoContainer.Remove(container))
+            {
+                return NullVfx.GetInstance();
+            }
             card.RemoveBuffInfo(buff);
-            buffInfoContainer.Remove(container);
             return ForceDeprive(card.SkillApplyInformation);
         };
     }
