@@ -5,7 +5,7 @@ using Wizard.Battle.View.Vfx;
 /// <summary>
 /// 対象に能力を一つ付与する。Stopか、対象がスキルを失った時に戻す。付与する能力は派生クラスが決める
 /// </summary>
-public abstract class AbilityGivingSkillBase : SkillBase
+public abstract class AbilityGivingSkillBase : RestoringSkillBase
 {
     protected AbilityGivingSkillBase(SkillParameter skillPrm, string option) : base(skillPrm, option)
     {
@@ -29,10 +29,7 @@ public abstract class AbilityGivingSkillBase : SkillBase
             vfx.Register(Give(target.SkillApplyInformation));
 
             //SetOnLostCard付与
-            var buffInfo = AddBuffInfoIfNeeded(target);
-            var container = new BuffInfoContainer(target, buffInfo);
-            buffInfoContainer.Add(container);
-            SetOnLoseEvent(target, buffInfo, container);
+            Record(target);
         }
 
         // バトルログを表示
@@ -47,30 +44,9 @@ public abstract class AbilityGivingSkillBase : SkillBase
         return vfx2;
     }
 
-    public override VfxWithLoading Stop(SkillProcessor skillProcessor)
+    protected override VfxBase Restore(BuffInfoContainer container, SkillProcessor skillProcessor, bool isLose)
     {
-        base.Stop(skillProcessor);
-
-        var vfx = ParallelVfxPlayer.Create();
-        foreach (var each in buffInfoContainer)
-        {
-            vfx.Register(Deprive(each._targetCard.SkillApplyInformation));
-            each._targetCard.RemoveBuffInfo(each._buffInfo);
-        }
-        buffInfoContainer.Clear();
-        return VfxWithLoading.Create(vfx);
-    }
-
-    public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
-    {
-        targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
-            // Stopで戻し済みなら何もしない
-            if (!buffInfoContainer.Remove(container))
-            {
-                return NullVfx.GetInstance();
-            }
-            card.RemoveBuffInfo(buff);
-            return ForceDeprive(card.SkillApplyInformation);
-        };
+        var info = container._targetCard.SkillApplyInformation;
+        return isLose ? ForceDeprive(info) : Deprive(info);
     }
 }

@@ -5,7 +5,7 @@ using Wizard.Battle.View.Vfx;
 /// 他のカードから写したスキル。skillオプションの種類のスキルを同じ対象・オプションで作って発動し、
 /// 対象には写したスキルとしてのバフ(IsCopied)を付ける。Stopか、対象がスキルを失った時に戻す
 /// </summary>
-public class SkillBaseCopy : SkillBase
+public class SkillBaseCopy : RestoringSkillBase
 {
     SkillBase _copiedSkill;
 
@@ -39,11 +39,7 @@ public class SkillBaseCopy : SkillBase
             {
                 target.RemoveBuffInfo(copiedBuff);
             }
-            var buffInfo = AddBuffInfoIfNeeded(target);
-            buffInfo.IsCopied = true;
-            var container = new BuffInfoContainer(target, buffInfo);
-            buffInfoContainer.Add(container);
-            SetOnLoseEvent(target, buffInfo, container);
+            Record(target)._buffInfo.IsCopied = true;
         }
         return vfx;
     }
@@ -51,21 +47,11 @@ public class SkillBaseCopy : SkillBase
     public override VfxWithLoading Stop(SkillProcessor skillProcessor)
     {
         base.Stop(skillProcessor);
-
-        foreach (var each in buffInfoContainer)
-        {
-            each._targetCard.RemoveBuffInfo(each._buffInfo);
-        }
-        buffInfoContainer.Clear();
         return _copiedSkill != null ? _copiedSkill.Stop(skillProcessor) : NullVfxWithLoading.GetInstance();
     }
 
-    public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
+    protected override VfxBase Restore(BuffInfoContainer container, SkillProcessor skillProcessor, bool isLose)
     {
-        targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
-            card.RemoveBuffInfo(buff);
-            buffInfoContainer.Remove(container);
-            return NullVfx.GetInstance();
-        };
+        return NullVfx.GetInstance();
     }
 }

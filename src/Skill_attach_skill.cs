@@ -5,7 +5,7 @@ using Wizard.Battle.View.Vfx;
 /// 対象にスキルを付与する。skillオプションのスキルを、skill_timing・skill_targetで、skill_option("/"を"&amp;"、":"を"="として)をオプションにして
 /// 対象のスキルに加える。Stopで取り除き、対象がスキルを失えば付与も消える
 /// </summary>
-public class Skill_attach_skill : SkillBase
+public class Skill_attach_skill : RestoringSkillBase
 {
     public Skill_attach_skill(SkillParameter skillPrm, string option) : base(skillPrm, option)
     {
@@ -27,46 +27,20 @@ public class Skill_attach_skill : SkillBase
             attachSkill.SkillCreateEnd();
             target.Skills.Add(attachSkill);
             target.SkillApplyInformation.AttachedSkillsInfo.OwnerCardIdList.Add(SkillPrm.ownerCard.CardId);
-
-            var buffInfo = AddBuffInfoIfNeeded(target);
-            var container = new BuffInfoContainer(target, buffInfo, -1, "", attachSkill);
-            buffInfoContainer.Add(container);
-            SetOnLoseEvent(target, buffInfo, container);
+            Record(target, -1, attachSkill);
         }
         return NullVfxWithLoading.GetInstance();
     }
 
-    public override VfxWithLoading Stop(SkillProcessor skillProcessor)
-    {
-        base.Stop(skillProcessor);
-
-        var vfx = ParallelVfxPlayer.Create();
-        foreach (var each in buffInfoContainer)
-        {
-            // 付与したスキルが与えたものも戻す
-            vfx.Register(each._attachSkill.Stop(skillProcessor));
-            each._targetCard.Skills.Remove(each._attachSkill);
-            Detach(each);
-        }
-        buffInfoContainer.Clear();
-        return VfxWithLoading.Create(vfx);
-    }
-
-    public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
-    {
-        targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
-            // Stopで戻し済みなら何もしない
-            if (buffInfoContainer.Remove(container))
-            {
-                Detach(container);
-            }
-            return NullVfx.GetInstance();
-        };
-    }
-
-    void Detach(BuffInfoContainer container)
+    protected override VfxBase Restore(BuffInfoContainer container, SkillProcessor skillProcessor, bool isLose)
     {
         container._targetCard.SkillApplyInformation.AttachedSkillsInfo.OwnerCardIdList.Remove(SkillPrm.ownerCard.CardId);
-        container._targetCard.RemoveBuffInfo(container._buffInfo);
+        if (isLose)
+        {
+            return NullVfx.GetInstance();
+        }
+        // 付与したスキルが与えたものも戻す
+        container._targetCard.Skills.Remove(container._attachSkill);
+        return container._attachSkill.Stop(skillProcessor);
     }
 }

@@ -6,7 +6,7 @@ using Wizard.Battle.View.Vfx;
 /// <summary>
 /// 対象が場にいる間、対象と同じ側のユニットがEPを使わずに進化できるようにする。Stopか、対象がスキルを失った時に戻す
 /// </summary>
-public class Skill_consume_ep_modifier : SkillBase
+public class Skill_consume_ep_modifier : RestoringSkillBase
 {
     readonly Dictionary<BuffInfoContainer, NotConsumeEpModifierInfo> _infos = new Dictionary<BuffInfoContainer, NotConsumeEpModifierInfo>();
 
@@ -22,12 +22,7 @@ public class Skill_consume_ep_modifier : SkillBase
             var side = target.SelfBattlePlayer;
             var info = new NotConsumeEpModifierInfo { Filter = c => c.IsUnit && c.SelfBattlePlayer == side };
             target.SkillApplyInformation.NotConsumeEpModifierInfoList.Add(info);
-
-            var buffInfo = AddBuffInfoIfNeeded(target);
-            var container = new BuffInfoContainer(target, buffInfo);
-            buffInfoContainer.Add(container);
-            _infos[container] = info;
-            SetOnLoseEvent(target, buffInfo, container);
+            _infos[Record(target)] = info;
         }
 
         if (IsBattleLog && parameter.targetCards.Count() > 0)
@@ -37,34 +32,10 @@ public class Skill_consume_ep_modifier : SkillBase
         return NullVfxWithLoading.GetInstance();
     }
 
-    public override VfxWithLoading Stop(SkillProcessor skillProcessor)
-    {
-        base.Stop(skillProcessor);
-
-        foreach (var each in buffInfoContainer)
-        {
-            Restore(each);
-        }
-        buffInfoContainer.Clear();
-        return NullVfxWithLoading.GetInstance();
-    }
-
-    public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
-    {
-        targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
-            // Stopで戻し済みなら何もしない
-            if (buffInfoContainer.Remove(container))
-            {
-                Restore(container);
-            }
-            return NullVfx.GetInstance();
-        };
-    }
-
-    void Restore(BuffInfoContainer container)
+    protected override VfxBase Restore(BuffInfoContainer container, SkillProcessor skillProcessor, bool isLose)
     {
         container._targetCard.SkillApplyInformation.NotConsumeEpModifierInfoList.Remove(_infos[container]);
-        container._targetCard.RemoveBuffInfo(container._buffInfo);
         _infos.Remove(container);
+        return NullVfx.GetInstance();
     }
 }
