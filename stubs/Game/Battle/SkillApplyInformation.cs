@@ -52,7 +52,6 @@ public partial class SkillApplyInformation
 	public bool IsAttractSkillTarget { get { return Has("attract_skill_target"); } }
 	public bool IsNotBeAttacked { get { return Has("not_be_attacked"); } }
 	public bool IsUntouchable { get { return Has("untouchable"); } }
-	public bool IsIgnoreGuard { get { return Has("ignore_guard"); } }
 
 	public VfxBase GiveQuick() { return Give("quick"); }
 	public VfxBase DepriveQuick() { return Deprive("quick"); }
