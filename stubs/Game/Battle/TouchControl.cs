@@ -68,13 +68,13 @@ public class TouchControl
 			_battleMgr.Attack(picked, foeCard);
 			return;
 		}
-		var card = me.FindCardFromGameObject(root);
-		if (card != null && (card.IsInHand || card.IsInplay) && card != picked)
+		var card = me.FindCardFromGameObject(root) ?? (foeCard != null && !foeCard.IsClass ? foeCard : null);
+		if (card == null || card == picked || !(card.IsInHand || card.IsInplay))
 		{
-			PickedCard = card;
+			return;
 		}
-		card = card ?? (foeCard != null && !foeCard.IsClass ? foeCard : null);
-		if (detail != null && card != null && (card.IsInHand || card.IsInplay) && card != picked)
+		PickedCard = card.SelfBattlePlayer == me ? card : null;
+		if (detail != null)
 		{
 			detail.Show(_battleMgr, _battleMgr.OperateMgr, card, DetailPanelControl.ShowRequest.NORMAL);
 		}
