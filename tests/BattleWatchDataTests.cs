@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cute;
-using GameServer;
 using UnityEngine;
 using Wizard;
 using Wizard.RoomMatch;
@@ -11,14 +10,6 @@ using URI = NetworkBattleDefine.NetworkBattleURI;
 /// <summary>Watch mode: a room watched from the home screen opens a watch battle that replays the room's messages in sequence order.</summary>
 public class BattleWatchDataTests : BattleWorld
 {
-    private readonly GameServerStandIn _server = new GameServerStandIn();
-
-    public override void Dispose()
-    {
-        _server.Dispose();
-        base.Dispose();
-    }
-
     static Dictionary<string, object> Play(int seq, string uri, int vid)
     {
         return new Dictionary<string, object> { { "seq", seq }, { "uri", uri }, { "cat", 0 }, { "vid", vid } };
@@ -32,9 +23,8 @@ public class BattleWatchDataTests : BattleWorld
         oc.IsChooseToWatchRecovery = false;
         oc.IsWatchRecovery = false;
         oc.IsWatchBattle = false;
-        CustomPreference.SetApplicationServerURL(_server.Url);
-        CustomPreference.SetNodeServerURL(_server.Url);
-        new GameObject("NetworkManager").AddComponent<NetworkManager>();
+        StartServer();
+        CustomPreference.SetNodeServerURL(Server.Url);
         GameMgr.GetIns().GetNetworkUserInfoData().SetSelfInfo(new Dictionary<string, object> { { "viewer_id", 10 } }, false);
         var param = new RoomConnectController.InitializeParameter(RoomConnectController.PositionMode.VISITOR,
             new BattleParameter(NetworkDefine.ServerBattleType.Free, Format.Max, TwoPickFormat.None, RoomConnectController.BattleRule.None, false), "55");
@@ -60,7 +50,7 @@ public class BattleWatchDataTests : BattleWorld
         Engine.RunFrames(6);
 
         Assert.Equal(UIManager.ViewScene.Battle, UIManager.GetInstance().GetCurrentScene());
-        Assert.Contains(_server.Received, x => x.Key.Contains("watch"));
+        Assert.Contains(Server.Received, x => x.Key.Contains("watch"));
         var mgr = (NetworkWatchBattleMgr)Mgr;
         var received = mgr.GetNetworkBattleReceiver().Received;
         Assert.Equal(new[] { URI.BattleStart, URI.Deal, URI.Touch }, received.Select(r => r.Key));

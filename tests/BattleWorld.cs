@@ -28,22 +28,28 @@ public abstract class BattleWorld : TestWorld
         return card;
     }
 
-    /// <summary>The battle scene opened as a practice battle does, the player leading class classId; the world's battle becomes its.</summary>
-    private GameServer.GameServerStandIn _server;
+    /// <summary>The game server stand-in the program talks to once StartServer made it.</summary>
+    protected GameServer.GameServerStandIn Server;
 
     public override void Dispose()
     {
-        _server?.Dispose();
+        Server?.Dispose();
         base.Dispose();
     }
 
+    protected void StartServer()
+    {
+        Server = new GameServer.GameServerStandIn();
+        Cute.CustomPreference.SetApplicationServerURL(Server.Url);
+        new UnityEngine.GameObject("NetworkManager").AddComponent<Cute.NetworkManager>();
+    }
+
+    /// <summary>The battle scene opened as a practice battle does, the player leading class classId; the world's battle becomes its.</summary>
     protected BattleControl OpenBattle(int classId)
     {
         Wizard.Data.Master.ClassCharacterList.Clear();
         Wizard.Data.Master.ClassCharacterList.Add(new Wizard.ClassCharacterMasterData { chara_id = 11, class_id = classId, skin_id = 100, chara_name = "Arisa" });
-        _server = new GameServer.GameServerStandIn();
-        Cute.CustomPreference.SetApplicationServerURL(_server.Url);
-        new UnityEngine.GameObject("NetworkManager").AddComponent<Cute.NetworkManager>();
+        StartServer();
         LoadCardMaster();
         var dataMgr = GameMgr.GetIns().GetDataMgr();
         dataMgr.m_BattleType = DataMgr.BattleType.None;
