@@ -198,7 +198,6 @@ public abstract partial class BattleManagerBase
 		if (card.Life <= 0 && !card.IsClass)
 		{
 			card.SelfBattlePlayer.CardManagement(card, SkillProcessor, BattlePlayerBase.CARD_MANAGEMENT.DESTROY, false).Play();
-			card.Destroy(SkillProcessor).Play();
 		}
 	}
 

@@ -53,7 +53,7 @@ public partial class BattlePlayerBase
 			case CARD_MANAGEMENT.DESTROY:
 				card.IsDead = true;
 				SkillInfoCemeterys.Add(card);
-				break;
+				return card.Destroy(skillProcessor);
 			case CARD_MANAGEMENT.BANISH:
 				card.IsDead = wasInplay;
 				card.DeathTypeInfo.BanishDestroy = true;
