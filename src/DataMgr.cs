@@ -224,7 +224,7 @@ public class DataMgr
 	}
 
 	/// <summary>True when the story battle's result screen was skipped: the scenario after it shows the rewards.</summary>
-	public bool SkipStorySpecialBatlleResult;
+	public bool SkipStorySpecialBatlleResult { get; private set; }
 
 	public void ResetStorySpecialBattleResultSkipFlag()
 	{

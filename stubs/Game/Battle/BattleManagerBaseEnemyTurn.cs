@@ -12,7 +12,7 @@ public abstract partial class BattleManagerBase
 	public EnemyAI EnemyAI { get; private set; }
 
 	/// <summary>Makes the computer opponent that plays the enemy side.</summary>
-	public EnemyAI CreateEnemyAI()
+	public void CreateEnemyAI()
 	{
 		EnemyAI = new EnemyAI { OPPONENT = BattlePlayer };
 		OnBeforeSkillProcess += () =>
@@ -22,7 +22,6 @@ public abstract partial class BattleManagerBase
 				EnemyAI.BeforeSkillProcess();
 			}
 		};
-		return EnemyAI;
 	}
 
 	/// <summary>The AI's field made from the battle as it is now: the enemy side is the AI's ally.</summary>
