@@ -22,11 +22,6 @@ public class BattleFlowTests : StoryWorld
         _mgr = BattleManagerBase.GetIns();
     }
 
-    private bool PlayToTheEnd(System.Action eachFrame = null)
-    {
-        return PlayToTheEnd(_view, eachFrame);
-    }
-
     [Fact]
     public void StoryBattlePlaysToItsEndAgainstTheComputer()
     {
@@ -37,7 +32,7 @@ public class BattleFlowTests : StoryWorld
         var knightBuffed = false;
 
         var aiTagged = false;
-        Assert.True(PlayToTheEnd(() =>
+        Assert.True(PlayToTheEnd(_view, () =>
         {
             knightBuffed |= _mgr.BattlePlayer.InPlayCards.Any(c => c.CardId == 100011030 && c.Atk == 3);
             aiTagged |= _mgr.EnemyAI.CurrentVirtualField?.AllyHandCards.Any(c => c.TagCollectionContainer.GetTagCollection(AIPlayTagType.PlayBonus) != null) == true;
@@ -57,7 +52,7 @@ public class BattleFlowTests : StoryWorld
     public void RetryRunsTheBattleResultProcessingAndStartsTheBattleAgain()
     {
         StartStoryBattle();
-        Assert.True(PlayToTheEnd());
+        Assert.True(PlayToTheEnd(_view));
 
         _view.ResultDialog.OnClickButton(0);
         ChooseDeck();
@@ -87,7 +82,7 @@ public class BattleFlowTests : StoryWorld
         _mgr = BattleManagerBase.GetIns();
 
         Assert.All(_mgr.BattlePlayer.HandCardList, c => Assert.Equal(100011020, c.CardId));
-        Assert.True(PlayToTheEnd());
+        Assert.True(PlayToTheEnd(_view));
         _view.ResultDialog.OnClickButton(0);
 
         Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());

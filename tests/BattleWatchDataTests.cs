@@ -16,7 +16,7 @@ public class BattleWatchDataTests : BattleWorld
     }
 
     /// <summary>Room 55 watched as the home screen's room watch does it; the room server then sends its watch data.</summary>
-    private RoomConnectController WatchRoom(params Dictionary<string, object>[] playlist)
+    private void WatchRoom(params Dictionary<string, object>[] playlist)
     {
         ToolboxGame.RealTimeNetworkAgent = null;
         var oc = OCFastCompetitionManager.GetInstance();
@@ -35,7 +35,6 @@ public class BattleWatchDataTests : BattleWorld
         Mgr = BattleManagerBase.GetIns();
         Me = Mgr.BattlePlayer;
         Foe = Mgr.BattleEnemy;
-        return room;
     }
 
     [Fact]
