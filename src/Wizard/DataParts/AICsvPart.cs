@@ -27,9 +27,7 @@ namespace Wizard
 				foreach (var info in infos) {
 					if (!LoadedAICsvList.Any(x => x.DeckId == info.DeckId && x.StyleId == info.StyleId && x.EmoteId == info.EmoteId)) {
 						string fileName = AIDeckFileNameList.GetFileName(info.DeckId);
-						var deckTags = new List<AICardDataAsset>();
-						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<AICardDataAsset>("Csv/ai/" + fileName, deckTags);
-						AIDeckDic[fileName] = deckTags;
+						AIDeckDic[fileName] = LoadCommonList<AICardDataAsset>("Csv/ai/" + fileName);
 						LoadedAICsvList.Add(info);
 					}
 				}

@@ -17,7 +17,7 @@ namespace Wizard
 				get {
 					if (m_CardShortIdDic == null) {
 						m_CardShortIdDic = new Dictionary<int, int>();
-						foreach (CsvRow row in LoadRows("Csv/card_short_id")) {
+						foreach (CsvRow row in LoadCommonList<CsvRow>("Csv/card_short_id")) {
 							m_CardShortIdDic[int.Parse(row.columns[0])] = int.Parse(row.columns[1]);
 						}
 					}
@@ -30,7 +30,7 @@ namespace Wizard
 				get {
 					if (m_CardFilterKeyWord == null) {
 						m_CardFilterKeyWord = new CardFilterKeyWordMaster();
-						foreach (CsvRow row in LoadRows("Csv/card_filter_keyword")) {
+						foreach (CsvRow row in LoadCommonList<CsvRow>("Csv/card_filter_keyword")) {
 							if (!m_CardFilterKeyWord.CategoryList.Contains(row.columns[0])) {
 								m_CardFilterKeyWord.AddCategory(row.columns[0], new List<string>());
 							}
@@ -46,7 +46,7 @@ namespace Wizard
 				get {
 					if (m_BattleKeyWordTitleDic == null) {
 						m_BattleKeyWordTitleDic = new Dictionary<string, string>();
-						foreach (CsvRow row in LoadRows("Csv/battle_keyword_title")) {
+						foreach (CsvRow row in LoadCommonList<CsvRow>("Csv/battle_keyword_title")) {
 							m_BattleKeyWordTitleDic[row.columns[0]] = row.columns[1];
 						}
 					}
@@ -59,21 +59,12 @@ namespace Wizard
 				get {
 					if (m_CardCNBanshuDic == null) {
 						m_CardCNBanshuDic = new Dictionary<int, CardCNBanshu>();
-						var list = new List<CardCNBanshu>();
-						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<CardCNBanshu>("Csv/card_cn_banshu", list);
-						foreach (CardCNBanshu banshu in list) {
+						foreach (CardCNBanshu banshu in LoadCommonList<CardCNBanshu>("Csv/card_cn_banshu")) {
 							m_CardCNBanshuDic[int.Parse(banshu.card_id)] = banshu;
 						}
 					}
 					return m_CardCNBanshuDic;
 				}
-			}
-
-			static List<CsvRow> LoadRows(string fileName)
-			{
-				var list = new List<CsvRow>();
-				ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<CsvRow>(fileName, list);
-				return list;
 			}
 
 			/// <summary>A row of a master with no row class of its own.</summary>

@@ -13,13 +13,7 @@ namespace Wizard
 
 			/// <summary>The class characters (leaders and their skins), shipped under Resources/Csv and read on first use.</summary>
 			public List<ClassCharacterMasterData> ClassCharacterList {
-				get {
-					if (m_ClassCharacterList == null) {
-						m_ClassCharacterList = new List<ClassCharacterMasterData>();
-						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<ClassCharacterMasterData>("Csv/class_character", m_ClassCharacterList);
-					}
-					return m_ClassCharacterList;
-				}
+				get { return m_ClassCharacterList ?? (m_ClassCharacterList = LoadCommonList<ClassCharacterMasterData>("Csv/class_character")); }
 			}
 			public EmblemMgr EmblemMgr { get; } = new EmblemMgr();
 			public DegreeMgr DegreeMgr { get; } = new DegreeMgr();

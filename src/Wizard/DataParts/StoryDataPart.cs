@@ -47,23 +47,15 @@ namespace Wizard
 
 			/// <summary>The tutorial's chapters, which the server does not send.</summary>
 			public List<TutorialAreaSelectData> TutorialAreaSelectList {
-				get {
-					if (m_TutorialAreaSelectList == null) {
-						m_TutorialAreaSelectList = new List<TutorialAreaSelectData>();
-						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<TutorialAreaSelectData>("Csv/tutorial_area_select", m_TutorialAreaSelectList);
-					}
-					return m_TutorialAreaSelectList;
-				}
+				get { return m_TutorialAreaSelectList ?? (m_TutorialAreaSelectList = LoadCommonList<TutorialAreaSelectData>("Csv/tutorial_area_select")); }
 			}
 
 			/// <summary>The story battles' enemy AI settings by enemy AI id.</summary>
 			public StoryAISettingDataSet StoryAISettingList {
 				get {
 					if (m_StoryAISettingList == null) {
-						var rows = new List<StoryAISettingData>();
-						ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<StoryAISettingData>("Csv/story_ai_setting", rows);
 						m_StoryAISettingList = new StoryAISettingDataSet();
-						rows.ForEach(m_StoryAISettingList.AddData);
+						LoadCommonList<StoryAISettingData>("Csv/story_ai_setting").ForEach(m_StoryAISettingList.AddData);
 					}
 					return m_StoryAISettingList;
 				}

@@ -42,6 +42,13 @@ namespace Wizard
 				ZenvalorLoadCsvData.GetInst().StartToLoadCommonDict<T>(fileName, dict);
 				return dict;
 			}
+
+			static List<T> LoadCommonList<T>(string fileName) where T : class
+			{
+				var list = new List<T>();
+				ZenvalorLoadCsvData.GetInst().StatToLoadCommonList<T>(fileName, list);
+				return list;
+			}
 		}
 	}
 }
