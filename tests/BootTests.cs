@@ -14,8 +14,7 @@ public class BootTests : TestWorld
             CustomPreference.SetApplicationServerURL(server.Url);
             BuildBootScene();
 
-            Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage
-                && UIManager.GetInstance().IsReadyViewScene, 3000));
+            Assert.True(Engine.RunUntil(AtHome, 3000));
             Assert.Equal(new[] { "_Splash", "_Game" }, UnityEngine.SceneManagement.SceneManager.LoadedSceneNames);
             Assert.True(Toolbox.TitleUI == null);
             Assert.Equal("Player", Wizard.PlayerStaticData.UserName);

@@ -49,11 +49,6 @@ public class GuideTests : TestWorld
         return NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.BattlePage, id);
     }
 
-    static bool AtHome()
-    {
-        return UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage && UIManager.GetInstance().IsReadyViewScene;
-    }
-
     // The home screen's battle item runs its page's steps: a wait, a press of the free match card
     // (which opens its formats), then a masked highlight of the step's size with its hands on the
     // rotation format button, whose press is passed on to the button (the decks are asked for).

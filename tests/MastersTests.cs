@@ -9,11 +9,6 @@ public class MastersTests : TestWorld
 {
     const int Goblin = 100011010;
 
-    static bool AtHome()
-    {
-        return UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage && UIManager.GetInstance().IsReadyViewScene;
-    }
-
     static int CardMasterRequests(GameServerStandIn server)
     {
         return server.Received.Count(r => r.Key == "immutable_data/card_master");

@@ -83,6 +83,12 @@ public abstract class TestWorld : IDisposable
         Xunit.Assert.True(Engine.RunUntil(() => loaded, 300));
     }
 
+    /// <summary>The home screen is open and ready.</summary>
+    protected static bool AtHome()
+    {
+        return UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage && UIManager.GetInstance().IsReadyViewScene;
+    }
+
     protected static bool Loaded(string scene)
     {
         return SceneManager.LoadedSceneNames.Contains(scene);
