@@ -69,11 +69,12 @@ public class TitleUI : UIBase
 	private void StartGameSetup()
 	{
 		UnisdkMgr sdk = UnisdkMgr.GetInstance();
+		System.Action signUp = () => sdk.SignUpLogin(() => StartCoroutine(RunGameSetup()));
 		if (NtUniSdk.Unity3d.SdkU3d.hasLogin()) {
-			sdk.SignUpLogin(() => StartCoroutine(RunGameSetup()));
+			signUp();
 			return;
 		}
-		sdk.LoginDoneCallback = () => sdk.SignUpLogin(() => StartCoroutine(RunGameSetup()));
+		sdk.LoginDoneCallback = signUp;
 		sdk.Login();
 	}
 
