@@ -14,10 +14,10 @@ public abstract class RestoringSkillBase : SkillBase
     protected abstract VfxBase Restore(BuffInfoContainer container, SkillProcessor skillProcessor, bool isLose);
 
     /// <summary>対象にこのスキルのバフを付け、戻す時のためにcontainerを覚えておく</summary>
-    protected BuffInfoContainer Record(BattleCardBase target, int intValue = -1, SkillBase attachSkill = null)
+    protected BuffInfoContainer Record(BattleCardBase target, int intValue = -1, SkillBase attachSkill = null, string stringValue = "")
     {
         var buffInfo = AddBuffInfoIfNeeded(target);
-        var container = new BuffInfoContainer(target, buffInfo, intValue, "", attachSkill);
+        var container = new BuffInfoContainer(target, buffInfo, intValue, stringValue, attachSkill);
         buffInfoContainer.Add(container);
         SetOnLoseEvent(target, buffInfo, container);
         return container;

@@ -6,7 +6,7 @@ using Wizard.Battle.View.Vfx;
 /// 対象にダメージを防ぐシールドを付与する。typeオプション(all/skill/spell/attack、既定all)で防ぐものを決める。
 /// Stopか、対象がスキルを失った時に戻す
 /// </summary>
-public class Skill_shield : SkillBase
+public class Skill_shield : RestoringSkillBase
 {
     public Skill_shield(SkillParameter skillPrm, string option) : base(skillPrm, option)
     {
@@ -20,12 +20,8 @@ public class Skill_shield : SkillBase
         foreach (var target in parameter.targetCards)
         {
             vfx.Register(target.SkillApplyInformation.GiveShield(type));
-
-            var buffInfo = AddBuffInfoIfNeeded(target);
             // 戻す時に同じtypeを外すため覚えておく
-            var container = new BuffInfoContainer(target, buffInfo, -1, type);
-            buffInfoContainer.Add(container);
-            SetOnLoseEvent(target, buffInfo, container);
+            Record(target, stringValue: type);
         }
 
         if (IsBattleLog && parameter.targetCards.Count() > 0)
@@ -39,27 +35,10 @@ public class Skill_shield : SkillBase
         return vfx2;
     }
 
-    public override VfxWithLoading Stop(SkillProcessor skillProcessor)
+    protected override VfxBase Restore(BuffInfoContainer container, SkillProcessor skillProcessor, bool isLose)
     {
-        base.Stop(skillProcessor);
-
-        var vfx = ParallelVfxPlayer.Create();
-        foreach (var each in buffInfoContainer)
-        {
-            vfx.Register(each._targetCard.SkillApplyInformation.DepriveShield(each._stringValue));
-            each._targetCard.RemoveBuffInfo(each._buffInfo);
-        }
-        buffInfoContainer.Clear();
-        return VfxWithLoading.Create(vfx);
-    }
-
-    public override void SetOnLoseEvent(BattleCardBase targetCard, BuffInfo buff, BuffInfoContainer container)
-    {
-        targetCard.OnLoseSkillOneTime += (SkillBase loseSkill, SkillProcessor skillProcessor, BattleCardBase card) => {
-            card.RemoveBuffInfo(buff);
-            buffInfoContainer.Remove(container);
-            return card.SkillApplyInformation.ForceDepriveShield(container._stringValue);
-        };
+        var info = container._targetCard.SkillApplyInformation;
+        return isLose ? info.ForceDepriveShield(container._stringValue) : info.DepriveShield(container._stringValue);
     }
 
     static SkillGainType GetGainType(string type)
