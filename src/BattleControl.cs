@@ -109,6 +109,7 @@ public class BattleControl : BattleController
 	{
 		if (_isWatch)
 		{
+			((NetworkWatchBattleMgr)_battleMgr).EndWatch();
 			GameMgr.GetIns().IsWatchBattle = false;
 			GameMgr.GetIns().IsNetworkBattle = false;
 			// A competition's watch ends too: its comment overlay and comment socket go.

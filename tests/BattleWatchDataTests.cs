@@ -62,6 +62,20 @@ public class BattleWatchDataTests : BattleWorld
     }
 
     [Fact]
+    public void AWatchBattleLeftTakesNoMoreOfTheRoomsData()
+    {
+        WatchRoom(Play(1, "BattleStart", 10));
+        Engine.RunFrames(6);
+        var received = ((NetworkWatchBattleMgr)Mgr).GetNetworkBattleReceiver().Received;
+        ((BattleControl)UIManager.GetInstance().GetUiBaseOfCurrentScene()).BattleEnd(UIManager.ViewScene.MyPage, null, null);
+        Engine.RunFrames(3);
+
+        MyPageItemBattle.RoomConnectControllerInstance.NetworkAgent.Receive(new Dictionary<string, object> { { "uri", "Watch" }, { "playlist", new List<object> { Play(2, "Deal", 10) } } });
+        Engine.RunFrames(6);
+        Assert.Equal(new[] { URI.BattleStart }, received.Select(r => r.Key));
+    }
+
+    [Fact]
     public void WatcherSeesTheDetailOfAnOpponentsChoiceCardButCannotAct()
     {
         WatchRoom();

@@ -16,8 +16,21 @@ public partial class NetworkWatchBattleMgr
     /// <summary>Starts watching the room's battle: its messages go to a new WatchDataHandler.</summary>
     public void StartWatch(RoomConnectController room, float waitTime)
     {
+        _watchRoom = room;
         WatchDataHandler = new WatchDataHandler(this, room, waitTime);
         room.NetworkAgent.OnReceivedEvent += WatchDataHandler.OnBattleReceived;
+    }
+
+    private RoomConnectController _watchRoom;
+
+    /// <summary>Stops watching: the room's messages no longer reach this battle.</summary>
+    public void EndWatch()
+    {
+        if (_watchRoom != null)
+        {
+            _watchRoom.NetworkAgent.OnReceivedEvent -= WatchDataHandler.OnBattleReceived;
+            _watchRoom = null;
+        }
     }
 
     public NetworkBattleReceiver GetNetworkBattleReceiver()
