@@ -136,7 +136,7 @@ public class BattleControl : BattleController
 		ClassCharacterMasterData playerChara = dataMgr.GetCharaPrmByCharaId(dataMgr.PlayerCharaId);
 		ClassCharacterMasterData enemyChara = dataMgr.GetCharaPrmByCharaId(dataMgr.EnemyCharaId);
 		PlayerClassInfomationUI = CreateClassInfomationUI(_battleMgr.BattlePlayer, playerChara == null ? dataMgr.GetPlayerClassId() : playerChara.class_id, true);
-		EnemyClassInfomationUI = CreateClassInfomationUI(_battleMgr.BattleEnemy, dataMgr.m_BattleType == DataMgr.BattleType.Story ? dataMgr.StoryEnemyClassId : dataMgr.EnemyClassId, false);
+		EnemyClassInfomationUI = CreateClassInfomationUI(_battleMgr.BattleEnemy, dataMgr.GetEnemyClassId(), false);
 		PlayerClassCharacter = CreateClassCharacter(_battleMgr.BattlePlayer, playerChara, true);
 		EnemyClassCharacter = CreateClassCharacter(_battleMgr.BattleEnemy, enemyChara, false);
 		GameObject logButton = new GameObject("BattleLogButton");

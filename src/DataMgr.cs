@@ -69,12 +69,12 @@ public class DataMgr
 	/// <summary>The classes of both sides in the coming battle.</summary>
 	public int m_PlayerClassId;
 	public int m_PlayerSubClassId = NO_SUB_CLASS;
-	public int m_EnemyClassId;
 	public int m_EnemySubClassId = NO_SUB_CLASS;
 
 	public int GetPlayerClassId() { return m_PlayerClassId; }
 	public int GetPlayerSubClassId() { return m_PlayerSubClassId; }
-	public int GetEnemyClassId() { return m_EnemyClassId; }
+	/// <summary>The enemy's class: a story battle's from the story, any other's from its leader.</summary>
+	public int GetEnemyClassId() { return m_BattleType == BattleType.Story ? StoryEnemyClassId : EnemyClassId; }
 	public int GetEnemySubClassId() { return m_EnemySubClassId; }
 
 	/// <summary>The class's name, from the system text "Clan_" and its id.</summary>
