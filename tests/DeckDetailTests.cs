@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using Cute;
@@ -135,33 +133,6 @@ public class DeckDetailTests : TestWorld
     }
 
     // The pixels of a PNG as the stand-in engine writes it (8-bit RGBA, no row filters), bottom row first as in a texture.
-    static Color32[] PngPixels(string path, out int width, out int height)
-    {
-        byte[] png = File.ReadAllBytes(path);
-        var idat = new MemoryStream();
-        width = height = 0;
-        for (int at = 8; at < png.Length; )
-        {
-            int length = png[at] << 24 | png[at + 1] << 16 | png[at + 2] << 8 | png[at + 3];
-            string type = System.Text.Encoding.ASCII.GetString(png, at + 4, 4);
-            if (type == "IHDR") { width = png[at + 11] | png[at + 10] << 8; height = png[at + 15] | png[at + 14] << 8; }
-            if (type == "IDAT") idat.Write(png, at + 8, length);
-            at += length + 12;
-        }
-        idat.Position = 0;
-        var raw = new MemoryStream();
-        using (var z = new ZLibStream(idat, CompressionMode.Decompress)) z.CopyTo(raw);
-        byte[] rows = raw.ToArray();
-        var pixels = new Color32[width * height];
-        for (int y = 0; y < height; y++)
-            for (int x = 0; x < width; x++)
-            {
-                int o = y * (width * 4 + 1) + 1 + x * 4;
-                pixels[(height - 1 - y) * width + x] = new Color32(rows[o], rows[o + 1], rows[o + 2], rows[o + 3]);
-            }
-        return pixels;
-    }
-
     static NtDeckCreatePage OpenCreatePage()
     {
         foreach (int classId in new[] { 1, 4, 5, 6, 7, 8 })
@@ -197,9 +168,9 @@ public class DeckDetailTests : TestWorld
         DialogBase shown = null;
         Assert.True(Engine.RunUntil(() => (shown = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0120")) != null, 120));
         Assert.Equal("x1y2", shown.Text);
-        Assert.Equal(400, shown.GetComponentInChildren<UITexture>().mainTexture.width);
-        Color32[] pixels = PngPixels(Data.GenerateDeckCode.deck_qr_path, out int width, out int height);
-        return QRCodeUtility.DecodeContentText(pixels, width, height);
+        var picture = (Texture2D)shown.GetComponentInChildren<UITexture>().mainTexture;
+        Assert.Equal(400, picture.width);
+        return QRCodeUtility.DecodeContentText(picture.GetPixels32(), picture.width, picture.height);
     }
 
     [Fact]

@@ -162,7 +162,7 @@ namespace UnityEngine
             return png.ToArray();
         }
 
-        // Takes the size from a PNG header; the pixels are left blank. False for anything else.
+        // Takes the size from a PNG header, and the pixels from a PNG as EncodeToPNG writes them. False for anything else.
         public bool LoadImage(byte[] data)
         {
             if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != 0x50 || data[2] != 0x4E || data[3] != 0x47
@@ -171,7 +171,51 @@ namespace UnityEngine
                 return false;
             }
             Resize((int)ReadBigEndian(data, 16), (int)ReadBigEndian(data, 20));
+            ReadPixels(data);
             return true;
+        }
+
+        // The pixels of an 8-bit RGBA PNG whose rows are unfiltered, as EncodeToPNG writes them;
+        // any other PNG keeps blank pixels.
+        void ReadPixels(byte[] data)
+        {
+            MemoryStream idat = new MemoryStream();
+            for (int at = 8; at + 8 <= data.Length; )
+            {
+                int length = (int)ReadBigEndian(data, at);
+                if (data[at + 4] == 'I' && data[at + 5] == 'D' && data[at + 6] == 'A' && data[at + 7] == 'T')
+                {
+                    idat.Write(data, at + 8, length);
+                }
+                at += length + 12;
+            }
+            if (data[24] != 8 || data[25] != 6 || idat.Length == 0)
+            {
+                return;
+            }
+            idat.Position = 0;
+            MemoryStream raw = new MemoryStream();
+            using (ZLibStream zs = new ZLibStream(idat, CompressionMode.Decompress))
+            {
+                zs.CopyTo(raw);
+            }
+            byte[] rows = raw.ToArray();
+            int stride = m_Width * 4 + 1;
+            for (int y = 0; y < m_Height; y++)
+            {
+                if (rows.Length < (y + 1) * stride || rows[y * stride] != 0)
+                {
+                    return;
+                }
+            }
+            for (int y = 0; y < m_Height; y++)
+            {
+                for (int x = 0; x < m_Width; x++)
+                {
+                    int o = y * stride + 1 + x * 4;
+                    m_Pixels[(m_Height - 1 - y) * m_Width + x] = new Color32(rows[o], rows[o + 1], rows[o + 2], rows[o + 3]);
+                }
+            }
         }
 
         static void WriteChunk(Stream s, string type, byte[] data)
