@@ -54,13 +54,65 @@ public class NtMyPageBannerListWrap : MonoBehaviour
         ntBannerList.SetBannerData(bannerList);
     }
 
-    /// <summary>A banner whose click value is a web address opens it in the browser, as the sub banners do.</summary>
+    private const string GLOBAL_SERVER_ACTIVITY_PATH = "UI/layoutParts/Dialog/NtGlobalServerActivityDialog";
+    private const string CONTEST_QUIZZES_VOTE_ITEM_PATH = "UI/ContestQuizzes/ContestQuizzesVoteItem";
+
+    /// <summary>
+    /// A banner whose click value is a web address opens it in the browser, as the sub banners do;
+    /// one that names an event opens its screen.
+    /// </summary>
     protected void JumpHandle(GameObject go, string click, int wrapIndex)
     {
         if (click.StartsWith("http"))
         {
             UIEventListener.Get(go).onClick = _ => Application.OpenURL(click);
         }
+        switch (click)
+        {
+            case "activity_match":
+                UIEventListener.Get(go).onClick = _ => UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.NtActivityMatch);
+                break;
+            case "activity_cheer":
+                UIEventListener.Get(go).onClick = _ => UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.NtActivityPanel);
+                break;
+            case "back_flow":
+                UIEventListener.Get(go).onClick = _ => UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.NtBackFlowActivity);
+                break;
+            case "bingo":
+                UIEventListener.Get(go).onClick = _ => Wizard.Bingo.BingoPage.ChangeSceneBingoPage();
+                break;
+            case "global_server_activity":
+                UIEventListener.Get(go).onClick = _ => UIManager.GetInstance().CreateDialogClose().SetObj(Instantiate(Resources.Load<GameObject>(GLOBAL_SERVER_ACTIVITY_PATH)));
+                break;
+            case "contest_quizzes":
+                UIEventListener.Get(go).onClick = _ => OpenContestQuizzes();
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The popularity votes: the vote items held (the exchange's currencies) and the contest, then a
+    /// dialog with a vote item for each player of each vote being held.
+    /// </summary>
+    private void OpenContestQuizzes()
+    {
+        StartCoroutine(Cute.Toolbox.NetworkManager.Connect(new ExchangeInfoTask(), _ =>
+            StartCoroutine(Cute.Toolbox.NetworkManager.Connect(new ContestQuizzesInfoTask(), __ =>
+            {
+                GameObject list = new GameObject("ContestQuizzesVoteList");
+                GameObject itemPrefab = Resources.Load<GameObject>(CONTEST_QUIZZES_VOTE_ITEM_PATH);
+                foreach (ContestQuizzesItemInfo item in ContestQuizzesManager.GetInstance().contestQuizzesCurrentItemList)
+                {
+                    foreach (ContestQuizzesPlayerInfo player in item.playerList)
+                    {
+                        NGUITools.AddChild(list, itemPrefab).GetComponent<ContestQuizzesVoteItem>().setInfo(item, player);
+                    }
+                }
+                list.AddComponent<UIGrid>().Reposition();
+                DialogBase dialog = UIManager.GetInstance().CreateDialogClose();
+                dialog.SetSize(DialogBase.Size.L);
+                dialog.SetObj(list);
+            }))));
     }
 
     protected void _OnInitializeItem(GameObject go, int wrapIndex, int realIndex)

@@ -29,7 +29,7 @@ public class OfflineSignUpForm : MonoBehaviour
 		StartCoroutine(Toolbox.NetworkManager.Connect(task, _ => onSignedUp.Call(), null, _ => {
 			string message = Data.ArenaData.OfflineRaceData.SignUpTaskBackMsg;
 			if (!string.IsNullOrEmpty(message)) {
-				UIManager.GetInstance().CreateConfirmationDialog(Data.SystemText.Get("Nt_Arena_OfflineRace_009"), message);
+				UIManager.GetInstance().CreateConfirmationDialog(message, Data.SystemText.Get("Nt_Arena_OfflineRace_009"));
 			}
 		}));
 	}

@@ -37,6 +37,9 @@ public partial class UIManager : MonoBehaviour
 		ClassTutorialBattle,
 		BuildDeckPurchasePage,
 		Bingo,
+		NtActivityMatch,
+		NtActivityPanel,
+		NtBackFlowActivity,
 		StoryChapterSelection,
 		Prologue,
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 using Wizard.Bingo;
 using Xunit;
 
-/// <summary>The bingo page, opened as the Bingo view scene, and a draw played out on it.</summary>
+/// <summary>The bingo page, opened from the home screen's banner, and a draw played out on it.</summary>
 public class ActivitiesBingoTests : ActivitiesWorld
 {
     static string Info(int tickets, string squares)
@@ -17,19 +17,11 @@ public class ActivitiesBingoTests : ActivitiesWorld
         return string.Join(",", Enumerable.Range(1, 9).Select(i => "{\"SquareId\":" + i + ",\"DisplayId\":" + (i * 3) + ",\"IsOpen\":" + (open.Contains(i) ? "true" : "false") + "}"));
     }
 
-    public ActivitiesBingoTests()
-    {
-        ui.MyPageUICameraObj = new GameObject("MyPageCamera");
-        ui.UIRootSystem = new GameObject("UIRootSystem");
-    }
-
     [Fact]
-    public void BingoPageOpensWithTheSheetFromTheServer()
+    public void BingoPageOpensFromItsHomeBannerWithTheSheetFromTheServer()
     {
-        server.Put("bingo/info", Reply(Info(3, Squares(1, 5))));
-
-        ui.ChangeViewScene(UIManager.ViewScene.Bingo);
-        Engine.RunUntil(() => ui.IsReadyViewScene, 60);
+        TapHomeBanner("bingo");
+        Engine.RunUntil(() => ui.IsCurrentScene(UIManager.ViewScene.Bingo) && ui.IsReadyViewScene, 60);
 
         var page = ui.GetUiBaseOfCurrentScene();
         var blocks = page.GetComponentsInChildren<BingoSheetBlock>().Where(b => b.gameObject.activeSelf).ToList();
@@ -41,11 +33,9 @@ public class ActivitiesBingoTests : ActivitiesWorld
     [Fact]
     public void BingoDrawStampsTheHitSquaresAndReloadsTheSheet()
     {
-        server.Put("bingo/info", Reply(Info(3, Squares())));
-        server.Put("bingo/draw", Reply("{\"HitSquareIdList\":[2,4],\"CompletedLineConditionList\":[],\"LineRewardData\":[],\"TreasureBoxReawrdList\":[]}"));
-        ui.ChangeViewScene(UIManager.ViewScene.Bingo);
-        Engine.RunUntil(() => ui.IsReadyViewScene, 60);
-        server.Put("bingo/info", Reply(Info(1, Squares(2, 4))));
+        TapHomeBanner("bingo");
+        Engine.RunUntil(() => ui.IsCurrentScene(UIManager.ViewScene.Bingo) && ui.IsReadyViewScene, 60);
+        server.Put("bingo/info", Reply(Info(1, Squares(1, 2, 4, 5))));
 
         var page = ui.GetUiBaseOfCurrentScene();
         page.transform.Find("_bingoTicketAreaLayout/_purchaseButton").GetComponent<UIButton>().OnClick();
@@ -58,6 +48,6 @@ public class ActivitiesBingoTests : ActivitiesWorld
         Assert.Contains("\"draw_num\":2", server.Received.Last(r => r.Key == "bingo/draw").Value);
         Assert.False(ui.IsNotTouch);
         Assert.Equal("1", ticketLabel.text);
-        Assert.Equal(2, page.GetComponentsInChildren<BingoSheetBlock>().Count(b => b.transform.Find("_stamp").gameObject.activeSelf));
+        Assert.Equal(4, page.GetComponentsInChildren<BingoSheetBlock>().Count(b => b.transform.Find("_stamp").gameObject.activeSelf));
     }
 }

@@ -3,23 +3,19 @@ using UnityEngine;
 using Wizard;
 using Xunit;
 
-/// <summary>The contest quiz vote items: the item vote's count picker and the vote it sends.</summary>
+/// <summary>The contest votes, opened from the home screen's banner: the item vote's count picker and the vote it sends.</summary>
 public class ActivitiesContestTests : ActivitiesWorld
 {
-    readonly ContestQuizzesItemInfo root;
-    readonly ContestQuizzesPlayerInfo player;
-    readonly ContestQuizzesVoteItem item;
+    ContestQuizzesItemInfo root;
+    ContestQuizzesVoteItem item;
 
-    public ActivitiesContestTests()
+    // The vote list from the banner, with the vote items held from the exchange's currencies.
+    void OpenVotes()
     {
-        server.Put("contest_quizzes/vote", Reply("{}"));
-        var manager = ContestQuizzesManager.GetInstance();
-        manager.currencyId = 900;
-        player = new ContestQuizzesPlayerInfo { playerId = 7, playerName = "P", rate = 12.5f };
-        root = new ContestQuizzesItemInfo { voteId = 3, voteType = ContestQuizzesItemInfo.VoteType.USE_ITEM, minVoteNum = 5, maxVoteNum = 105, endTime = System.DateTime.UtcNow.AddDays(1) };
-        root.playerList.Add(player);
-        item = new GameObject("ContestQuizzesVoteItem").AddComponent<ContestQuizzesVoteItem>();
-        item.setInfo(root, player);
+        TapHomeBanner("contest_quizzes");
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<ContestQuizzesVoteItem>() != null, 60));
+        item = Object.FindObjectOfType<ContestQuizzesVoteItem>();
+        root = ContestQuizzesManager.GetInstance().contestQuizzesCurrentItemList.Single();
     }
 
     ContestQuizzesVoteByItem PressVote()
@@ -29,13 +25,17 @@ public class ActivitiesContestTests : ActivitiesWorld
     }
 
     [Fact]
-    public void ItemVoteOfTheMostHeldSendsThatCountAndSpendsIt()
+    public void ItemVoteFromThePlayersDetailSendsTheMostHeldAndSpendsIt()
     {
-        Data.Load.data._exchangeCurrency[900] = 30;
-        var picker = PressVote();
+        OpenVotes();
+        item.transform.Find("_iconTexture").gameObject.SendMessage("OnClick");
+        var detail = DialogOf<ContestQuizzesVoteDetailPopup>();
+        Assert.Equal("P", detail.ContentObj.GetComponent<ContestQuizzesVoteDetailPopup>().playerNameLabel.text);
+        detail.OnClickButton(0);
+        var picker = Object.FindObjectOfType<ContestQuizzesVoteByItem>();
         picker.transform.Find("_buttonMax").gameObject.SendMessage("OnClick");
 
-        Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+        DialogOf<ContestQuizzesVoteByItem>().OnClickButton(0);
         Engine.RunUntil(() => root.votePlayerId != 0, 60);
 
         Assert.Contains("\"vote_num\":30", server.Received.Last(r => r.Key == "contest_quizzes/vote").Value);
@@ -46,10 +46,11 @@ public class ActivitiesContestTests : ActivitiesWorld
     [Fact]
     public void ItemVoteCannotBeSentWithFewerItemsThanTheMinimum()
     {
-        Data.Load.data._exchangeCurrency[900] = 4;
+        server.Put("exchange/info", Reply("{\"exchange_list\":{},\"exchange_product_list\":{},\"user_product_count\":{},\"user_currency_count\":{\"900\":4}}"));
+        OpenVotes();
         PressVote();
 
-        Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+        DialogOf<ContestQuizzesVoteByItem>().OnClickButton(0);
         Engine.RunFrames(10);
 
         Assert.DoesNotContain(server.Received, r => r.Key == "contest_quizzes/vote");
@@ -59,7 +60,7 @@ public class ActivitiesContestTests : ActivitiesWorld
     [Fact]
     public void VoteSliderIsCappedAtTheItemsHeld()
     {
-        Data.Load.data._exchangeCurrency[900] = 30;
+        OpenVotes();
         var picker = PressVote();
 
         picker.OnBtnSlider(0.5f);

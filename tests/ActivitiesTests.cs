@@ -10,33 +10,52 @@ using Xunit;
 public class ActivitiesTests : ActivitiesWorld
 {
     [Fact]
-    public void ActivityMatchFillsItsBannersWithACountdown()
+    public void ActivityMatchFromItsHomeBannerCountsDownAndSignsUpForTheOfflineRace()
     {
-        server.Put("activity_match/info", Reply("{\"banner_list\":[{\"Id\":1,\"ImageName\":\"b1\",\"Click\":\"none\",\"Message\":\"ends in :time:\",\"MessageStatus\":\"3600\"}]}"));
-        var screen = new GameObject("NtActivityMatch").AddComponent<NtActivityMatch>();
-        var banners = new GameObject("NtBannerList").AddComponent<NtBannerList>();
-        banners.transform.Find("_itemPrefab").gameObject.AddComponent<NtActivityMatchData>();
-        screen.NtActivityMatchBannerList.ntBannerList = banners;
+        TapHomeBanner("activity_match");
+        Assert.True(Engine.RunUntil(() => ui.IsCurrentScene(UIManager.ViewScene.NtActivityMatch) && ui.IsReadyViewScene, 60));
+        var screen = (NtActivityMatch)ui.GetUiBaseOfCurrentScene();
+        var banner = screen.GetComponentsInChildren<NtActivityMatchData>().Single(b => b.name == "0");
+        Assert.StartsWith("Sign-up ends in 0:59:", banner.desText.text);
 
-        screen.onFirstStart();
-        Engine.RunUntil(() => ui.IsReadyViewScene, 60);
+        // The sign-up banner asks for the race's sign-up, then shows its page; the page's button opens the form.
+        banner.gameObject.SendMessage("OnClick");
+        Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Title == "Nt_Arena_OfflineRace_040"), 60);
+        Assert.Contains("offline_race/signup", server.Received.Single(r => r.Key == "offline_signup/info").Value);
+        Assert.Equal("https://example.invalid/offline_race", Application.LastOpenedURL);
+        Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Nt_Arena_OfflineRace_040").OnClickButton(0);
+        var form = screen.GetComponentInChildren<OfflineSignUpForm>();
+        Assert.True(form.gameObject.activeSelf);
+        string[] typed = { "100", "2", "N", "A" };
+        var inputs = form.GetComponentsInChildren<UIInput>();
+        for (int i = 0; i < inputs.Length; i++) inputs[i].value = typed[i];
 
-        var data = banners.transform.Find("_grid/0").GetComponent<NtActivityMatchData>();
-        Assert.True(ui.IsReadyViewScene);
-        Assert.StartsWith("ends in 0:59:", data.desText.text);
+        // A refusal the server explains shows its message and keeps the form; a sign-up taken closes it.
+        server.Put("offline_signup/signup", "{\"data_headers\":{\"result_code\":98402},\"data\":{\"err_msg\":\"full\"}}");
+        var signUp = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Nt_Arena_OfflineRace_009");
+        signUp.OnClickButton(0);
+        Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Text == "full"), 100));
+        Assert.True(form.gameObject.activeSelf);
+        var sent = LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "offline_signup/signup").Value);
+        Assert.Equal(1, (int)sent["offline_id"]);
+        Assert.Equal("100", (string)sent["mobile_number"]);
+
+        server.Put("offline_signup/signup", Reply("{}"));
+        signUp.OnClickButton(0);
+        Assert.True(Engine.RunUntil(() => !form.gameObject.activeSelf, 100));
+    }
+
+    NtActivityPanel OpenActivityPanel()
+    {
+        TapHomeBanner("activity_cheer");
+        Assert.True(Engine.RunUntil(() => ui.IsCurrentScene(UIManager.ViewScene.NtActivityPanel) && ui.IsReadyViewScene, 60));
+        return (NtActivityPanel)ui.GetUiBaseOfCurrentScene();
     }
 
     [Fact]
-    public void ActivityPanelDragOntoTheLeftCampChoosesIt()
+    public void ActivityPanelFromItsHomeBannerChoosesTheCampTheButtonIsDraggedOnto()
     {
-        server.Put("activity_cheer/info", Reply("{\"my_camp\":0,\"my_currency_count\":12,\"info_url\":\"\",\"camp_1_all_currency\":100,\"camp_2_all_currency\":80," +
-            "\"camp_1_info\":{\"camp_name\":\"L\",\"product_list\":[]},\"camp_2_info\":{\"camp_name\":\"R\",\"product_list\":[]}}"));
-        server.Put("activity_cheer/select_camp", Reply("{}"));
-        var screen = new GameObject("NtActivityPanel").AddComponent<NtActivityPanel>();
-        screen.BtnChooseLeft.transform.position = new Vector3(-1f, 0f, 0f);
-        screen.BtnChooseRight.transform.position = new Vector3(1f, 0f, 0f);
-        screen.onFirstStart();
-        Engine.RunUntil(() => ui.IsReadyViewScene, 60);
+        var screen = OpenActivityPanel();
         Assert.True(screen.ObjChoosePanel.activeSelf);
 
         GameObject button = screen.BtnChooseConfirm;
@@ -48,53 +67,48 @@ public class ActivitiesTests : ActivitiesWorld
 
         Assert.Contains("\"camp\":1", server.Received.Last(r => r.Key == "activity_cheer/select_camp").Value);
         Assert.Equal("[21c3f0]12[-]", screen.TxtRewardNum.text);
-        Assert.Equal(Vector3.zero, button.transform.position);
+        Assert.Equal(screen.transform.position, button.transform.position);
     }
 
     [Fact]
     public void ActivityPanelDropAwayFromBothCampsChoosesNothing()
     {
-        server.Put("activity_cheer/info", Reply("{\"my_camp\":0,\"info_url\":\"\",\"camp_1_info\":{\"product_list\":[]},\"camp_2_info\":{\"product_list\":[]}}"));
-        var screen = new GameObject("NtActivityPanel").AddComponent<NtActivityPanel>();
-        screen.BtnChooseLeft.transform.position = new Vector3(-1f, 0f, 0f);
-        screen.BtnChooseRight.transform.position = new Vector3(1f, 0f, 0f);
-        screen.onFirstStart();
-        Engine.RunUntil(() => ui.IsReadyViewScene, 60);
+        var screen = OpenActivityPanel();
 
         screen.BtnChooseConfirm.SendMessage("OnDrag", new Vector2(-0.5f, 0f));
         screen.BtnChooseConfirm.SendMessage("OnDragEnd");
 
         Assert.Null(Object.FindObjectOfType<DialogBase>());
-        Assert.Equal(Vector3.zero, screen.BtnChooseConfirm.transform.position);
+        Assert.Equal(screen.transform.position, screen.BtnChooseConfirm.transform.position);
     }
 
     [Fact]
-    public void BackFlowOpensOnTheReachedDayWithItsMissionsAndRewards()
+    public void BackFlowFromItsHomeBannerOpensOnTheReachedDayWithItsMissionsListedAndRewards()
     {
-        server.Put("back_flow/info", Reply("{\"bgTextureName\":\"bg\",\"charactId\":\"1\",\"accumulativeDays\":2,\"dayInfoList\":[" +
-            "{\"id\":1,\"isFinish\":true,\"rewardDes\":\"d1\",\"missionList\":[{\"name\":\"m1\",\"finishProcess\":1,\"needProcess\":1}],\"rewardList\":[{\"rewardType\":2,\"RewardUserGoodsId\":5,\"rewardNumber\":1}]}," +
-            "{\"id\":2,\"isFinish\":false,\"rewardDes\":\"d2\",\"missionList\":[{\"name\":\"win\\\\nonce\",\"finishProcess\":3,\"needProcess\":3},{\"name\":\"play\",\"finishProcess\":1,\"needProcess\":5}]," +
-            "\"rewardList\":[{\"rewardType\":2,\"RewardUserGoodsId\":5,\"rewardNumber\":0}]}]}"));
-        var screen = new GameObject("NtBackFlowActivity").AddComponent<NtBackFlowActivity>();
-        screen.DayBtnContent.AddComponent<UIWrapContent>();
-        screen.DayBtnContent.AddComponent<UICenterOnChild>();
-        screen.DayPrefab.AddComponent<NtBackFlowDayItem>();
-        screen.MissionPrefab.AddComponent<NtBackFlowMissionItem>();
-        screen.MissionContent.AddComponent<UIAutoGrid>();
-        screen.RewardContent.AddComponent<UIGrid>();
-        screen.RewardType2Item.AddComponent<NtBackFlowRewardItem>();
-        screen.onFirstStart();
-        Engine.RunUntil(() => ui.IsReadyViewScene, 60);
+        TapHomeBanner("back_flow");
+        Assert.True(Engine.RunUntil(() => ui.IsCurrentScene(UIManager.ViewScene.NtBackFlowActivity) && ui.IsReadyViewScene, 60));
+        var screen = (NtBackFlowActivity)ui.GetUiBaseOfCurrentScene();
+        Engine.RunFrames(1);
 
         var days = screen.DayBtnContent.GetComponentsInChildren<NtBackFlowDayItem>();
         Assert.True(days[1].SelectFlag.activeSelf);
         Assert.False(days[0].SelectFlag.activeSelf);
-        Assert.Equal("d2", screen.RewardDes.text);
+        Assert.Equal("Day 2", screen.RewardDes.text);
+        // The missions, one under the other by each one's bounds.
         var missions = screen.MissionContent.GetComponentsInChildren<NtBackFlowMissionItem>();
         Assert.Equal(new[] { "[58ff1d](3/3)[-]", "(1/5)" }, missions.Select(m => m.Process.text));
-        Assert.Equal("win\nonce", missions[0].Des.text);
+        Assert.Equal("Win\nonce", missions[0].Des.text);
+        Assert.Equal(new[] { 0f, -100f }, missions.Select(m => m.transform.localPosition.y));
         Assert.True(screen.RewardType2.activeSelf);
         Assert.False(screen.RewardType2Item.GetComponent<NtBackFlowRewardItem>().Num.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GlobalServerActivityOpensFromItsHomeBanner()
+    {
+        TapHomeBanner("global_server_activity");
+
+        Assert.NotNull(DialogOf<NtGlobalServerActivityDialog>());
     }
 
     [Fact]
@@ -144,25 +158,6 @@ public class ActivitiesTests : ActivitiesWorld
         Assert.Equal(5, target.displayReward.num);
         Assert.Equal(44, target.displayReward.UserGoodsData.Id);
         Assert.Null(entry.displayReward);
-    }
-
-    [Fact]
-    public void UIAutoGridPlacesEachChildAfterThePreviousOnesBounds()
-    {
-        var grid = new GameObject("Grid").AddComponent<UIAutoGrid>();
-        foreach (int width in new[] { 100, 40, 60 })
-        {
-            var child = new GameObject("c" + width);
-            child.transform.SetParent(grid.transform, false);
-            var w = child.AddComponent<UIWidget>();
-            w.width = width;
-            w.height = 20;
-            w.pivot = UIWidget.Pivot.TopLeft;
-        }
-
-        Engine.RunFrames(1);
-
-        Assert.Equal(new[] { 0f, 100f, 140f }, grid.GetChildList().Select(t => t.localPosition.x));
     }
 
     [Fact]

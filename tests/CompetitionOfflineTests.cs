@@ -231,40 +231,4 @@ public class CompetitionOfflineTests : TestWorld
         UIEventListener.Get(deckUI.gameObject).onClick(deckUI.gameObject);
         Assert.Equal(1, clicked);
     }
-
-    [Fact]
-    public void SignUpFormSendsTheVisitorsDetailsForTheRaceAndShowsARefusalsMessage()
-    {
-        using (var server = new GameServer.GameServerStandIn())
-        {
-            Cute.CustomPreference.SetApplicationServerURL(server.Url);
-            new GameObject("NetworkManager").AddComponent<Cute.NetworkManager>();
-            Data.ArenaData.OfflineRaceData.OfflineId = 4;
-            // The activity match screen's entry root, which holds the form (that screen has no opener yet).
-            var root = new GameObject("OfflineRaceEntry");
-            root.SetActive(false);
-            var form = root.AddComponent<OfflineSignUpForm>();
-            Get<UIInput>(form, "_mobileNumberInput").value = "100";
-            Get<UIInput>(form, "_smsCodeInput").value = "2";
-            Get<UIInput>(form, "_nameInput").value = "N";
-            Get<UIInput>(form, "_addressInput").value = "A";
-            bool finished = false;
-            server.Put("offline_signup/signup", "{\"data_headers\":{\"result_code\":98402},\"data\":{\"err_msg\":\"full\"}}");
-
-            UIManager.GetInstance().CheckSignUp(root, "Nt_Arena_OfflineRace_009", () => finished = true);
-            Assert.True(root.activeSelf);
-            var dialog = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Nt_Arena_OfflineRace_009");
-            dialog.OnClickButton(0);
-            Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Text == "full"), 100);
-            Assert.False(finished);
-            var sent = JsonMapper.ToObject(server.Received.Single(r => r.Key == "offline_signup/signup").Value);
-            Assert.Equal(4, (int)sent["offline_id"]);
-            Assert.Equal("100", (string)sent["mobile_number"]);
-
-            server.Put("offline_signup/signup", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
-            dialog.OnClickButton(0);
-            Engine.RunUntil(() => finished, 100);
-            Assert.False(root.activeSelf);
-        }
-    }
 }

@@ -21,6 +21,10 @@ public static class GameScenes
     {
         new GameObject("_GameManager").AddComponent<GameMain>();
         UIManager ui = new GameObject("UIManager").AddComponent<UIManager>();
+        // The home screen's UI camera and the system UI's root (the bingo page's atlas and anchors).
+        ui.MyPageUICameraObj = new GameObject("MyPageUICamera");
+        ui.MyPageUICameraObj.AddComponent<Camera>();
+        ui.UIRootSystem = new GameObject("UIRootSystem");
         // The footer: a menu button for each of the home screen's menus.
         ui._Footer = new GameObject("Footer").AddComponent<Footer>();
         ui._Footer.transform.SetParent(ui.transform, false);

@@ -1,4 +1,5 @@
-// Stand-in for the game's prefab assets (not the real prefabs): the event screens' (bingo, contest votes).
+// Stand-in for the game's prefab assets (not the real prefabs): the event screens' (bingo, contest votes,
+// activity match, event panel, returning player, global server activity).
 using UnityEngine;
 using Wizard;
 using Wizard.Bingo;
@@ -15,5 +16,45 @@ public static partial class GamePrefabs
             page.transform.Find("_skipButton").gameObject.AddComponent<UIAnchor>();
         });
         Prefab<ContestQuizzesVoteByItem>("UI/ContestQuizzes/ContestQuizzesVoteByItem");
+        Prefab<ContestQuizzesVoteItem>("UI/ContestQuizzes/ContestQuizzesVoteItem");
+        Prefab<ContestQuizzesVoteDetailPopup>("UI/ContestQuizzes/ContestQuizzesVoteDetailPopup");
+        Prefab<ContestQuizzesVoteDetailPopup>("UI/ContestQuizzes/ContestQuizzesAfterVotePopup");
+        Prefab<NtGlobalServerActivityDialog>("UI/layoutParts/Dialog/NtGlobalServerActivityDialog");
+        // The activity match: its banner bar and the offline race's sign-up form, hidden until a sign-up.
+        Prefab<NtActivityMatch>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.NtActivityMatch, screen =>
+        {
+            var banners = screen.NtActivityMatchBannerList.ntBannerList;
+            foreach (string part in new[] { "_itemPrefab", "_grid", "_bar" })
+            {
+                var go = new GameObject(part);
+                go.transform.SetParent(banners.transform, false);
+                SetField(banners, part, go);
+            }
+            Field<GameObject>(banners, "_itemPrefab").AddComponent<NtActivityMatchData>();
+            var entry = Field<GameObject>(screen.NtActivityMatchBannerList, "_offlineRaceEntryRoot");
+            entry.AddComponent<OfflineSignUpForm>();
+            entry.SetActive(false);
+        });
+        // The event panel: the two camps' anchors either side of the confirm button, reward cells of a texture.
+        Prefab<NtActivityPanel>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.NtActivityPanel, panel =>
+        {
+            panel.BtnChooseLeft.transform.localPosition = new Vector3(-1f, 0f, 0f);
+            panel.BtnChooseRight.transform.localPosition = new Vector3(1f, 0f, 0f);
+            panel.ItemLeft.AddComponent<UITexture>();
+            panel.ItemRight.AddComponent<UITexture>();
+        });
+        // The returning player screen: the day strip, the mission and reward lists and their cells.
+        Prefab<NtBackFlowActivity>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.NtBackFlowActivity, screen =>
+        {
+            screen.DayScrollView.AddComponent<UIScrollView>();
+            screen.DayBtnContent.AddComponent<UIWrapContent>();
+            screen.DayBtnContent.AddComponent<UICenterOnChild>();
+            screen.DayPrefab.AddComponent<NtBackFlowDayItem>();
+            screen.MissionContent.AddComponent<UIAutoGrid>().arrangement = UIAutoGrid.Arrangement.Vertical;
+            screen.MissionPrefab.AddComponent<NtBackFlowMissionItem>();
+            screen.RewardContent.AddComponent<UIGrid>();
+            screen.RewardPrefab.AddComponent<NtBackFlowRewardItem>();
+            screen.RewardType2Item.AddComponent<NtBackFlowRewardItem>();
+        });
     }
 }
