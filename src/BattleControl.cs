@@ -50,6 +50,7 @@ public class BattleControl : BattleController
 		_battleMgr = BattleManagerBase.GetIns();
 		DataMgr dataMgr = game.GetDataMgr();
 		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
+		KeepRecoveryRecord(dataMgr);
 		_battleMgr.TouchControl = new TouchControl(_battleMgr);
 		CreateDetailMgr();
 		_battleMgr.CreateEnemyAI();
@@ -66,6 +67,30 @@ public class BattleControl : BattleController
 		CreateBattleUI(dataMgr);
 		UIManager.GetInstance().OnReadyViewScene();
 		StartCoroutine(RunBattle());
+	}
+
+	/// <summary>
+	/// A recovered battle gives the story back its deck flags; a story battle with a record manager
+	/// keeps the record that the title's story recovery reads (its kind, set-up conditions and the
+	/// story) until it ends.
+	/// </summary>
+	private void KeepRecoveryRecord(DataMgr dataMgr)
+	{
+		Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator recovery = _battleMgr.ContentsCreator as Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator;
+		if (recovery != null)
+		{
+			AreaSelectUI.SetRecoveryData(recovery.GetSetupConditionInfo());
+		}
+		Wizard.Battle.Recovery.RecoveryRecordManagerBase records = _battleMgr.ContentsCreator == null ? null : _battleMgr.ContentsCreator.RecoveryRecordManager as Wizard.Battle.Recovery.RecoveryRecordManagerBase;
+		if (records != null && dataMgr.m_BattleType == DataMgr.BattleType.Story && Data.SelectedStoryInfo != null)
+		{
+			records.SaveSingleBattle(dataMgr.m_BattleType, new Wizard.Battle.Recovery.SetupConditionInfo
+			{
+				ScenarioDeckIsPreBuild = Data.StoryInfo.IsPreBuildDeck,
+				ScenarioDeckIsTrial = Data.StoryInfo.IsTrialDeck,
+				StoryRecoveryData = new StoryRecoveryData(Data.SelectedStoryInfo),
+			});
+		}
 	}
 
 	/// <summary>The battle UI's container and, in it, the card detail panels that the touches open.</summary>
@@ -277,7 +302,7 @@ public class BattleControl : BattleController
 	public DialogBase ResultDialog { get; private set; }
 
 	/// <summary>
-	/// The battle is over: a dialog tells the result (with the defeat hint on a loss). A story
+	/// The battle is over: its recovery record goes, and a dialog tells the result (with the defeat hint on a loss). A story
 	/// battle offers a retry, which runs the story's battle result processing (deck choice, then
 	/// the battle again), or goes on: to the chapter's second half after a win, to the chapter
 	/// selection after a loss. A story battle's end sends the chapter's finish report; a win's next
@@ -285,6 +310,7 @@ public class BattleControl : BattleController
 	/// </summary>
 	private void OnBattleFinish(bool isPlayerWin)
 	{
+		Wizard.Battle.Recovery.RecoveryRecordManagerBase.DeleteRecoveryFile();
 		ResultDialog = UIManager.GetInstance().CreateDialogClose(true);
 		ResultDialog.SetTitleLabel(Data.SystemText.Get(isPlayerWin ? "Battle_Result_Win" : "Battle_Result_Lose"));
 		if (!isPlayerWin)

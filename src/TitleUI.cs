@@ -86,6 +86,11 @@ public class TitleUI : UIBase
 		}
 		if (Wizard.Data.Load.data._userTutorial.tutorial_step != Wizard.Data.UserData.TUTORIAL_END) {
 			yield return StartCoroutine(StartTutorial());
+		} else if (BattleRecovery.SingleBattleRecoveryContentsCreator != null) {
+			// The single battle saved when the program stopped is played again, its story made
+			// ready by the story recovery step.
+			GameMgr.GetIns().SetBattleMgr(new SingleBattleMgr(BattleRecovery.SingleBattleRecoveryContentsCreator));
+			UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle);
 		} else {
 			UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
 		}

@@ -2,8 +2,6 @@ using LitJson;
 using Wizard;
 using Wizard.Story;
 using Wizard.Battle.Recovery;
-using Wizard.BattleMgr;
-using Wizard.Title;
 using UnityEngine;
 using System.Linq;
 using Xunit;
@@ -36,26 +34,33 @@ public class StoryRecoveryTests : StoryWorld
         Assert.Throws<System.InvalidOperationException>(() => new StoryRecoveryData(info));
     }
 
+    // A story battle in progress keeps its record: after a restart with the saved files kept, the
+    // title's story recovery step rebuilds the story and the battle is played again; its end removes
+    // the record and the story goes on.
     [Fact]
-    public void TitleStepRebuildsTheStoryOfASavedStoryBattle()
+    public void StoryBattleInProgressIsRecoveredByTheTitleAfterARestart()
     {
-        var info = SelectSection(UIManager.ViewScene.AreaSelect);
-        info.SetChapterChara(11);
-        info.SetChapter(new StoryChapterData(JsonMapper.ToObject(Chapter(2, 0, Battle))), null);
-        info.SetOtherInfo(2, null);
-        var setup = new SetupConditionInfo { StoryRecoveryData = new StoryRecoveryData(info) };
+        LoadCardMaster();
+        var battle = PlayToTheBattle(out _);
+        Assert.True(RecoveryRecordManagerBase.IsExistsSingleRecoveryFile());
+        Assert.False(Data.StoryInfo.IsStoryBattleDone);
+
+        // The program stops and starts again from its boot: what it kept in memory is gone.
+        Engine.Reset();
         Data.SelectedStoryInfo = null;
         Data.StorySection.DataList.Clear();
-        Server.Put("story/section", "{\"data_headers\":{\"result_code\":1},\"data\":{\"section_list\":[{\"story_section_id\":7,\"name\":\"S\",\"is_leader_select\":false}]}}");
-        PutStoryInfo(Chapter(1, 2), Chapter(2, 0, Battle));
-
-        var step = new StoryRecovery(UIManager.GetInstance(), new BattleRecovery { SingleBattleRecoveryContentsCreator = new RecoverySingleBattleMgrContentsCreator(DataMgr.BattleType.Story, setup) });
-        step.Start();
-
-        Assert.True(Engine.RunUntil(() => step.IsFinished, 300));
-        Assert.Equal((7, 2, (int?)11), (Data.SelectedStoryInfo.SectionId, Data.SelectedStoryInfo.ChapterId, Data.SelectedStoryInfo.ChapterCharaId));
+        Data.StoryInfo.ChapterDataList.Clear();
+        GameScenes.Register();
+        TitleStepsTests.BootToTitle(Server);
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetUiBaseOfCurrentScene() is BattleControl again && again != battle, 3000));
+        Assert.Contains("\"is_recovery\":true", Server.Received.Last(r => r.Key == "story/section").Value);
+        Assert.Equal((2, 1, (int?)1), (Data.SelectedStoryInfo.SectionId, Data.SelectedStoryInfo.ChapterId, Data.SelectedStoryInfo.ChapterCharaId));
         var dataMgr = GameMgr.GetIns().GetDataMgr();
-        Assert.Equal((DataMgr.BattleType.Story, 20, 5), (dataMgr.m_BattleType, dataMgr.EnemyCharaId, dataMgr.StoryEnemyAiId));
-        Assert.Equal(new[] { "story/section", "story/info" }, Server.Received.Select(r => r.Key).ToArray());
+        Assert.Equal((DataMgr.BattleType.Story, 2, 1), (dataMgr.m_BattleType, dataMgr.EnemyCharaId, dataMgr.StoryEnemyAiId));
+        Assert.True(Data.StoryInfo.IsStoryBattleDone);
+
+        battle = (BattleControl)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Assert.True(PlayToTheEnd(battle));
+        Assert.False(RecoveryRecordManagerBase.IsExistsSingleRecoveryFile());
     }
 }

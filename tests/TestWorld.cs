@@ -36,6 +36,7 @@ public abstract class TestWorld : IDisposable
         }
         BootNetwork.IsDoneLanguageSetting = false;
         BootApp.BootScene = null;
+        Wizard.Battle.Recovery.RecoveryRecordManagerBase.DeleteRecoveryFile();
         foreach (Zenvalor.OpenFlagType flag in Enum.GetValues(typeof(Zenvalor.OpenFlagType)))
             Zenvalor.OpenFlagMgr.Set(flag, false);
         GameScenes.Register();

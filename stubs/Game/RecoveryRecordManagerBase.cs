@@ -1,16 +1,14 @@
 // Stand-in for the game's battle engine (not the real engine): the battle recovery file.
 using System.IO;
+using LitJson;
 using UnityEngine;
+using Wizard.BattleMgr;
+using Wizard.Story;
 
 namespace Wizard.Battle.Recovery
 {
     public abstract class RecoveryRecordManagerBase : IRecoveryRecordManager
     {
-        public static string RecoveryFilePath
-        {
-            get { return Path.Combine(Application.persistentDataPath, "battle_recovery.dat"); }
-        }
-
         /// <summary>The saved single battle, as the recovery tools name it.</summary>
         public static string SingleRecoveryFilePath
         {
@@ -24,7 +22,40 @@ namespace Wizard.Battle.Recovery
 
         public static void DeleteRecoveryFile()
         {
-            if (File.Exists(RecoveryFilePath)) File.Delete(RecoveryFilePath);
+            if (File.Exists(SingleRecoveryFilePath)) File.Delete(SingleRecoveryFilePath);
+        }
+
+        /// <summary>
+        /// Keeps the record of a single battle begun: its kind and its set-up conditions (with the
+        /// story to restore). The battle's operations are not kept: the stand-in battle starts again.
+        /// </summary>
+        public void SaveSingleBattle(DataMgr.BattleType battleType, SetupConditionInfo setup)
+        {
+            var json = new JsonData();
+            json["battle_type"] = (int)battleType;
+            json["setup"] = new JsonData();
+            json["setup"]["scenario_deck_is_pre_build"] = setup.ScenarioDeckIsPreBuild;
+            json["setup"]["scenario_deck_is_trial"] = setup.ScenarioDeckIsTrial;
+            json["setup"]["story"] = setup.StoryRecoveryData.ToJsonData();
+            Directory.CreateDirectory(Path.GetDirectoryName(SingleRecoveryFilePath));
+            File.WriteAllText(SingleRecoveryFilePath, json.ToJson());
+        }
+
+        /// <summary>The single battle whose record is kept, or null when there is none.</summary>
+        public static RecoverySingleBattleMgrContentsCreator ReadSingleBattle()
+        {
+            if (!IsExistsSingleRecoveryFile())
+            {
+                return null;
+            }
+            JsonData json = RecoveryOperationInfo.ReadRecoveryFile(SingleRecoveryFilePath);
+            JsonData setup = json["setup"];
+            return new RecoverySingleBattleMgrContentsCreator((DataMgr.BattleType)(int)json["battle_type"], new SetupConditionInfo
+            {
+                ScenarioDeckIsPreBuild = (bool)setup["scenario_deck_is_pre_build"],
+                ScenarioDeckIsTrial = (bool)setup["scenario_deck_is_trial"],
+                StoryRecoveryData = new StoryRecoveryData(setup["story"]),
+            });
         }
     }
 }
