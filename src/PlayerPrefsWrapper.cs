@@ -13,7 +13,7 @@ public static class PlayerPrefsWrapper
 	public const string NT_SIMPLE_BATTLE_EFFECT = "NT_SIMPLE_BATTLE_EFFECT";
 	public const string NT_FIRST_SETTING_BASE = "NT_FIRST_SETTING_BASE";
 	public const string NT_SCENARIO_EFFECT = "NT_SCENARIO_EFFECT";
-	/// <summary>Scenario messages go on by themselves.</summary>
+	/// <summary>Scenario messages go on by themselves; off unless set.</summary>
 	public const string AUTO_MESSAGE = "AUTO_MESSAGE";
 	public const string SHOW_LEADER_ANIMATION = "SHOW_LEADER_ANIMATION";
 	public const string LAST_BATTLE_IS_TRIALDECK = "LAST_BATTLE_IS_TRIALDECK";
@@ -119,7 +119,7 @@ public static class PlayerPrefsWrapper
 	/// <summary>A switch on the device; on unless set off (the first setting and first-time guide flags: off unless set).</summary>
 	public static bool GetBool(string key)
 	{
-		return PlayerPrefs.GetInt(key, key == NT_FIRST_SETTING_BASE || key == FIRST_TIPS_AFTER_ROTATION_USER_FLAG || key == NT_DECK_CARD_FIRST_TIPS_GUIDE ? 0 : 1) == 1;
+		return PlayerPrefs.GetInt(key, key == NT_FIRST_SETTING_BASE || key == FIRST_TIPS_AFTER_ROTATION_USER_FLAG || key == NT_DECK_CARD_FIRST_TIPS_GUIDE || key == AUTO_MESSAGE ? 0 : 1) == 1;
 	}
 
 	public static void SetBool(string key, bool value)

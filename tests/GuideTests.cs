@@ -99,12 +99,32 @@ public class GuideTests : TestWorld
         Assert.Equal(3, server.Received.Count(r => r.Key == "tutorial/update_action"));
     }
 
+    // The footer's shop button opens the card packs, whose page runs its steps: a wait, then an
+    // arrow on the pack's purchase buttons, done by a tap.
+    [Fact]
+    public void GachaViewRunsItsGuidanceStepsOnItsPurchaseButtons()
+    {
+        TitleStepsTests.BootToTitle(server);
+        Assert.True(Engine.RunUntil(AtHome, 3000));
+        UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Shop].gameObject.SendMessage("OnClick");
+        Assert.Equal(UIManager.ViewScene.Gacha, UIManager.GetInstance().GetCurrentScene());
+
+        Assert.True(Engine.RunUntil(() => NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, 4), 200));
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtTutorialPanelArrow>() != null, 100));
+        var arrow = Object.FindObjectOfType<NtTutorialPanelArrow>();
+        Assert.Same(UIManager.GetInstance().GetUiBaseOfCurrentScene().GetComponentInChildren<GachaPackAreaLayout>().PurchaseButtons[0].transform.parent, arrow.transform.parent);
+        arrow.SendMessage("OnClick");
+        Engine.RunFrames(2);
+        Assert.True(NtTutorialUtils.GetInstance().IsTutorialPageIdFinished(NtTutorialPageId.GachaPage, 5));
+        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "tutorial/update_action" && r.Value.Contains("\"tutorial_id\":5")), 120));
+    }
+
     [Fact]
     public void GuidanceGuiListsTheRecords()
     {
         var gui = new GameObject("NtTutorialGUI").AddComponent<NtTutorialGUI>();
         var list = (List<string>)typeof(NtTutorialGUI).GetField("mListStr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gui);
-        Assert.Equal(new[] { "引导ID:1", "引导ID:2", "引导ID:3" }, list);
+        Assert.Equal(new[] { "引导ID:1", "引导ID:2", "引导ID:3", "引导ID:4", "引导ID:5" }, list);
     }
 
     // The game scene's start runs the device check.

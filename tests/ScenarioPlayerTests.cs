@@ -33,7 +33,7 @@ public class ScenarioPlayerTests : StoryWorld
         WriteResource("Story/Text/scenario_text_name.csv", "id,name\nname1,Guard\n");
         WriteResource("Story/Param/scenario_message.csv", "id,chara,name\nm1,-,name1\n");
         var view = Open<ScenarioUI>(UIManager.ViewScene.Scenario);
-        Assert.True(Engine.RunUntil(() => Field<Scenario>(view, "m_scenario") != null && MessageText(view) != "", 300));
+        Assert.True(Engine.RunUntil(() => Field<Scenario>(view, "m_scenario") != null && MessageText(view) != "" && !view.GetComponentInChildren<TypewriterEffect>(true).isActive, 300));
         return view;
     }
 
@@ -56,6 +56,7 @@ public class ScenarioPlayerTests : StoryWorld
         var button = view.ChoicesManager.GetComponentsInChildren<UILabel>().Single(x => x.name == textId).gameObject;
         UIEventListener.Get(button).onClick(button);
         Engine.RunFrames(2);
+        Engine.RunUntil(() => !view.GetComponentInChildren<TypewriterEffect>(true).isActive, 300);
     }
 
     [Fact]
@@ -78,6 +79,29 @@ public class ScenarioPlayerTests : StoryWorld
         Assert.Equal(1f, Field<GameObject>(view, "m_objFadeBlack").GetComponent<TweenAlpha>().to);
         Assert.Equal(new[] { "Night falls.", "Who goes there?", "Welcome." }, view.LogsManager.LogDatas.Select(x => x.Message));
         Assert.Equal(ScenarioResultType.AplitalkScene01, Field<Scenario>(view, "m_scenario").Result);
+    }
+
+    // A line is typed over frames and waits for a tap once typed; the setting dialog's auto switch
+    // turns the auto mode on, and the lines go on by themselves up to the choice.
+    [Fact]
+    public void SettingDialogsAutoSwitchLetsTheTypedLinesGoOnByThemselves()
+    {
+        var view = StartScenario();
+        Engine.RunFrames(90);
+        Assert.Equal("Night falls.", MessageText(view));
+
+        Field<GameObject>(view, "m_objSettingBtn").SendMessage("OnClick");
+        var dialog = Dialogs().Single();
+        var toggle = dialog.GetComponentsInChildren<UIToggle>().Single(x => x.name == "AUTO_MESSAGE");
+        Assert.False(toggle.value);
+        toggle.SendMessage("OnClick");
+        Assert.True(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.AUTO_MESSAGE));
+        Assert.True(Field<GameObject>(Field<ScenarioMessageWindow>(view, "_messageWindow"), "_autoPlayingLabel").activeSelf);
+        dialog.OnClickButton(0);
+
+        Assert.True(Engine.RunUntil(() => MessageText(view) == "Who", 300));
+        Assert.True(Engine.RunUntil(() => view.ChoicesManager.GetComponentsInChildren<UILabel>().Length == 2, 300));
+        Assert.Equal("Who goes there?", MessageText(view));
     }
 
     [Fact]

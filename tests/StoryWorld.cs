@@ -94,7 +94,7 @@ public abstract class StoryWorld : TestWorld
         return ((UILabel)typeof(ScenarioMessageWindow).GetField("_messageLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window)).text;
     }
 
-    /// <summary>Taps the scenario's background until it leaves its view scene; the lines shown on the way.</summary>
+    /// <summary>Taps the scenario's background until it leaves its view scene; the lines shown on the way (once typed to their end).</summary>
     protected static List<string> TapThrough(ScenarioUI view)
     {
         var lines = new List<string>();
@@ -102,7 +102,7 @@ public abstract class StoryWorld : TestWorld
         Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300);
         Engine.RunUntil(() =>
         {
-            if (!lines.Contains(MessageText(view))) lines.Add(MessageText(view));
+            if ((MessageText(view) == "" || !view.GetComponentInChildren<TypewriterEffect>(true).isActive) && !lines.Contains(MessageText(view))) lines.Add(MessageText(view));
             view.Background.GetColliderEventListener().onClick(null);
             Engine.RunFrames(30);
             return UIManager.GetInstance().GetCurrentScene() != scene || GameObject.Find("BattleResult") != null;

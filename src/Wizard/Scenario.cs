@@ -289,9 +289,11 @@ namespace Wizard
 			}
 		}
 
+		/// <summary>オート切り替え: a line already typed waits the auto interval from now (or a tap again).</summary>
 		public void SetAutoMessageMode(bool isAutoMessage)
 		{
 			_isAutoMessage = isAutoMessage;
+			if (_state == STATE.WAIT_CLICK) _autoWaitSec = _isAutoMessage ? _view.GetIntervalOnAutoMessageMode() : -1;
 		}
 
 		public void SetPause(bool isPause)

@@ -67,7 +67,7 @@ namespace Wizard
 
 		public void BeginMessageTypewriterEffect()
 		{
-			_typewriterEffect.enabled = true;
+			_typewriterEffect.ResetToBeginning();
 		}
 
 		public void FinishMessageTypewriterEffect()

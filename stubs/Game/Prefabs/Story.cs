@@ -18,7 +18,11 @@ public static partial class GamePrefabs
         Prefab<AreaSelectUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.AreaSelect, view => Parts(view, 3));
         foreach (var scene in new[] { UIManager.ViewScene.Scenario, UIManager.ViewScene.StoryBattle, UIManager.ViewScene.ClassTutorialBattle })
         {
-            Prefab<ScenarioUI>(UIManager.VIEW_SCENE_PATH + scene, view => Parts(view, 3));
+            Prefab<ScenarioUI>(UIManager.VIEW_SCENE_PATH + scene, view =>
+            {
+                Parts(view, 3);
+                TypewriterOnLabel(Field<ScenarioMessageWindow>(view, "_messageWindow"), "_typewriterEffect", "_messageLabel");
+            });
         }
         Prefab<DeckDecisionUI>(ResourcesLoadPathDefine.DECK_SELECTIION_CONFIRM_DIALOG, ui =>
         {
@@ -28,7 +32,17 @@ public static partial class GamePrefabs
             SetField(ui, "_cardDetailPrefab", new GameObject("CardDetail", typeof(CardDetailUI)));
         });
         Prefab<Prologue>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Prologue, view =>
-            Field<ParticleSystem>(view, "BgEffect").gameObject.AddComponent<EffectSetUp>());
+        {
+            Field<ParticleSystem>(view, "BgEffect").gameObject.AddComponent<EffectSetUp>();
+            TypewriterOnLabel(view, "m_PrologueTypeWriter", "m_PrologueLabel");
+        });
+    }
+
+    /// <summary>The typewriter sits on the label it types.</summary>
+    static void TypewriterOnLabel(Component owner, string typewriter, string label)
+    {
+        Object.DestroyImmediate(Field<TypewriterEffect>(owner, typewriter).gameObject);
+        SetField(owner, typewriter, Field<UILabel>(owner, label).gameObject.AddComponent<TypewriterEffect>());
     }
 
     /// <summary>
