@@ -302,7 +302,7 @@ public class BattleControl : BattleController
 	public DialogBase ResultDialog { get; private set; }
 
 	/// <summary>
-	/// The battle is over: its recovery record goes, and a dialog tells the result (with the defeat hint on a loss). A story
+	/// The battle is over: a dialog tells the result (with the defeat hint on a loss). A story
 	/// battle offers a retry, which runs the story's battle result processing (deck choice, then
 	/// the battle again), or goes on: to the chapter's second half after a win, to the chapter
 	/// selection after a loss. A story battle's end sends the chapter's finish report; a win's next
@@ -310,6 +310,7 @@ public class BattleControl : BattleController
 	/// </summary>
 	private void OnBattleFinish(bool isPlayerWin)
 	{
+		// The battle's recovery record goes with its end.
 		Wizard.Battle.Recovery.RecoveryRecordManagerBase.DeleteRecoveryFile();
 		ResultDialog = UIManager.GetInstance().CreateDialogClose(true);
 		ResultDialog.SetTitleLabel(Data.SystemText.Get(isPlayerWin ? "Battle_Result_Win" : "Battle_Result_Lose"));
