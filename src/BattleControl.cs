@@ -50,6 +50,7 @@ public class BattleControl : BattleController
 		_battleMgr = BattleManagerBase.GetIns();
 		DataMgr dataMgr = game.GetDataMgr();
 		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
+		KeepRecoveryRecord(dataMgr);
 		_battleMgr.TouchControl = new TouchControl(_battleMgr);
 		CreateDetailMgr();
 		_battleMgr.CreateEnemyAI();
@@ -66,6 +67,30 @@ public class BattleControl : BattleController
 		CreateBattleUI(dataMgr);
 		UIManager.GetInstance().OnReadyViewScene();
 		StartCoroutine(RunBattle());
+	}
+
+	/// <summary>
+	/// A recovered battle gives the story back its deck flags; a story battle with a record manager
+	/// keeps the record that the title's story recovery reads (its kind, set-up conditions and the
+	/// story) until it ends.
+	/// </summary>
+	private void KeepRecoveryRecord(DataMgr dataMgr)
+	{
+		Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator recovery = _battleMgr.ContentsCreator as Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator;
+		if (recovery != null)
+		{
+			AreaSelectUI.SetRecoveryData(recovery.GetSetupConditionInfo());
+		}
+		Wizard.Battle.Recovery.RecoveryRecordManagerBase records = _battleMgr.ContentsCreator == null ? null : _battleMgr.ContentsCreator.RecoveryRecordManager as Wizard.Battle.Recovery.RecoveryRecordManagerBase;
+		if (records != null && dataMgr.m_BattleType == DataMgr.BattleType.Story && Data.SelectedStoryInfo != null)
+		{
+			records.SaveSingleBattle(dataMgr.m_BattleType, new Wizard.Battle.Recovery.SetupConditionInfo
+			{
+				ScenarioDeckIsPreBuild = Data.StoryInfo.IsPreBuildDeck,
+				ScenarioDeckIsTrial = Data.StoryInfo.IsTrialDeck,
+				StoryRecoveryData = new StoryRecoveryData(Data.SelectedStoryInfo),
+			});
+		}
 	}
 
 	/// <summary>The battle UI's container and, in it, the card detail panels that the touches open.</summary>
@@ -285,6 +310,8 @@ public class BattleControl : BattleController
 	/// </summary>
 	private void OnBattleFinish(bool isPlayerWin)
 	{
+		// The battle's recovery record goes with its end.
+		Wizard.Battle.Recovery.RecoveryRecordManagerBase.DeleteRecoveryFile();
 		ResultDialog = UIManager.GetInstance().CreateDialogClose(true);
 		ResultDialog.SetTitleLabel(Data.SystemText.Get(isPlayerWin ? "Battle_Result_Win" : "Battle_Result_Lose"));
 		if (!isPlayerWin)
