@@ -78,12 +78,6 @@ public class OCFastCompetitionManager
 		IsSetHistoryNextRound = isSet;
 	}
 
-	/// <summary>Adds or replaces a player of the competition.</summary>
-	public void SetCompetitor(OCFastCompetitor competitor)
-	{
-		_competitors[competitor.ViewerId] = competitor;
-	}
-
 	/// <summary>The player with viewerId, or null.</summary>
 	public OCFastCompetitor GetCompetitor(int viewerId)
 	{

@@ -33,7 +33,7 @@ public class AiEvaluationTests
 		var hand = Card(field, 10, true, 2, 2, false);
 		Tag(hand, "PlayToken", "#" + TokenId + ", 3");
 
-		var estimations = ai.EstimateInplayAfterPlay(0, null);
+		var estimations = new AIHandPlayEstimator(ai.ParamQuery, 0, hand, null, ai).InplayEstimations;
 
 		Assert.Equal(2, estimations.Count);
 		Assert.Equal(TokenId, estimations[0].BaseId);

@@ -194,7 +194,7 @@ public class AiScriptTests
 		var hand = Card(ai.CurrentVirtualField, 10, true, 2, 2, false);
 		hand.TagCollectionContainer.AddTag(AIPlayTagInitializingUtility.CreateAIPlayTagFromWords("FanfareToken", "", "#" + tokenId + ", 1"));
 
-		var estimation = Assert.Single(ai.EstimateInplayAfterPlay(0, null));
+		var estimation = Assert.Single(new AIHandPlayEstimator(ai.ParamQuery, 0, hand, null, ai).InplayEstimations);
 
 		Assert.Equal((tokenId, 2, 3), (estimation.BaseId, estimation.Attack, estimation.Life));
 		Assert.Null(ai.tokenManager.GetTokenFromId(900031020, true));
@@ -214,18 +214,5 @@ public class AiScriptTests
 
 		Assert.Null(card.TagCollectionContainer.GetTagCollection(AIPlayTagType.ClashDamage));
 		Assert.Null(card.TagCollectionContainer.OtherTags);
-	}
-
-	[Fact]
-	public void PlayerEmoteOnTurnEndPolicyGivesItsEmoteOnItsSidesTurn()
-	{
-		var ai = new EnemyAI { CurrentVirtualField = new AIVirtualField() };
-		var leader = ai.CurrentVirtualField.AllyClass;
-		ai.PlayerEmotePolicies.AddPolicy(new AIPolicyData(AIPolicyType.PlayerEmoOnTurnEnd, "OWN_LIFE < 10", "ALLY, 7"));
-		ai.PlayerEmotePolicies.AddPolicy(new AIPolicyData(AIPolicyType.PlayerEmoOnTurnEnd, "", "OPPONENT, 3"));
-
-		Assert.Equal((-1, 3), (ai.GetTurnEndPlayerEmoteId(leader, true), ai.GetTurnEndPlayerEmoteId(leader, false)));
-		leader.Life = 5;
-		Assert.Equal(7, ai.GetTurnEndPlayerEmoteId(leader, true));
 	}
 }

@@ -70,7 +70,7 @@ public class AiWhenPlayTests
 		Tag(hand, "FanfareToken", "#" + TokenId + ", 2");
 		Tag(hand, "FanfareToken", "#" + TokenId + ", 1, OPPONENT");
 
-		var estimations = ai.EstimateInplayAfterPlay(0, null);
+		var estimations = new AIHandPlayEstimator(ai.ParamQuery, 0, hand, null, ai).InplayEstimations;
 
 		Assert.Equal(2, estimations.Count);
 		Assert.Equal(TokenId, estimations[1].BaseId);

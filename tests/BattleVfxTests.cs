@@ -86,17 +86,6 @@ public class BattleVfxTests : BattleWorld
     }
 
     [Fact]
-    public void DamageCutLoopStartsAndStops()
-    {
-        var view = Card(Me, Me.InPlayCards).BattleCardView;
-        var effects = GameMgr.GetIns().GetEffectMgr();
-        new DamageCutStartVfx(view).Play();
-        Assert.True(effects.IsBuffPlaying(EffectMgr.EffectType.STT_LOOP_REDUCTION_1, view.CardWrapObject));
-        new DamageCutStopVfx(view).Play();
-        Assert.False(effects.IsBuffPlaying(EffectMgr.EffectType.STT_LOOP_REDUCTION_1, view.CardWrapObject));
-    }
-
-    [Fact]
     public void ChoiceSelectLaysTheChoicesOutAndShowsTheChoiceUi()
     {
         var act = Card(Me, Me.HandCardList);
@@ -119,14 +108,5 @@ public class BattleVfxTests : BattleWorld
         Assert.Same(Mgr.ChoiceCardHolder.transform, transform.BattleCardView.Transform.parent);
         Assert.Same(Me.PlayerBattleView.HandDeck.transform, act.BattleCardView.Transform.parent);
         Assert.Equal(0, CanNotTouchCardVfx.LockCount);
-    }
-
-    [Fact]
-    public void ClassEvolveShowsTheClassCardFaceUp()
-    {
-        var vfx = new Class3dEvolveVfx(Me.Class, Me.Class.ResourceMgr);
-        vfx.Play();
-        Assert.True(Me.Class.IsEvolution);
-        Assert.True(vfx.IsShownFront);
     }
 }

@@ -9,14 +9,6 @@ using Xunit;
 /// <summary>The home screen's battle item: laid out from the home screen's data, its rank match layouts and the room it makes.</summary>
 public class MyPageBattleTests : TestWorld
 {
-    const string MyPageReply = "{\"data_headers\":{\"result_code\":1},\"data\":{\"server_time\":1000," +
-        "\"sub_banner_list\":[],\"nt_banner_list\":[],\"maintenance_list\":[],\"crystal_new_icon\":false," +
-        "\"user_rank_list\":[{\"format\":2,\"rank\":12,\"battle_point\":5000,\"battle_point_each_rank\":300,\"next_rank_exp\":700,\"master_point\":0,\"is_master_rank\":0,\"is_max_rank\":0}," +
-        "{\"format\":1,\"rank\":3,\"battle_point\":100,\"battle_point_each_rank\":100,\"next_rank_exp\":50,\"master_point\":0,\"is_master_rank\":0,\"is_max_rank\":0}]," +
-        "\"class_win_list\":[]}}";
-
-    const string CrystalReply = "{\"data_headers\":{\"result_code\":1},\"data\":{\"product_list\":[]}}";
-
     static object Get(object target, string field)
     {
         for (var t = target.GetType(); t != null; t = t.BaseType)
@@ -31,19 +23,10 @@ public class MyPageBattleTests : TestWorld
 
     static MyPageItemBattle OpenMyPage(GameServerStandIn server)
     {
-        server.Put("mypage/index", MyPageReply);
-        server.Put("mypage/get_special_crystal_info", CrystalReply);
-        CustomPreference.SetApplicationServerURL(server.Url);
-        new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        BuildGameManagers();
-        NtBannerTextureHelper.instance.Clear();
         PlayerStaticData.UserRankList.Clear();
         Data.MyPageNotifications = new MyPageNotifications();
         Data.Crossover.IsWithinRankMatchPeriod = false;
-
-        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = 0 });
-        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
-        Engine.RunUntil(() => menu.IsSetupComplete, 300);
+        var menu = MyPageTests.OpenMyPage(server);
         Engine.RunFrames(5);
         return (MyPageItemBattle)menu.MenuItems[0];
     }

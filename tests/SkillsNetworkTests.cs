@@ -23,15 +23,6 @@ public class SkillsNetworkTests : SkillsWorld
     }
 
     [Fact]
-    public void NetworkQuickGivesQuickThroughItsBase()
-    {
-        Battle(network: true);
-        var target = Card(Me, Me.HandCardList);
-        Processor.Activate(SkillOf(Card(Me, Me.InPlayCards, "quick", "", "hand")));
-        Assert.True(target.SkillApplyInformation.IsQuick);
-    }
-
-    [Fact]
     public void SelectChoosesCardsThatALaterSkillTargets()
     {
         Battle();

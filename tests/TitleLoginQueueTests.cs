@@ -49,16 +49,23 @@ public class TitleLoginQueueTests : TestWorld
         return Object.FindObjectOfType<T>().GetComponentsInChildren<UILabel>(true).First(l => l.gameObject.name == name).text;
     }
 
+    /// <summary>The title's queue step, started while the server puts the player 12th.</summary>
+    static NtLoginQueueProc StartQueue(GameServerStandIn server)
+    {
+        PutQueue(server, 1, 12, 150);
+        var proc = new NtLoginQueueProc(UIManager.GetInstance());
+        proc.Start();
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueUI>() != null, 100));
+        Engine.RunFrames(2);
+        return proc;
+    }
+
     [Fact]
     public void WaitingScreenFollowsEachWaitEventAndEnterScreenEntersAfterCountdown()
     {
         using (var server = StartGame())
         {
-            PutQueue(server, 1, 12, 150);
-            var proc = new NtLoginQueueProc(UIManager.GetInstance());
-            proc.Start();
-            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueUI>() != null, 100));
-            Engine.RunFrames(2);
+            var proc = StartQueue(server);
             Assert.Equal("pos 12", Label<NtLoginQueueUI>("m_QueuePos"));
             Assert.Equal("wait 2min", Label<NtLoginQueueUI>("m_QueueWaitTime"));
 
@@ -83,12 +90,7 @@ public class TitleLoginQueueTests : TestWorld
     {
         using (var server = StartGame())
         {
-            PutQueue(server, 1, 12, 150);
-            var proc = new NtLoginQueueProc(UIManager.GetInstance());
-            proc.Start();
-            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueUI>() != null, 100));
-            Engine.RunFrames(2);
-
+            var proc = StartQueue(server);
             Object.FindObjectOfType<NtLoginQueueUI>().OnClickedCloseBtn();
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueCancelUI>() != null, 10));
             Engine.RunFrames(2);

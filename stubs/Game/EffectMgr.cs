@@ -58,11 +58,10 @@ public partial class EffectMgr
         Start(type, position);
     }
 
-    /// <summary>Ends the effect of type started last, and the buff effect of type on every object.</summary>
+    /// <summary>Ends the effect of type started last.</summary>
     public void Stop(EffectType type)
     {
         StartedEffects.Remove(type);
-        m_Buffs.RemoveAll(b => b.Key == type);
     }
 
     /// <summary>Gives the objects' particles the UI shader; there are no shaders here, so it calls back at once.</summary>

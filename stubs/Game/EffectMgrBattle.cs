@@ -30,8 +30,6 @@ public partial class EffectMgr
     /// <summary>The one-shot effects started, in order.</summary>
     public List<EffectType> StartedEffects { get; } = new List<EffectType>();
 
-    readonly List<KeyValuePair<EffectType, GameObject>> m_Buffs = new List<KeyValuePair<EffectType, GameObject>>();
-
     public void Start(EffectType type, Vector3 position)
     {
         StartedEffects.Add(type);
@@ -40,18 +38,12 @@ public partial class EffectMgr
     /// <summary>Starts a looping effect on the object; the effect is on the object.</summary>
     public Effect StartBuff(EffectType type, GameObject target)
     {
-        m_Buffs.Add(new KeyValuePair<EffectType, GameObject>(type, target));
         return target.GetComponent<Effect>() ?? target.AddComponent<Effect>();
     }
 
+    /// <summary>Stops a looping effect; nothing is drawn, so there is nothing to stop.</summary>
     public void StopBuff(EffectType type, GameObject target)
     {
-        m_Buffs.Remove(new KeyValuePair<EffectType, GameObject>(type, target));
-    }
-
-    public bool IsBuffPlaying(EffectType type, GameObject target)
-    {
-        return m_Buffs.Contains(new KeyValuePair<EffectType, GameObject>(type, target));
     }
 
     /// <summary>Gives the effect's particles the UI shader, then calls back; there are no shaders to load here.</summary>

@@ -35,11 +35,6 @@ namespace Wizard.Bingo
 			_num = num;
 		}
 
-		public int GetBallNum()
-		{
-			return _num;
-		}
-
 		/// <summary>Shows the ball's number.</summary>
 		public void SetNumSprite()
 		{

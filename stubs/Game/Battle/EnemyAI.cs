@@ -117,29 +117,6 @@ namespace Wizard
             return bonus == null ? 0f : bonus.GetPlayBonus(card, playPtn, new AIPlayEvaluationInfo(card, null, null));
         }
 
-        /// <summary>The cards the play of the hand card at handIndex puts on the board besides itself (null: none expected).</summary>
-        public List<AIVirtualCard> EstimateInplayAfterPlay(int handIndex, BattlePlayerPair sourcePair)
-        {
-            var handCard = CurrentVirtualField.AllyHandCards[handIndex];
-            return new AIHandPlayEstimator(ParamQuery, handIndex, handCard, sourcePair, this).InplayEstimations;
-        }
-
-        /// <summary>The player emote policies of the AI's deck (PlayerEmoOnTurnEnd).</summary>
-        public AIPolicyCollection PlayerEmotePolicies { get; } = new AIPolicyCollection();
-
-        /// <summary>The emote to play at a turn's end: the first turn-end player emote policy whose condition and side hold, or -1.</summary>
-        public int GetTurnEndPlayerEmoteId(AIVirtualCard leader, bool isOwnerTurn)
-        {
-            foreach (var policy in PlayerEmotePolicies.PolicyList ?? new List<AIPolicyData>())
-            {
-                var emote = policy.Argument as AIPlayerEmoteOnTurnEnd;
-                if (emote == null || !policy.CheckCondition(leader, EmptyPlayPtn, leader.SelfField)) continue;
-                int id = emote.GetEmoteIdIfSideIsCorrect(isOwnerTurn);
-                if (id >= 0) return id;
-            }
-            return -1;
-        }
-
         /// <summary>Seconds to wait before ending the turn, from the delay policies.</summary>
         public float GetTurnEndDelay(AIVirtualCard leader)
         {
