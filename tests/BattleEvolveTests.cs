@@ -5,29 +5,13 @@ using Xunit;
 /// <summary>Evolving a follower in a battle the battle scene opened: a tap opens its detail, whose evolve button evolves it.</summary>
 public class BattleEvolveTests : BattleWorld
 {
-    private void Tap(GameObject root)
-    {
-        Mgr.TouchControl.Touch(new RaycastHit { collider = root.transform.Find(root.name == "Field" ? "FieldCollider" : "Collider").GetComponent<BoxCollider>() });
-    }
-
     [Fact]
     public void PlayerTapsAFollowerAndEvolvesItFromItsDetailOnTheEvolveTurn()
     {
         var view = OpenBattle(1);
         PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.CONFIRM_EVOLVE, false);
         // The player plays what it can and ends its turns until its 5th, the first it may evolve on.
-        Assert.True(Engine.RunUntil(() =>
-        {
-            if (Mgr.TurnPlayer != Me || Mgr.IsBattleEnd) return false;
-            if (Me.Turn == 5) return true;
-            foreach (var hand in Me.HandCardList.ToList().Where(c => Mgr.CanPlay(c)))
-            {
-                Tap(hand.BattleCardView.GameObject);
-                Tap(Me.Field);
-            }
-            view.TurnEndButton.SendMessage("OnClick");
-            return false;
-        }, 20000));
+        Assert.True(PlayUntil(view, () => Mgr.TurnPlayer == Me && !Mgr.IsBattleEnd && Me.Turn == 5));
         var followers = Me.InPlayCards.Where(c => c.IsUnit).ToList();
         var card = followers[0];
         var panel = Mgr.DetailMgr.DetailPanelControl;

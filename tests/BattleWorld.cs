@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>A battle of the engine stand-in with the game's managers, for the battle view and UI.</summary>
 public abstract class BattleWorld : TestWorld
@@ -26,6 +27,29 @@ public abstract class BattleWorld : TestWorld
         var card = player.CreateNextIndexCard(prm.CardId);
         if (zone != null) zone.Add(card);
         return card;
+    }
+
+    /// <summary>A tap on a card's or the field's collider.</summary>
+    protected void Tap(UnityEngine.GameObject root)
+    {
+        Mgr.TouchControl.Touch(new UnityEngine.RaycastHit { collider = root.transform.Find(root.name == "Field" ? "FieldCollider" : "Collider").GetComponent<UnityEngine.BoxCollider>() });
+    }
+
+    /// <summary>The player plays what it can and ends its turns until done holds.</summary>
+    protected bool PlayUntil(BattleControl view, System.Func<bool> done)
+    {
+        return UnityEngine.Engine.RunUntil(() =>
+        {
+            if (done()) return true;
+            if (Mgr.TurnPlayer != Me || Mgr.IsBattleEnd) return false;
+            foreach (var hand in Me.HandCardList.Where(c => Mgr.CanPlay(c)).ToList())
+            {
+                Tap(hand.BattleCardView.GameObject);
+                Tap(Me.Field);
+            }
+            view.TurnEndButton.SendMessage("OnClick");
+            return false;
+        }, 20000);
     }
 
     /// <summary>The game server stand-in the program talks to once StartServer made it.</summary>

@@ -109,6 +109,23 @@ public class CardDetailPanelTests : BattleWorld
     }
 
     [Fact]
+    public void ATappedCardWithAPowerUpShowsItsBuffDetailText()
+    {
+        // The sides play until a card's power-up (the Knight's) is on the board.
+        var view = (BattleControl)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        BattleCardBase buffed = null;
+        Assert.True(PlayUntil(view, () => (buffed = Me.InPlayCards.Concat(Foe.InPlayCards).FirstOrDefault(BuffDetailInfoUI.NeedBuffDetailText)) != null));
+
+        Tap(buffed.BattleCardView.GameObject);
+        Engine.RunFrames(5);
+        Assert.Same(buffed, _panel._card);
+        var detail = _panel.GetComponentInChildren<BuffDetailInfoUI>(true);
+        Assert.True(detail.gameObject.activeSelf);
+        Assert.Equal("BattleLog_0268", Text(detail, "_titleLabel"));
+        Assert.Equal("BattleLog_0040", Text(detail, "_buffLabel"));
+    }
+
+    [Fact]
     public void OnlyTheShownCardsDestructionClosesThePanel()
     {
         var other = Follower(Me, Me.InPlayCards, "Squire");

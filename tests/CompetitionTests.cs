@@ -59,18 +59,18 @@ public class CompetitionTests : TestWorld
     }
 
     // Free battles over, the full entry offered: freebie_status 3 is CanPermanentEntry.
-    void PutLobby()
+    void PutLobby(int finishDialog)
     {
         server.Put("arena_competition/top", Reply("{\"competition_info\":{\"competition_id\":12,\"name\":\"Cup\",\"deck_format\":2," +
             "\"freebie_status\":3,\"freebie_challenge_count\":3,\"current_win_count\":1,\"max_freebie_challenge_count\":3,\"max_challenge_count\":5," +
             "\"max_battle_count\":7,\"max_lose_count\":2,\"max_entry_count\":1000,\"end_time\":\"12/31\"}," +
             "\"deck\":{\"deck_no\":4,\"class_id\":2,\"leader_skin_id\":5},\"win_count\":2,\"lose_count\":1,\"max_win_count\":7,\"max_lose_count\":2," +
-            "\"best_win_count\":2,\"challenge_count\":4,\"is_enable_battle\":0,\"is_tournament_win\":0,\"have_any_reward\":0,\"freebie_finish_dialog\":0}"));
+            "\"best_win_count\":2,\"challenge_count\":4,\"is_enable_battle\":0,\"is_tournament_win\":0,\"have_any_reward\":0,\"freebie_finish_dialog\":" + finishDialog + "}"));
     }
 
-    CompetitionLobby OpenLobby()
+    CompetitionLobby OpenLobby(int finishDialog = 0)
     {
-        PutLobby();
+        PutLobby(finishDialog);
         UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.CompetitionLobby);
         var lobby = (CompetitionLobby)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         Engine.RunUntil(() => Get<UILabel>(lobby, "_winCountLabel").text == "2", 120);
@@ -120,6 +120,20 @@ public class CompetitionTests : TestWorld
         Assert.False(menu.MenuItems[(int)MyPageMenu.MenuIndex.Battle].gameObject.activeSelf);
         Assert.False(arena._colosseumCardPanel.gameObject.activeSelf);
         Assert.True(Get<GameObject>(arena, "_competitionEntryRoot").activeInHierarchy);
+    }
+
+    [Fact]
+    public void TheEndOfTheFreeBattlesShowsItsPictureAndItsOkOffersTheFullEntry()
+    {
+        // freebie_finish_dialog 2: the free battles ended in a loss.
+        OpenLobby(2);
+        var dialog = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Competition_0060");
+        var content = dialog.GetComponentInChildren<CompetitionFreeBattleDialog>();
+        Assert.Equal("competition_dialog_0012_lose", content.GetComponentInChildren<UITexture>(true).mainTexture.name);
+
+        dialog.OnClickButton(0);
+        Engine.RunFrames(2);
+        Assert.NotNull(Object.FindObjectOfType<CompetitionEntryDialog>());
     }
 
     [Fact]

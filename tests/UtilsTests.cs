@@ -249,17 +249,6 @@ public class UtilsTests : TestWorld
         Assert.Equal(new byte[] { 0, 255, 0, 255 }, FirstPixel(png));
     }
 
-    // The tournament's free battle dialog shows the picture its name gives, loaded from the UI download folder.
-    [Fact]
-    public void FreeBattleDialogShowsItsPicture()
-    {
-        new GameObject("BootSystem").AddComponent<BootSystem>();
-        var dialog = new GameObject("FreeBattleDialog").AddComponent<CompetitionFreeBattleDialog>();
-        dialog.Init("competition_dialog_0012_win");
-        var texture = dialog.GetComponentInChildren<UITexture>(true).mainTexture;
-        Assert.Equal("competition_dialog_0012_win", texture.name);
-    }
-
     static Texture2D Filled(int w, int h, Color c)
     {
         var t = new Texture2D(w, h);

@@ -25,6 +25,7 @@ public static partial class GamePrefabs
             SetField(lobby, "_cardDetailPrefab", detail);
             SetField(lobby, "_deckViewPrefab", deckView);
             SetField(lobby, "_competitionDetailPrefab", competitionDetail);
+            SetField(lobby, "_freeBattleDialog", new GameObject("FreeBattleDialog", typeof(CompetitionFreeBattleDialog)));
             Field<UIButton>(lobby, "_battleButton").gameObject.AddComponent<UISprite>();
         });
 

@@ -1,6 +1,6 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the deck screens' (deck select
 // dialog, deck decision panel, deck creation page, deck editor, deck introduction) and the
-// battle's card detail panel.
+// battle's card detail panel with its buff detail text.
 using System.Linq;
 using UnityEngine;
 using Wizard;
@@ -34,6 +34,8 @@ public static partial class GamePrefabs
         Prefab<DeckIntroduction>("UI/layoutParts/MyPage/DeckIntroduction", intro =>
             SetField(intro, "_itemPrefab", new GameObject("Item").AddComponent<DeckIntroductionItem>()));
         Prefab<DetailPanelControl>(DetailPanelControl.PREFAB_PATH, DetailPanel);
+        // The detail panel's buff detail text block.
+        Prefab<BuffDetailInfoUI>("Prefab/UI/Log/SkillDetailLabel");
     }
 
     // The battle's card detail panel: the children the panel looks up by name.
