@@ -88,24 +88,4 @@ public class DeckTests : TestWorld
         Assert.Equal(1, decided);
         Assert.False(listClosedWithoutSelect);
     }
-
-    [Fact]
-    public void PublishSettingsOfColosseumAndCompetitionAreKeptApart()
-    {
-        PlayerPrefs.DeleteAll();
-        var colosseum = new GameObject("Colosseum").AddComponent<DeckDecisionColosseum>();
-        var competition = new GameObject("Competition").AddComponent<DeckDecisionCompetition>();
-        colosseum.Init(Deck(Format.Rotation, 1, 40));
-        competition.Init(Deck(Format.Rotation, 2, 40));
-
-        // Both start on; turning the colosseum one off leaves the competition one on.
-        colosseum.GetComponentInChildren<Wizard.Dialog.Setting.ItemToggle>().SetValue(false);
-        Assert.False(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.COLOSSEUM_PUBLISHED_SETTING));
-        Assert.True(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.COMPETITION_PUBLISHED_SETTING));
-
-        // A panel opened again shows the saved choice.
-        var again = new GameObject("Colosseum").AddComponent<DeckDecisionColosseum>();
-        again.Init(Deck(Format.Rotation, 1, 40));
-        Assert.False(again.GetComponentInChildren<Wizard.Dialog.Setting.ItemToggle>().GetValue());
-    }
 }

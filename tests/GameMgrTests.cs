@@ -133,7 +133,7 @@ public class GameMgrTests : TestWorld
     [Fact]
     public void FocusFollowsFocusAndPauseMessages()
     {
-        new GameObject("FocusMgr").AddComponent<FocusMgr>();
+        BuildGameManagers();
         Engine.SendApplicationMessage("OnApplicationFocus", false);
         Assert.False(FocusMgr.HasFocus);
         Engine.SendApplicationMessage("OnApplicationPause", false);

@@ -1,11 +1,13 @@
+using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
 using Wizard;
+using Wizard.Dialog.Setting;
 using Xunit;
 using static CompetitionTests;
 
-/// <summary>The screens the home screen's items and dialogs open: the card list, the colosseum and the matching screen.</summary>
+/// <summary>The screens the home screen's items and dialogs open: the card list, the colosseum, the tournament decks' panels and the matching screen.</summary>
 public class ViewsTests : TestWorld
 {
     [Fact]
@@ -40,14 +42,37 @@ public class ViewsTests : TestWorld
         "{\"deck_no\":7,\"class_id\":1,\"leader_skin_id\":100,\"deck_name\":\"My deck\",\"is_complete_deck\":1,\"card_id_array\":[" +
         string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]}]}]}}";
 
-    // Taps the deck of the deck list opened and decides it.
-    static void ChooseTheDeck()
+    // Taps the deck of the deck list opened; the dialog that decides it.
+    static DialogBase TapTheDeck()
     {
         DeckUI tile = null;
         Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
         tile.gameObject.SendMessage("OnClick");
         Engine.RunFrames(2);
-        Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().OnClickButton(0);
+        return Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>();
+    }
+
+    static void ChooseTheDeck()
+    {
+        TapTheDeck().OnClickButton(0);
+    }
+
+    // The home screen's arena item, its decks those of the unlimited format.
+    static MyPageItemArena OpenArena(GameServerStandIn server)
+    {
+        server.Put("deck/info", DeckInfo(Format.Unlimited));
+        var menu = MyPageTests.OpenMyPage(server);
+        LoadCardMaster();
+        menu.ShowItem((int)MyPageMenu.MenuIndex.Arena);
+        var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+        Engine.RunUntil(() => arena.IsArenaDataLoaded, 120);
+        Engine.RunFrames(1);
+        return arena;
+    }
+
+    static int Published(GameServerStandIn server, string path)
+    {
+        return (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == path).Value)["is_published"];
     }
 
     // The battle scene opened after the match, played with the deck chosen.
@@ -85,13 +110,7 @@ public class ViewsTests : TestWorld
         using (var server = new GameServerStandIn())
         {
             // The arena reply's colosseum: a free entry, normal rule, of the unlimited format, in its first stage.
-            server.Put("deck/info", DeckInfo(Format.Unlimited));
-            var menu = MyPageTests.OpenMyPage(server);
-            LoadCardMaster();
-            menu.ShowItem((int)MyPageMenu.MenuIndex.Arena);
-            var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
-            Engine.RunUntil(() => arena.IsArenaDataLoaded, 120);
-            Engine.RunFrames(1);
+            var arena = OpenArena(server);
 
             Get<ColosseumEntry>(arena, "_colosseumEntry").ButtonEntry.OnClick();
             ChooseTheDeck();
@@ -106,6 +125,48 @@ public class ViewsTests : TestWorld
             AssertTheBattleIsPlayedWithTheDeck();
             Assert.Equal(DataMgr.BattleType.ColosseumNormal, GameMgr.GetIns().GetDataMgr().m_BattleType);
             Assert.Equal(7, (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "colosseum_rank_battle/do_matching").Value)["deck_no"]);
+        }
+    }
+
+    [Fact]
+    public void TheColosseumFinalsDeckPanelSendsItsPublishToggleWithTheDeck()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            // The arena reply's colosseum in its final stage (round 4, final A).
+            string reply = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Replies/arena_colosseum/top.json"));
+            server.Put("arena_colosseum/top", reply.Replace("\"round\":0", "\"round\":4"));
+            var arena = OpenArena(server);
+
+            Get<ColosseumEntry>(arena, "_colosseumEntry").ButtonEntry.OnClick();
+            var dialog = TapTheDeck();
+            var toggle = dialog.GetComponentInChildren<DeckDecisionColosseum>().GetComponentInChildren<ItemToggle>();
+            Assert.True(toggle.GetValue());
+            toggle.SetValue(false);
+            dialog.OnClickButton(0);
+
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120));
+            Assert.Equal(0, Published(server, "arena_colosseum/register_deck"));
+            Assert.True(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.COMPETITION_PUBLISHED_SETTING));
+        }
+    }
+
+    [Fact]
+    public void TheTournamentsDeckPanelSendsItsOwnPublishSetting()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            // The colosseum's setting turned off leaves the tournament's on.
+            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.COLOSSEUM_PUBLISHED_SETTING, false);
+            var panel = Get<CompetitionCardPanel>(OpenArena(server), "_competitionCardPanel");
+            panel.GetComponent<UIButton>().OnClick();
+            Get<UIButton>(Get<CompetitionEntry>(panel, "_competitionEntry"), "_buttonFreeBattle").OnClick();
+            var dialog = TapTheDeck();
+            Assert.True(dialog.GetComponentInChildren<DeckDecisionCompetition>().GetComponentInChildren<ItemToggle>().GetValue());
+            dialog.OnClickButton(0);
+
+            Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "arena_competition/register_deck"), 120));
+            Assert.Equal(1, Published(server, "arena_competition/register_deck"));
         }
     }
 }

@@ -16,10 +16,11 @@ public static class GameScenes
         GamePrefabs.Register();
     }
 
-    // The game scene: the game's managers and the UI manager, which opens the title.
+    // The game scene: the game's managers (with the focus manager) and the UI manager, which opens the title.
     public static void BuildGame()
     {
         new GameObject("_GameManager").AddComponent<GameMain>();
+        new GameObject("FocusMgr").AddComponent<FocusMgr>();
         UIManager ui = new GameObject("UIManager").AddComponent<UIManager>();
         // The footer: a menu button for each of the home screen's menus.
         ui._Footer = new GameObject("Footer").AddComponent<Footer>();

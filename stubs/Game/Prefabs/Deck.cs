@@ -1,5 +1,5 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the deck screens' (deck select
-// dialog, deck decision panel, deck creation page, deck editor, deck introduction) and the
+// dialog, deck decision panels, deck creation page, deck editor, deck introduction) and the
 // battle's card detail panel with its buff detail text.
 using System.Linq;
 using UnityEngine;
@@ -19,6 +19,9 @@ public static partial class GamePrefabs
             SetField(ui, "_uiCardListPrefab", new GameObject("UICardList", typeof(UICardList)));
             SetField(ui, "_cardDetailPrefab", new GameObject("CardDetail", typeof(CardDetailUI)));
         });
+        // The decision panels of the colosseum's final stage and of the tournament, with their publish toggle.
+        Prefab<DeckDecisionColosseum>("UI/DeckList/DeckDecisionColosseumFinal");
+        Prefab<DeckDecisionCompetition>("UI/DeckList/DeckDecisionCompetition");
         Prefab<NtDeckCreatePage>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.NtDeckCreatePage, page =>
         {
             // The class button carries the class info parts too; the marks pulse.
