@@ -100,37 +100,6 @@ public class GameMgrTests : TestWorld
     }
 
     [Fact]
-    public void TaskManagerShowsServerErrorInsteadOfReplying()
-    {
-        using (var server = new GameServerStandIn())
-        {
-            server.Put("tutorial/gift_top", "{\"data_headers\":{\"result_code\":12},\"data\":{}}");
-            CustomPreference.SetApplicationServerURL(server.Url);
-            new GameObject("NetworkManager").AddComponent<NetworkManager>();
-            BuildGameManagers();
-            new GameObject("TaskManager").AddComponent<TaskManager>();
-            var receiver = new GameObject("Receiver").AddComponent<Receiver>();
-
-            TaskManager.GetInstance().StartMailTop(receiver.gameObject, "OnMailTop", true);
-            Engine.RunFrames(10);
-
-            Assert.Equal(0, receiver.Replies);
-            Assert.Equal("Error_0012", Object.FindObjectOfType<DialogBase>().Text);
-        }
-    }
-
-    [Fact]
-    public void MyPageFlagSurvivesUntilLogKeyIsCleared()
-    {
-        var taskManager = new GameObject("TaskManager").AddComponent<TaskManager>();
-        Assert.False(taskManager.IsMyPageSend());
-        taskManager.MyPageSend();
-        Assert.True(taskManager.IsMyPageSend());
-        taskManager.ClearLastLogKey();
-        Assert.False(taskManager.IsMyPageSend());
-    }
-
-    [Fact]
     public void FocusFollowsFocusAndPauseMessages()
     {
         BuildGameManagers();

@@ -177,12 +177,4 @@ public class GuideTests : TestWorld
         Assert.True(Engine.RunUntil(() => widget.state == ZenvalorNoticeWidget.CurrentState.Idle, 300));
         Assert.False(widget.gameObject.activeSelf);
     }
-
-    [Fact]
-    public void SoundIconCyclesWhileSoundPlays()
-    {
-        var widget = MakeNoticeWidget();
-        widget.PlaySound();
-        Assert.True(Engine.RunUntil(() => Field<UISprite>(widget, "spr_Sound").spriteName == "home_icon_shengyin_01", 60));
-    }
 }

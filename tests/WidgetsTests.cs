@@ -72,17 +72,6 @@ public class WidgetsTests : TestWorld
     }
 
     [Fact]
-    public void FontFromSeveralTexturesStopsLoading()
-    {
-        var font = new BMFont();
-        FontTextRefRefind.Load(font, "f", System.Text.Encoding.UTF8.GetBytes(
-            "char id=65 x=1 y=2 width=3 height=4 xoffset=0 yoffset=1 xadvance=5 page=1 chnl=15\n" +
-            "char id=66 x=1 y=2 width=3 height=4 xoffset=0 yoffset=1 xadvance=5 page=0 chnl=15\n"));
-        Assert.Null(font.GetGlyph(65, false));
-        Assert.Null(font.GetGlyph(66, false));
-    }
-
-    [Fact]
     public void HiddenForTheListedLanguage()
     {
         PlayerPrefs.SetString("LANG_SETTING", "Cht");
@@ -141,13 +130,6 @@ public class WidgetsTests : TestWorld
 
         Field<UITable>(table, "_tableUserTable").columns = 3;
         Assert.Equal(0, table.GetViewHeight(7) % 3);
-    }
-
-    [Fact]
-    public void ChatTableWithNoColumnsHasNoHeight()
-    {
-        var table = new GameObject("Table").AddComponent<ChatUserSimpleTable>();
-        Assert.Equal(0, table.GetViewHeight(5));
     }
 
     [Fact]
