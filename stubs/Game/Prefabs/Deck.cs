@@ -1,6 +1,6 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the deck screens' (deck select
-// dialog, deck decision panel, deck creation page, deck editor, deck introduction) and the
-// battle's card detail panel.
+// dialog, deck decision panels, deck creation page, deck editor, deck introduction) and the
+// battle's card detail panel with its buff detail text.
 using System.Linq;
 using UnityEngine;
 using Wizard;
@@ -19,6 +19,9 @@ public static partial class GamePrefabs
             SetField(ui, "_uiCardListPrefab", new GameObject("UICardList", typeof(UICardList)));
             SetField(ui, "_cardDetailPrefab", new GameObject("CardDetail", typeof(CardDetailUI)));
         });
+        // The decision panels of the colosseum's final stage and of the tournament, with their publish toggle.
+        Prefab<DeckDecisionColosseum>("UI/DeckList/DeckDecisionColosseumFinal");
+        Prefab<DeckDecisionCompetition>("UI/DeckList/DeckDecisionCompetition");
         Prefab<NtDeckCreatePage>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.NtDeckCreatePage, page =>
         {
             // The class button carries the class info parts too; the marks pulse.
@@ -34,6 +37,8 @@ public static partial class GamePrefabs
         Prefab<DeckIntroduction>("UI/layoutParts/MyPage/DeckIntroduction", intro =>
             SetField(intro, "_itemPrefab", new GameObject("Item").AddComponent<DeckIntroductionItem>()));
         Prefab<DetailPanelControl>(DetailPanelControl.PREFAB_PATH, DetailPanel);
+        // The detail panel's buff detail text block.
+        Prefab<BuffDetailInfoUI>("Prefab/UI/Log/SkillDetailLabel");
     }
 
     // The battle's card detail panel: the children the panel looks up by name.
