@@ -49,10 +49,10 @@ public class BattleControl : BattleController
 		game.CreateBattleMgr();
 		_battleMgr = BattleManagerBase.GetIns();
 		DataMgr dataMgr = game.GetDataMgr();
-		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
+		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr, out string aiDeckName), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
 		_battleMgr.TouchControl = new TouchControl(_battleMgr);
 		CreateDetailMgr();
-		_battleMgr.CreateEnemyAI();
+		_battleMgr.CreateEnemyAI(aiDeckName);
 		_battleMgr.BattlePlayer.OnTurnEndFinish += () =>
 		{
 			_isPlayerTurnEnd = true;
@@ -194,8 +194,8 @@ public class BattleControl : BattleController
 		return GetAIDeck(dataMgr, chara == null ? dataMgr.GetPlayerClassId() : chara.class_id);
 	}
 
-	/// <summary>The opponent's cards: a story battle's from its AI setting, another's from the AI deck of the enemy's class.</summary>
-	private static List<int> GetEnemyDeck(DataMgr dataMgr)
+	/// <summary>The opponent's cards: a story battle's from its AI setting, another's from the AI deck of the enemy's class; aiDeckName, the AI deck's name.</summary>
+	private static List<int> GetEnemyDeck(DataMgr dataMgr, out string aiDeckName)
 	{
 		AICsvLoadingInfo info = new AICsvLoadingInfo(dataMgr.EnemyClassId, 0, 0);
 		if (dataMgr.m_BattleType == DataMgr.BattleType.Story)
@@ -205,6 +205,7 @@ public class BattleControl : BattleController
 		}
 		// The AI's tags for the opponent's choices.
 		Data.Master.LoadAICsvList(new List<AICsvLoadingInfo> { info }, null);
+		aiDeckName = Data.Master.AIDeckFileNameList.GetFileName(info.DeckId);
 		return GetAIDeck(dataMgr, info.DeckId);
 	}
 
@@ -281,7 +282,8 @@ public class BattleControl : BattleController
 	/// battle offers a retry, which runs the story's battle result processing (deck choice, then
 	/// the battle again), or goes on: to the chapter's second half after a win, to the chapter
 	/// selection after a loss. A story battle's end sends the chapter's finish report; a win's next
-	/// shows the chapter's rewards first. Any other battle goes back to the home screen.
+	/// shows the chapter's rewards first. A free or rank match offers the next match (the deck
+	/// choice, then the matching) or the home screen. Any other battle goes back to the home screen.
 	/// </summary>
 	private void OnBattleFinish(bool isPlayerWin)
 	{
@@ -296,8 +298,18 @@ public class BattleControl : BattleController
 					.Where(item => item != null).Select(item => Data.SystemText.Get(item.text_id))));
 			}
 		}
+		DataMgr.BattleType battleType = GameMgr.GetIns().GetDataMgr().m_BattleType;
+		if (battleType == DataMgr.BattleType.FreeBattle || battleType == DataMgr.BattleType.RankBattle)
+		{
+			// A free or rank match's result offers the next match, or the home screen.
+			ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_GrayBtn);
+			ResultDialog.SetButtonText(Data.SystemText.Get("Battle_Result_NextMatch"), Data.SystemText.Get("Battle_Result_Home"));
+			ResultDialog.onPushButton1 = ShowNextMatchDeckSelect;
+			ResultDialog.onPushButton2 = () => BattleEnd(UIManager.ViewScene.MyPage, null, null);
+			return;
+		}
 		SelectedStoryInfo storyInfo = Data.SelectedStoryInfo;
-		if (GameMgr.GetIns().GetDataMgr().m_BattleType != DataMgr.BattleType.Story || storyInfo == null)
+		if (battleType != DataMgr.BattleType.Story || storyInfo == null)
 		{
 			ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
 			ResultDialog.OnClose = () => BattleEnd(UIManager.ViewScene.MyPage, null, null);
@@ -332,6 +344,16 @@ public class BattleControl : BattleController
 			storyInfo.SetPart(ScenarioPart.SecondHalf);
 			BattleEnd(UIManager.ViewScene.Scenario, null, null);
 		}
+	}
+
+	/// <summary>The deck choice of the match's format, as the home screen's battle item shows it; the deck decided is matched with from the battle's end.</summary>
+	private static void ShowNextMatchDeckSelect()
+	{
+		DeckInfoTask task = new DeckInfoTask(false);
+		task.SetParameter(Data.CurrentFormat);
+		UIManager.GetInstance().StartCoroutine(Cute.Toolbox.NetworkManager.Connect(task, result =>
+			DeckSelectUIDialog.Create(DeckSelectUIDialog.GetTitleByBattleType(GameMgr.GetIns().GetDataMgr().m_BattleType), task.DeckGroupListData, Data.CurrentFormat,
+				DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, false, (dialog, deck) => FreeAndRankMatchDeckSelectConfirmDialog.Create(dialog, deck, true), isDefaultDeckSetHide_: true)));
 	}
 
 	/// <summary>The story's battle result processing, run on the UI manager as it outlives this scene.</summary>

@@ -84,6 +84,9 @@ namespace Wizard
 				case AIScriptTokenFuncType.PLAYED_COUNT:
 					var player = field.GetBattlePlayer( owner.IsAlly );
 					return ( player == null ? 0 : player.GetCurrentTurnPlayCount() ) + ( owner.IsAlly && playPtn != null ? playPtn.Count : 0 );
+				case AIScriptTokenFuncType.EVO_COUNT_IN_GAME:
+					var evolver = field.GetBattlePlayer( IsOpponentSide() ? !owner.IsAlly : owner.IsAlly );
+					return evolver == null ? 0 : evolver.EvolveTurns.Count;
 				case AIScriptTokenFuncType.PLAY_TOKEN_COUNT:
 					return field.GetPlayPtnCards( playPtn ).Sum( c => TokenCount( field, c, playPtn ) );
 				case AIScriptTokenFuncType.IS_TRIBE:

@@ -105,6 +105,9 @@ namespace Wizard
 				case AIScriptTokenVariableType.IS_TO_BE_BERSERK: return field != null && AIBerserkUtility.IsToBeBerserk( field, playPtn, situation, side ) ? 1 : 0;
 				case AIScriptTokenVariableType.IS_RESONANCE: return player != null && player.DeckCardList.Count % 2 == 0 ? 1 : 0;
 				case AIScriptTokenVariableType.IS_TO_BE_RESONANCE: return player != null && ( player.DeckCardList.Count - ( side ? field.VirtualDrawCount : 0 ) ) % 2 == 0 ? 1 : 0;
+				case AIScriptTokenVariableType.IS_ALLY_FIRST: return player != null && player.IsFirst ? 1 : 0;
+				case AIScriptTokenVariableType.IS_USED_EVO: return player != null && player.EvolveTurns.Contains( player.Turn ) ? 1 : 0;
+				case AIScriptTokenVariableType.USED_EP_COUNT: return player == null ? 0 : player.UsedEpCount;
 				case AIScriptTokenVariableType.IS_FIRST_TURN: return ( player == null ? field != null && field.Turn == 1 : player.Turn == 1 ) ? 1 : 0;
 				case AIScriptTokenVariableType.IS_ON_FIELD: return owner.IsOnField ? 1 : 0;
 				case AIScriptTokenVariableType.IS_IN_HAND: return owner.IsInHand ? 1 : 0;

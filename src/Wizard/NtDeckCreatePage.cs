@@ -165,6 +165,18 @@ namespace Wizard
 			}
 		}
 
+		/// <summary>
+		/// Opens the page for the practice battle's opponent: the class decided is the opponent's,
+		/// whose difficulty is chosen next. Final clears the flag.
+		/// </summary>
+		public static void ShowPracticeEnemySelectPage()
+		{
+			_isPracticeEnemySelect = true;
+			UIManager.GetInstance().ChangeViewScene( UIManager.ViewScene.NtDeckCreatePage );
+		}
+
+		private static bool _isPracticeEnemySelect;
+
 		#endregion
 
 		// ---------------------------------------
@@ -241,6 +253,7 @@ namespace Wizard
 			Toolbox.ResourcesManager.RemoveAssetGroup( _loadPathList );
 			_loadPathList.Clear();
 			UsedClassIdList.Clear();
+			_isPracticeEnemySelect = false;
 		}
 
 		void InitTopBar()
@@ -615,6 +628,11 @@ namespace Wizard
 
 		void OnDecideButtonClick( GameObject g )
 		{
+			if ( _isPracticeEnemySelect )
+			{
+				ShowSelectDifficultyDialog();
+				return;
+			}
 			DeckCardEdit.DeckCardEditUI.CurrentDeckName = null;
 			// The single-class path sets only MainClass on the existing ClassSet. The mixed path
 			// below replaces the whole ClassSet with the chosen pair.

@@ -2,9 +2,18 @@ using Cute;
 
 namespace Wizard
 {
-	/// <summary>Starts a practice battle; SetParameter adds the deck, the CPU opponent, the start time and the frame rate.</summary>
+	/// <summary>
+	/// Starts a practice battle: the deck, the CPU opponent (class and difficulty), the start time and
+	/// the frame rate; made with the battle's data as chosen, which SetParameter may replace.
+	/// </summary>
 	public class PracticeStartTask : NetworkTask
 	{
+		public PracticeStartTask()
+		{
+			DataMgr dataMgr = GameMgr.GetIns().GetDataMgr();
+			SetParameter(dataMgr.GetSelectDeckId(), dataMgr.EnemyClassId, dataMgr.PracticeDifficultyDegreeId, NtLogManager.timeScene1970(), NtLogManager.GetInstance().currentFPS(), dataMgr.GetSelectDeckFormat());
+		}
+
 		public override string Url {
 			get { return CustomPreference.GetApplicationServerURL() + ApiType.ApiList[ApiType.Type.PracticeStart]; }
 		}

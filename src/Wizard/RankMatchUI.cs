@@ -6,8 +6,8 @@ namespace Wizard
 	/// <summary>
 	/// The matching screen (ViewScene.RankMatch), opened once a deck is chosen for a free or rank
 	/// match or the tournament lobby's or colosseum's battle starts: it reads the battle type, the format and the
-	/// deck saved as last chosen, asks the server's matching API of that battle for an opponent and
-	/// then opens the network battle.
+	/// deck saved as last chosen, asks the server's matching API of that battle for an opponent (its
+	/// leader, and so its class) and then opens the network battle.
 	/// </summary>
 	public class RankMatchUI : UIBase
 	{
@@ -31,6 +31,9 @@ namespace Wizard
 			task.SetParameter(dataMgr.SelectDeckData);
 			UIManager.GetInstance().OnReadyViewScene();
 			UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task, result => {
+				// The opponent's leader, and its class, whose AI deck the battle plays.
+				dataMgr.SetEnemyCharaId(task.EnemyCharaId);
+				dataMgr.LoadEnemyClassData();
 				// CreateBattleMgr reads the network flag when the battle scene opens.
 				GameMgr.GetIns().IsNetworkBattle = true;
 				UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle);

@@ -1,6 +1,7 @@
 // Stand-in for the game's battle engine (not the real engine): the computer opponent's turn. The
 // battle makes the EnemyAI (its opponent and turn count set), builds the AI's virtual field from
-// the battle's players before each choice (carrying over what the last field recorded), and plays
+// the battle's players before each choice (carrying over what the last field recorded; its cards
+// take the AI tags of the AI's deck, else the basic ones), and plays
 // the hand card and the attacks that the AI's evaluations score highest, telling the AI of each
 // change. The real engine's look-ahead over whole play patterns is not stood in for.
 using System.Collections.Generic;
@@ -11,9 +12,13 @@ public abstract partial class BattleManagerBase
 {
 	public EnemyAI EnemyAI { get; private set; }
 
-	/// <summary>Makes the computer opponent that plays the enemy side.</summary>
-	public void CreateEnemyAI()
+	/// <summary>The AI tags of the AI's own deck (its Csv/ai file), which its cards take before the basic ones.</summary>
+	private List<AICardDataAsset> _aiDeckTags;
+
+	/// <summary>Makes the computer opponent that plays the enemy side with the AI deck of that name.</summary>
+	public void CreateEnemyAI(string aiDeckName)
 	{
+		_aiDeckTags = Data.Master.AIDeckDic.TryGetValue(aiDeckName, out var deckTags) ? deckTags : new List<AICardDataAsset>();
 		EnemyAI = new EnemyAI { OPPONENT = BattlePlayer };
 		OnBeforeSkillProcess += () =>
 		{
@@ -51,9 +56,9 @@ public abstract partial class BattleManagerBase
 				field.AddInplayCard(CreateVirtualCard(field, card, player == BattleEnemy, true));
 			}
 		}
-		foreach (var card in BattleEnemy.HandCardList)
+		foreach (var card in BattleEnemy.HandCardList.Concat(BattlePlayer.HandCardList))
 		{
-			field.AddHandCard(CreateVirtualCard(field, card, true, false));
+			field.AddHandCard(CreateVirtualCard(field, card, card.SelfBattlePlayer == BattleEnemy, false));
 		}
 		EnemyAI.CurrentVirtualField = field;
 		return field;
@@ -67,7 +72,7 @@ public abstract partial class BattleManagerBase
 			Cost = card.Cost, BaseCost = card.BaseParameter.Cost, IsOnField = isInplay, IsAmulet = card.IsField, ChantCount = card.ChantCount,
 			AttackableCount = card.AttackableCount, WhiteRitualCount = card.SkillApplyInformation.WhiteRitualCount,
 		};
-		var asset = Data.Master.AIBasicDataList.Find(a => a.CardID == card.CardId);
+		var asset = (isAlly ? _aiDeckTags.Find(a => a.CardID == card.CardId) : null) ?? Data.Master.AIBasicDataList.Find(a => a.CardID == card.CardId);
 		if (asset != null)
 		{
 			EnemyAI.SetupTags(virtualCard, asset);
@@ -103,7 +108,6 @@ public abstract partial class BattleManagerBase
 	public void PlayEnemyCard(BattleCardBase card)
 	{
 		var field = EnemyAI.CurrentVirtualField;
-		field.BestPlayPtn.Add(card.Index);
 		var before = BattleEnemy.InPlayCards.ToList();
 		PlayHandCard(card);
 		EnemyAI.OnSetCardSuccess(card, card, Enumerable.Empty<BattleCardBase>());
@@ -117,17 +121,18 @@ public abstract partial class BattleManagerBase
 		EnemyAI.OnFieldChanged(diff);
 	}
 
-	/// <summary>The AI's best target for attacker: the leader, or a follower the attack is worth more on.</summary>
+	/// <summary>The AI's best target for attacker: the leader, or a follower the attack destroys and is worth more on; while a guard stands, the guard worth most.</summary>
 	public BattleCardBase ChooseEnemyAttackTarget(BattleCardBase attacker)
 	{
 		var field = BuildAIVirtualField();
 		var actor = field.SearchVirtualCard(attacker);
 		var leader = field.EnemyClass;
-		BattleCardBase best = BattlePlayer.Class;
-		var bestValue = AILeaderLifeEvaluationUtility.Evaluate(leader.Life - actor.Attack, leader.Life, false, true);
-		foreach (var target in field.EnemyInplayCards.Where(c => c.IsUnit))
+		var toLeader = CanAttack(attacker, BattlePlayer.Class);
+		BattleCardBase best = toLeader ? BattlePlayer.Class : null;
+		var bestValue = toLeader ? AILeaderLifeEvaluationUtility.Evaluate(leader.Life - actor.Attack, leader.Life, false, true) : float.MinValue;
+		foreach (var target in field.EnemyInplayCards.Where(c => c.IsUnit && CanAttack(attacker, c.BaseCard)))
 		{
-			if (target.Life > actor.Attack)
+			if (toLeader && target.Life > actor.Attack)
 			{
 				continue;
 			}

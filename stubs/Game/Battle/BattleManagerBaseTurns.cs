@@ -6,7 +6,9 @@
 // back) or to the leader. The battle ends when a leader's life reaches 0. Evolving: the side that
 // goes first has 2 EP and may evolve from its 5th turn, the other 3 EP from its 4th; one follower a
 // turn evolves, spending an EP, and takes the card's evolved numbers (+2/+2 for a card without
-// them). There is no mulligan, fatigue, ward or other keyword rule, and no evolve skill.
+// them). The attack honours the keywords skills give: guard (attacked first), drain (heals its leader
+// by the damage dealt), a shield against attacks, killer (destroys the follower it attacked) and
+// indestructible. There is no mulligan, fatigue or other keyword rule, and no evolve skill.
 using System.Collections.Generic;
 using System.Linq;
 using Wizard.Battle.View.Vfx;
@@ -41,6 +43,7 @@ public abstract partial class BattleManagerBase
 		{
 			var player = players[i];
 			player.Class.Life = LEADER_LIFE;
+			player.IsFirst = i == 0;
 			player.Ep = START_EP[i];
 			player.EvolveWaitTurnCount = EVOLVE_TURN[i];
 			var ids = decks[i];
@@ -118,10 +121,12 @@ public abstract partial class BattleManagerBase
 			&& (card.IsSpell || player.InPlayCards.Count < Wizard.AIVirtualField.INPLAY_MAX);
 	}
 
+	/// <summary>A follower of the side whose turn it is may attack the other side's leader or follower; while that side has a follower with guard in play, only such a follower.</summary>
 	public bool CanAttack(BattleCardBase attacker, BattleCardBase target)
 	{
 		return !IsBattleEnd && TurnPlayer == attacker.SelfBattlePlayer && attacker.IsInplay && attacker.IsUnit && attacker.AttackableCount > 0
-			&& target.SelfBattlePlayer == attacker.OpponentBattlePlayer && (target.IsClass || (target.IsInplay && target.IsUnit));
+			&& target.SelfBattlePlayer == attacker.OpponentBattlePlayer && (target.IsClass || (target.IsInplay && target.IsUnit))
+			&& (target.SkillApplyInformation.IsGuard || !target.SelfBattlePlayer.InPlayCards.Any(c => c.IsUnit && c.SkillApplyInformation.IsGuard));
 	}
 
 	/// <summary>Plays a hand card: its cost is paid, it is played and its when-play skills run.</summary>
@@ -164,8 +169,10 @@ public abstract partial class BattleManagerBase
 		if (!player.CheckNotConsumeEpCard(card))
 		{
 			player.Ep--;
+			player.UsedEpCount++;
 		}
 		player.NowTurnEvol = false;
+		player.EvolveTurns.Add(player.Turn);
 		var prm = card.BaseParameter;
 		var hasEvoNumbers = prm.EvoAtk > 0 || prm.EvoLife > 0;
 		card.Atk += hasEvoNumbers ? prm.EvoAtk - prm.Atk : EVOLVE_BUFF;
@@ -174,17 +181,38 @@ public abstract partial class BattleManagerBase
 		new EvolveVfx(card, card.ResourceMgr).Play();
 	}
 
-	/// <summary>The attacker hits the target; a follower hit back. Destroyed followers leave play.</summary>
+	/// <summary>The attacker hits the target; a follower hits back. Destroyed followers leave play; a killer destroys the follower it attacked.</summary>
 	public void Attack(BattleCardBase attacker, BattleCardBase target)
 	{
 		attacker.AttackableCount--;
 		attacker.IsPreviousTurnAttacked = true;
-		Damage(target, attacker.Atk);
+		Strike(attacker, target);
 		if (!target.IsClass)
 		{
-			Damage(attacker, target.Atk);
+			Strike(target, attacker);
+			if (attacker.SkillApplyInformation.IsKiller)
+			{
+				Destroy(target);
+			}
 		}
 		CheckBattleEnd();
+	}
+
+	/// <summary>striker deals its attack to card, unless a shield against attacks (all or attack) stops it; drain heals the striker's leader by the damage dealt.</summary>
+	private void Strike(BattleCardBase striker, BattleCardBase card)
+	{
+		if (card.SkillApplyInformation.GrantCount("shield:all") + card.SkillApplyInformation.GrantCount("shield:attack") > 0)
+		{
+			return;
+		}
+		Damage(card, striker.Atk);
+		var leader = striker.SelfBattlePlayer.Class;
+		var heal = striker.SkillApplyInformation.IsDrain ? System.Math.Min(striker.Atk, LEADER_LIFE - leader.Life) : 0;
+		if (heal > 0)
+		{
+			leader.Life += heal;
+			new HealingVfx(leader.BattleCardView, heal).Play();
+		}
 	}
 
 	public void Damage(BattleCardBase card, int damage)
@@ -196,6 +224,15 @@ public abstract partial class BattleManagerBase
 		card.Life -= damage;
 		new DamageVfx(card.BattleCardView, damage).Play();
 		if (card.Life <= 0 && !card.IsClass)
+		{
+			Destroy(card);
+		}
+	}
+
+	/// <summary>A follower in play is destroyed, unless it is indestructible.</summary>
+	private void Destroy(BattleCardBase card)
+	{
+		if (card.IsInplay && !card.SkillApplyInformation.IsIndestructible)
 		{
 			card.SelfBattlePlayer.CardManagement(card, SkillProcessor, BattlePlayerBase.CARD_MANAGEMENT.DESTROY, false).Play();
 		}

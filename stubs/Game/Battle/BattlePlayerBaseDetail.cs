@@ -5,10 +5,16 @@ using System.Linq;
 
 public partial class BattlePlayerBase
 {
-	public List<BattleCardBase> CemeteryList { get; } = new List<BattleCardBase>();
+	/// <summary>The cemetery (SkillInfoCemeterys) under the name the card detail and the AI read.</summary>
+	public List<BattleCardBase> CemeteryList { get { return SkillInfoCemeterys; } }
 	public bool IsSelfTurn { get; set; }
 	public bool NowTurnEvol { get; set; }
 	public int EvolveWaitTurnCount { get; set; }
+	/// <summary>True for the side that goes first.</summary>
+	public bool IsFirst { get; set; }
+	/// <summary>The EP spent on evolving, and the turn of each evolve.</summary>
+	public int UsedEpCount { get; set; }
+	public List<int> EvolveTurns { get; } = new List<int>();
 	public bool IsShowBuffDetail { get; set; }
 
 	/// <summary>True when the card may evolve without spending EP.</summary>

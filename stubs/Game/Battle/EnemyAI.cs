@@ -16,10 +16,10 @@ namespace Wizard
             return a - b > 0.0001f;
         }
 
-        /// <summary>The card's base id; the stand-in's cards have no variants.</summary>
+        /// <summary>The card's base id, as the card master gives it.</summary>
         public static int GetBaseId(int cardId)
         {
-            return cardId;
+            return CardBasePrm.Get(cardId).BaseCardId;
         }
 
         /// <summary>The AI's turns so far, and the player it plays against.</summary>
