@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Wizard;
 using Xunit;
+using static CompetitionTests;
 
 /// <summary>A story chapter's battle, reached as the player reaches it (StoryWorld.PlayToTheBattle), played against the computer; a practice battle.</summary>
 public class BattleFlowTests : StoryWorld
@@ -35,7 +36,8 @@ public class BattleFlowTests : StoryWorld
         Assert.True(PlayToTheEnd(_view, () =>
         {
             knightBuffed |= _mgr.BattlePlayer.InPlayCards.Any(c => c.CardId == 100011030 && c.Atk == 3);
-            aiTagged |= _mgr.EnemyAI.CurrentVirtualField?.AllyHandCards.Any(c => c.TagCollectionContainer.GetTagCollection(AIPlayTagType.PlayBonus) != null) == true;
+            // The Goblin's play bonus is its AI deck's own tag (Csv/ai/deck_1), not a basic one.
+            aiTagged |= _mgr.EnemyAI.CurrentVirtualField?.AllyHandCards.Any(c => c.BaseId == 100011010 && c.TagCollectionContainer.GetTagCollection(AIPlayTagType.PlayBonus) != null) == true;
         }));
 
         Assert.True(_mgr.BattlePlayer.Class.Life <= 0 || _mgr.BattleEnemy.Class.Life <= 0);
@@ -65,26 +67,73 @@ public class BattleFlowTests : StoryWorld
         Assert.Equal(1, Data.SelectedStoryInfo.ChapterCharaId);
     }
 
-    [Fact]
-    public void PracticeBattlePlaysTheChosenDeckAgainstTheClassAIAndGoesHome()
+    /// <summary>The home screen, on the item of the footer's button tapped.</summary>
+    private static MyPageMenu OpenHomeItem(MyPageMenu.MenuIndex index)
     {
-        var dataMgr = GameMgr.GetIns().GetDataMgr();
-        dataMgr.m_BattleType = DataMgr.BattleType.Practice;
-        var deck = new DeckData(Format.Rotation, DeckAttributeType.CustomDeck);
-        deck.SetDeckID(4);
-        deck.SetCardIdList(Enumerable.Repeat(100011020, 40).ToList(), false);
-        DeckListUtility.DataMgrSaveLastSelectDeckData(deck);
-        dataMgr.Load();
-        dataMgr.SetEnemyCharaId(1);
-        dataMgr.LoadEnemyClassData();
-        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Battle);
+        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = 0 });
+        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Assert.True(Engine.RunUntil(() => menu.IsSetupComplete, 300));
+        UIManager.GetInstance()._Footer._underButtons[(int)index].gameObject.SendMessage("OnClick");
+        Engine.RunFrames(60);
+        return menu;
+    }
+
+    /// <summary>The battle the program opened; its opponent plays the shipped AI deck of class 2.</summary>
+    private void AssertTheBattleIsAgainstClass2()
+    {
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetUiBaseOfCurrentScene() is BattleControl view && view != _view, 300));
         _view = (BattleControl)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         _mgr = BattleManagerBase.GetIns();
+        var enemyCards = _mgr.BattleEnemy.DeckCardList.Concat(_mgr.BattleEnemy.HandCardList).ToList();
+        Assert.Equal((2, 40, 10), (_mgr.BattleEnemy.Class.CharaId, enemyCards.Count, enemyCards.Count(c => c.CardId == 100011040)));
+        Assert.Equal(2, GameMgr.GetIns().GetDataMgr().GetEnemyClassId());
+    }
 
-        Assert.All(_mgr.BattlePlayer.HandCardList, c => Assert.Equal(100011020, c.CardId));
+    [Fact]
+    public void PracticeBattleIsFoughtAgainstTheClassAndDifficultyChosenAfterTheDeck()
+    {
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
+        var item = (MyPageItemSoroPlay)OpenHomeItem(MyPageMenu.MenuIndex.SoloPlay).MenuItems[(int)MyPageMenu.MenuIndex.SoloPlay];
+        item.CardPanelList[1].GetComponent<UIButton>().OnClick();
+        EventDelegate.Execute(Get<UIButton>(item, "_practiceBattleButton").onClick);
+        ViewsTests.ChooseTheDeck();
+
+        // The class selection, for the opponent's class; then its difficulties from practice/info.
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetUiBaseOfCurrentScene() is NtDeckCreatePage && UIManager.GetInstance().IsReadyViewScene, 300));
+        var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        page.GetComponentsInChildren<UIGrid>(true).First(g => g.name == "_classButtonGrid").GetComponentsInChildren<ClassSelectionButton>()
+            .Single(b => b.ClassCharacterMasterData.class_id == 2).gameObject.SendMessage("OnClick");
+        page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_decideButton").gameObject.SendMessage("OnClick");
+        var drumroll = Object.FindObjectOfType<UIDrumroll>();
+        drumroll.Select(1);
+        drumroll.GetComponentInParent<DialogBase>().OnClickButton(0);
+
+        AssertTheBattleIsAgainstClass2();
+        var start = LitJson.JsonMapper.ToObject(Server.Received.Single(r => r.Key == "practice/start").Value);
+        Assert.Equal((1, 2, 2), ((int)start["deck_no"], (int)start["cpu_enemy_class_id"], (int)start["cpu_difficulty"]));
+        Assert.All(_mgr.BattlePlayer.HandCardList, c => Assert.InRange(c.CardId, 100011020, 100011030));
         Assert.True(PlayToTheEnd(_view));
         _view.ResultDialog.OnClickButton(0);
-
         Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
+    }
+
+    [Fact]
+    public void RankMatchIsAgainstTheMatchedClassAndItsResultLeadsToTheNextMatch()
+    {
+        Server.Put("deck/info", ViewsTests.DeckInfo(Format.Rotation));
+        var item = OpenHomeItem(MyPageMenu.MenuIndex.Battle).MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+        EventDelegate.Execute(Get<UIButton>(item, "_rankMatchButton").onClick);
+        EventDelegate.Execute(Get<UIButton>(Get<object>(item, "_rankMatchLayouts"), "RotationButton").onClick);
+        ViewsTests.ChooseTheDeck();
+        AssertTheBattleIsAgainstClass2();
+        var first = _view;
+        Assert.True(PlayToTheEnd(_view));
+
+        _view.ResultDialog.OnClickButton(0);
+        ViewsTests.ChooseTheDeck();
+
+        AssertTheBattleIsAgainstClass2();
+        Assert.True(first.IsBattleEnded);
+        Assert.Equal(2, Server.Received.Count(r => r.Key == "rotation_rank_battle/do_matching"));
     }
 }

@@ -35,13 +35,13 @@ public class ViewsTests : TestWorld
     }
 
     // A complete deck of the format.
-    static string DeckInfo(Format format) =>
+    internal static string DeckInfo(Format format) =>
         "{\"data_headers\":{\"result_code\":1},\"data\":{\"deck_groups\":[{\"deck_format\":" + (int)format + ",\"attribute_type\":1,\"decks\":[" +
         "{\"deck_no\":7,\"class_id\":1,\"leader_skin_id\":100,\"deck_name\":\"My deck\",\"is_complete_deck\":1,\"card_id_array\":[" +
         string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]}]}]}}";
 
     // Taps the deck of the deck list opened and decides it.
-    static void ChooseTheDeck()
+    internal static void ChooseTheDeck()
     {
         DeckUI tile = null;
         Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));

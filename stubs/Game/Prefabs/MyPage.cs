@@ -113,6 +113,7 @@ public static partial class GamePrefabs
         SetField(item, "_cardPanelList", panels);
         SetField(item, "_storyCardPanel", panels[0]);
         SetField(item, "_practiceCardPanel", panels[1]);
+        SetField(item, "_practiceButton", panels[1].GetComponent<UIButton>());
         // The practice card shows the practice puzzles' maintenance.
         SetField(panels[1], "_maintenanceType", NetworkDefine.MAINTENANCE_TYPE.PRACTICE_PUZZLE);
         SetField(item, "_questCardPanel", panels[2]);
