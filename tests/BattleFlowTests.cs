@@ -4,7 +4,7 @@ using Wizard;
 using Xunit;
 using static CompetitionTests;
 
-/// <summary>A story chapter's battle, reached as the player reaches it (StoryWorld.PlayToTheBattle), played against the computer; a practice battle.</summary>
+/// <summary>A story chapter's battle, reached as the player reaches it (StoryWorld.PlayToTheBattle), played against the computer; a practice battle and a rank match from the home screen.</summary>
 public class BattleFlowTests : StoryWorld
 {
     private BattleControl _view;
