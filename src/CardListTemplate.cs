@@ -8,6 +8,9 @@ public class CardListTemplate : MonoBehaviour
 	public UILabel _newLabel;
 	public UILabel _numLabel;
 
+	/// <summary>The card shown.</summary>
+	public int CardId;
+
 	/// <summary>Shows how many copies of the card there are.</summary>
 	public void SetNum(int num)
 	{

@@ -6,10 +6,13 @@ using Wizard;
 /// <summary>
 /// The arena menu of the home screen: the colosseum's card panel and entry card, and the
 /// tournament's card with its entry menu, and the offline race's countdown; the competition page
-/// shows the tournament alone. The cards are shown once the arena's data (ColosseumTopTask) has come.
+/// shows the tournament alone, with the conventions (ConventionInfoTask) under it. The cards are shown
+/// once the arena's data (ColosseumTopTask) has come.
 /// </summary>
 public class MyPageItemArena : MyPageItem
 {
+	private const string CONVENTION_LIST_PATH = "UI/layoutParts/MyPage/ConventionList";
+
 	[SerializeField]
 	public MyPageCardPanel _colosseumCardPanel;
 
@@ -24,6 +27,8 @@ public class MyPageItemArena : MyPageItem
 
 	[SerializeField]
 	private OfflineRaceCardPanel _offlineRaceCardPanel;
+
+	private ConventionListUI _conventionList;
 
 	/// <summary>True once the arena's data came for this showing.</summary>
 	public bool IsArenaDataLoaded { get; private set; }
@@ -49,6 +54,9 @@ public class MyPageItemArena : MyPageItem
 		_competitionCardPanel.gameObject.SetActive(false);
 		_competitionEntryRoot.SetActive(false);
 		_offlineRaceCardPanel.gameObject.SetActive(false);
+		if (_conventionList != null) {
+			Destroy(_conventionList.gameObject);
+		}
 		StartCoroutine(LoadArenaData());
 	}
 
@@ -88,5 +96,18 @@ public class MyPageItemArena : MyPageItem
 		_colosseumCardPanel.gameObject.SetActive(false);
 		_colosseumEntry.gameObject.SetActive(false);
 		_offlineRaceCardPanel.gameObject.SetActive(false);
+		ConventionInfoTask task = new ConventionInfoTask();
+		yield return Toolbox.NetworkManager.Connect(task, _ => ShowConventionList(task.ConventionList), BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode);
+	}
+
+	/// <summary>The conventions' plates; a picked one's room is entered by its ID, under its turn rule.</summary>
+	private void ShowConventionList(ConventionList conventions)
+	{
+		if (_conventionList != null) {
+			Destroy(_conventionList.gameObject);
+		}
+		_conventionList = NGUITools.AddChild(gameObject, Toolbox.ResourcesManager.LoadObject<GameObject>(CONVENTION_LIST_PATH)).GetComponent<ConventionListUI>();
+		_conventionList.OnSelect = convention => ((MyPageItemBattle)Parent.MenuItems[(int)MyPageMenu.MenuIndex.Battle]).StartRoomIDInput(false, convention);
+		_conventionList.Show(conventions);
 	}
 }

@@ -8,9 +8,11 @@ using UnityEngine;
 using Wizard;
 using Xunit;
 using Zenvalor;
+using static CompetitionTests;
 
-/// <summary>Card filters, forum comment counts, licensed card versions and the card art views: no line of the
-/// project creates or calls these parts (README, card detail), so the tests drive them directly.</summary>
+/// <summary>The card list's keyword filter and the card detail's credits and art view, reached from the home
+/// screen; the forum comment counts (no line of the project calls them: README, card detail) and the
+/// licensed card versions' rules, driven directly.</summary>
 public class CardDetailTests : TestWorld
 {
     private readonly string _savedRoot = Resources.RootPath;
@@ -37,54 +39,73 @@ public class CardDetailTests : TestWorld
         TitleLoginQueueTests.BuildGameScene();
     }
 
-    /// <summary>The shipped keyword master's two categories; only keywords of cards in the list are offered.</summary>
-    private static CardDetailFilterDialog OpenFilter(List<string> saveList)
-    {
-        Texts("Card_0227,Filter\nCat_Skill,Skills\nCat_Other,Other\n");
-        GameScene();
-        var prefab = new GameObject("FilterDialog").AddComponent<CardDetailFilterDialog>().gameObject;
-        var exist = new Dictionary<string, bool> { { "Ward", true }, { "Rush", true } };
-        var filter = CardDetailFilterDialog.Create(prefab, saveList, exist);
-        Engine.Frame();
-        return filter;
-    }
-
     private static UIToggle Toggle(CardDetailFilterDialog filter, string keyword)
     {
         return filter.GetComponentsInChildren<CardDetailFilterKeyWord>().First(k => k.KeyWord == keyword).GetComponentInChildren<UIToggle>();
     }
 
-    [Fact]
-    public void FilterDialogOffersKeywordsOfTheListAndReportsTheCheckedOnes()
+    /// <summary>The card list's filter dialog, opened by its filter button.</summary>
+    private static CardDetailFilterDialog OpenFilter(CardAllListUI list)
     {
-        var filter = OpenFilter(new List<string> { "Rush" });
-        int changes = 0;
-        filter.OnChange = () => changes++;
+        Get<UIButton>(list, "_filterButton").OnClick();
+        Engine.Frame();
+        return UnityEngine.Object.FindObjectsOfType<CardDetailFilterDialog>().Single();
+    }
 
-        Assert.Equal("Filter", filter.Dialog.Title);
+    private static string[] Shown(CardAllListUI list)
+    {
+        return Get<UIGrid>(list, "_grid").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
+    }
+
+    private static CardDetailFilterOffButton[] OffButtons(CardAllListUI list)
+    {
+        return Get<UIGrid>(list, "_filterOffButtonGrid").GetComponentsInChildren<CardDetailFilterOffButton>();
+    }
+
+    [Fact]
+    public void CardListFilterShowsTheCardsWithEveryKeywordCheckedAndAnOffButtonTakesOneOut()
+    {
+        using var server = new GameServerStandIn();
+        var list = ViewsTests.OpenCardList(server);
+        var filter = OpenFilter(list);
+
+        // The shipped keyword master's keywords that the listed cards' texts hold: no card has Bane.
+        Assert.Equal("Card_0227", filter.Dialog.Title);
         Assert.Equal(new[] { "Ward", "Rush" }, filter.GetComponentsInChildren<CardDetailFilterKeyWord>().Select(k => k.KeyWord));
-        Assert.Equal(new[] { "Rush" }, filter.GetFilterList());
-
+        Toggle(filter, "Rush").SendMessage("OnClick");
+        Engine.Frame();
+        Assert.Equal(new[] { "Card_100011020" }, Shown(list));
+        Assert.Equal(Se.TYPE.SYS_FILTER_KEYWORD_ON, GameMgr.GetIns().GetSoundMgr().LastSe);
         Toggle(filter, "Ward").SendMessage("OnClick");
         Engine.Frame();
-        Assert.Equal(1, changes);
-        Assert.Equal(new[] { "Ward", "Rush" }, filter.GetFilterList());
-        Assert.Equal(Se.TYPE.SYS_FILTER_KEYWORD_ON, GameMgr.GetIns().GetSoundMgr().LastSe);
-
-        // The reset button clears every keyword; the list is then null, not empty.
-        var reset = filter.GetComponentsInChildren<UIButton>(true).First(b => b.name == "_resetButton");
-        reset.SendMessage("OnClick");
+        Assert.Empty(Shown(list));
+        filter.Dialog.OnClickButton(0);
         Engine.Frame();
-        Assert.Equal(2, changes);
-        Assert.Null(filter.GetFilterList());
+
+        var offs = OffButtons(list);
+        Assert.Equal(new[] { "Ward", "Rush" }, offs.Select(o => o.GetComponentInChildren<UILabel>().text));
+        offs[0].GetComponentInChildren<UIButton>().OnClick();
+        Engine.Frame();
+        Assert.Equal(new[] { "Card_100011020" }, Shown(list));
+        Assert.Equal(new[] { "Rush" }, OffButtons(list).Select(o => o.GetComponentInChildren<UILabel>().text));
+
+        // Opened again, the dialog has the list's keywords checked; its reset shows every card again.
+        filter = OpenFilter(list);
+        Assert.True(Toggle(filter, "Rush").value);
+        Assert.False(Toggle(filter, "Ward").value);
+        filter.GetComponentsInChildren<UIButton>(true).First(b => b.name == "_resetButton").SendMessage("OnClick");
+        Engine.Frame();
+        Assert.Equal(6, Shown(list).Length);
+        Assert.Empty(OffButtons(list));
     }
 
     [Fact]
     public void FilterChangesThatEndWhereTheyStartedRaiseNoChange()
     {
-        var filter = OpenFilter(new List<string> { "Rush" });
+        using var server = new GameServerStandIn();
+        var filter = OpenFilter(ViewsTests.OpenCardList(server));
         int changes = 0;
-        filter.OnChange = () => changes++;
+        filter.OnChange += () => changes++;
 
         var ward = Toggle(filter, "Ward");
         ward.SendMessage("OnClick");
@@ -92,21 +113,6 @@ public class CardDetailTests : TestWorld
         Engine.Frame();
 
         Assert.Equal(0, changes);
-    }
-
-    [Fact]
-    public void FilterOffButtonSendsItsKeyword()
-    {
-        var off = new GameObject("Off").AddComponent<CardDetailFilterOffButton>();
-        var filterList = new List<string> { "Ward", "Rush" };
-        off.OnClick = keyword => filterList.Remove(keyword);
-        off.Initialize("Ward");
-        Engine.Frame();
-
-        off.GetComponentInChildren<UIButton>().OnClick();
-
-        Assert.Equal("Ward", off.GetComponentInChildren<UILabel>().text);
-        Assert.Equal(new[] { "Rush" }, filterList);
     }
 
     private static CardCommentNtManager CommentManager(GameServerStandIn server)
@@ -168,37 +174,29 @@ public class CardDetailTests : TestWorld
     }
 
     [Fact]
-    public void CreditsShowVoiceAndIllustrator()
+    public void CardDetailCreditsTheCardAndItsArtButtonShowsTheArtThatZoomsWithTwoFingersAndClosesOnClick()
     {
-        Texts("Card_0149,CV: \n");
-        GameScene();
-        var credits = new GameObject("Credits").AddComponent<ZenvalorCVandIllustrator>();
+        using var server = new GameServerStandIn();
+        var list = ViewsTests.OpenCardList(server);
+        var cards = Get<UIGrid>(list, "_grid").transform.Cast<Transform>().ToList();
+        var detail = Get<CardDetailUI>(list, "_cardDetail");
+        var credits = Get<ZenvalorCVandIllustrator>(detail, "_cvAndIllustrator");
+
+        // The card master's credits of the card tapped: the voice after its prefix; none for a card without.
+        cards[1].SendMessage("OnClick");
         Engine.Frame();
-
-        credits.SetDataInfo("Voice A", "Artist B");
-        var labels = credits.GetComponentsInChildren<UILabel>();
-        Assert.Equal(new[] { "CV: Voice A", "Artist B" }, labels.Select(l => l.text));
-
-        credits.SetDataInfo("", "Artist C");
-        Assert.Equal(new[] { "", "Artist C" }, credits.GetComponentsInChildren<UILabel>().Select(l => l.text));
-    }
-
-    [Fact]
-    public void ArtGrowsZoomsWithTwoFingersAndClosesOnClick()
-    {
-        GameScene();
-        var art = new GameObject("Illustrate").AddComponent<ZenvalorDetailIllustrate>();
+        Assert.Equal(new[] { "Card_0149Voice A", "Artist B" }, credits.GetComponentsInChildren<UILabel>().Select(l => l.text));
+        cards[0].SendMessage("OnClick");
         Engine.Frame();
+        Assert.Equal(new[] { "", "" }, credits.GetComponentsInChildren<UILabel>().Select(l => l.text));
+
+        var art = Get<ZenvalorDetailIllustrate>(detail, "_detailIllustrate");
         Assert.False(art.gameObject.activeSelf);
-        bool exited = false;
-        art.OnExitDetailIllustrate = () => exited = true;
-
-        var tex = new Texture2D(2, 2);
-        art.StartIllustrateShowing(tex);
+        Get<UIButton>(detail, "_illustrateButton").OnClick();
         var texture = art.GetComponentInChildren<UITexture>();
         Engine.RunFrames(60);
         Assert.Equal(Screen.width, texture.height);
-        Assert.Same(tex, texture.mainTexture);
+        Assert.Equal("100011010", texture.mainTexture.name);
 
         // Two fingers spreading 200 px apart on one frame: both pinch passes add 0.1 to 0.8.
         Input.Touches.Add(new Touch { position = new Vector2(10, 0) });
@@ -211,7 +209,6 @@ public class CardDetailTests : TestWorld
 
         texture.SendMessage("OnClick");
         Engine.RunFrames(60);
-        Assert.True(exited);
         Assert.False(art.gameObject.activeSelf);
         Assert.Null(texture.mainTexture);
     }

@@ -8,7 +8,7 @@ using UnityEngine;
 using Wizard;
 using Xunit;
 
-/// <summary>Tournaments: the lobby, its paid full entry, the headlines and the convention list.</summary>
+/// <summary>Tournaments: the lobby, its paid full entry and the headlines.</summary>
 public class CompetitionTests : TestWorld
 {
     readonly GameServerStandIn server = new GameServerStandIn();
@@ -165,33 +165,5 @@ public class CompetitionTests : TestWorld
         var competitionHead = new GameObject("CompetitionHeadLine").AddComponent<CompetitionHeadLine>();
         Engine.RunFrames(1);
         Assert.Equal("500", Get<UILabel>(competitionHead, "_crystalNum").text);
-    }
-
-    [Fact]
-    public void ConventionListPlacesEveryConventionAndTellsTheListenerWhichWasPicked()
-    {
-        var template = new GameObject("Plate");
-        template.AddComponent<ConventionListPlate>();
-        var ui = new GameObject("ConventionList").AddComponent<ConventionListUI>();
-        Set(ui, "_conventionItemOriginal", template.GetComponent<ConventionListPlate>());
-        Engine.RunFrames(1);
-        var list = new ConventionList();
-        list.List.Add(new ConventionInfo { Name = "A", Status = ConventionInfo.ConventionStatus.GameStart });
-        list.List.Add(new ConventionInfo { Name = "B", DeckEntryLimitText = "10:00" });
-        list.List.Add(new ConventionInfo { Name = "C" });
-        ConventionInfo picked = null;
-        ui.OnSelect = c => picked = c;
-        ui.Show(list);
-        Engine.RunFrames(1);
-
-        var plates = Get<GameObject>(ui, "_conventionListPlateRoot").GetComponentsInChildren<ConventionListPlate>();
-        Assert.Equal(new[] { "A", "B", "C" }, plates.Select(p => Get<UILabel>(p, "_conventionName").text));
-        Assert.Equal("btn_competition", Get<UIButton>(plates[0], "_button").normalSprite);
-        Assert.Equal("btn_decklogin", Get<UIButton>(plates[1], "_button").normalSprite);
-        Assert.False(Get<GameObject>(ui, "_backGround").activeSelf);
-
-        Get<UIButton>(plates[1], "_button").OnClick();
-        Assert.Same(list.List[1], picked);
-        Assert.All(plates, p => Assert.False(Get<UIButton>(p, "_button").enabled));
     }
 }

@@ -5,22 +5,28 @@ using Wizard;
 using Xunit;
 using static CompetitionTests;
 
-/// <summary>The screens the home screen's items and dialogs open: the card list, the colosseum and the matching screen.</summary>
+/// <summary>The screens the home screen's items and dialogs open: the card list, the colosseum, the matching screen and the convention list.</summary>
 public class ViewsTests : TestWorld
 {
+    /// <summary>The card list, opened by the home screen's card item's card list button.</summary>
+    internal static CardAllListUI OpenCardList(GameServerStandIn server)
+    {
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
+        PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
+        var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
+        LoadCardMaster();
+
+        EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_cardListButton").onClick);
+        Assert.Equal(UIManager.ViewScene.CardAllList, UIManager.GetInstance().GetCurrentScene());
+        return (CardAllListUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+    }
+
     [Fact]
     public void CardListButtonListsTheCardMasterAndATappedCardOpensItsDetail()
     {
         using (var server = new GameServerStandIn())
         {
-            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
-            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
-            var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
-            LoadCardMaster();
-
-            EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_cardListButton").onClick);
-            Assert.Equal(UIManager.ViewScene.CardAllList, UIManager.GetInstance().GetCurrentScene());
-            var list = (CardAllListUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            var list = OpenCardList(server);
             Assert.True(UIManager.GetInstance().IsReadyViewScene);
             var cards = Get<UIGrid>(list, "_grid").transform.Cast<Transform>().Select(t => t.gameObject).ToList();
             var ids = CardMaster.GetInstance().GetAllCardIds().OrderBy(id => id).ToList();
@@ -106,6 +112,38 @@ public class ViewsTests : TestWorld
             AssertTheBattleIsPlayedWithTheDeck();
             Assert.Equal(DataMgr.BattleType.ColosseumNormal, GameMgr.GetIns().GetDataMgr().m_BattleType);
             Assert.Equal(7, (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "colosseum_rank_battle/do_matching").Value)["deck_no"]);
+        }
+    }
+
+    [Fact]
+    public void TheCompetitionPageListsTheConventionsAndAPickedOnesRoomIsEnteredUnderItsTurnRule()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var menu = MyPageTests.OpenMyPage(server);
+            menu.ShowItem((int)MyPageMenu.MenuIndex.Arena);
+            var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+            Engine.RunUntil(() => arena.IsArenaDataLoaded, 120);
+            Get<CompetitionCardPanel>(arena, "_competitionCardPanel").GetComponent<UIButton>().OnClick();
+            ConventionListUI list = null;
+            Assert.True(Engine.RunUntil(() => (list = arena.GetComponentInChildren<ConventionListUI>()) != null, 120));
+            Engine.Frame();
+
+            // The reply's two conventions, one a half: the first playing, the second taking decks until its deadline.
+            var plates = Get<GameObject[]>(list, "_layout2").Select(half => half.GetComponentInChildren<ConventionListPlate>()).ToArray();
+            Assert.Equal(new[] { "Spring Convention", "Summer Convention" }, plates.Select(p => Get<UILabel>(p, "_conventionName").text));
+            Assert.Equal(new[] { "btn_competition", "btn_decklogin" }, plates.Select(p => Get<UIButton>(p, "_button").normalSprite));
+            Assert.True(Get<UILabel>(plates[1], "_deckSetTimeLimit").gameObject.activeSelf);
+
+            Get<UIButton>(plates[0], "_button").OnClick();
+            Assert.All(plates, p => Assert.False(Get<UIButton>(p, "_button").enabled));
+            var dialog = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "RoomBattle_0006");
+            Get<UIInput>(dialog.GetComponentInChildren<IDInput>(), "_input").value = "12345";
+            dialog.OnClickButton(0);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Room), 120));
+            Assert.Contains(server.Received, r => r.Key == "open_room/enter_room" && r.Value.Contains("\"12345\""));
+            Assert.True(Wizard.RoomMatch.RoomBase.ConnectController.IsConvention);
+            Assert.True(Wizard.RoomMatch.RoomBase.ConnectController.Parameter.IsEnableTurnSelect);
         }
     }
 }

@@ -100,6 +100,8 @@ namespace Wizard
 				SkillDescription = Text(card, "skill_description", ""),
 				EvoSkillDescription = Text(card, "evo_skill_description", ""),
 				SkillPreprocess = Text(card, "skill_preprocess", ""),
+				CV = Text(card, "cv", ""),
+				Illustrator = Text(card, "illustrator", ""),
 			};
 			if (card.Keys.Contains("skills")) {
 				JsonData skills = card["skills"];

@@ -27,5 +27,8 @@ namespace Wizard
 		public string EvoSkillDescription { get; set; } = "";
 		/// <summary>Values of the card's skills worked out before battle, "name=value" comma separated.</summary>
 		public string SkillPreprocess { get; set; } = "";
+		/// <summary>The card's voice actor and illustrator, as its detail credits them.</summary>
+		public string CV { get; set; } = "";
+		public string Illustrator { get; set; } = "";
 	}
 }

@@ -33,7 +33,7 @@ public class UIBase_CardManager : MonoBehaviour
 			var obj = new GameObject("Card_" + id);
 			obj.transform.SetParent(parent.transform, false);
 			obj.layer = layer;
-			obj.AddComponent<CardListTemplate>();
+			obj.AddComponent<CardListTemplate>().CardId = id;
 			obj.AddComponent<CharIdx>();
 			CardList2DObjs.Add(new CardObjData { CardObj = obj, ids = id });
 		}

@@ -14,12 +14,16 @@ public static partial class GamePrefabs
             orb.AddComponent<CompetitionOrb>();
             var entry = new GameObject("EntryDialog");
             SetField(entry.AddComponent<CompetitionEntryDialog>(), "_prefabRewardDialog", RewardPanel());
+            // The card details, whose credits and art view are too deep for blanks.
+            Part<CardDetailUI>(entry.GetComponent<CompetitionEntryDialog>(), "_cardDetailDialog");
+            Part<CardDetailUI>(lobby, "_cardDetailDialog");
             var detail = new GameObject("CardDetail");
             detail.AddComponent<CardDetailUI>();
             var deckView = new GameObject("DeckView");
             deckView.AddComponent<UICardList>();
             var competitionDetail = new GameObject("CompetitionDetail");
             SetField(competitionDetail.AddComponent<CompetitionDetail>(), "_prefabRewardDialog", RewardPanel());
+            Part<CardDetailUI>(competitionDetail.GetComponent<CompetitionDetail>(), "_cardDetailDialog");
             SetField(lobby, "_orbPrefab", orb);
             SetField(lobby, "_competitionEntryDialog", entry);
             SetField(lobby, "_cardDetailPrefab", detail);

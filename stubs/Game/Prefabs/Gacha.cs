@@ -12,6 +12,7 @@ public static partial class GamePrefabs
         {
             Part<GachaPackPointLayout>(Field<GachaPackAreaLayout>(ui, "_packAreaLayout"), "_packPointLayout");
             Part<DrumrollScrollManager>(Field<ShopDrumrollScrollManager>(ui, "_drumrollManager"), "_drumrollScrollManagaer");
+            Part<CardDetailUI>(ui, "_cardDetailPrefab");
             var page = new GameObject("GachaResultBuyCardPack", typeof(UIPanel)).AddComponent<GachaResultBuyCardPack>();
             var indicatorRow = new GameObject("Indicator", typeof(UIGrid));
             indicatorRow.transform.SetParent(page.transform, false);

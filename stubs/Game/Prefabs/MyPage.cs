@@ -95,6 +95,8 @@ public static partial class GamePrefabs
             go.AddComponent<UIButton>();
             Child<UILabel>(go, "Label");
         }
+        // A card detail, whose credits and art view are too deep for blanks.
+        Part<CardDetailUI>(item, "_cardDetailPrefab");
         return item;
     }
 
@@ -165,9 +167,11 @@ public static partial class GamePrefabs
         }
         var entryDialog = new GameObject("CompetitionEntryDialog");
         entryDialog.AddComponent<CompetitionEntryDialog>();
+        Part<CardDetailUI>(entryDialog.GetComponent<CompetitionEntryDialog>(), "_cardDetailDialog");
         SetField(competitionEntry, "_entryDialogPrefab", entryDialog);
         var detail = new GameObject("CompetitionDetail");
         detail.AddComponent<CompetitionDetail>();
+        Part<CardDetailUI>(detail.GetComponent<CompetitionDetail>(), "_cardDetailDialog");
         SetField(competitionEntry, "_detailPrefab", detail);
         return item;
     }
