@@ -49,6 +49,13 @@ public class BattleControl : BattleController
 		game.CreateBattleMgr();
 		_battleMgr = BattleManagerBase.GetIns();
 		DataMgr dataMgr = game.GetDataMgr();
+		SelectedStoryInfo storyInfo = Data.SelectedStoryInfo;
+		if (dataMgr.m_BattleType == DataMgr.BattleType.Story && storyInfo != null && storyInfo.IsTutorialCategory)
+		{
+			// A tutorial chapter registers no battle data: the player leads the chapter's character against the chapter's AI (the tutorial master's).
+			dataMgr.SetPlayerCharaId(storyInfo.ChapterCharaId.Value);
+			dataMgr.SetStoryAILogicAndDeckData(dataMgr.StoryEnemyClassId, storyInfo.ChapterData.EnemyAiId);
+		}
 		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
 		_battleMgr.TouchControl = new TouchControl(_battleMgr);
 		CreateDetailMgr();
@@ -282,6 +289,7 @@ public class BattleControl : BattleController
 	/// the battle again), or goes on: to the chapter's second half after a win, to the chapter
 	/// selection after a loss. A story battle's end sends the chapter's finish report; a win's next
 	/// shows the chapter's rewards first. Any other battle goes back to the home screen.
+	/// A main tutorial battle has only its OK (TutorialBattleEnd).
 	/// </summary>
 	private void OnBattleFinish(bool isPlayerWin)
 	{
@@ -301,6 +309,12 @@ public class BattleControl : BattleController
 		{
 			ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
 			ResultDialog.OnClose = () => BattleEnd(UIManager.ViewScene.MyPage, null, null);
+			return;
+		}
+		if (storyInfo.IsTutorial)
+		{
+			ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+			ResultDialog.OnClose = () => TutorialBattleEnd(storyInfo, isPlayerWin);
 			return;
 		}
 		// The chapter's finish report belongs to its battle's end (sent on the UI manager, which outlives a retry's scene change).
@@ -332,6 +346,31 @@ public class BattleControl : BattleController
 			storyInfo.SetPart(ScenarioPart.SecondHalf);
 			BattleEnd(UIManager.ViewScene.Scenario, null, null);
 		}
+	}
+
+	/// <summary>
+	/// A main tutorial battle reports nothing; after a win the story goes on where the tutorial step
+	/// says: a chapter whose story already brought the tutorial to its step goes on with the next
+	/// chapter's first half, one started in its battle with its own second half. A loss goes back
+	/// to the tutorial's map.
+	/// </summary>
+	private void TutorialBattleEnd(SelectedStoryInfo storyInfo, bool isPlayerWin)
+	{
+		if (!isPlayerWin)
+		{
+			BattleEnd(storyInfo.ChapterSelectionView, null, null);
+			return;
+		}
+		if (Data.Load.data._userTutorial.tutorial_step >= storyInfo.ChapterData.TutorialStep)
+		{
+			storyInfo.SetChapter(storyInfo.NextChapterId.Value, null);
+			storyInfo.SetPart(ScenarioPart.FirstHalf);
+		}
+		else
+		{
+			storyInfo.SetPart(ScenarioPart.SecondHalf);
+		}
+		BattleEnd(UIManager.ViewScene.Scenario, null, null);
 	}
 
 	/// <summary>The story's battle result processing, run on the UI manager as it outlives this scene.</summary>

@@ -7,7 +7,7 @@ using Wizard;
 using Wizard.Story;
 using Xunit;
 
-/// <summary>The solo play's further screens: the quest's sections and the class selection from the home screen, the login bonus after the tutorial.</summary>
+/// <summary>The solo play's further screens: the quest's sections and the class selection from the home screen.</summary>
 public class StoryPagesTests : TestWorld
 {
     const string QuestOpenReply = "{\"data_headers\":{\"result_code\":1},\"data\":{\"server_time\":1000," +
@@ -78,48 +78,5 @@ public class StoryPagesTests : TestWorld
     static T Field<T>(object owner, string name)
     {
         return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-    }
-
-    [Fact]
-    public void TheTutorialsLastScenarioShowsTheLoadedLoginBonusWhoseTapOpensTheHomeScreen()
-    {
-        _server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":31},\"user_info\":{\"name\":\"P\"}," +
-            "\"login_bonus\":{\"bg_image_name\":\"bg_1\",\"title\":\"Welcome\",\"this_time_reward_index\":1,\"is_exist_next_time_reward\":true,\"is_exist_next_lap\":false," +
-            "\"start_date\":\"2026-12-01 00:00:00\",\"end_date\":\"2026-12-31 00:00:00\",\"reward_list\":[{\"reward_type\":1,\"reward_detail_id\":1,\"reward_number\":100}," +
-            "{\"reward_type\":4,\"reward_detail_id\":5,\"reward_number\":1},{\"reward_type\":1,\"reward_detail_id\":2,\"reward_number\":3}]}}}");
-        _server.Put("story/section", "{\"data_headers\":{\"result_code\":1},\"data\":{\"section_list\":[{\"story_section_id\":0,\"name\":\"Tutorial\",\"is_leader_select\":false}]}}");
-        System.Environment.SetEnvironmentVariable("RESOURCE_SERVER_URL", _server.Url);
-        TitleStepsTests.BootToTitle(_server);
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Prologue, 600));
-        var bgArea = Field<UIButton>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "BgArea");
-        Engine.RunFrames(300);
-        for (int i = 0; i < 3; i++)
-        {
-            EventDelegate.Execute(bgArea.onClick);
-            Engine.RunFrames(2);
-        }
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.AreaSelect && UIManager.GetInstance().IsReadyViewScene, 300));
-        Engine.RunFrames(300);
-        UIManager.GetInstance().GetUiBaseOfCurrentScene().GetComponentsInChildren<ChapterSelectButton>().Single(x => x.name.StartsWith("chapterlist_"))
-            .GetComponentInChildren<BoxCollider>(true).SendMessage("OnClick");
-        Engine.RunFrames(2);
-        Object.FindObjectsOfType<DialogBase>().Single().OnClickButton(0);
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Scenario, 120));
-
-        // The scenario tapped through to its end.
-        var scenario = (ScenarioUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
-        Assert.True(Engine.RunUntil(() =>
-        {
-            scenario.Background.GetColliderEventListener().onClick(null);
-            return UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.LoginBonus;
-        }, 600));
-        var view = UIManager.GetInstance().GetUiBaseOfCurrentScene();
-        Assert.Equal("Welcome", Field<UILabel>(view, "_titleLabel").text);
-        var rewards = view.GetComponentsInChildren<UILabel>().Where(x => x.name.StartsWith("reward_")).ToList();
-        Assert.Equal(new[] { "UserGoods_Item_1 x100", "UserGoods_Sleeve_5 x1", "UserGoods_Item_2 x3" }, rewards.Select(x => x.text));
-        Assert.Same(rewards[1].transform, Field<GameObject>(view, "_thisTimeMark").transform.parent);
-
-        UIEventListener.Get(view.gameObject).onClick(view.gameObject);
-        Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
     }
 }

@@ -95,7 +95,7 @@ public abstract class StoryWorld : TestWorld
     }
 
     /// <summary>Taps the scenario's background until it leaves its view scene; the lines shown on the way.</summary>
-    protected static List<string> TapThrough(ScenarioUI view)
+    internal static List<string> TapThrough(ScenarioUI view)
     {
         var lines = new List<string>();
         var scene = UIManager.GetInstance().GetCurrentScene();
@@ -168,7 +168,7 @@ public abstract class StoryWorld : TestWorld
     }
 
     /// <summary>Plays the battle of the view to its result dialog.</summary>
-    protected static bool PlayToTheEnd(BattleControl view, System.Action eachFrame = null)
+    internal static bool PlayToTheEnd(BattleControl view, System.Action eachFrame = null)
     {
         var mgr = BattleManagerBase.GetIns();
         return Engine.RunUntil(() =>

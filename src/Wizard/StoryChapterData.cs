@@ -119,17 +119,23 @@ namespace Wizard
 			SubChapterDatas = List(json, "sub_chapters").Select(x => new SubChapterData(x["sub_chapter_id"].ToInt(), x["story_id"].ToInt())).ToList();
 		}
 
-		/// <summary>A tutorial chapter from the tutorial area master: released, no battle settings.</summary>
+		/// <summary>
+		/// A tutorial chapter from the tutorial area master, no battle settings: cleared once the
+		/// tutorial reached its step, released once it reached the step of the chapter before.
+		/// </summary>
 		public StoryChapterData(TutorialAreaSelectData data)
 		{
+			int userStep = Data.Load.data._userTutorial.tutorial_step;
+			TutorialAreaSelectData before = Data.Master.TutorialAreaSelectList.Find(x => x.chapter_id == data.chapter_id - 1);
 			ChapterId = data.chapter_id;
 			StoryId = data.story_id;
 			FinishStoryId = data.story_id;
 			NextChapterId = data.chapter_id + 1;
 			ExistsBattle = data.exists_battle;
 			TutorialStep = data.tutorial_step;
-			ClearStatus = data.tutorial_step < Data.Load.data._userTutorial.tutorial_step ? ChapterClearStatus.Cleared : ChapterClearStatus.NotCleared;
-			IsReleased = true;
+			EnemyAiId = data.enemy_ai_id;
+			ClearStatus = data.tutorial_step <= userStep ? ChapterClearStatus.Cleared : ChapterClearStatus.NotCleared;
+			IsReleased = before == null || before.tutorial_step <= userStep;
 			IsDisplayMapIcon = true;
 			ChapterEffectPath = "";
 			UnlockConditionText = "";

@@ -9,12 +9,14 @@ namespace Wizard.ScenarioEndProcessing
     public class EndProcessingController
     {
         /// <summary>
-        /// The order matters: the first-battle setting must come before the report, and the report
-        /// before the reset and the reward display, which reads the report's result data.
+        /// The order matters: the first-battle setting must come before the report (it reads the
+        /// tutorial step the tutorial's report moves on), and the report before the reset and the
+        /// reward display, which reads the report's result data.
         /// </summary>
         readonly IEndProcessing[] _processings = {
             new FirstBattleSetting(),
             new StoryEndReporter(),
+            new TutorialStepUpdater(),
             new ParameterSetter(),
             new StoryRewardDisplay()
         };
