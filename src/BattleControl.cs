@@ -49,6 +49,13 @@ public class BattleControl : BattleController
 		game.CreateBattleMgr();
 		_battleMgr = BattleManagerBase.GetIns();
 		DataMgr dataMgr = game.GetDataMgr();
+		SelectedStoryInfo storyInfo = Data.SelectedStoryInfo;
+		if (dataMgr.m_BattleType == DataMgr.BattleType.Story && storyInfo != null && storyInfo.IsTutorialCategory)
+		{
+			// A tutorial chapter registers no battle data: the player leads the chapter's character against the chapter's AI (the tutorial master's).
+			dataMgr.SetPlayerCharaId(storyInfo.ChapterCharaId.Value);
+			dataMgr.SetStoryAILogicAndDeckData(dataMgr.StoryEnemyClassId, storyInfo.ChapterData.EnemyAiId);
+		}
 		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr, out string aiDeckName), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
 		KeepRecoveryRecord(dataMgr);
 		_battleMgr.TouchControl = new TouchControl(_battleMgr);
@@ -309,6 +316,7 @@ public class BattleControl : BattleController
 	/// selection after a loss. A story battle's end sends the chapter's finish report; a win's next
 	/// shows the chapter's rewards first. A free or rank match offers the next match (the deck
 	/// choice, then the matching) or the home screen. Any other battle goes back to the home screen.
+	/// A main tutorial battle has only its OK (TutorialBattleEnd).
 	/// </summary>
 	private void OnBattleFinish(bool isPlayerWin)
 	{
@@ -340,6 +348,12 @@ public class BattleControl : BattleController
 		{
 			ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
 			ResultDialog.OnClose = () => BattleEnd(UIManager.ViewScene.MyPage, null, null);
+			return;
+		}
+		if (storyInfo.IsTutorial)
+		{
+			ResultDialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+			ResultDialog.OnClose = () => TutorialBattleEnd(storyInfo, isPlayerWin);
 			return;
 		}
 		// The chapter's finish report belongs to its battle's end (sent on the UI manager, which outlives a retry's scene change).
@@ -381,6 +395,31 @@ public class BattleControl : BattleController
 		UIManager.GetInstance().StartCoroutine(Cute.Toolbox.NetworkManager.Connect(task, result =>
 			DeckSelectUIDialog.Create(DeckSelectUIDialog.GetTitleByBattleType(GameMgr.GetIns().GetDataMgr().m_BattleType), task.DeckGroupListData, Data.CurrentFormat,
 				DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, false, (dialog, deck) => FreeAndRankMatchDeckSelectConfirmDialog.Create(dialog, deck, true), isDefaultDeckSetHide_: true)));
+	}
+
+	/// <summary>
+	/// A main tutorial battle reports nothing; after a win the story goes on where the tutorial step
+	/// says: a chapter whose story already brought the tutorial to its step goes on with the next
+	/// chapter's first half, one started in its battle with its own second half. A loss goes back
+	/// to the tutorial's map.
+	/// </summary>
+	private void TutorialBattleEnd(SelectedStoryInfo storyInfo, bool isPlayerWin)
+	{
+		if (!isPlayerWin)
+		{
+			BattleEnd(storyInfo.ChapterSelectionView, null, null);
+			return;
+		}
+		if (Data.Load.data._userTutorial.tutorial_step >= storyInfo.ChapterData.TutorialStep)
+		{
+			storyInfo.SetChapter(storyInfo.NextChapterId.Value, null);
+			storyInfo.SetPart(ScenarioPart.FirstHalf);
+		}
+		else
+		{
+			storyInfo.SetPart(ScenarioPart.SecondHalf);
+		}
+		BattleEnd(UIManager.ViewScene.Scenario, null, null);
 	}
 
 	/// <summary>The story's battle result processing, run on the UI manager as it outlives this scene.</summary>
