@@ -32,7 +32,10 @@ public static class HostProgram
             new GameObject("BootApp").AddComponent<BootApp>();
 
             bool reached = Engine.RunUntil(() => HomeScreenReady() || Application.IsQuitRequested, 20000);
-            Engine.RunFrames(10);
+            if (!Application.IsQuitRequested)
+            {
+                Engine.RunFrames(10);
+            }
 
             if (Application.IsQuitRequested)
             {

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Cute;
 using GameServer;
@@ -14,12 +13,11 @@ public class ShopTests : TestWorld
 
     const string Ok = "{\"data_headers\":{\"result_code\":1},\"data\":";
     readonly GameServerStandIn server = new GameServerStandIn();
-    readonly string resourcesRoot = Path.Combine(Path.GetTempPath(), "shoptests_" + System.Guid.NewGuid().ToString("N"));
-    readonly string oldRoot = Resources.RootPath;
 
     public ShopTests()
     {
         CustomPreference.SetApplicationServerURL(server.Url);
+        NtOrderInfo.GetAllProduct().Clear();
         // The boot scene's network, as the platform sign-in needs it, then the game scene.
         new GameObject("BootSystem").AddComponent<BootSystem>();
         var network = new GameObject("NetworkManager");
@@ -31,34 +29,25 @@ public class ShopTests : TestWorld
     public override void Dispose()
     {
         server.Dispose();
-        Resources.RootPath = oldRoot;
-        NtOrderInfo.GetAllProduct().RemoveAll(p => p.id == "month_1");
+        NtOrderInfo.GetAllProduct().Clear();
         OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, false);
         OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, false);
         base.Dispose();
     }
 
-    // Opens the crystal shop as its screen does: month card, purchase rewards, spending rewards, products.
+    // Opens the crystal shop as its screen does: month card, purchase rewards, spending rewards, the goods of sdk/payment.
     NtShopCrystalBuy OpenShop(int receiveStatus)
     {
-        Directory.CreateDirectory(Path.Combine(resourcesRoot, "Master/zenvalor"));
-        File.WriteAllText(Path.Combine(resourcesRoot, "Master/zenvalor/nt_shop_crystal_item.csv"), "product,sprite\ncrystal_60,3\n");
-        NtOrderInfo.regProduct("crystal_60", "60 crystals", 6f, 60);
-        NtOrderInfo.AddProductToList(NtOrderInfo.getProduct("crystal_60"));
-        server.Put("month_card/info", Ok + "{\"goods_id\":\"month_1\",\"gift_crystal\":300,\"gift_ether\":0,\"left_days\":-1,\"reward_days\":30,\"gold_per_day\":0,\"ether_per_day\":0,\"glow_chip_per_day\":0,\"recieved\":0}}");
         server.Put("purchase_reward/info", Ok + "{\"special_product_id\":\"\",\"is_first_purchase\":0,\"first_reward_gift_list\":[],"
             + "\"goods_info_dic\":{\"crystal_60\":{\"purchase_reward\":10,\"purchase_reward_repeat\":2,\"times_limit\":-1,\"current_times\":0,\"is_ns\":0,\"crystal_num\":60,\"reward\":[]}},"
             + "\"purchase_activity_info\":{\"activity_id\":7,\"reward_info\":{\"100\":{\"receive_status\":" + receiveStatus + ",\"reward_img\":\"\",\"reward_list\":[{\"reward_type\":1,\"reward_detail_id\":10001,\"reward_number\":2}]}}}}}");
         server.Put("consume_reward/info", Ok + "{\"activity_id\":8,\"reward_info\":{}}}");
-        server.Put("sdk/payment", Ok + "{\"goods_list\":[]}}");
         // The home screen's top bar: its crystal button opens the shop (the battle item's tips seen).
         FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Battle);
         FirstTips.SaveFinishFirstTips(FirstTips.TipsType.BattleBeforeFormatUser);
         UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
         var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         Engine.RunUntil(() => menu.IsSetupComplete, 300);
-        // The shop's item table is read from this test's resources; the home screen's data from the shipped ones.
-        Resources.RootPath = resourcesRoot;
         menu.TopBar.BuyCrystalButton.OnClick();
         var shop = NtShopCrystalBuy.GetInstance();
         Engine.RunUntil(() => shop.itemGrid.transform.childCount > 0, 300);
@@ -75,6 +64,7 @@ public class ShopTests : TestWorld
         sdk.Init();
         var shop = OpenShop(0);
         var item = shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>();
+        Assert.Contains(server.Received, r => r.Key == "sdk/payment");
         Assert.Equal("60 crystals", item.txtName.text);
         Assert.Equal("thumbnail_crystal_03", item.spIcon.spriteName);
         Assert.Equal("Common_0201×60", item.txtNum.text);
@@ -140,8 +130,6 @@ public class ShopTests : TestWorld
     [Fact]
     public void MonthCardRowOpensTheMonthCardWithItsOffer()
     {
-        NtOrderInfo.regProduct("month_1", "Month card", 30f, 300);
-        NtOrderInfo.AddProductToList(NtOrderInfo.getProduct("month_1"));
         var shop = OpenShop(0);
         var row = shop.itemGrid.GetComponentsInChildren<NtShopCrystalBuyItem>().Single(i => i.btnOpenMonthCard.activeSelf);
 

@@ -4,9 +4,9 @@ namespace Cute
 {
 	/// <summary>
 	/// A task sent to the application server at the path that ApiType lists for its type, and the
-	/// shared failure handlers of the screen tasks: a lost connection offers a retry or a return to
-	/// the title; a server error code shows its message once, through the shared check of
-	/// NetworkManager.Connect.
+	/// shared failure handlers of the screen tasks: a lost connection returns to the title (the
+	/// retry is NetworkManager.Connect's); a server error code shows its message once, through the
+	/// shared check of NetworkManager.Connect, and the screens' handler returns to the title.
 	/// </summary>
 	public abstract class BaseTask : NetworkTask
 	{
@@ -29,26 +29,40 @@ namespace Cute
 			dialog.SetButtonDelegate(SoftwareResetBase.SoftwareReset);
 		}
 
-		/// <summary>The screens' error handler: the shared check has already shown the code's message.</summary>
+		/// <summary>The shared check's dialog still open, which the screens' error handler takes over.</summary>
+		private static DialogBase s_ErrorDialog;
+
+		/// <summary>
+		/// The screens' error handler: the shared check's message (shown here when the check was
+		/// skipped) leads back to the title, as on a lost connection.
+		/// </summary>
 		public static void OnFailedErrorCode(int code)
 		{
-			Debug.LogWarning("Server error " + code + " handled by the shared check");
+			DialogBase dialog = s_ErrorDialog != null ? s_ErrorDialog : ShowErrorCode(code);
+			s_ErrorDialog = null;
+			if (dialog == null) {
+				return;
+			}
+			dialog.SetButtonLayout(DialogBase.ButtonLayout.BackToTitleBtn);
+			dialog.SetButtonDelegate(SoftwareResetBase.SoftwareReset);
 		}
 
 		/// <summary>The shared check's dialog: the message and title the code looks up.</summary>
-		public static void ShowErrorCode(int code)
+		public static DialogBase ShowErrorCode(int code)
 		{
 			string msg;
 			string title;
 			TaskManager.GetErrorMsgFromCode(code, out msg, out title);
 			Debug.LogWarning("Server error " + code + ": " + msg);
 			if (UIManager.GetInstance() == null) {
-				return;
+				return null;
 			}
 			DialogBase dialog = UIManager.GetInstance().CreateDialogClose(true);
 			dialog.SetTitleLabel(title);
 			dialog.SetText(msg, false);
 			dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
+			s_ErrorDialog = dialog;
+			return dialog;
 		}
 	}
 }

@@ -501,6 +501,10 @@ namespace TelreVan
 
             SetAllCleanUp(false);
 
+            // The manifest's archives the device does not hold at the listed version (their local file keeps the hash in its name).
+            needDownloadZipPatchList.AddRange(DownloadList.FindAll(patch => !File.Exists(BuildZipLocalPath(patch.BuildZipLocalPath(), patch.curManifestDataHash))));
+            needDownloadZipPatchList.ForEach(patch => DownloadTotalSize += patch.fileSize);
+
             if (needDownloadZipPatchList.Count > 0)
             {
                 var tmpPatchDict = new Dictionary<string, AssetHandle>();

@@ -39,7 +39,10 @@ namespace GameServer
             new Thread(Serve) { IsBackground = true }.Start();
         }
 
-        /// <summary>The reply files kept beside the program: each file's path under Replies/, less ".json", is its API path.</summary>
+        /// <summary>
+        /// The reply files kept beside the program: each file's path under Replies/, less ".json", is its API path;
+        /// any other file (the resource server's patch manifests) is served as it is at its path.
+        /// </summary>
         private void LoadReplyFiles()
         {
             string root = Path.Combine(AppContext.BaseDirectory, "Replies");
@@ -47,10 +50,17 @@ namespace GameServer
             {
                 return;
             }
-            foreach (string file in Directory.GetFiles(root, "*.json", SearchOption.AllDirectories))
+            foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories))
             {
                 string path = Path.GetRelativePath(root, file).Replace('\\', '/');
-                Put(path.Substring(0, path.Length - ".json".Length), File.ReadAllText(file));
+                if (path.EndsWith(".json"))
+                {
+                    Put(path.Substring(0, path.Length - ".json".Length), File.ReadAllText(file));
+                }
+                else
+                {
+                    PutFile(path, File.ReadAllBytes(file));
+                }
             }
         }
 

@@ -34,6 +34,13 @@ public class EventDelegate
         for (int i = 0; i < count; i++) parameters[i] = new Parameter();
     }
 
+    /// <summary>The same call on the copy of its target, as Instantiate gives a copied prefab's delegates.</summary>
+    internal EventDelegate CopyFor(System.Func<object, object> remap)
+    {
+        if (_target == null) return this;
+        return new EventDelegate((UnityEngine.MonoBehaviour)remap(_target), _methodName) { parameters = parameters };
+    }
+
     public void Execute()
     {
         if (_callback != null) _callback();

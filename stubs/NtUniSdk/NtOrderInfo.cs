@@ -19,9 +19,12 @@ namespace NtUniSdk.Unity3d
         public string serverID = "";
         public string aID = "";
 
+        /// <summary>Registers a product, which joins the product list in place of one of its id.</summary>
         public static void regProduct(string productId, string name, float price, int num)
         {
+            s_ProductList.RemoveAll(p => p.id == productId);
             s_Products[productId] = new NtProduct { id = productId, name = name, price = price, displayPrice = price, num = num };
+            s_ProductList.Add(s_Products[productId]);
         }
 
         public static NtProduct getProduct(string productId)
@@ -31,7 +34,7 @@ namespace NtUniSdk.Unity3d
             return product;
         }
 
-        /// <summary>The shared list of products whose store details arrived.</summary>
+        /// <summary>The shared list of the registered products (the store's price query empties it and adds back those it prices).</summary>
         public static List<NtProduct> GetAllProduct()
         {
             return s_ProductList;

@@ -121,7 +121,7 @@ static const char *udid(void)
 }
 static const char *channel(void) { return propOr("channel", "netease"); }
 static const char *appChannel(void) { return propOr("app_channel", "netease"); }
-static const char *platform(void) { return propOr("platform", "pc"); }
+static const char *platform(void) { return propOr("platform", "ad"); }
 static const char *sdkVersion(void) { return propOr("sdk_version", "1.0.0"); }
 
 EXPORT int ImportDll(void) { return 1; }

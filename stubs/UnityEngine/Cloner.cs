@@ -162,7 +162,7 @@ namespace UnityEngine
                     IList copy = (IList)Activator.CreateInstance(v.GetType());
                     foreach (object e in list)
                     {
-                        copy.Add(Remap(e, map));
+                        copy.Add(e is EventDelegate d ? d.CopyFor(o => Remap(o, map)) : Remap(e, map));
                     }
                     f.SetValue(dst, copy);
                 }

@@ -45,7 +45,8 @@ namespace UniSDK
             m_Routine = xCoroutineObj.StartCoroutine(Download(xParams, m_Generation));
         }
 
-        // The archive is saved as savePath + ".v" + md5 + ".zip", the name TelreVanMgr deletes after a failure.
+        // The archive is written as savePath + ".v" + md5 + ".zip.part" and unzipped; once unzipped it is kept as
+        // savePath + ".v" + md5 + ".zip", the name by which TelreVanMgr knows the patch is held (and deletes after a failure).
         IEnumerator Download(DownloadParams p, int generation)
         {
             yield return null;
@@ -83,6 +84,7 @@ namespace UniSDK
 
             p.mOnStart?.Invoke(data.Length);
             string zipPath = p.mSavePath + ".v" + p.mMd5 + ".zip";
+            string partPath = zipPath + ".part";
             try
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zipPath)));
@@ -105,7 +107,7 @@ namespace UniSDK
                 int count = Math.Min(WriteChunkSize, data.Length - written);
                 try
                 {
-                    using (var stream = new FileStream(zipPath, written == 0 ? FileMode.Create : FileMode.Append))
+                    using (var stream = new FileStream(partPath, written == 0 ? FileMode.Create : FileMode.Append))
                     {
                         stream.Write(data, written, count);
                     }
@@ -125,18 +127,16 @@ namespace UniSDK
             Code unzipCode = Code.UnknownError;
             string unzipMessage = "";
             var callback = new UnzipCallback { OnFinished = (code, message) => { unzipCode = code; unzipMessage = message; } };
-            yield return NtUnzip.Instance.Unzip(zipPath, AssetManager.AssetFileDirectory, callback);
+            yield return NtUnzip.Instance.Unzip(partPath, AssetManager.AssetFileDirectory, callback);
             if (generation != m_Generation) yield break;
-            if (unzipCode == Code.UnZipSucess)
+            try
             {
-                try
-                {
-                    File.Delete(zipPath);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogError("HttpDownload: " + e.Message);
-                }
+                if (unzipCode == Code.UnZipSucess) File.Move(partPath, zipPath, true);
+                else File.Delete(partPath);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("HttpDownload: " + e.Message);
             }
             Finish(p, generation, unzipCode, data.Length, unzipMessage, httpCode);
         }

@@ -14,11 +14,23 @@ public static partial class GamePrefabs
             new GameObject("Camera").AddComponent<Camera>().transform.SetParent(container.transform);
             return container;
         });
-        Prefab<TitleUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Title);
+        // The title holds the data transfer button; its InputObj is read by nothing (the input dialog
+        // is made from a prefab of its own), so it holds none.
+        Prefab<TitleUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Title, title =>
+        {
+            var translate = Child<NtDataTranslate>(title.gameObject, "NtDataTranslate");
+            Object.DestroyImmediate(translate.InputObj.gameObject);
+            translate.InputObj = null;
+        });
+        Prefab<NtDataTranslateInput>("UI/Dialog/NtDataTranslateInput");
         Prefab<NtLoginQueueUI>(LoginQueueManager.WAITING_POPUP_PATH);
         Prefab<NtLoginQueueCancelUI>(LoginQueueManager.CANCEL_POPUP_PATH);
         Prefab<NtLoginQueueEnterUI>(LoginQueueManager.ENTER_POPUP_PATH);
-        Prefab<CreateNameDynamicView>("UI/CreateNameView");
+        Prefab<CreateNameDynamicView>("UI/CreateNameView", view =>
+        {
+            Child<UIButton>(view.gameObject, "CreateButton").onClick.Add(new EventDelegate(view, "OnClickCreate"));
+            Child<UIButton>(view.gameObject, "CloseButton").onClick.Add(new EventDelegate(view, "OnClickClose"));
+        });
         Prefab<DialogSubText>("UI/layoutParts/Dialog/DialogSubText");
     }
 }
