@@ -50,7 +50,7 @@ public class BootTests : TestWorld
     }
 
     [Fact]
-    public void SecondCopyIsRefusedBySingleInstanceMutex()
+    public void SecondCopyIsRefusedBySingleInstanceMutexAndTheHostStopsAtTheQuit()
     {
         using (var held = new ManualResetEventSlim())
         using (var release = new ManualResetEventSlim())
@@ -67,15 +67,18 @@ public class BootTests : TestWorld
             });
             other.Start();
             Assert.True(held.Wait(6000));
+            string[] settings = { "GAME_SERVER_URL", "DANMAKU_SERVER_URL", "RESOURCE_SERVER_URL" };
+            string[] kept = System.Array.ConvertAll(settings, System.Environment.GetEnvironmentVariable);
             try
             {
-                BuildBootScene();
-                Engine.RunFrames(5);
+                Assert.Equal(2, HostProgram.Main(new string[0]));
                 Assert.True(Application.IsQuitRequested);
                 Assert.Null(Toolbox.mute);
+                Assert.False(Loaded("_Splash"));
             }
             finally
             {
+                for (int i = 0; i < settings.Length; i++) System.Environment.SetEnvironmentVariable(settings[i], kept[i]);
                 release.Set();
                 other.Join();
             }

@@ -101,6 +101,19 @@ public class TasksTests : TestWorld
     }
 
     [Fact]
+    public void LostConnectionGoesToTheCallerThatAsksForNoRetry()
+    {
+        BuildGameManagers();
+        server.Dispose();
+        int got = 0;
+        network.StartCoroutine(network.Connect(new ExchangeInfoTask(), r => got = 1, r => got = -1, code => got = code, false));
+        Engine.RunUntil(() => got != 0, 60);
+
+        Assert.Equal(-1, got);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<DialogBase>());
+    }
+
+    [Fact]
     public void TaskSkippingAllCodesGetsNoSharedError()
     {
         BuildGameManagers();

@@ -8,22 +8,27 @@ using Xunit;
 
 public class TitleNameTests : TestWorld
 {
-    static UserNameInput StartNameStep(GameServerStandIn server, string reply)
+    /// <summary>A first start (no name yet) at the title's name step; the name is typed into the view's input.</summary>
+    static CreateNameDynamicView OpenNameView(GameServerStandIn server, string reply, string name = "Alice")
     {
-        new GameObject("BootSystem").AddComponent<BootSystem>();
-        new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        BuildGameManagers();
-        Engine.RunFrames(1);
-        CustomPreference.SetApplicationServerURL(server.Url);
+        server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":100},\"user_info\":{\"name\":\"\"}}}");
         server.Put("account/update_name", reply);
-        PlayerStaticData.UserName = "";
-        var step = new UserNameInput(new GameObject("Title").AddComponent<TitleUI>());
-        step.Start();
+        TitleStepsTests.BootToTitle(server);
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CreateNameDynamicView>() != null, 600));
         var view = Object.FindObjectOfType<CreateNameDynamicView>();
-        view.nameInput.value = "Alice";
-        view.OnClickCreate();
-        Engine.RunUntil(() => step.IsFinished || step.IsCanceled, 60);
-        return step;
+        view.nameInput.value = name;
+        return view;
+    }
+
+    static void Click(CreateNameDynamicView view, string button)
+    {
+        view.transform.Find(button).SendMessage("OnClick");
+        Engine.RunFrames(20);
+    }
+
+    static ITitleProc Step()
+    {
+        return Toolbox.TitleUI.m_gameSetup.CurrentProc;
     }
 
     [Fact]
@@ -31,10 +36,9 @@ public class TitleNameTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            var step = StartNameStep(server, "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
-            Engine.RunFrames(1);
+            Click(OpenNameView(server, "{\"data_headers\":{\"result_code\":1},\"data\":{}}"), "CreateButton");
 
-            Assert.True(step.IsFinished);
+            Assert.True(Engine.RunUntil(AtHome, 600));
             Assert.Equal("Alice", PlayerStaticData.UserName);
             Assert.Contains("Alice", server.Received.Single(r => r.Key == "account/update_name").Value);
             Assert.Null(Object.FindObjectOfType<CreateNameDynamicView>());
@@ -46,11 +50,26 @@ public class TitleNameTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            var step = StartNameStep(server, "{\"data_headers\":{\"result_code\":12},\"data\":{}}");
+            Click(OpenNameView(server, "{\"data_headers\":{\"result_code\":12},\"data\":{}}"), "CreateButton");
 
-            Assert.True(step.IsCanceled);
+            Assert.IsType<UserNameInput>(Step());
+            Assert.True(Step().IsCanceled);
             Assert.Equal("", PlayerStaticData.UserName);
             Assert.NotNull(Object.FindObjectOfType<CreateNameDynamicView>());
+        }
+    }
+
+    [Fact]
+    public void ClosingTheViewCancelsTheStep()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            Click(OpenNameView(server, "{\"data_headers\":{\"result_code\":1},\"data\":{}}"), "CloseButton");
+
+            Assert.True(Step().IsCanceled);
+            Assert.False(Toolbox.TitleUI.m_gameSetup.IsRunning);
+            Assert.Null(Object.FindObjectOfType<CreateNameDynamicView>());
+            Assert.DoesNotContain(server.Received, r => r.Key == "account/update_name");
         }
     }
 
@@ -62,11 +81,12 @@ public class TitleNameTests : TestWorld
             EnvSDKHelper.SetWordCode("Ali", 201);
             try
             {
-                var step = StartNameStep(server, "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
+                var view = OpenNameView(server, "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
+                Click(view, "CreateButton");
 
-                Assert.False(step.IsFinished || step.IsCanceled);
+                Assert.False(Step().IsFinished || Step().IsCanceled);
                 Assert.DoesNotContain(server.Received, r => r.Key == "account/update_name");
-                Assert.Equal("", Object.FindObjectOfType<CreateNameDynamicView>().nameInput.value);
+                Assert.Equal("", view.nameInput.value);
                 Assert.Equal("Nt_ChangeName_002", Object.FindObjectOfType<DialogBase>().Text);
             }
             finally

@@ -85,4 +85,50 @@ public class TitleStepsTests : TestWorld
             Assert.IsType<UserInfoRequest>(Toolbox.TitleUI.m_gameSetup.CurrentProc);
         }
     }
+
+    [Fact]
+    public void RefusedLoadGoesBackToTheTitleWhichAsksAgain()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("load/index", "{\"data_headers\":{\"result_code\":201},\"data\":{}}");
+            BootToTitle(server);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 600));
+            Assert.Equal(DialogBase.ButtonLayout.BackToTitleBtn, Object.FindObjectOfType<DialogBase>().Layout);
+
+            server.Put("load/index", LoadReply(0));
+            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+
+            Assert.True(Engine.RunUntil(AtHome, 1200));
+            Assert.Equal(2, server.Received.Count(r => r.Key == "load/index"));
+        }
+    }
+
+    // A server that does not answer: the shared dialog sends the request again, or goes back to the title (which asks again).
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    public void LostConnectionOffersRetryOrBackToTitle(int button)
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("load/index", LoadReply(0));
+            BootToTitle(server);
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            CustomPreference.SetApplicationServerURL("http://localhost:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/");
+            probe.Stop();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 600));
+            var dialog = Object.FindObjectOfType<DialogBase>();
+            Assert.Equal(new[] { "Battle_0300", "Battle_0301", "System_0006" }, new[] { dialog.Text }.Concat(dialog.ButtonTexts));
+            Assert.DoesNotContain(server.Received, r => r.Key == "check/click_game");
+
+            CustomPreference.SetApplicationServerURL(server.Url);
+            dialog.OnClickButton(button);
+
+            Assert.True(Engine.RunUntil(AtHome, 1200));
+            Assert.Equal(button == 1, Loaded("_Splash"));
+            Assert.Equal(button == 0, server.Received.Any(r => r.Key == "check/click_game"));
+        }
+    }
 }

@@ -31,6 +31,7 @@ public class UtilsDownloadTests : TestWorld
 
     public override void Dispose()
     {
+        ResourceDownloader.IsBackgroundDownload = false;
         TelreVanMgr.GetInstance().Clear();
         Environment.SetEnvironmentVariable("RESOURCE_SERVER_URL", oldResourceUrl);
         server.Dispose();
@@ -83,6 +84,29 @@ public class UtilsDownloadTests : TestWorld
         Assert.Equal("two", File.ReadAllText(AssetManager.AssetFileDirectory + "/card/b.txt"));
         Assert.Equal(new[] { DownloadConst.TelreVanStat.DownloadingZip, DownloadConst.TelreVanStat.Finishing }, states);
         Assert.Contains("\"result\":0", server.Received.First(r => r.Key == "zenvalor_log/update").Value);
+    }
+
+    // The title's resource step of a tutorial player: the manifest's archive is fetched and unzipped once the player
+    // takes the download; a later start finds it held and fetches it no more.
+    [Fact]
+    public void TitleDownloadsTheArchivesOfTheManifestTheDeviceLacks()
+    {
+        byte[] zip = Zip("card/d.txt", "four");
+        server.PutFile("zip/p4.zip", zip);
+        server.PutFile("zip/manifest.csv", Encoding.UTF8.GetBytes("p4.zip," + Convert.ToHexStringLower(MD5.HashData(zip)) + "," + zip.Length + "\n"));
+        server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":0},\"user_info\":{\"name\":\"P\"}}}");
+        TitleStepsTests.BootToTitle(server);
+        Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogBase>() != null, 600));
+
+        UnityEngine.Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+        Assert.True(Engine.RunUntil(() => File.Exists(AssetManager.AssetFileDirectory + "/card/d.txt"), 600));
+
+        SoftwareResetBase.SoftwareReset();
+        Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "zip/manifest.csv") == 2, 600));
+        Engine.RunFrames(60);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<DialogBase>());
+        Assert.Single(server.Received, r => r.Key == "zip/p4.zip");
+        Assert.Equal("four", File.ReadAllText(AssetManager.AssetFileDirectory + "/card/d.txt"));
     }
 
     // A damaged archive is not unzipped: the download stops with the error dialog and its file is removed.

@@ -4,71 +4,68 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
+/// <summary>The title's data transfer button: its settings and binding from the server, the address dialog, data_translate/set.</summary>
 public class WidgetsDataTranslateTests : TestWorld
 {
-    static NtDataTranslateInfo Info()
+    readonly GameServerStandIn server = new GameServerStandIn();
+
+    public override void Dispose()
     {
-        return new NtDataTranslateInfo {
-            isOpen = true, buttonTitle = "Transfer", rebindText = "Bound to {0}", ERROR_TITLE = "Error",
-            emailAddressTip1 = "Addresses differ", emailAddressTip2 = "Not an address",
-        };
+        server.Dispose();
+        base.Dispose();
     }
 
-    static NtDataTranslateInput MakeInput()
+    /// <summary>A first start held at the title's name step, where the transfer button is tapped; its address dialog opens.</summary>
+    NtDataTranslateInput OpenAddressDialog()
     {
-        NtDataTranslateManager.GetInstance().TranslateInfo = Info();
-        BuildGameManagers();
-        var input = new GameObject("Input").AddComponent<NtDataTranslateInput>();
+        NtDataTranslateManager.GetInstance().TranslateInfo = null;
+        server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":100},\"user_info\":{\"name\":\"\"}}}");
+        TitleStepsTests.BootToTitle(server);
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<Wizard.CreateNameDynamicView>() != null, 600));
+
+        Toolbox.TitleUI.GetComponentInChildren<NtDataTranslate>().BtnTranslate.SendMessage("OnClick");
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>() != null, 600));
         Engine.Frame();
-        return input;
+        return UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>();
+    }
+
+    static DialogBase DialogOf(NtDataTranslateInput input)
+    {
+        return input.GetComponentInParent<DialogBase>();
     }
 
     [Fact]
-    public void AddressCheckShowsItsTip()
+    public void TitleButtonSendsTheTypedAddress()
     {
-        var input = MakeInput();
+        var input = OpenAddressDialog();
+        Assert.Equal("Data transfer", Toolbox.TitleUI.GetComponentInChildren<NtDataTranslate>().TxtTranslate.text);
+        // The tap came before the settings and binding were there: it was replayed once they came.
+        Assert.Equal(2, server.Received.Count(r => r.Key == "data_translate/info"));
+
+        input.InputEmail1.value = "player@example.com";
+        input.InputEmail2.value = "player@example.com";
+        DialogOf(input).OnClickButton(0);
+
+        Assert.True(Engine.RunUntil(() => NtDataTranslateManager.GetInstance().isTranslate, 300));
+        Assert.Contains("player@example.com", server.Received.Single(r => r.Key == "data_translate/set").Value);
+        Assert.Equal("player@example.com", NtDataTranslateManager.GetInstance().curBindEmail);
+    }
+
+    [Fact]
+    public void AddressCheckShowsItsTipAndAWrongAddressIsNotSent()
+    {
+        var input = OpenAddressDialog();
         input.InputEmail1.value = "player@example";
-        Assert.Equal("Not an address", input.TxtEmailTip.text);
+        Assert.Equal("This is not a mail address.", input.TxtEmailTip.text);
         input.InputEmail1.value = "player@example.com";
         Assert.Equal("", input.TxtEmailTip.text);
         input.InputEmail2.value = "other@example.com";
-        Assert.Equal("Addresses differ", input.TxtEmailTip.text);
-    }
+        Assert.Equal("The two addresses differ.", input.TxtEmailTip.text);
 
-    [Fact]
-    public void OnlyAValidAddressIsUploaded()
-    {
-        var input = MakeInput();
-        int sent = 0;
-        input.InputEmail1.value = "player@example.com";
-        input.UpLoadEmail(() => sent++);
-        Assert.Equal(0, sent);
-        Assert.Equal("Addresses differ", UIManager.GetInstance().GetComponentInChildren<DialogBase>().Text);
+        DialogOf(input).OnClickButton(0);
+        Engine.RunFrames(20);
 
-        input.InputEmail2.value = "player@example.com";
-        input.UpLoadEmail(() => sent++);
-        Assert.Equal(1, sent);
-        Assert.Equal("player@example.com", input.EmailAddress);
-    }
-
-    [Fact]
-    public void ClickBeforeDataIsReadyIsReplayed()
-    {
-        using var server = new GameServerStandIn();
-        CustomPreference.SetApplicationServerURL(server.Url);
-        server.Put("sdk/sign_up", "{\"data_headers\":{\"result_code\":1},\"data\":{\"viewer_id\":1,\"short_udid\":2,\"session_id\":\"s\"}}");
-        server.Put("data_translate/info", "{\"data_headers\":{\"result_code\":1},\"data\":{\"email_address\":\"me@example.com\"}}");
-        NtDataTranslateManager.GetInstance().TranslateInfo = Info();
-        BuildBootScene();
-        Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.MyPage, 600));
-        var translate = new GameObject("Translate").AddComponent<NtDataTranslate>();
-        Engine.Frame();
-
-        translate.BtnTranslate.SendMessage("OnClick");
-        DialogBase Bound() => UIManager.GetInstance().GetComponentsInChildren<DialogBase>().FirstOrDefault(d => d.Text == "Bound to me@example.com");
-        Assert.Null(Bound());
-        Assert.True(Engine.RunUntil(() => Bound() != null, 600));
-        Assert.Equal("Transfer", translate.TxtTranslate.text);
-        Assert.Equal(2, server.Received.Count(r => r.Key.Contains("data_translate/info")));
+        Assert.Contains(UIManager.GetInstance().GetComponentsInChildren<DialogBase>(), d => d.Text == "The two addresses differ.");
+        Assert.DoesNotContain(server.Received, r => r.Key == "data_translate/set");
     }
 }

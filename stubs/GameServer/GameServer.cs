@@ -1,7 +1,7 @@
 // Stand-in for the game's server (not the real server): an HTTP listener on this machine that
 // answers each API path with the reply a run or a test put in for it, else with the reply file kept
 // for it under Replies/ (Replies/load/index.json for "load/index"), else with a plain success and
-// empty data; and records what was sent.
+// empty data; serves the raw files put in or kept under Replies/; and records what was sent.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
