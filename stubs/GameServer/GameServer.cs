@@ -1,7 +1,7 @@
 // Stand-in for the game's server (not the real server): an HTTP listener on this machine that
 // answers each API path with the reply a run or a test put in for it, else with the reply file kept
 // for it under Replies/ (Replies/load/index.json for "load/index"), else with a plain success and
-// empty data; and records what was sent.
+// empty data; serves the raw files put in or kept under Replies/; and records what was sent.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -39,7 +39,10 @@ namespace GameServer
             new Thread(Serve) { IsBackground = true }.Start();
         }
 
-        /// <summary>The reply files kept beside the program: each file's path under Replies/, less ".json", is its API path.</summary>
+        /// <summary>
+        /// The reply files kept beside the program: each file's path under Replies/, less ".json", is its API path;
+        /// any other file (the resource server's patch manifests) is served as it is at its path.
+        /// </summary>
         private void LoadReplyFiles()
         {
             string root = Path.Combine(AppContext.BaseDirectory, "Replies");
@@ -47,10 +50,17 @@ namespace GameServer
             {
                 return;
             }
-            foreach (string file in Directory.GetFiles(root, "*.json", SearchOption.AllDirectories))
+            foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories))
             {
                 string path = Path.GetRelativePath(root, file).Replace('\\', '/');
-                Put(path.Substring(0, path.Length - ".json".Length), File.ReadAllText(file));
+                if (path.EndsWith(".json"))
+                {
+                    Put(path.Substring(0, path.Length - ".json".Length), File.ReadAllText(file));
+                }
+                else
+                {
+                    PutFile(path, File.ReadAllBytes(file));
+                }
             }
         }
 
