@@ -19,7 +19,6 @@ public class ActivitiesBingoTests : ActivitiesWorld
 
     public ActivitiesBingoTests()
     {
-        ui.MyPageUICameraObj = new GameObject("MyPageCamera");
         ui.UIRootSystem = new GameObject("UIRootSystem");
     }
 

@@ -32,14 +32,13 @@ public class CompetitionEntryCardTests : TestWorld
         server.Put("arena_colosseum/top", reply.Replace(from, to));
     }
 
+    // From the program's start: the player's counts are those of the shipped load reply.
     MyPageItemArena OpenArena()
     {
-        var menu = MyPageTests.OpenMyPage(server);
-        PlayerStaticData.UserColosseumTicketNum = 2;
-        PlayerStaticData.UserRupyCount = 99;
-        PlayerStaticData.UserCrystalCount = 500;
+        TitleStepsTests.BootToTitle(server);
+        Assert.True(Engine.RunUntil(AtHome, 3000));
         UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Arena].gameObject.SendMessage("OnClick");
-        var item = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+        var item = (MyPageItemArena)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
         Engine.RunUntil(() => item.IsArenaDataLoaded, 120);
         Engine.RunFrames(1);
         return item;
@@ -92,7 +91,8 @@ public class CompetitionEntryCardTests : TestWorld
         var dialog = PressEntry(entry);
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "Colosseum_0003");
         Get<UIButton>(dialog, "_ticketButton").OnClick();
-        Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120);
+        // The entry made, the colosseum's deck list opens.
+        Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<DeckSelectUI>().Any(), 120));
 
         Assert.Equal(1, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "arena_colosseum/entry").Value)["pay_type"]);
         Assert.True(Data.ArenaData.ColosseumData.isJoin);
@@ -105,6 +105,8 @@ public class CompetitionEntryCardTests : TestWorld
     public void RupiesThePlayerCannotAffordAreRefusedWithoutAnEntry()
     {
         PutArena("\"is_free_entry\":1", "\"is_free_entry\":0");
+        string load = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Replies/load/index.json"));
+        server.Put("load/index", load.Replace("\"user_rupy_count\":1000", "\"user_rupy_count\":99"));
         var dialog = PressEntry(ColosseumCard(OpenArena()));
         var rupy = Get<UIButton>(dialog, "_rupyButton");
         Assert.False(rupy.isEnabled);
@@ -122,7 +124,8 @@ public class CompetitionEntryCardTests : TestWorld
 
         entry.ButtonEntry.OnClick();
         Assert.Empty(Object.FindObjectsOfType<ColosseumEntryDialog>());
-        Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120);
+        // The entry made, the colosseum's deck list opens.
+        Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<DeckSelectUI>().Any(), 120));
         Assert.Equal(4, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "arena_colosseum/entry").Value)["pay_type"]);
         Assert.False(Data.ArenaData.ColosseumData.IsFreeEntry);
     }
@@ -158,6 +161,18 @@ public class CompetitionEntryCardTests : TestWorld
     }
 
     [Fact]
+    public void TheTournamentCardOffersOnlyResumeWhileTheReplySaysThePlayerIsInBattle()
+    {
+        PutArena("\"entry_status\":0,\"is_entry\":0", "\"entry_status\":3,\"is_entry\":1");
+        var entry = Get<CompetitionEntry>(Get<CompetitionCardPanel>(OpenArena(), "_competitionCardPanel"), "_competitionEntry");
+
+        Assert.Equal(new[] { false, true, false }, new[] { entry.ButtonEntry, entry.ButtonResume, Get<UIButton>(entry, "_buttonFreeBattle") }.Select(b => b.gameObject.activeSelf));
+        Assert.Equal("Arena_0024", entry.ButtonResume.GetComponentInChildren<UILabel>().text);
+        entry.ButtonResume.OnClick();
+        Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.CompetitionLobby));
+    }
+
+    [Fact]
     public void TheTournamentsFreeBattleEntersThenJoinsAndOffersTheDeckList()
     {
         PlayerPrefsWrapper.SetValue(PlayerPrefsWrapper.COMPETITION_JOIN_BUTTON_LATEST_ID, 0);
@@ -169,7 +184,7 @@ public class CompetitionEntryCardTests : TestWorld
         var entry = Get<CompetitionEntry>(panel, "_competitionEntry");
         Assert.True(entry.gameObject.activeInHierarchy);
         var freeBattle = Get<UIButton>(entry, "_buttonFreeBattle");
-        Assert.True(freeBattle.gameObject.activeSelf);
+        Assert.Equal(new[] { false, false, true }, new[] { entry.ButtonEntry, entry.ButtonResume, freeBattle }.Select(b => b.gameObject.activeSelf));
 
         freeBattle.OnClick();
         Engine.RunUntil(() => server.Received.Any(r => r.Key == "deck/info" || r.Key.StartsWith("deck")), 120);

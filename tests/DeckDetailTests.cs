@@ -19,11 +19,9 @@ public class DeckDetailTests : TestWorld
 
     public DeckDetailTests()
     {
-        var ui = BuildGameManagers();
+        BuildGameManagers();
         Cute.Toolbox.QualityManager = new Cute.QualityManager();
         Cute.Toolbox.AssetManager = new Cute.AssetManager();
-        ui.MyPageUICameraObj = new GameObject("UICamera");
-        ui.MyPageUICameraObj.AddComponent<Camera>();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         Data.CurrentFormat = Format.Rotation;
         CardMaster.GetInstance().AddCardParameter(new CardParameter { CardId = 100, ResourceCardId = 100, NormalCardId = 100, CardHashId = "h100", Cost = 2 });

@@ -118,8 +118,6 @@ public class MyPageCardTests : TestWorld
             // The deck's leader in the class leaders' master.
             var leader = new ClassCharacterMasterData { class_id = 1, skin_id = 100, chara_name = "Leader", IsAcquired = true };
             Data.Master.ClassCharacterList.Add(leader);
-            UIManager.GetInstance().MyPageUICameraObj = new GameObject("UICamera");
-            UIManager.GetInstance().MyPageUICameraObj.AddComponent<Camera>();
 
             EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
             var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();

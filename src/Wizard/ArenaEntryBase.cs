@@ -52,16 +52,18 @@ namespace Wizard
 		}
 
 		/// <summary>
-		/// Runs the arena's init and shows entry or resume. An arena without an init function (the
-		/// tournament) is brought up to date by its card panel instead.
+		/// Runs the arena's init and shows entry or resume for the entry state. An arena without an
+		/// init function (the tournament) is brought up to date by its card panel, shown after it,
+		/// so its buttons follow on the next frame.
 		/// </summary>
 		protected virtual IEnumerator _InitCoroutine()
 		{
 			if (_initFunc != null) {
 				_initFunc();
-				UpdateEntryResumeButton();
+			} else {
+				yield return null;
 			}
-			yield break;
+			UpdateEntryResumeButton();
 		}
 
 		/// <summary>Entry before joining, resume after.</summary>

@@ -4,8 +4,8 @@ using LitJson;
 namespace Wizard
 {
 	/// <summary>
-	/// The load API: the player's data at the start (Data.Load.data, the player's name) and the
-	/// state of an account deletion the player reserved.
+	/// The load API: the player's data at the start (Data.Load.data, the player's name and counts)
+	/// and the state of an account deletion the player reserved.
 	/// </summary>
 	public class LoadTask : NetworkTask
 	{
@@ -45,6 +45,16 @@ namespace Wizard
 			detail.login_bonus = data.Keys.Contains("login_bonus") ? data["login_bonus"] : null;
 			detail.CardMasterUpdateInfo = data.Keys.Contains("card_master_update_info") ? data["card_master_update_info"].ToString() : "";
 			PlayerStaticData.UserName = data["user_info"]["name"].ToString();
+			// The player's crystals, rupies and colosseum tickets, when the reply carries them.
+			if (data.Keys.Contains("user_crystal_count")) {
+				detail._userCrystalCount.SetUserCrystalCount(data["user_crystal_count"]);
+			}
+			if (data.Keys.Contains("user_rupy_count")) {
+				PlayerStaticData.UserRupyCount = data["user_rupy_count"].ToInt();
+			}
+			if (data.Keys.Contains("user_colosseum_ticket_num")) {
+				PlayerStaticData.UserColosseumTicketNum = data["user_colosseum_ticket_num"].ToInt();
+			}
 			DeleteStatus = data.Keys.Contains("account_delete_status") ? (AccountDeleteStatus)data["account_delete_status"].ToInt() : AccountDeleteStatus.NONE;
 			DeleteLimitDate = data.Keys.Contains("delete_limit_date") ? data["delete_limit_date"].ToString() : "";
 			return result;

@@ -21,6 +21,8 @@ public static class GameScenes
     {
         new GameObject("_GameManager").AddComponent<GameMain>();
         UIManager ui = new GameObject("UIManager").AddComponent<UIManager>();
+        // The home screens' UI camera.
+        ui.MyPageUICameraObj.AddComponent<Camera>();
         // The footer: a menu button for each of the home screen's menus.
         ui._Footer = new GameObject("Footer").AddComponent<Footer>();
         ui._Footer.transform.SetParent(ui.transform, false);

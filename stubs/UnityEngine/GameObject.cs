@@ -191,7 +191,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            foreach (GameObject go in Walk(this, includeInactive))
+            foreach (GameObject go in Walk(this, includeInactive, true))
             {
                 Component c = go.GetComponent(typeof(T));
                 if (c != null)
@@ -205,7 +205,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
-            foreach (GameObject go in Walk(this, includeInactive))
+            foreach (GameObject go in Walk(this, includeInactive, true))
             {
                 go.CollectOwn(typeof(T), found);
             }
@@ -254,9 +254,10 @@ namespace UnityEngine
         }
 
         // Depth-first over this object and its descendants; inactive ones only when asked.
-        internal static IEnumerable<GameObject> Walk(GameObject root, bool includeInactive)
+        // As Unity's GetComponent(s)InChildren, the object asked is searched even while inactive (isAsked).
+        internal static IEnumerable<GameObject> Walk(GameObject root, bool includeInactive, bool isAsked = false)
         {
-            if (root.m_Destroyed || (!includeInactive && !root.activeInHierarchy))
+            if (root.m_Destroyed || (!includeInactive && !isAsked && !root.activeInHierarchy))
             {
                 yield break;
             }

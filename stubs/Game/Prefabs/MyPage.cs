@@ -159,9 +159,10 @@ public static partial class GamePrefabs
         var competitionEntry = Child<CompetitionEntry>(entryRoot, "CompetitionEntry");
         SetField(competition, "_competitionEntry", competitionEntry);
         Field<GameObject>(competitionEntry, "_costRoot").AddComponent<CompetitionHeadLine>();
+        // Text buttons: the entry card sets their labels also while they are hidden.
         foreach (var button in new[] { Field<UIButton>(competitionEntry, "_buttonFreeBattle"), competitionEntry.ButtonEntry, competitionEntry.ButtonResume })
         {
-            Child<UILabel>(button.gameObject, "Label");
+            button.gameObject.AddComponent<UILabel>();
         }
         var entryDialog = new GameObject("CompetitionEntryDialog");
         entryDialog.AddComponent<CompetitionEntryDialog>();
