@@ -6,6 +6,7 @@ public class IDInput : MonoBehaviour
 	[SerializeField]
 	private UIInput _input;
 
+	/// <summary>The dialog the input is in: its decide button is on only while an ID is typed.</summary>
 	public DialogBase CurrentDialogBase { get; set; }
 
 	/// <summary>What was typed.</summary>
@@ -25,6 +26,15 @@ public class IDInput : MonoBehaviour
 	public void InitInputID(int digits)
 	{
 		_input.characterLimit = digits;
+		EventDelegate.Set(_input.onChange, UpdateDecideButton);
 		_input.value = "";
+		UpdateDecideButton();
+	}
+
+	private void UpdateDecideButton()
+	{
+		if (CurrentDialogBase != null) {
+			CurrentDialogBase.SetButtonDisable(string.IsNullOrEmpty(_input.value));
+		}
 	}
 }

@@ -34,6 +34,10 @@ public class OCFastCompetitionWatch : UIBase
 	/// <summary>The room is entered as a watcher of a competition battle, on which comments may be shown.</summary>
 	private void OnClickWatch()
 	{
+		// No room is asked for before an ID is typed.
+		if (string.IsNullOrEmpty(_roomInput.InputID)) {
+			return;
+		}
 		GameMgr.GetIns().GetSoundMgr().PlaySe(Se.TYPE.SYS_BTN_DECIDE);
 		OCFastCompetitionManager manager = OCFastCompetitionManager.GetInstance();
 		manager.IsWatchBattle = true;

@@ -56,6 +56,9 @@ public class CompetitionOfflineTests : TestWorld
         Assert.True(watchButton.activeSelf);
         UIEventListener.Get(watchButton).onClick(watchButton);
         var view = Assert.IsType<OCFastCompetitionWatch>(UIManager.GetInstance().GetUiBaseOfCurrentScene());
+        Get<UIButton>(view, "_watchButton").OnClick();
+        Engine.RunFrames(5);
+        Assert.DoesNotContain(server.Received, r => r.Key == "open_room/watch_room_offline");
         Get<UIInput>(view.GetComponentInChildren<IDInput>(), "_input").value = "12345";
         Get<UIButton>(view, "_watchButton").OnClick();
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Room), 120));

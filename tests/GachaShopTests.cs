@@ -115,6 +115,16 @@ public class GachaShopTests : TestWorld
     }
 
     [Fact]
+    public void TheShippedPackOffersItsPurchase()
+    {
+        var layout = OpenGacha();
+
+        Assert.Equal("Basic", Field<UILabel>(layout, "_titleLabel").text);
+        layout.PurchaseButtons[0].OnClick();
+        Assert.NotNull(Content<GachaSelectBuyNumPopup>());
+    }
+
+    [Fact]
     public void TooFewCrystalsOpensTheCrystalJumpTipsAndBuysNothing()
     {
         PutPackInfo(0, 50);

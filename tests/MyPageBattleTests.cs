@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using Cute;
 using GameServer;
@@ -120,6 +121,31 @@ public class MyPageBattleTests : TestWorld
             Assert.Equal(RoomConnectController.ResultType.Error, MyPageItemBattle.RoomConnectControllerInstance.ConnectRoomResultType);
             Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
             Assert.False(item.IsStopSendMyPageRefreshTask());
+        }
+    }
+
+    [Fact]
+    public void TheRoomIdDialogSendsNoEmptyIdAndJoinsTheTypedRoom()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = OpenMyPage(server);
+            server.Put("open_room/enter_room", "{\"data_headers\":{\"result_code\":201},\"data\":{}}");
+            item.CardPanelList[2].GetComponent<UIButton>().OnClick();
+            Get<UIButton>(item, "_roomJoinButton").OnClick();
+            var input = Object.FindObjectOfType<IDInput>();
+            var dialog = input.GetComponentInParent<DialogBase>();
+
+            Assert.False(dialog.button1.isEnabled);
+            dialog.OnClickButton(0);
+            Engine.RunFrames(5);
+            Assert.DoesNotContain(server.Received, r => r.Key.StartsWith("open_room/"));
+
+            Get<UIInput>(input, "_input").value = "12345";
+            Assert.True(dialog.button1.isEnabled);
+            dialog.OnClickButton(0);
+            Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "open_room/enter_room"), 60));
+            Assert.Contains("\"room_id\":\"12345\"", server.Received.Single(r => r.Key == "open_room/enter_room").Value);
         }
     }
 }
