@@ -31,13 +31,18 @@ public class Footer : MonoBehaviour
 
 	/// <summary>
 	/// A menu button: the shop's opens the card packs (the Gacha view, which keeps the shop's
-	/// button as its tab); any other shows its item of the home screen, from its top.
+	/// button as its tab); any other shows its item of the home screen, from its top. A room is
+	/// left only after the room has asked.
 	/// </summary>
 	public void OnClickMenu(int index)
 	{
 		UpdateCurrentIndex(index);
 		UIManager ui = UIManager.GetInstance();
-		if (index == (int)MyPageMenu.MenuIndex.Shop) {
+		if (ui.GetCurrentScene() == UIManager.ViewScene.Room) {
+			UIManager.ViewScene next = index == (int)MyPageMenu.MenuIndex.Shop ? UIManager.ViewScene.Gacha : UIManager.ViewScene.MyPage;
+			((Wizard.RoomRoot)ui.GetUiBaseOfCurrentScene()).CreateChangeSceneDialog(next, new UIManager.ChangeViewSceneParam { MyPageMenuIndex = index });
+		}
+		else if (index == (int)MyPageMenu.MenuIndex.Shop) {
 			ui.ChangeViewScene(UIManager.ViewScene.Gacha);
 		}
 		else if (ui.GetCurrentScene() == UIManager.ViewScene.MyPage && MyPageMenu.Instance != null) {

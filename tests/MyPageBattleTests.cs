@@ -125,12 +125,11 @@ public class MyPageBattleTests : TestWorld
     }
 
     [Fact]
-    public void TheRoomIdDialogSendsNoEmptyIdAndJoinsTheTypedRoom()
+    public void TheRoomIdDialogJoinsOnlyATypedRoomWhoseScreenHasItsLayoutAndLeavesItAfterAsking()
     {
         using (var server = new GameServerStandIn())
         {
             var item = OpenMyPage(server);
-            server.Put("open_room/enter_room", "{\"data_headers\":{\"result_code\":201},\"data\":{}}");
             item.CardPanelList[2].GetComponent<UIButton>().OnClick();
             Get<UIButton>(item, "_roomJoinButton").OnClick();
             var input = Object.FindObjectOfType<IDInput>();
@@ -144,8 +143,19 @@ public class MyPageBattleTests : TestWorld
             Get<UIInput>(input, "_input").value = "12345";
             Assert.True(dialog.button1.isEnabled);
             dialog.OnClickButton(0);
-            Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "open_room/enter_room"), 60));
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Room), 60));
             Assert.Contains("\"room_id\":\"12345\"", server.Received.Single(r => r.Key == "open_room/enter_room").Value);
+            // The single match layout, started, with the room's top bar.
+            var room = RoomBase.GetInstance();
+            Assert.Equal("_roomSingleDeckPrefab(Clone)", room.name.Replace(" ", ""));
+            Assert.True(room.IsInitialized);
+
+            var before = Object.FindObjectsOfType<DialogBase>();
+            room.GetComponentInChildren<TopBar>().BackButton.gameObject.SendMessage("OnClick");
+            Object.FindObjectsOfType<DialogBase>().Except(before).Single().OnClickButton(0);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.MyPage), 60));
+            Assert.Equal("Leave", MyPageItemBattle.RoomConnectControllerInstance.NetworkAgent.Emitted.Single().Key);
+            Assert.Null(RoomBase.ConnectController);
         }
     }
 }

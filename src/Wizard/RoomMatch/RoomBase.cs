@@ -57,9 +57,12 @@ namespace Wizard.RoomMatch
 			Root = root;
 		}
 
+		/// <summary>The room's top bar: its back button asks before the room is left for the home screen.</summary>
 		public virtual void Initialize()
 		{
 			IsInitialized = true;
+			TopBar topBar = UIManager.GetInstance().CreateTopBar(gameObject, Data.SystemText.Get("RoomBattle_0001"), UIManager.ViewScene.MyPage);
+			UIEventListener.Get(topBar.BackButton.gameObject).onClick = _ => Root.CreateChangeSceneDialog(UIManager.ViewScene.MyPage);
 		}
 
 		public virtual void onClose()
@@ -69,15 +72,28 @@ namespace Wizard.RoomMatch
 			}
 		}
 
-		/// <summary>Asks whether to leave the room, then moves to nextScene.</summary>
+		/// <summary>Asks whether to leave the room, then leaves it and moves to nextScene.</summary>
 		public void CreateChangeSceneDialog(UIManager.ViewScene nextScene, UIManager.ChangeViewSceneParam param, System.Action moveCallBack)
 		{
 			DialogBase dialog = UIManager.GetInstance().CreateDialogClose();
 			dialog.SetButtonLayout(DialogBase.ButtonLayout.OkBtn_CancelBtn);
 			dialog.onPushButton1 = () => {
 				moveCallBack.Call();
+				LeaveRoom();
 				UIManager.GetInstance().ChangeViewScene(nextScene, param);
 			};
+		}
+
+		/// <summary>Tells the room server that the player leaves (the owner releases the room), and forgets the room.</summary>
+		private static void LeaveRoom()
+		{
+			if (ConnectController.IsOwner) {
+				ConnectController.OwnCtrl.CloseRoom();
+			}
+			else {
+				ConnectController.OwnCtrl.ExitRoom(ConnectController.RoomID);
+			}
+			DestroyMyRoomInfo();
 		}
 	}
 }

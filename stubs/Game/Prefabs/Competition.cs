@@ -39,8 +39,15 @@ public static partial class GamePrefabs
 
         Prefab<OCFastCompetitionWatch>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.OCFastCompetitionWatch);
 
+        // Each layout the root picks by the room's rule is a room screen.
         Prefab<RoomRoot>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Room, root =>
-            Field<GameObject>(root, "_roomTournamentPrefab").AddComponent<RoomBase>());
+        {
+            foreach (string layout in new[] { "_roomSingleDeckPrefab", "_roomBo1DeckOpenPrefab", "_roomTwoPickPrefab", "_roomTwoPickDraftPrefab",
+                "_roomTwoPickMultiDeckPrefab", "_roomMultiDeckPrefab", "_roomMutliDeckBanPrefab", "_roomTournamentPrefab" })
+            {
+                Field<GameObject>(root, layout).AddComponent<RoomBase>();
+            }
+        });
     }
 
     static GameObject RewardPanel()
