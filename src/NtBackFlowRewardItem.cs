@@ -169,7 +169,7 @@ public class NtBackFlowRewardItem : MonoBehaviour
 
             if (itemID == UserGoods.Type.Sleeve)
             {
-                Sleeve currentSleeve = SleeveMgr.Get(userGoodId);
+                Sleeve currentSleeve = Data.Master.SleeveMgr.Get(userGoodId);
                 if (currentSleeve.IsPremiumSleeve)
                 {
                     UIManager.GetInstance().getUIBase_CardManager().SetSleeveTexture(icon, currentSleeve.sleeve_id);

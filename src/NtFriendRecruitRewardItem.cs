@@ -122,7 +122,7 @@ public class NtFriendRecruitRewardItem : UIBase
             // スリーブの場合はタイプを適した形へ入れなおす
             if (itemID == UserGoods.Type.Sleeve)
             {
-                var sleeveData = Wizard.SleeveMgr.Get(userGoodId);
+                var sleeveData = Wizard.Data.Master.SleeveMgr.Get(userGoodId);
                 // A premium sleeve replaces the plain texture through the card manager.
                 if (sleeveData.IsPremiumSleeve)
                 {

@@ -104,35 +104,65 @@ public class MyPageCardTests : TestWorld
         }
     }
 
+    // From the home screen: the deck card, the format's deck list from deck/info and the first row's detail.
+    static NtDeckDetailDialog OpenDeckDetail(GameServerStandIn server)
+    {
+        SetCrossoverPeriod(false);
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
+        PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
+        Cute.Toolbox.QualityManager = new Cute.QualityManager();
+        Cute.Toolbox.AssetManager = new Cute.AssetManager();
+        var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
+
+        EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
+        var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 120);
+        Assert.Contains("\"deck_format\":2", server.Received.Last(r => r.Key == "deck/info").Value);
+        var rows = Get<UIGrid>(page, "_deckGrid").GetComponentsInChildren<UIButton>();
+        Assert.Equal(new[] { "Rotation deck" }, rows.Select(r => r.GetComponentInChildren<UILabel>().text));
+
+        rows[0].OnClick();
+        var detail = Object.FindObjectsOfType<NtDeckDetailDialog>().Single(d => d.transform.parent.GetComponent<DialogBase>() != null);
+        Engine.RunFrames(2);
+        Assert.Equal("Rotation deck", Get<UILabel>(detail, "_deckNameLabel").text);
+        return detail;
+    }
+
     [Fact]
     public void DeckButtonListsTheFormatsDecksAndARowOpensItsDetailAndSkinList()
     {
         using (var server = new GameServerStandIn())
         {
-            SetCrossoverPeriod(false);
-            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
-            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
-            Cute.Toolbox.QualityManager = new Cute.QualityManager();
-            Cute.Toolbox.AssetManager = new Cute.AssetManager();
-            var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
-            // The deck's leader in the class leaders' master.
-            var leader = new ClassCharacterMasterData { class_id = 1, skin_id = 100, chara_name = "Leader", IsAcquired = true };
-            Data.Master.ClassCharacterList.Add(leader);
-
-            EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
-            var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();
-            Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 120);
-            Assert.Contains("\"deck_format\":2", server.Received.Last(r => r.Key == "deck/info").Value);
-            var rows = Get<UIGrid>(page, "_deckGrid").GetComponentsInChildren<UIButton>();
-            Assert.Equal(new[] { "Rotation deck" }, rows.Select(r => r.GetComponentInChildren<UILabel>().text));
-
-            rows[0].OnClick();
-            var detail = Object.FindObjectsOfType<NtDeckDetailDialog>().Single(d => d.transform.parent.GetComponent<DialogBase>() != null);
-            Engine.RunFrames(2);
-            Assert.Equal("Rotation deck", Get<UILabel>(detail, "_deckNameLabel").text);
+            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.SHOW_LEADER_ANIMATION, true);
+            var detail = OpenDeckDetail(server);
             Get<UIButton>(detail, "_skinChangeButton").GetComponent<UIEventListener>().OnClick();
-            Assert.NotNull(Get<NtSkinSelectList>(detail, "SkinSelectList"));
-            Data.Master.ClassCharacterList.Remove(leader);
+            var list = Get<NtSkinSelectList>(detail, "SkinSelectList");
+            Assert.True(Engine.RunUntil(() => list.gridPage2.transform.childCount > 0, 120));
+
+            // The deck's leader 101: its voice actor's name from the skin shop's texts; its animation
+            // plays the first of its emotions in the skin emotion master, with that voice.
+            Assert.Equal("Voice B", list.TxtCVName.text);
+            UIEventListener.Get(list.BtnVedio).OnClick();
+            Assert.Equal((ClassCharaPrm.EmotionType.THANK, 101), (GameMgr.GetIns().GetSoundMgr().LastVoice.Value, GameMgr.GetIns().GetSoundMgr().LastVoiceSkinId));
+        }
+    }
+
+    [Fact]
+    public void TheDeckDetailsSleeveButtonListsTheOwnedSleevesOfTheSleeveMasterAndSetsTheChosenOne()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var detail = OpenDeckDetail(server);
+            UIEventListener.Get(Get<UIButton>(detail, "_sleeveChangeButton").gameObject).OnClick();
+            NtSleeveSelection picker = null;
+            Assert.True(Engine.RunUntil(() => (picker = Object.FindObjectsOfType<NtSleeveSelection>().FirstOrDefault(x => x.transform.parent != null && x.transform.parent.GetComponent<DialogBase>() != null)) != null, 120));
+
+            // The sleeves of the sleeve master that the glow sleeve list says the player owns.
+            var items = Get<UIGrid>(picker, "_grid").GetChildList();
+            Assert.Equal(new[] { "1", "2" }, items.Select(t => t.name));
+            UIEventListener.Get(items[1].gameObject).OnClick();
+            Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "deck/update_sleeve"), 60));
+            Assert.Contains("\"sleeve_id\":2", server.Received.Single(r => r.Key == "deck/update_sleeve").Value);
         }
     }
 }

@@ -266,7 +266,7 @@ namespace Wizard
                 {
                     sleeveIdList.Add(sleeveId);
                     _resourcePathList.Add(ResourcesManager.GetAssetTypePath(sleeveId.ToString(), AssetLoadPathType.SleeveTexture, false));
-                    var sleeve = SleeveMgr.Get(sleeveId);
+                    var sleeve = Master.SleeveMgr.Get(sleeveId);
                     if (sleeve.IsPremiumSleeve)
                     {
                         UIManager.GetInstance().getUIBase_CardManager().AddPremireSleevePath(ref _resourcePathList, sleeve);

@@ -11,7 +11,10 @@ namespace Wizard
 			get { return CustomPreference.GetApplicationServerURL() + ApiType.ApiList[ApiType.Type.SkinInfo]; }
 		}
 
-		/// <summary>Reads data.series_list: [{product_list: [{product_id, leader_skin_id, is_free, cost_crystal, cost_rupy, cost_item_id}]}].</summary>
+		/// <summary>
+		/// Reads data.series_list: [{product_list: [{product_id, leader_skin_id, is_free, cost_crystal, cost_rupy, cost_item_id}]}],
+		/// and the shop's texts by key, data.leader_skin_product_text, into the master data.
+		/// </summary>
 		protected override int Parse()
 		{
 			int result = base.Parse();
@@ -33,6 +36,12 @@ namespace Wizard
 					series.productList.Add(product);
 				}
 				Data.SkinPurchaseInfo.seriesList.Add(series);
+			}
+			if (ResponseData["data"].ContainsKey("leader_skin_product_text")) {
+				JsonData texts = ResponseData["data"]["leader_skin_product_text"];
+				foreach (string key in texts.Keys) {
+					Data.Master.LeaderSkinProductTextDic[key] = texts[key].ToString();
+				}
 			}
 			return result;
 		}

@@ -12,5 +12,17 @@ namespace Wizard
 
 		/// <summary>True once the player owns the sleeve.</summary>
 		public bool IsAcquired;
+
+		public Sleeve()
+		{
+		}
+
+		/// <summary>A row of the sleeve master: sleeve_id, sleeve_name, is_premium.</summary>
+		public Sleeve(string[] columns)
+		{
+			sleeve_id = long.Parse(columns[0]);
+			sleeve_name = columns[1];
+			IsPremiumSleeve = columns[2] == "1";
+		}
 	}
 }

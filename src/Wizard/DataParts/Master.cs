@@ -10,6 +10,7 @@ namespace Wizard
 		public partial class MasterData
 		{
 			List<ClassCharacterMasterData> m_ClassCharacterList;
+			SleeveMgr m_SleeveMgr;
 
 			/// <summary>The class characters (leaders and their skins), shipped under Resources/Csv and read on first use.</summary>
 			public List<ClassCharacterMasterData> ClassCharacterList {
@@ -17,7 +18,10 @@ namespace Wizard
 			}
 			public EmblemMgr EmblemMgr { get; } = new EmblemMgr();
 			public DegreeMgr DegreeMgr { get; } = new DegreeMgr();
-			public SleeveMaster SleeveMgr { get; } = new SleeveMaster();
+			/// <summary>The sleeves, shipped under Resources/Csv and read on first use.</summary>
+			public SleeveMgr SleeveMgr {
+				get { return m_SleeveMgr ?? (m_SleeveMgr = new SleeveMgr()); }
+			}
 		}
 	}
 }

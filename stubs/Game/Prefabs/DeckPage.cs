@@ -16,6 +16,7 @@ public static partial class GamePrefabs
             var skinList = new GameObject("NtSkinSelectList").AddComponent<NtSkinSelectList>();
             skinList.gameObject.AddComponent<UIPanel>();
             Field<GameObject>(skinList, "_anchorObj").AddComponent<UIWidget>();
+            skinList.BtnVedio.AddComponent<UIButton>();
             SetField(detail, "_skinSelectOriginal", skinList);
             SetField(Field<DeckListUI>(page, "_deckListUI"), "_deckDetailDialogPrefab", detail);
 
