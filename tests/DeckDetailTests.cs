@@ -189,20 +189,4 @@ public class DeckDetailTests : TestWorld
             AssertReadIntoTheEditor();
         }
     }
-
-    [Fact]
-    public void DeckSharedAsAQRCodeIsScannedIntoTheEditor()
-    {
-        using (var server = new GameServerStandIn())
-        {
-            Zenvalor.OpenFlagMgr.Set(Zenvalor.OpenFlagType.QRCODE_SCAN_FLAG, true);
-            var page = OpenCreatePage();
-            string link = MakeDeckCode(server);
-
-            SdkU3d.setPropStr(SdkApi.SCAN_TEXT, link);
-            page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_deckQRCodeButton").SendMessage("OnClick");
-
-            AssertReadIntoTheEditor();
-        }
-    }
 }

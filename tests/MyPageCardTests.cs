@@ -165,4 +165,55 @@ public class MyPageCardTests : TestWorld
             Assert.Contains("\"sleeve_id\":2", server.Received.Single(r => r.Key == "deck/update_sleeve").Value);
         }
     }
+
+    [Fact]
+    public void ADeckSharedAsTheQRCodeOfItsDetailIsScannedIntoTheDeckCreationPage()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            const string Ok = "{\"data_headers\":{\"result_code\":1},\"data\":";
+            // A player with a deck of the shipped cards and an empty deck; the QR scanner switched on.
+            server.Put("deck/info", Ok + "{\"deck_groups\":[{\"deck_format\":2,\"attribute_type\":1,\"decks\":["
+                + "{\"deck_no\":1,\"class_id\":1,\"leader_skin_id\":101,\"deck_name\":\"Shared\",\"card_id_array\":[100011010,100011010,100011020,100011030]},"
+                + "{\"deck_no\":2,\"class_id\":1,\"leader_skin_id\":101,\"deck_name\":\"New\",\"card_id_array\":[]}]}]}}");
+            server.Put("check/click_game", Ok + "{\"open_flag_list\":[\"PC_PLATFORM_LOGIN_FLAG\",\"DECK_CODE_INTERFACE\",\"QRCODE_SCAN_FLAG\"]}}");
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
+            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
+            TitleStepsTests.BootToTitle(server);
+            Assert.True(Engine.RunUntil(AtHome, 3000));
+
+            // The deck page's first deck, its detail's code button: the QR picture of the deck's share link.
+            UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.NtCard].gameObject.SendMessage("OnClick");
+            EventDelegate.Execute(Get<UIButton>(MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.NtDeckPage) && UIManager.GetInstance().IsReadyViewScene, 120));
+            Get<UIGrid>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_deckGrid").GetComponentsInChildren<UIButton>()[0].OnClick();
+            var detail = Object.FindObjectsOfType<NtDeckDetailDialog>().Single(d => d.transform.parent.GetComponent<DialogBase>() != null);
+            Engine.RunFrames(2);
+            Get<UIButton>(detail, "_deckCodeCreateButton").GetComponent<UIEventListener>().OnClick();
+            DialogBase shown = null;
+            Assert.True(Engine.RunUntil(() => (shown = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0120")) != null, 120));
+            var picture = (Texture2D)shown.GetComponentInChildren<UITexture>().mainTexture;
+            string link = QRCodeUtility.DecodeContentText(picture.GetPixels32(), picture.width, picture.height);
+            Assert.EndsWith("/1.1.a.a.b.c?lang=en", link);
+
+            // The rank match's empty deck opens the deck creation page, whose QR button reads the scanned link.
+            UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Battle].gameObject.SendMessage("OnClick");
+            Assert.True(Engine.RunUntil(AtHome, 300));
+            var battle = MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+            EventDelegate.Execute(Get<UIButton>(battle, "_rankMatchButton").onClick);
+            EventDelegate.Execute(Get<UIButton>(Get<object>(battle, "_rankMatchLayouts"), "RotationButton").onClick);
+            DeckUI empty = null;
+            Assert.True(Engine.RunUntil(() => (empty = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.Deck != null && d.Deck.IsNoCard())) != null, 120));
+            empty.gameObject.SendMessage("OnClick");
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.NtDeckCreatePage) && UIManager.GetInstance().IsReadyViewScene, 60));
+            NtUniSdk.Unity3d.SdkU3d.setPropStr(NtUniSdk.Unity3d.SdkApi.SCAN_TEXT, link);
+            UIManager.GetInstance().GetUiBaseOfCurrentScene().GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_deckQRCodeButton").SendMessage("OnClick");
+
+            DialogBase success = null;
+            Assert.True(Engine.RunUntil(() => (success = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0142")) != null, 60));
+            success.OnClickButton(0);
+            Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
+            Assert.Equal(new[] { 100011010, 100011010, 100011020, 100011030 }, Wizard.DeckCardEdit.DeckCardEditUI.CopySrcDeckData.GetCardIdList());
+        }
+    }
 }
