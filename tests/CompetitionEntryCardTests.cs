@@ -90,6 +90,8 @@ public class CompetitionEntryCardTests : TestWorld
 
         var dialog = PressEntry(entry);
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "Colosseum_0003");
+        // The load reply's tickets and crystals: both ways are offered.
+        Assert.True(Get<UIButton>(dialog, "_crystalButton").isEnabled);
         Get<UIButton>(dialog, "_ticketButton").OnClick();
         // The entry made, the colosseum's deck list opens.
         Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<DeckSelectUI>().Any(), 120));
