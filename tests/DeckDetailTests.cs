@@ -19,11 +19,9 @@ public class DeckDetailTests : TestWorld
 
     public DeckDetailTests()
     {
-        var ui = BuildGameManagers();
+        BuildGameManagers();
         Cute.Toolbox.QualityManager = new Cute.QualityManager();
         Cute.Toolbox.AssetManager = new Cute.AssetManager();
-        ui.MyPageUICameraObj = new GameObject("UICamera");
-        ui.MyPageUICameraObj.AddComponent<Camera>();
         new GameObject("NetworkManager").AddComponent<NetworkManager>();
         Data.CurrentFormat = Format.Rotation;
         CardMaster.GetInstance().AddCardParameter(new CardParameter { CardId = 100, ResourceCardId = 100, NormalCardId = 100, CardHashId = "h100", Cost = 2 });
@@ -187,22 +185,6 @@ public class DeckDetailTests : TestWorld
             var codeDialog = Object.FindObjectsOfType<DialogBase>().Except(before).Single(d => d.InputAreaObjs != null);
             codeDialog.GetComponentInChildren<UIInput>().value = longCode;
             codeDialog.OnClickButton(0);
-
-            AssertReadIntoTheEditor();
-        }
-    }
-
-    [Fact]
-    public void DeckSharedAsAQRCodeIsScannedIntoTheEditor()
-    {
-        using (var server = new GameServerStandIn())
-        {
-            Zenvalor.OpenFlagMgr.Set(Zenvalor.OpenFlagType.QRCODE_SCAN_FLAG, true);
-            var page = OpenCreatePage();
-            string link = MakeDeckCode(server);
-
-            SdkU3d.setPropStr(SdkApi.SCAN_TEXT, link);
-            page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_deckQRCodeButton").SendMessage("OnClick");
 
             AssertReadIntoTheEditor();
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using Cute;
 using GameServer;
@@ -103,6 +104,41 @@ public class MyPageBattleTests : TestWorld
             Assert.Equal(RoomConnectController.ResultType.Error, MyPageItemBattle.RoomConnectControllerInstance.ConnectRoomResultType);
             Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
             Assert.False(item.IsStopSendMyPageRefreshTask());
+        }
+    }
+
+    [Fact]
+    public void TheRoomIdDialogJoinsOnlyATypedRoomWhoseScreenHasItsLayoutAndLeavesItAfterAsking()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = OpenMyPage(server);
+            item.CardPanelList[2].GetComponent<UIButton>().OnClick();
+            Get<UIButton>(item, "_roomJoinButton").OnClick();
+            var input = Object.FindObjectOfType<IDInput>();
+            var dialog = input.GetComponentInParent<DialogBase>();
+
+            Assert.False(dialog.button1.isEnabled);
+            dialog.OnClickButton(0);
+            Engine.RunFrames(5);
+            Assert.DoesNotContain(server.Received, r => r.Key.StartsWith("open_room/"));
+
+            Get<UIInput>(input, "_input").value = "12345";
+            Assert.True(dialog.button1.isEnabled);
+            dialog.OnClickButton(0);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Room), 60));
+            Assert.Contains("\"room_id\":\"12345\"", server.Received.Single(r => r.Key == "open_room/enter_room").Value);
+            // The single match layout, started, with the room's top bar.
+            var room = RoomBase.GetInstance();
+            Assert.Equal("_roomSingleDeckPrefab(Clone)", room.name.Replace(" ", ""));
+            Assert.True(room.IsInitialized);
+
+            var before = Object.FindObjectsOfType<DialogBase>();
+            room.GetComponentInChildren<TopBar>().BackButton.gameObject.SendMessage("OnClick");
+            Object.FindObjectsOfType<DialogBase>().Except(before).Single().OnClickButton(0);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.MyPage), 60));
+            Assert.Equal("Leave", MyPageItemBattle.RoomConnectControllerInstance.NetworkAgent.Emitted.Single().Key);
+            Assert.Null(RoomBase.ConnectController);
         }
     }
 }

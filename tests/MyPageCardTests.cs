@@ -104,37 +104,116 @@ public class MyPageCardTests : TestWorld
         }
     }
 
+    // From the home screen: the deck card, the format's deck list from deck/info and the first row's detail.
+    static NtDeckDetailDialog OpenDeckDetail(GameServerStandIn server)
+    {
+        SetCrossoverPeriod(false);
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
+        PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
+        Cute.Toolbox.QualityManager = new Cute.QualityManager();
+        Cute.Toolbox.AssetManager = new Cute.AssetManager();
+        var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
+
+        EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
+        var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 120);
+        Assert.Contains("\"deck_format\":2", server.Received.Last(r => r.Key == "deck/info").Value);
+        var rows = Get<UIGrid>(page, "_deckGrid").GetComponentsInChildren<UIButton>();
+        Assert.Equal(new[] { "Rotation deck" }, rows.Select(r => r.GetComponentInChildren<UILabel>().text));
+
+        rows[0].OnClick();
+        var detail = Object.FindObjectsOfType<NtDeckDetailDialog>().Single(d => d.transform.parent.GetComponent<DialogBase>() != null);
+        Engine.RunFrames(2);
+        Assert.Equal("Rotation deck", Get<UILabel>(detail, "_deckNameLabel").text);
+        return detail;
+    }
+
     [Fact]
     public void DeckButtonListsTheFormatsDecksAndARowOpensItsDetailAndSkinList()
     {
         using (var server = new GameServerStandIn())
         {
-            SetCrossoverPeriod(false);
+            PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.SHOW_LEADER_ANIMATION, true);
+            var detail = OpenDeckDetail(server);
+            Get<UIButton>(detail, "_skinChangeButton").GetComponent<UIEventListener>().OnClick();
+            var list = Get<NtSkinSelectList>(detail, "SkinSelectList");
+            Assert.True(Engine.RunUntil(() => list.gridPage2.transform.childCount > 0, 120));
+
+            // The deck's leader 101: its voice actor's name from the skin shop's texts; its animation
+            // plays the first of its emotions in the skin emotion master, with that voice.
+            Assert.Equal("Voice B", list.TxtCVName.text);
+            UIEventListener.Get(list.BtnVedio).OnClick();
+            Assert.Equal((ClassCharaPrm.EmotionType.THANK, 101), (GameMgr.GetIns().GetSoundMgr().LastVoice.Value, GameMgr.GetIns().GetSoundMgr().LastVoiceSkinId));
+        }
+    }
+
+    [Fact]
+    public void TheDeckDetailsSleeveButtonListsTheOwnedSleevesOfTheSleeveMasterAndSetsTheChosenOne()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var detail = OpenDeckDetail(server);
+            UIEventListener.Get(Get<UIButton>(detail, "_sleeveChangeButton").gameObject).OnClick();
+            NtSleeveSelection picker = null;
+            Assert.True(Engine.RunUntil(() => (picker = Object.FindObjectsOfType<NtSleeveSelection>().FirstOrDefault(x => x.transform.parent != null && x.transform.parent.GetComponent<DialogBase>() != null)) != null, 120));
+
+            // The sleeves of the sleeve master that the glow sleeve list says the player owns.
+            var items = Get<UIGrid>(picker, "_grid").GetChildList();
+            Assert.Equal(new[] { "1", "2" }, items.Select(t => t.name));
+            UIEventListener.Get(items[1].gameObject).OnClick();
+            Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "deck/update_sleeve"), 60));
+            Assert.Contains("\"sleeve_id\":2", server.Received.Single(r => r.Key == "deck/update_sleeve").Value);
+        }
+    }
+
+    [Fact]
+    public void ADeckSharedAsTheQRCodeOfItsDetailIsScannedIntoTheDeckCreationPage()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            const string Ok = "{\"data_headers\":{\"result_code\":1},\"data\":";
+            // A player with a deck of the shipped cards and an empty deck; the QR scanner switched on.
+            server.Put("deck/info", Ok + "{\"deck_groups\":[{\"deck_format\":2,\"attribute_type\":1,\"decks\":["
+                + "{\"deck_no\":1,\"class_id\":1,\"leader_skin_id\":101,\"deck_name\":\"Shared\",\"card_id_array\":[100011010,100011010,100011020,100011030]},"
+                + "{\"deck_no\":2,\"class_id\":1,\"leader_skin_id\":101,\"deck_name\":\"New\",\"card_id_array\":[]}]}]}}");
+            server.Put("check/click_game", Ok + "{\"open_flag_list\":[\"PC_PLATFORM_LOGIN_FLAG\",\"DECK_CODE_INTERFACE\",\"QRCODE_SCAN_FLAG\"]}}");
             FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
             PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
-            Cute.Toolbox.QualityManager = new Cute.QualityManager();
-            Cute.Toolbox.AssetManager = new Cute.AssetManager();
-            var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
-            // The deck's leader in the class leaders' master.
-            var leader = new ClassCharacterMasterData { class_id = 1, skin_id = 100, chara_name = "Leader", IsAcquired = true };
-            Data.Master.ClassCharacterList.Add(leader);
-            UIManager.GetInstance().MyPageUICameraObj = new GameObject("UICamera");
-            UIManager.GetInstance().MyPageUICameraObj.AddComponent<Camera>();
+            TitleStepsTests.BootToTitle(server);
+            Assert.True(Engine.RunUntil(AtHome, 3000));
 
-            EventDelegate.Execute(Get<UIButton>(menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
-            var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();
-            Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 120);
-            Assert.Contains("\"deck_format\":2", server.Received.Last(r => r.Key == "deck/info").Value);
-            var rows = Get<UIGrid>(page, "_deckGrid").GetComponentsInChildren<UIButton>();
-            Assert.Equal(new[] { "Rotation deck" }, rows.Select(r => r.GetComponentInChildren<UILabel>().text));
-
-            rows[0].OnClick();
+            // The deck page's first deck, its detail's code button: the QR picture of the deck's share link.
+            UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.NtCard].gameObject.SendMessage("OnClick");
+            EventDelegate.Execute(Get<UIButton>(MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.NtDeckPage) && UIManager.GetInstance().IsReadyViewScene, 120));
+            Get<UIGrid>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_deckGrid").GetComponentsInChildren<UIButton>()[0].OnClick();
             var detail = Object.FindObjectsOfType<NtDeckDetailDialog>().Single(d => d.transform.parent.GetComponent<DialogBase>() != null);
             Engine.RunFrames(2);
-            Assert.Equal("Rotation deck", Get<UILabel>(detail, "_deckNameLabel").text);
-            Get<UIButton>(detail, "_skinChangeButton").GetComponent<UIEventListener>().OnClick();
-            Assert.NotNull(Get<NtSkinSelectList>(detail, "SkinSelectList"));
-            Data.Master.ClassCharacterList.Remove(leader);
+            Get<UIButton>(detail, "_deckCodeCreateButton").GetComponent<UIEventListener>().OnClick();
+            DialogBase shown = null;
+            Assert.True(Engine.RunUntil(() => (shown = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0120")) != null, 120));
+            var picture = (Texture2D)shown.GetComponentInChildren<UITexture>().mainTexture;
+            string link = QRCodeUtility.DecodeContentText(picture.GetPixels32(), picture.width, picture.height);
+            Assert.EndsWith("/1.1.a.a.b.c?lang=en", link);
+
+            // The rank match's empty deck opens the deck creation page, whose QR button reads the scanned link.
+            UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Battle].gameObject.SendMessage("OnClick");
+            Assert.True(Engine.RunUntil(AtHome, 300));
+            var battle = MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+            EventDelegate.Execute(Get<UIButton>(battle, "_rankMatchButton").onClick);
+            EventDelegate.Execute(Get<UIButton>(Get<object>(battle, "_rankMatchLayouts"), "RotationButton").onClick);
+            DeckUI empty = null;
+            Assert.True(Engine.RunUntil(() => (empty = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.Deck != null && d.Deck.IsNoCard())) != null, 120));
+            empty.gameObject.SendMessage("OnClick");
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.NtDeckCreatePage) && UIManager.GetInstance().IsReadyViewScene, 60));
+            NtUniSdk.Unity3d.SdkU3d.setPropStr(NtUniSdk.Unity3d.SdkApi.SCAN_TEXT, link);
+            UIManager.GetInstance().GetUiBaseOfCurrentScene().GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_deckQRCodeButton").SendMessage("OnClick");
+
+            DialogBase success = null;
+            Assert.True(Engine.RunUntil(() => (success = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0142")) != null, 60));
+            success.OnClickButton(0);
+            Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
+            Assert.Equal(new[] { 100011010, 100011010, 100011020, 100011030 }, Wizard.DeckCardEdit.DeckCardEditUI.CopySrcDeckData.GetCardIdList());
         }
     }
 }

@@ -22,8 +22,7 @@ public static class GameScenes
         new GameObject("_GameManager").AddComponent<GameMain>();
         new GameObject("FocusMgr").AddComponent<FocusMgr>();
         UIManager ui = new GameObject("UIManager").AddComponent<UIManager>();
-        // The home screen's UI camera and the system UI's root (the bingo page's atlas and anchors).
-        ui.MyPageUICameraObj = new GameObject("MyPageUICamera");
+        // The home screens' UI camera and the system UI's root (the bingo page's atlas and anchors).
         ui.MyPageUICameraObj.AddComponent<Camera>();
         ui.UIRootSystem = new GameObject("UIRootSystem");
         // The footer: a menu button for each of the home screen's menus.
