@@ -54,5 +54,7 @@ public static partial class GamePrefabs
         {
             new GameObject("LightFrame").transform.SetParent(root.Find(parent), false);
         }
+        // The buff list scrolls in its contents panel.
+        Field<UIPanel>(panel, "_buffContentsPanel").gameObject.AddComponent<UIScrollView>();
     }
 }
