@@ -9,9 +9,9 @@ namespace Wizard.ScenarioEndProcessing
     public class EndProcessingController
     {
         /// <summary>
-        /// The order matters: the first-battle setting must come before the report (it reads the
-        /// tutorial step the tutorial's report moves on), and the report before the reset and the
-        /// reward display, which reads the report's result data.
+        /// The order matters: the first-battle setting must come before the report, and the report
+        /// before the reset and the reward display, which reads the report's result data.
+        /// The tutorial's step moves on after the first-battle setting has read it.
         /// </summary>
         readonly IEndProcessing[] _processings = {
             new FirstBattleSetting(),
