@@ -77,25 +77,6 @@ public class SdkTests : TestWorld
     }
 
     [Fact]
-    public void UnpaidOrderFailsThePurchaseAfterTheChannelHandlerRan()
-    {
-        SdkU3d.setPropStr("app_channel", "yykj");
-        var sdk = LogIn();
-        Wizard.PlayerStaticData.UserViewerID = 123456;
-        NtOrderInfo.regProduct("crystal_60", "Crystal", 6f, 60);
-        bool failed = false;
-        sdk.payFailListener.Add(new EventDelegate(() => failed = true));
-
-        sdk.Pay("crystal_60");
-        Engine.RunUntil(() => failed, 10);
-
-        Assert.True(failed);
-        Assert.Equal("123456", SdkU3d.getPropStr("USERINFO_UID"));
-        Assert.Equal(UnisdkMgr.GameStatus.LOGIN, sdk.gameStatus);
-        Assert.Equal("Nt_Shop_057", Object.FindObjectOfType<DialogBase>().Text);
-    }
-
-    [Fact]
     public void LogoutInsideTheGameForgetsTheAccountAndResets()
     {
         var sdk = LogIn();

@@ -94,6 +94,26 @@ public class ShopTests : TestWorld
     }
 
     [Fact]
+    public void UnpaidOrderFailsThePurchaseWithoutConfirmingIt()
+    {
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, true);
+        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, true);
+        var sdk = UnisdkMgr.GetInstance();
+        sdk.Init();
+        var shop = OpenShop(0);
+        bool loggedIn = false;
+        sdk.LoginDoneCallback = () => loggedIn = true;
+        sdk.Login();
+        Assert.True(Engine.RunUntil(() => loggedIn, 300));
+
+        // The billing stand-in answers unpaid: the purchase fails with its message.
+        UIEventListener.Get(shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>().btnBuy).OnClick();
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(0);
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Any(d => d.Text == "Nt_Shop_057"), 300));
+        Assert.DoesNotContain(server.Received, r => r.Key == "sdk/confirm_receipt");
+    }
+
+    [Fact]
     public void CancelledPurchaseShowsTheShopAgainWithoutPaying()
     {
         var shop = OpenShop(0);
