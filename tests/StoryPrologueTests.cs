@@ -50,7 +50,6 @@ public class StoryPrologueTests : TestWorld
                 "\"login_bonus\":{\"bg_image_name\":\"bg_1\",\"title\":\"Welcome\",\"this_time_reward_index\":1,\"is_exist_next_time_reward\":true,\"is_exist_next_lap\":false," +
                 "\"start_date\":\"2026-12-01 00:00:00\",\"end_date\":\"2026-12-31 00:00:00\",\"reward_list\":[{\"reward_type\":1,\"reward_detail_id\":1,\"reward_number\":100}," +
                 "{\"reward_type\":4,\"reward_detail_id\":5,\"reward_number\":1},{\"reward_type\":1,\"reward_detail_id\":2,\"reward_number\":3}]}}}");
-            server.Put("story/section", "{\"data_headers\":{\"result_code\":1},\"data\":{\"section_list\":[{\"story_section_id\":0,\"name\":\"Tutorial\",\"is_leader_select\":false}]}}");
             System.Environment.SetEnvironmentVariable("RESOURCE_SERVER_URL", server.Url);
             TitleStepsTests.BootToTitle(server);
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance() != null && UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Prologue, 600));
