@@ -120,6 +120,7 @@ public partial class MyPageMenu : UIBase
 
 	private void OnMyPageInfoReceive()
 	{
+		WinnerRewardInfoCopy = new List<CampaignRewardInfo>(Data.MyPageNotifications.data.CampaignBattleWin.RewardList);
 		foreach (MyPageItem item in MenuItems) {
 			item.OnMyPageInfoReceive();
 		}

@@ -55,7 +55,6 @@ public class MyPageBattleTests : TestWorld
         {
             var item = OpenMyPage(server);
             Data.Crossover.IsWithinRankMatchPeriod = true;
-            Data.MyPageNotifications.data.CampaignBattleWin.IsInSessionCampaign = true;
 
             // As the event panel's battle button does: the home screen on another item, then its rank match.
             FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);

@@ -17,6 +17,7 @@ public class MyPageTests : TestWorld
         "\"nt_banner_list\":[{\"id\":1,\"image_name\":\"n1\",\"tag_type\":1,\"click\":\"x\",\"status\":\"\"},{\"id\":2,\"image_name\":\"n2\",\"tag_type\":0,\"click\":\"https://example.invalid/event\",\"status\":\"\"}]," +
         "\"maintenance_list\":[11],\"crystal_new_icon\":true," +
         "\"room_non_possession_card_campaign\":{\"start_time\":900,\"end_time\":2000}," +
+        "\"battle_win_campaign\":{\"is_in_session_campaign\":true,\"win_count\":0,\"reward_list\":[]}," +
         "\"user_rank_list\":[{\"format\":2,\"rank\":12,\"battle_point\":5000,\"battle_point_each_rank\":300,\"next_rank_exp\":700,\"master_point\":0,\"is_master_rank\":0,\"is_max_rank\":0}," +
         "{\"format\":1,\"rank\":3,\"battle_point\":100,\"battle_point_each_rank\":100,\"next_rank_exp\":50,\"master_point\":0,\"is_master_rank\":0,\"is_max_rank\":0}]," +
         "\"class_win_list\":[{\"class_id\":1,\"win_count\":4},{\"class_id\":3,\"win_count\":8}]}}";
@@ -89,6 +90,39 @@ public class MyPageTests : TestWorld
             Assert.Equal("Common_RemainHour", timeLimit.text);
             Assert.True(Get<GameObject>(menu.ShopCrystalApeal, "_newIcon").activeSelf);
             Assert.True(Data.MyPage.data.IsRoomNonPossessionCardCampaign());
+        }
+    }
+
+    [Fact]
+    public void HomeNoticesOfTheShippedReplyShowTheRoomCampaignTheWinRewardsAndTheStoryRibbon()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
+            CustomPreference.SetApplicationServerURL(server.Url);
+            BuildBootScene();
+            Assert.True(Engine.RunUntil(AtHome, 3000));
+            var battle = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+            Assert.True(Get<GameObject>(battle, "_roomCampaignRoot").activeSelf);
+            Assert.True(Get<GameObject>(battle, "_roomCampaignTimeRoot").activeSelf);
+
+            // The rank match card, then the win campaign's reward button: its rewards and the wins so far.
+            battle.CardPanelList[1].GetComponent<UIButton>().OnClick();
+            var reward = Get<UIButton>(Get<object>(battle, "_rankMatchLayouts"), "WinRewardButton");
+            Assert.True(reward.gameObject.activeSelf);
+            reward.OnClick();
+            Engine.RunFrames(10);
+            var dialog = Object.FindObjectOfType<Zenvalor.NTPurchaseRewardDialog>();
+            var items = dialog.GetComponentsInChildren<PurchaseRewardItem>().Where(i => i.gameObject.activeSelf).ToArray();
+            Assert.Equal(new[] { "Plain sleeve", "UserGoods_Item_900001" }, items.Select(i => Get<UILabel>(i, "_labelTitle").text));
+            Assert.Equal(new[] { true, false }, items.Select(i => Get<GameObject>(i, "_getMark").activeSelf));
+            Assert.Equal("2", Get<UILabel>(dialog.GetComponentInChildren<MyPageRewardDialogBoxCount>(), "_countLabel").text);
+
+            // The solo play item's story card wears the ribbon, without the badge.
+            UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.SoloPlay].gameObject.SendMessage("OnClick");
+            var story = MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.SoloPlay].CardPanelList[0];
+            Assert.True(Get<GameObject>(story, "_appealRibbon").activeSelf);
+            Assert.False(Get<GameObject>(story, "_appealBadge").activeSelf);
         }
     }
 

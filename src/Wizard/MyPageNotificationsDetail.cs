@@ -24,6 +24,9 @@ namespace Wizard
 
 			/// <summary>Wins counted so far.</summary>
 			public int WinCount;
+
+			/// <summary>The rewards of the wins, in order.</summary>
+			public List<CampaignRewardInfo> RewardList = new List<CampaignRewardInfo>();
 		}
 
 		public RoomRuleCampaign RoomRule = new RoomRuleCampaign();

@@ -34,6 +34,7 @@ namespace Wizard
 			if (data.Keys.Contains("quest_open_info")) {
 				Data.MyPageNotifications.data.QuestOpenInfo.SetOpenInfo(data["quest_open_info"]);
 			}
+			ReadNotifications(data, Data.MyPageNotifications.data);
 			Data.MyPage = new MyPage { data = detail };
 
 			Data.MaintenanceCodeList.Clear();
@@ -76,6 +77,49 @@ namespace Wizard
 			}
 			Data.Load.data._myPageBannerList = ntBanners;
 			return result;
+		}
+
+		/// <summary>
+		/// The room rule campaigns (room_rule: deck formats and two pick formats, each with its end_time), the battle win
+		/// campaign (battle_win_campaign: wins and rewards), the story card's ribbon and badge (story_notification) and the
+		/// practice puzzle badge; what the reply leaves out is not running.
+		/// </summary>
+		private static void ReadNotifications(JsonData data, MyPageNotificationsDetail detail)
+		{
+			detail.RoomRule = new MyPageNotificationsDetail.RoomRuleCampaign();
+			if (data.Keys.Contains("room_rule")) {
+				foreach (JsonData rule in data["room_rule"]["normal_rule_format_list"]) {
+					Format format = (Format)rule["deck_format"].ToInt();
+					detail.RoomRule.NormalRuleFormatList.Add(format);
+					detail.RoomRule.NormalRuleFormatEndTime[format] = ShownTime(rule["end_time"]);
+				}
+				foreach (JsonData rule in data["room_rule"]["two_pick_rule_format_list"]) {
+					TwoPickFormat format = (TwoPickFormat)rule["two_pick_format"].ToInt();
+					detail.RoomRule.TwoPickRuleFormatList.Add(format);
+					detail.RoomRule.TwoPickRuleFormatEndTime[format] = ShownTime(rule["end_time"]);
+				}
+			}
+			detail.CampaignBattleWin = new MyPageNotificationsDetail.BattleWinCampaign();
+			if (data.Keys.Contains("battle_win_campaign")) {
+				JsonData campaign = data["battle_win_campaign"];
+				detail.CampaignBattleWin.IsInSessionCampaign = campaign["is_in_session_campaign"].ToBoolean();
+				detail.CampaignBattleWin.WinCount = campaign["win_count"].ToInt();
+				foreach (JsonData reward in campaign["reward_list"]) {
+					detail.CampaignBattleWin.RewardList.Add(new CampaignRewardInfo(reward));
+				}
+			}
+			detail.StoryNotification = new MyPageNotificationsDetail.StoryNotificationInfo();
+			if (data.Keys.Contains("story_notification")) {
+				detail.StoryNotification.IsDisplayRibbon = data["story_notification"]["is_display_ribbon"].ToBoolean();
+				detail.StoryNotification.IsDisplayBadge = data["story_notification"]["is_display_badge"].ToBoolean();
+			}
+			detail.IsPracticePuzzleBadgeEnable = data.Keys.Contains("is_practice_puzzle_badge_enable") && data["is_practice_puzzle_badge_enable"].ToBoolean();
+		}
+
+		/// <summary>A server time ("2030-01-01 00:00:00", as the quest's end_time) as the home screen shows it.</summary>
+		private static string ShownTime(JsonData time)
+		{
+			return ConvertTime.ToLocalByNT(System.DateTime.Parse(time.ToString()), ConvertTime.FORMAT.TIME_DATE_LONG);
 		}
 
 		/// <summary>Banners of list key: image_name, click and need_badge each; none when the key is missing.</summary>

@@ -22,7 +22,7 @@ namespace Wizard
 		/// <summary>The same with bottomObj under the rewards and the detail dialog titled detailDialogTitle.</summary>
 		public static DialogBase Create(List<PurchaseRewardInfo> rewardInfoList, CardDetailUI cardDetail, bool useLargeDetailDialog, Layout layout, GameObject bottomObj, string detailDialogTitle, bool isShowGetLabel)
 		{
-			return NTPurchaseRewardDialog.Create(rewardInfoList, cardDetail, useLargeDetailDialog, bottomObj, detailDialogTitle);
+			return NTPurchaseRewardDialog.Create(rewardInfoList, cardDetail, useLargeDetailDialog, bottomObj, detailDialogTitle, null, new List<PurchaseRewardInfo>());
 		}
 	}
 }

@@ -43,13 +43,16 @@ public static partial class GamePrefabs
             panel.ItemLeft.AddComponent<UITexture>();
             panel.ItemRight.AddComponent<UITexture>();
         });
-        // The returning player screen: the day strip, the mission and reward lists and their cells.
+        // The returning player screen: its close button, the day strip (a tapped day is centred), the mission and
+        // reward lists and their cells.
         Prefab<NtBackFlowActivity>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.NtBackFlowActivity, screen =>
         {
+            Child<UIButton>(screen.gameObject, "CloseBtn").onClick.Add(new EventDelegate(screen, "OnCloseBtnClick"));
             screen.DayScrollView.AddComponent<UIScrollView>();
             screen.DayBtnContent.AddComponent<UIWrapContent>();
             screen.DayBtnContent.AddComponent<UICenterOnChild>();
             screen.DayPrefab.AddComponent<NtBackFlowDayItem>();
+            screen.DayPrefab.AddComponent<UICenterOnClick>();
             screen.MissionContent.AddComponent<UIAutoGrid>().arrangement = UIAutoGrid.Arrangement.Vertical;
             screen.MissionPrefab.AddComponent<NtBackFlowMissionItem>();
             screen.RewardContent.AddComponent<UIGrid>();
