@@ -56,8 +56,9 @@ public class BattleControl : BattleController
 			dataMgr.SetPlayerCharaId(storyInfo.ChapterCharaId.Value);
 			dataMgr.SetStoryAILogicAndDeckData(dataMgr.StoryEnemyClassId, storyInfo.ChapterData.EnemyAiId);
 		}
-		_battleMgr.SetupBattle(GetPlayerDeck(dataMgr), GetEnemyDeck(dataMgr, out string aiDeckName), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
-		KeepRecoveryRecord(dataMgr);
+		List<int> playerDeck = GetPlayerDeck(dataMgr);
+		_battleMgr.SetupBattle(playerDeck, GetEnemyDeck(dataMgr, out string aiDeckName), dataMgr.PlayerCharaId, dataMgr.EnemyCharaId);
+		KeepRecoveryRecord(dataMgr, playerDeck);
 		_battleMgr.TouchControl = new TouchControl(_battleMgr);
 		CreateDetailMgr();
 		_battleMgr.CreateEnemyAI(aiDeckName);
@@ -78,10 +79,10 @@ public class BattleControl : BattleController
 
 	/// <summary>
 	/// A recovered battle gives the story back its deck flags; a story battle with a record manager
-	/// keeps the record that the title's story recovery reads (its kind, set-up conditions and the
-	/// story) until it ends.
+	/// keeps the record that the title's story recovery reads (its kind, set-up conditions, the
+	/// story and the player's deck) until it ends.
 	/// </summary>
-	private void KeepRecoveryRecord(DataMgr dataMgr)
+	private void KeepRecoveryRecord(DataMgr dataMgr, List<int> playerDeck)
 	{
 		Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator recovery = _battleMgr.ContentsCreator as Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator;
 		if (recovery != null)
@@ -96,6 +97,7 @@ public class BattleControl : BattleController
 				ScenarioDeckIsPreBuild = Data.StoryInfo.IsPreBuildDeck,
 				ScenarioDeckIsTrial = Data.StoryInfo.IsTrialDeck,
 				StoryRecoveryData = new StoryRecoveryData(Data.SelectedStoryInfo),
+				PlayerDeckCardIds = playerDeck,
 			});
 		}
 	}
@@ -209,9 +211,14 @@ public class BattleControl : BattleController
 		return character;
 	}
 
-	/// <summary>The cards of the deck chosen for the battle; a chapter with a fixed deck plays its class's AI deck.</summary>
-	private static List<int> GetPlayerDeck(DataMgr dataMgr)
+	/// <summary>The cards of the deck chosen for the battle (a recovered battle's, as its record keeps them); a chapter with a fixed deck plays its class's AI deck.</summary>
+	private List<int> GetPlayerDeck(DataMgr dataMgr)
 	{
+		Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator recovery = _battleMgr.ContentsCreator as Wizard.BattleMgr.RecoverySingleBattleMgrContentsCreator;
+		if (recovery != null)
+		{
+			return recovery.GetSetupConditionInfo().PlayerDeckCardIds;
+		}
 		DeckData deck = dataMgr.SelectDeckData;
 		if (deck == null || deck.GetDeckID() != dataMgr.GetSelectDeckId() || deck.Format != dataMgr.GetSelectDeckFormat())
 		{
@@ -226,13 +233,18 @@ public class BattleControl : BattleController
 		return GetAIDeck(dataMgr, chara == null ? dataMgr.GetPlayerClassId() : chara.class_id);
 	}
 
-	/// <summary>The opponent's cards: a story battle's from its AI setting, another's from the AI deck of the enemy's class; aiDeckName, the AI deck's name.</summary>
+	/// <summary>The opponent's cards: a story battle's from its AI setting, a practice battle's from the AI setting of its class and difficulty, another's from the AI deck of the enemy's class; aiDeckName, the AI deck's name.</summary>
 	private static List<int> GetEnemyDeck(DataMgr dataMgr, out string aiDeckName)
 	{
 		AICsvLoadingInfo info = new AICsvLoadingInfo(dataMgr.EnemyClassId, 0, 0);
 		if (dataMgr.m_BattleType == DataMgr.BattleType.Story)
 		{
 			StoryAISettingData setting = Data.Master.StoryAISettingList.GetSettingData(dataMgr.StoryEnemyAiId);
+			info = new AICsvLoadingInfo(setting.DeckId, setting.StyleId, setting.EmoteId);
+		}
+		else if (dataMgr.m_BattleType == DataMgr.BattleType.Practice)
+		{
+			PracticeAISettingData setting = Data.Master.PracticeAISettingList.GetSettingData(dataMgr.EnemyClassId, dataMgr.PracticeDifficultyDegreeId);
 			info = new AICsvLoadingInfo(setting.DeckId, setting.StyleId, setting.EmoteId);
 		}
 		// The AI's tags for the opponent's choices.

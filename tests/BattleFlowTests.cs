@@ -78,22 +78,23 @@ public class BattleFlowTests : StoryWorld
         return menu;
     }
 
-    /// <summary>The battle the program opened; its opponent plays the shipped AI deck of class 2.</summary>
-    private void AssertTheBattleIsAgainstClass2()
+    /// <summary>The battle the program opened; its opponent of class 2 plays a shipped AI deck, told by its count of one card.</summary>
+    private void AssertTheBattleIsAgainstClass2(int cardId, int count)
     {
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetUiBaseOfCurrentScene() is BattleControl view && view != _view, 300));
         _view = (BattleControl)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         _mgr = BattleManagerBase.GetIns();
         var enemyCards = _mgr.BattleEnemy.DeckCardList.Concat(_mgr.BattleEnemy.HandCardList).ToList();
-        Assert.Equal((2, 40, 10), (_mgr.BattleEnemy.Class.CharaId, enemyCards.Count, enemyCards.Count(c => c.CardId == 100011040)));
+        Assert.Equal((2, 40, count), (_mgr.BattleEnemy.Class.CharaId, enemyCards.Count, enemyCards.Count(c => c.CardId == cardId)));
         Assert.Equal(2, GameMgr.GetIns().GetDataMgr().GetEnemyClassId());
     }
 
     [Fact]
-    public void PracticeBattleIsFoughtAgainstTheClassAndDifficultyChosenAfterTheDeck()
+    public void PracticeBattleIsFoughtAgainstTheAISettingOfTheClassAndDifficultyChosenAfterTheDeck()
     {
         FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
-        var item = (MyPageItemSoroPlay)OpenHomeItem(MyPageMenu.MenuIndex.SoloPlay).MenuItems[(int)MyPageMenu.MenuIndex.SoloPlay];
+        Assert.True(BootToHome());
+        var item = (MyPageItemSoroPlay)TapFooter(MyPageMenu.MenuIndex.SoloPlay);
         item.CardPanelList[1].GetComponent<UIButton>().OnClick();
         EventDelegate.Execute(Get<UIButton>(item, "_practiceBattleButton").onClick);
         ViewsTests.ChooseTheDeck();
@@ -105,12 +106,13 @@ public class BattleFlowTests : StoryWorld
             .Single(b => b.ClassCharacterMasterData.class_id == 2).gameObject.SendMessage("OnClick");
         page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_decideButton").gameObject.SendMessage("OnClick");
         var drumroll = Object.FindObjectOfType<UIDrumroll>();
-        drumroll.Select(1);
+        drumroll.Select(0);
         drumroll.GetComponentInParent<DialogBase>().OnClickButton(0);
 
-        AssertTheBattleIsAgainstClass2();
+        // "Beginner": the practice AI setting's row for class 2 and difficulty 1 names ai/deck_3, in place of the class's ai/deck_2.
+        AssertTheBattleIsAgainstClass2(100011050, 20);
         var start = LitJson.JsonMapper.ToObject(Server.Received.Single(r => r.Key == "practice/start").Value);
-        Assert.Equal((1, 2, 2), ((int)start["deck_no"], (int)start["cpu_enemy_class_id"], (int)start["cpu_difficulty"]));
+        Assert.Equal((1, 2, 1), ((int)start["deck_no"], (int)start["cpu_enemy_class_id"], (int)start["cpu_difficulty"]));
         Assert.All(_mgr.BattlePlayer.HandCardList, c => Assert.InRange(c.CardId, 100011020, 100011030));
         Assert.True(PlayToTheEnd(_view));
         _view.ResultDialog.OnClickButton(0);
@@ -125,14 +127,14 @@ public class BattleFlowTests : StoryWorld
         EventDelegate.Execute(Get<UIButton>(item, "_rankMatchButton").onClick);
         EventDelegate.Execute(Get<UIButton>(Get<object>(item, "_rankMatchLayouts"), "RotationButton").onClick);
         ViewsTests.ChooseTheDeck();
-        AssertTheBattleIsAgainstClass2();
+        AssertTheBattleIsAgainstClass2(100011040, 10);
         var first = _view;
         Assert.True(PlayToTheEnd(_view));
 
         _view.ResultDialog.OnClickButton(0);
         ViewsTests.ChooseTheDeck();
 
-        AssertTheBattleIsAgainstClass2();
+        AssertTheBattleIsAgainstClass2(100011040, 10);
         Assert.True(first.IsBattleEnded);
         Assert.Equal(2, Server.Received.Count(r => r.Key == "rotation_rank_battle/do_matching"));
     }

@@ -3,6 +3,7 @@ using Wizard;
 using Wizard.Story;
 using Wizard.Battle.Recovery;
 using UnityEngine;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -34,14 +35,22 @@ public class StoryRecoveryTests : StoryWorld
         Assert.Throws<System.InvalidOperationException>(() => new StoryRecoveryData(info));
     }
 
-    // A story battle in progress keeps its record: after a restart with the saved files kept, the
-    // title's story recovery step rebuilds the story and the battle is played again; its end removes
-    // the record and the story goes on.
+    // The cards of the player's deck at the battle's start.
+    static List<int> PlayerDeck() => BattleManagerBase.GetIns().BattlePlayer.DeckCardList.Concat(BattleManagerBase.GetIns().BattlePlayer.HandCardList).Select(c => c.CardId).OrderBy(x => x).ToList();
+
+    // A story battle in progress, reached from the home screen, keeps its record: after a restart with
+    // the saved files kept, the title's story recovery step rebuilds the story and the battle is played
+    // again with the deck chosen at story/start; its end removes the record and the story goes on.
     [Fact]
     public void StoryBattleInProgressIsRecoveredByTheTitleAfterARestart()
     {
-        LoadCardMaster();
-        var battle = PlayToTheBattle(out _);
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
+        Assert.True(BootToHome());
+        EventDelegate.Execute(CompetitionTests.Get<UIButton>(TapFooter(MyPageMenu.MenuIndex.SoloPlay), "_storyButton").onClick);
+        var battle = PlayFromTheStoryPage(out _);
+        var chosen = PlayerDeck();
+        // story/get_deck_list's deck, not class 1's AI deck.
+        Assert.Equal(Enumerable.Repeat(100011020, 20).Concat(Enumerable.Repeat(100011030, 20)), chosen);
         Assert.True(RecoveryRecordManagerBase.IsExistsSingleRecoveryFile());
         Assert.False(Data.StoryInfo.IsStoryBattleDone);
 
@@ -58,6 +67,7 @@ public class StoryRecoveryTests : StoryWorld
         var dataMgr = GameMgr.GetIns().GetDataMgr();
         Assert.Equal((DataMgr.BattleType.Story, 2, 1), (dataMgr.m_BattleType, dataMgr.EnemyCharaId, dataMgr.StoryEnemyAiId));
         Assert.True(Data.StoryInfo.IsStoryBattleDone);
+        Assert.Equal(chosen, PlayerDeck());
 
         battle = (BattleControl)UIManager.GetInstance().GetUiBaseOfCurrentScene();
         Assert.True(PlayToTheEnd(battle));

@@ -118,7 +118,31 @@ public abstract class StoryWorld : TestWorld
     protected BattleControl PlayToTheBattle(out List<string> firstHalf)
     {
         Data.SelectedStoryInfo = new SelectedStoryInfo(StoryType.MainStory);
-        var page = Open<StorySelectPage>(UIManager.ViewScene.StorySelectPage);
+        Open<StorySelectPage>(UIManager.ViewScene.StorySelectPage);
+        return PlayFromTheStoryPage(out firstHalf);
+    }
+
+    /// <summary>The program started from its boot (what the world built before is gone), to the home screen; false when it does not get there.</summary>
+    protected bool BootToHome()
+    {
+        Engine.Reset();
+        GameScenes.Register();
+        TitleStepsTests.BootToTitle(Server);
+        return Engine.RunUntil(AtHome, 3000);
+    }
+
+    /// <summary>The home screen's item of the footer's button tapped.</summary>
+    protected static MyPageItem TapFooter(MyPageMenu.MenuIndex index)
+    {
+        UIManager.GetInstance()._Footer._underButtons[(int)index].gameObject.SendMessage("OnClick");
+        Engine.RunFrames(60);
+        return MyPageMenu.Instance.MenuItems[(int)index];
+    }
+
+    /// <summary>PlayToTheBattle's way from the story page open.</summary>
+    protected static BattleControl PlayFromTheStoryPage(out List<string> firstHalf)
+    {
+        var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();
         Engine.RunUntil(() => UIManager.GetInstance().IsReadyViewScene, 300);
         EventDelegate.Execute(page.GetComponentsInChildren<UIButton>().First(x => x.name.StartsWith("section_")).onClick);
         var view = (ChapterSelectionView)UIManager.GetInstance().GetUiBaseOfCurrentScene();

@@ -1,5 +1,6 @@
 // Stand-in for the game's battle engine (not the real engine): the battle recovery file.
 using System.IO;
+using System.Linq;
 using LitJson;
 using UnityEngine;
 using Wizard.BattleMgr;
@@ -27,7 +28,7 @@ namespace Wizard.Battle.Recovery
 
         /// <summary>
         /// Keeps the record of a single battle begun: its kind and its set-up conditions (with the
-        /// story to restore). The battle's operations are not kept: the stand-in battle starts again.
+        /// story to restore and the player's deck). The battle's operations are not kept: the stand-in battle starts again.
         /// </summary>
         public void SaveSingleBattle(DataMgr.BattleType battleType, SetupConditionInfo setup)
         {
@@ -37,6 +38,7 @@ namespace Wizard.Battle.Recovery
             json["setup"]["scenario_deck_is_pre_build"] = setup.ScenarioDeckIsPreBuild;
             json["setup"]["scenario_deck_is_trial"] = setup.ScenarioDeckIsTrial;
             json["setup"]["story"] = setup.StoryRecoveryData.ToJsonData();
+            json["setup"]["player_deck"] = JsonMapper.ToObject(JsonMapper.ToJson(setup.PlayerDeckCardIds));
             Directory.CreateDirectory(Path.GetDirectoryName(SingleRecoveryFilePath));
             File.WriteAllText(SingleRecoveryFilePath, json.ToJson());
         }
@@ -55,6 +57,7 @@ namespace Wizard.Battle.Recovery
                 ScenarioDeckIsPreBuild = (bool)setup["scenario_deck_is_pre_build"],
                 ScenarioDeckIsTrial = (bool)setup["scenario_deck_is_trial"],
                 StoryRecoveryData = new StoryRecoveryData(setup["story"]),
+                PlayerDeckCardIds = setup["player_deck"].Cast<JsonData>().Select(x => (int)x).ToList(),
             });
         }
     }
