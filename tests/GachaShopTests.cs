@@ -60,7 +60,7 @@ public class GachaShopTests : TestWorld
     }
 
     // The open dialog whose body is a T.
-    static DialogBase Content<T>() where T : Component
+    internal static DialogBase Content<T>() where T : Component
     {
         return UIManager.GetInstance().GetComponentsInChildren<DialogBase>().SingleOrDefault(d => d.ContentObj != null && d.ContentObj.GetComponent<T>() != null);
     }
@@ -115,16 +115,6 @@ public class GachaShopTests : TestWorld
     }
 
     [Fact]
-    public void TheShippedPackOffersItsPurchase()
-    {
-        var layout = OpenGacha();
-
-        Assert.Equal("Basic", Field<UILabel>(layout, "_titleLabel").text);
-        layout.PurchaseButtons[0].OnClick();
-        Assert.NotNull(Content<GachaSelectBuyNumPopup>());
-    }
-
-    [Fact]
     public void TooFewCrystalsOpensTheCrystalJumpTipsAndBuysNothing()
     {
         PutPackInfo(0, 50);
@@ -134,25 +124,6 @@ public class GachaShopTests : TestWorld
 
         Assert.Contains(UIManager.GetInstance().GetComponentsInChildren<DialogBase>(), d => d.Text == Data.SystemText.Get("Nt_JumpTips_Crystal"));
         Assert.DoesNotContain(server.Received, r => r.Key == "pack/open");
-    }
-
-    [Fact]
-    public void GachaCrystalShortfallIsConvertedBeforeThePurchase()
-    {
-        PutPackInfo(500, 50);
-        var layout = OpenGacha();
-        layout.PurchaseButtons[0].OnClick();
-        Field<UIButton>(Content<GachaSelectBuyNumPopup>().ContentObj.GetComponent<GachaSelectBuyNumPopup>(), "_decideButton").OnClick();
-        Engine.RunFrames(1);
-        var convert = Content<NtGlowPurchaseDialog>();
-        server.Put("pack/buy_gacha_crystal", Ok + "{\"crystal_num\":450,\"gacha_crystal_num\":100}}");
-        server.Put("pack/open", Ok + "{\"pack_list\":[],\"reward_list\":[],\"is_special_effect\":0,\"crystal_num\":450,\"gacha_crystal_num\":0,\"rupy_num\":500,\"open_count\":1}}");
-
-        convert.OnClickButton(0);
-
-        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "pack/open"), 300));
-        Assert.Contains("\"buy_num\":50", server.Received.First(r => r.Key == "pack/buy_gacha_crystal").Value);
-        Assert.Contains("\"pack_num\":1", server.Received.First(r => r.Key == "pack/open").Value);
     }
 
     [Fact]

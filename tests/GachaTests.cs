@@ -1,3 +1,5 @@
+using System.Linq;
+using Cute;
 using UnityEngine;
 using Wizard;
 using Xunit;
@@ -33,5 +35,36 @@ public class GachaTests : TestWorld
         var layout = new GameObject("GachaPackPointLayout").AddComponent<GachaPackPointLayout>();
         layout.SetPackPointLayout(new PackConfig { Category = MasterDataDefineLabel.PackCategory.Gasha }, null);
         Assert.False(Field<GameObject>(layout, "_packPointGaugeRoot").activeSelf);
+    }
+
+    // A new player buys the shipped pack from the home screen: its gacha crystals are bought with crystals first.
+    [Fact]
+    public void ShippedPackIsBoughtFromTheHomeScreenAndShowsItsCards()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            CustomPreference.SetApplicationServerURL(server.Url);
+            BuildBootScene();
+            Assert.True(Engine.RunUntil(AtHome, 3000));
+            var ui = UIManager.GetInstance();
+            ui._Footer._underButtons[(int)MyPageMenu.MenuIndex.Shop].gameObject.SendMessage("OnClick");
+            var layout = ui.GetUiBaseOfCurrentScene().GetComponentInChildren<GachaPackAreaLayout>();
+            Assert.True(Engine.RunUntil(() => layout.PurchaseButtons.Count > 0, 300));
+            Assert.Equal("Basic", Field<UILabel>(layout, "_titleLabel").text);
+
+            layout.PurchaseButtons[0].OnClick();
+            Field<UIButton>(GachaShopTests.Content<GachaSelectBuyNumPopup>().ContentObj.GetComponent<GachaSelectBuyNumPopup>(), "_decideButton").OnClick();
+            Engine.RunFrames(1);
+            GachaShopTests.Content<NtGlowPurchaseDialog>().OnClickButton(0);
+
+            // The opening shows the pack's eight cards; its next button ends it and the shop is back.
+            var opening = Field<CardPackManager>(ui.GetUiBaseOfCurrentScene(), "_cardPackManager");
+            Assert.True(Engine.RunUntil(() => opening.IsOpening && opening.GetCardPackList().Count == 8, 300));
+            Assert.Equal(100011030, opening.GetCardPackList()[2].GetComponent<CardListTemplate>().CardId);
+            Assert.Contains("\"buy_num\":100", server.Received.First(r => r.Key == "pack/exchange").Value);
+            Assert.Contains("\"pack_id\":10001", server.Received.First(r => r.Key == "pack/open").Value);
+            Field<UIButton>(opening, "_nextButton").OnClick();
+            Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "pack/info") == 2, 300));
+        }
     }
 }

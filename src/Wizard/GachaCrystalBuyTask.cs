@@ -6,7 +6,7 @@ namespace Wizard
 	public class GachaCrystalBuyTask : NetworkTask
 	{
 		public override string Url {
-			get { return CustomPreference.GetApplicationServerURL() + "pack/buy_gacha_crystal"; }
+			get { return CustomPreference.GetApplicationServerURL() + ApiType.ApiList[ApiType.Type.GachaCrystalBuy]; }
 		}
 
 		public void SetParameter(int buyNum)
