@@ -1,5 +1,5 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the deck page's, with the deck
-// detail dialog and the skin list it opens.
+// detail dialog and the skin list it opens (with its skin's buy means dialog).
 using System.Linq;
 using UnityEngine;
 using Wizard;
@@ -17,6 +17,8 @@ public static partial class GamePrefabs
             skinList.gameObject.AddComponent<UIPanel>();
             Field<GameObject>(skinList, "_anchorObj").AddComponent<UIWidget>();
             skinList.BtnVedio.AddComponent<UIButton>();
+            Object.DestroyImmediate(Field<GameObject>(skinList, "_PrefabDialogSelectBuyMeans"));
+            SetField(skinList, "_PrefabDialogSelectBuyMeans", new GameObject("ClassSkinSelectBuyMeansDialog", typeof(ClassSkinSelectBuyMeansDialog)));
             SetField(detail, "_skinSelectOriginal", skinList);
             SetField(Field<DeckListUI>(page, "_deckListUI"), "_deckDetailDialogPrefab", detail);
 
