@@ -54,23 +54,27 @@ public class TitleUI : UIBase
 		StartGameSetup();
 	}
 
-	/// <summary>A tap on the title after a canceled step starts the steps again.</summary>
+	/// <summary>
+	/// A tap on the title after a canceled step starts the steps again; the name view, while it is
+	/// open, covers the title and takes the tap.
+	/// </summary>
 	public void OnClickTitle()
 	{
-		if (!m_gameSetup.IsRunning && !m_gameSetup.IsFinished) {
+		if (!m_gameSetup.IsRunning && !m_gameSetup.IsFinished && FindObjectOfType<Wizard.CreateNameDynamicView>() == null) {
 			StartGameSetup();
 		}
 	}
 
 	/// <summary>
-	/// The steps run once the player is signed in: the SDK login (unless the SDK still holds one),
-	/// then the server's sign-up login, as the data-transfer button does.
+	/// The steps run once the player is signed in: the SDK login (unless the SDK still holds one
+	/// whose channel check and validation have run, which give the UID), then the server's sign-up
+	/// login, as the data-transfer button does.
 	/// </summary>
 	private void StartGameSetup()
 	{
 		UnisdkMgr sdk = UnisdkMgr.GetInstance();
 		System.Action signUp = () => sdk.SignUpLogin(() => StartCoroutine(RunGameSetup()));
-		if (NtUniSdk.Unity3d.SdkU3d.hasLogin()) {
+		if (NtUniSdk.Unity3d.SdkU3d.hasLogin() && !string.IsNullOrEmpty(sdk.UID)) {
 			signUp();
 			return;
 		}

@@ -26,6 +26,13 @@ public class TitleNameTests : TestWorld
         Engine.RunFrames(20);
     }
 
+    /// <summary>A tap on the title (its full-screen tap area).</summary>
+    static void TapTitle()
+    {
+        Toolbox.TitleUI.transform.Find("TapArea").SendMessage("OnClick");
+        Engine.RunFrames(5);
+    }
+
     static ITitleProc Step()
     {
         return Toolbox.TitleUI.m_gameSetup.CurrentProc;
@@ -45,22 +52,38 @@ public class TitleNameTests : TestWorld
         }
     }
 
+    // The refused name's view stays open over the title (a tap starts no second one); the name
+    // it then takes is stored, and a tap on the title runs the steps again to the home screen.
     [Fact]
-    public void RefusedNameCancelsTheStepAndKeepsTheView()
+    public void RefusedNameKeepsTheViewAndTheNextNameGoesOnFromATapOnTheTitle()
     {
         using (var server = new GameServerStandIn())
         {
-            Click(OpenNameView(server, "{\"data_headers\":{\"result_code\":12},\"data\":{}}"), "CreateButton");
+            var view = OpenNameView(server, "{\"data_headers\":{\"result_code\":12},\"data\":{}}");
+            Click(view, "CreateButton");
 
             Assert.IsType<UserNameInput>(Step());
             Assert.True(Step().IsCanceled);
             Assert.Equal("", PlayerStaticData.UserName);
-            Assert.NotNull(Object.FindObjectOfType<CreateNameDynamicView>());
+            TapTitle();
+            Assert.Same(view, Object.FindObjectsOfType<CreateNameDynamicView>().Single());
+            Assert.False(Toolbox.TitleUI.m_gameSetup.IsRunning);
+
+            server.Put("account/update_name", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
+            Click(view, "CreateButton");
+            Assert.Equal("Alice", PlayerStaticData.UserName);
+            Assert.Null(Object.FindObjectOfType<CreateNameDynamicView>());
+            server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":100},\"user_info\":{\"name\":\"Alice\"}}}");
+            TapTitle();
+
+            Assert.True(Engine.RunUntil(AtHome, 600));
+            Assert.Equal("Alice", PlayerStaticData.UserName);
+            Assert.Equal(2, server.Received.Count(r => r.Key == "account/update_name"));
         }
     }
 
     [Fact]
-    public void ClosingTheViewCancelsTheStep()
+    public void ClosingTheViewCancelsTheStepAndATapOnTheTitleAsksAgain()
     {
         using (var server = new GameServerStandIn())
         {
@@ -70,6 +93,15 @@ public class TitleNameTests : TestWorld
             Assert.False(Toolbox.TitleUI.m_gameSetup.IsRunning);
             Assert.Null(Object.FindObjectOfType<CreateNameDynamicView>());
             Assert.DoesNotContain(server.Received, r => r.Key == "account/update_name");
+
+            TapTitle();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CreateNameDynamicView>() != null, 600));
+            var view = Object.FindObjectsOfType<CreateNameDynamicView>().Single();
+            view.nameInput.value = "Alice";
+            Click(view, "CreateButton");
+
+            Assert.True(Engine.RunUntil(AtHome, 600));
+            Assert.Equal("Alice", PlayerStaticData.UserName);
         }
     }
 

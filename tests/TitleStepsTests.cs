@@ -104,7 +104,7 @@ public class TitleStepsTests : TestWorld
         }
     }
 
-    // A server that does not answer: the shared dialog sends the request again, or goes back to the title (which asks again).
+    // A server that does not answer: the shared dialog sends the request again, or goes back to the title (which asks again, from the SDK login's channel check).
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -128,7 +128,10 @@ public class TitleStepsTests : TestWorld
 
             Assert.True(Engine.RunUntil(AtHome, 1200));
             Assert.Equal(button == 1, Loaded("_Splash"));
-            Assert.Equal(button == 0, server.Received.Any(r => r.Key == "check/click_game"));
+            // Either way the SDK login's channel check runs again (it never answered), and the sign-up carries its UID.
+            Assert.Contains(server.Received, r => r.Key == "check/click_game");
+            Assert.StartsWith("pc_", UnisdkMgr.GetInstance().UID);
+            Assert.Contains(UnisdkMgr.GetInstance().UID, server.Received.Last(r => r.Key == "sdk/sign_up").Value);
         }
     }
 }

@@ -15,9 +15,13 @@ public static partial class GamePrefabs
             return container;
         });
         // The title holds the data transfer button; its InputObj is read by nothing (the input dialog
-        // is made from a prefab of its own), so it holds none.
+        // is made from a prefab of its own), so it holds none. A tap on the title (its full-screen
+        // collider) reaches OnClickTitle.
         Prefab<TitleUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Title, title =>
         {
+            var tap = Child<UIButton>(title.gameObject, "TapArea");
+            tap.gameObject.AddComponent<BoxCollider>();
+            tap.onClick.Add(new EventDelegate(title, "OnClickTitle"));
             var translate = Child<NtDataTranslate>(title.gameObject, "NtDataTranslate");
             Object.DestroyImmediate(translate.InputObj.gameObject);
             translate.InputObj = null;
