@@ -59,7 +59,10 @@ public class NtDataTranslateManager
 		dlg.SetButtonLayout(DialogBase.ButtonLayout.DecisionBtn);
 	}
 
-	/// <summary>The statement with the address inputs; deciding sends a valid address to bind.</summary>
+	/// <summary>
+	/// The statement with the address inputs; deciding sends a valid address to bind and closes
+	/// it, while a wrong one leaves it open (with its typed addresses) behind the error.
+	/// </summary>
 	public void ShowStatement()
 	{
 		DialogBase dlg = UIManager.GetInstance().CreateDialogClose(false);
@@ -69,7 +72,9 @@ public class NtDataTranslateManager
 		dlg.SetObj(obj);
 		NtDataTranslateInput input = obj.GetComponent<NtDataTranslateInput>();
 		dlg.SetButtonLayout(DialogBase.ButtonLayout.DecisionBtn);
+		dlg.isNotCloseWindowButton1 = true;
 		dlg.SetButtonDelegate(() => input.UpLoadEmail(() => {
+			dlg.Close();
 			var task = new SetDataTranslateTask();
 			task.SetParameter(input.EmailAddress);
 			Toolbox.NetworkManager.StartCoroutine(Toolbox.NetworkManager.Connect(task, result => {

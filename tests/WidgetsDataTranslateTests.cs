@@ -52,7 +52,7 @@ public class WidgetsDataTranslateTests : TestWorld
     }
 
     [Fact]
-    public void AddressCheckShowsItsTipAndAWrongAddressIsNotSent()
+    public void AddressCheckShowsItsTipAndTheDialogStaysOpenUntilAValidAddressIsSent()
     {
         var input = OpenAddressDialog();
         input.InputEmail1.value = "player@example";
@@ -62,10 +62,21 @@ public class WidgetsDataTranslateTests : TestWorld
         input.InputEmail2.value = "other@example.com";
         Assert.Equal("The two addresses differ.", input.TxtEmailTip.text);
 
-        DialogOf(input).OnClickButton(0);
+        var dialog = DialogOf(input);
+        dialog.OnClickButton(0);
         Engine.RunFrames(20);
 
-        Assert.Contains(UIManager.GetInstance().GetComponentsInChildren<DialogBase>(), d => d.Text == "The two addresses differ.");
+        // The error shows in front of the address dialog, which stays open with what was typed.
+        var error = UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single(d => d.Text == "The two addresses differ.");
+        Assert.Same(input, UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>());
+        Assert.Equal("other@example.com", input.InputEmail2.value);
         Assert.DoesNotContain(server.Received, r => r.Key == "data_translate/set");
+
+        error.OnClickButton(0);
+        input.InputEmail2.value = "player@example.com";
+        dialog.OnClickButton(0);
+        Engine.RunFrames(2);
+        Assert.Null(UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>());
+        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "data_translate/set"), 300));
     }
 }
