@@ -14,41 +14,34 @@ public class ShopTests : TestWorld
     const string Ok = "{\"data_headers\":{\"result_code\":1},\"data\":";
     readonly GameServerStandIn server = new GameServerStandIn();
 
+    // From the program's start: the boot signs in to the platform SDK and its channel check switches the PC login and charge on.
     public ShopTests()
     {
-        CustomPreference.SetApplicationServerURL(server.Url);
         NtOrderInfo.GetAllProduct().Clear();
-        // The boot scene's network, as the platform sign-in needs it, then the game scene.
-        new GameObject("BootSystem").AddComponent<BootSystem>();
-        var network = new GameObject("NetworkManager");
-        network.AddComponent<NetworkManager>();
-        network.AddComponent<BootNetwork>();
-        BuildGameManagers();
+        TitleStepsTests.BootToTitle(server);
+        Assert.True(Engine.RunUntil(AtHome, 3000));
+        // A first start's home screen shows the battle tips; the player closes them.
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(0);
+        Engine.RunFrames(2);
     }
 
     public override void Dispose()
     {
         server.Dispose();
         NtOrderInfo.GetAllProduct().Clear();
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, false);
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, false);
         base.Dispose();
     }
 
-    // Opens the crystal shop as its screen does: month card, purchase rewards, spending rewards, the goods of sdk/payment.
-    NtShopCrystalBuy OpenShop(int receiveStatus)
+    // The crystal shop from the home screen's top bar: month card, purchase rewards (a claimable first step when claimable), spending rewards, the goods of sdk/payment.
+    NtShopCrystalBuy OpenShop(bool claimable = false)
     {
-        server.Put("purchase_reward/info", Ok + "{\"special_product_id\":\"\",\"is_first_purchase\":0,\"first_reward_gift_list\":[],"
-            + "\"goods_info_dic\":{\"crystal_60\":{\"purchase_reward\":10,\"purchase_reward_repeat\":2,\"times_limit\":-1,\"current_times\":0,\"is_ns\":0,\"crystal_num\":60,\"reward\":[]}},"
-            + "\"purchase_activity_info\":{\"activity_id\":7,\"reward_info\":{\"100\":{\"receive_status\":" + receiveStatus + ",\"reward_img\":\"\",\"reward_list\":[{\"reward_type\":1,\"reward_detail_id\":10001,\"reward_number\":2}]}}}}}");
-        server.Put("consume_reward/info", Ok + "{\"activity_id\":8,\"reward_info\":{}}}");
-        // The home screen's top bar: its crystal button opens the shop (the battle item's tips seen).
-        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Battle);
-        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.BattleBeforeFormatUser);
-        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage);
-        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
-        Engine.RunUntil(() => menu.IsSetupComplete, 300);
-        menu.TopBar.BuyCrystalButton.OnClick();
+        if (claimable)
+        {
+            string reply = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Replies/purchase_reward/info.json"));
+            Assert.Contains("\"receive_status\":0", reply);
+            server.Put("purchase_reward/info", reply.Replace("\"receive_status\":0", "\"receive_status\":1"));
+        }
+        MyPageMenu.Instance.TopBar.BuyCrystalButton.OnClick();
         var shop = NtShopCrystalBuy.GetInstance();
         Engine.RunUntil(() => shop.itemGrid.transform.childCount > 0, 300);
         return shop;
@@ -57,23 +50,15 @@ public class ShopTests : TestWorld
     [Fact]
     public void CrystalShopShowsProductAndAPaidOrderIsConfirmedWithTheServer()
     {
-        // The platform SDK starts before the screens, as at boot; the player signs in to it.
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, true);
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, true);
         var sdk = UnisdkMgr.GetInstance();
-        sdk.Init();
-        var shop = OpenShop(0);
+        var shop = OpenShop();
         var item = shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>();
         Assert.Contains(server.Received, r => r.Key == "sdk/payment");
         Assert.Equal("60 crystals", item.txtName.text);
         Assert.Equal("thumbnail_crystal_03", item.spIcon.spriteName);
         Assert.Equal("Common_0201×60", item.txtNum.text);
         Assert.Equal("Nt_Shop_031×10 Nt_Shop_032", item.txtDes.text);
-        Assert.Equal(UnisdkMgr.GameStatus.INIT, sdk.gameStatus);
-        bool loggedIn = false;
-        sdk.LoginDoneCallback = () => loggedIn = true;
-        sdk.Login();
-        Assert.True(Engine.RunUntil(() => loggedIn, 300));
+        Assert.Equal(UnisdkMgr.GameStatus.LOGIN, sdk.gameStatus);
 
         // The platform answers this order paid; the server has delivered it.
         StandIn_SetNextPayResult(1);
@@ -96,15 +81,7 @@ public class ShopTests : TestWorld
     [Fact]
     public void UnpaidOrderFailsThePurchaseWithoutConfirmingIt()
     {
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_LOGIN_FLAG, true);
-        OpenFlagMgr.Set(OpenFlagType.PC_PLATFORM_CHARGE_FLAG, true);
-        var sdk = UnisdkMgr.GetInstance();
-        sdk.Init();
-        var shop = OpenShop(0);
-        bool loggedIn = false;
-        sdk.LoginDoneCallback = () => loggedIn = true;
-        sdk.Login();
-        Assert.True(Engine.RunUntil(() => loggedIn, 300));
+        var shop = OpenShop();
 
         // The billing stand-in answers unpaid: the purchase fails with its message.
         UIEventListener.Get(shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>().btnBuy).OnClick();
@@ -116,7 +93,7 @@ public class ShopTests : TestWorld
     [Fact]
     public void CancelledPurchaseShowsTheShopAgainWithoutPaying()
     {
-        var shop = OpenShop(0);
+        var shop = OpenShop();
         UIEventListener.Get(shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>().btnBuy).OnClick();
         UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(1);
         Assert.True(shop.AnimateObj.activeSelf);
@@ -126,10 +103,9 @@ public class ShopTests : TestWorld
     [Fact]
     public void ClaimableRewardStepIsClaimedOnce()
     {
-        var shop = OpenShop(1);
+        var shop = OpenShop(true);
         var step = shop.rewardGrid.GetComponentInChildren<NtShopCrystalBuyRewardItem>();
         Assert.Equal("UserGoods_Item_10001×2", step.TxtName.text);
-        server.Put("purchase_reward/receive", Ok + "{}}");
         UIEventListener.Get(step.BtnGet).OnClick();
         Engine.RunUntil(() => server.Received.Any(r => r.Key == "purchase_reward/receive"), 100);
         Engine.RunFrames(2);
@@ -141,7 +117,7 @@ public class ShopTests : TestWorld
     [Fact]
     public void UnreachedRewardStepCannotBeClaimed()
     {
-        var shop = OpenShop(0);
+        var shop = OpenShop();
         var step = shop.rewardGrid.GetComponentInChildren<NtShopCrystalBuyRewardItem>();
         Assert.False(step.BtnGet.GetComponent<UIButton>().isEnabled);
         Assert.Equal("Nt_Shop_067", step.BtnGet.transform.GetChild(0).GetComponent<UILabel>().text);
@@ -150,7 +126,7 @@ public class ShopTests : TestWorld
     [Fact]
     public void MonthCardRowOpensTheMonthCardWithItsOffer()
     {
-        var shop = OpenShop(0);
+        var shop = OpenShop();
         var row = shop.itemGrid.GetComponentsInChildren<NtShopCrystalBuyItem>().Single(i => i.btnOpenMonthCard.activeSelf);
 
         UIEventListener.Get(row.btnOpenMonthCard).OnClick();

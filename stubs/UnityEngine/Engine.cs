@@ -128,11 +128,15 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in s_Objects.ToArray())
+            // A second pass takes what an OnDestroy made (a singleton asked for again).
+            for (int pass = 0; pass < 2; pass++)
             {
-                if (go.IsLive && ReferenceEquals(go.m_Transform.m_Parent, null))
+                foreach (GameObject go in s_Objects.ToArray())
                 {
-                    go.DestroyNow();
+                    if (go.IsLive && ReferenceEquals(go.m_Transform.m_Parent, null))
+                    {
+                        go.DestroyNow();
+                    }
                 }
             }
             foreach (Coroutine c in s_Coroutines)
