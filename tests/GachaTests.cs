@@ -67,4 +67,26 @@ public class GachaTests : TestWorld
             Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "pack/info") == 2, 300));
         }
     }
+
+    // A pack with purchase-count rewards and no grace rewards: its info button lists the rewards.
+    [Fact]
+    public void SpecialPurchaseInfoButtonOpensTheRewardList()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            CustomPreference.SetApplicationServerURL(server.Url);
+            string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Replies/pack/info.json"));
+            int grace = shipped.IndexOf(",\n\"append_special_grace_gacha_info\"");
+            server.Put("pack/info", shipped.Remove(grace, shipped.IndexOf("\n\"gacha_list\"") - grace - 1));
+            BuildBootScene();
+            Assert.True(Engine.RunUntil(AtHome, 3000));
+            var ui = UIManager.GetInstance();
+            ui._Footer._underButtons[(int)MyPageMenu.MenuIndex.Shop].gameObject.SendMessage("OnClick");
+            var gacha = (GachaUI)ui.GetUiBaseOfCurrentScene();
+            Assert.True(Engine.RunUntil(() => gacha.GetComponentInChildren<GachaPackAreaLayout>().PurchaseButtons.Count > 0, 300));
+
+            gacha.btnSpecialPackInfo.OnClick();
+            Assert.NotNull(GachaShopTests.Content<Zenvalor.NTPurchaseRewardDialog>());
+        }
+    }
 }

@@ -16,7 +16,7 @@ namespace Wizard
 
 		public static DialogBase Create(List<PurchaseRewardInfo> rewardsList, CardDetailUI cardDetail)
 		{
-			return NTPurchaseRewardDialog.Create(rewardsList, cardDetail, false);
+			return NTPurchaseRewardDialog.Create(rewardsList, cardDetail, false, null, null, null, new List<PurchaseRewardInfo>());
 		}
 
 		/// <summary>The same with bottomObj under the rewards and the detail dialog titled detailDialogTitle.</summary>
