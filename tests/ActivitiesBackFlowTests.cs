@@ -13,9 +13,7 @@ public class ActivitiesBackFlowTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            CustomPreference.SetApplicationServerURL(server.Url);
-            BuildBootScene();
-            Assert.True(Engine.RunUntil(AtHome, 3000));
+            Assert.True(BootToHome(server));
             var ui = UIManager.GetInstance();
             var banners = MyPageMenu.Instance.BannerListWrap.ntBannerList;
             string backFlow = Data.Load.data._myPageBannerList.FindIndex(b => b.Click == "back_flow").ToString();

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Cute;
 using GameServer;
@@ -27,7 +26,7 @@ public class CompetitionEntryCardTests : TestWorld
     // The arena's reply file with some of its values changed.
     void PutArena(string from, string to)
     {
-        string reply = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Replies/arena_colosseum/top.json"));
+        string reply = ShippedReply("arena_colosseum/top");
         Assert.Contains(from, reply);
         server.Put("arena_colosseum/top", reply.Replace(from, to));
     }
@@ -107,7 +106,7 @@ public class CompetitionEntryCardTests : TestWorld
     public void RupiesThePlayerCannotAffordAreRefusedWithoutAnEntry()
     {
         PutArena("\"is_free_entry\":1", "\"is_free_entry\":0");
-        string load = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Replies/load/index.json"));
+        string load = ShippedReply("load/index");
         server.Put("load/index", load.Replace("\"user_rupy_count\":1000", "\"user_rupy_count\":99"));
         var dialog = PressEntry(ColosseumCard(OpenArena()));
         var rupy = Get<UIButton>(dialog, "_rupyButton");

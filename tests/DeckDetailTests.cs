@@ -28,11 +28,9 @@ public class DeckDetailTests : TestWorld
     // From the program's start: the home screen's deck card, the deck page (deck/info) and its first deck's detail.
     NtDeckDetailDialog OpenDeckDetail()
     {
-        CustomPreference.SetApplicationServerURL(server.Url);
         FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
         PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
-        BuildBootScene();
-        Assert.True(Engine.RunUntil(AtHome, 3000));
+        Assert.True(BootToHome(server));
         Click(UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.NtCard]);
         EventDelegate.Execute(Get<UIButton>(MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.NtCard], "_deckButton").onClick);
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.NtDeckPage) && UIManager.GetInstance().IsReadyViewScene, 120));

@@ -43,9 +43,7 @@ public class GachaTests : TestWorld
     {
         using (var server = new GameServer.GameServerStandIn())
         {
-            CustomPreference.SetApplicationServerURL(server.Url);
-            BuildBootScene();
-            Assert.True(Engine.RunUntil(AtHome, 3000));
+            Assert.True(BootToHome(server));
             var ui = UIManager.GetInstance();
             ui._Footer._underButtons[(int)MyPageMenu.MenuIndex.Shop].gameObject.SendMessage("OnClick");
             var layout = ui.GetUiBaseOfCurrentScene().GetComponentInChildren<GachaPackAreaLayout>();
@@ -74,12 +72,10 @@ public class GachaTests : TestWorld
     {
         using (var server = new GameServer.GameServerStandIn())
         {
-            CustomPreference.SetApplicationServerURL(server.Url);
-            string shipped = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Replies/pack/info.json"));
+            string shipped = ShippedReply("pack/info");
             int grace = shipped.IndexOf(",\n\"append_special_grace_gacha_info\"");
             server.Put("pack/info", shipped.Remove(grace, shipped.IndexOf("\n\"gacha_list\"") - grace - 1));
-            BuildBootScene();
-            Assert.True(Engine.RunUntil(AtHome, 3000));
+            Assert.True(BootToHome(server));
             var ui = UIManager.GetInstance();
             ui._Footer._underButtons[(int)MyPageMenu.MenuIndex.Shop].gameObject.SendMessage("OnClick");
             var gacha = (GachaUI)ui.GetUiBaseOfCurrentScene();

@@ -99,9 +99,7 @@ public class MyPageTests : TestWorld
         using (var server = new GameServerStandIn())
         {
             FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
-            CustomPreference.SetApplicationServerURL(server.Url);
-            BuildBootScene();
-            Assert.True(Engine.RunUntil(AtHome, 3000));
+            Assert.True(BootToHome(server));
             var battle = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
             Assert.True(Get<GameObject>(battle, "_roomCampaignRoot").activeSelf);
             Assert.True(Get<GameObject>(battle, "_roomCampaignTimeRoot").activeSelf);

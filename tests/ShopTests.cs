@@ -18,8 +18,7 @@ public class ShopTests : TestWorld
     public ShopTests()
     {
         NtOrderInfo.GetAllProduct().Clear();
-        TitleStepsTests.BootToTitle(server);
-        Assert.True(Engine.RunUntil(AtHome, 3000));
+        Assert.True(BootToHome(server));
         // A first start's home screen shows the battle tips; the player closes them.
         UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(0);
         Engine.RunFrames(2);
@@ -37,7 +36,7 @@ public class ShopTests : TestWorld
     {
         if (claimable)
         {
-            string reply = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Replies/purchase_reward/info.json"));
+            string reply = ShippedReply("purchase_reward/info");
             Assert.Contains("\"receive_status\":0", reply);
             server.Put("purchase_reward/info", reply.Replace("\"receive_status\":0", "\"receive_status\":1"));
         }

@@ -127,8 +127,7 @@ public abstract class StoryWorld : TestWorld
     {
         Engine.Reset();
         GameScenes.Register();
-        TitleStepsTests.BootToTitle(Server);
-        return Engine.RunUntil(AtHome, 3000);
+        return BootToHome(Server);
     }
 
     /// <summary>The home screen's item of the footer's button tapped.</summary>

@@ -84,6 +84,20 @@ public abstract class TestWorld : IDisposable
         Xunit.Assert.True(Engine.RunUntil(() => loaded, 300));
     }
 
+    /// <summary>The program started from its boot against the server stand-in, run to the home screen; false when it does not get there.</summary>
+    protected static bool BootToHome(GameServer.GameServerStandIn server)
+    {
+        CustomPreference.SetApplicationServerURL(server.Url);
+        BuildBootScene();
+        return Engine.RunUntil(AtHome, 3000);
+    }
+
+    /// <summary>The reply that the server stand-in ships for an API path.</summary>
+    protected static string ShippedReply(string path)
+    {
+        return System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", path + ".json"));
+    }
+
     /// <summary>The home screen is open and ready.</summary>
     protected static bool AtHome()
     {

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -140,7 +139,7 @@ public class ViewsTests : TestWorld
         using (var server = new GameServerStandIn())
         {
             // The arena reply's colosseum in its final stage (round 4, final A).
-            string reply = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Replies/arena_colosseum/top.json"));
+            string reply = ShippedReply("arena_colosseum/top");
             server.Put("arena_colosseum/top", reply.Replace("\"round\":0", "\"round\":4"));
             var arena = OpenArena(server);
 
