@@ -44,6 +44,9 @@ public class TitleUI : UIBase
 
 	public GameSetup m_gameSetup = new GameSetup();
 
+	/// <summary>True from a start of the steps until the server's sign-up has answered.</summary>
+	private bool m_isSigningIn;
+
 	void Awake()
 	{
 		Toolbox.TitleUI = this;
@@ -55,12 +58,13 @@ public class TitleUI : UIBase
 	}
 
 	/// <summary>
-	/// A tap on the title after a canceled step starts the steps again; the name view, while it is
-	/// open, covers the title and takes the tap.
+	/// A tap on the title after a canceled step starts the steps again; a tap while the player is
+	/// being signed in or the steps run does nothing, and the name view, while it is open, covers
+	/// the title and takes the tap.
 	/// </summary>
 	public void OnClickTitle()
 	{
-		if (!m_gameSetup.IsRunning && !m_gameSetup.IsFinished && FindObjectOfType<Wizard.CreateNameDynamicView>() == null) {
+		if (!m_isSigningIn && !m_gameSetup.IsRunning && !m_gameSetup.IsFinished && FindObjectOfType<Wizard.CreateNameDynamicView>() == null) {
 			StartGameSetup();
 		}
 	}
@@ -72,8 +76,12 @@ public class TitleUI : UIBase
 	/// </summary>
 	private void StartGameSetup()
 	{
+		m_isSigningIn = true;
 		UnisdkMgr sdk = UnisdkMgr.GetInstance();
-		System.Action signUp = () => sdk.SignUpLogin(() => StartCoroutine(RunGameSetup()));
+		System.Action signUp = () => sdk.SignUpLogin(() => {
+			m_isSigningIn = false;
+			StartCoroutine(RunGameSetup());
+		}, () => m_isSigningIn = false, code => m_isSigningIn = false);
 		if (NtUniSdk.Unity3d.SdkU3d.hasLogin() && !string.IsNullOrEmpty(sdk.UID)) {
 			signUp();
 			return;

@@ -94,6 +94,8 @@ public class TitleNameTests : TestWorld
             Assert.Null(Object.FindObjectOfType<CreateNameDynamicView>());
             Assert.DoesNotContain(server.Received, r => r.Key == "account/update_name");
 
+            // Two taps in one frame: one sign-up and one run.
+            Toolbox.TitleUI.transform.Find("TapArea").SendMessage("OnClick");
             TapTitle();
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CreateNameDynamicView>() != null, 600));
             var view = Object.FindObjectsOfType<CreateNameDynamicView>().Single();
@@ -102,6 +104,34 @@ public class TitleNameTests : TestWorld
 
             Assert.True(Engine.RunUntil(AtHome, 600));
             Assert.Equal("Alice", PlayerStaticData.UserName);
+            Assert.Equal(2, server.Received.Count(r => r.Key == "sdk/sign_up"));
+        }
+    }
+
+    // Taps on the title all through the first sign-in start no second sign-in, run or name view.
+    [Fact]
+    public void TapsDuringTheSignInStartNothingMore()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":100},\"user_info\":{\"name\":\"\"}}}");
+            server.Put("account/update_name", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
+            TitleStepsTests.BootToTitle(server);
+            Assert.True(Engine.RunUntil(() => Toolbox.TitleUI != null, 600));
+            for (int i = 0; i < 600 && Object.FindObjectOfType<CreateNameDynamicView>() == null; i++) {
+                Toolbox.TitleUI.transform.Find("TapArea").SendMessage("OnClick");
+                Engine.RunFrames(1);
+            }
+            Engine.RunFrames(20);
+            var view = Object.FindObjectsOfType<CreateNameDynamicView>().Single();
+            view.nameInput.value = "Alice";
+            Click(view, "CreateButton");
+
+            Assert.True(Engine.RunUntil(AtHome, 600));
+            Assert.Null(Object.FindObjectOfType<CreateNameDynamicView>());
+            foreach (var path in new[] { "check/click_game", "sdk/sign_up", "load/index" }) {
+                Assert.Single(server.Received, r => r.Key == path);
+            }
         }
     }
 
