@@ -278,7 +278,21 @@ public class BattleControl : BattleController
 			}
 			yield return EnemyTurn();
 		}
+		yield return ReportMatchFinish(_battleMgr.IsPlayerWin.Value);
 		OnBattleFinish(_battleMgr.IsPlayerWin.Value);
+	}
+
+	/// <summary>A free or rank match's end is reported to its format's finish API first: a rank match's reply gives the losing streak and the deck's win rate the defeat hint reads.</summary>
+	private static IEnumerator ReportMatchFinish(bool isPlayerWin)
+	{
+		DataMgr.BattleType battleType = GameMgr.GetIns().GetDataMgr().m_BattleType;
+		if (battleType != DataMgr.BattleType.FreeBattle && battleType != DataMgr.BattleType.RankBattle)
+		{
+			yield break;
+		}
+		MatchFinishTask report = new MatchFinishTask(battleType, Data.CurrentFormat);
+		report.SetParameter(isPlayerWin);
+		yield return Cute.Toolbox.NetworkManager.Connect(report);
 	}
 
 	private IEnumerator PlayerTurn()

@@ -4,7 +4,7 @@ using Wizard;
 using Xunit;
 using static CompetitionTests;
 
-/// <summary>A story chapter's battle, reached as the player reaches it (StoryWorld.PlayToTheBattle), played against the computer; a practice battle and a rank match from the home screen.</summary>
+/// <summary>A story chapter's battle, reached as the player reaches it (StoryWorld.PlayToTheBattle), played against the computer; a practice battle and a rank or free match from the home screen.</summary>
 public class BattleFlowTests : StoryWorld
 {
     private BattleControl _view;
@@ -137,5 +137,58 @@ public class BattleFlowTests : StoryWorld
         AssertTheBattleIsAgainstClass2(100011040, 10);
         Assert.True(first.IsBattleEnded);
         Assert.Equal(2, Server.Received.Count(r => r.Key == "rotation_rank_battle/do_matching"));
+    }
+
+    /// <summary>The player only ends its turns, until the opponent's followers defeat it; the result dialog.</summary>
+    private DialogBase LoseTheBattle()
+    {
+        Assert.True(Engine.RunUntil(() =>
+        {
+            if (_mgr.TurnPlayer == _mgr.BattlePlayer && !_mgr.IsBattleEnd) _view.TurnEndButton.SendMessage("OnClick");
+            return _view.ResultDialog != null;
+        }, 20000));
+        return _view.ResultDialog;
+    }
+
+    [Fact]
+    public void AMatchsEndIsReportedToItsFormatsFinishWhoseRankReplyPicksTheDefeatHint()
+    {
+        // The shipped decks, with cards: a deck without any is not offered for a match.
+        Server.Put("deck/info", ShippedReply("deck/info").Replace("\"card_id_array\":[]", "\"card_id_array\":[" + string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]"));
+        // A losing streak of three; the deck's win rate fails the first hint's other condition.
+        Server.Put("rotation_rank_battle/finish", ShippedReply("rotation_rank_battle/finish").Replace("\"continue_lose\":0", "\"continue_lose\":3"));
+        // The first hint's rank condition holds (nothing the program is sent writes the highest rank).
+        PlayerStaticData.UserRankHigh = 6;
+        Assert.True(BootToHome());
+        var item = TapFooter(MyPageMenu.MenuIndex.Battle);
+        EventDelegate.Execute(Get<UIButton>(item, "_rankMatchButton").onClick);
+        EventDelegate.Execute(Get<UIButton>(Get<object>(item, "_rankMatchLayouts"), "RotationButton").onClick);
+        ViewsTests.ChooseTheDeck();
+        AssertTheBattleIsAgainstClass2(100011040, 10);
+
+        var result = LoseTheBattle();
+        Assert.False((bool)LitJson.JsonMapper.ToObject(Server.Received.Single(r => r.Key == "rotation_rank_battle/finish").Value)["is_win"]);
+        Assert.Equal("Battle_Fail_Streak", result.Text);
+
+        // The next match's reply: the deck won 40%, so all the first hint's conditions hold.
+        Server.Put("rotation_rank_battle/finish", ShippedReply("rotation_rank_battle/finish").Replace("0.5", "0.4"));
+        result.OnClickButton(0);
+        ViewsTests.ChooseTheDeck();
+        AssertTheBattleIsAgainstClass2(100011040, 10);
+        Assert.Equal("Battle_Fail_Deck\nBattle_Fail_Rank", LoseTheBattle().Text);
+        Assert.Equal(0.4f, PlayerStaticData.UserRankCardDeckWinRate);
+
+        // Home, then a free match of the unlimited format: its own finish, whose reply leaves the rank match's.
+        var rankFinish = Data.RankMatchFinish;
+        _view.ResultDialog.OnClickButton(1);
+        Assert.True(Engine.RunUntil(AtHome, 300));
+        item = TapFooter(MyPageMenu.MenuIndex.Battle);
+        EventDelegate.Execute(Get<UIButton>(item, "_freeMatchButton").onClick);
+        EventDelegate.Execute(Get<UIButton>(item, "_unlimitedButtonFreeMatch").onClick);
+        ViewsTests.ChooseTheDeck();
+        AssertTheBattleIsAgainstClass2(100011040, 10);
+        LoseTheBattle();
+        Assert.False((bool)LitJson.JsonMapper.ToObject(Server.Received.Single(r => r.Key == "unlimited_free_battle/finish").Value)["is_win"]);
+        Assert.Same(rankFinish, Data.RankMatchFinish);
     }
 }

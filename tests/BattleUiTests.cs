@@ -5,7 +5,7 @@ using Wizard.Battle.Player.ClassCharacter;
 using Wizard.Battle.UI;
 using Xunit;
 
-/// <summary>The battle scene's UI: class info UIs, battle log, Spine figure, and the defeat hint.</summary>
+/// <summary>The battle scene's UI: class info UIs, battle log, and Spine figure.</summary>
 public class BattleUiTests : BattleWorld
 {
     [Fact]
@@ -66,18 +66,5 @@ public class BattleUiTests : BattleWorld
         Assert.Equal("skin_02", character.Spine._skeletonMecanim.skeleton.Skin.Name);
         character.ChangeFace(ClassCharaPrm.FaceType.skin_04);
         Assert.Equal("skin_02", character.Spine._skeletonMecanim.skeleton.Skin.Name);
-    }
-
-    [Fact]
-    public void DefeatHintIsTheFirstWhoseConditionsAllHold()
-    {
-        PlayerStaticData.UserRankHigh = 6;
-        PlayerStaticData.UserRankCardDeckWinRate = 0.456f;
-        Assert.Equal(3, BattleFailedNtManager.GetInstance().getBattleFailContent().id);
-
-        PlayerStaticData.UserRankCardDeckWinRate = 0.4f;
-        var hint = BattleFailedNtManager.GetInstance().getBattleFailContent();
-        Assert.Equal(new[] { 101, 102 }, hint.contentIds);
-        Assert.Equal("Battle_Fail_Rank", BattleFailedNtManager.GetInstance().getBattleJumpItem(102).text_id);
     }
 }

@@ -5,5 +5,8 @@ namespace Wizard
 	{
 		/// <summary>The losing streak after this match.</summary>
 		public int continue_lose;
+
+		/// <summary>The win rate of the deck played, 0 to 1.</summary>
+		public float deck_win_rate;
 	}
 }
