@@ -89,12 +89,83 @@ public class DeckDetailTests : TestWorld
         var bought = server.Received.Single(r => r.Key == "leader_skin/buy").Value;
         Assert.Contains("\"product_id\":2", bought);
         Assert.Contains("\"sales_type\":" + (int)ShopCommonUtility.SalesType.crystal, bought);
+        // The counts after the buy, as its reply gives them: 300 of the 500 crystals paid.
+        Assert.Equal((200, 1000), (PlayerStaticData.UserCrystalCount, PlayerStaticData.UserRupyCount));
         Click(list.btnTab1);
         Assert.Contains("leader 1 B", Shown(list).Select(x => x.TxtSkinName.text));
 
         Click(list.BtnSwitch.transform);
         Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "deck/update_leader_skin"), 300));
         Assert.Contains("\"leader_skin_id\":111", server.Received.Single(r => r.Key == "deck/update_leader_skin").Value);
+    }
+
+    // A skin on offer: its video plays its emotions in turn with their voices, and a skin tapped while it plays takes over.
+    [Fact]
+    public void TheVideoOfASkinOnOfferPlaysItsEmotionsInTurn()
+    {
+        PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.SHOW_LEADER_ANIMATION, true);
+        var list = OpenSkinList(OpenDeckDetail());
+        Click(list.btnTab2);
+        var sound = GameMgr.GetIns().GetSoundMgr();
+
+        Click(Shown(list)[3]);
+        Assert.Equal("Voice D", list.TxtCVName.text);
+        Assert.True(list.BtnVedio.activeSelf);
+        UIEventListener.Get(list.BtnVedio).OnClick();
+        Assert.Equal((ClassCharaPrm.EmotionType.GREET, 111), (sound.LastVoice.Value, sound.LastVoiceSkinId));
+        Click(Shown(list)[2]);
+        Assert.Equal((ClassCharaPrm.EmotionType.GREET, 1), (sound.LastVoice.Value, sound.LastVoiceSkinId));
+
+        // Stopped and played again: the next emotion of the skin, and after its last one the first again.
+        var played = new System.Collections.Generic.List<ClassCharaPrm.EmotionType>();
+        for (int i = 0; i < 3; i++)
+        {
+            UIEventListener.Get(list.BtnVedio).OnClick();
+            UIEventListener.Get(list.BtnVedio).OnClick();
+            Engine.RunFrames(2);
+            played.Add(sound.LastVoice.Value);
+        }
+        Assert.Equal(new[] { ClassCharaPrm.EmotionType.THANK, ClassCharaPrm.EmotionType.PRAISE, ClassCharaPrm.EmotionType.GREET }, played);
+    }
+
+    // After a buy the next skin's cost is weighed against the counts its reply gave; a shortage of rupies or of crystals leads to the jump tips, whose button opens the home screen's shop.
+    [Fact]
+    public void AShortageAfterABuyLeadsToWhereCrystalsOrRupiesAreHad()
+    {
+        server.Put("leader_skin/products", ShippedReply("leader_skin/products").Replace("\"is_free\":1", "\"cost_crystal\":600,\"cost_rupy\":300"));
+        server.Put("leader_skin/buy", ShippedReply("leader_skin/buy").Replace("\"crystal_num\":200,\"rupy_num\":1000", "\"crystal_num\":500,\"rupy_num\":0"));
+        var detail = OpenDeckDetail();
+        var list = OpenSkinList(detail);
+        Click(list.btnTab2);
+        Click(Shown(list)[3]);
+        Click(list.BtnBuy.transform);
+        Click(Get<UIButton>(Object.FindObjectsOfType<ClassSkinSelectBuyMeansDialog>().Single(d => d.transform.parent != null), "_rupyButton"));
+        Object.FindObjectsOfType<DialogBase>().Single(d => d.ContentObj != null && d.ContentObj.GetComponent<PurchaseConfirm>() != null).OnClickButton(0);
+        Assert.True(Engine.RunUntil(() => list.ContainerChange.activeSelf, 300));
+
+        // Arisa for 300 rupies with none left after the 1000 paid: the shortage, not the confirm; its button closes the skin list and opens the rupy's jump tips.
+        BuyShort(list, "_rupyButton", "Shop_0046", "Nt_JumpTips_Coin").OnClickButton(1);
+
+        // For 600 crystals with 500: the crystal's jump tips, whose button opens the shop on the home screen.
+        list = OpenSkinList(detail);
+        Click(list.btnTab2);
+        BuyShort(list, "_crystalButton", "Shop_0045", "Nt_JumpTips_Crystal").OnClickButton(0);
+        Assert.True(Engine.RunUntil(AtHome, 300));
+        Assert.Equal((int)MyPageMenu.MenuIndex.Shop, MyPageMenu.Instance.CurrentIndex);
+        Assert.Single(server.Received, r => r.Key == "leader_skin/buy");
+    }
+
+    // Arisa's buy with the given means: the shortage dialog's text, then its blue button's jump tips.
+    static DialogBase BuyShort(NtSkinSelectList list, string means, string shortage, string tips)
+    {
+        Click(Shown(list).Single(x => x.TxtSkinName.text == "Arisa"));
+        Click(list.BtnBuy.transform);
+        Click(Get<UIButton>(Object.FindObjectsOfType<ClassSkinSelectBuyMeansDialog>().Single(d => d.transform.parent != null), means));
+        Assert.DoesNotContain(Object.FindObjectsOfType<DialogBase>(), d => d.ContentObj != null && d.ContentObj.GetComponent<PurchaseConfirm>() != null);
+        Object.FindObjectsOfType<DialogBase>().Single(d => d.Text == Data.SystemText.Get(shortage)).OnClickButton(0);
+        Engine.RunFrames(2);
+        Assert.True(list == null);
+        return Object.FindObjectsOfType<DialogBase>().Single(d => d.Text == Data.SystemText.Get(tips));
     }
 
     [Fact]

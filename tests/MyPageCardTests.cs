@@ -143,7 +143,7 @@ public class MyPageCardTests : TestWorld
             // plays the first of its emotions in the skin emotion master, with that voice.
             Assert.Equal("Voice B", list.TxtCVName.text);
             UIEventListener.Get(list.BtnVedio).OnClick();
-            Assert.Equal((ClassCharaPrm.EmotionType.THANK, 101), (GameMgr.GetIns().GetSoundMgr().LastVoice.Value, GameMgr.GetIns().GetSoundMgr().LastVoiceSkinId));
+            Assert.Equal((ClassCharaPrm.EmotionType.GREET, 101), (GameMgr.GetIns().GetSoundMgr().LastVoice.Value, GameMgr.GetIns().GetSoundMgr().LastVoiceSkinId));
         }
     }
 

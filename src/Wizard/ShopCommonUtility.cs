@@ -24,7 +24,8 @@ namespace Wizard
 
 		/// <summary>
 		/// True when the player holds the crystals or rupies the product costs. Otherwise a shortage
-		/// dialog opens (onOpen), whose button leads to the shop (onGoShop); onClose runs when it closes.
+		/// dialog opens (onOpen), whose button runs onGoShop and leads to where crystals or rupies are had
+		/// (the jump tips); onClose runs when it closes.
 		/// </summary>
 		public static bool IsHaveEnoughCost(ShopCommonSaleInfo saleInfo, SalesType salesType, System.Action onOpen, System.Action onClose, System.Action onGoShop)
 		{
@@ -37,7 +38,10 @@ namespace Wizard
 			DialogBase dialog = UIManager.GetInstance().CreateDialogClose(false);
 			dialog.SetText(SystemText.Get(salesType == SalesType.crystal ? "Shop_0045" : "Shop_0046"));
 			dialog.SetButtonLayout(DialogBase.ButtonLayout.BlueBtn_CancelBtn);
-			dialog.onPushButton1 = () => onGoShop.Call();
+			dialog.onPushButton1 = () => {
+				onGoShop.Call();
+				NtJumpTipsMgr.GetInstance().OpenJumpTips(UIManager.GetInstance().NtJumpTipsObj, salesType == SalesType.crystal ? NtJumpTipsMgr.JumpType.Crystal : NtJumpTipsMgr.JumpType.Coin);
+			};
 			dialog.OnClose = onClose;
 			return false;
 		}

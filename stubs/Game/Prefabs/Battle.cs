@@ -27,7 +27,7 @@ public static partial class GamePrefabs
             Parts("Effect/2D/" + effect, ("d0", digit), ("d1", digit), ("d2", digit), ("d3", digit));
         }
         // The figures of the leader skins the game ships (Resources/Csv/skin.csv), of the shipped story's enemy leader and of the tutorial's leader.
-        foreach (var skin in new[] { "100", "101", "102", "1" })
+        foreach (var skin in new[] { "100", "101", "102", "1", "111" })
         {
             Resources.RegisterPrefab("ClassChara/Spine/" + skin, () => ClassCharaSpine(skin));
         }
