@@ -25,6 +25,7 @@ public class GachaPackAreaLayout : MonoBehaviour
 	private GachaPackPointLayout _packPointLayout;
 
 	/// <summary>The banner dialog while it is open.</summary>
+	[NonSerialized]
 	public DialogBase _dialogPackBanner;
 
 	private CardDetailUI _cardDetail;
@@ -115,11 +116,19 @@ public class GachaPackAreaLayout : MonoBehaviour
 		}
 	}
 
-	/// <summary>Opens the dialog of the pack's banners.</summary>
+	/// <summary>Opens the dialog of the pack's banners: each banner's picture, loaded with the shop's packs, and its title.</summary>
 	public void OpenPackBannerDialog(PackConfig packConfig)
 	{
 		_dialogPackBanner = UIManager.GetInstance().CreateDialogClose(false);
 		_dialogPackBanner.SetTitleLabel(packConfig.Title);
+		GameObject banners = new GameObject("PackBanners");
+		foreach (PackBannerData banner in packConfig.ListPackBanner) {
+			GameObject bannerObj = new GameObject(banner.BannerFileName);
+			bannerObj.transform.SetParent(banners.transform, false);
+			bannerObj.AddComponent<UITexture>().mainTexture = Cute.Toolbox.ResourcesManager.LoadObject<Texture>(Cute.Toolbox.ResourcesManager.GetAssetTypePath(banner.BannerFileName, Cute.ResourcesManager.AssetLoadPathType.ShopCardPack));
+			bannerObj.AddComponent<UILabel>().text = banner.BannerTitle;
+		}
+		_dialogPackBanner.SetObj(banners);
 		_dialogPackBanner.SetButtonLayout(DialogBase.ButtonLayout.OkBtn);
 		_dialogPackBanner.OnClose = () => _dialogPackBanner = null;
 	}

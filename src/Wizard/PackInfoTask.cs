@@ -8,7 +8,8 @@ namespace Wizard
 	/// <summary>
 	/// Reads the packs on sale into Data.PackInfo, with the player's crystal, gacha crystal and rupy
 	/// counts, the rotation's card sets and the pack newly announced to the player, if any. A pack
-	/// may carry its special, starter, purchase-count reward, appended reward and prerelease fields.
+	/// may carry its category, banners, gacha points, and its special, starter, purchase-count reward,
+	/// appended reward and prerelease fields.
 	/// </summary>
 	public class PackInfoTask : BaseTask
 	{
@@ -91,12 +92,24 @@ namespace Wizard
 			pack.Title = json["title"].ToString();
 			pack.Description = json["description"].ToString();
 			pack.IsNew = json["is_new"].ToInt() == 1;
+			if (json.Keys.Contains("category")) {
+				pack.Category = (MasterDataDefineLabel.PackCategory)json["category"].ToInt();
+			}
 			pack.TicketId = json["ticket_id"].ToInt();
 			int ticketNum = json["ticket_num"].ToInt();
 			PlayerStaticData.UpdateHaveUserGoodsNum(UserGoods.Type.Item, pack.TicketId, ticketNum);
 			JsonData cardIds = json["card_ids"];
 			for (int i = 0; i < cardIds.Count; i++) {
 				pack.card_ids.Add(cardIds[i].ToInt());
+			}
+			if (json.Keys.Contains("banner_list")) {
+				JsonData banners = json["banner_list"];
+				for (int i = 0; i < banners.Count; i++) {
+					pack.ListPackBanner.Add(new PackBannerData {
+						BannerFileName = banners[i]["file_name"].ToString(),
+						BannerTitle = banners[i]["title"].ToString(),
+					});
+				}
 			}
 			if (json.Keys.Contains("gacha_point")) {
 				JsonData point = json["gacha_point"];
