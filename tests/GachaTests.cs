@@ -11,30 +11,78 @@ public class GachaTests : TestWorld
         return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
     }
 
-    [Fact]
-    public void PackPointLayoutShowsPointsAndExchanges()
+    // The shop opened from the home screen's footer, its pack shown.
+    static GachaPackAreaLayout OpenShop()
     {
-        var layout = new GameObject("GachaPackPointLayout").AddComponent<GachaPackPointLayout>();
-        var pack = new PackConfig { Category = MasterDataDefineLabel.PackCategory.Gasha, GachaPointData = new GachaPointData { GachaPoint = 30, ExchangeableGachaPoint = 100 } };
-        int exchanges = 0;
-
-        layout.SetPackPointLayout(pack, () => exchanges++);
-        layout.SetPackPointLayout(pack, () => exchanges++);
-
-        Assert.Equal(0.3f, Field<UIGauge>(layout, "_packPointGauge").Value, 3);
-        Assert.Equal("30/100", Field<UILabel>(layout, "_packPointGaugePointLabel").text);
-        var button = Field<UIButton>(layout, "_packPointExchangeButton");
-        Assert.Equal("btn_common_02_s_off", button.normalSprite);
-        button.OnClick();
-        Assert.Equal(1, exchanges);
+        UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Shop].gameObject.SendMessage("OnClick");
+        var layout = UIManager.GetInstance().GetUiBaseOfCurrentScene().GetComponentInChildren<GachaPackAreaLayout>();
+        Assert.True(Engine.RunUntil(() => layout.PurchaseButtons.Count > 0, 300));
+        return layout;
     }
 
-    [Fact]
-    public void PackPointLayoutHidesForPacksWithoutPoints()
+    static DialogBase Dialog(string title)
     {
-        var layout = new GameObject("GachaPackPointLayout").AddComponent<GachaPackPointLayout>();
-        layout.SetPackPointLayout(new PackConfig { Category = MasterDataDefineLabel.PackCategory.Gasha }, null);
-        Assert.False(Field<GameObject>(layout, "_packPointGaugeRoot").activeSelf);
+        return UIManager.GetInstance().GetComponentsInChildren<DialogBase>().SingleOrDefault(d => d.Title == Data.SystemText.Get(title));
+    }
+
+    // The shipped Basic pack collects gacha points: its gauge shows them, its exchange button tells how many
+    // are needed, and once the pack's reply has enough the exchange is sent and the points are read again.
+    [Fact]
+    public void ShippedPackShowsItsPointGaugeAndItsPointsAreExchanged()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            Assert.True(BootToHome(server));
+            var points = Field<GachaPackPointLayout>(OpenShop(), "_packPointLayout");
+            Assert.True(Field<GameObject>(points, "_packPointGaugeRoot").activeSelf);
+            Assert.Equal("30/100", Field<UILabel>(points, "_packPointGaugePointLabel").text);
+            Assert.Equal(0.3f, Field<UIGauge>(points, "_packPointGauge").Value, 3);
+            var exchange = Field<UIButton>(points, "_packPointExchangeButton");
+            Assert.Equal("btn_common_02_s_off", exchange.normalSprite);
+
+            exchange.OnClick();
+            server.Put("pack/info", ShippedReply("pack/info").Replace("\"point\":30", "\"point\":100"));
+            Dialog("Shop_0154").OnClickButton(0);
+            Assert.True(Engine.RunUntil(() => Field<UILabel>(points, "_packPointGaugePointLabel").text == "100/100", 300));
+            Assert.DoesNotContain(server.Received, r => r.Key == "pack/exchange_gacha_point");
+
+            Assert.Equal("btn_common_03_s_off", exchange.normalSprite);
+            exchange.OnClick();
+            Dialog("Shop_0154").OnClickButton(0);
+            Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "pack/info") == 3, 300));
+            Assert.Contains("\"pack_id\":10001", server.Received.Single(r => r.Key == "pack/exchange_gacha_point").Value);
+            Assert.Null(Dialog("Shop_0154"));
+        }
+    }
+
+    // The shipped Basic pack has a banner: the pack's banner button shows it in the banner dialog.
+    [Fact]
+    public void ShippedPackShowsItsBannersInTheBannerDialog()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            Assert.True(BootToHome(server));
+            OpenShop();
+            var gacha = (GachaUI)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+            Assert.True(gacha.btnCheckSkinInside.activeSelf);
+
+            UIEventListener.Get(gacha.btnCheckSkinInside).onClick(gacha.btnCheckSkinInside);
+            var banner = Dialog("Basic").ContentObj.GetComponentInChildren<UITexture>();
+            Assert.Equal("cardpack_banner_10001", banner.mainTexture.name);
+            Assert.Equal("Basic", banner.GetComponent<UILabel>().text);
+        }
+    }
+
+    // A pack with points that is not sold as a gacha pack shows no gauge.
+    [Fact]
+    public void PackPointGaugeHidesForPacksNotSoldAsGacha()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            server.Put("pack/info", ShippedReply("pack/info").Replace("\"category\":1", "\"category\":0"));
+            Assert.True(BootToHome(server));
+            Assert.False(Field<GameObject>(Field<GachaPackPointLayout>(OpenShop(), "_packPointLayout"), "_packPointGaugeRoot").activeSelf);
+        }
     }
 
     // A new player buys the shipped pack from the home screen: its gacha crystals are bought with crystals first.
@@ -83,6 +131,38 @@ public class GachaTests : TestWorld
 
             gacha.btnSpecialPackInfo.OnClick();
             Assert.NotNull(GachaShopTests.Content<Zenvalor.NTPurchaseRewardDialog>());
+        }
+    }
+
+    // An opening that achieved missions: after the opening its mission rewards, then the campaign lottery
+    // it entered, then its achievement log are shown.
+    [Fact]
+    public void PackOpenWithAchievementsShowsThemAfterTheOpening()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            server.Put("pack/open", ShippedReply("pack/open").Replace("\"reward_list\":[],", "\"reward_list\":[],\"achieved_info\":{\"reward_list\":[{\"reward_type\":1,\"reward_detail_id\":10002,\"reward_number\":3}],"
+                + "\"lottery_data\":{\"campaign_name\":\"Spring\"},\"notification_list\":[{\"text\":\"Open a pack\"}]},"));
+            Assert.True(BootToHome(server));
+            var layout = OpenShop();
+            layout.PurchaseButtons[0].OnClick();
+            Field<UIButton>(GachaShopTests.Content<GachaSelectBuyNumPopup>().ContentObj.GetComponent<GachaSelectBuyNumPopup>(), "_decideButton").OnClick();
+            Engine.RunFrames(1);
+            GachaShopTests.Content<NtGlowPurchaseDialog>().OnClickButton(0);
+            var opening = Field<CardPackManager>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_cardPackManager");
+            Assert.True(Engine.RunUntil(() => opening.IsOpening && opening.GetCardPackList().Count == 8, 300));
+            Field<UIButton>(opening, "_nextButton").OnClick();
+
+            DialogBase missions = null;
+            Assert.True(Engine.RunUntil(() => (missions = Dialog("Story_0029")) != null, 300));
+            var rewards = missions.GetComponentInChildren<RewardBase>();
+            Assert.Equal(10002, rewards.RewardGoodsList.Single().Id);
+            Assert.Equal(3, rewards.RewardNumList.Single());
+            missions.OnClickButton(0);
+            var lottery = UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single(d => d.Text == Data.SystemText.Get("Campaign_0001", "Spring"));
+            lottery.OnClickButton(0);
+            var log = Field<GameObject>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_achieveLog").GetComponentInChildren<NotificatonAnimation>();
+            Assert.Equal("Open a pack", log.GetComponentInChildren<UILabel>().text);
         }
     }
 }

@@ -4,7 +4,7 @@ using Shop;
 
 namespace Wizard
 {
-	/// <summary>Buys and opens packs: the reply's cards, rewards and counts go to Data.PackOpen and the player's figures.</summary>
+	/// <summary>Buys and opens packs: the reply's cards, rewards, achievements and counts go to Data.PackOpen and the player's figures.</summary>
 	public class PackOpenTask : BaseTask
 	{
 		private readonly PackConfig _packConfig;
@@ -52,6 +52,19 @@ namespace Wizard
 			JsonData rewards = data["reward_list"];
 			for (int i = 0; i < rewards.Count; i++) {
 				detail.reward_list.Add(new Scripts.Network.Data.TaskData.Arena.Reward(rewards[i]));
+			}
+			// The missions the opening achieved, as the story's finish reads them, with the campaign lottery it entered and the achievement log's notices.
+			if (data.Keys.Contains("achieved_info")) {
+				JsonData achieved = data["achieved_info"];
+				foreach (JsonData reward in achieved["reward_list"]) {
+					detail.AchievedInfo._rewards.Add(new Scripts.Network.Data.TaskData.Arena.Reward(reward));
+				}
+				if (achieved.Keys.Contains("lottery_data")) {
+					detail.AchievedInfo._lotteryData = new CpLotteryData { campaign_name = achieved["lottery_data"]["campaign_name"].ToString() };
+				}
+				foreach (JsonData notice in achieved["notification_list"]) {
+					detail.NotificatonAnimationParams.Add(new NotificatonAnimation.Param { Text = notice["text"].ToString() });
+				}
 			}
 			IsSpecialEffect = data["is_special_effect"].ToInt() == 1;
 			PlayerStaticData.UserCrystalCount = data["crystal_num"].ToInt();

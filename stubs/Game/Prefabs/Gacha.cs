@@ -1,6 +1,6 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the card pack shop's view, with its
 // pack area, drum roll, result dialog (whose page prefab holds the page indicator in a row of its
-// own) and the rotation starter pack's class choice.
+// own), the reward panel of its reward dialogs and the rotation starter pack's class choice.
 using UnityEngine;
 using Wizard;
 
@@ -13,6 +13,7 @@ public static partial class GamePrefabs
             Part<GachaPackPointLayout>(Field<GachaPackAreaLayout>(ui, "_packAreaLayout"), "_packPointLayout");
             Part<DrumrollScrollManager>(Field<ShopDrumrollScrollManager>(ui, "_drumrollManager"), "_drumrollScrollManagaer");
             Part<CardDetailUI>(ui, "_cardDetailPrefab");
+            SetField(ui, "_prefabRewardDialog", RewardPanel());
             var page = new GameObject("GachaResultBuyCardPack", typeof(UIPanel)).AddComponent<GachaResultBuyCardPack>();
             var indicatorRow = new GameObject("Indicator", typeof(UIGrid));
             indicatorRow.transform.SetParent(page.transform, false);
