@@ -195,4 +195,36 @@ public class CompetitionEntryCardTests : TestWorld
         Assert.Equal("Competition_0071", Get<UILabel>(panel, "_infoTitleLabel").text);
         Assert.Equal(1, PlayerPrefsWrapper.GetValue(PlayerPrefsWrapper.COMPETITION_JOIN_BUTTON_LATEST_ID));
     }
+
+    [Fact]
+    public void APlayerWhoTriedTheFinalRoundAndHasNotJoinedCannotEnter()
+    {
+        PutArena("\"is_final_round_try\":0", "\"is_final_round_try\":1");
+        var entry = ColosseumCard(OpenArena());
+        Assert.False(entry.ButtonEntry.isEnabled);
+        Assert.Equal("Colosseum_0086", Get<UILabel>(entry, "_entryStatusLabel").text);
+    }
+
+    // A colosseum that lets unowned cards in and has decks of 30: its deck list is told so, and the
+    // chosen deck's card list holds 30.
+    [Fact]
+    public void TheColosseumsDeckRulesReachItsDeckListAndTheChosenDecksCards()
+    {
+        PutArena("\"can_use_non_possession_card\":0,\"is_deck_max_number_change\":0,\"deck_max_number\":40",
+            "\"can_use_non_possession_card\":1,\"is_deck_max_number_change\":1,\"deck_max_number\":30");
+        string cards = string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10));
+        server.Put("deck/info", ShippedReply("deck/info").Replace("\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[]",
+            "\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[" + cards + "]"));
+        ColosseumCard(OpenArena()).ButtonEntry.OnClick();
+        DeckUI tile = null;
+        Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.Deck != null)) != null, 120));
+        Assert.True(Get<bool>(Object.FindObjectOfType<DeckSelectUI>(), "_canUseNonPossessionCard"));
+
+        tile.gameObject.SendMessage("OnClick");
+        Engine.RunFrames(2);
+        Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().OnClickButton(1);
+        UICardList cardList = null;
+        Assert.True(Engine.RunUntil(() => (cardList = Object.FindObjectOfType<UICardList>()) != null, 60));
+        Assert.Equal(30, cardList.MaxPage);
+    }
 }
