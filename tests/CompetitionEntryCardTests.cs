@@ -227,4 +227,29 @@ public class CompetitionEntryCardTests : TestWorld
         Assert.True(Engine.RunUntil(() => (cardList = Object.FindObjectOfType<UICardList>()) != null, 60));
         Assert.Equal(30, cardList.MaxPage);
     }
+
+    // The shipped tournament has an entry reward and an announcement: its details show the reward and
+    // open the announcement, and the entry made shows the reward again.
+    [Fact]
+    public void TheTournamentsDetailsAndEntryShowItsEntryRewardAndAnnouncement()
+    {
+        PutArena("\"freebie_status\":1", "\"freebie_status\":3");
+        var panel = Get<CompetitionCardPanel>(OpenArena(), "_competitionCardPanel");
+        panel.GetComponent<UIButton>().OnClick();
+        Engine.RunFrames(1);
+        var entry = Get<CompetitionEntry>(panel, "_competitionEntry");
+
+        Get<UIButton>(entry, "_detailButton").OnClick();
+        var detail = Object.FindObjectsOfType<CompetitionDetail>().Single(d => d.GetComponentInParent<DialogBase>() != null);
+        Assert.Equal(10001, detail.GetComponentInChildren<RewardBase>().RewardGoodsList.Single().Id);
+        detail.GetComponentInParent<DialogBase>().OnClickButton(0);
+        Assert.Equal("competition_1", UIManager.GetInstance().WebViewHelper.LastUrl);
+
+        entry.ButtonEntry.OnClick();
+        Engine.RunFrames(2);
+        Get<UIButton>(Object.FindObjectsOfType<CompetitionEntryDialog>().Single(d => d.GetComponentInParent<DialogBase>() != null), "_ticketButton").OnClick();
+        DialogBase done = null;
+        Assert.True(Engine.RunUntil(() => (done = Object.FindObjectsOfType<DialogBase>().SingleOrDefault(d => d.Title == "Competition_0018")) != null, 120));
+        Assert.Equal(10001, done.GetComponentInChildren<RewardBase>().RewardGoodsList.Single().Id);
+    }
 }

@@ -80,6 +80,14 @@ namespace Wizard
 			MaxLoseCount = data["max_lose_count"].ToInt();
 			MaxEntryCount = data["max_entry_count"].ToInt();
 			EndTimeText = data["end_time"].ToString();
+			if (data.Keys.Contains("announce_id")) {
+				AnnounceId = data["announce_id"].ToString();
+			}
+			if (data.Keys.Contains("entry_reward_list")) {
+				foreach (JsonData reward in data["entry_reward_list"]) {
+					EntryRewardList.Add(new Reward(reward));
+				}
+			}
 		}
 	}
 }

@@ -168,11 +168,11 @@ public static partial class GamePrefabs
             button.gameObject.AddComponent<UILabel>();
         }
         var entryDialog = new GameObject("CompetitionEntryDialog");
-        entryDialog.AddComponent<CompetitionEntryDialog>();
+        SetField(entryDialog.AddComponent<CompetitionEntryDialog>(), "_prefabRewardDialog", RewardPanel());
         Part<CardDetailUI>(entryDialog.GetComponent<CompetitionEntryDialog>(), "_cardDetailDialog");
         SetField(competitionEntry, "_entryDialogPrefab", entryDialog);
         var detail = new GameObject("CompetitionDetail");
-        detail.AddComponent<CompetitionDetail>();
+        SetField(detail.AddComponent<CompetitionDetail>(), "_prefabRewardDialog", RewardPanel());
         Part<CardDetailUI>(detail.GetComponent<CompetitionDetail>(), "_cardDetailDialog");
         SetField(competitionEntry, "_detailPrefab", detail);
         return item;
