@@ -195,4 +195,61 @@ public class CompetitionEntryCardTests : TestWorld
         Assert.Equal("Competition_0071", Get<UILabel>(panel, "_infoTitleLabel").text);
         Assert.Equal(1, PlayerPrefsWrapper.GetValue(PlayerPrefsWrapper.COMPETITION_JOIN_BUTTON_LATEST_ID));
     }
+
+    [Fact]
+    public void APlayerWhoTriedTheFinalRoundAndHasNotJoinedCannotEnter()
+    {
+        PutArena("\"is_final_round_try\":0", "\"is_final_round_try\":1");
+        var entry = ColosseumCard(OpenArena());
+        Assert.False(entry.ButtonEntry.isEnabled);
+        Assert.Equal("Colosseum_0086", Get<UILabel>(entry, "_entryStatusLabel").text);
+    }
+
+    // A colosseum that lets unowned cards in and has decks of 30: its deck list is told so, and the
+    // chosen deck's card list holds 30.
+    [Fact]
+    public void TheColosseumsDeckRulesReachItsDeckListAndTheChosenDecksCards()
+    {
+        PutArena("\"can_use_non_possession_card\":0,\"is_deck_max_number_change\":0,\"deck_max_number\":40",
+            "\"can_use_non_possession_card\":1,\"is_deck_max_number_change\":1,\"deck_max_number\":30");
+        string cards = string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10));
+        server.Put("deck/info", ShippedReply("deck/info").Replace("\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[]",
+            "\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[" + cards + "]"));
+        ColosseumCard(OpenArena()).ButtonEntry.OnClick();
+        DeckUI tile = null;
+        Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.Deck != null)) != null, 120));
+        Assert.True(Get<bool>(Object.FindObjectOfType<DeckSelectUI>(), "_canUseNonPossessionCard"));
+
+        tile.gameObject.SendMessage("OnClick");
+        Engine.RunFrames(2);
+        Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().OnClickButton(1);
+        UICardList cardList = null;
+        Assert.True(Engine.RunUntil(() => (cardList = Object.FindObjectOfType<UICardList>()) != null, 60));
+        Assert.Equal(30, cardList.MaxPage);
+    }
+
+    // The shipped tournament has an entry reward and an announcement: its details show the reward and
+    // open the announcement, and the entry made shows the reward again.
+    [Fact]
+    public void TheTournamentsDetailsAndEntryShowItsEntryRewardAndAnnouncement()
+    {
+        PutArena("\"freebie_status\":1", "\"freebie_status\":3");
+        var panel = Get<CompetitionCardPanel>(OpenArena(), "_competitionCardPanel");
+        panel.GetComponent<UIButton>().OnClick();
+        Engine.RunFrames(1);
+        var entry = Get<CompetitionEntry>(panel, "_competitionEntry");
+
+        Get<UIButton>(entry, "_detailButton").OnClick();
+        var detail = Object.FindObjectsOfType<CompetitionDetail>().Single(d => d.GetComponentInParent<DialogBase>() != null);
+        Assert.Equal(10001, detail.GetComponentInChildren<RewardBase>().RewardGoodsList.Single().Id);
+        detail.GetComponentInParent<DialogBase>().OnClickButton(0);
+        Assert.Equal("competition_1", UIManager.GetInstance().WebViewHelper.LastUrl);
+
+        entry.ButtonEntry.OnClick();
+        Engine.RunFrames(2);
+        Get<UIButton>(Object.FindObjectsOfType<CompetitionEntryDialog>().Single(d => d.GetComponentInParent<DialogBase>() != null), "_ticketButton").OnClick();
+        DialogBase done = null;
+        Assert.True(Engine.RunUntil(() => (done = Object.FindObjectsOfType<DialogBase>().SingleOrDefault(d => d.Title == "Competition_0018")) != null, 120));
+        Assert.Equal(10001, done.GetComponentInChildren<RewardBase>().RewardGoodsList.Single().Id);
+    }
 }
