@@ -115,6 +115,8 @@ public partial class MyPageMenu : UIBase
 		// The task is the game manager's one: its callback is this menu's, not the last menu's.
 		MyPageTask task = GameMgr.GetIns().GetMyPageTask();
 		task.CallbackOnSuccess = _ => OnMyPageInfoReceive();
+		// The crossover periods, which the items read as they lay out.
+		yield return Toolbox.NetworkManager.Connect(new CrossoverInfoTask(), null, BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode);
 		yield return Toolbox.NetworkManager.Connect(task, null, BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode);
 	}
 

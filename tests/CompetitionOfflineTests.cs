@@ -179,8 +179,7 @@ public class CompetitionOfflineTests : TestWorld
         Assert.True(rule.IsReset);
         Assert.Equal(GatheringRule.eWatchSetting.ALL_MEMBER, rule.WatchSetting);
 
-        // A saved crossover gathering outside the crossover period comes back as rotation.
-        Data.Crossover.IsWithinGatheringPeriod = false;
+        // A saved crossover gathering outside the crossover period (crossover/info opens none) comes back as rotation.
         rule.SaveToPlayerPrefs();
         var loaded = new GatheringRule();
         loaded.LoadFromPlayerPrefs();

@@ -26,7 +26,6 @@ public class MyPageBattleTests : TestWorld
     {
         PlayerStaticData.UserRankList.Clear();
         Data.MyPageNotifications = new MyPageNotifications();
-        Data.Crossover.IsWithinRankMatchPeriod = false;
         var menu = MyPageTests.OpenMyPage(server);
         Engine.RunFrames(5);
         return (MyPageItemBattle)menu.MenuItems[0];
@@ -48,34 +47,92 @@ public class MyPageBattleTests : TestWorld
         }
     }
 
+    /// <summary>The program from its boot to the home screen, its battle item shown, with a complete deck of the format.</summary>
+    static MyPageItemBattle BootToBattleItem(GameServerStandIn server, Format deckFormat)
+    {
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
+        server.Put("deck/info", ViewsTests.DeckInfo(deckFormat));
+        Assert.True(BootToHome(server));
+        return (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+    }
+
+    /// <summary>The deck of the list the format button opened, chosen; the matching of path is sent with it and the battle opens.</summary>
+    static void AssertTheMatchStartsWithTheDeck(GameServerStandIn server, string path)
+    {
+        ViewsTests.ChooseTheDeck();
+        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == path), 300));
+        Assert.Equal(7, (int)LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == path).Value)["deck_no"]);
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
+    }
+
     [Fact]
-    public void RankMatchWithCrossoverAndWinCampaignShowsAllRowsAndTheReward()
+    public void RankMatchInTheShippedCrossoverPeriodShowsAllRowsAndTheRewardAndItsCrossoverRowMatches()
     {
         using (var server = new GameServerStandIn())
         {
-            var item = OpenMyPage(server);
-            Data.Crossover.IsWithinRankMatchPeriod = true;
+            var item = BootToBattleItem(server, Format.Crossover);
 
-            // As the event panel's battle button does: the home screen on another item, then its rank match.
-            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
-            UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.MyPage, new UIManager.ChangeViewSceneParam
-            {
-                MyPageMenuIndex = (int)MyPageMenu.MenuIndex.SoloPlay,
-                OnFinishChangeView = () => MyPageMenu.Instance.GotoRankMactch(),
-            });
-            var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
-            Engine.RunUntil(() => menu.IsSetupComplete, 300);
-            Engine.RunFrames(5);
-            Assert.Equal((int)MyPageMenu.MenuIndex.Battle, menu.CurrentIndex);
-            item = (MyPageItemBattle)menu.MenuItems[0];
-
+            item.CardPanelList[1].GetComponent<UIButton>().OnClick();
             var layouts = Get(item, "_rankMatchLayouts");
-            Assert.True(Get<UIButton>(layouts, "CrossoverButton").gameObject.activeSelf);
+            var crossover = Get<UIButton>(layouts, "CrossoverButton");
+            Assert.True(crossover.gameObject.activeSelf);
             var reward = Get<UIButton>(layouts, "WinRewardButton");
             Assert.True(reward.gameObject.activeSelf);
             Assert.Equal(new Vector3(381f, -190f, 0f), reward.transform.localPosition);
             Assert.Equal(131f, Get<UIGrid>(item, "_rankMatchGrid").cellHeight);
             Assert.False(item.CardPanelList[0].gameObject.activeSelf);
+
+            crossover.OnClick();
+            Assert.Contains("\"deck_format\":4", server.Received.Last(r => r.Key == "deck/info").Value);
+            AssertTheMatchStartsWithTheDeck(server, "crossover_rank_battle/do_matching");
+            Assert.Equal(DataMgr.BattleType.RankBattle, GameMgr.GetIns().GetDataMgr().m_BattleType);
+        }
+    }
+
+    [Theory]
+    [InlineData(Format.Crossover, "_crossoverFreeMatchButton", "crossover_free_battle/do_matching")]
+    [InlineData(Format.PreRotation, "_preReleaseFreeMatchButton", "pre_rotation_free_battle/do_matching")]
+    public void FreeMatchButtonsTheShippedRepliesOpenMatchInTheirFormat(Format format, string button, string path)
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = BootToBattleItem(server, format);
+            Assert.True(Get<GameObject>(item, "_freeMatchPreReleaseApeal").activeSelf);
+
+            item.CardPanelList[0].GetComponent<UIButton>().OnClick();
+            var formatButton = Get<UIButton>(item, button);
+            Assert.True(formatButton.gameObject.activeSelf);
+            formatButton.OnClick();
+
+            AssertTheMatchStartsWithTheDeck(server, path);
+            Assert.Equal(DataMgr.BattleType.FreeBattle, GameMgr.GetIns().GetDataMgr().m_BattleType);
+            Assert.Equal(format, Data.CurrentFormat);
+        }
+    }
+
+    [Fact]
+    public void ClosedPeriodsHideTheirMatchesAndADrawCampaignShowsItsEndTimeWithoutTheOfflineNotice()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("crossover/info", ShippedReply("crossover/info").Replace("\"is_within_free_match_period\":1", "\"is_within_free_match_period\":0")
+                .Replace("\"is_within_rank_match_period\":1", "\"is_within_rank_match_period\":0"));
+            server.Put("mypage/index", ShippedReply("mypage/index").Replace("\"is_enable_free_match\":1", "\"is_enable_free_match\":0")
+                .Replace("\"is_offline_flag\":1", "\"lottery_campaign\":{\"start_time\":\"2000-01-01 00:00:00\",\"end_time\":\"2100-01-01 00:00:00\"}")
+                .Replace("\"normal_rule_format_list\":[{\"deck_format\":6,\"end_time\":\"2030-01-01 00:00:00\"}]", "\"normal_rule_format_list\":[]"));
+            var item = BootToBattleItem(server, Format.Crossover);
+            Assert.True(Get<GameObject>(item, "_roomCampaignRoot").activeSelf);
+            Assert.True(Get<UILabel>(item, "_roomCampaignEndTime").gameObject.activeSelf);
+            Assert.False(Get<UILabel>(item, "_ntInfoLabel").gameObject.activeSelf);
+            Assert.False(Get<GameObject>(item, "_freeMatchPreReleaseApeal").activeSelf);
+
+            item.CardPanelList[0].GetComponent<UIButton>().OnClick();
+            Assert.False(Get<UIButton>(item, "_preReleaseFreeMatchButton").gameObject.activeSelf);
+            Assert.False(Get<UIButton>(item, "_crossoverFreeMatchButton").gameObject.activeSelf);
+            Assert.Equal(57f, Get<UIButton>(item, "_rotationButtonFreeMatch").transform.localPosition.y);
+            MyPageMenu.Instance.TopBar.BackButton.gameObject.SendMessage("OnClick");
+            item.CardPanelList[1].GetComponent<UIButton>().OnClick();
+            Assert.False(Get<UIButton>(Get(item, "_rankMatchLayouts"), "CrossoverButton").gameObject.activeSelf);
         }
     }
 

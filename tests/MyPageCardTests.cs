@@ -19,11 +19,10 @@ public class MyPageCardTests : TestWorld
         throw new System.MissingFieldException(field);
     }
 
-    static void SetCrossoverPeriod(bool within)
+    // The crossover periods the home screen gets: the shipped ones, or all closed.
+    static void PutCrossoverPeriod(GameServerStandIn server, bool within)
     {
-        Data.Crossover.IsWithinGatheringPeriod = false;
-        Data.Crossover.IsWithinFreeMatchPeriod = within;
-        Data.Crossover.IsWithinRankMatchPeriod = false;
+        server.Put("crossover/info", within ? ShippedReply("crossover/info") : ShippedReply("crossover/info").Replace("_period\":1", "_period\":0"));
     }
 
     [Fact]
@@ -31,7 +30,6 @@ public class MyPageCardTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            Prerelease.Status = Prerelease.eStatus.NONE;
             var menu = MyPageTests.OpenMyPage(server);
             GameMgr.GetIns().GetDataMgr().CurrentDeckListParamData = new DeckGroupListData(new List<DeckGroup> {
                 new DeckGroup(Format.Rotation, DeckAttributeType.CustomDeck, new List<DeckData>()),
@@ -54,7 +52,7 @@ public class MyPageCardTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            SetCrossoverPeriod(false);
+            PutCrossoverPeriod(server, false);
             var menu = MyPageTests.OpenMyPage(server, (int)MyPageMenu.MenuIndex.NtCard);
             var item = menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard];
 
@@ -86,7 +84,7 @@ public class MyPageCardTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            SetCrossoverPeriod(false);
+            PutCrossoverPeriod(server, false);
             FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
             PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
             var menu = MyPageTests.OpenMyPage(server);
@@ -97,7 +95,9 @@ public class MyPageCardTests : TestWorld
             Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
             Object.FindObjectOfType<DialogBase>().OnClickButton(0);
 
-            SetCrossoverPeriod(true);
+            PutCrossoverPeriod(server, true);
+            menu.RefreshMyPageInfo();
+            Assert.True(Engine.RunUntil(() => menu.IsSetupComplete, 300));
             EventDelegate.Execute(crossover.onClick);
             Assert.Equal(UIManager.ViewScene.NtDeckPage, UIManager.GetInstance().GetCurrentScene());
             Assert.Equal(Format.Crossover, Data.CurrentFormat);
@@ -107,7 +107,7 @@ public class MyPageCardTests : TestWorld
     // From the home screen: the deck card, the format's deck list from deck/info and the first row's detail.
     static NtDeckDetailDialog OpenDeckDetail(GameServerStandIn server)
     {
-        SetCrossoverPeriod(false);
+        PutCrossoverPeriod(server, false);
         FirstTips.SaveFinishFirstTips(FirstTips.TipsType.Card);
         PlayerPrefsWrapper.SetBool(PlayerPrefsWrapper.NT_DECK_CARD_FIRST_TIPS_GUIDE, true);
         Cute.Toolbox.QualityManager = new Cute.QualityManager();

@@ -94,15 +94,18 @@ public class MyPageTests : TestWorld
     }
 
     [Fact]
-    public void HomeNoticesOfTheShippedReplyShowTheRoomCampaignTheWinRewardsAndTheStoryRibbon()
+    public void HomeNoticesOfTheShippedReplyShowTheOfflineNoticeTheWinRewardsAndTheStoryRibbon()
     {
         using (var server = new GameServerStandIn())
         {
             FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
             Assert.True(BootToHome(server));
             var battle = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+            // The offline event's notice, in place of the room campaign's end time.
             Assert.True(Get<GameObject>(battle, "_roomCampaignRoot").activeSelf);
-            Assert.True(Get<GameObject>(battle, "_roomCampaignTimeRoot").activeSelf);
+            Assert.True(Get<UILabel>(battle, "_ntInfoLabel").gameObject.activeSelf);
+            Assert.Equal("Nt_Activity_022", Get<UILabel>(battle, "_ntInfoLabel").text);
+            Assert.False(Get<UILabel>(battle, "_roomCampaignEndTime").gameObject.activeSelf);
 
             // The rank match card, then the win campaign's reward button: its rewards and the wins so far.
             battle.CardPanelList[1].GetComponent<UIButton>().OnClick();

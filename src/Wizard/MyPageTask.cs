@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Wizard
 {
-	/// <summary>The home screen's data: banners, maintenance, campaigns and the server time.</summary>
+	/// <summary>The home screen's data: banners, maintenance, campaigns, the prerelease and the server time.</summary>
 	public class MyPageTask : NetworkTask
 	{
 		public override string Url {
@@ -31,6 +31,13 @@ namespace Wizard
 					EndUnixTime = campaign["end_time"].ToLong(),
 				};
 			}
+			// The offline event's notice and the draw campaign's period (server times, as the quest's end_time).
+			detail.IsOfflineFlag = data.Keys.Contains("is_offline_flag") && data["is_offline_flag"].ToBoolean();
+			if (data.Keys.Contains("lottery_campaign")) {
+				detail._lotteryData.StartTime = System.DateTime.Parse(data["lottery_campaign"]["start_time"].ToString());
+				detail._lotteryData.EndTime = System.DateTime.Parse(data["lottery_campaign"]["end_time"].ToString());
+			}
+			ReadPrerelease(data);
 			if (data.Keys.Contains("quest_open_info")) {
 				Data.MyPageNotifications.data.QuestOpenInfo.SetOpenInfo(data["quest_open_info"]);
 			}
@@ -114,6 +121,27 @@ namespace Wizard
 				detail.StoryNotification.IsDisplayBadge = data["story_notification"]["is_display_badge"].ToBoolean();
 			}
 			detail.IsPracticePuzzleBadgeEnable = data.Keys.Contains("is_practice_puzzle_badge_enable") && data["is_practice_puzzle_badge_enable"].ToBoolean();
+		}
+
+		/// <summary>
+		/// The new card set's prerelease (prerelease_info: status, is_enable_free_match and the rotation's card sets once the
+		/// set joins it); none when the reply leaves it out.
+		/// </summary>
+		private static void ReadPrerelease(JsonData data)
+		{
+			Prerelease prerelease = Prerelease.Instance;
+			prerelease.RotationCardSetList.Clear();
+			if (!data.Keys.Contains("prerelease_info")) {
+				Prerelease.Status = Prerelease.eStatus.NONE;
+				prerelease.IsEnableFreeMatch = false;
+				return;
+			}
+			JsonData info = data["prerelease_info"];
+			Prerelease.Status = (Prerelease.eStatus)info["status"].ToInt();
+			prerelease.IsEnableFreeMatch = info["is_enable_free_match"].ToBoolean();
+			foreach (JsonData cardSet in info["rotation_card_set_list"]) {
+				prerelease.RotationCardSetList.Add(cardSet.ToInt());
+			}
 		}
 
 		/// <summary>A server time ("2030-01-01 00:00:00", as the quest's end_time) as the home screen shows it.</summary>
