@@ -278,7 +278,8 @@ public partial class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Closes the current view scene and opens scene from its prefab: onFirstStart, then onOpen.
+	/// Closes the current view scene and opens scene from its prefab: onFirstStart, the footer as
+	/// its IsShowFooterMenu says, then onOpen.
 	/// The closed view is destroyed unless the param keeps it (until DestroyView), and so are its
 	/// open dialogs unless the param keeps them.
 	/// </summary>
@@ -313,6 +314,7 @@ public partial class UIManager : MonoBehaviour
 		}
 		if (m_CurrentUiBase != null) {
 			m_CurrentUiBase.onFirstStart();
+			ShowFooterMenu(m_CurrentUiBase.IsShowFooterMenu);
 			m_CurrentUiBase.Open();
 		}
 		if (param != null && param.OnFinishChangeView != null) {

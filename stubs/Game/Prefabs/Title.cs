@@ -16,9 +16,10 @@ public static partial class GamePrefabs
         });
         // The title holds the data transfer button; its InputObj is read by nothing (the input dialog
         // is made from a prefab of its own), so it holds none. A tap on the title (its full-screen
-        // collider) reaches OnClickTitle.
+        // collider) reaches OnClickTitle. No footer shows over the title.
         Prefab<TitleUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Title, title =>
         {
+            title.IsShowFooterMenu = false;
             var tap = Child<UIButton>(title.gameObject, "TapArea");
             tap.gameObject.AddComponent<BoxCollider>();
             tap.onClick.Add(new EventDelegate(title, "OnClickTitle"));
