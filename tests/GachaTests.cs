@@ -66,6 +66,32 @@ public class GachaTests : TestWorld
         }
     }
 
+    // With the opening skipped, the pack result's share button shares the viewer id the sign-up gave.
+    [Fact]
+    public void PackResultSharesTheViewerIdOfTheSignUp()
+    {
+        using (var server = new GameServer.GameServerStandIn())
+        {
+            Assert.True(BootToHome(server));
+            var ui = UIManager.GetInstance();
+            ui._Footer._underButtons[(int)MyPageMenu.MenuIndex.Shop].gameObject.SendMessage("OnClick");
+            var gacha = (GachaUI)ui.GetUiBaseOfCurrentScene();
+            var layout = gacha.GetComponentInChildren<GachaPackAreaLayout>();
+            Assert.True(Engine.RunUntil(() => layout.PurchaseButtons.Count > 0, 300));
+            Field<UIToggle>(gacha, "_skipToggleBtn").gameObject.SendMessage("OnClick");
+
+            layout.PurchaseButtons[0].OnClick();
+            Field<UIButton>(GachaShopTests.Content<GachaSelectBuyNumPopup>().ContentObj.GetComponent<GachaSelectBuyNumPopup>(), "_decideButton").OnClick();
+            Engine.RunFrames(1);
+            GachaShopTests.Content<NtGlowPurchaseDialog>().OnClickButton(0);
+            var result = Field<GachaResultBuyCardPackDialog>(gacha, "_gachaResultDialog");
+            Assert.True(Engine.RunUntil(() => result.Dialog != null && !result.IsLoading, 300));
+
+            Field<UIButton>(result.Dialog.ContentObj.GetComponent<GachaResultBuyCardPack>(), "m_btnShareObject").OnClick();
+            Assert.Equal(new object[] { 100000001 }, NgShareDialogMgr.getInstance().CurrentParams.qrCodeUrlParams);
+        }
+    }
+
     // A pack with purchase-count rewards and no grace rewards: its info button lists the rewards.
     [Fact]
     public void SpecialPurchaseInfoButtonOpensTheRewardList()

@@ -120,9 +120,12 @@ public class SdkTests : TestWorld
     public void AppRaterAsksAgainOnlyAfterTheSavedExpiry()
     {
         Application.platform = RuntimePlatform.IPhonePlayer;
-        LogIn();
+        var sdk = LogIn();
+        // The sign-up, as the title sends it, gives the viewer id the rater needs.
+        bool signedUp = false;
+        sdk.SignUpLogin(() => signedUp = true);
+        Assert.True(Engine.RunUntil(() => signedUp, 300));
         Wizard.PlayerStaticData.UserRankHigh = 5;
-        Wizard.PlayerStaticData.UserViewerID = 100;
         BuildGameManagers();
         var rater = GameMgr.GetIns().GetAppRater();
 

@@ -31,6 +31,7 @@ namespace Wizard
 			JsonData data = ResponseData["data"];
 
 			Certification.ViewerId = data["viewer_id"].ToInt();
+			PlayerStaticData.UserViewerID = Certification.ViewerId;
 			PlayerSaveDataBindViewID_NT.SaveViewId_CN = Certification.ViewerId;
 			Certification.ShortUdid = data["short_udid"].ToLong();
 			Certification.SessionId = data["session_id"].ToString();
