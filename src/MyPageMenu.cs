@@ -46,7 +46,7 @@ public partial class MyPageMenu : UIBase
 		Instance = this;
 	}
 
-	/// <summary>The room IDs of the room invites received and not yet answered.</summary>
+	/// <summary>The room IDs of the room invites received and not yet answered, as InviteGetListTask last gave them.</summary>
 	public List<string> RoomInviteList = new List<string>();
 
 	/// <summary>True while a room invite waits.</summary>
@@ -112,6 +112,10 @@ public partial class MyPageMenu : UIBase
 	private IEnumerator LoadMyPageInfo()
 	{
 		IsSetupComplete = false;
+		// The room invites waiting, which the items mark once the home screen's data came.
+		InviteGetListTask invites = new InviteGetListTask();
+		invites.SetParameter();
+		yield return Toolbox.NetworkManager.Connect(invites, null, BaseTask.OnRequestFailed, BaseTask.OnFailedErrorCode);
 		// The task is the game manager's one: its callback is this menu's, not the last menu's.
 		MyPageTask task = GameMgr.GetIns().GetMyPageTask();
 		task.CallbackOnSuccess = _ => OnMyPageInfoReceive();

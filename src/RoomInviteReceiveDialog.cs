@@ -1,6 +1,8 @@
 using UnityEngine;
+using Wizard;
+using Wizard.RoomMatch;
 
-/// <summary>The dialog of the room invites received: one row a room.</summary>
+/// <summary>The dialog of the room invites received: one row a room; a tapped row's room is joined.</summary>
 public class RoomInviteReceiveDialog : MonoBehaviour
 {
 	[SerializeField]
@@ -15,6 +17,19 @@ public class RoomInviteReceiveDialog : MonoBehaviour
 			GameObject row = new GameObject(roomId);
 			row.transform.SetParent(_listRoot.transform, false);
 			row.AddComponent<UILabel>().text = roomId;
+			string id = roomId;
+			row.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => OnClickRoom(id)));
 		}
+	}
+
+	/// <summary>Joins the invite's room as a challenger, as the battle item joins a typed room, and closes.</summary>
+	private void OnClickRoom(string roomId)
+	{
+		MyPageItemBattle battle = (MyPageItemBattle)MyPageClass.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+		RoomConnectController.InitializeParameter joinParam = new RoomConnectController.InitializeParameter(
+			RoomConnectController.PositionMode.CHALLENGER,
+			new BattleParameter(NetworkDefine.ServerBattleType.Free, Format.Max, TwoPickFormat.None, RoomConnectController.BattleRule.None, false), roomId);
+		battle.StartCoroutine(battle.JoinRoom(joinParam, true));
+		Destroy(gameObject);
 	}
 }

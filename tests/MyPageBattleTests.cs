@@ -114,6 +114,8 @@ public class MyPageBattleTests : TestWorld
             var item = OpenMyPage(server);
             item.CardPanelList[2].GetComponent<UIButton>().OnClick();
             Get<UIButton>(item, "_roomJoinButton").OnClick();
+            // The shipped invites open the join menu with invites, whose ID button asks for the room.
+            Get<UIButton>(item, "_roomIdInputButtonInInvite").OnClick();
             var input = Object.FindObjectOfType<IDInput>();
             var dialog = input.GetComponentInParent<DialogBase>();
 

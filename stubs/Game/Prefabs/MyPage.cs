@@ -97,6 +97,9 @@ public static partial class GamePrefabs
         }
         // A card detail, whose credits and art view are too deep for blanks.
         Part<CardDetailUI>(item, "_cardDetailPrefab");
+        // The room invite list dialog, a prefab of its own.
+        Object.DestroyImmediate(Field<GameObject>(item, "_inviteReceveDialog"));
+        SetField(item, "_inviteReceveDialog", new GameObject("RoomInviteReceiveDialog", typeof(RoomInviteReceiveDialog)));
         return item;
     }
 
