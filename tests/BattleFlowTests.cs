@@ -117,6 +117,8 @@ public class BattleFlowTests : StoryWorld
         Assert.True(PlayToTheEnd(_view));
         _view.ResultDialog.OnClickButton(0);
         Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
+        // The footer the class selection hid is back on the home screen.
+        Assert.True(UIManager.GetInstance()._Footer.gameObject.activeSelf);
     }
 
     [Fact]
