@@ -59,7 +59,10 @@ public class BootTests : TestWorld
             {
                 using (var mutex = new Mutex(false, @"Global\NtShadowversePcPlatformGlobalThread"))
                 {
-                    Assert.True(mutex.WaitOne(5000));
+                    // A mutex abandoned by an earlier owner's ended thread is still taken by the wait; one not taken fails the held wait.
+                    bool taken;
+                    try { taken = mutex.WaitOne(5000); } catch (AbandonedMutexException) { taken = true; }
+                    if (!taken) return;
                     held.Set();
                     release.Wait();
                     mutex.ReleaseMutex();
