@@ -159,8 +159,9 @@ public class BattleFlowTests : StoryWorld
         Server.Put("deck/info", ShippedReply("deck/info").Replace("\"card_id_array\":[]", "\"card_id_array\":[" + string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]"));
         // A losing streak of three; the deck's win rate fails the first hint's other condition.
         Server.Put("rotation_rank_battle/finish", ShippedReply("rotation_rank_battle/finish").Replace("\"continue_lose\":0", "\"continue_lose\":3"));
-        // The first hint's rank condition holds (nothing the program is sent writes the highest rank).
-        PlayerStaticData.UserRankHigh = 6;
+        // A rank of 6 in the home reply: the first hint's rank condition holds.
+        Server.Put("mypage/index", ShippedReply("mypage/index").Replace("\"data\":{", "\"data\":{\"user_rank_list\":[{\"format\":2,\"rank\":6,\"battle_point\":0,"
+            + "\"battle_point_each_rank\":0,\"next_rank_exp\":0,\"master_point\":0,\"is_master_rank\":0,\"is_max_rank\":0}],"));
         Assert.True(BootToHome());
         var item = TapFooter(MyPageMenu.MenuIndex.Battle);
         EventDelegate.Execute(Get<UIButton>(item, "_rankMatchButton").onClick);
