@@ -59,13 +59,13 @@ public class BootTests : TestWorld
             {
                 using (var mutex = new Mutex(false, @"Global\NtShadowversePcPlatformGlobalThread"))
                 {
-                    // A mutex abandoned by an earlier owner's ended thread is still taken by the wait; one not taken fails the held wait.
+                    // A mutex abandoned by an earlier test's ended thread is taken by the wait; one still owned by an
+                    // earlier test's thread (the test framework's threads outlive a test) is held all the same.
                     bool taken;
                     try { taken = mutex.WaitOne(5000); } catch (AbandonedMutexException) { taken = true; }
-                    if (!taken) return;
                     held.Set();
                     release.Wait();
-                    mutex.ReleaseMutex();
+                    if (taken) mutex.ReleaseMutex();
                 }
             });
             other.Start();

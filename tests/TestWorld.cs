@@ -51,7 +51,8 @@ public abstract class TestWorld : IDisposable
     private static void ReleaseSingleInstanceMutex()
     {
         if (Toolbox.mute == null) return;
-        try { Toolbox.mute.ReleaseMutex(); } catch (ApplicationException) { }
+        // Released as often as taken: a restart within a test takes it again on the same thread.
+        try { while (true) Toolbox.mute.ReleaseMutex(); } catch (ApplicationException) { }
         Toolbox.mute.Dispose();
         Toolbox.mute = null;
     }
