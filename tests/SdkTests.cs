@@ -125,7 +125,7 @@ public class SdkTests : TestWorld
         bool signedUp = false;
         sdk.SignUpLogin(() => signedUp = true);
         Assert.True(Engine.RunUntil(() => signedUp, 300));
-        Wizard.PlayerStaticData.UserRankHigh = 5;
+        Wizard.PlayerStaticData.UserRankList[Wizard.Format.Rotation] = new Wizard.PlayerStaticData.UserRankData { Rank = 5 };
         BuildGameManagers();
         var rater = GameMgr.GetIns().GetAppRater();
 

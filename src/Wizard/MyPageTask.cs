@@ -62,9 +62,6 @@ namespace Wizard
 						IsMaxRank = rank["is_max_rank"].ToBoolean(),
 					};
 				}
-				// The highest rank and battle points of all formats, which the defeat hints and the SDK's role read.
-				PlayerStaticData.UserRankHigh = System.Linq.Enumerable.Max(PlayerStaticData.UserRankList.Values, r => r.Rank);
-				PlayerStaticData.UserBattlePointHigh = System.Linq.Enumerable.Max(PlayerStaticData.UserRankList.Values, r => r.BattlePoint);
 			}
 			if (data.Keys.Contains("class_win_list")) {
 				foreach (JsonData win in data["class_win_list"]) {

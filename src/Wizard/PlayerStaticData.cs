@@ -17,20 +17,20 @@ namespace Wizard
 		public static int UserRupyCount;
 		public static int UserColosseumTicketNum;
 		public static long UserCreateTime;
-		public static int UserRankHigh;
-		public static int UserBattlePointHigh;
 		/// <summary>Win rate of the ranked deck, 0 to 1.</summary>
 		public static float UserRankCardDeckWinRate;
 		public static UserTime UserTime = new UserTime();
 
+		/// <summary>The highest rank of all formats in the ranks the server last sent (0 before any).</summary>
 		public static int UserRankHighAllFormat()
 		{
-			return UserRankHigh;
+			return UserRankList.Count == 0 ? 0 : System.Linq.Enumerable.Max(UserRankList.Values, r => r.Rank);
 		}
 
+		/// <summary>The highest battle points of all formats, as UserRankHighAllFormat.</summary>
 		public static int UserBattlePointHighFormat()
 		{
-			return UserBattlePointHigh;
+			return UserRankList.Count == 0 ? 0 : System.Linq.Enumerable.Max(UserRankList.Values, r => r.BattlePoint);
 		}
 
 		private static readonly Dictionary<UserGoods.Type, Dictionary<long, int>> s_haveUserGoods = new Dictionary<UserGoods.Type, Dictionary<long, int>>();
