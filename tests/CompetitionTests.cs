@@ -8,24 +8,10 @@ using UnityEngine;
 using Wizard;
 using Xunit;
 
-/// <summary>Tournaments: the lobby, its paid full entry and the headlines.</summary>
+/// <summary>Tournaments: the lobby reached from the home screen's tournament card, its battle, retire, finish and paid full entry, and the headlines.</summary>
 public class CompetitionTests : TestWorld
 {
     readonly GameServerStandIn server = new GameServerStandIn();
-
-    public CompetitionTests()
-    {
-        CustomPreference.SetApplicationServerURL(server.Url);
-        new GameObject("NetworkManager").AddComponent<NetworkManager>();
-        BuildGameManagers();
-        // The arena's data, as the home screen's arena tab gets it: the tournament costs 300 crystals or a ticket.
-        var arena = new ColosseumTopTask();
-        UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(arena));
-        Engine.RunUntil(() => arena.IsResultSuccess, 100);
-        PlayerStaticData.UserCrystalCount = 500;
-        PlayerStaticData.UserColosseumTicketNum = 0;
-        PlayerStaticData.UserRupyCount = 0;
-    }
 
     public override void Dispose()
     {
@@ -53,66 +39,196 @@ public class CompetitionTests : TestWorld
         return null;
     }
 
-    static string Reply(string data)
+    static void Click(Component c)
     {
-        return "{\"data_headers\":{\"result_code\":1},\"data\":" + data + "}";
+        c.gameObject.SendMessage("OnClick");
     }
 
-    // Free battles over, the full entry offered: freebie_status 3 is CanPermanentEntry.
-    void PutLobby(int finishDialog)
+    // A shipped reply with some of its values changed: pairs of the text found and its replacement.
+    void PutChanged(string path, params string[] changes)
     {
-        server.Put("arena_competition/top", Reply("{\"competition_info\":{\"competition_id\":12,\"name\":\"Cup\",\"deck_format\":2," +
-            "\"freebie_status\":3,\"freebie_challenge_count\":3,\"current_win_count\":1,\"max_freebie_challenge_count\":3,\"max_challenge_count\":5," +
-            "\"max_battle_count\":7,\"max_lose_count\":2,\"max_entry_count\":1000,\"end_time\":\"12/31\"}," +
-            "\"deck\":{\"deck_no\":4,\"class_id\":2,\"leader_skin_id\":5},\"win_count\":2,\"lose_count\":1,\"max_win_count\":7,\"max_lose_count\":2," +
-            "\"best_win_count\":2,\"challenge_count\":4,\"is_enable_battle\":0,\"is_tournament_win\":0,\"have_any_reward\":0,\"freebie_finish_dialog\":" + finishDialog + "}"));
+        string reply = ShippedReply(path);
+        for (int i = 0; i < changes.Length; i += 2)
+        {
+            Assert.Contains(changes[i], reply);
+            reply = reply.Replace(changes[i], changes[i + 1]);
+        }
+        server.Put(path, reply);
     }
 
-    CompetitionLobby OpenLobby(int finishDialog = 0)
+    // From the program's start: the home screen's arena button.
+    MyPageItemArena OpenArena()
     {
-        PutLobby(finishDialog);
-        UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.CompetitionLobby);
-        var lobby = (CompetitionLobby)UIManager.GetInstance().GetUiBaseOfCurrentScene();
-        Engine.RunUntil(() => Get<UILabel>(lobby, "_winCountLabel").text == "2", 120);
-        return lobby;
+        Assert.True(BootToHome(server));
+        UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Arena].gameObject.SendMessage("OnClick");
+        var item = (MyPageItemArena)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
+        Assert.True(Engine.RunUntil(() => item.IsArenaDataLoaded, 120));
+        Engine.RunFrames(1);
+        return item;
     }
 
-    CompetitionEntryDialog PressFullEntry(CompetitionLobby lobby)
+    // Then the tournament's card.
+    CompetitionEntry OpenTournament(MyPageItemArena item = null)
     {
-        Get<UIButton>(lobby, "_battleButton").OnClick();
+        item = item ?? OpenArena();
+        var panel = Get<CompetitionCardPanel>(item, "_competitionCardPanel");
+        Click(panel);
         Engine.RunFrames(2);
-        return Object.FindObjectOfType<CompetitionEntryDialog>();
+        return Get<CompetitionEntry>(panel, "_competitionEntry");
+    }
+
+    static CompetitionLobby WaitForLobby()
+    {
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.CompetitionLobby) && UIManager.GetInstance().IsReadyViewScene, 300));
+        return (CompetitionLobby)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+    }
+
+    // The arena's reply says the player is in the tournament's battles.
+    void PutInBattle(params string[] changes)
+    {
+        PutChanged("arena_colosseum/top", new[] { "\"entry_status\":0,\"is_entry\":0", "\"entry_status\":3,\"is_entry\":1" }.Concat(changes).ToArray());
+    }
+
+    // The tournament card's resume button opens the lobby.
+    CompetitionLobby ResumeLobby()
+    {
+        PutInBattle();
+        Click(OpenTournament().ButtonResume);
+        return WaitForLobby();
+    }
+
+    // The free battles over and the full entry not made: the lobby's battle button offers it.
+    CompetitionLobby ResumeLobbyOfferingTheFullEntry(string finishDialog = "0")
+    {
+        PutChanged("arena_competition/top", "\"freebie_status\":4", "\"freebie_status\":3",
+            "\"is_enable_battle\":1", "\"is_enable_battle\":0", "\"freebie_finish_dialog\":0", "\"freebie_finish_dialog\":" + finishDialog);
+        return ResumeLobby();
+    }
+
+    static T Dialog<T>() where T : Component
+    {
+        return Object.FindObjectsOfType<T>().Single(d => d.GetComponentInParent<DialogBase>() != null);
+    }
+
+    static DialogBase WaitForDialog(string title)
+    {
+        DialogBase dialog = null;
+        Assert.True(Engine.RunUntil(() => (dialog = Object.FindObjectsOfType<DialogBase>().SingleOrDefault(d => d.Title == title)) != null, 120));
+        return dialog;
+    }
+
+    // The free battle taken with the unlimited deck of the deck list: the deck registered, the lobby
+    // opens on the shipped run (two wins, a loss) with that deck, whose cards its deck view lists,
+    // and its battle button matches with it.
+    [Fact]
+    public void TheFreeBattleTakenWithADeckOpensTheLobbyWhoseBattleButtonStartsTheMatch()
+    {
+        string cards = string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10));
+        PutChanged("deck/info", "\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[]",
+            "\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[" + cards + "]");
+        Click(Get<UIButton>(OpenTournament(), "_buttonFreeBattle"));
+        DeckUI tile = null;
+        Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.Deck != null)) != null, 120));
+        Click(tile);
+        Engine.RunFrames(2);
+        Object.FindObjectsOfType<DeckDecisionUI>().First().GetComponentInParent<DialogBase>().OnClickButton(0);
+
+        var lobby = WaitForLobby();
+        Assert.Equal(new[] { 2 }, JsonMapper.ToObject(server.Received.First(r => r.Key == "arena_competition/register_deck").Value)["deck_no_list"].Cast<JsonData>().Select(n => (int)n));
+        Assert.Equal("2", Get<UILabel>(lobby, "_winCountLabel").text);
+        Assert.Equal("Competition_0044", Get<UILabel>(lobby, "_battleButtonLabel").text);
+        var orbs = lobby.GetComponentsInChildren<CompetitionOrb>(true).Select(o => o.Data.Status).ToList();
+        Assert.Equal(2, orbs.Count(s => s == CompetitionOrbData.OrbStatus.Win));
+        Assert.Equal(1, orbs.Count(s => s == CompetitionOrbData.OrbStatus.Lose));
+        Assert.Empty(Object.FindObjectsOfType<DialogBase>());
+        Click(Get<UIButton>(lobby, "_deckViewButton"));
+        Assert.True(Engine.RunUntil(() => lobby.UiCardList.gameObject.activeSelf, 60));
+        Assert.Equal(40, lobby.UiCardList.CardIdList.Count);
+
+        Click(Get<UIButton>(lobby, "_battleButton"));
+        Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.RankMatch));
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
+        Assert.Equal(2, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "competition_battle/do_matching").Value)["deck_no"]);
+        Assert.Equal(DataMgr.BattleType.Competition, GameMgr.GetIns().GetDataMgr().m_BattleType);
+        var player = BattleManagerBase.GetIns().BattlePlayer;
+        Assert.Equal(40, player.DeckCardList.Count + player.HandCardList.Count);
+    }
+
+    // The full entry paid from the tournament card: its completion dialog's OK opens the lobby.
+    [Fact]
+    public void TheFullEntrysCompletionDialogOpensTheLobby()
+    {
+        PutChanged("arena_colosseum/top", "\"freebie_status\":1", "\"freebie_status\":3");
+        Click(OpenTournament().ButtonEntry);
+        Engine.RunFrames(2);
+        Click(Get<UIButton>(Dialog<CompetitionEntryDialog>(), "_ticketButton"));
+        WaitForDialog("Competition_0018").OnClickButton(0);
+
+        var lobby = WaitForLobby();
+        Assert.Equal(1, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "arena_competition/permanent_entry").Value)["pay_type"]);
+        Assert.Equal("2", Get<UILabel>(lobby, "_winCountLabel").text);
+        Assert.True(Get<UIButton>(lobby, "_battleButton").isEnabled);
+    }
+
+    // Retiring with challenges left: the confirmation's red button sends the retire, the challenges
+    // left are told, and closing that returns to the home screen.
+    [Fact]
+    public void TheLobbysRetireButtonRetiresAfterItsConfirmationAndReturnsHome()
+    {
+        var lobby = ResumeLobby();
+        var retire = Get<UIButton>(lobby, "_retireButton");
+        Assert.True(retire.gameObject.activeSelf && retire.isEnabled);
+        Click(retire);
+        var confirm = WaitForDialog("Common_0051");
+        Assert.DoesNotContain(server.Received, r => r.Key == "arena_competition/retire");
+        confirm.OnClickButton(0);
+
+        var done = WaitForDialog("Competition_0006");
+        Assert.Contains(server.Received, r => r.Key == "arena_competition/retire");
+        done.OnClickButton(0);
+        Assert.True(Engine.RunUntil(AtHome, 300));
+    }
+
+    // A run lost with challenges left: the battle button finishes it, and the dialog that tells the
+    // challenges left returns to the home screen.
+    [Fact]
+    public void ALostRunsButtonFinishesItAndReturnsHome()
+    {
+        PutChanged("arena_competition/top", "\"is_enable_battle\":1", "\"is_enable_battle\":0");
+        var lobby = ResumeLobby();
+        Assert.Equal("Competition_0030", Get<UILabel>(lobby, "_battleButtonLabel").text);
+        Click(Get<UIButton>(lobby, "_battleButton"));
+
+        WaitForDialog("Competition_0006").OnClickButton(0);
+        Assert.Contains(server.Received, r => r.Key == "arena_competition/finish");
+        Assert.DoesNotContain(server.Received, r => r.Key == "competition_battle/do_matching");
+        Assert.True(Engine.RunUntil(AtHome, 300));
     }
 
     [Fact]
     public void LobbyOffersTheFullEntryAndPayingWithCrystalsEntersAndReturnsToTheLobby()
     {
-        server.Put("arena_competition/permanent_entry", Reply("{}"));
-        var lobby = OpenLobby();
+        var lobby = ResumeLobbyOfferingTheFullEntry();
         Assert.Equal("Competition_0068", Get<UILabel>(lobby, "_battleButtonLabel").text);
         Assert.Equal(7, lobby.GetComponentsInChildren<CompetitionOrb>(true).Count(o => o.Data.Status != CompetitionOrbData.OrbStatus.Lose && o.transform.localScale.x == 1f));
 
-        var entry = PressFullEntry(lobby);
-        Get<UIButton>(entry, "_crystalButton").OnClick();
-        Engine.RunUntil(() => server.Received.Any(r => r.Key == "arena_competition/permanent_entry"), 120);
-        Assert.Equal(3, (int)JsonMapper.ToObject(server.Received.Last().Value)["pay_type"]);
-
-        Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Title == "Competition_0018"), 60);
-        var done = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Competition_0018");
-        done.OnClickButton(0);
+        Click(Get<UIButton>(lobby, "_battleButton"));
         Engine.RunFrames(2);
-        Assert.NotSame(lobby, UIManager.GetInstance().GetUiBaseOfCurrentScene());
-        Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.CompetitionLobby));
+        Click(Get<UIButton>(Dialog<CompetitionEntryDialog>(), "_crystalButton"));
+        var done = WaitForDialog("Competition_0018");
+        Assert.Equal(3, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "arena_competition/permanent_entry").Value)["pay_type"]);
+
+        done.OnClickButton(0);
+        Assert.NotSame(lobby, WaitForLobby());
     }
 
     [Fact]
     public void LobbyBackButtonReturnsToTheArenasCompetitionPage()
     {
-        server.Put("mypage/index", Reply("{\"server_time\":1000}"));
-        var lobby = OpenLobby();
-        var back = lobby.GetComponentInChildren<TopBar>().BackButton;
-        UIEventListener.Get(back.gameObject).onClick(back.gameObject);
-        var menu = (MyPageMenu)UIManager.GetInstance().GetUiBaseOfCurrentScene();
+        var lobby = ResumeLobby();
+        Click(lobby.GetComponentInChildren<TopBar>().BackButton);
+        Assert.True(Engine.RunUntil(AtHome, 300));
+        var menu = MyPageMenu.Instance;
         var arena = (MyPageItemArena)menu.MenuItems[(int)MyPageMenu.MenuIndex.Arena];
         Engine.RunUntil(() => arena.IsArenaDataLoaded && arena.IsEnableFooterCurrentMenu, 300);
 
@@ -126,25 +242,27 @@ public class CompetitionTests : TestWorld
     public void TheEndOfTheFreeBattlesShowsItsPictureAndItsOkOffersTheFullEntry()
     {
         // freebie_finish_dialog 2: the free battles ended in a loss.
-        OpenLobby(2);
+        ResumeLobbyOfferingTheFullEntry("2");
         var dialog = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Competition_0060");
         var content = dialog.GetComponentInChildren<CompetitionFreeBattleDialog>();
-        Assert.Equal("competition_dialog_0012_lose", content.GetComponentInChildren<UITexture>(true).mainTexture.name);
+        Assert.Equal("competition_dialog_0001_lose", content.GetComponentInChildren<UITexture>(true).mainTexture.name);
 
         dialog.OnClickButton(0);
         Engine.RunFrames(2);
-        Assert.NotNull(Object.FindObjectOfType<CompetitionEntryDialog>());
+        Assert.NotNull(Dialog<CompetitionEntryDialog>());
     }
 
     [Fact]
     public void AWayToPayThePlayerCannotAffordIsGreyedAndSendsNoEntry()
     {
-        PlayerStaticData.UserCrystalCount = 299;
-        var entry = PressFullEntry(OpenLobby());
+        PutChanged("load/index", "\"user_crystal_count\":500", "\"user_crystal_count\":299");
+        Click(Get<UIButton>(ResumeLobbyOfferingTheFullEntry(), "_battleButton"));
+        Engine.RunFrames(2);
+        var entry = Dialog<CompetitionEntryDialog>();
         var crystal = Get<UIButton>(entry, "_crystalButton");
         Assert.False(crystal.isEnabled);
         Assert.False(Get<UIButton>(entry, "_rupyButton").gameObject.activeSelf);
-        crystal.OnClick();
+        Click(crystal);
         Engine.RunFrames(5);
         Assert.DoesNotContain(server.Received, r => r.Key == "arena_competition/permanent_entry");
     }
@@ -152,32 +270,31 @@ public class CompetitionTests : TestWorld
     [Fact]
     public void LobbyDetailButtonShowsTheTournamentsLimits()
     {
-        var lobby = OpenLobby();
-        Get<UIButton>(lobby, "_detailButton").OnClick();
-        var detail = Object.FindObjectsOfType<CompetitionDetail>().Single();
+        var lobby = ResumeLobby();
+        Click(Get<UIButton>(lobby, "_detailButton"));
+        var detail = Dialog<CompetitionDetail>();
         Assert.Equal("Competition_0023", Get<UILabel>(detail, "_maxNumLabel").text);
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "Common_0022");
     }
 
+    // The arena's cards show the load reply's counts (2 tickets, 1000 rupies, 500 crystals) beside a
+    // paid colosseum's costs; the colosseum's crystal label is listed while its card lives.
     [Fact]
     public void HeadlinesShowOwnedCountsAndCostsAndTheColosseumCrystalLabelIsListedWhileAlive()
     {
-        // The colosseum of the arena's reply costs a ticket, 100 rupies or 50 crystals.
-        PlayerStaticData.UserColosseumTicketNum = 2;
-        PlayerStaticData.UserRupyCount = 80;
-        var go = new GameObject("HeadLine");
-        var head = go.AddComponent<ColosseumHeadLine>();
-        Engine.RunFrames(1);
+        PutInBattle("\"is_free_entry\":1", "\"is_free_entry\":0");
+        var item = OpenArena();
+        var head = Get<ColosseumEntry>(item, "_colosseumEntry").HeadLineObject.GetComponent<ColosseumHeadLine>();
         Assert.Equal("2", Get<UILabel>(head, "_ticketNum").text);
-        Assert.Equal("80", Get<UILabel>(head, "_rupyNum").text);
+        Assert.Equal("1000", Get<UILabel>(head, "_rupyNum").text);
         Assert.Equal("500", Get<UILabel>(head, "_crystalNum").text);
         Assert.Contains(Get<UILabel>(head, "_crystalNum"), UIManager.GetInstance().m_CrystalLabelList);
-        Object.Destroy(go);
-        Engine.RunFrames(1);
-        Assert.Empty(UIManager.GetInstance().m_CrystalLabelList);
+        var entry = OpenTournament(item);
+        Assert.Equal("500", Get<UILabel>(entry.HeadLineObject.GetComponent<CompetitionHeadLine>(), "_crystalNum").text);
 
-        var competitionHead = new GameObject("CompetitionHeadLine").AddComponent<CompetitionHeadLine>();
-        Engine.RunFrames(1);
-        Assert.Equal("500", Get<UILabel>(competitionHead, "_crystalNum").text);
+        // The home screen left for the lobby.
+        Click(entry.ButtonResume);
+        WaitForLobby();
+        Assert.DoesNotContain(Get<UILabel>(head, "_crystalNum"), UIManager.GetInstance().m_CrystalLabelList);
     }
 }

@@ -33,11 +33,7 @@ namespace Wizard.Scripts.Network.Data.TaskData.Arena
 		{
 			CompetitionInfo = new ArenaCompetition(data["competition_info"]);
 			Format = CompetitionInfo.DeckFormat;
-			JsonData deck = data["deck"];
-			DeckData = new DeckData(Format, DeckAttributeType.CustomDeck);
-			DeckData.SetDeckID(deck["deck_no"].ToInt());
-			DeckData.SetDeckClassID(deck["class_id"].ToInt());
-			DeckData.SetSkinId(deck["leader_skin_id"].ToInt());
+			DeckData = new DeckData(data["deck"], Format, DeckAttributeType.CustomDeck);
 			WinCount = data["win_count"].ToInt();
 			LoseCount = data["lose_count"].ToInt();
 			MaxWinCount = data["max_win_count"].ToInt();
