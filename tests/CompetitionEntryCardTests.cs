@@ -212,9 +212,6 @@ public class CompetitionEntryCardTests : TestWorld
     {
         PutArena("\"can_use_non_possession_card\":0,\"is_deck_max_number_change\":0,\"deck_max_number\":40",
             "\"can_use_non_possession_card\":1,\"is_deck_max_number_change\":1,\"deck_max_number\":30");
-        string cards = string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10));
-        server.Put("deck/info", ShippedReply("deck/info").Replace("\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[]",
-            "\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[" + cards + "]"));
         ColosseumCard(OpenArena()).ButtonEntry.OnClick();
         DeckUI tile = null;
         Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.Deck != null)) != null, 120));

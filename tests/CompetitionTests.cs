@@ -123,9 +123,6 @@ public class CompetitionTests : TestWorld
     [Fact]
     public void TheFreeBattleTakenWithADeckOpensTheLobbyWhoseBattleButtonStartsTheMatch()
     {
-        string cards = string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10));
-        PutChanged("deck/info", "\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[]",
-            "\"deck_name\":\"Unlimited deck\",\"is_complete_deck\":1,\"card_id_array\":[" + cards + "]");
         Click(Get<UIButton>(OpenTournament(), "_buttonFreeBattle"));
         DeckUI tile = null;
         Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.Deck != null)) != null, 120));
