@@ -94,6 +94,11 @@ public partial class DialogBase : MonoBehaviour
 	/// <summary>The first (left) button.</summary>
 	public UIButton button1;
 
+	/// <summary>The second, third and fourth buttons. A button object shows while the dialog has a button there; its click presses it.</summary>
+	public UIButton button2;
+	public UIButton button3;
+	public UIButton button4;
+
 	/// <summary>Whether the dialog's own title label shows.</summary>
 	public bool IsTitleLabelActive { get; private set; } = true;
 
@@ -246,6 +251,20 @@ public partial class DialogBase : MonoBehaviour
 		if (layout != ButtonLayout.NONE) {
 			ButtonTexts.AddRange(layout.ToString().Split('_'));
 		}
+		ShowButtons();
+	}
+
+	private UIButton[] Buttons {
+		get { return new[] { button1, button2, button3, button4 }; }
+	}
+
+	/// <summary>Shows the button objects that have a button text, from the left.</summary>
+	private void ShowButtons()
+	{
+		UIButton[] buttons = Buttons;
+		for (int i = 0; i < buttons.Length; i++) {
+			buttons[i].gameObject.SetActive(i < ButtonTexts.Count);
+		}
 	}
 
 	/// <summary>The icons of the buttons, from the left.</summary>
@@ -271,6 +290,8 @@ public partial class DialogBase : MonoBehaviour
 	public void AddButton(ButtonType type, bool isEnable, string text)
 	{
 		ButtonTexts.Add(text);
+		ShowButtons();
+		Buttons[ButtonTexts.Count - 1].isEnabled = isEnable;
 	}
 
 	/// <summary>Texts of the buttons from the left; a null leaves that button's text.</summary>
@@ -305,7 +326,7 @@ public partial class DialogBase : MonoBehaviour
 	/// <summary>A press of the button at index, counted from the left.</summary>
 	public void OnClickButton(int index)
 	{
-		if ((index == 0 && button1 != null && !button1.isEnabled) || (index < DisabledButtons.Length && DisabledButtons[index])) {
+		if ((index < Buttons.Length && !Buttons[index].isEnabled) || (index < DisabledButtons.Length && DisabledButtons[index])) {
 			return;
 		}
 		m_Selected = true;

@@ -5,7 +5,6 @@ public partial class DialogBase
 {
 	public Vector3 BackViewPosition { get; private set; }
 	public string TitleLeft { get; private set; }
-	public bool IsButton2Disabled { get; private set; }
 
 	public GameObject Btn1GameObject {
 		get { return button1.gameObject; }
@@ -30,6 +29,7 @@ public partial class DialogBase
 	public void SetButtonDisable(bool isDisable1, bool isDisable2, bool isDisable3)
 	{
 		button1.isEnabled = !isDisable1;
-		IsButton2Disabled = isDisable2;
+		button2.isEnabled = !isDisable2;
+		button3.isEnabled = !isDisable3;
 	}
 }

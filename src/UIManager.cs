@@ -64,6 +64,9 @@ public partial class UIManager : MonoBehaviour
 	/// <summary>The prefab of the reward panel of dialogs.</summary>
 	public const string REWARD_DIALOG_PATH = "UI/Dialog/RewardDialog";
 
+	/// <summary>The prefab of a dialog, with its button objects.</summary>
+	public const string DIALOG_PATH = "UI/Dialog/DialogBase";
+
 	/// <summary>The crystal labels shown, refreshed when the crystal count changes.</summary>
 	public List<UILabel> m_CrystalLabelList = new List<UILabel>();
 
@@ -391,9 +394,7 @@ public partial class UIManager : MonoBehaviour
 	/// <summary>Opens a dialog with a close button unless isNotCloseWindowButton_ is set.</summary>
 	public DialogBase CreateDialogClose(bool isNotCloseWindowButton_ = false, bool isUsePositionForChildDialog = true)
 	{
-		var go = new GameObject("DialogBase");
-		go.transform.SetParent(UIManagerRoot.transform, false);
-		DialogBase dialog = go.AddComponent<DialogBase>();
+		DialogBase dialog = NGUITools.AddChild(UIManagerRoot.gameObject, Resources.Load<GameObject>(DIALOG_PATH)).GetComponent<DialogBase>();
 		dialog.isNotCloseWindowButton = isNotCloseWindowButton_;
 		return dialog;
 	}

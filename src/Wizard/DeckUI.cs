@@ -57,7 +57,7 @@ namespace Wizard
 		public void Initialize(Action<DeckUI> onClick, Action<DeckUI> onLongPress)
 		{
 			_onClick = onClick;
-			UIEventListener.Get(gameObject).onClick += g => OnClick();
+			UIEventListener.Get(gameObject).onClick += g => OnClickDeck();
 		}
 
 		public void UpdateView(DeckViewData viewData, bool canUseNonPossessionCard, bool isShowName)
@@ -89,7 +89,7 @@ namespace Wizard
 			CenterText = text;
 		}
 
-		private void OnClick()
+		private void OnClickDeck()
 		{
 			if (IsSelectable && _onClick != null) {
 				_onClick(this);

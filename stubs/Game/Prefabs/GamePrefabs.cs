@@ -15,6 +15,7 @@ public static partial class GamePrefabs
         RegisterTitle();
         RegisterMyPage();
         RegisterUtils();
+        RegisterDialog();
         RegisterStory();
         RegisterDeck();
         RegisterGacha();
