@@ -199,4 +199,76 @@ public class MyPageBattleTests : TestWorld
             Assert.Null(RoomBase.ConnectController);
         }
     }
+
+    // A dialog's buttons take their clicks: the battle item's tips close on theirs; the room ID's join button presses
+    // nothing until an ID is typed; the room's leave question stays in the room on its cancel and leaves on its OK; a
+    // room that could not be made shows an error whose OK closes it.
+    [Fact]
+    public void DialogButtonsArePressedByTheirClicksAndADisabledOneByNone()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = BootToBattleItem(server, Format.Rotation);
+            Object.FindObjectsOfType<DialogBase>().Single().button1.gameObject.SendMessage("OnClick");
+            Engine.Frame();
+            Assert.Empty(Object.FindObjectsOfType<DialogBase>());
+
+            item.CardPanelList[2].gameObject.SendMessage("OnClick");
+            Get<UIButton>(item, "_roomJoinButton").gameObject.SendMessage("OnClick");
+            Get<UIButton>(item, "_roomIdInputButtonInInvite").gameObject.SendMessage("OnClick");
+            var input = Object.FindObjectOfType<IDInput>();
+            var join = input.GetComponentInParent<DialogBase>();
+            join.button1.gameObject.SendMessage("OnClick");
+            Engine.RunFrames(5);
+            Assert.DoesNotContain(server.Received, r => r.Key == "open_room/enter_room");
+            Get<UIInput>(input, "_input").value = "12345";
+            join.button1.gameObject.SendMessage("OnClick");
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Room), 60));
+
+            var back = RoomBase.GetInstance().GetComponentInChildren<TopBar>().BackButton.gameObject;
+            back.SendMessage("OnClick");
+            var leave = Object.FindObjectsOfType<DialogBase>().Single();
+            Assert.False(leave.button3.gameObject.activeSelf);
+            leave.button2.gameObject.SendMessage("OnClick");
+            Engine.Frame();
+            Assert.Empty(Object.FindObjectsOfType<DialogBase>());
+            Assert.NotNull(RoomBase.ConnectController);
+            back.SendMessage("OnClick");
+            Object.FindObjectsOfType<DialogBase>().Single().button1.gameObject.SendMessage("OnClick");
+            Assert.True(Engine.RunUntil(AtHome, 60));
+
+            server.Put("open_room/create_room", "{\"data_headers\":{\"result_code\":201},\"data\":{}}");
+            item = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+            item.CardPanelList[2].gameObject.SendMessage("OnClick");
+            Get<UIButton>(item, "_roomCreateButton").gameObject.SendMessage("OnClick");
+            Get<UIButton>(item, "_roomCreateNormalBattleButton").gameObject.SendMessage("OnClick");
+            Object.FindObjectOfType<RoomRuleSelectDialog>().Dialog.button1.gameObject.SendMessage("OnClick");
+            DialogBase error = null;
+            Assert.True(Engine.RunUntil(() => (error = Object.FindObjectsOfType<DialogBase>().SingleOrDefault(d => d.Text == "Error_0201")) != null, 60));
+            error.button1.gameObject.SendMessage("OnClick");
+            Engine.Frame();
+            Assert.Empty(Object.FindObjectsOfType<DialogBase>());
+        }
+    }
+
+    // One tap on a deck of the free match's list opens one decision dialog, whose decide button's click starts one match.
+    [Fact]
+    public void ADeckTappedOnceIsDecidedOnce()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = BootToBattleItem(server, Format.Rotation);
+            item.CardPanelList[0].gameObject.SendMessage("OnClick");
+            Get<UIButton>(item, "_rotationButtonFreeMatch").gameObject.SendMessage("OnClick");
+            DeckUI tile = null;
+            Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
+            tile.gameObject.SendMessage("OnClick");
+            Engine.RunFrames(2);
+
+            var decision = Object.FindObjectsOfType<DeckDecisionUI>().Single().GetComponentInParent<DialogBase>();
+            decision.button1.gameObject.SendMessage("OnClick");
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
+            Assert.Single(server.Received, r => r.Key == "rotation_free_battle/do_matching");
+        }
+    }
 }
