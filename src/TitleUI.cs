@@ -20,7 +20,7 @@ public class TitleUI : UIBase
 		/// <summary>The step running, or the one that canceled.</summary>
 		public ITitleProc CurrentProc { get; private set; }
 
-		/// <summary>Starts each step once the one before it has finished; a canceled step ends the run.</summary>
+		/// <summary>Starts each step once the one before it has finished; a canceled step ends the run until it finishes.</summary>
 		public IEnumerator Run(IEnumerable<ITitleProc> procs)
 		{
 			IsRunning = true;
@@ -34,7 +34,15 @@ public class TitleUI : UIBase
 				}
 				if (proc.IsCanceled) {
 					IsRunning = false;
-					yield break;
+					// A canceled step whose view stays open (a refused name) can still finish: the
+					// run goes on from it then, unless a tap has started the steps again.
+					while (!proc.IsFinished) {
+						if (CurrentProc != proc) {
+							yield break;
+						}
+						yield return null;
+					}
+					IsRunning = true;
 				}
 			}
 			IsRunning = false;
@@ -58,14 +66,29 @@ public class TitleUI : UIBase
 	}
 
 	/// <summary>
-	/// A tap on the title after a canceled step starts the steps again; a tap while the player is
-	/// being signed in or the steps run does nothing, and the name view, while it is open, covers
-	/// the title and takes the tap.
+	/// A tap on the title after a canceled step, or after a login that ended before the sign-up (a
+	/// refused channel check, the PC login flag off, an SDK login error), starts the steps again; a
+	/// tap while the player is being signed in or the steps run does nothing, and the name view,
+	/// while it is open, covers the title and takes the tap.
 	/// </summary>
 	public void OnClickTitle()
 	{
-		if (!m_isSigningIn && !m_gameSetup.IsRunning && !m_gameSetup.IsFinished && FindObjectOfType<Wizard.CreateNameDynamicView>() == null) {
+		if (!IsSigningIn && !m_gameSetup.IsRunning && !m_gameSetup.IsFinished && FindObjectOfType<Wizard.CreateNameDynamicView>() == null) {
 			StartGameSetup();
+		}
+	}
+
+	/// <summary>
+	/// True while the title's sign-in goes on: its channel check or sign-up is on its way or waits
+	/// for the retry dialog, or the SDK's login shows its loading (UnisdkMgr.Login shows it for a
+	/// tap made before the SDK answers).
+	/// </summary>
+	private bool IsSigningIn
+	{
+		get
+		{
+			NetworkManager network = Toolbox.NetworkManager;
+			return m_isSigningIn && (network.isConnect || network.isTimeOut || network.NetworkUI.IsLoading);
 		}
 	}
 
@@ -95,6 +118,11 @@ public class TitleUI : UIBase
 		yield return StartCoroutine(m_gameSetup.Run(CreateTitleProcs()));
 		if (!m_gameSetup.IsFinished) {
 			yield break;
+		}
+		// The data transfer's address dialog, opened from the title, keeps the player there until
+		// it is sent or closed.
+		while (FindObjectOfType<NtDataTranslateInput>() != null) {
+			yield return null;
 		}
 		if (Wizard.Data.Load.data._userTutorial.tutorial_step != Wizard.Data.UserData.TUTORIAL_END) {
 			yield return StartCoroutine(StartTutorial());

@@ -52,14 +52,20 @@ public class TitleNameTests : TestWorld
         }
     }
 
-    // The refused name's view stays open over the title (a tap starts no second one); the name
-    // it then takes is stored, and a tap on the title runs the steps again to the home screen.
+    // From the boot: the refused name's view stays open over the title (a tap starts no second
+    // one); the name it then takes is stored and the steps go on from it to the home screen.
     [Fact]
-    public void RefusedNameKeepsTheViewAndTheNextNameGoesOnFromATapOnTheTitle()
+    public void RefusedNameKeepsTheViewAndTheNextNameGoesOnToTheHomeScreen()
     {
         using (var server = new GameServerStandIn())
         {
-            var view = OpenNameView(server, "{\"data_headers\":{\"result_code\":12},\"data\":{}}");
+            server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":100},\"user_info\":{\"name\":\"\"}}}");
+            server.Put("account/update_name", "{\"data_headers\":{\"result_code\":12},\"data\":{}}");
+            CustomPreference.SetApplicationServerURL(server.Url);
+            BuildBootScene();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CreateNameDynamicView>() != null, 3000));
+            var view = Object.FindObjectOfType<CreateNameDynamicView>();
+            view.nameInput.value = "Alice";
             Click(view, "CreateButton");
 
             Assert.IsType<UserNameInput>(Step());
@@ -69,16 +75,15 @@ public class TitleNameTests : TestWorld
             Assert.Same(view, Object.FindObjectsOfType<CreateNameDynamicView>().Single());
             Assert.False(Toolbox.TitleUI.m_gameSetup.IsRunning);
 
+            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
             server.Put("account/update_name", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
             Click(view, "CreateButton");
-            Assert.Equal("Alice", PlayerStaticData.UserName);
-            Assert.Null(Object.FindObjectOfType<CreateNameDynamicView>());
-            server.Put("load/index", "{\"data_headers\":{\"result_code\":1},\"data\":{\"user_tutorial\":{\"tutorial_step\":100},\"user_info\":{\"name\":\"Alice\"}}}");
-            TapTitle();
 
             Assert.True(Engine.RunUntil(AtHome, 600));
             Assert.Equal("Alice", PlayerStaticData.UserName);
+            Assert.Null(Object.FindObjectOfType<CreateNameDynamicView>());
             Assert.Equal(2, server.Received.Count(r => r.Key == "account/update_name"));
+            Assert.Single(server.Received, r => r.Key == "load/index");
         }
     }
 

@@ -104,6 +104,37 @@ public class TitleStepsTests : TestWorld
         }
     }
 
+    // A returning player's login that ends before the sign-up (the channel check refused, or the PC
+    // login flag off) leaves the title to a tap, which signs in again; taps while that sign-in goes
+    // on start nothing more.
+    [Theory]
+    [InlineData("{\"data_headers\":{\"result_code\":201},\"data\":{}}", "Error_0201")]
+    [InlineData("{\"data_headers\":{\"result_code\":1},\"data\":{\"open_flag_list\":[]}}", "Nt_Title_005")]
+    public void LoginEndedBeforeTheSignUpLeavesTheTitleToATap(string check, string text)
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("check/click_game", check);
+            CustomPreference.SetApplicationServerURL(server.Url);
+            BuildBootScene();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 3000));
+            Assert.Equal(text, Object.FindObjectOfType<DialogBase>().Text);
+            Assert.DoesNotContain(server.Received, r => r.Key == "sdk/sign_up");
+
+            server.Put("check/click_game", ShippedReply("check/click_game"));
+            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+            for (int i = 0; i < 600 && Toolbox.TitleUI != null; i++) {
+                Toolbox.TitleUI.transform.Find("TapArea").SendMessage("OnClick");
+                Engine.RunFrames(1);
+            }
+
+            Assert.True(Engine.RunUntil(AtHome, 600));
+            Assert.Equal("Player", PlayerStaticData.UserName);
+            Assert.Equal(2, server.Received.Count(r => r.Key == "check/click_game"));
+            Assert.Single(server.Received, r => r.Key == "sdk/sign_up");
+        }
+    }
+
     // A server that does not answer: the shared dialog sends the request again, or goes back to the title (which asks again, from the SDK login's channel check).
     [Theory]
     [InlineData(0)]

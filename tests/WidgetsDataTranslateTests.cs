@@ -51,6 +51,33 @@ public class WidgetsDataTranslateTests : TestWorld
         Assert.Equal("player@example.com", NtDataTranslateManager.GetInstance().curBindEmail);
     }
 
+    // From the boot, a returning player taps the button while the title signs in: the title stays
+    // while the address dialog is open, and goes on to the home screen once the address is sent.
+    [Fact]
+    public void TitleStaysWhileTheAddressDialogIsOpenThenGoesHome()
+    {
+        NtDataTranslateManager.GetInstance().TranslateInfo = null;
+        CustomPreference.SetApplicationServerURL(server.Url);
+        BuildBootScene();
+        Assert.True(Engine.RunUntil(() => Toolbox.TitleUI != null, 3000));
+        Engine.Frame();
+        Assert.False(Toolbox.TitleUI.m_gameSetup.IsRunning);
+        Toolbox.TitleUI.GetComponentInChildren<NtDataTranslate>().BtnTranslate.SendMessage("OnClick");
+        Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>() != null, 600));
+        Engine.RunFrames(300);
+
+        Assert.True(Toolbox.TitleUI.m_gameSetup.IsFinished);
+        Assert.Equal(UIManager.ViewScene.Title, UIManager.GetInstance().GetCurrentScene());
+        var input = UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>();
+        input.InputEmail1.value = "player@example.com";
+        input.InputEmail2.value = "player@example.com";
+        DialogOf(input).OnClickButton(0);
+
+        Assert.True(Engine.RunUntil(AtHome, 600));
+        Assert.Equal("Player", Wizard.PlayerStaticData.UserName);
+        Assert.Contains("player@example.com", server.Received.Single(r => r.Key == "data_translate/set").Value);
+    }
+
     [Fact]
     public void AddressCheckShowsItsTipAndTheDialogStaysOpenUntilAValidAddressIsSent()
     {
