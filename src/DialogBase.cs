@@ -194,11 +194,12 @@ public partial class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>Buttons that are shown but can't be pressed, from the left.</summary>
-	public bool[] DisabledButtons { get; private set; } = new bool[4];
-
 	public void SetButtonDisable(bool isDisable1, bool isDisable2, bool isDisable3, bool isDisable4)
 	{
-		DisabledButtons = new[] { isDisable1, isDisable2, isDisable3, isDisable4 };
+		bool[] isDisables = { isDisable1, isDisable2, isDisable3, isDisable4 };
+		for (int i = 0; i < isDisables.Length; i++) {
+			Buttons[i].isEnabled = !isDisables[i];
+		}
 	}
 
 	/// <summary>Shows the dark back of the dialog at its usual alpha.</summary>
@@ -326,7 +327,7 @@ public partial class DialogBase : MonoBehaviour
 	/// <summary>A press of the button at index, counted from the left.</summary>
 	public void OnClickButton(int index)
 	{
-		if ((index < Buttons.Length && !Buttons[index].isEnabled) || (index < DisabledButtons.Length && DisabledButtons[index])) {
+		if (index < Buttons.Length && !Buttons[index].isEnabled) {
 			return;
 		}
 		m_Selected = true;

@@ -52,9 +52,6 @@ public class TitleUI : UIBase
 
 	public GameSetup m_gameSetup = new GameSetup();
 
-	/// <summary>True from a start of the steps until the server's sign-up has answered.</summary>
-	private bool m_isSigningIn;
-
 	void Awake()
 	{
 		Toolbox.TitleUI = this;
@@ -79,16 +76,16 @@ public class TitleUI : UIBase
 	}
 
 	/// <summary>
-	/// True while the title's sign-in goes on: its channel check or sign-up is on its way or waits
-	/// for the retry dialog, or the SDK's login shows its loading (UnisdkMgr.Login shows it for a
-	/// tap made before the SDK answers).
+	/// True while a sign-in goes on: its channel check or sign-up is on its way or waits for the
+	/// retry dialog, or the SDK's login shows its loading (UnisdkMgr.Login shows it for a tap made
+	/// before the SDK answers).
 	/// </summary>
 	private bool IsSigningIn
 	{
 		get
 		{
 			NetworkManager network = Toolbox.NetworkManager;
-			return m_isSigningIn && (network.isConnect || network.isTimeOut || network.NetworkUI.IsLoading);
+			return network.isConnect || network.isTimeOut || network.NetworkUI.IsLoading;
 		}
 	}
 
@@ -99,12 +96,8 @@ public class TitleUI : UIBase
 	/// </summary>
 	private void StartGameSetup()
 	{
-		m_isSigningIn = true;
 		UnisdkMgr sdk = UnisdkMgr.GetInstance();
-		System.Action signUp = () => sdk.SignUpLogin(() => {
-			m_isSigningIn = false;
-			StartCoroutine(RunGameSetup());
-		}, () => m_isSigningIn = false, code => m_isSigningIn = false);
+		System.Action signUp = () => sdk.SignUpLogin(() => StartCoroutine(RunGameSetup()));
 		if (NtUniSdk.Unity3d.SdkU3d.hasLogin() && !string.IsNullOrEmpty(sdk.UID)) {
 			signUp();
 			return;
