@@ -52,7 +52,12 @@ public partial class DialogBase : MonoBehaviour
 		DecisionBtn_QRCodeJoin,
 	}
 
-	public bool isNotCloseWindowButton;
+	/// <summary>True while the dialog shows no close button.</summary>
+	public bool isNotCloseWindowButton {
+		get { return !closeButton.gameObject.activeSelf; }
+		set { closeButton.gameObject.SetActive(!value); }
+	}
+
 	public bool isNotCloseWindowButton1;
 	public bool isNotCloseWindowButton2;
 
@@ -98,6 +103,9 @@ public partial class DialogBase : MonoBehaviour
 	public UIButton button2;
 	public UIButton button3;
 	public UIButton button4;
+
+	/// <summary>The close button: its click closes the dialog with no button chosen.</summary>
+	public UIButton closeButton;
 
 	/// <summary>Whether the dialog's own title label shows.</summary>
 	public bool IsTitleLabelActive { get; private set; } = true;

@@ -54,6 +54,19 @@ public class DeckDetailTests : TestWorld
         return list.gridPage2.GetComponentsInChildren<NtSkinSelectListItem>().Where(x => x.gameObject.activeSelf).ToArray();
     }
 
+    // The detail's close button leaves the deck page, whose deck opens its detail again.
+    [Fact]
+    public void DeckDetailClosedByItsCloseButtonOpensAgain()
+    {
+        var detail = OpenDeckDetail();
+        Click(detail.GetComponentInParent<DialogBase>().closeButton);
+        Engine.RunFrames(2);
+        Assert.Empty(Object.FindObjectsOfType<DialogBase>());
+        Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.NtDeckPage));
+        Click(Get<UIGrid>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_deckGrid").GetComponentsInChildren<UIButton>()[0]);
+        Assert.Single(Object.FindObjectsOfType<DialogBase>());
+    }
+
     [Fact]
     public void DeckDetailShowsTheDecksNameSkinAndWinRate()
     {

@@ -251,6 +251,39 @@ public class MyPageBattleTests : TestWorld
         }
     }
 
+    // The free match's deck list opened by clicks from the battle item, its deck tapped once: the decision dialog.
+    static DialogBase TapTheFreeMatchDeck(MyPageItemBattle item)
+    {
+        item.CardPanelList[0].gameObject.SendMessage("OnClick");
+        Get<UIButton>(item, "_rotationButtonFreeMatch").gameObject.SendMessage("OnClick");
+        DeckUI tile = null;
+        Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
+        tile.gameObject.SendMessage("OnClick");
+        Engine.RunFrames(2);
+        return Object.FindObjectsOfType<DeckDecisionUI>().Single().GetComponentInParent<DialogBase>();
+    }
+
+    // The decision and the deck list closed by their close buttons leave the home screen, from which the list opens again and a match starts.
+    [Fact]
+    public void TheDecisionAndTheDeckListClosedThenAMatchStarts()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            var item = BootToBattleItem(server, Format.Rotation);
+            TapTheFreeMatchDeck(item).closeButton.gameObject.SendMessage("OnClick");
+            Engine.RunFrames(2);
+            Assert.Empty(Object.FindObjectsOfType<DeckDecisionUI>());
+            Object.FindObjectsOfType<DeckSelectUI>().Single().GetComponentInParent<DialogBase>().closeButton.gameObject.SendMessage("OnClick");
+            Engine.RunFrames(2);
+            Assert.Empty(Object.FindObjectsOfType<DeckSelectUI>());
+            Assert.True(AtHome());
+
+            TapTheFreeMatchDeck(item).button1.gameObject.SendMessage("OnClick");
+            Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
+            Assert.Single(server.Received, r => r.Key == "rotation_free_battle/do_matching");
+        }
+    }
+
     // One tap on a deck of the free match's list opens one decision dialog, whose decide button's click starts one match.
     [Fact]
     public void ADeckTappedOnceIsDecidedOnce()
@@ -258,15 +291,7 @@ public class MyPageBattleTests : TestWorld
         using (var server = new GameServerStandIn())
         {
             var item = BootToBattleItem(server, Format.Rotation);
-            item.CardPanelList[0].gameObject.SendMessage("OnClick");
-            Get<UIButton>(item, "_rotationButtonFreeMatch").gameObject.SendMessage("OnClick");
-            DeckUI tile = null;
-            Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
-            tile.gameObject.SendMessage("OnClick");
-            Engine.RunFrames(2);
-
-            var decision = Object.FindObjectsOfType<DeckDecisionUI>().Single().GetComponentInParent<DialogBase>();
-            decision.button1.gameObject.SendMessage("OnClick");
+            TapTheFreeMatchDeck(item).button1.gameObject.SendMessage("OnClick");
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
             Assert.Single(server.Received, r => r.Key == "rotation_free_battle/do_matching");
         }

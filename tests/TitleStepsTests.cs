@@ -47,24 +47,33 @@ public class TitleStepsTests : TestWorld
         }
     }
 
-    [Fact]
-    public void ReservedDeletionCanceledByPlayerStopsTheSteps()
+    // A reserved deletion's dialog left without deleting (its cancel button, or its close button
+    // where the only button deletes) stops the steps at the title and keeps the player's data.
+    [Theory]
+    [InlineData(LoadTask.AccountDeleteStatus.CAN_RESET_RESERVE, false)]
+    [InlineData(LoadTask.AccountDeleteStatus.CAN_NOT_RESET_RESERVE, true)]
+    public void ReservedDeletionLeftByThePlayerStopsTheStepsAndKeepsTheData(LoadTask.AccountDeleteStatus status, bool byClose)
     {
         using (var server = new GameServerStandIn())
         {
-            server.Put("load/index", LoadReply((int)LoadTask.AccountDeleteStatus.CAN_RESET_RESERVE));
-            BootToTitle(server);
-            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 600));
+            server.Put("load/index", LoadReply((int)status));
+            CustomPreference.SetApplicationServerURL(server.Url);
+            BuildBootScene();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 3000));
             var setup = Toolbox.TitleUI.m_gameSetup;
             Assert.IsType<UserInfoRequest>(setup.CurrentProc);
+            long viewerId = Certification.ViewerId;
+            Assert.NotEqual(0, viewerId);
 
-            Object.FindObjectOfType<DialogBase>().OnClickButton(1);
+            var dialog = Object.FindObjectOfType<DialogBase>();
+            (byClose ? dialog.closeButton : dialog.button2).gameObject.SendMessage("OnClick");
             Engine.RunFrames(3);
 
             Assert.True(setup.CurrentProc.IsCanceled);
             Assert.False(setup.IsRunning);
             Assert.False(setup.IsFinished);
             Assert.Equal(UIManager.ViewScene.Title, UIManager.GetInstance().GetCurrentScene());
+            Assert.Equal(viewerId, Certification.ViewerId);
         }
     }
 

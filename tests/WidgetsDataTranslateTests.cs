@@ -51,10 +51,8 @@ public class WidgetsDataTranslateTests : TestWorld
         Assert.Equal("player@example.com", NtDataTranslateManager.GetInstance().curBindEmail);
     }
 
-    // From the boot, a returning player taps the button while the title signs in: the title stays
-    // while the address dialog is open, and goes on to the home screen once the address is sent.
-    [Fact]
-    public void TitleStaysWhileTheAddressDialogIsOpenThenGoesHome()
+    /// <summary>From the boot, a returning player taps the button while the title signs in; the title stays with the address dialog open.</summary>
+    NtDataTranslateInput TapTheButtonWhileTheTitleSignsIn()
     {
         NtDataTranslateManager.GetInstance().TranslateInfo = null;
         CustomPreference.SetApplicationServerURL(server.Url);
@@ -68,14 +66,30 @@ public class WidgetsDataTranslateTests : TestWorld
 
         Assert.True(Toolbox.TitleUI.m_gameSetup.IsFinished);
         Assert.Equal(UIManager.ViewScene.Title, UIManager.GetInstance().GetCurrentScene());
-        var input = UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>();
+        return UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>();
+    }
+
+    // The title goes on to the home screen once the address is sent.
+    [Fact]
+    public void TitleStaysWhileTheAddressDialogIsOpenThenGoesHome()
+    {
+        var input = TapTheButtonWhileTheTitleSignsIn();
         input.InputEmail1.value = "player@example.com";
         input.InputEmail2.value = "player@example.com";
-        DialogOf(input).OnClickButton(0);
+        DialogOf(input).button1.gameObject.SendMessage("OnClick");
 
         Assert.True(Engine.RunUntil(AtHome, 600));
         Assert.Equal("Player", Wizard.PlayerStaticData.UserName);
         Assert.Contains("player@example.com", server.Received.Single(r => r.Key == "data_translate/set").Value);
+    }
+
+    // The address dialog closed by its close button sends nothing, and the title goes on to the home screen.
+    [Fact]
+    public void AddressDialogClosedSendsNothingAndTheTitleGoesHome()
+    {
+        DialogOf(TapTheButtonWhileTheTitleSignsIn()).closeButton.gameObject.SendMessage("OnClick");
+        Assert.True(Engine.RunUntil(AtHome, 600));
+        Assert.DoesNotContain(server.Received, r => r.Key == "data_translate/set");
     }
 
     [Fact]

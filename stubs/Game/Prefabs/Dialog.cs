@@ -6,7 +6,8 @@ public static partial class GamePrefabs
     static void RegisterDialog()
     {
         // Four button objects from the left, hidden until the dialog's layout or AddButton gives
-        // them a button; a click on one presses the dialog's button of its place.
+        // them a button; a click on one presses the dialog's button of its place. The close button
+        // object closes the dialog with no choice.
         Prefab<DialogBase>(UIManager.DIALOG_PATH, dialog =>
         {
             UIButton[] buttons = { dialog.button1, dialog.button2, dialog.button3, dialog.button4 };
@@ -17,6 +18,7 @@ public static partial class GamePrefabs
                 buttons[i].onClick.Add(press);
                 buttons[i].gameObject.SetActive(false);
             }
+            dialog.closeButton.onClick.Add(new EventDelegate(dialog, "Close"));
         });
     }
 }
