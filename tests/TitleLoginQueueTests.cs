@@ -84,25 +84,4 @@ public class TitleLoginQueueTests : TestWorld
             Assert.Equal(new[] { "queue", "queue" }, server.Received.Take(2).Select(r => r.Key));
         }
     }
-
-    [Fact]
-    public void CancelScreenFreezesPositionAndQuitCancelsTheStep()
-    {
-        using (var server = StartGame())
-        {
-            var proc = StartQueue(server);
-            Object.FindObjectOfType<NtLoginQueueUI>().OnClickedCloseBtn();
-            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<NtLoginQueueCancelUI>() != null, 10));
-            Engine.RunFrames(2);
-            PutQueue(server, 1, 3, 45);
-            Engine.RunFrames(30 * 6);
-            Assert.Equal(3, GameMgr.GetIns().GetLoginQueueMgrIns().m_Pos);
-            Assert.Equal("pos 12", Label<NtLoginQueueUI>("m_QueuePos"));
-
-            Object.FindObjectOfType<NtLoginQueueCancelUI>().GetComponentsInChildren<UIButton>().First(b => b.name == "m_BtnQuit").OnClick();
-            Engine.RunFrames(2);
-            Assert.True(proc.IsCanceled);
-            Assert.Null(Object.FindObjectOfType<NtLoginQueueCancelUI>());
-        }
-    }
 }

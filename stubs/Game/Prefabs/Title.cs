@@ -28,14 +28,26 @@ public static partial class GamePrefabs
             translate.InputObj = null;
         });
         Prefab<NtDataTranslateInput>("UI/Dialog/NtDataTranslateInput");
-        Prefab<NtLoginQueueUI>(LoginQueueManager.WAITING_POPUP_PATH);
-        Prefab<NtLoginQueueCancelUI>(LoginQueueManager.CANCEL_POPUP_PATH);
-        Prefab<NtLoginQueueEnterUI>(LoginQueueManager.ENTER_POPUP_PATH);
+        // The login queue's screens, each with its close button (see QueueCloseButton).
+        Prefab<NtLoginQueueUI>(LoginQueueManager.WAITING_POPUP_PATH, QueueCloseButton);
+        Prefab<NtLoginQueueCancelUI>(LoginQueueManager.CANCEL_POPUP_PATH, QueueCloseButton);
+        Prefab<NtLoginQueueEnterUI>(LoginQueueManager.ENTER_POPUP_PATH, QueueCloseButton);
         Prefab<CreateNameDynamicView>("UI/CreateNameView", view =>
         {
             Child<UIButton>(view.gameObject, "CreateButton").onClick.Add(new EventDelegate(view, "OnClickCreate"));
             Child<UIButton>(view.gameObject, "CloseButton").onClick.Add(new EventDelegate(view, "OnClickClose"));
         });
         Prefab<DialogSubText>("UI/layoutParts/Dialog/DialogSubText");
+    }
+
+    /// <summary>
+    /// A queue screen's close button: its click runs the screen's OnClickedCloseBtn, then closes the
+    /// screen's dialog, as the screen's other buttons do (its dialog is made without a close button).
+    /// </summary>
+    static void QueueCloseButton(MonoBehaviour screen)
+    {
+        var close = Child<UIButton>(screen.gameObject, "m_BtnClose");
+        close.onClick.Add(new EventDelegate(screen, "OnClickedCloseBtn"));
+        close.onClick.Add(new EventDelegate(screen, "CloseDialog"));
     }
 }
