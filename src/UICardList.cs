@@ -6,6 +6,12 @@ using Wizard;
 /// <summary>The list of a deck's cards shown over a dialog; its close button runs the close callback.</summary>
 public class UICardList : MonoBehaviour
 {
+	/// <summary>Shown only while SetEnableBlueButton enables it; the label carries its text.</summary>
+	[SerializeField]
+	private UIButton _blueButton;
+	[SerializeField]
+	private UILabel _blueButtonLabel;
+
 	/// <summary>False while the card assets load.</summary>
 	public bool _loadingEnd;
 
@@ -87,6 +93,14 @@ public class UICardList : MonoBehaviour
 	{
 		BlueButtonText = isEnable ? text : null;
 		OnBlueButton = isEnable ? onClick : null;
+		_blueButtonLabel.text = BlueButtonText;
+		_blueButton.gameObject.SetActive(isEnable);
+	}
+
+	/// <summary>The press of the blue button.</summary>
+	public void OnClickBlueButton()
+	{
+		OnBlueButton.Call();
 	}
 
 	/// <summary>The press of the close button.</summary>

@@ -19,8 +19,7 @@ public static partial class GamePrefabs
             Part<CardDetailUI>(lobby, "_cardDetailDialog");
             var detail = new GameObject("CardDetail");
             detail.AddComponent<CardDetailUI>();
-            var deckView = new GameObject("DeckView");
-            deckView.AddComponent<UICardList>();
+            var deckView = CardList("DeckView");
             var competitionDetail = new GameObject("CompetitionDetail");
             SetField(competitionDetail.AddComponent<CompetitionDetail>(), "_prefabRewardDialog", RewardPanel());
             Part<CardDetailUI>(competitionDetail.GetComponent<CompetitionDetail>(), "_cardDetailDialog");

@@ -1,6 +1,6 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the deck screens' (deck select
-// dialog, deck decision panels, deck creation page, deck editor, deck introduction) and the
-// battle's card detail panel with its buff detail text.
+// dialog, deck decision panels and their card list, deck creation page, deck editor, deck
+// introduction) and the battle's card detail panel with its buff detail text.
 using System.Linq;
 using UnityEngine;
 using Wizard;
@@ -16,7 +16,7 @@ public static partial class GamePrefabs
         {
             ui.gameObject.AddComponent<UIWidget>();
             // Its links to the card list and card detail prefabs.
-            SetField(ui, "_uiCardListPrefab", new GameObject("UICardList", typeof(UICardList)));
+            SetField(ui, "_uiCardListPrefab", CardList("UICardList"));
             SetField(ui, "_cardDetailPrefab", new GameObject("CardDetail", typeof(CardDetailUI)));
         });
         // The decision panels of the colosseum's final stage and of the tournament, with their publish toggle.
@@ -39,6 +39,19 @@ public static partial class GamePrefabs
         Prefab<DetailPanelControl>(DetailPanelControl.PREFAB_PATH, DetailPanel);
         // The detail panel's buff detail text block.
         Prefab<BuffDetailInfoUI>("Prefab/UI/Log/SkillDetailLabel");
+    }
+
+    // The card list of the deck decisions and the tournament lobby: its close button closes it; its blue
+    // button, hidden until the list enables it, presses the list's blue button and holds its label.
+    static GameObject CardList(string name)
+    {
+        var list = new GameObject(name).AddComponent<UICardList>();
+        Child<UIButton>(list.gameObject, "CloseButton").onClick.Add(new EventDelegate(list, "OnClickClose"));
+        var blue = Field<UIButton>(list, "_blueButton");
+        blue.onClick.Add(new EventDelegate(list, "OnClickBlueButton"));
+        Field<UILabel>(list, "_blueButtonLabel").transform.SetParent(blue.transform, false);
+        blue.gameObject.SetActive(false);
+        return list.gameObject;
     }
 
     // The battle's card detail panel: the children the panel looks up by name.

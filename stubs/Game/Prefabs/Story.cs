@@ -28,7 +28,7 @@ public static partial class GamePrefabs
         {
             ui.gameObject.AddComponent<UIWidget>();
             // Its links to the card list and card detail prefabs.
-            SetField(ui, "_uiCardListPrefab", new GameObject("UICardList", typeof(UICardList)));
+            SetField(ui, "_uiCardListPrefab", CardList("UICardList"));
             SetField(ui, "_cardDetailPrefab", new GameObject("CardDetail", typeof(CardDetailUI)));
         });
         Prefab<Prologue>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.Prologue, view =>
