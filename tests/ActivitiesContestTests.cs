@@ -31,11 +31,11 @@ public class ActivitiesContestTests : ActivitiesWorld
         item.transform.Find("_iconTexture").gameObject.SendMessage("OnClick");
         var detail = DialogOf<ContestQuizzesVoteDetailPopup>();
         Assert.Equal("P", detail.ContentObj.GetComponent<ContestQuizzesVoteDetailPopup>().playerNameLabel.text);
-        detail.OnClickButton(0);
+        detail.ClickButton(0);
         var picker = Object.FindObjectOfType<ContestQuizzesVoteByItem>();
         picker.transform.Find("_buttonMax").gameObject.SendMessage("OnClick");
 
-        DialogOf<ContestQuizzesVoteByItem>().OnClickButton(0);
+        DialogOf<ContestQuizzesVoteByItem>().ClickButton(0);
         Engine.RunUntil(() => root.votePlayerId != 0, 60);
 
         Assert.Contains("\"vote_num\":30", server.Received.Last(r => r.Key == "contest_quizzes/vote").Value);
@@ -50,7 +50,7 @@ public class ActivitiesContestTests : ActivitiesWorld
         OpenVotes();
         PressVote();
 
-        DialogOf<ContestQuizzesVoteByItem>().OnClickButton(0);
+        DialogOf<ContestQuizzesVoteByItem>().ClickButton(0);
         Engine.RunFrames(10);
 
         Assert.DoesNotContain(server.Received, r => r.Key == "contest_quizzes/vote");

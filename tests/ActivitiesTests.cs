@@ -23,7 +23,7 @@ public class ActivitiesTests : ActivitiesWorld
         Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Title == "Nt_Arena_OfflineRace_040"), 60);
         Assert.Contains("offline_race/signup", server.Received.Single(r => r.Key == "offline_signup/info").Value);
         Assert.Equal("https://example.invalid/offline_race", Application.LastOpenedURL);
-        Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Nt_Arena_OfflineRace_040").OnClickButton(0);
+        Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Nt_Arena_OfflineRace_040").ClickButton(0);
         var form = screen.GetComponentInChildren<OfflineSignUpForm>();
         Assert.True(form.gameObject.activeSelf);
         string[] typed = { "100", "2", "N", "A" };
@@ -33,7 +33,7 @@ public class ActivitiesTests : ActivitiesWorld
         // A refusal the server explains shows its message and keeps the form; a sign-up taken closes it.
         server.Put("offline_signup/signup", "{\"data_headers\":{\"result_code\":98402},\"data\":{\"err_msg\":\"full\"}}");
         var signUp = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "Nt_Arena_OfflineRace_009");
-        signUp.OnClickButton(0);
+        signUp.ClickButton(0);
         Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Text == "full"), 100));
         Assert.True(form.gameObject.activeSelf);
         var sent = LitJson.JsonMapper.ToObject(server.Received.Single(r => r.Key == "offline_signup/signup").Value);
@@ -41,7 +41,7 @@ public class ActivitiesTests : ActivitiesWorld
         Assert.Equal("100", (string)sent["mobile_number"]);
 
         server.Put("offline_signup/signup", Reply("{}"));
-        signUp.OnClickButton(0);
+        signUp.ClickButton(0);
         Assert.True(Engine.RunUntil(() => !form.gameObject.activeSelf, 100));
     }
 
@@ -62,7 +62,7 @@ public class ActivitiesTests : ActivitiesWorld
         button.SendMessage("OnPress", true);
         button.SendMessage("OnDrag", new Vector2(-0.95f, 0f));
         button.SendMessage("OnDragEnd");
-        Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+        Object.FindObjectOfType<DialogBase>().ClickButton(0);
         Engine.RunUntil(() => screen.ObjExchangePanel.activeSelf, 60);
 
         Assert.Contains("\"camp\":1", server.Received.Last(r => r.Key == "activity_cheer/select_camp").Value);

@@ -56,7 +56,7 @@ public class BattleFlowTests : StoryWorld
         StartStoryBattle();
         Assert.True(PlayToTheEnd(_view));
 
-        _view.ResultDialog.OnClickButton(0);
+        _view.ResultDialog.ClickButton(0);
         ChooseDeck();
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetUiBaseOfCurrentScene() is BattleControl again && again != _view, 300));
 
@@ -107,7 +107,7 @@ public class BattleFlowTests : StoryWorld
         page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_decideButton").gameObject.SendMessage("OnClick");
         var drumroll = Object.FindObjectOfType<UIDrumroll>();
         drumroll.Select(0);
-        drumroll.GetComponentInParent<DialogBase>().OnClickButton(0);
+        drumroll.GetComponentInParent<DialogBase>().ClickButton(0);
 
         // "Beginner": the practice AI setting's row for class 2 and difficulty 1 names ai/deck_3, in place of the class's ai/deck_2.
         AssertTheBattleIsAgainstClass2(100011050, 20);
@@ -115,7 +115,7 @@ public class BattleFlowTests : StoryWorld
         Assert.Equal((1, 2, 1), ((int)start["deck_no"], (int)start["cpu_enemy_class_id"], (int)start["cpu_difficulty"]));
         Assert.All(_mgr.BattlePlayer.HandCardList, c => Assert.InRange(c.CardId, 100011020, 100011030));
         Assert.True(PlayToTheEnd(_view));
-        _view.ResultDialog.OnClickButton(0);
+        _view.ResultDialog.ClickButton(0);
         Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
         // The footer the class selection hid is back on the home screen.
         Assert.True(UIManager.GetInstance()._Footer.gameObject.activeSelf);
@@ -133,7 +133,7 @@ public class BattleFlowTests : StoryWorld
         var first = _view;
         Assert.True(PlayToTheEnd(_view));
 
-        _view.ResultDialog.OnClickButton(0);
+        _view.ResultDialog.ClickButton(0);
         ViewsTests.ChooseTheDeck();
 
         AssertTheBattleIsAgainstClass2(100011040, 10);
@@ -175,7 +175,7 @@ public class BattleFlowTests : StoryWorld
 
         // The next match's reply: the deck won 40%, so all the first hint's conditions hold.
         Server.Put("rotation_rank_battle/finish", ShippedReply("rotation_rank_battle/finish").Replace("0.5", "0.4"));
-        result.OnClickButton(0);
+        result.ClickButton(0);
         ViewsTests.ChooseTheDeck();
         AssertTheBattleIsAgainstClass2(100011040, 10);
         Assert.Equal("Battle_Fail_Deck\nBattle_Fail_Rank", LoseTheBattle().Text);
@@ -183,7 +183,7 @@ public class BattleFlowTests : StoryWorld
 
         // Home, then a free match of the unlimited format: its own finish, whose reply leaves the rank match's.
         var rankFinish = Data.RankMatchFinish;
-        _view.ResultDialog.OnClickButton(1);
+        _view.ResultDialog.ClickButton(1);
         Assert.True(Engine.RunUntil(AtHome, 300));
         item = TapFooter(MyPageMenu.MenuIndex.Battle);
         EventDelegate.Execute(Get<UIButton>(item, "_freeMatchButton").onClick);

@@ -79,7 +79,7 @@ public class CardDetailTests : TestWorld
         Toggle(filter, "Ward").SendMessage("OnClick");
         Engine.Frame();
         Assert.Empty(Shown(list));
-        filter.Dialog.OnClickButton(0);
+        filter.Dialog.ClickButton(0);
         Engine.Frame();
 
         var offs = OffButtons(list);

@@ -219,7 +219,7 @@ public class CompetitionEntryCardTests : TestWorld
 
         tile.gameObject.SendMessage("OnClick");
         Engine.RunFrames(2);
-        Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().OnClickButton(1);
+        Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>().ClickButton(1);
         UICardList cardList = null;
         Assert.True(Engine.RunUntil(() => (cardList = Object.FindObjectOfType<UICardList>()) != null, 60));
         Assert.Equal(30, cardList.MaxPage);
@@ -239,7 +239,7 @@ public class CompetitionEntryCardTests : TestWorld
         Get<UIButton>(entry, "_detailButton").OnClick();
         var detail = Object.FindObjectsOfType<CompetitionDetail>().Single(d => d.GetComponentInParent<DialogBase>() != null);
         Assert.Equal(10001, detail.GetComponentInChildren<RewardBase>().RewardGoodsList.Single().Id);
-        detail.GetComponentInParent<DialogBase>().OnClickButton(0);
+        detail.GetComponentInParent<DialogBase>().ClickButton(0);
         Assert.Equal("competition_1", UIManager.GetInstance().WebViewHelper.LastUrl);
 
         entry.ButtonEntry.OnClick();

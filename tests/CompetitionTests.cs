@@ -128,7 +128,7 @@ public class CompetitionTests : TestWorld
         Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.Deck != null)) != null, 120));
         Click(tile);
         Engine.RunFrames(2);
-        Object.FindObjectsOfType<DeckDecisionUI>().First().GetComponentInParent<DialogBase>().OnClickButton(0);
+        Object.FindObjectsOfType<DeckDecisionUI>().First().GetComponentInParent<DialogBase>().ClickButton(0);
 
         var lobby = WaitForLobby();
         Assert.Equal(new[] { 2 }, JsonMapper.ToObject(server.Received.First(r => r.Key == "arena_competition/register_deck").Value)["deck_no_list"].Cast<JsonData>().Select(n => (int)n));
@@ -159,7 +159,7 @@ public class CompetitionTests : TestWorld
         Click(OpenTournament().ButtonEntry);
         Engine.RunFrames(2);
         Click(Get<UIButton>(Dialog<CompetitionEntryDialog>(), "_ticketButton"));
-        WaitForDialog("Competition_0018").OnClickButton(0);
+        WaitForDialog("Competition_0018").ClickButton(0);
 
         var lobby = WaitForLobby();
         Assert.Equal(1, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "arena_competition/permanent_entry").Value)["pay_type"]);
@@ -178,11 +178,11 @@ public class CompetitionTests : TestWorld
         Click(retire);
         var confirm = WaitForDialog("Common_0051");
         Assert.DoesNotContain(server.Received, r => r.Key == "arena_competition/retire");
-        confirm.OnClickButton(0);
+        confirm.ClickButton(0);
 
         var done = WaitForDialog("Competition_0006");
         Assert.Contains(server.Received, r => r.Key == "arena_competition/retire");
-        done.OnClickButton(0);
+        done.ClickButton(0);
         Assert.True(Engine.RunUntil(AtHome, 300));
     }
 
@@ -196,7 +196,7 @@ public class CompetitionTests : TestWorld
         Assert.Equal("Competition_0030", Get<UILabel>(lobby, "_battleButtonLabel").text);
         Click(Get<UIButton>(lobby, "_battleButton"));
 
-        WaitForDialog("Competition_0006").OnClickButton(0);
+        WaitForDialog("Competition_0006").ClickButton(0);
         Assert.Contains(server.Received, r => r.Key == "arena_competition/finish");
         Assert.DoesNotContain(server.Received, r => r.Key == "competition_battle/do_matching");
         Assert.True(Engine.RunUntil(AtHome, 300));
@@ -215,7 +215,7 @@ public class CompetitionTests : TestWorld
         var done = WaitForDialog("Competition_0018");
         Assert.Equal(3, (int)JsonMapper.ToObject(server.Received.Single(r => r.Key == "arena_competition/permanent_entry").Value)["pay_type"]);
 
-        done.OnClickButton(0);
+        done.ClickButton(0);
         Assert.NotSame(lobby, WaitForLobby());
     }
 
@@ -244,7 +244,7 @@ public class CompetitionTests : TestWorld
         var content = dialog.GetComponentInChildren<CompetitionFreeBattleDialog>();
         Assert.Equal("competition_dialog_0001_lose", content.GetComponentInChildren<UITexture>(true).mainTexture.name);
 
-        dialog.OnClickButton(0);
+        dialog.ClickButton(0);
         Engine.RunFrames(2);
         Assert.NotNull(Dialog<CompetitionEntryDialog>());
     }

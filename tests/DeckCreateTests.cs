@@ -104,7 +104,7 @@ public class DeckCreateTests : TestWorld
         FreeAndRankMatchDeckSelectConfirmDialog.Create(deckList, deck, false);
         var dialog = Object.FindObjectsOfType<DialogBase>().Single(d => d != deckList);
         Assert.Equal("Dia_DeckSelect_002_Title", dialog.Title);
-        dialog.OnClickButton(0);
+        dialog.ClickButton(0);
 
         Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
         Assert.Same(deck, DeckCardEditUI.EditDeck);
@@ -120,7 +120,7 @@ public class DeckCreateTests : TestWorld
         InCompleteDeckDecideDialog.Create(deckList, DeckTests.Deck(Format.Rotation, 7, 41));
         var dialog = Object.FindObjectsOfType<DialogBase>().Single(d => d != deckList);
         Assert.Equal("Dia_DeckSelect_003_Title", dialog.Title);
-        dialog.OnClickButton(0);
+        dialog.ClickButton(0);
 
         Assert.False(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "System_0022");
@@ -137,7 +137,7 @@ public class DeckCreateTests : TestWorld
             var deck = DeckTests.Deck(Format.Unlimited, 9, 40);
 
             FreeAndRankMatchDeckSelectConfirmDialog.Create(deckList, deck, false);
-            Object.FindObjectsOfType<DialogBase>().Single(d => d != deckList).OnClickButton(0);
+            Object.FindObjectsOfType<DialogBase>().Single(d => d != deckList).ClickButton(0);
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.RankMatch), 60));
 
             Assert.Equal(9, GameMgr.GetIns().GetDataMgr().GetSelectDeckId());
@@ -167,10 +167,10 @@ public class DeckCreateTests : TestWorld
 
             var codeDialog = OpenDeckCodeDialog(page);
             codeDialog.GetComponentInChildren<UIInput>().value = "abcd";
-            codeDialog.OnClickButton(0);
+            codeDialog.ClickButton(0);
             DialogBase success = null;
             Assert.True(Engine.RunUntil(() => (success = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0142")) != null, 60));
-            success.OnClickButton(0);
+            success.ClickButton(0);
 
             Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
             Assert.Same(slot, DeckCardEditUI.EditDeck);
@@ -187,7 +187,7 @@ public class DeckCreateTests : TestWorld
         // "AADEAgEKZAAAAQAAcg" is class 2's three 100s and three 101s; one card changed breaks its check byte.
         var codeDialog = OpenDeckCodeDialog(page);
         codeDialog.GetComponentInChildren<UIInput>().value = "AADEAgEKZAAAAQABcg";
-        codeDialog.OnClickButton(0);
+        codeDialog.ClickButton(0);
 
         Assert.Contains(Object.FindObjectsOfType<DialogBase>(), d => d.Title == "Nt_DeckEdit_048");
         Assert.False(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
@@ -210,7 +210,7 @@ public class DeckCreateTests : TestWorld
             Data.CurrentFormat = Format.Rotation;
             var page = OpenCreatePage();
 
-            OpenDeckCodeDialog(page).OnClickButton(1);
+            OpenDeckCodeDialog(page).ClickButton(1);
             DeckIntroductionItem item = null;
             Assert.True(Engine.RunUntil(() => (item = Object.FindObjectsOfType<DeckIntroductionItem>().FirstOrDefault(i => i.OnClick != null)) != null, 60));
 

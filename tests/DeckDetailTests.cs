@@ -96,7 +96,7 @@ public class DeckDetailTests : TestWorld
         var means = Object.FindObjectsOfType<ClassSkinSelectBuyMeansDialog>().Single(d => d.transform.parent != null);
         Assert.False(Get<UIButton>(means, "_ticketButton").gameObject.activeSelf);
         Click(Get<UIButton>(means, "_crystalButton"));
-        Object.FindObjectsOfType<DialogBase>().Single(d => d.ContentObj != null && d.ContentObj.GetComponent<PurchaseConfirm>() != null).OnClickButton(0);
+        Object.FindObjectsOfType<DialogBase>().Single(d => d.ContentObj != null && d.ContentObj.GetComponent<PurchaseConfirm>() != null).ClickButton(0);
 
         Assert.True(Engine.RunUntil(() => list.ContainerChange.activeSelf, 300));
         var bought = server.Received.Single(r => r.Key == "leader_skin/buy").Value;
@@ -153,16 +153,16 @@ public class DeckDetailTests : TestWorld
         Click(Shown(list)[3]);
         Click(list.BtnBuy.transform);
         Click(Get<UIButton>(Object.FindObjectsOfType<ClassSkinSelectBuyMeansDialog>().Single(d => d.transform.parent != null), "_rupyButton"));
-        Object.FindObjectsOfType<DialogBase>().Single(d => d.ContentObj != null && d.ContentObj.GetComponent<PurchaseConfirm>() != null).OnClickButton(0);
+        Object.FindObjectsOfType<DialogBase>().Single(d => d.ContentObj != null && d.ContentObj.GetComponent<PurchaseConfirm>() != null).ClickButton(0);
         Assert.True(Engine.RunUntil(() => list.ContainerChange.activeSelf, 300));
 
         // Arisa for 300 rupies with none left after the 1000 paid: the shortage, not the confirm; its button closes the skin list and opens the rupy's jump tips.
-        BuyShort(list, "_rupyButton", "Shop_0046", "Nt_JumpTips_Coin").OnClickButton(1);
+        BuyShort(list, "_rupyButton", "Shop_0046", "Nt_JumpTips_Coin").ClickButton(1);
 
         // For 600 crystals with 500: the crystal's jump tips, whose button opens the shop on the home screen.
         list = OpenSkinList(detail);
         Click(list.btnTab2);
-        BuyShort(list, "_crystalButton", "Shop_0045", "Nt_JumpTips_Crystal").OnClickButton(0);
+        BuyShort(list, "_crystalButton", "Shop_0045", "Nt_JumpTips_Crystal").ClickButton(0);
         Assert.True(Engine.RunUntil(AtHome, 300));
         Assert.Equal((int)MyPageMenu.MenuIndex.Shop, MyPageMenu.Instance.CurrentIndex);
         Assert.Single(server.Received, r => r.Key == "leader_skin/buy");
@@ -175,7 +175,7 @@ public class DeckDetailTests : TestWorld
         Click(list.BtnBuy.transform);
         Click(Get<UIButton>(Object.FindObjectsOfType<ClassSkinSelectBuyMeansDialog>().Single(d => d.transform.parent != null), means));
         Assert.DoesNotContain(Object.FindObjectsOfType<DialogBase>(), d => d.ContentObj != null && d.ContentObj.GetComponent<PurchaseConfirm>() != null);
-        Object.FindObjectsOfType<DialogBase>().Single(d => d.Text == Data.SystemText.Get(shortage)).OnClickButton(0);
+        Object.FindObjectsOfType<DialogBase>().Single(d => d.Text == Data.SystemText.Get(shortage)).ClickButton(0);
         Engine.RunFrames(2);
         Assert.True(list == null);
         return Object.FindObjectsOfType<DialogBase>().Single(d => d.Text == Data.SystemText.Get(tips));
@@ -214,12 +214,12 @@ public class DeckDetailTests : TestWorld
         page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_deckCodeButton").SendMessage("OnClick");
         var codeDialog = Object.FindObjectsOfType<DialogBase>().Except(before).Single(d => d.InputAreaObjs != null);
         codeDialog.GetComponentInChildren<UIInput>().value = longCode;
-        codeDialog.OnClickButton(0);
+        codeDialog.ClickButton(0);
 
         // The deck read from the code opens in the editor once the success dialog is closed.
         DialogBase success = null;
         Assert.True(Engine.RunUntil(() => (success = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0142")) != null, 60));
-        success.OnClickButton(0);
+        success.ClickButton(0);
         Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
         Assert.Equal(SharedCards, string.Join(",", DeckCardEditUI.CopySrcDeckData.GetCardIdList()));
         Assert.Equal(CardBasePrm.ClanType.ROYAL, DeckCardEditUI.ClassSet.MainClass);

@@ -72,19 +72,19 @@ public class DeckTests : TestWorld
         Engine.Frame();
         Assert.Equal("deck 3", complete.DecisionUI.DeckName);
 
-        complete.Dialog.OnClickButton(1);
+        complete.Dialog.ClickButton(1);
         UICardList cardList = null;
         Assert.True(Engine.RunUntil(() => (cardList = Object.FindObjectOfType<UICardList>()) != null && cardList._loadingEnd, 10));
         Assert.Equal(deck.GetCardIdList(), cardList.CardIdList);
         Assert.Equal(30, cardList.MaxPage);
         Assert.False(complete.Dialog.gameObject.activeSelf);
-        cardList.OnClickClose();
+        cardList.GetComponentsInChildren<UIButton>().Single(b => b.name == "CloseButton").gameObject.SendMessage("OnClick");
         Engine.Frame();
         Assert.True(complete.Dialog.gameObject.activeSelf);
         Assert.Null(Object.FindObjectOfType<UICardList>());
 
-        complete.Dialog.OnClickButton(0);
-        complete.Dialog.OnClickButton(0);
+        complete.Dialog.ClickButton(0);
+        complete.Dialog.ClickButton(0);
         Assert.Equal(1, decided);
         Assert.False(listClosedWithoutSelect);
     }

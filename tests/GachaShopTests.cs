@@ -95,7 +95,7 @@ public class GachaShopTests : TestWorld
         server.Put("pack/open", Ok + "{\"pack_list\":[{\"card_id\":100,\"rarity\":4},{\"card_id\":200,\"rarity\":1},{\"card_id\":200,\"rarity\":1}],"
             + "\"reward_list\":[],\"is_special_effect\":0,\"crystal_num\":0,\"gacha_crystal_num\":800,\"rupy_num\":500,\"open_count\":2}}");
         PutPackInfo(0, 800);
-        confirm.OnClickButton(0);
+        confirm.ClickButton(0);
         var result = Field<GachaResultBuyCardPackDialog>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_gachaResultDialog");
         Assert.True(Engine.RunUntil(() => result.Dialog != null && !result.IsLoading && result.Dialog.ContentObj.GetComponentsInChildren<CardListTemplate>().Length == 2, 3000));
 

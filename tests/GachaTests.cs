@@ -42,13 +42,13 @@ public class GachaTests : TestWorld
 
             exchange.OnClick();
             server.Put("pack/info", ShippedReply("pack/info").Replace("\"point\":30", "\"point\":100"));
-            Dialog("Shop_0154").OnClickButton(0);
+            Dialog("Shop_0154").ClickButton(0);
             Assert.True(Engine.RunUntil(() => Field<UILabel>(points, "_packPointGaugePointLabel").text == "100/100", 300));
             Assert.DoesNotContain(server.Received, r => r.Key == "pack/exchange_gacha_point");
 
             Assert.Equal("btn_common_03_s_off", exchange.normalSprite);
             exchange.OnClick();
-            Dialog("Shop_0154").OnClickButton(0);
+            Dialog("Shop_0154").ClickButton(0);
             Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "pack/info") == 3, 300));
             Assert.Contains("\"pack_id\":10001", server.Received.Single(r => r.Key == "pack/exchange_gacha_point").Value);
             Assert.Null(Dialog("Shop_0154"));
@@ -101,7 +101,7 @@ public class GachaTests : TestWorld
             layout.PurchaseButtons[0].OnClick();
             Field<UIButton>(GachaShopTests.Content<GachaSelectBuyNumPopup>().ContentObj.GetComponent<GachaSelectBuyNumPopup>(), "_decideButton").OnClick();
             Engine.RunFrames(1);
-            GachaShopTests.Content<NtGlowPurchaseDialog>().OnClickButton(0);
+            GachaShopTests.Content<NtGlowPurchaseDialog>().ClickButton(0);
 
             // The opening shows the pack's eight cards; its next button ends it and the shop is back.
             var opening = Field<CardPackManager>(ui.GetUiBaseOfCurrentScene(), "_cardPackManager");
@@ -131,7 +131,7 @@ public class GachaTests : TestWorld
             layout.PurchaseButtons[0].OnClick();
             Field<UIButton>(GachaShopTests.Content<GachaSelectBuyNumPopup>().ContentObj.GetComponent<GachaSelectBuyNumPopup>(), "_decideButton").OnClick();
             Engine.RunFrames(1);
-            GachaShopTests.Content<NtGlowPurchaseDialog>().OnClickButton(0);
+            GachaShopTests.Content<NtGlowPurchaseDialog>().ClickButton(0);
             var result = Field<GachaResultBuyCardPackDialog>(gacha, "_gachaResultDialog");
             Assert.True(Engine.RunUntil(() => result.Dialog != null && !result.IsLoading, 300));
 
@@ -174,7 +174,7 @@ public class GachaTests : TestWorld
             layout.PurchaseButtons[0].OnClick();
             Field<UIButton>(GachaShopTests.Content<GachaSelectBuyNumPopup>().ContentObj.GetComponent<GachaSelectBuyNumPopup>(), "_decideButton").OnClick();
             Engine.RunFrames(1);
-            GachaShopTests.Content<NtGlowPurchaseDialog>().OnClickButton(0);
+            GachaShopTests.Content<NtGlowPurchaseDialog>().ClickButton(0);
             var opening = Field<CardPackManager>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_cardPackManager");
             Assert.True(Engine.RunUntil(() => opening.IsOpening && opening.GetCardPackList().Count == 8, 300));
             Field<UIButton>(opening, "_nextButton").OnClick();
@@ -184,9 +184,9 @@ public class GachaTests : TestWorld
             var rewards = missions.GetComponentInChildren<RewardBase>();
             Assert.Equal(10002, rewards.RewardGoodsList.Single().Id);
             Assert.Equal(3, rewards.RewardNumList.Single());
-            missions.OnClickButton(0);
+            missions.ClickButton(0);
             var lottery = UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single(d => d.Text == Data.SystemText.Get("Campaign_0001", "Spring"));
-            lottery.OnClickButton(0);
+            lottery.ClickButton(0);
             var log = Field<GameObject>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_achieveLog").GetComponentInChildren<NotificatonAnimation>();
             Assert.Equal("Open a pack", log.GetComponentInChildren<UILabel>().text);
         }

@@ -151,7 +151,7 @@ public class MyPageBattleTests : TestWorld
             Get<UIButton>(item, "_roomCreateButton").OnClick();
             Get<UIButton>(item, "_roomCreateNormalBattleButton").OnClick();
             var dialog = Object.FindObjectOfType<RoomRuleSelectDialog>();
-            dialog.Dialog.OnClickButton(0);
+            dialog.Dialog.ClickButton(0);
             Engine.RunFrames(20);
 
             var sent = System.Linq.Enumerable.Last(server.Received, r => r.Key.EndsWith("open_room/create_room")).Value;
@@ -177,13 +177,13 @@ public class MyPageBattleTests : TestWorld
             var dialog = input.GetComponentInParent<DialogBase>();
 
             Assert.False(dialog.button1.isEnabled);
-            dialog.OnClickButton(0);
+            dialog.ClickButton(0);
             Engine.RunFrames(5);
             Assert.DoesNotContain(server.Received, r => r.Key.StartsWith("open_room/"));
 
             Get<UIInput>(input, "_input").value = "12345";
             Assert.True(dialog.button1.isEnabled);
-            dialog.OnClickButton(0);
+            dialog.ClickButton(0);
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Room), 60));
             Assert.Contains("\"room_id\":\"12345\"", server.Received.Single(r => r.Key == "open_room/enter_room").Value);
             // The single match layout, started, with the room's top bar.
@@ -193,7 +193,7 @@ public class MyPageBattleTests : TestWorld
 
             var before = Object.FindObjectsOfType<DialogBase>();
             room.GetComponentInChildren<TopBar>().BackButton.gameObject.SendMessage("OnClick");
-            Object.FindObjectsOfType<DialogBase>().Except(before).Single().OnClickButton(0);
+            Object.FindObjectsOfType<DialogBase>().Except(before).Single().ClickButton(0);
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.MyPage), 60));
             Assert.Equal("Leave", MyPageItemBattle.RoomConnectControllerInstance.NetworkAgent.Emitted.Single().Key);
             Assert.Null(RoomBase.ConnectController);

@@ -57,7 +57,7 @@ public class MyPageCardTests : TestWorld
             var item = menu.MenuItems[(int)MyPageMenu.MenuIndex.NtCard];
 
             // The card tips come first; the deck guide follows when they close.
-            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+            Object.FindObjectOfType<DialogBase>().ClickButton(0);
 
             var deckButton = Get<UIButton>(item, "_deckButton");
             Assert.Same(Get<MyPageCardPanel>(item, "_deckCardPanel").gameObject, deckButton.gameObject);
@@ -93,7 +93,7 @@ public class MyPageCardTests : TestWorld
 
             EventDelegate.Execute(crossover.onClick);
             Assert.Equal(UIManager.ViewScene.MyPage, UIManager.GetInstance().GetCurrentScene());
-            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+            Object.FindObjectOfType<DialogBase>().ClickButton(0);
 
             PutCrossoverPeriod(server, true);
             menu.RefreshMyPageInfo();
@@ -211,7 +211,7 @@ public class MyPageCardTests : TestWorld
 
             DialogBase success = null;
             Assert.True(Engine.RunUntil(() => (success = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0142")) != null, 60));
-            success.OnClickButton(0);
+            success.ClickButton(0);
             Assert.True(UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.DeckCardEdit));
             Assert.Equal(new[] { 100011010, 100011010, 100011020, 100011030 }, Wizard.DeckCardEdit.DeckCardEditUI.CopySrcDeckData.GetCardIdList());
         }

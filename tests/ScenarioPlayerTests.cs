@@ -97,7 +97,7 @@ public class ScenarioPlayerTests : StoryWorld
         toggle.SendMessage("OnClick");
         Assert.True(PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.AUTO_MESSAGE));
         Assert.True(Field<GameObject>(Field<ScenarioMessageWindow>(view, "_messageWindow"), "_autoPlayingLabel").activeSelf);
-        dialog.OnClickButton(0);
+        dialog.ClickButton(0);
 
         Assert.True(Engine.RunUntil(() => MessageText(view) == "Who", 300));
         Assert.True(Engine.RunUntil(() => view.ChoicesManager.GetComponentsInChildren<UILabel>().Length == 2, 300));

@@ -147,7 +147,7 @@ public class SdkTests : TestWorld
         var dialog = Object.FindObjectOfType<DialogBase>();
 
         Assert.Equal("Shop_0111", dialog.Text);
-        dialog.OnClickButton(0);
+        dialog.ClickButton(0);
         Assert.Equal("https://point.dmm.com/choice/pay", Application.LastOpenedURL);
     }
 

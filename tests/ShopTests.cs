@@ -20,7 +20,7 @@ public class ShopTests : TestWorld
         NtOrderInfo.GetAllProduct().Clear();
         Assert.True(BootToHome(server));
         // A first start's home screen shows the battle tips; the player closes them.
-        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(0);
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().ClickButton(0);
         Engine.RunFrames(2);
     }
 
@@ -65,7 +65,7 @@ public class ShopTests : TestWorld
         int listed = server.Received.Count(r => r.Key == "month_card/info");
 
         UIEventListener.Get(item.btnBuy).OnClick();
-        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(0);
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().ClickButton(0);
         Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "sdk/confirm_receipt"), 300));
         Engine.RunFrames(5);
 
@@ -84,7 +84,7 @@ public class ShopTests : TestWorld
 
         // The billing stand-in answers unpaid: the purchase fails with its message.
         UIEventListener.Get(shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>().btnBuy).OnClick();
-        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(0);
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().ClickButton(0);
         Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Any(d => d.Text == "Nt_Shop_057"), 300));
         Assert.DoesNotContain(server.Received, r => r.Key == "sdk/confirm_receipt");
     }
@@ -94,7 +94,7 @@ public class ShopTests : TestWorld
     {
         var shop = OpenShop();
         UIEventListener.Get(shop.itemGrid.GetComponentInChildren<NtShopCrystalBuyItem>().btnBuy).OnClick();
-        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().OnClickButton(1);
+        UIManager.GetInstance().GetComponentsInChildren<DialogBase>().Single().ClickButton(1);
         Assert.True(shop.AnimateObj.activeSelf);
         Assert.DoesNotContain(server.Received, r => r.Key == "payment/dummy");
     }

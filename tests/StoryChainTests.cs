@@ -26,7 +26,7 @@ public class StoryChainTests : StoryWorld
         OpenFlowChartAndTapFocusedChapter();
         var summary = Dialogs().Single();
         Assert.Equal("Story_0028", summary.Title);
-        summary.OnClickButton(0);
+        summary.ClickButton(0);
         Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.StoryBattle, 120);
 
         Assert.Equal(UIManager.ViewScene.StoryBattle, UIManager.GetInstance().GetCurrentScene());

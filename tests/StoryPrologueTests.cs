@@ -37,7 +37,7 @@ public class StoryPrologueTests : TestWorld
         var mgr = BattleManagerBase.GetIns();
         Assert.True(StoryWorld.PlayToTheEnd(view));
         Assert.True(mgr.IsPlayerWin);
-        view.ResultDialog.OnClickButton(0);
+        view.ResultDialog.ClickButton(0);
         return mgr;
     }
 
@@ -78,7 +78,7 @@ public class StoryPrologueTests : TestWorld
                 Assert.Equal(shown, chapters.Select(x => x.ChapterData.ChapterId));
                 chapters.Last().GetComponentInChildren<BoxCollider>(true).SendMessage("OnClick");
                 Engine.RunFrames(2);
-                Object.FindObjectsOfType<DialogBase>().Single().OnClickButton(0);
+                Object.FindObjectsOfType<DialogBase>().Single().ClickButton(0);
             }
             TapTheLastChapter(1);
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.Scenario, 120));

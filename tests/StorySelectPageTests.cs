@@ -32,7 +32,7 @@ public class StorySelectPageTests : StoryWorld
         var report = Server.Received.Single(x => x.Key == "story/finish").Value;
         Assert.Contains("\"chapter_id\":1", report);
         Assert.Contains("\"is_success\":true", report);
-        battle.ResultDialog.OnClickButton(1);
+        battle.ResultDialog.ClickButton(1);
         Assert.True(Engine.RunUntil(() => GameObject.Find("BattleResult") != null, 300));
         var result = GameObject.Find("BattleResult");
         Assert.Equal(new[] { "UserGoods_Item_1 x100", "UserGoods_Sleeve_5 x1" }, result.GetComponentsInChildren<UILabel>().Select(x => x.text));

@@ -149,7 +149,7 @@ public abstract class StoryWorld : TestWorld
         Engine.RunFrames(300);
         view.GetComponentsInChildren<ChapterObject>().Where(x => x.ChapterData != null).Select(x => x.GetComponentInChildren<FocusedChapterObjectParts>())
             .Single(x => x != null).GetComponentsInChildren<UIEventListener>().Single().SendMessage("OnClick");
-        Dialogs().Single().OnClickButton(0);
+        Dialogs().Single().ClickButton(0);
         ChooseDeck();
         Engine.RunUntil(() => UIManager.GetInstance().GetCurrentScene() == UIManager.ViewScene.StoryBattle, 120);
         firstHalf = TapThrough((ScenarioUI)UIManager.GetInstance().GetUiBaseOfCurrentScene());
@@ -165,7 +165,7 @@ public abstract class StoryWorld : TestWorld
             .GetComponentInChildren<DeckUI>().gameObject;
         UIEventListener.Get(tile).onClick(tile);
         Engine.RunFrames(5);
-        Dialogs().Single(d => d.Title == "Dia_DeckSelect_001_Title").OnClickButton(0);
+        Dialogs().Single(d => d.Title == "Dia_DeckSelect_001_Title").ClickButton(0);
     }
 
     static void Tap(BattleManagerBase mgr, GameObject root)

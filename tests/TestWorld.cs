@@ -110,3 +110,14 @@ public abstract class TestWorld : IDisposable
         return SceneManager.LoadedSceneNames.Contains(scene);
     }
 }
+
+/// <summary>A dialog's button pressed as the player does: a click on its button object, which must be shown.</summary>
+internal static class DialogClicks
+{
+    internal static void ClickButton(this DialogBase dialog, int index)
+    {
+        var button = new[] { dialog.button1, dialog.button2, dialog.button3, dialog.button4 }[index];
+        Assert.True(button.gameObject.activeInHierarchy, dialog.Title + ": button " + index + " is not shown");
+        button.gameObject.SendMessage("OnClick");
+    }
+}

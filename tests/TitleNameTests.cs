@@ -75,7 +75,7 @@ public class TitleNameTests : TestWorld
             Assert.Same(view, Object.FindObjectsOfType<CreateNameDynamicView>().Single());
             Assert.False(Toolbox.TitleUI.m_gameSetup.IsRunning);
 
-            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+            Object.FindObjectOfType<DialogBase>().ClickButton(0);
             server.Put("account/update_name", "{\"data_headers\":{\"result_code\":1},\"data\":{}}");
             Click(view, "CreateButton");
 

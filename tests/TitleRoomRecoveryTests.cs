@@ -25,7 +25,7 @@ public class TitleRoomRecoveryTests : TestWorld
 
             Assert.True(Engine.RunUntil(() => Toolbox.TitleUI != null && Toolbox.TitleUI.m_gameSetup.CurrentProc is RoomRecovery && Object.FindObjectOfType<DialogBase>() != null, 600));
             var setup = Toolbox.TitleUI.m_gameSetup;
-            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+            Object.FindObjectOfType<DialogBase>().ClickButton(0);
             Assert.True(Engine.RunUntil(() => setup.IsFinished, 600));
 
             var room = RoomBase.ConnectController;

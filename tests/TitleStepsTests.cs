@@ -106,7 +106,7 @@ public class TitleStepsTests : TestWorld
             Assert.Equal(DialogBase.ButtonLayout.BackToTitleBtn, Object.FindObjectOfType<DialogBase>().Layout);
 
             server.Put("load/index", LoadReply(0));
-            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+            Object.FindObjectOfType<DialogBase>().ClickButton(0);
 
             Assert.True(Engine.RunUntil(AtHome, 1200));
             Assert.Equal(2, server.Received.Count(r => r.Key == "load/index"));
@@ -131,7 +131,7 @@ public class TitleStepsTests : TestWorld
             Assert.DoesNotContain(server.Received, r => r.Key == "sdk/sign_up");
 
             server.Put("check/click_game", ShippedReply("check/click_game"));
-            Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+            Object.FindObjectOfType<DialogBase>().ClickButton(0);
             for (int i = 0; i < 600 && Toolbox.TitleUI != null; i++) {
                 Toolbox.TitleUI.transform.Find("TapArea").SendMessage("OnClick");
                 Engine.RunFrames(1);
@@ -164,7 +164,7 @@ public class TitleStepsTests : TestWorld
             Assert.DoesNotContain(server.Received, r => r.Key == "check/click_game");
 
             CustomPreference.SetApplicationServerURL(server.Url);
-            dialog.OnClickButton(button);
+            dialog.ClickButton(button);
 
             Assert.True(Engine.RunUntil(AtHome, 1200));
             Assert.Equal(button == 1, Loaded("_Splash"));

@@ -98,7 +98,7 @@ public class UtilsDownloadTests : TestWorld
         TitleStepsTests.BootToTitle(server);
         Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<DialogBase>() != null, 600));
 
-        UnityEngine.Object.FindObjectOfType<DialogBase>().OnClickButton(0);
+        UnityEngine.Object.FindObjectOfType<DialogBase>().ClickButton(0);
         Assert.True(Engine.RunUntil(() => File.Exists(AssetManager.AssetFileDirectory + "/card/d.txt"), 600));
 
         SoftwareResetBase.SoftwareReset();

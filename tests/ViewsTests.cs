@@ -59,7 +59,7 @@ public class ViewsTests : TestWorld
 
     internal static void ChooseTheDeck()
     {
-        TapTheDeck().OnClickButton(0);
+        TapTheDeck().ClickButton(0);
     }
 
     // The home screen's arena item, its decks those of the unlimited format.
@@ -148,7 +148,7 @@ public class ViewsTests : TestWorld
             var toggle = dialog.GetComponentInChildren<DeckDecisionColosseum>().GetComponentInChildren<ItemToggle>();
             Assert.True(toggle.GetValue());
             toggle.SetValue(false);
-            dialog.OnClickButton(0);
+            dialog.ClickButton(0);
 
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120));
             Assert.Equal(0, Published(server, "arena_colosseum/register_deck"));
@@ -168,7 +168,7 @@ public class ViewsTests : TestWorld
             Get<UIButton>(Get<CompetitionEntry>(panel, "_competitionEntry"), "_buttonFreeBattle").OnClick();
             var dialog = TapTheDeck();
             Assert.True(dialog.GetComponentInChildren<DeckDecisionCompetition>().GetComponentInChildren<ItemToggle>().GetValue());
-            dialog.OnClickButton(0);
+            dialog.ClickButton(0);
 
             Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "arena_competition/register_deck"), 120));
             Assert.Equal(1, Published(server, "arena_competition/register_deck"));
@@ -199,7 +199,7 @@ public class ViewsTests : TestWorld
             Assert.All(plates, p => Assert.False(Get<UIButton>(p, "_button").enabled));
             var dialog = Object.FindObjectsOfType<DialogBase>().Single(d => d.Title == "RoomBattle_0006");
             Get<UIInput>(dialog.GetComponentInChildren<IDInput>(), "_input").value = "12345";
-            dialog.OnClickButton(0);
+            dialog.ClickButton(0);
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Room), 120));
             Assert.Contains(server.Received, r => r.Key == "open_room/enter_room" && r.Value.Contains("\"12345\""));
             Assert.True(Wizard.RoomMatch.RoomBase.ConnectController.IsConvention);

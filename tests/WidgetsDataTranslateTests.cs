@@ -44,7 +44,7 @@ public class WidgetsDataTranslateTests : TestWorld
 
         input.InputEmail1.value = "player@example.com";
         input.InputEmail2.value = "player@example.com";
-        DialogOf(input).OnClickButton(0);
+        DialogOf(input).ClickButton(0);
 
         Assert.True(Engine.RunUntil(() => NtDataTranslateManager.GetInstance().isTranslate, 300));
         Assert.Contains("player@example.com", server.Received.Single(r => r.Key == "data_translate/set").Value);
@@ -104,7 +104,7 @@ public class WidgetsDataTranslateTests : TestWorld
         Assert.Equal("The two addresses differ.", input.TxtEmailTip.text);
 
         var dialog = DialogOf(input);
-        dialog.OnClickButton(0);
+        dialog.ClickButton(0);
         Engine.RunFrames(20);
 
         // The error shows in front of the address dialog, which stays open with what was typed.
@@ -113,9 +113,9 @@ public class WidgetsDataTranslateTests : TestWorld
         Assert.Equal("other@example.com", input.InputEmail2.value);
         Assert.DoesNotContain(server.Received, r => r.Key == "data_translate/set");
 
-        error.OnClickButton(0);
+        error.ClickButton(0);
         input.InputEmail2.value = "player@example.com";
-        dialog.OnClickButton(0);
+        dialog.ClickButton(0);
         Engine.RunFrames(2);
         Assert.Null(UIManager.GetInstance().GetComponentInChildren<NtDataTranslateInput>());
         Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "data_translate/set"), 300));
