@@ -260,6 +260,9 @@ public partial class DialogBase : MonoBehaviour
 		if (layout != ButtonLayout.NONE) {
 			ButtonTexts.AddRange(layout.ToString().Split('_'));
 		}
+		for (int i = 0; i < ButtonTexts.Count && i < m_SetButtonTexts.Length; i++) {
+			ButtonTexts[i] = m_SetButtonTexts[i] ?? ButtonTexts[i];
+		}
 		ShowButtons();
 	}
 
@@ -303,12 +306,18 @@ public partial class DialogBase : MonoBehaviour
 		Buttons[ButtonTexts.Count - 1].isEnabled = isEnable;
 	}
 
+	/// <summary>Texts set for the buttons from the left, kept by a layout set after them.</summary>
+	private readonly string[] m_SetButtonTexts = new string[4];
+
 	/// <summary>Texts of the buttons from the left; a null leaves that button's text.</summary>
 	public void SetButtonText(params string[] texts)
 	{
-		for (int i = 0; i < texts.Length && i < ButtonTexts.Count; i++) {
+		for (int i = 0; i < texts.Length && i < m_SetButtonTexts.Length; i++) {
 			if (texts[i] != null) {
-				ButtonTexts[i] = texts[i];
+				m_SetButtonTexts[i] = texts[i];
+				if (i < ButtonTexts.Count) {
+					ButtonTexts[i] = texts[i];
+				}
 			}
 		}
 	}

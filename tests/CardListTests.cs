@@ -56,6 +56,7 @@ public class CardListTests : TestWorld
         using (var server = new GameServerStandIn())
         {
             var (decision, list) = OpenTheFreeMatchDecksCardList(server);
+            Assert.Equal(new[] { "Common_0004", "Card_0083" }, decision.ButtonTexts);
             Assert.Equal(40, list.CardIdList.Count);
 
             Click(Button(list, "CloseButton"));
