@@ -16,14 +16,13 @@ public class UICardList : MonoBehaviour
 	public bool _loadingEnd;
 
 	private Action _onClose;
+	private Action _onBlueButton;
 
 	public DeckData Deck { get; private set; }
 	public List<int> CardIdList { get; private set; } = new List<int>();
 	public CardBasePrm.ClanType Clan { get; private set; }
 	public int MaxPage { get; private set; }
 	public bool IsChangeSize { get; private set; }
-	public string BlueButtonText { get; private set; }
-	public Action OnBlueButton { get; private set; }
 
 	public void Init(GameObject parent, CardDetailUI cardDetail, object sortParam, Action onClose, string layerName, bool isChangeSize = false, int inMaxPage = 40, CardBasePrm.ClanType inClanType = CardBasePrm.ClanType.NONE)
 	{
@@ -91,16 +90,15 @@ public class UICardList : MonoBehaviour
 	/// <summary>Shows the blue button with text; pressing it runs onClick.</summary>
 	public void SetEnableBlueButton(bool isEnable, string text, Action onClick)
 	{
-		BlueButtonText = isEnable ? text : null;
-		OnBlueButton = isEnable ? onClick : null;
-		_blueButtonLabel.text = BlueButtonText;
+		_onBlueButton = isEnable ? onClick : null;
+		_blueButtonLabel.text = isEnable ? text : null;
 		_blueButton.gameObject.SetActive(isEnable);
 	}
 
 	/// <summary>The press of the blue button.</summary>
 	public void OnClickBlueButton()
 	{
-		OnBlueButton.Call();
+		_onBlueButton.Call();
 	}
 
 	/// <summary>The press of the close button.</summary>

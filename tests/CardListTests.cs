@@ -15,15 +15,7 @@ public class CardListTests : TestWorld
         c.gameObject.SendMessage("OnClick");
     }
 
-    static T Get<T>(object target, string name)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-            if (f != null) return (T)f.GetValue(target);
-        }
-        throw new System.MissingFieldException(name);
-    }
+    static T Get<T>(object target, string name) => MyPageBattleTests.Get<T>(target, name);
 
     static UIButton Button(UICardList list, string name)
     {
@@ -38,11 +30,7 @@ public class CardListTests : TestWorld
         var item = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
         Click(item.CardPanelList[0]);
         Click(Get<UIButton>(item, "_unlimitedButtonFreeMatch"));
-        DeckUI tile = null;
-        Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.Deck != null)) != null, 120));
-        Click(tile);
-        Engine.RunFrames(2);
-        var decision = Object.FindObjectOfType<DeckDecisionUI>().GetComponentInParent<DialogBase>();
+        var decision = ViewsTests.TapTheDeck();
         Click(decision.button2);
         UICardList list = null;
         Assert.True(Engine.RunUntil(() => (list = Object.FindObjectOfType<UICardList>()) != null && list._loadingEnd, 60));

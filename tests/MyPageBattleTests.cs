@@ -20,7 +20,7 @@ public class MyPageBattleTests : TestWorld
         throw new System.MissingFieldException(field);
     }
 
-    static T Get<T>(object target, string field) => (T)Get(target, field);
+    internal static T Get<T>(object target, string field) => (T)Get(target, field);
 
     static MyPageItemBattle OpenMyPage(GameServerStandIn server)
     {
@@ -256,11 +256,7 @@ public class MyPageBattleTests : TestWorld
     {
         item.CardPanelList[0].gameObject.SendMessage("OnClick");
         Get<UIButton>(item, "_rotationButtonFreeMatch").gameObject.SendMessage("OnClick");
-        DeckUI tile = null;
-        Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
-        tile.gameObject.SendMessage("OnClick");
-        Engine.RunFrames(2);
-        return Object.FindObjectsOfType<DeckDecisionUI>().Single().GetComponentInParent<DialogBase>();
+        return ViewsTests.TapTheDeck();
     }
 
     // The decision and the deck list closed by their close buttons leave the home screen, from which the list opens again and a match starts.
@@ -291,7 +287,9 @@ public class MyPageBattleTests : TestWorld
         using (var server = new GameServerStandIn())
         {
             var item = BootToBattleItem(server, Format.Rotation);
-            TapTheFreeMatchDeck(item).button1.gameObject.SendMessage("OnClick");
+            var decision = TapTheFreeMatchDeck(item);
+            Assert.Single(Object.FindObjectsOfType<DeckDecisionUI>());
+            decision.button1.gameObject.SendMessage("OnClick");
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Battle), 300));
             Assert.Single(server.Received, r => r.Key == "rotation_free_battle/do_matching");
         }

@@ -48,7 +48,7 @@ public class ViewsTests : TestWorld
         string.Join(",", Enumerable.Repeat("100011010,100011020,100011030,100011040", 10)) + "]}]}]}}";
 
     // Taps the deck of the deck list opened; the dialog that decides it.
-    static DialogBase TapTheDeck()
+    internal static DialogBase TapTheDeck()
     {
         DeckUI tile = null;
         Assert.True(Engine.RunUntil(() => (tile = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.name.EndsWith("(Clone)"))) != null, 120));
