@@ -33,7 +33,7 @@ public static partial class GamePrefabs
                 page.GetComponentsInChildren<UISprite>(true).First(s => s.name == mark).gameObject.AddComponent<TweenAlpha>();
             }
         });
-        Prefab<DeckCardEditUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.DeckCardEdit);
+        Prefab<DeckCardEditUI>(UIManager.VIEW_SCENE_PATH + UIManager.ViewScene.DeckCardEdit, DeckCardEditor);
         Prefab<DeckIntroduction>("UI/layoutParts/MyPage/DeckIntroduction", intro =>
             SetField(intro, "_itemPrefab", new GameObject("Item").AddComponent<DeckIntroductionItem>()));
         Prefab<DetailPanelControl>(DetailPanelControl.PREFAB_PATH, DetailPanel);
@@ -69,5 +69,17 @@ public static partial class GamePrefabs
         }
         // The buff list scrolls in its contents panel.
         Field<UIPanel>(panel, "_buffContentsPanel").gameObject.AddComponent<UIScrollView>();
+    }
+
+    // The deck editor: its name and count labels, the two grids of card rows, the hidden row (a button
+    // with its name and count labels) and the save and back buttons.
+    static void DeckCardEditor(DeckCardEditUI ui)
+    {
+        var row = Field<UIButton>(ui, "_cardRowOriginal");
+        Child<UILabel>(row.gameObject, "NameLabel");
+        Child<UILabel>(row.gameObject, "CountLabel");
+        row.gameObject.SetActive(false);
+        Field<UIButton>(ui, "_saveButton").onClick.Add(new EventDelegate(ui, "OnClickSave"));
+        Field<UIButton>(ui, "_backButton").onClick.Add(new EventDelegate(ui, "OnClickBack"));
     }
 }
