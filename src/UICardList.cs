@@ -1,9 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Wizard;
 
-/// <summary>The list of a deck's cards shown over a dialog; its close button runs the close callback.</summary>
+/// <summary>The list of a deck's cards shown over a dialog, a card object each, whose click opens the card detail; its close button runs the close callback.</summary>
 public class UICardList : MonoBehaviour
 {
 	/// <summary>Shown only while SetEnableBlueButton enables it; the label carries its text.</summary>
@@ -11,6 +12,18 @@ public class UICardList : MonoBehaviour
 	private UIButton _blueButton;
 	[SerializeField]
 	private UILabel _blueButtonLabel;
+	/// <summary>Holds a copy of _cardOriginal for each card of the deck.</summary>
+	[SerializeField]
+	private UIGrid _cardGrid;
+	/// <summary>A card, hidden: its child NameLabel shows the card's name.</summary>
+	[SerializeField]
+	private CardListTemplate _cardOriginal;
+	/// <summary>The deck's QR code, as the deck detail makes it.</summary>
+	[SerializeField]
+	private UITexture _qrSmallTexture;
+
+	private CardDetailUI _cardDetail;
+	private List<GameObject> _cards = new List<GameObject>();
 
 	/// <summary>False while the card assets load.</summary>
 	public bool _loadingEnd;
@@ -27,6 +40,7 @@ public class UICardList : MonoBehaviour
 	public void Init(GameObject parent, CardDetailUI cardDetail, object sortParam, Action onClose, string layerName, bool isChangeSize = false, int inMaxPage = 40, CardBasePrm.ClanType inClanType = CardBasePrm.ClanType.NONE)
 	{
 		transform.SetParent(parent.transform, false);
+		_cardDetail = cardDetail;
 		_onClose = onClose;
 		IsChangeSize = isChangeSize;
 		MaxPage = inMaxPage;
@@ -62,12 +76,28 @@ public class UICardList : MonoBehaviour
 	{
 		Deck = null;
 		CardIdList.Clear();
+		foreach (GameObject card in _cards) {
+			Destroy(card);
+		}
+		_cards.Clear();
+		_qrSmallTexture.mainTexture = null;
 	}
 
 	public void SetDeck(DeckData deck, ConventionDeckList conventionDeckList)
 	{
+		RemoveData();
 		Deck = deck;
 		CardIdList = new List<int>(deck.GetCardIdList());
+		foreach (int id in CardIdList) {
+			GameObject card = NGUITools.AddChild(_cardGrid.gameObject, _cardOriginal.gameObject);
+			card.SetActive(true);
+			card.GetComponent<CardListTemplate>().CardId = id;
+			CardParameter param = CardMaster.GetInstance().GetCardParameterFromId(id);
+			card.transform.Find("NameLabel").GetComponent<UILabel>().text = param != null ? param.CardName : "";
+			UIEventListener.Get(card).onClick = _cardDetail.OnPushCardDetailOn;
+			_cards.Add(card);
+		}
+		_cardGrid.Reposition();
 	}
 
 	public void SetClan(CardBasePrm.ClanType clan)
@@ -83,8 +113,26 @@ public class UICardList : MonoBehaviour
 		IsShareButtonUse = isUse;
 	}
 
+	/// <summary>Asks for the deck's QR code as the deck detail does (a sub class id of 10 is none) and shows it when made.</summary>
 	public void SetQRSmallTexture()
 	{
+		int subClassId = Deck.GetDeckSubClassID();
+		Zenvalor.QRCodeMgr.GenerateFromDeckEdit(Deck.GetDeckClassID(), subClassId != 10 ? 3 : 1, Deck.GetCardIdList().ToArray(), (bool result, string filePath) => {
+			if (result) {
+				UIManager.GetInstance().StartCoroutine(LoadQRSmallTexture(filePath));
+			}
+		}, Zenvalor.QRCodeMgr.QRLogType.CreateDeck, subClassId);
+	}
+
+	private IEnumerator LoadQRSmallTexture(string filePath)
+	{
+		using (WWW www = new WWW("file:///" + filePath)) {
+			yield return www;
+			// The list may have been closed meanwhile.
+			if (this != null && string.IsNullOrEmpty(www.error)) {
+				_qrSmallTexture.mainTexture = www.texture;
+			}
+		}
 	}
 
 	/// <summary>Shows the blue button with text; pressing it runs onClick.</summary>

@@ -106,7 +106,7 @@ public class BattleFlowTests : StoryWorld
             .Single(b => b.ClassCharacterMasterData.class_id == 2).gameObject.SendMessage("OnClick");
         page.GetComponentsInChildren<UIButton>(true).Single(b => b.name == "_decideButton").gameObject.SendMessage("OnClick");
         var drumroll = Object.FindObjectOfType<UIDrumroll>();
-        drumroll.Select(0);
+        Assert.Equal("Beginner", Get<UILabel>(drumroll, "_label").text);
         drumroll.GetComponentInParent<DialogBase>().ClickButton(0);
 
         // "Beginner": the practice AI setting's row for class 2 and difficulty 1 names ai/deck_3, in place of the class's ai/deck_2.

@@ -54,7 +54,9 @@ public class DeckTests : TestWorld
         Assert.Same(rotation[9], chosen);
 
         // The Unlimited button lists that format's decks only.
-        select.Dialog.GetComponentInChildren<FormatChangeUI>().OnClickButton(FormatChangeUI.FormatCategory.Unlimited);
+        var unlimitedButton = select.Dialog.GetComponentInChildren<FormatChangeUI>().GetComponentsInChildren<UIButton>().Single(b => b.name == "UnlimitedButton");
+        Assert.True(unlimitedButton.gameObject.activeInHierarchy);
+        unlimitedButton.gameObject.SendMessage("OnClick");
         Engine.RunFrames(3);
         Assert.Equal(1, select.Dialog.GetComponentsInChildren<UIPageIndicator>().Single(p => p.gameObject.activeInHierarchy).PageCount);
     }
@@ -69,6 +71,8 @@ public class DeckTests : TestWorld
         int decided = 0;
 
         var complete = CompleteDeckDecideDialog.CreateForSingleDeck(deckList, deck, true, () => decided++);
+        // The deck's made-up cards are not in the card master, which the QR code is made of.
+        complete.DecisionUI.IsCanShowQRCode = false;
         Engine.Frame();
         Assert.Equal("deck 3", complete.DecisionUI.DeckName);
 

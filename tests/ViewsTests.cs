@@ -147,7 +147,10 @@ public class ViewsTests : TestWorld
             var dialog = TapTheDeck();
             var toggle = dialog.GetComponentInChildren<DeckDecisionColosseum>().GetComponentInChildren<ItemToggle>();
             Assert.True(toggle.GetValue());
-            toggle.SetValue(false);
+            var check = toggle.GetComponentInChildren<UIToggle>();
+            Assert.True(check.gameObject.activeInHierarchy);
+            check.gameObject.SendMessage("OnClick");
+            Assert.False(toggle.GetValue());
             dialog.ClickButton(0);
 
             Assert.True(Engine.RunUntil(() => UIManager.GetInstance().IsCurrentScene(UIManager.ViewScene.Colosseum), 120));

@@ -45,14 +45,32 @@ namespace Wizard
 			}
 		}
 
+		/// <summary>The deck's name, shown for a deck tile when the list shows names.</summary>
+		[SerializeField]
+		private UILabel _nameLabel;
+		[SerializeField]
+		private UILabel _centerLabel;
+		/// <summary>The note shown at the tile's left, such as the deck the quest suggests.</summary>
+		[SerializeField]
+		private UILabel _appealLabelLeft;
+		/// <summary>Shown on a "create new" tile.</summary>
+		[SerializeField]
+		private GameObject _createNewObj;
+		/// <summary>Shown on an empty slot.</summary>
+		[SerializeField]
+		private GameObject _emptyObj;
+		/// <summary>Shown on a deck that cannot go into battle (DeckData.IsUsable).</summary>
+		[SerializeField]
+		private GameObject _unusableObj;
+		/// <summary>Greys the tile while it cannot be chosen.</summary>
+		[SerializeField]
+		private GameObject _unselectableCover;
+
 		private Action<DeckUI> _onClick;
 
 		public DeckData Deck { get; private set; }
 		public eViewType ViewType { get; private set; }
 		public bool IsSelectable { get; private set; } = true;
-		public string CenterText { get; private set; }
-		/// <summary>The note shown at the tile's left, such as the deck the quest suggests.</summary>
-		public string AppealTextLeft { get; private set; }
 
 		public void Initialize(Action<DeckUI> onClick, Action<DeckUI> onLongPress)
 		{
@@ -64,8 +82,14 @@ namespace Wizard
 		{
 			Deck = viewData.Deck;
 			ViewType = viewData.ViewType;
-			IsSelectable = true;
-			CenterText = null;
+			bool isDeck = ViewType == eViewType.Normal;
+			_nameLabel.text = isDeck && isShowName ? Deck.GetDeckName() : "";
+			_createNewObj.SetActive(ViewType == eViewType.CreateNew);
+			_emptyObj.SetActive(ViewType == eViewType.Empty);
+			_unusableObj.SetActive(isDeck && !Deck.IsUsable(canUseNonPossessionCard));
+			SetTextCenterLabe("");
+			SetTextAppealLabelLeft("");
+			SetSelectable(true);
 		}
 
 		/// <summary>Hides the plate's option marks; there are none drawn here.</summary>
@@ -77,16 +101,17 @@ namespace Wizard
 		public void SetSelectable(bool isSelectable)
 		{
 			IsSelectable = isSelectable;
+			_unselectableCover.SetActive(!isSelectable);
 		}
 
 		public void SetTextAppealLabelLeft(string text)
 		{
-			AppealTextLeft = text;
+			_appealLabelLeft.text = text;
 		}
 
 		public void SetTextCenterLabe(string text)
 		{
-			CenterText = text;
+			_centerLabel.text = text;
 		}
 
 		private void OnClickDeck()

@@ -18,6 +18,12 @@ namespace Wizard
 			Windfall,
 		}
 
+		private const string PREFAB_PATH = "UI/DeckList/FormatChangeUI";
+
+		/// <summary>The button of lastCategory, after the Rotation and Unlimited buttons; hidden when it is Invalid.</summary>
+		[SerializeField]
+		private UIButton _lastCategoryButton;
+
 		private Action<FormatCategory> _onClick;
 
 		public FormatCategory SelectedCategory { get; private set; }
@@ -27,11 +33,18 @@ namespace Wizard
 
 		public static FormatChangeUI Create(FormatCategory defaultCategory, FormatCategory lastCategory, Action<FormatCategory> onClick)
 		{
-			var instance = new GameObject("FormatChangeUI").AddComponent<FormatChangeUI>();
+			var instance = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(PREFAB_PATH)).GetComponent<FormatChangeUI>();
 			instance.SelectedCategory = defaultCategory;
 			instance.LastCategory = lastCategory;
 			instance._onClick = onClick;
+			instance._lastCategoryButton.gameObject.SetActive(lastCategory != FormatCategory.Invalid);
 			return instance;
+		}
+
+		/// <summary>The press of lastCategory's button.</summary>
+		public void OnClickLastCategoryButton()
+		{
+			OnClickButton(LastCategory);
 		}
 
 		/// <summary>The press of a category's button.</summary>

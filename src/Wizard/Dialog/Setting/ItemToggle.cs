@@ -6,16 +6,20 @@ namespace Wizard.Dialog.Setting
 	/// <summary>A setting row with a title and an on/off toggle; change callbacks run when the value changes.</summary>
 	public class ItemToggle : MonoBehaviour
 	{
+		[SerializeField]
+		private UILabel _titleLabel;
+		/// <summary>A click on it flips the value.</summary>
+		[SerializeField]
+		private UIToggle _toggle;
+		[SerializeField]
+		private GameObject _separatorLine;
+
 		private bool _value;
 		private Action _onChange;
 
-		public string TitleText { get; private set; }
-		public bool IsToggleHidden { get; private set; }
-		public bool IsSeparatorLineActive { get; private set; }
-
 		public void SetTitleLabel(string text)
 		{
-			TitleText = text;
+			_titleLabel.text = text;
 		}
 
 		/// <summary>Sets the value; isNoCallback sets it without running the change callbacks.</summary>
@@ -23,9 +27,16 @@ namespace Wizard.Dialog.Setting
 		{
 			bool changed = _value != value;
 			_value = value;
+			_toggle.value = value;
 			if (changed && !isNoCallback && _onChange != null) {
 				_onChange();
 			}
+		}
+
+		/// <summary>The toggle's change: a click's value, or the one SetValue gave it.</summary>
+		public void OnChangeToggle()
+		{
+			SetValue(_toggle.value);
 		}
 
 		public bool GetValue()
@@ -40,12 +51,12 @@ namespace Wizard.Dialog.Setting
 
 		public void SetActive_SeparatorLine(bool isActive)
 		{
-			IsSeparatorLineActive = isActive;
+			_separatorLine.SetActive(isActive);
 		}
 
 		public void SetToggleHide(bool isHide)
 		{
-			IsToggleHidden = isHide;
+			_toggle.gameObject.SetActive(!isHide);
 		}
 	}
 }
