@@ -145,8 +145,8 @@ public class GachaShopTests : TestWorld
 
         layout.PurchaseButtons[0].OnClick();
         var choice = Content<StarterClassSelectDialog>().ContentObj.GetComponent<StarterClassSelectDialog>();
-        choice.SelectClass(3);
-        Field<UIButton>(choice, "_decideButton").OnClick();
+        choice.GetComponentsInChildren<ClassSelectionButton>().Single(b => b.ClassCharacterMasterData.class_id == 3).gameObject.SendMessage("OnClick");
+        Field<UIButton>(choice, "_decideButton").gameObject.SendMessage("OnClick");
 
         Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "pack/open"), 300));
         var sent = server.Received.First(r => r.Key == "pack/open").Value;

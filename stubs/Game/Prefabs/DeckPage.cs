@@ -1,5 +1,6 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the deck page's, with the deck
-// detail dialog and the skin list it opens (with its skin's buy means dialog).
+// detail dialog and the skin list it opens (with its skin's buy means dialog and its random skin
+// choice).
 using System.Linq;
 using UnityEngine;
 using Wizard;
@@ -26,5 +27,6 @@ public static partial class GamePrefabs
             Child<UILabel>(row.gameObject, "Label");
             row.gameObject.SetActive(false);
         });
+        ChoiceBody(SelectRandomSkinDialog.PREFAB_PATH, "SkinNameLabel", "SelectedMark");
     }
 }

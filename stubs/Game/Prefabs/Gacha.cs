@@ -1,6 +1,7 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the card pack shop's view, with its
 // pack area, drum roll, result dialog (whose page prefab holds the page indicator in a row of its
-// own), the reward panel of its reward dialogs and the rotation starter pack's class choice.
+// own), the reward panel of its reward dialogs, the rotation starter pack's class choice and the
+// skin pack's card choice.
 using UnityEngine;
 using Wizard;
 
@@ -21,8 +22,9 @@ public static partial class GamePrefabs
             var resultDialog = Field<GachaResultBuyCardPackDialog>(ui, "_gachaResultDialog");
             Object.DestroyImmediate(Field<GachaResultBuyCardPack>(resultDialog, "_prefabGachaResultBuyCardPack").gameObject);
             SetField(resultDialog, "_prefabGachaResultBuyCardPack", page);
-            ui.StarterClassSelectDialog = new GameObject("StarterClassSelectDialog", typeof(StarterClassSelectDialog));
+            ui.StarterClassSelectDialog = StarterClassSelect();
         });
+        ChoiceBody(SelectSkinCardDialog.PREFAB_PATH, "NameLabel", "HasSkinMark", "SelectedMark");
     }
 
     // A part below the owner's blank one, of the type the prefab holds there.
@@ -32,5 +34,34 @@ public static partial class GamePrefabs
         part.transform.SetParent(owner.transform, false);
         Object.DestroyImmediate(Field<Component>(owner, name).gameObject);
         SetField(owner, name, part);
+    }
+
+    // The rotation starter pack's class choice: its decide button, and the class button that is
+    // copied into its grid once a class.
+    static GameObject StarterClassSelect()
+    {
+        var choice = new GameObject("StarterClassSelectDialog").AddComponent<StarterClassSelectDialog>();
+        Part<UIButton>(choice, "_decideButton");
+        Part<UIGrid>(choice, "_classButtonGrid");
+        Part<ClassSelectionButton>(choice, "_classButtonParts");
+        return choice.gameObject;
+    }
+
+    // A choice dialog's body: its grid, and the item it copies into the grid once an entry, with
+    // the entry's name label and marks.
+    static void ChoiceBody(string path, string label, params string[] marks)
+    {
+        Resources.RegisterPrefab(path, () =>
+        {
+            var body = new GameObject(Name(path));
+            Child<UIGrid>(body, "Grid");
+            var item = Child<UIWidget>(body, "Item").gameObject;
+            Child<UILabel>(item, label);
+            foreach (string mark in marks)
+            {
+                Child<UISprite>(item, mark);
+            }
+            return body;
+        });
     }
 }
