@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using Wizard;
 using UnityEngine;
@@ -5,15 +6,24 @@ using Wizard.Bingo;
 using Wizard.Scripts.Network.Data.TaskData.Arena;
 using Wizard.Scripts.Network.Data.TaskData.Raid;
 
-/// <summary>The reward panel of a dialog: the reward icons, with or without their labels.</summary>
+/// <summary>
+/// The reward panel of a dialog: a row a reward added, under its grid, with the goods' name and
+/// (unless the labels are turned off) its count; a card reward's row opens the card detail.
+/// </summary>
 public class RewardBase : MonoBehaviour
 {
+	[SerializeField]
+	private UIGrid _grid;
+
+	/// <summary>A reward's row: its "Name" and "Num" labels.</summary>
+	[SerializeField]
+	private GameObject _rewardItem;
+
 	/// <summary>The goods shown, in the order added.</summary>
 	public List<UserGoods> RewardGoodsList { get; } = new List<UserGoods>();
 	public List<int> RewardNumList { get; } = new List<int>();
-	public bool IsActiveRewardLabel { get; private set; } = true;
-	public bool IsOnlyIconEndCreate { get; private set; }
-	public bool IsCreated { get; private set; }
+
+	private bool _isActiveRewardLabel = true;
 
 	private CardDetailUI _cardDetail;
 
@@ -42,23 +52,62 @@ public class RewardBase : MonoBehaviour
 
 	public void SetActiveRewardLabel(bool isActive)
 	{
-		IsActiveRewardLabel = isActive;
+		_isActiveRewardLabel = isActive;
 	}
 
+	/// <summary>Lays the added rewards out; with isOnlyIcon their rows show neither name nor count.</summary>
 	public void SetOnlyIconEndCreate(bool isOnlyIcon)
 	{
-		IsOnlyIconEndCreate = isOnlyIcon;
+		CreateItems(isOnlyIcon, true);
 	}
 
 	/// <summary>Lays the added rewards out.</summary>
 	public void EndCreate()
 	{
-		IsCreated = true;
+		CreateItems(false, true);
 	}
 
 	/// <summary>Lays the added rewards out, showing them one after another interval seconds apart.</summary>
 	public void AllInEndCreate(float interval)
 	{
-		IsCreated = true;
+		StartCoroutine(ShowOneByOne(CreateItems(false, false), interval));
+	}
+
+	private List<GameObject> CreateItems(bool isOnlyIcon, bool isShown)
+	{
+		var items = new List<GameObject>();
+		for (int i = 0; i < RewardGoodsList.Count; i++) {
+			UserGoods goods = RewardGoodsList[i];
+			GameObject item = NGUITools.AddChild(_grid.gameObject, _rewardItem);
+			item.name = i.ToString();
+			UILabel nameLabel = item.transform.Find("Name").GetComponent<UILabel>();
+			nameLabel.text = goods.Name;
+			nameLabel.gameObject.SetActive(!isOnlyIcon);
+			UILabel numLabel = item.transform.Find("Num").GetComponent<UILabel>();
+			numLabel.text = RewardNumList[i].ToString();
+			numLabel.gameObject.SetActive(_isActiveRewardLabel && !isOnlyIcon);
+			if ((int)goods.GoodsType == (int)RewardInfo.RewardInfoType.Card && _cardDetail != null) {
+				// The card detail reads the card id from the card object tapped.
+				GameObject card = new GameObject("Card");
+				card.transform.SetParent(item.transform, false);
+				card.AddComponent<CardListTemplate>().CardId = (int)goods.Id;
+				UIEventListener.Get(item).onClick = go => _cardDetail.OnPushCardDetailOn(card);
+			}
+			item.SetActive(isShown);
+			items.Add(item);
+		}
+		_grid.Reposition();
+		return items;
+	}
+
+	private IEnumerator ShowOneByOne(List<GameObject> items, float interval)
+	{
+		for (int i = 0; i < items.Count; i++) {
+			if (i > 0) {
+				yield return new WaitForSeconds(interval);
+			}
+			items[i].SetActive(true);
+			_grid.Reposition();
+		}
 	}
 }

@@ -14,6 +14,7 @@ public static partial class GamePrefabs
             page.transform.Find("_originBingoSheetBlock").gameObject.AddComponent<BingoSheetBlock>();
             page.transform.Find("_bingoMissionItemPrefab").gameObject.AddComponent<AchievementWindowBase>();
             page.transform.Find("_skipButton").gameObject.AddComponent<UIAnchor>();
+            BingoDialogs(page);
         });
         Prefab<ContestQuizzesVoteByItem>("UI/ContestQuizzes/ContestQuizzesVoteByItem");
         Prefab<ContestQuizzesVoteItem>("UI/ContestQuizzes/ContestQuizzesVoteItem");
@@ -42,6 +43,7 @@ public static partial class GamePrefabs
             panel.BtnChooseRight.transform.localPosition = new Vector3(1f, 0f, 0f);
             panel.ItemLeft.AddComponent<UITexture>();
             panel.ItemRight.AddComponent<UITexture>();
+            ExchangeDialog(panel);
         });
         // The returning player screen: its close button, the day strip (a tapped day is centred), the mission and
         // reward lists and their cells.
@@ -59,5 +61,31 @@ public static partial class GamePrefabs
             screen.RewardPrefab.AddComponent<NtBackFlowRewardItem>();
             screen.RewardType2Item.AddComponent<NtBackFlowRewardItem>();
         });
+    }
+
+    // The bingo page's reward panel, and its mission and all-rewards dialogs (a line reward's row as the side bar's).
+    static void BingoDialogs(BingoPage page)
+    {
+        Object.DestroyImmediate(Field<RewardBase>(page, "_rewardBase").gameObject);
+        SetField(page, "_rewardBase", RewardPanel().GetComponent<RewardBase>());
+        Object.DestroyImmediate(Field<GameObject>(page, "_missionDialogPrefab"));
+        SetField(page, "_missionDialogPrefab", new GameObject("BingoMissionDialog", typeof(BingoMissionDialog)));
+        Object.DestroyImmediate(Field<GameObject>(page, "_allRewardsDialogPrefab"));
+        var rewards = new GameObject("BingoRewardsDialog").AddComponent<BingoRewardsDialog>();
+        Field<AchievementWindowBase>(rewards, "_itemPrefab").gameObject.SetActive(false);
+        SetField(page, "_allRewardsDialogPrefab", rewards.gameObject);
+    }
+
+    // The event panel's exchange dialog: a row a product (its buy button a sprite), under its grid; the exchange
+    // buttons on the exchange panel, shown once a camp is chosen.
+    static void ExchangeDialog(NtActivityPanel panel)
+    {
+        Object.DestroyImmediate(panel.ObjExchangeDialog.gameObject);
+        panel.ObjExchangeDialog = new GameObject("NtActivityExchange").AddComponent<NtActivityExchange>();
+        var row = Field<TradeScrollItem>(panel.ObjExchangeDialog, "_itemPrefab");
+        Field<UIButton>(row, "m_BtnBuy").gameObject.AddComponent<UISprite>();
+        row.gameObject.SetActive(false);
+        panel.BtnExchangeLeft.transform.SetParent(panel.ObjExchangePanel.transform, false);
+        panel.BtnExchangeRight.transform.SetParent(panel.ObjExchangePanel.transform, false);
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the tournament lobby's, the
-// offline event's comment overlay, the offline competition's watch screen and the room screen.
+// offline event's comment overlay, the offline competition's watch screen, the room screen and the
+// reward panel of the reward dialogs (a row a reward).
 using UnityEngine;
 using Wizard;
 using Wizard.RoomMatch;
@@ -52,13 +53,25 @@ public static partial class GamePrefabs
                 Field<GameObject>(root, layout).AddComponent<RoomBase>();
             }
         });
+        RegisterRewardPanel();
     }
 
     static GameObject RewardPanel()
     {
         var reward = new GameObject("Reward");
-        reward.AddComponent<RewardBase>();
+        var rewardBase = reward.AddComponent<RewardBase>();
         reward.AddComponent<UIPanel>();
+        // A reward's row, cloned under the grid: the goods' name and count.
+        var item = Field<GameObject>(rewardBase, "_rewardItem");
+        Child<UILabel>(item, "Name");
+        Child<UILabel>(item, "Num");
+        item.SetActive(false);
         return reward;
+    }
+
+    // The reward panel that UIManager hands out (the tournament lobby's entry and finish rewards).
+    static void RegisterRewardPanel()
+    {
+        Resources.RegisterPrefab(UIManager.REWARD_DIALOG_PATH, RewardPanel);
     }
 }
