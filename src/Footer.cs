@@ -72,8 +72,11 @@ public class Footer : MonoBehaviour
 		ArenaBadgeIcon.SetActive(Wizard.Data.MyPageNotifications.data.IsCompetitionBadge);
 	}
 
+	/// <summary>Shown while the solo play menu shows a badge: the story card's, or the practice and puzzle ones.</summary>
 	public void UpdateSoloPlayBadgeIcon()
 	{
+		var data = Wizard.Data.MyPageNotifications.data;
+		SoloPlayBadgeIcon.SetActive(data.StoryNotification.IsDisplayBadge || data.IsPracticePuzzleBadgeEnable);
 	}
 
 	public void SetButtonEnable(int index, bool isEnable)

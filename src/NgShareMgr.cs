@@ -30,7 +30,14 @@ public class NgShareMgr
 	{
 		LastSharedObj = obj;
 		LastShareChannel = channel;
+		NtUniSdk.Unity3d.SdkU3d.setPropStr(SHARE_CHANNEL, channel.ToString());
+		NtUniSdk.Unity3d.SdkU3d.setPropStr(SHARE_IMAGE, obj != null ? obj.name : "");
+		NtUniSdk.Unity3d.SdkU3d.callSdkApi("ntShare");
 	}
+
+	/// <summary>The SDK properties a share is handed over in: its channel and the object drawn as its picture.</summary>
+	private const string SHARE_CHANNEL = "SHARE_CHANNEL";
+	private const string SHARE_IMAGE = "SHARE_IMAGE";
 
 	public void OnShareCallBack(int code, string msg)
 	{

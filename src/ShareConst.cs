@@ -9,5 +9,8 @@ public class ShareConst
 	public enum ShareChannel
 	{
 		NT_SHARE_TYPE_TOFRIEND,
+		NT_SHARE_TYPE_WEIBO,
+		NT_SHARE_TYPE_WECHAT_FRIEND,
+		NT_SHARE_TYPE_WECHAT_CIRCLE,
 	}
 }

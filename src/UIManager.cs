@@ -216,15 +216,17 @@ public partial class UIManager : MonoBehaviour
 		return NGUITools.AddMissingComponent<RewardBase>(Resources.Load<GameObject>(REWARD_DIALOG_PATH));
 	}
 
-	/// <summary>Shows the tips of type.</summary>
+	/// <summary>Shows the tips of type; onEnd runs when they close.</summary>
 	public DialogBase StartFirstTips(Wizard.FirstTips.TipsType type, Action onEnd = null)
 	{
 		LastFirstTips = type;
-		onEnd.Call();
-		// Closing the tips marks them seen.
+		// Closing the tips marks them seen, then runs onEnd.
 		DialogBase dialog = CreateDialogClose(false);
 		dialog.SetButtonLayout(DialogBase.ButtonLayout.CloseBtn);
-		dialog.OnClose = () => Wizard.FirstTips.SaveFinishFirstTips(type);
+		dialog.OnClose = () => {
+			Wizard.FirstTips.SaveFinishFirstTips(type);
+			onEnd.Call();
+		};
 		return dialog;
 	}
 

@@ -66,6 +66,10 @@ namespace Wizard
 					detail.NotificatonAnimationParams.Add(new NotificatonAnimation.Param { Text = notice["text"].ToString() });
 				}
 			}
+			// The tutorial's opening moves the tutorial on: its reply gives the step it is at.
+			if (data.Keys.Contains("user_tutorial")) {
+				Data.Load.data._userTutorial.tutorial_step = data["user_tutorial"]["tutorial_step"].ToInt();
+			}
 			IsSpecialEffect = data["is_special_effect"].ToInt() == 1;
 			PlayerStaticData.UserCrystalCount = data["crystal_num"].ToInt();
 			PlayerStaticData.UserGachaCrystalCount = data["gacha_crystal_num"].ToInt();

@@ -38,9 +38,13 @@ namespace Zenvalor
 		public bool IsFinished { get; private set; }
 		public bool IsCanceled { get; private set; }
 
+		/// <summary>Counts the runs; the check loop of an earlier run stops for good.</summary>
+		private int m_Run;
+
 		/// <summary>Fresh flags for a new run; the first wait event opens the waiting screen.</summary>
 		public void Init()
 		{
+			m_Run++;
 			IsFinished = false;
 			IsCanceled = false;
 			m_Pos = 0;
@@ -55,11 +59,12 @@ namespace Zenvalor
 		/// <summary>Checks the queue until the player enters or leaves it.</summary>
 		public IEnumerator CheckLoginQueueProc()
 		{
-			while (!IsFinished && !IsCanceled) {
+			int run = m_Run;
+			while (!IsFinished && !IsCanceled && run == m_Run) {
 				var task = new LoginQueueTask();
 				task.SetParameter(m_SegId, m_Token);
 				yield return Cute.Toolbox.NetworkManager.Connect(task, result => OnReceive(task.Reply), result => OnReceiveError.Call(), code => OnReceiveError.Call(), true, false, true, false);
-				if (IsFinished || IsCanceled) {
+				if (IsFinished || IsCanceled || run != m_Run) {
 					yield break;
 				}
 				yield return new WaitForSeconds(CHECK_INTERVAL);

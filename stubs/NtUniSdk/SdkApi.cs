@@ -2,7 +2,9 @@
 // code maker draws the text of the SDK property QRCODE_CONTENT (with the game's QRCodeUtility) into a PNG file
 // and answers OnCreateQRCodeDone with its path; the scanner (no camera) answers
 // OnCodeScannerFinish with the text a run or test put in the property SCAN_TEXT, or as cancelled
-// when there is none. Answers go through the native stand-in's queue, so they come on the next
+// when there is none. The share (no app to share to) answers OnShare as done, with the channel and
+// picture of the properties SHARE_CHANNEL and SHARE_IMAGE.
+// Answers go through the native stand-in's queue, so they come on the next
 // SDK RunLoop. Other names do nothing.
 using System.IO;
 using System.Runtime.InteropServices;
@@ -42,6 +44,12 @@ namespace NtUniSdk.Unity3d
                     answer["code"] = string.IsNullOrEmpty(text) ? 1 : 0;
                     answer["extra"] = text;
                     StandIn_Answer(0, "OnCodeScannerFinish", answer.ToJson());
+                    break;
+                case "ntShare":
+                    var shared = new JsonData();
+                    shared["channel"] = SdkU3d.getPropStr("SHARE_CHANNEL");
+                    shared["image"] = SdkU3d.getPropStr("SHARE_IMAGE");
+                    StandIn_Answer(0, "OnShare", shared.ToJson());
                     break;
             }
         }

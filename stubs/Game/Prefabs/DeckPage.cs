@@ -1,5 +1,6 @@
 // Stand-in for the game's prefab assets (not the real prefabs): the deck page's, with the deck
-// detail dialog and the skin list it opens (with its skin's buy means dialog).
+// detail dialog and the skin list it opens (with its skin's buy means dialog), and the deck share's
+// picture and friend choice.
 using System.Linq;
 using UnityEngine;
 using Wizard;
@@ -25,6 +26,16 @@ public static partial class GamePrefabs
             var row = Field<UIButton>(page, "_deckItemOriginal");
             Child<UILabel>(row.gameObject, "Label");
             row.gameObject.SetActive(false);
+            ShareDeckUI(detail);
         });
+        // The friend choice the deck detail's share sends a deck with.
+        Prefab<NtHandleFriendDialog>("UI/NtHandleFriendDialog");
+    }
+
+    // The deck detail's share picture (deck name, win rate, leader skin), drawn for a share channel.
+    static void ShareDeckUI(NtDeckDetailDialog detail)
+    {
+        Object.DestroyImmediate(Field<NtShareDeckUI>(detail, "m_ShareDeckUIPrefab").gameObject);
+        SetField(detail, "m_ShareDeckUIPrefab", new GameObject("NtShareDeckUI").AddComponent<NtShareDeckUI>());
     }
 }

@@ -22,6 +22,7 @@ public static partial class GamePrefabs
             Object.DestroyImmediate(Field<GachaResultBuyCardPack>(resultDialog, "_prefabGachaResultBuyCardPack").gameObject);
             SetField(resultDialog, "_prefabGachaResultBuyCardPack", page);
             ui.StarterClassSelectDialog = new GameObject("StarterClassSelectDialog", typeof(StarterClassSelectDialog));
+            SkipToggleSprite(ui);
         });
     }
 
@@ -32,5 +33,12 @@ public static partial class GamePrefabs
         part.transform.SetParent(owner.transform, false);
         Object.DestroyImmediate(Field<Component>(owner, name).gameObject);
         SetField(owner, name, part);
+    }
+
+    // The skip toggle's check mark, which the tutorial mode fades.
+    static void SkipToggleSprite(GachaUI ui)
+    {
+        var toggle = Field<UIToggle>(ui, "_skipToggleBtn");
+        toggle.activeSprite = Child<UISprite>(toggle.gameObject, "Checkmark");
     }
 }
