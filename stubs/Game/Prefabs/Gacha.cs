@@ -23,6 +23,7 @@ public static partial class GamePrefabs
             Object.DestroyImmediate(Field<GachaResultBuyCardPack>(resultDialog, "_prefabGachaResultBuyCardPack").gameObject);
             SetField(resultDialog, "_prefabGachaResultBuyCardPack", page);
             ui.StarterClassSelectDialog = StarterClassSelect();
+            SkipToggleSprite(ui);
         });
         ChoiceBody(SelectSkinCardDialog.PREFAB_PATH, "NameLabel", "HasSkinMark", "SelectedMark");
     }
@@ -63,5 +64,12 @@ public static partial class GamePrefabs
             }
             return body;
         });
+    }
+
+    // The skip toggle's check mark, which the tutorial mode fades.
+    static void SkipToggleSprite(GachaUI ui)
+    {
+        var toggle = Field<UIToggle>(ui, "_skipToggleBtn");
+        toggle.activeSprite = Child<UISprite>(toggle.gameObject, "Checkmark");
     }
 }
