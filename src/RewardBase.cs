@@ -86,7 +86,7 @@ public class RewardBase : MonoBehaviour
 			UILabel numLabel = item.transform.Find("Num").GetComponent<UILabel>();
 			numLabel.text = RewardNumList[i].ToString();
 			numLabel.gameObject.SetActive(_isActiveRewardLabel && !isOnlyIcon);
-			if ((int)goods.GoodsType == (int)RewardInfo.RewardInfoType.Card && _cardDetail != null) {
+			if (goods.GoodsType == UserGoods.Type.Card && _cardDetail != null) {
 				// The card detail reads the card id from the card object tapped.
 				GameObject card = new GameObject("Card");
 				card.transform.SetParent(item.transform, false);

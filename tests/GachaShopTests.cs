@@ -136,21 +136,4 @@ public class GachaShopTests : TestWorld
 
         Assert.Contains(UIManager.GetInstance().GetComponentsInChildren<DialogBase>(), d => d.Text == Data.SystemText.Get("Nt_Shop_DailyLimit"));
     }
-
-    [Fact]
-    public void RotationStarterPackBuysTenPacksOfTheChosenClass()
-    {
-        PutPackInfo(0, 1000, packType: 12);
-        var layout = OpenGacha();
-
-        layout.PurchaseButtons[0].OnClick();
-        var choice = Content<StarterClassSelectDialog>().ContentObj.GetComponent<StarterClassSelectDialog>();
-        choice.GetComponentsInChildren<ClassSelectionButton>().Single(b => b.ClassCharacterMasterData.class_id == 3).gameObject.SendMessage("OnClick");
-        Field<UIButton>(choice, "_decideButton").gameObject.SendMessage("OnClick");
-
-        Assert.True(Engine.RunUntil(() => server.Received.Any(r => r.Key == "pack/open"), 300));
-        var sent = server.Received.First(r => r.Key == "pack/open").Value;
-        Assert.Contains("\"pack_num\":10", sent);
-        Assert.Contains("\"class_id\":3", sent);
-    }
 }

@@ -64,7 +64,7 @@ public class RewardsExchangeTests : TestWorld
             DialogBase dialog = null;
             Assert.True(Engine.RunUntil(() => (dialog = Dialog("Dia_BuyCard_004_Title")) != null, 300));
             var rewards = dialog.GetComponentInChildren<RewardBase>();
-            Assert.Equal(new[] { "UserGoods_Item_10001", "UserGoods_Skin_100011010" }, Labels(rewards, "Name"));
+            Assert.Equal(new[] { "UserGoods_Item_10001", "UserGoods_Card_100011010" }, Labels(rewards, "Name"));
             Assert.Equal(new[] { "3", "1" }, Labels(rewards, "Num"));
 
             Click(rewards.transform.GetComponentsInChildren<UILabel>().Last(l => l.name == "Name").transform.parent);

@@ -49,7 +49,7 @@ public class TasksTests : TestWorld
         server.Put("exchange/info", Reply("{\"exchange_list\":{\"a\":{\"exchange_id\":3,\"sort_id\":1,\"currency_type\":7,\"currency_id\":900,\"start_time\":\"s\",\"end_time\":\"e\",\"button_type\":2}}," +
             "\"exchange_product_list\":{\"3\":[{\"product_id\":5,\"exchange_id\":3,\"product_name\":\"P\",\"product_count\":1,\"item_image\":\"i\",\"item_icon\":\"c\",\"product_classifier\":\"x\",\"price\":10,\"purchase_limit\":2," +
             "\"is_month_card\":1,\"discount_price\":\"\",\"discount_start_time\":\"\",\"discount_end_time\":\"\",\"stamp_job_id\":-2,\"total_limit\":0,\"product_server_total_count\":0,\"limit_type\":0,\"user_trigger_limit\":0," +
-            "\"rewards\":[{\"reward_detail_id\":77,\"reward_number\":2,\"reward_type\":7}]}]},\"user_product_count\":{\"5\":1},\"user_currency_count\":{\"900\":40}}"));
+            "\"rewards\":[{\"reward_detail_id\":77,\"reward_number\":2,\"reward_type\":8}]}]},\"user_product_count\":{\"5\":1},\"user_currency_count\":{\"900\":40}}"));
 
         Assert.Equal(1, Send(new ExchangeInfoTask()));
 
@@ -69,8 +69,8 @@ public class TasksTests : TestWorld
     public void ExchangeBuyAfterInfoUpdatesGoodsTicketsAndCrystals()
     {
         server.Put("exchange/info", Reply("{\"exchange_list\":[],\"exchange_product_list\":[],\"user_product_count\":[],\"user_currency_count\":{\"900\":40}}"));
-        server.Put("exchange/buy", Reply("{\"total_receive_count_list\":[{\"reward_type\":7,\"reward_detail_id\":900,\"reward_count\":3,\"item_type\":1,\"is_usable\":true}]," +
-            "\"reward_list\":[{\"reward_type\":7,\"reward_id\":900,\"reward_num\":12}],\"after_product_count\":4,\"after_currency_count\":12,\"user_trigger_limit\":1,\"user_crystal_count\":250}"));
+        server.Put("exchange/buy", Reply("{\"total_receive_count_list\":[{\"reward_type\":8,\"reward_detail_id\":900,\"reward_count\":3,\"item_type\":1,\"is_usable\":true}]," +
+            "\"reward_list\":[{\"reward_type\":8,\"reward_id\":900,\"reward_num\":12}],\"after_product_count\":4,\"after_currency_count\":12,\"user_trigger_limit\":1,\"user_crystal_count\":250}"));
         Send(new ExchangeInfoTask());
         var buy = new ExchangeBuyTask();
         buy.SetParameter(5, 2);

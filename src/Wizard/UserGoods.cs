@@ -10,6 +10,7 @@ namespace Wizard
 			Emblem,
 			Degree,
 			Sleeve,
+			Card,
 			Skin,
 			Emotion,
 			LotteryTicket,
