@@ -8,13 +8,6 @@ using Xunit;
 /// <summary>The card list's close and blue buttons, pressed by clicks from the program's start: the free match's deck decision and the tournament lobby's deck view.</summary>
 public class CardListTests : TestWorld
 {
-    // A click on a button object the player sees.
-    static void Click(Component c)
-    {
-        Assert.True(c.gameObject.activeInHierarchy);
-        c.gameObject.SendMessage("OnClick");
-    }
-
     static T Get<T>(object target, string name) => MyPageBattleTests.Get<T>(target, name);
 
     static UIButton Button(UICardList list, string name)

@@ -39,11 +39,6 @@ public class CompetitionTests : TestWorld
         return null;
     }
 
-    static void Click(Component c)
-    {
-        c.gameObject.SendMessage("OnClick");
-    }
-
     // A shipped reply with some of its values changed: pairs of the text found and its replacement.
     void PutChanged(string path, params string[] changes)
     {

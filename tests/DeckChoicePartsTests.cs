@@ -8,12 +8,6 @@ using Xunit;
 /// <summary>The deck choice parts from the program's start, pressed by clicks: the deck tiles, the format buttons, the card list's cards, the setting toggle and the difficulty drum roll.</summary>
 public class DeckChoicePartsTests : TestWorld
 {
-    static void Click(Component c)
-    {
-        Assert.True(c.gameObject.activeInHierarchy);
-        c.gameObject.SendMessage("OnClick");
-    }
-
     static T Get<T>(object target, string name) => MyPageBattleTests.Get<T>(target, name);
 
     static T Named<T>(Component root, string name) where T : Component

@@ -23,8 +23,6 @@ public class DeckDetailTests : TestWorld
 
     static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
 
-    static void Click(Component c) { c.gameObject.SendMessage("OnClick"); }
-
     // From the program's start: the home screen's deck card, the deck page (deck/info) and its first deck's detail.
     NtDeckDetailDialog OpenDeckDetail()
     {

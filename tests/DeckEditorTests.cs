@@ -8,12 +8,6 @@ using Xunit;
 /// <summary>The deck editor, opened from the deck page, deck creation and the match's card list by clicks from the program's start: its rows, its save (deck/update) and its back button.</summary>
 public class DeckEditorTests : TestWorld
 {
-    static void Click(Component c)
-    {
-        Assert.True(c.gameObject.activeInHierarchy, c.name + " is not shown");
-        c.gameObject.SendMessage("OnClick");
-    }
-
     static T Get<T>(object target, string name) => MyPageBattleTests.Get<T>(target, name);
 
     static bool Ready(UIManager.ViewScene scene)

@@ -8,12 +8,6 @@ using Xunit;
 /// <summary>From the program's start, by clicks: the pack opening's reward panel, the cheer event's exchange and bingo's two dialogs.</summary>
 public class RewardsExchangeTests : TestWorld
 {
-    static void Click(Component c)
-    {
-        Assert.True(c.gameObject.activeInHierarchy, c.name + " is not shown");
-        c.gameObject.SendMessage("OnClick");
-    }
-
     static T Get<T>(object target, string name) => MyPageBattleTests.Get<T>(target, name);
 
     static DialogBase Dialog(string title)

@@ -9,13 +9,6 @@ using Zenvalor;
 /// <summary>From the program's start by clicks: the deck detail's share channels, the shop tutorial's card pack tips and solo play badge, and a left login queue.</summary>
 public class ShareTipsBadgeTests : TestWorld
 {
-    // A click on a button object the player sees.
-    static void Click(Component c)
-    {
-        Assert.True(c.gameObject.activeInHierarchy, c.name + " is not shown");
-        c.gameObject.SendMessage("OnClick");
-    }
-
     static T Get<T>(object target, string name) => MyPageBattleTests.Get<T>(target, name);
 
     // The home screen's deck card, the deck page's first deck, its detail's share button: the share dialog.

@@ -7,13 +7,6 @@ using Xunit;
 /// <summary>The shop's starter class and skin pack card choices, and the deck skin list's random skin choice, pressed by clicks from the program's start.</summary>
 public class ShopChoiceTests : TestWorld
 {
-    // A click on a button object the player sees.
-    static void Click(Component c)
-    {
-        Assert.True(c.gameObject.activeInHierarchy);
-        c.gameObject.SendMessage("OnClick");
-    }
-
     static T Get<T>(object target, string name) => MyPageBattleTests.Get<T>(target, name);
 
     static DialogBase Dialog(string title)

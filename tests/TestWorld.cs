@@ -93,6 +93,13 @@ public abstract class TestWorld : IDisposable
         return Engine.RunUntil(AtHome, 3000);
     }
 
+    /// <summary>A click on a button object, as the player gives it: the object must be shown.</summary>
+    protected static void Click(Component c)
+    {
+        Assert.True(c.gameObject.activeInHierarchy, c.name + " is not shown");
+        c.gameObject.SendMessage("OnClick");
+    }
+
     /// <summary>The reply that the server stand-in ships for an API path.</summary>
     protected static string ShippedReply(string path)
     {
