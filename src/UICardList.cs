@@ -113,15 +113,14 @@ public class UICardList : MonoBehaviour
 		IsShareButtonUse = isUse;
 	}
 
-	/// <summary>Asks for the deck's QR code as the deck detail does (a sub class id of 10 is none) and shows it when made.</summary>
+	/// <summary>Asks for the deck's QR code as the deck detail does and shows it when made.</summary>
 	public void SetQRSmallTexture()
 	{
-		int subClassId = Deck.GetDeckSubClassID();
-		Zenvalor.QRCodeMgr.GenerateFromDeckEdit(Deck.GetDeckClassID(), subClassId != 10 ? 3 : 1, Deck.GetCardIdList().ToArray(), (bool result, string filePath) => {
+		Zenvalor.QRCodeMgr.GenerateFromDeckEdit(Deck.GetDeckClassID(), Deck.GetDeckType(), Deck.GetCardIdList().ToArray(), (bool result, string filePath) => {
 			if (result) {
 				UIManager.GetInstance().StartCoroutine(LoadQRSmallTexture(filePath));
 			}
-		}, Zenvalor.QRCodeMgr.QRLogType.CreateDeck, subClassId);
+		}, Zenvalor.QRCodeMgr.QRLogType.CreateDeck, Deck.GetDeckSubClassID());
 	}
 
 	private IEnumerator LoadQRSmallTexture(string filePath)

@@ -39,9 +39,6 @@ namespace Wizard.DeckCardEdit
 		/// <summary>Set when the editor was opened from a battle's deck choice; it then leaves to the home screen.</summary>
 		public bool IsBattleRetry { get; set; }
 
-		/// <summary>The sub class id of a deck of one class.</summary>
-		private const int NO_SUB_CLASS_ID = 10;
-
 		[SerializeField]
 		private UILabel _deckNameLabel;
 
@@ -119,7 +116,7 @@ namespace Wizard.DeckCardEdit
 
 		private static bool HasSubClass()
 		{
-			return ClassSet.SubClass != CardBasePrm.ClanType.NONE && (int)ClassSet.SubClass != NO_SUB_CLASS_ID;
+			return ClassSet.SubClass != CardBasePrm.ClanType.NONE && (int)ClassSet.SubClass != DataMgr.NO_SUB_CLASS;
 		}
 
 		private void AddCard(int cardId)
@@ -150,7 +147,7 @@ namespace Wizard.DeckCardEdit
 		private void OnClickSave()
 		{
 			DeckUpdateTask task = GameMgr.GetIns().GetDeckUpdateTask();
-			int subClassId = HasSubClass() ? (int)ClassSet.SubClass : NO_SUB_CLASS_ID;
+			int subClassId = HasSubClass() ? (int)ClassSet.SubClass : DataMgr.NO_SUB_CLASS;
 			task.SetParameter(DeckId, DeckFormat, (int)ClassSet.MainClass, subClassId, _deckName, _cardIdList);
 			task.CallbackOnSuccess = _ => {
 				KeepSavedDeck(subClassId);
