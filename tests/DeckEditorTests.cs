@@ -168,4 +168,56 @@ public class DeckEditorTests : TestWorld
             Assert.Equal(40, deckList.GetDeckByAttribute(DeckAttributeType.CustomDeck, 2, Format.Unlimited).GetCardIdList().Count);
         }
     }
+
+    // From the program's start: the rank match's empty rotation deck, deck creation's deck code button and a long
+    // code read (class 2's three 100s and three 101s): the success dialog with its premium card check.
+    static DialogBase ReadADeckCode()
+    {
+        var battle = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
+        Click(battle.CardPanelList[1]);
+        Click(Get<UIButton>(Get<object>(battle, "_rankMatchLayouts"), "RotationButton"));
+        DeckUI empty = null;
+        Assert.True(Engine.RunUntil(() => (empty = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.Deck != null && d.Deck.IsNoCard())) != null, 120));
+        Click(empty);
+        Assert.True(Engine.RunUntil(() => Ready(UIManager.ViewScene.NtDeckCreatePage), 60));
+        Engine.RunFrames(2);
+        Click(Get<UIButton>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_deckCodeButton"));
+        var codeDialog = Object.FindObjectsOfType<DialogBase>().Single(d => d.InputAreaObjs != null);
+        codeDialog.GetComponentInChildren<UIInput>().value = "AADEAgEKZAAAAQAAcg";
+        codeDialog.ClickButton(0);
+        DialogBase success = null;
+        Assert.True(Engine.RunUntil(() => (success = Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.Title == "Card_0142")) != null, 60));
+        return success;
+    }
+
+    [Fact]
+    public void TheDeckCodesPremiumCardCheckIsSentAndKeptOnlyOnceTheServerTookIt()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("deck/info", ShippedReply("deck/info").Replace("[{\"deck_no\":1,", "[{\"deck_no\":3,\"class_id\":1,\"deck_name\":\"Short\",\"card_id_array\":[100011010]},{\"deck_no\":1,"));
+            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
+            Assert.True(BootToHome(server));
+            var success = ReadADeckCode();
+            var check = success.GetComponentInChildren<UIToggle>();
+            Assert.False(check.value);
+            Click(check);
+            Assert.Equal(1, (int)Sent(server, "config/update_foil_preferred")["is_foil_preferred"]);
+
+            // Read again, the check shows the choice; taken out, a refused reply keeps it.
+            success.ClickButton(0);
+            Click(Get<UIButton>(Editor(), "_backButton"));
+            Assert.True(Engine.RunUntil(() => Ready(UIManager.ViewScene.NtDeckPage), 120));
+            Click(UIManager.GetInstance()._Footer._underButtons[(int)MyPageMenu.MenuIndex.Battle]);
+            Assert.True(Engine.RunUntil(AtHome, 300));
+            check = ReadADeckCode().GetComponentInChildren<UIToggle>();
+            Assert.True(check.value);
+            server.Put("config/update_foil_preferred", "{\"data_headers\":{\"result_code\":201},\"data\":{}}");
+            Click(check);
+            Assert.True(Engine.RunUntil(() => server.Received.Count(r => r.Key == "config/update_foil_preferred") == 2, 300));
+            Assert.Equal(0, (int)Sent(server, "config/update_foil_preferred")["is_foil_preferred"]);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Title == "ErrorHeader_0201"), 60));
+            Assert.True(Data.Load.data._userConfig.IsFoilPreferred);
+        }
+    }
 }

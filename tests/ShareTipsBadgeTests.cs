@@ -6,7 +6,7 @@ using Wizard;
 using Xunit;
 using Zenvalor;
 
-/// <summary>From the program's start by clicks: the deck detail's share channels, the shop tutorial's card pack tips and solo play badge, and a left login queue.</summary>
+/// <summary>From the program's start by clicks: the deck detail's share channels, the shop tutorial's card pack tips and solo play badge, the footer's marks, and a left login queue.</summary>
 public class ShareTipsBadgeTests : TestWorld
 {
     static T Get<T>(object target, string name) => MyPageBattleTests.Get<T>(target, name);
@@ -107,6 +107,21 @@ public class ShareTipsBadgeTests : TestWorld
             OpenTheTutorialsPack(server);
             Assert.Equal(Data.UserData.TUTORIAL_END, Data.Load.data._userTutorial.tutorial_step);
             Assert.Equal(badge, UIManager.GetInstance()._Footer.SoloPlayBadgeIcon.activeSelf);
+        }
+    }
+
+    // A returning player's home shows none of the footer's marks; the shop's shows when the pack data asks for it.
+    [Fact]
+    public void TheFootersMarksShowOnlyWhenTheirDataSaysSo()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("pack/info", ShippedReply("pack/info").Replace("\"is_show_badge\":0", "\"is_show_badge\":1"));
+            Assert.True(BootToHome(server));
+            var footer = UIManager.GetInstance()._Footer;
+            Assert.All(new[] { footer.ShopBadgeIcon, footer.ArenaBadgeIcon, footer.SoloPlayBadgeIcon, footer.InviteIcon }, mark => Assert.False(mark.activeSelf));
+            Click(footer._underButtons[(int)MyPageMenu.MenuIndex.Shop]);
+            Assert.True(Engine.RunUntil(() => footer.ShopBadgeIcon.activeSelf, 300));
         }
     }
 

@@ -34,5 +34,10 @@ public static class GameScenes
             ui._Footer._underButtons[i] = new GameObject(((MyPageMenu.MenuIndex)i).ToString()).AddComponent<UIButton>();
             ui._Footer._underButtons[i].transform.SetParent(ui._Footer.transform, false);
         }
+        // Its marks are hidden until the code shows them, as a prefab holds them.
+        foreach (GameObject mark in new[] { ui._Footer.ShopBadgeIcon, ui._Footer.ArenaBadgeIcon, ui._Footer.SoloPlayBadgeIcon, ui._Footer.InviteIcon })
+        {
+            mark.SetActive(false);
+        }
     }
 }

@@ -233,10 +233,12 @@ namespace Wizard.DeckCardEdit
 			IsCopySubClass = isCopySubClass;
 		}
 
-		/// <summary>Keeps the player's choice of premium cards for copied decks.</summary>
+		/// <summary>Sends the player's choice of premium cards for copied decks; it is kept once the server took it.</summary>
 		public static void SendConfigUpdateFoilPreferred(bool isFoilPreferred)
 		{
-			Data.Load.data._userConfig.IsFoilPreferred = isFoilPreferred;
+			ConfigUpdateFoilPreferredTask task = new ConfigUpdateFoilPreferredTask();
+			task.SetParameter(isFoilPreferred);
+			UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task, _ => Data.Load.data._userConfig.IsFoilPreferred = isFoilPreferred));
 		}
 	}
 }

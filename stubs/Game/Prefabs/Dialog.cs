@@ -1,4 +1,4 @@
-// Stand-in for the game's prefab assets (not the real prefabs): the common dialog's.
+// Stand-in for the game's prefab assets (not the real prefabs): the common dialog's and a dialog part's.
 using UnityEngine;
 
 public static partial class GamePrefabs
@@ -19,6 +19,15 @@ public static partial class GamePrefabs
                 buttons[i].gameObject.SetActive(false);
             }
             dialog.closeButton.onClick.Add(new EventDelegate(dialog, "Close"));
+        });
+        // A dialog's part of a text and a labelled check box: the text, the check's label, the check,
+        // and the check's label sprite, hidden until a script shows it.
+        Prefab<NguiObjs>("UI/NtLabelToggleDialogPart", parts =>
+        {
+            parts.labels = new[] { Child<UILabel>(parts.gameObject, "DescLabel"), Child<UILabel>(parts.gameObject, "ToggleLabel") };
+            parts.toggles = new[] { Child<UIToggle>(parts.gameObject, "Toggle") };
+            parts.sprites = new[] { Child<UISprite>(parts.gameObject, "ToggleLabelSprite") };
+            parts.sprites[0].gameObject.SetActive(false);
         });
     }
 }
