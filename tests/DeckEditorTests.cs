@@ -110,20 +110,8 @@ public class DeckEditorTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            // From the program's start: the rank match's rotation decks (the shipped empty deck after one with
-            // a card, so that the format's page shows), whose empty deck opens deck creation.
-            server.Put("deck/info", ShippedReply("deck/info").Replace("[{\"deck_no\":1,", "[{\"deck_no\":3,\"class_id\":1,\"deck_name\":\"Short\",\"card_id_array\":[100011010]},{\"deck_no\":1,"));
-            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
-            Assert.True(BootToHome(server));
-            var battle = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
-            Click(battle.CardPanelList[1]);
-            Click(Get<UIButton>(Get<object>(battle, "_rankMatchLayouts"), "RotationButton"));
-            DeckUI empty = null;
-            Assert.True(Engine.RunUntil(() => (empty = Object.FindObjectsOfType<DeckUI>().FirstOrDefault(d => d.Deck != null && d.Deck.IsNoCard())) != null, 120));
-            Click(empty);
-            Assert.True(Engine.RunUntil(() => Ready(UIManager.ViewScene.NtDeckCreatePage), 60));
-            var page = UIManager.GetInstance().GetUiBaseOfCurrentScene();
-            Engine.RunFrames(2);
+            BootWithAnEmptyRotationDeck(server);
+            var page = OpenDeckCreation();
             Click(Get<UIGrid>(page, "_classButtonGrid").GetComponentsInChildren<ClassSelectionButton>().Single(b => b.ClassCharacterMasterData.class_id == 3));
             Click(Get<UIButton>(page, "_decideButton"));
 
@@ -169,9 +157,17 @@ public class DeckEditorTests : TestWorld
         }
     }
 
-    // From the program's start: the rank match's empty rotation deck, deck creation's deck code button and a long
-    // code read (class 2's three 100s and three 101s): the success dialog with its premium card check.
-    static DialogBase ReadADeckCode()
+    // The program started with the rank match's rotation decks: the shipped empty deck after one with a card,
+    // so that the format's page shows.
+    static void BootWithAnEmptyRotationDeck(GameServerStandIn server)
+    {
+        server.Put("deck/info", ShippedReply("deck/info").Replace("[{\"deck_no\":1,", "[{\"deck_no\":3,\"class_id\":1,\"deck_name\":\"Short\",\"card_id_array\":[100011010]},{\"deck_no\":1,"));
+        FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
+        Assert.True(BootToHome(server));
+    }
+
+    // From the home screen: the rank match's rotation decks, whose empty deck opens deck creation.
+    static UIBase OpenDeckCreation()
     {
         var battle = (MyPageItemBattle)MyPageMenu.Instance.MenuItems[(int)MyPageMenu.MenuIndex.Battle];
         Click(battle.CardPanelList[1]);
@@ -181,7 +177,14 @@ public class DeckEditorTests : TestWorld
         Click(empty);
         Assert.True(Engine.RunUntil(() => Ready(UIManager.ViewScene.NtDeckCreatePage), 60));
         Engine.RunFrames(2);
-        Click(Get<UIButton>(UIManager.GetInstance().GetUiBaseOfCurrentScene(), "_deckCodeButton"));
+        return UIManager.GetInstance().GetUiBaseOfCurrentScene();
+    }
+
+    // Deck creation's deck code button and a long code read (class 2's three 100s and three 101s): the success
+    // dialog with its premium card check.
+    static DialogBase ReadADeckCode()
+    {
+        Click(Get<UIButton>(OpenDeckCreation(), "_deckCodeButton"));
         var codeDialog = Object.FindObjectsOfType<DialogBase>().Single(d => d.InputAreaObjs != null);
         codeDialog.GetComponentInChildren<UIInput>().value = "AADEAgEKZAAAAQAAcg";
         codeDialog.ClickButton(0);
@@ -195,9 +198,7 @@ public class DeckEditorTests : TestWorld
     {
         using (var server = new GameServerStandIn())
         {
-            server.Put("deck/info", ShippedReply("deck/info").Replace("[{\"deck_no\":1,", "[{\"deck_no\":3,\"class_id\":1,\"deck_name\":\"Short\",\"card_id_array\":[100011010]},{\"deck_no\":1,"));
-            FirstTips.SaveFinishFirstTips(FirstTips.TipsType.SoroPlay);
-            Assert.True(BootToHome(server));
+            BootWithAnEmptyRotationDeck(server);
             var success = ReadADeckCode();
             var check = success.GetComponentInChildren<UIToggle>();
             Assert.False(check.value);
