@@ -107,6 +107,10 @@ public class AIRecoverySingleChenger
             }
             data["operations"] = list;
         }
+        else
+        {
+            return;
+        }
 
         using (StreamWriter w = new StreamWriter(recoveryFilePath))
         {
@@ -176,6 +180,10 @@ public class AIRecoverySingleChenger
         allstr = allstr.Substring(tempi);
 
         tempi = allstr.IndexOf("]}}}");
+        if (tempi < 0)
+        {
+            return;
+        }
 
         // +4 keeps the closing "]}}}". Example: a match at index 100 keeps characters 0–103.
         allstr = allstr.Substring(0, tempi + 4);
