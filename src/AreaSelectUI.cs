@@ -56,6 +56,7 @@ public partial class AreaSelectUI : UIBase
     {
         ChangeStateUnlockChapter(CHAPTERUNLOCK_STATE.STATE_NULL);
         NewAreaTimer = 0f;
+        IsNewMapIconFocused = false;
         SetPlayerIconVisible(false);
         IsPlayingUnlockChapter = false;
     }
