@@ -1649,13 +1649,15 @@ public class DetailPanelControl : CardDetailBase, IDetailPanelControl
         }
         else
         {
-            // For a detail panel, a pending load of the same asset is stopped and its queued
-            // callbacks are dropped, so a stale card cannot write into a reused UITexture.
+            // For a detail panel, a pending load of the same asset is stopped and restarted. Its
+            // queued callbacks run before the new one, so the latest card writes last.
             // Battle-log headers skip this and queue behind the pending load.
+            List<Action> pendingActions = null;
             if (!isBattleLogHeader && loadHeaderCoroutine.ContainsKey(cardAssetPath))
             {
                 Coroutine coroutine = loadHeaderCoroutine[cardAssetPath]._coroutine;
                 BattleCoroutine.GetInstance().StopCoroutine(coroutine);
+                pendingActions = loadHeaderCoroutine[cardAssetPath]._actions;
                 loadHeaderCoroutine.Remove(cardAssetPath);
             }
 
@@ -1675,6 +1677,10 @@ public class DetailPanelControl : CardDetailBase, IDetailPanelControl
             else
             {
                 var coroutineActions = new CoroutineActions(a);
+                if (pendingActions != null)
+                {
+                    coroutineActions._actions.InsertRange(0, pendingActions);
+                }
                 coroutineActions._coroutine = BattleCoroutine.GetInstance().StartCoroutine(
 
                     resMgr.LoadAssetAsync(cardAssetPath, () =>
