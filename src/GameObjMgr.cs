@@ -28,6 +28,7 @@ public class GameObjMgr {
 			GameMgr.GetIns().GetPrefabMgr().Load( "Prefab/Container/_UIContainer" );
 			m_UIContainer = GameMgr.GetIns().GetPrefabMgr().CreateIns( "Prefab/Container/_UIContainer" );
 			m_UIContainer.transform.parent = GameMgr.GetIns().m_GameManagerObj.transform;
+			m_UIContainerCamera = m_UIContainer.GetComponentInChildren<Camera>();
 		}
 		
 		if(m_SubUIContainer == null) { 
