@@ -1096,14 +1096,16 @@ public class NtSkinSelectList : MonoBehaviour
                 break;
         }
 
-        // The index walks through the nine emotions in a fixed order. Wrapping past 8 returns
-        // GREET without checking emotionDic, and the recursion stops there at the latest. Skipped
-        // emotions can still leave later lookups of emotionDic[GREET] without a key.
+        // The index walks through the nine emotions in a fixed order. Wrapping past 8 returns the
+        // last emotion when the skin has it, else GREET or another emotion the skin does have, and
+        // the recursion stops there at the latest.
         animateIndex++;
         if (animateIndex > 8)
         {
             animateIndex = 0;
-            return ClassCharaPrm.EmotionType.GREET;
+            if (emotionDic.ContainsKey(emotion))
+                return emotion;
+            return emotionDic.ContainsKey(ClassCharaPrm.EmotionType.GREET) ? ClassCharaPrm.EmotionType.GREET : emotionDic.Keys.FirstOrDefault();
         }
 
         if (emotionDic.ContainsKey(emotion))
