@@ -82,8 +82,10 @@ namespace NtUniSdk.Unity3d
 
         void Update()
         {
+#if UNITY_STANDALONE_WIN
             if (isImportDll)
                 RunLoop(Time.deltaTime);
+#endif
         }
 
         static void SdkU3dCallbackMessage(int code, string callbackType, string data)
