@@ -171,11 +171,7 @@ using ICSharpCode.SharpZipLib.Zip;
                     m_sb.Append(strMsg);
                     m_sb.Append("\r\n");
                     byte[] arrBytes = Encoding.UTF8.GetBytes(m_sb.ToString());
-                    fs.BeginWrite(arrBytes, 0, arrBytes.Length, asyncResult =>
-                    {
-                        FileStream tempFs = (FileStream)asyncResult.AsyncState;
-                        tempFs.EndWrite(asyncResult);
-                    }, fs);
+                    fs.Write(arrBytes, 0, arrBytes.Length);
                 }
                 catch (Exception)
                 {
@@ -322,14 +318,14 @@ using ICSharpCode.SharpZipLib.Zip;
 			set{
 				// Setting the same size leaves the texture as it is. A change triggers
 				// regeneration in Update.
-				m_isDirty = value == m_width ? false : true;
+				m_isDirty = m_isDirty || value != m_width;
 				m_width = value;
 			}
 		}
 		public int height {
 			get{ return m_height; }
 			set{
-				m_isDirty = value == m_height ? false : true;
+				m_isDirty = m_isDirty || value != m_height;
 				m_height = value;
 			}
 		}
