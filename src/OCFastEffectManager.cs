@@ -23,6 +23,7 @@ public class OCFastEffectManager
     private UnityEngine.Coroutine numCountDownCo;
     private UnityEngine.Coroutine competitionStartEffectCo;
     private UnityEngine.Coroutine countAndStart;
+    private bool isNotTouchOpened = false;
     private GameObject OCStartEffect;
     private GameObject OCNumCountEffect;
     private GameObject OCContinueEffect;
@@ -466,6 +467,7 @@ public class OCFastEffectManager
         if (isNeedNotTouch)
         {
             UIManager.GetInstance().OpenNotTouch();
+            isNotTouchOpened = true;
         }
 
         if (isCountDown)
@@ -551,6 +553,7 @@ public class OCFastEffectManager
         if (isNeedNotTouch)
         {
             UIManager.GetInstance().offNotTouch();
+            isNotTouchOpened = false;
         }
 
         if (effectFinishCallBackList != null)
@@ -851,6 +854,11 @@ public class OCFastEffectManager
         if (competitionStartEffectCo != null)
         {
             UIManager.GetInstance().StopCoroutine(competitionStartEffectCo);
+            if (isNotTouchOpened)
+            {
+                UIManager.GetInstance().offNotTouch();
+                isNotTouchOpened = false;
+            }
         }
         if (countAndStart != null)
         {
