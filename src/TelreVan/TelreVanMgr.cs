@@ -306,6 +306,7 @@ namespace TelreVan
             }
 
             var needDownloadList = new List<AssetHandle>();
+            int doneCount = 0;
 
             Action<string> downloadSuccessCallBack = (text) => 
             {
@@ -330,6 +331,8 @@ namespace TelreVan
 
                     needDownloadList.Add(curAssetHanlder);
                 }
+
+                doneCount++;
             };
 
 
@@ -338,6 +341,11 @@ namespace TelreVan
                 var downLoadUrl = curDownLoadList[i];
 
                 yield return _Download(downLoadUrl, downloadSuccessCallBack);
+
+                while (doneCount <= i)
+                {
+                    yield return null;
+                }
             }
 
 
