@@ -350,6 +350,7 @@ public class UIAutoGrid : UIWidgetContainer
             isNewCloum = false;
             if (row == 0 && arrangement == Arrangement.Horizontal || col == 0 && arrangement == Arrangement.Vertical) isNewRow = true;
             if (row == 0 && arrangement == Arrangement.Vertical || col == 0 && arrangement == Arrangement.Horizontal) isNewCloum = true;
+            else if (row != 0 && arrangement == Arrangement.Horizontal) offsetYValue += height + offsetY;
 
         }
 
@@ -371,7 +372,7 @@ public class UIAutoGrid : UIWidgetContainer
             else
             {
                 x = Mathf.Lerp(0f, offsetXValue, po.x);
-                y = Mathf.Lerp(-offsetYValue, 0f, po.y);
+                y = Mathf.Lerp(offsetYValue, 0f, po.y);
             }
 
             // Reset all the children's positions to the new origin
