@@ -273,8 +273,9 @@ namespace Wizard
 				for (int i = 0; i < field.CardListSet.PlayAttachTagHolders.Count; i++)
 				{
 					var provider = field.CardListSet.PlayAttachTagHolders[i];
-					// No play-card exclusion is made here. If the played card is also in
-					// PlayAttachTagHolders, this Add throws on the duplicate key.
+					// The played card was already collected above, so it is skipped here to
+					// avoid a duplicate-key Add.
+					if (provider.IsSameCard(playCard)) { continue; }
 					var playCardTags = provider.GetPlayAttachTagReceiverInfoList(play, field, playPtn);
 					if (playCardTags != null)
 					{
@@ -593,12 +594,12 @@ namespace Wizard
 			if (targets == null || targets.Count <= 0) { return; }
 
 			// Caps the loop at the candidate count. With selectCount 3 and 2 targets it runs
-			// twice, both times on targets[0].
+			// twice, once on each target.
 			var maxLoop = selectCount > targets.Count ? targets.Count : selectCount;
 				
 			for (int i = 0; i < maxLoop; i++)
 			{
-				var assignedTarget = targets[0];
+				var assignedTarget = targets[i];
 				//タグ付与(スクリプト上に記述されてなかったならoperationTypeから対応タイミングが推測される？)
 				var attachInfo = new AIAttachedTagInformation(tag, removeTiming, owner, assignedTarget);
 				AttachTagToCardOrAttachedTagCollection(owner, assignedTarget, field, attachInfo, attachedTagCollection, isApplyToBothCollectionAndCard);
