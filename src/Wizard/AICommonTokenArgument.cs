@@ -96,7 +96,7 @@ namespace Wizard
 
             // The whole id list repeats once per count. Ids [A,B] with count 2 give A,B,A,B. A
             // count of zero or less gives an empty list.
-            count = (int) tokenCount.EvalArg(tagOwner, playPtn, ownerField);
+            count = (int) tokenCount.EvalArg(tagOwner, playPtn, ownerField, situation);
             for (int i = 0; i < count; i++)
             {
                 for (int j = 0; j < idList.Count; j++)
@@ -135,7 +135,7 @@ namespace Wizard
 
                     break;
                 case AIScriptTokenArgType.BANISHED_TARGET:
-                    if (situation.IsBanishTrigger())
+                    if (situation != null && situation.IsBanishTrigger())
                     {
                         AIVirtualCard trigger = situation.GetCurrentTriggerCard();
                         if(trigger != null)
