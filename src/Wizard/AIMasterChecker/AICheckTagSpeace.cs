@@ -59,6 +59,10 @@ namespace Wizard.AIMasterChecker
                         continue;
                     }
                 }
+                if (isError)
+                {
+                    Debug.LogError(sb.ToString());
+                }
             }
         }
     }
