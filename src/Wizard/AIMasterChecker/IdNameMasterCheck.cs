@@ -168,6 +168,7 @@ namespace Wizard.AIMasterChecker
             {
                 debugStr += "[" + keyVal.Key + "] " + keyVal.Value + "\n";
             }
+            Debug.LogError(debugStr);
         }
 
         /// <summary>
