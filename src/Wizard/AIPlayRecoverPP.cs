@@ -30,7 +30,8 @@ namespace Wizard
 			if( _exprList.Count == 1)
 			{
 				AIPolishConvertedExpression expr = new AIPolishConvertedExpression("SELF");
-				_exprList.Add(expr);
+				_exprList.Insert(0, expr);
+				filterStart++;
  			}
 
 			Filters = GetFilters(_exprList.GetRange(0, filterStart));
