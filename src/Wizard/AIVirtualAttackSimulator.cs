@@ -22,15 +22,15 @@ namespace Wizard
 			{
 				AIVirtualActionInfo actionInfo = actionInfoSequence[i];
 				int num = i + 1;
-				// num ends at the last consecutive entry whose PremiseAction is this action; with
-				// none it stays i + 1. Skipped actions resume from there.
+				// num ends just past the last consecutive entry whose PremiseAction is this action;
+				// with none it stays i + 1. Skipped actions resume from there.
 				for (int j = i + 1; j < actionInfoSequence.Count; j++)
 				{
 					if (actionInfoSequence[j].PremiseAction != actionInfo)
 					{
 						break;
 					}
-					num = j;
+					num = j + 1;
 				}
 				AIVirtualCard actor = actionInfo.Actor;
 				List<BattleCardBase> actorSidePlayer = (actor.IsAlly ? field.AllyBattlePlayer : field.EnemyBattlePlayer).InPlayCards;
