@@ -19,6 +19,13 @@ namespace UnityEngine
             set { m_Materials = value; if (value != null && value.Length > 0) m_Material = value[0]; }
         }
 
+        /// <summary>The renderer's materials as assets; here the same array as materials.</summary>
+        public Material[] sharedMaterials
+        {
+            get { return materials; }
+            set { materials = value; }
+        }
+
         public Material material
         {
             get

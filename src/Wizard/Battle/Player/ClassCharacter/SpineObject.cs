@@ -97,18 +97,20 @@ namespace Wizard.Battle.Player.ClassCharacter
 
 			// Any further materials whose stencil differs are cloned and set too, so every part of
 			// the skeleton is clipped by the same mask.
-			for (int i = 0; i < meshRenderer.materials.Length; i++)
+			Material[] materials = meshRenderer.sharedMaterials;
+			for (int i = 0; i < materials.Length; i++)
 			{
-				Material material = meshRenderer.materials[i];
+				Material material = materials[i];
 				if (material)
 				{
 					if (material.GetInt("_Stencil") != stencil)
 					{
-						meshRenderer.materials[i] = GameObject.Instantiate(material);
-						meshRenderer.materials[i].SetInt("_Stencil", stencil);
+						materials[i] = GameObject.Instantiate(material);
+						materials[i].SetInt("_Stencil", stencil);
 					}
 				}
 			}
+			meshRenderer.sharedMaterials = materials;
         }
 
         /// <summary>
