@@ -197,6 +197,11 @@ namespace Wizard.Battle.UI
 
         private void OnNoviceChange(bool novice)
         {
+            if (!ReferenceEquals(_infomationUI, null) && _infomationUI == null)
+            {
+                OnDestroy();
+                return;
+            }
             isNovice = novice;
             UpdateAwakeCount();
         }
