@@ -627,6 +627,7 @@ namespace Wizard.Bingo
                 Destroy(_treasureEffectObj);
             }
             _isPlayBoxOpenEffect = false;
+            GameMgr.GetIns().GetInputMgr().isBackKeyEnable = true;
             // When rewards were earned, they are shown together in one dialog because the per-step
             // reward dialogs were skipped. Otherwise the sheet is reloaded straight away.
             if (IsGetSomeRewards())
@@ -1259,8 +1260,8 @@ namespace Wizard.Bingo
             // uses grade - 1 while the effect name uses the grade itself.
             gradeId = result.TreasureBoxReawrdList.Max(d => d._gradeId).Value;
             UIManager.GetInstance().OpenNotTouch();
-            // The back key is disabled during the box animation and re-enabled only at the end. If
-            // this coroutine is stopped by skipping, that line never runs.
+            // The back key is disabled during the box animation and re-enabled at the end. If
+            // this coroutine is stopped by skipping, the skip handler re-enables it.
             GameMgr.GetIns().GetInputMgr().isBackKeyEnable = false;
             _notTouchMypageCollider.enabled = true;
             _boxOpenEffectObj = NGUITools.AddChild(gameObject, Resources.Load("UI/layoutParts/RankWinnerRewardResultPanel") as GameObject);
