@@ -55,6 +55,9 @@ namespace Wizard
 		/// <summary>最初に見た時の参加ボタンの活性をimageUpdate時に使用</summary>
 		private bool _firstInitialize = false;
 
+		/// <summary>表示更新タイマー</summary>
+		private Coroutine _panelImageUpdateTimer;
+
 		/// <summary>
 		/// 有効になった時の処理
 		/// </summary>
@@ -186,10 +189,14 @@ namespace Wizard
 			float seconds = (float)(SECONDS_PER_MINUTE - (optionTime % SECONDS_PER_MINUTE));
 
 			// 開催までの時間か終了してからの時間表示更新
-			StartCoroutine(PanelImageUpdateTimer(seconds));
+			if (_panelImageUpdateTimer != null)
+			{
+				StopCoroutine(_panelImageUpdateTimer);
+			}
+			_panelImageUpdateTimer = StartCoroutine(PanelImageUpdateTimer(seconds));
 
-			// A timer is started on every call, including calls from OnEnable, resume and the
-			// timer itself.
+			// A timer is restarted on every call, including calls from OnEnable, resume and the
+			// timer itself, replacing any pending one.
 			_infoTimeLabel.text = roundText;
 
 			// バッジ更新
@@ -208,6 +215,7 @@ namespace Wizard
 		private System.Collections.IEnumerator PanelImageUpdateTimer(float seconds)
 		{
 			yield return new WaitForSeconds(seconds);
+			_panelImageUpdateTimer = null;
 			// Fires just after the next whole minute of the estimated server time, keeping the
 			// minute display aligned.
 			PanelImageUpdate();
