@@ -253,6 +253,15 @@ namespace Wizard
 			Toolbox.ResourcesManager.RemoveAssetGroup( _loadPathList );
 			_loadPathList.Clear();
 			UsedClassIdList.Clear();
+			_classIdList.Clear();
+			_classCharacterMasterDatas.Clear();
+			foreach ( Transform tr in _classButtonGrid.GetChildList() )
+			{
+				if ( tr.gameObject != _classButtonParts.gameObject )
+				{
+					Destroy( tr.gameObject );
+				}
+			}
 			_isPracticeEnemySelect = false;
 		}
 
@@ -367,8 +376,8 @@ namespace Wizard
 			_selectMarkSprite.gameObject.SetActive( (haveClassObjOrNull != null) );
 			// The mixed format starts with nothing selected: it shows the default class's info and
 			// art but leaves both mark slots empty and greys out the decide button.
-			// haveClassObjOrNull is dereferenced here without a null check.
-			if ( Data.CurrentFormat == Format.Crossover )
+			// This branch runs only when some class is still free.
+			if ( Data.CurrentFormat == Format.Crossover && haveClassObjOrNull != null )
 			{
 				_selectMarkSprite.gameObject.SetActive( false );
                 haveClassObjOrNull.GetComponent<ClassSelectionButton>().SetDarkMaskVisible( false );
