@@ -661,6 +661,7 @@ namespace Wizard
             // The random flag is cleared locally at once because a fixed skin was just set.
             // UpdateSkin below then reads the plain skin id.
             _deck.IsSkinRandom = false;
+            _deck.SetSkinId(curUseSkinID);
 
             if (this._deckListUI != null)
             {
