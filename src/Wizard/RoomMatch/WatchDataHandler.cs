@@ -92,9 +92,9 @@ namespace Wizard.RoomMatch
             if (received.TryGetValue("playlist", out objPlayList))
             {
                 List<object> playList = objPlayList as List<object>;
-                // Stays 0 when the playlist holds no BattleStart entry. The first parse then
+                // Stays 1 when the playlist holds no BattleStart entry. The first parse then
                 // starts replay at sequence 1.
-                int firstBattleStartCommandSeq = 0;
+                int firstBattleStartCommandSeq = 1;
                 if (playList != null)
                 {
                     for (int j = 0; j < playList.Count; j++)
