@@ -81,6 +81,22 @@ public class ScenarioPlayerTests : StoryWorld
         Assert.Equal(ScenarioResultType.AplitalkScene01, Field<Scenario>(view, "m_scenario").Result);
     }
 
+    // The hide button hides the UI and pauses; a tap brings the UI back, and only the next taps go on.
+    [Fact]
+    public void UiHiddenByItsButtonComesBackAtATapBeforeTheLinesGoOn()
+    {
+        var view = StartScenario();
+        var window = Field<ScenarioMessageWindow>(view, "_messageWindow").gameObject;
+        Field<GameObject>(view, "m_objHideUiBtn").SendMessage("OnClick");
+        Assert.False(window.activeSelf);
+
+        Tap(view, 1);
+        Assert.True(window.activeSelf);
+        Assert.True(Engine.RunUntil(() => MessageText(view) == "Night falls." && !view.GetComponentInChildren<TypewriterEffect>(true).isActive, 300));
+        Tap(view);
+        Assert.Equal("Who goes there?", MessageText(view));
+    }
+
     // A line is typed over frames and waits for a tap once typed; the setting dialog's auto switch
     // turns the auto mode on, and the lines go on by themselves up to the choice.
     [Fact]

@@ -445,6 +445,14 @@ namespace Wizard
 
         private void OnClickBg(UnityEngine.GameObject g)
         {
+            // UI非表示ボタンで隠している場合は、UIを戻してポーズを解除する
+            if (m_isHideUiMode && m_dispUiType != ScenarioFormat.DISP_UI_TYPE.非表示)
+            {
+                SetHideUiMode(false);
+                m_scenario.SetPause(false);
+                return;
+            }
+
             // テキスト送りオプションでオートを選択しているならオートメッセージのインターバル中にタップしていると画面遷移してしまう。（着弾が速いため）
             if (m_isPossibleTransitNextScene)
             {
