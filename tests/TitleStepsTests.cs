@@ -77,6 +77,23 @@ public class TitleStepsTests : TestWorld
         }
     }
 
+    // The deletion's cancel refused by the server shows its error, which leads back to the title.
+    [Fact]
+    public void ReservedDeletionWhoseCancelIsRefusedShowsTheError()
+    {
+        using (var server = new GameServerStandIn())
+        {
+            server.Put("load/index", LoadReply((int)LoadTask.AccountDeleteStatus.CAN_RESET_RESERVE));
+            server.Put("account_delete_reservation/cancel", "{\"data_headers\":{\"result_code\":201},\"data\":{}}");
+            BootToTitle(server);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<DialogBase>() != null, 3000));
+
+            Object.FindObjectOfType<DialogBase>().ClickButton(0);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<DialogBase>().Any(d => d.Layout == DialogBase.ButtonLayout.BackToTitleBtn), 600));
+            Assert.Contains("account_delete_reservation/cancel", server.Received.Select(r => r.Key));
+        }
+    }
+
     [Theory]
     [InlineData(5607, "ErrorHeader_0001", "MyPage_0097")]
     [InlineData(12, "ErrorHeader_0012", "Error_0012")]

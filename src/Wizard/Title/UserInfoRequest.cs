@@ -120,11 +120,11 @@ namespace Wizard.Title
         {
             var accountTask = new AccountDeleteCancelTask();
 
-            // A failure or error code here is not handled, so the step stays unfinished.
+            // A failure or error code here goes through the shared handlers.
             m_coroutineObj.StartCoroutine(NetworkManager.Connect(accountTask,
                                                          result => OnSuccessAccountDeleteCancel(),
-                                                         null,
-                                                         null));
+                                                         BaseTask.OnRequestFailed,
+                                                         BaseTask.OnFailedErrorCode));
         }
 
         void OnSuccessAccountDeleteCancel()
