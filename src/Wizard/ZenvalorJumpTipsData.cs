@@ -55,11 +55,19 @@ namespace Wizard
 			button_name = columns[i++];
 			jump_id = int.Parse(columns[i++]);
 			url = columns[i++];
-			detail_type = int.Parse(columns[i++]);
-			detail_id = int.Parse(columns[i++]);
+			detail_type = ParseOptionalInt(columns[i++]);
+			detail_id = ParseOptionalInt(columns[i++]);
 			start_time = columns[i++].Trim();
 			end_time = columns[i++].Trim();
 			after_info = columns[i++];
+		}
+
+		/// <summary>
+		/// 空欄の場合は0として数値を取得する
+		/// </summary>
+		private static int ParseOptionalInt(string column)
+		{
+			return string.IsNullOrWhiteSpace(column) ? 0 : int.Parse(column);
 		}
 
 		/// <summary>
