@@ -198,6 +198,15 @@ namespace Wizard
 			newData.chapter_id = data.chapter_id;
 			newData.turn_id = data.turn_id;
 			newData.gap_time = data.gap_time;
+			newData.RotationX = data.RotationX;
+			newData.RotationY = data.RotationY;
+			newData.IsSpell = data.IsSpell;
+			newData.pos43X = data.pos43X;
+			newData.pos43Y = data.pos43Y;
+			newData.iPhoneXX = data.iPhoneXX;
+			newData.iPhoneXY = data.iPhoneXY;
+			newData.pos85X = data.pos85X;
+			newData.pos85Y = data.pos85Y;
 			return newData;
 		}
 
