@@ -45,6 +45,7 @@ namespace Zenvalor
 
         private int soundIndex = 0;
         private float cntTime = 0;
+        private int fadeSerial = 0;
 
         void Start()
         {
@@ -112,8 +113,8 @@ namespace Zenvalor
             // state it is allowed to close.
             state = CurrentState.Sound;
 
-            // Earlier fade coroutines keep running. One that was started with the same state can
-            // still close this newer pop-up early.
+            // Earlier fade coroutines keep running, but only the most recently started one may
+            // close the pop-up.
             StartCoroutine(Co_FadeOut(state, fadeoutTime));
         }
 
@@ -132,14 +133,19 @@ namespace Zenvalor
         {
             // Checks every 0.1 s. If another pop-up has replaced this state, the countdown stops
             // without hiding anything.
+            int serial = ++fadeSerial;
             while (time > 0f)
             {
-                if (closeState != state)
+                if (closeState != state || serial != fadeSerial)
                 {
                     yield break;
                 }
                 yield return new WaitForSeconds(0.1f);
                 time -= 0.1f;
+            }
+            if (serial != fadeSerial)
+            {
+                yield break;
             }
             state = CurrentState.Idle;
         }
