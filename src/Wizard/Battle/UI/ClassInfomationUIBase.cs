@@ -101,9 +101,9 @@ namespace Wizard.Battle.UI
         protected readonly Vector2 ALERT_LABEL_SIZE = new Vector2(462, 28f);
 
         /// <summary>
-        /// The player this widget reports on; the name is kept as is.
+        /// The player this widget reports on.
         /// </summary>
-        protected readonly BattlePlayerBase jdy;
+        protected readonly BattlePlayerBase _selfBattlePlayer;
 
         protected IBattlePlayerView _selfBattlePlayerView;
 
@@ -153,7 +153,7 @@ namespace Wizard.Battle.UI
 
 		public ClassInfomationUIBase(BattlePlayerBase battlePlayerBase, IBattlePlayerView battlePlayerView, int orderNum, int totalInfoNum)
 		{
-			jdy = battlePlayerBase;
+			_selfBattlePlayer = battlePlayerBase;
             _selfBattlePlayerView = battlePlayerView;
             _orderNum = orderNum;
             _totalInfoNum = totalInfoNum;
@@ -165,7 +165,7 @@ namespace Wizard.Battle.UI
         /// </summary>
         public virtual void ShowInfomation(bool playEffect = true)
 		{
-            UpdateHandCardCount(jdy);
+            UpdateHandCardCount(_selfBattlePlayer);
             // With the always-on status panel the hand count is left hidden, as the panel
             // presumably shows it elsewhere.
             if (!BattlePlayerViewBase.AlwaysShowStatusPanel && _handCount != null)
@@ -212,7 +212,7 @@ namespace Wizard.Battle.UI
             }
             else
             {
-                UpdateHandCardCount(jdy);
+                UpdateHandCardCount(_selfBattlePlayer);
                 _handCount.SetActive(true);
             }
 
@@ -348,11 +348,11 @@ namespace Wizard.Battle.UI
             }
 
             _alertObject.SetActive(true);
-            _alertObject.transform.localPosition = jdy.IsPlayer ? PLAYER_ALERT_POSITION : ENEMY_ALERT_POSITION;
+            _alertObject.transform.localPosition = _selfBattlePlayer.IsPlayer ? PLAYER_ALERT_POSITION : ENEMY_ALERT_POSITION;
             _alertSprite.width = (int)ALERT_SIZE.x;
             _alertSprite.height = (int)ALERT_SIZE.y;
-            _alertlabel.pivot = jdy.IsPlayer ? UIWidget.Pivot.Center : UIWidget.Pivot.Center;
-            _alertlabel.transform.localPosition = jdy.IsPlayer ? PLAYER_ALERT_LABEL_POSITION : ENEMY_ALERT_LABEL_POSITION;
+            _alertlabel.pivot = _selfBattlePlayer.IsPlayer ? UIWidget.Pivot.Center : UIWidget.Pivot.Center;
+            _alertlabel.transform.localPosition = _selfBattlePlayer.IsPlayer ? PLAYER_ALERT_LABEL_POSITION : ENEMY_ALERT_LABEL_POSITION;
             _alertlabel.width = (int)ALERT_LABEL_SIZE.x;
             _alertlabel.height = (int)ALERT_LABEL_SIZE.y;
             _alertlabel.text = Data.SystemText.Get(text);
@@ -464,11 +464,11 @@ namespace Wizard.Battle.UI
                 if (!string.IsNullOrEmpty(tex.RankBattleMyImg) && bt_type == DataMgr.BattleType.RankBattle)
                 {
                     MonoUtils.SetActive(TextureActivity, true);
-                    var path = jdy.IsPlayer ? tex.RankBattleMyImg : tex.RankBattleEnemyImg;
+                    var path = _selfBattlePlayer.IsPlayer ? tex.RankBattleMyImg : tex.RankBattleEnemyImg;
                     TextureActivity.mainTexture = Cute.Toolbox.ResourcesManager.LoadObject(
                                                            Cute.Toolbox.ResourcesManager.GetAssetTypePath(
                                                                path, Cute.ResourcesManager.AssetLoadPathType.NtActivity, true), true, false) as Texture;
-                    TextureActivity.transform.localPosition = jdy.IsPlayer ? TEX_ACTIVITY_BOTTOM : TEX_ACTIVITY_TOP;
+                    TextureActivity.transform.localPosition = _selfBattlePlayer.IsPlayer ? TEX_ACTIVITY_BOTTOM : TEX_ACTIVITY_TOP;
                 }
                 else
                 {

@@ -50,7 +50,7 @@ namespace Wizard.Battle.UI
 
             // Below 7 PP this shows the before-awakening text; from 7 on it shows the awakened
             // text.
-            AlertReset(jdy.PpTotal < 7 ? "Nt_Battle_024" : "Nt_Battle_038");
+            AlertReset(_selfBattlePlayer.PpTotal < 7 ? "Nt_Battle_024" : "Nt_Battle_038");
             
             base.ShowAlert();
             _isShowAlert = true;
@@ -147,20 +147,20 @@ namespace Wizard.Battle.UI
         {
             if (_infomationUI != null)
             {
-                if (jdy.PpTotal < 7)
+                if (_selfBattlePlayer.PpTotal < 7)
                 {
                     _label1.text = Data.SystemText.Get("Battle_0438");
                     _label1.alpha = 0.5f;
                     _label1.gameObject.SetActive(true);
                     if (isNovice)
                     {
-                        _label2.text = $"{jdy.PpTotal.ToString()}/{7.ToString()}";
+                        _label2.text = $"{_selfBattlePlayer.PpTotal.ToString()}/{7.ToString()}";
                         _label2.transform.localPosition = Vector3.right * 32f;
                         _label2.fontSize = 28;
                     }
                     else
                     {
-                        _label2.text = (7 - jdy.PpTotal).ToString();
+                        _label2.text = (7 - _selfBattlePlayer.PpTotal).ToString();
                         _label2.transform.localPosition = Vector3.zero;
                         _label2.fontSize = 36;
                     }

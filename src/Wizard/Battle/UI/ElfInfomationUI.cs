@@ -26,7 +26,7 @@ namespace Wizard.Battle.UI
         public override void ShowInfomation(bool playEffect = true)
         {
             base.ShowInfomation();
-            UpdatePlayCount(jdy);
+            UpdatePlayCount(_selfBattlePlayer);
         }
 
         public override void HideInfomation()
