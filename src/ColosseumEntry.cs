@@ -48,9 +48,9 @@ public class ColosseumEntry : ArenaEntryBase {
     base.EntryBaseInit(costRootObject);
     SystemText systemText = Data.SystemText;
     this._entryDialogTitleText = systemText.Get("Colosseum_0003");
-    this._resumeFunc = new Action(this.Resume);
+    this._resumeFunc = this.Resume;
     this._isJoinFunc = new Func<bool>(this.IsJoin);
-    this._initFunc = new Action(this.Init);
+    this._initFunc = this.Init;
   }
 
   /// <summary>
@@ -60,7 +60,7 @@ public class ColosseumEntry : ArenaEntryBase {
   private void Init() {
     if (Data.ArenaData.ColosseumData.IsFreeEntry) {
       this._isFreeEntry = true;
-      this._freeeEntryFunc = new Action(this.FreeEntry);
+      this._freeeEntryFunc = this.FreeEntry;
     } else {
       this._isFreeEntry = false;
     }
@@ -104,7 +104,7 @@ public class ColosseumEntry : ArenaEntryBase {
   private void FreeEntry() {
     ColosseumEntryTask task = new ColosseumEntryTask();
     task.SetParameter(ArenaData.eARENA_PAY.Free);
-    this.StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, new Action<NetworkTask.ResultCode>(this.FreeEntryTaskSuccess), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+    this.StartCoroutine(Toolbox.NetworkManager.Connect(task, this.FreeEntryTaskSuccess, null, null, true, false, true, true));
   }
 
   /// <summary>
@@ -134,7 +134,7 @@ public class ColosseumEntry : ArenaEntryBase {
       Data.CurrentFormat = Data.ArenaData.ColosseumData.DeckFormat;
       DeckInfoTask task = new DeckInfoTask(false);
       task.SetParameter(Data.ArenaData.ColosseumData.DeckFormat);
-      UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (result => {
+      UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task, result => {
         // Set before the special-rule check so that every deck dialog opened from here runs in
         // tournament mode.
         DeckSelectUI.ntIsColosseum = true;
@@ -145,10 +145,10 @@ public class ColosseumEntry : ArenaEntryBase {
         DeckSelectUI.InitOptions initOptions = new DeckSelectUI.InitOptions() {
           CanUseNonPossessionCard = Data.ArenaData.ColosseumData.CanUseNonPossessionCard
         };
-        DeckSelectUIDialog.Create(Data.SystemText.Get("Battle_0488"), task.DeckGroupListData, Data.ArenaData.ColosseumData.DeckFormat, DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, true, (Action<DialogBase, DeckData>) ((dialogDeckList, deck) => {
+        DeckSelectUIDialog.Create(Data.SystemText.Get("Battle_0488"), task.DeckGroupListData, Data.ArenaData.ColosseumData.DeckFormat, DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, true, (dialogDeckList, deck) => {
           this.CreateDeckSelectConfirmDialog(dialogDeckList, deck);
-        }), initOptions, false);
-      }), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+        }, initOptions, false);
+      }, null, null, true, false, true, true));
     }
     // Runs at once, before any of the network callbacks above have finished.
     this.HeadLineObject.GetComponent<ColosseumHeadLine>().UpdateHeadLine();
@@ -163,13 +163,13 @@ public class ColosseumEntry : ArenaEntryBase {
     if (Data.ArenaData.ColosseumData.Rule == ArenaColosseum.eRule.HOF) {
       GameMgr.GetIns().GetDataMgr().m_BattleType = DataMgr.BattleType.ColosseumHof;
       ColosseumHOFDeckInfoTask task = new ColosseumHOFDeckInfoTask();
-      UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (result => {
+      UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task, result => {
         List<DeckGroup> deckGroupList = new List<DeckGroup>();
         // Server decks are wrapped as a single custom-deck group under Format.Max, because they
         // are not tied to one of the player's formats.
         deckGroupList.Add(new DeckGroup(task.DeckList, Format.Max, DeckAttributeType.CustomDeck));
-        DeckSelectUIDialog.Create(Data.SystemText.Get("Colosseum_0109"), new DeckGroupListData(deckGroupList), Format.Max, DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, false, (Action<DialogBase, DeckData>) ((dialogDeckList, deck) => this.CreateDeckSelectConfirmDialog(dialogDeckList, deck)), (DeckSelectUI.InitOptions) null, false);
-      }), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+        DeckSelectUIDialog.Create(Data.SystemText.Get("Colosseum_0109"), new DeckGroupListData(deckGroupList), Format.Max, DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, false, (dialogDeckList, deck) => this.CreateDeckSelectConfirmDialog(dialogDeckList, deck), null, false);
+      }, null, null, true, false, true, true));
       return true;
     }
     if (Data.ArenaData.ColosseumData.Rule != ArenaColosseum.eRule.WindFall) {
@@ -177,11 +177,11 @@ public class ColosseumEntry : ArenaEntryBase {
     }
     GameMgr.GetIns().GetDataMgr().m_BattleType = DataMgr.BattleType.ColosseumWindFall;
     ColosseumWindFallDeckInfoTask task1 = new ColosseumWindFallDeckInfoTask();
-    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task1, (Action<NetworkTask.ResultCode>) (result => {
+    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task1, result => {
       List<DeckGroup> deckGroupList = new List<DeckGroup>();
       deckGroupList.Add(new DeckGroup(task1.DeckList, Format.Max, DeckAttributeType.CustomDeck));
-      DeckSelectUIDialog.Create(Data.SystemText.Get("Colosseum_0117"), new DeckGroupListData(deckGroupList), Format.Max, DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, false, (Action<DialogBase, DeckData>) ((dialogDeckList, deck) => this.CreateDeckSelectConfirmDialog(dialogDeckList, deck)), (DeckSelectUI.InitOptions) null, false);
-    }), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+      DeckSelectUIDialog.Create(Data.SystemText.Get("Colosseum_0117"), new DeckGroupListData(deckGroupList), Format.Max, DeckSelectUIDialog.eFormatChangeUIType.SingleFormat, false, (dialogDeckList, deck) => this.CreateDeckSelectConfirmDialog(dialogDeckList, deck), null, false);
+    }, null, null, true, false, true, true));
     return true;
   }
 
@@ -191,18 +191,18 @@ public class ColosseumEntry : ArenaEntryBase {
     if (!deck.IsUsable(Data.ArenaData.ColosseumData.CanUseNonPossessionCard)) {
       InCompleteDeckDecideDialog.Create(dialogDeckList, deck, null, false, null);
     } else {
-      CompleteDeckDecideDialog dialog = CompleteDeckDecideDialog.CreateForSingleDeck(dialogDeckList, deck, true, (Action) (() => {
+      CompleteDeckDecideDialog dialog = CompleteDeckDecideDialog.CreateForSingleDeck(dialogDeckList, deck, true, () => {
         GameMgr.GetIns().GetSoundMgr().PlaySe(Se.TYPE.SYS_BTN_DECIDE);
         this.DeckSetAndMoveColosseum(deck);
-      }), null);
+      }, null);
       // Flavor text, voice and evolution buttons are hidden in card detail while a deck is being
       // confirmed.
-      dialog.DecisionUI.CardDetailCustomize = (Action<CardDetailUI>) (detailUI => {
+      dialog.DecisionUI.CardDetailCustomize = detailUI => {
         detailUI.IsShowFlavorTextButton = false;
         detailUI.IsShowVoiceButton = false;
         detailUI.IsShowEvolutionButton = false;
-      });
-      dialog.DecisionUI.CardListCustomize = (Action<UICardList>) (cardList => {
+      };
+      dialog.DecisionUI.CardListCustomize = cardList => {
         if (Data.ArenaData.ColosseumData.IsSpecialDeckSelectRule) {
           cardList.SetShareButtonUse(false);
         }
@@ -210,7 +210,7 @@ public class ColosseumEntry : ArenaEntryBase {
           return;
         }
         cardList.SetMaxCardNum(Data.ArenaData.ColosseumData.DeckMaxNumber);
-      });
+      };
       if (Data.ArenaData.ColosseumData.Rule == ArenaColosseum.eRule.HOF) {
         dialog.DecisionUI.IsCanShowQRCode = false;
       }
@@ -255,7 +255,7 @@ public class ColosseumEntry : ArenaEntryBase {
     }
     // The entry request depends on the rule, and only the normal-rule request carries the
     // published setting.
-    BaseTask task = (BaseTask) null;
+    BaseTask task = null;
     if (Data.ArenaData.ColosseumData.Rule == ArenaColosseum.eRule.HOF) {
       ColosseumDeckEntryHOFTask to = new ColosseumDeckEntryHOFTask();
       to.SetParameter(Data.ArenaData.ColosseumData.DeckList);
@@ -269,14 +269,14 @@ public class ColosseumEntry : ArenaEntryBase {
       to.SetParameter(Data.ArenaData.ColosseumData.DeckList, inPublishedSetting);
       task = (BaseTask) to;
     }
-    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (resultCode => {
+    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task, resultCode => {
       UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Colosseum);
-    }), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+    }, null, null, true, false, true, true));
   }
 
   public void OpenDetail() {
     ColosseumDetailTask task = new ColosseumDetailTask();
-    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, new Action<NetworkTask.ResultCode>(this.DetailTaskSuccess), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task, this.DetailTaskSuccess, null, null, true, false, true, true));
   }
 
   private void DetailTaskSuccess(NetworkTask.ResultCode inResultCode) {

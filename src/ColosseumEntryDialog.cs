@@ -33,7 +33,7 @@ public class ColosseumEntryDialog : ArenaEntryDialogBase {
     base.Entry();
     ColosseumEntryTask task = new ColosseumEntryTask();
     task.SetParameter(this._payType);
-    this.StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, new Action<NetworkTask.ResultCode>(this.EntryTaskSuccess), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+    this.StartCoroutine(Toolbox.NetworkManager.Connect(task, this.EntryTaskSuccess, null, null, true, false, true, true));
   }
 
   /// <summary>
@@ -58,6 +58,6 @@ public class ColosseumEntryDialog : ArenaEntryDialogBase {
       inPublishedSetting = PlayerPrefsWrapper.GetBool(PlayerPrefsWrapper.COLOSSEUM_PUBLISHED_SETTING);
     }
     task.SetParameter(Data.ArenaData.ColosseumData.DeckList, inPublishedSetting);
-    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect((NetworkTask) task, (Action<NetworkTask.ResultCode>) (resultCode => UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Colosseum)), (Action<NetworkTask.ResultCode>) null, (Action<int>) null, true, false, true, true));
+    UIManager.GetInstance().StartCoroutine(Toolbox.NetworkManager.Connect(task, resultCode => UIManager.GetInstance().ChangeViewScene(UIManager.ViewScene.Colosseum), null, null, true, false, true, true));
   }
 }

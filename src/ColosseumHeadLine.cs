@@ -21,7 +21,7 @@ public class ColosseumHeadLine : MonoBehaviour {
   private UILabel _crystalCost;
 
   private void Start() {
-    if (!((Object) UIManager.GetInstance() != (Object) null))
+    if (!(UIManager.GetInstance() != null))
       return;
     // The crystal label is registered with UIManager, which keeps a list of crystal labels. The
     // matching Remove is in OnDestroy, so the list should not keep a destroyed label.
@@ -40,19 +40,19 @@ public class ColosseumHeadLine : MonoBehaviour {
     int rupyCost = Data.ArenaData.ColosseumData.rupyCost;
     int crystalCost = Data.ArenaData.ColosseumData.crystalCost;
     SystemText systemText = Data.SystemText;
-    if ((Object) this._ticketNum != (Object) null) {
+    if (this._ticketNum != null) {
       this._ticketNum.text = PlayerStaticData.UserColosseumTicketNum.ToString();
       this._ticketCost.text = systemText.Get("Arena_0045", new string[1] {
         ticketCost.ToString()
       });
     }
-    if ((Object) this._rupyNum != (Object) null) {
+    if (this._rupyNum != null) {
       this._rupyNum.text = PlayerStaticData.UserRupyCount.ToString();
       this._rupyCost.text = systemText.Get("Arena_0047", new string[1] {
         rupyCost.ToString()
       });
     }
-    if (!((Object) this._crystalNum != (Object) null))
+    if (!(this._crystalNum != null))
       return;
     this._crystalNum.text = PlayerStaticData.UserCrystalCount.ToString();
     this._crystalCost.text = systemText.Get("Arena_0046", new string[1] {
@@ -61,7 +61,7 @@ public class ColosseumHeadLine : MonoBehaviour {
   }
 
   private void OnDestroy() {
-    if (!((Object) UIManager.GetInstance() != (Object) null))
+    if (!(UIManager.GetInstance() != null))
       return;
     UIManager.GetInstance().m_CrystalLabelList.Remove(this._crystalNum);
   }

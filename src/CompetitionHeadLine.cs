@@ -18,7 +18,7 @@ public class CompetitionHeadLine : MonoBehaviour {
   public void UpdateHeadLine() {
     int crystalCost = Data.ArenaData.CompetitionData.crystalCost;
     SystemText systemText = Data.SystemText;
-    if (!((Object) this._crystalNum != (Object) null))
+    if (!(this._crystalNum != null))
       return;
     this._crystalNum.text = PlayerStaticData.UserCrystalCount.ToString();
     this._crystalCost.text = systemText.Get("Competition_0045", new string[1] {
