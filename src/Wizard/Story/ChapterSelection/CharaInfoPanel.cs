@@ -56,7 +56,7 @@ namespace Wizard.Story.ChapterSelection
     {
       string strCharaId = charaId.ToString();
       string asset = Cute.Toolbox.ResourcesManager.GetAssetTypePath(strCharaId, Cute.ResourcesManager.AssetLoadPathType.ClassCharaStory, false);
-      yield return (object) Cute.Toolbox.ResourcesManager.LoadAssetAsync(asset, null);
+      yield return Cute.Toolbox.ResourcesManager.LoadAssetAsync(asset, null);
       // The path is recorded only after loading, so the unload on destroy covers only assets that
       // were actually requested.
       this._loadedAssets.Add(asset);

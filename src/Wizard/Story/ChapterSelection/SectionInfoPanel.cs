@@ -51,7 +51,7 @@ namespace Wizard.Story.ChapterSelection
     private IEnumerator InitCoroutine()
     {
       string asset = Cute.Toolbox.ResourcesManager.GetAssetTypePath(SectionInfoPanel.BASE_TEXTURE_ID, Cute.ResourcesManager.AssetLoadPathType.ClassCharaStory, false);
-      yield return (object) Cute.Toolbox.ResourcesManager.LoadAssetAsync(asset, null);
+      yield return Cute.Toolbox.ResourcesManager.LoadAssetAsync(asset, null);
       // Recorded so the group is removed on destroy.
       this._loadedAssets.Add(asset);
       this._baseTexture.mainTexture = Cute.Toolbox.ResourcesManager.LoadObject<Texture>(Cute.Toolbox.ResourcesManager.GetAssetTypePath(SectionInfoPanel.BASE_TEXTURE_ID, Cute.ResourcesManager.AssetLoadPathType.ClassCharaStory, true), true, false);

@@ -72,9 +72,9 @@ namespace Wizard.Story.ChapterSelection
     public static IEnumerator StoryInfoTaskCoroutine(SelectedStoryInfo storyInfo)
     {
       StoryInfoTask task = new StoryInfoTask(storyInfo);
-      yield return (object) NetworkManager.Connect((NetworkTask) task, (System.Action<NetworkTask.ResultCode>) null, (System.Action<NetworkTask.ResultCode>) null, (System.Action<int>) null, true, false, true, true);
+      yield return NetworkManager.Connect(task, null, null, null, true, false, true, true);
       while (!task.IsResultSuccess)
-        yield return (object) null;
+        yield return null;
     }
 
     /// <summary>
@@ -89,9 +89,9 @@ namespace Wizard.Story.ChapterSelection
       else
       {
         bool loaded = false;
-        Data.Master.LoadAICsvList(aiInfos, (System.Action) (() => loaded = true));
+        Data.Master.LoadAICsvList(aiInfos, () => loaded = true);
         while (!loaded)
-          yield return (object) null;
+          yield return null;
       }
     }
 
@@ -101,7 +101,7 @@ namespace Wizard.Story.ChapterSelection
     /// </summary>
     private static List<AICsvLoadingInfo> GetAiMasterLoadInfos(IReadOnlyList<StoryChapterData> chapterDatas)
     {
-      return chapterDatas.Where<StoryChapterData>((System.Func<StoryChapterData, bool>) (x => x.ExistsBattle)).Select<StoryChapterData, StoryAISettingData>((System.Func<StoryChapterData, StoryAISettingData>) (x => Data.Master.StoryAISettingList.GetSettingData(x.EnemyAiId))).Select<StoryAISettingData, AICsvLoadingInfo>((System.Func<StoryAISettingData, AICsvLoadingInfo>) (x => new AICsvLoadingInfo(x.DeckId, x.StyleId, x.EmoteId))).ToList<AICsvLoadingInfo>();
+      return chapterDatas.Where<StoryChapterData>(x => x.ExistsBattle).Select<StoryChapterData, StoryAISettingData>(x => Data.Master.StoryAISettingList.GetSettingData(x.EnemyAiId)).Select<StoryAISettingData, AICsvLoadingInfo>(x => new AICsvLoadingInfo(x.DeckId, x.StyleId, x.EmoteId)).ToList<AICsvLoadingInfo>();
     }
 
     /// <summary>
@@ -109,7 +109,7 @@ namespace Wizard.Story.ChapterSelection
     /// </summary>
     public static void RegisterMaintenanceChapters(IReadOnlyList<StoryChapterData> chapterDatas)
     {
-      foreach (StoryChapterData chapterData in (IEnumerable<StoryChapterData>) chapterDatas)
+      foreach (StoryChapterData chapterData in chapterDatas)
         StoryChapterSelectionUtility.RegisterMaintenanceChapter(chapterData);
     }
 
@@ -136,7 +136,7 @@ namespace Wizard.Story.ChapterSelection
     {
       int deckId = Data.Master.StoryAISettingList.GetSettingData(aiId).DeckId;
       string resourcePath = "ai/" + Data.Master.AIDeckFileNameList.GetFileName(deckId);
-      return ((IEnumerable<int>) GameMgr.GetIns().GetDataMgr().m_AIDataLibrary.SearchDeckData(resourcePath).CardDic.Keys).Any<int>((System.Func<int, bool>) (x => GameMgr.GetIns().GetDataMgr().IsMaintenanceCard(x)));
+      return GameMgr.GetIns().GetDataMgr().m_AIDataLibrary.SearchDeckData(resourcePath).CardDic.Keys.Any<int>(x => GameMgr.GetIns().GetDataMgr().IsMaintenanceCard(x));
     }
 
     /// <summary>

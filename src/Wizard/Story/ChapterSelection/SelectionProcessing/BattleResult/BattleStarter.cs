@@ -23,14 +23,14 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult
       BattleStarter.RegisterSelectedStoryInfo(param);
       BattleStarter.RegisterDeck(param.DeckData);
       // The server has to accept the start before the current battle is torn down.
-      yield return (object) BattleStarter.StoryStartTaskCoroutine(param.SelectedStoryInfo, param.DeckData);
+      yield return BattleStarter.StoryStartTaskCoroutine(param.SelectedStoryInfo, param.DeckData);
       GameMgr.GetIns().GetSoundMgr().StopAllBGM(0.5f);
       BattleManagerBase.GetIns().OnBattleSettingInfoClearIsNullClear();
-      yield return (object) BattleStarter.FadeoutCoroutine();
+      yield return BattleStarter.FadeoutCoroutine();
       // The current battle finishes ending before new battle data is registered, so the teardown
       // does not act on the new data.
-      yield return (object) GameMgr.GetIns().GetBattleCtrl().BattleEnd((System.Action) null);
-      UIManager.GetInstance().CreatFadeOpen((System.Action) null);
+      yield return GameMgr.GetIns().GetBattleCtrl().BattleEnd(null);
+      UIManager.GetInstance().CreatFadeOpen(null);
       // Takes plain ints from nullable members, so a chapter character must already be decided or
       // this throws.
       BattleStarter.RegisterBattleData(param.ChapterData, param.ChapterCharaId, param.ChapterClassId);
@@ -65,17 +65,17 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.BattleResult
     private static IEnumerator StoryStartTaskCoroutine(SelectedStoryInfo storyInfo, DeckData deckData)
     {
       StoryStartTask task = new StoryStartTask(storyInfo, deckData);
-      yield return (object) NetworkManager.Connect((NetworkTask) task, (System.Action<NetworkTask.ResultCode>) null, (System.Action<NetworkTask.ResultCode>) null, (System.Action<int>) null, true, false, true, true);
+      yield return NetworkManager.Connect(task, null, null, null, true, false, true, true);
       while (!task.IsResultSuccess)
-        yield return (object) null;
+        yield return null;
     }
 
     private static IEnumerator FadeoutCoroutine()
     {
       bool fadeoutFinished = false;
-      UIManager.GetInstance().CreatFadeClose((System.Action) (() => fadeoutFinished = true));
+      UIManager.GetInstance().CreatFadeClose(() => fadeoutFinished = true);
       while (!fadeoutFinished)
-        yield return (object) null;
+        yield return null;
     }
 
     private static void GoToBattleScene()

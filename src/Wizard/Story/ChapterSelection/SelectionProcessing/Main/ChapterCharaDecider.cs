@@ -9,7 +9,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
     public override void Execute(Parameter param)
     {
       int? chapterCharaId = ChapterCharaDecider.GetChapterCharaId(param);
-      param.ChapterCharaData = chapterCharaId.HasValue ? GameMgr.GetIns().GetDataMgr().GetCharaPrmByCharaId(chapterCharaId.Value) : (ClassCharacterMasterData) null;
+      param.ChapterCharaData = chapterCharaId.HasValue ? GameMgr.GetIns().GetDataMgr().GetCharaPrmByCharaId(chapterCharaId.Value) : null;
       this.ExecuteNextProcessing(param);
     }
 

@@ -20,9 +20,9 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
         ScenarioTemporaryVoice.DownloadInfo temporaryVoiceDownloadInfo = param.TemporaryVoiceDownloadInfo;
         DialogBase dialog;
         if (temporaryVoiceDownloadInfo == null || !temporaryVoiceDownloadInfo.NeedsDownload)
-          dialog = DeckSelectionConfirmDialog.OpenDeckConfirmDialog(param.DeckData, (System.Action) (() => this.OnClickNextButton(param)));
+          dialog = DeckSelectionConfirmDialog.OpenDeckConfirmDialog(param.DeckData, () => this.OnClickNextButton(param));
         else
-          dialog = DeckSelectionConfirmDialog.OpenDeckAndDownloadConfirmDialog(param.DeckData, AssetManager.GetSuffixByDigit(temporaryVoiceDownloadInfo.TotalSize), (System.Action) (() => this.OnClickNextButton(param)));
+          dialog = DeckSelectionConfirmDialog.OpenDeckAndDownloadConfirmDialog(param.DeckData, AssetManager.GetSuffixByDigit(temporaryVoiceDownloadInfo.TotalSize), () => this.OnClickNextButton(param));
         // Keeps the confirm dialog drawn above the still-open deck selection dialog.
         dialog.SetPanelDepthAboveDialog(param.DeckSelectionDialog);
       }
@@ -33,7 +33,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       // The deck dialog is closed only on confirm and then cleared, so later steps never see a
       // closed dialog.
       param.DeckSelectionDialog.CloseWithoutSelect();
-      param.DeckSelectionDialog = (DialogBase) null;
+      param.DeckSelectionDialog = null;
       this.ExecuteNextProcessing(param);
     }
   }

@@ -10,8 +10,8 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
     public override void Execute(Parameter param)
     {
       // Cleared first so a rerun of the chain does not carry over an earlier choice.
-      param.DeckSelectionDialog = (DialogBase) null;
-      param.DeckData = (DeckData) null;
+      param.DeckSelectionDialog = null;
+      param.DeckData = null;
       if (!param.ChapterData.IsDoBattle || param.ChapterData.IsFixedDeck)
       {
         this.ExecuteNextProcessing(param);
@@ -19,12 +19,12 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       else
       {
         GameMgr.GetIns().GetSoundMgr().PlaySe(Se.TYPE.SYS_BTN_DECIDE);
-        param.CoroutineObject.StartCoroutine(DeckSelectionDialog.OpenCoroutine(param.SelectedStoryInfo, param.ChapterData, param.CharaDataSelectedInSummaryDialog, (System.Action<DialogBase, DeckData>) ((deckSelectionDialog, deckData) =>
+        param.CoroutineObject.StartCoroutine(DeckSelectionDialog.OpenCoroutine(param.SelectedStoryInfo, param.ChapterData, param.CharaDataSelectedInSummaryDialog, (deckSelectionDialog, deckData) =>
         {
           param.DeckSelectionDialog = deckSelectionDialog;
           param.DeckData = deckData;
           this.ExecuteNextProcessing(param);
-        })));
+        }));
       }
     }
   }

@@ -18,7 +18,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       else
       {
         GameMgr.GetIns().GetSoundMgr().PlaySe(Se.TYPE.SYS_BTN_DECIDE);
-        DownloadConfirmDialog.Open(AssetManager.GetSuffixByDigit(temporaryVoiceDownloadInfo.TotalSize), (System.Action) (() => this.ExecuteNextProcessing(param)));
+        DownloadConfirmDialog.Open(AssetManager.GetSuffixByDigit(temporaryVoiceDownloadInfo.TotalSize), () => this.ExecuteNextProcessing(param));
       }
     }
   }

@@ -25,7 +25,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       // Battle data is registered before the network call and the scene change, so the next scene
       // finds it already in place.
       StoryStarter.RegisterBattleData(param.ChapterData, param.ChapterCharaId);
-      yield return (object) StoryStarter.StoryStartTaskCoroutine(param.SelectedStoryInfo, param.DeckData);
+      yield return StoryStarter.StoryStartTaskCoroutine(param.SelectedStoryInfo, param.DeckData);
       StoryStarter.ChangeScene(param.ChapterData);
       this.ExecuteNextProcessing(param);
     }
@@ -66,9 +66,9 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
     private static IEnumerator StoryStartTaskCoroutine(SelectedStoryInfo storyInfo, DeckData deckData)
     {
       StoryStartTask task = new StoryStartTask(storyInfo, deckData);
-      yield return (object) NetworkManager.Connect((NetworkTask) task, (System.Action<NetworkTask.ResultCode>) null, (System.Action<NetworkTask.ResultCode>) null, (System.Action<int>) null, true, false, true, true);
+      yield return NetworkManager.Connect(task, null, null, null, true, false, true, true);
       while (!task.IsResultSuccess)
-        yield return (object) null;
+        yield return null;
     }
 
     private static void ChangeScene(StoryChapterData chapterData)

@@ -10,7 +10,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
     public override void Execute(Parameter param)
     {
       // Reset so an earlier run's dialog and id do not leak into this one.
-      param.SubChapterSelectionDialog = (DialogBase) null;
+      param.SubChapterSelectionDialog = null;
       param.SubChapterId = new int?();
       if (!param.ChapterData.ExistsSubChapter)
       {
@@ -18,12 +18,12 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       }
       else
       {
-        param.CoroutineObject.StartCoroutine(new SubChapterSelectionDialog().OpenCoroutine(param.CommonPrefabContainer.SubChapterSelectionDialogPrefab, param.ScenarioSummary, param.SectionId, param.SectionClassId, param.ChapterData, (System.Action<DialogBase, int>) ((dialog, subChapterId) =>
+        param.CoroutineObject.StartCoroutine(new SubChapterSelectionDialog().OpenCoroutine(param.CommonPrefabContainer.SubChapterSelectionDialogPrefab, param.ScenarioSummary, param.SectionId, param.SectionClassId, param.ChapterData, (dialog, subChapterId) =>
         {
           param.SubChapterSelectionDialog = dialog;
           param.SubChapterId = new int?(subChapterId);
           this.ExecuteNextProcessing(param);
-        })));
+        }));
       }
     }
   }

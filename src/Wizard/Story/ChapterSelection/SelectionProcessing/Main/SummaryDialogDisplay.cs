@@ -12,15 +12,15 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
     {
       // Cleared so later steps see values from this confirmation only.
       param.IsPlayVoice = new bool?();
-      param.CharaDataSelectedInSummaryDialog = (ClassCharacterMasterData) null;
+      param.CharaDataSelectedInSummaryDialog = null;
       DialogBase nextDialog;
       if (param.ChapterData.IsDuplicateDeckClass)
-        nextDialog = SummaryWithCharaSelectionDialog.Open(param.CommonPrefabContainer.SummaryWithCharaSelectionDialogPrefab, param.ScenarioSummary, param.ChapterData, param.SubChapterId, (System.Action<bool, ClassCharacterMasterData>) ((isPlayVoice, selectedCharaData) => this.OnClickNextButton(param, isPlayVoice, selectedCharaData)));
+        nextDialog = SummaryWithCharaSelectionDialog.Open(param.CommonPrefabContainer.SummaryWithCharaSelectionDialogPrefab, param.ScenarioSummary, param.ChapterData, param.SubChapterId, (isPlayVoice, selectedCharaData) => this.OnClickNextButton(param, isPlayVoice, selectedCharaData));
       else
-        nextDialog = SummaryDialog.Open(param.CommonPrefabContainer.SummaryDialogPrefab, param.ScenarioSummary, param.SectionData, param.ChapterData, param.SubChapterId, (System.Action<bool>) (isPlayVoice => this.OnClickNextButton(param, isPlayVoice, (ClassCharacterMasterData) null)));
+        nextDialog = SummaryDialog.Open(param.CommonPrefabContainer.SummaryDialogPrefab, param.ScenarioSummary, param.SectionData, param.ChapterData, param.SubChapterId, isPlayVoice => this.OnClickNextButton(param, isPlayVoice, null));
       // The summary dialog is drawn above the sub-chapter dialog when one is still open.
       DialogBase chapterDialog = param.SubChapterSelectionDialog;
-      if ((UnityEngine.Object) chapterDialog != (UnityEngine.Object) null)
+      if (chapterDialog != null)
         nextDialog.SetPanelDepthAboveDialog(chapterDialog);
     }
 
@@ -31,10 +31,10 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       DialogBase subChapterSelectionDialog = param.SubChapterSelectionDialog;
       // The sub-chapter dialog is closed only after the summary is confirmed and then cleared, so
       // later dialogs do not layer on top of it.
-      if ((UnityEngine.Object) subChapterSelectionDialog != (UnityEngine.Object) null)
+      if (subChapterSelectionDialog != null)
       {
         subChapterSelectionDialog.CloseWithoutSelect();
-        param.SubChapterSelectionDialog = (DialogBase) null;
+        param.SubChapterSelectionDialog = null;
       }
       this.ExecuteNextProcessing(param);
     }
