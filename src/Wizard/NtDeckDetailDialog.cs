@@ -301,7 +301,7 @@ namespace Wizard
                     {
                         DeckConventionNameUpdateTask deckConventionNameUpdateTask = new DeckConventionNameUpdateTask();
                         deckConventionNameUpdateTask.SetParameter(this._deck.GetDeckID(), text, this._conventionDeckList);
-                        StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckConventionNameUpdateTask, new System.Action<NetworkTask.ResultCode>(this.OnSuccessDeckNameUpdate), null, null, true, false, true, true));
+                        StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckConventionNameUpdateTask, this.OnSuccessDeckNameUpdate, null, null, true, false, true, true));
                     }
                     else
                     {
@@ -310,7 +310,7 @@ namespace Wizard
                         int deck_id = DeckCardEditUI.CurrentDeckId;
                         DeckNameUpdateTask deckNameUpdateTask = new DeckNameUpdateTask();
                         deckNameUpdateTask.SetParameter(deck_id, text, this._deck.Format);
-                        StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckNameUpdateTask, new System.Action<NetworkTask.ResultCode>(this.OnSuccessDeckNameUpdate), null, null, true, false, true, true));
+                        StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckNameUpdateTask, this.OnSuccessDeckNameUpdate, null, null, true, false, true, true));
                     }
                 }
             };
@@ -563,7 +563,7 @@ namespace Wizard
             int curSkinId = this._deck.IsSkinRandom ? NT_SKIN_SELECTED_RANDOM_KEY : this._deck.GetRawSkinId();
 
             UIManager.GetInstance().CreateDeckSkinSelect(this._deck, SkinSelectList, this._deck.GetDeckClassID(), curSkinId,
-                (Action)(() =>
+                () =>
             {
 
                 int intSelectedKey = SkinSelectList.CurSkinID;
@@ -580,7 +580,7 @@ namespace Wizard
                         deckRandomLeaderSkinUpdateTask.SetParameter(this._deck.Format, this._deck.GetDeckID(), SkinSelectList.selectRandomSkinIdList.ToArray());
                         // The skin the server picked is read from the task after it completes, not
                         // chosen on the client.
-                        StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckRandomLeaderSkinUpdateTask, (Action<NetworkTask.ResultCode>)((resultcode) => OnSuccessChangeRandomSkin(deckRandomLeaderSkinUpdateTask.SelectedSkinId, SkinSelectList.selectRandomSkinIdList))));
+                        StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckRandomLeaderSkinUpdateTask, (resultcode) => OnSuccessChangeRandomSkin(deckRandomLeaderSkinUpdateTask.SelectedSkinId, SkinSelectList.selectRandomSkinIdList)));
                     }
                 }
                 else
@@ -595,18 +595,18 @@ namespace Wizard
                         {
                             DeckConventionLeaderSkinUpdateTask deckConventionLeaderSkinUpdateTask = new DeckConventionLeaderSkinUpdateTask();
                             deckConventionLeaderSkinUpdateTask.SetParameter(this._deck.GetDeckID(), intSelectedKey, this._conventionDeckList);
-                            StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckConventionLeaderSkinUpdateTask, (Action<NetworkTask.ResultCode>)((resultcode) => OnSuccessChangeSkin(resultcode, intSelectedKey))));
+                            StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckConventionLeaderSkinUpdateTask, (resultcode) => OnSuccessChangeSkin(resultcode, intSelectedKey)));
                         }
                         else
                         {
                             DeckLeaderSkinUpdateTask deckLeaderSkinUpdateTask = new DeckLeaderSkinUpdateTask();
                             deckLeaderSkinUpdateTask.SetParameter(this._deck.GetDeckID(), intSelectedKey, this._deck.Format);
-                            StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckLeaderSkinUpdateTask, (Action<NetworkTask.ResultCode>)((resultcode) => OnSuccessChangeSkin(resultcode, intSelectedKey))));
+                            StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckLeaderSkinUpdateTask, (resultcode) => OnSuccessChangeSkin(resultcode, intSelectedKey)));
                         }
                     }
                 }
 
-            }));
+            });
         }
 
         /// <summary>
@@ -895,7 +895,7 @@ namespace Wizard
                     oldSleeveId = sleeveId;
                     DeckConventionUpdateSleeveTask deckConventionUpdateSleeveTask = new DeckConventionUpdateSleeveTask();
                     deckConventionUpdateSleeveTask.SetParameter(id, sleeveId, this._conventionDeckList);
-                    base.StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckConventionUpdateSleeveTask, new System.Action<NetworkTask.ResultCode>(this.OnSuccessChangeSleeve), null, null, true, false, true, true));
+                    base.StartCoroutine(Cute.Toolbox.NetworkManager.Connect(deckConventionUpdateSleeveTask, this.OnSuccessChangeSleeve, null, null, true, false, true, true));
                 }
                 else
                 {

@@ -235,7 +235,7 @@ namespace Wizard.Title {
                     if (Data.Load != null && Data.Load.data != null && Data.Load.data._userTutorial.tutorial_step != 100) {
                         Cute.Toolbox.SavedataManager.SetString("FIRST_LOADING_FLAG", "1");
                     }
-                    Action ap = (Action)(() =>
+                    Action ap = () =>
                     {
                         GameMgr.GetIns().GetSoundMgr().PlaySe(Se.TYPE.SYS_TITLE_START);
                         IsDownloaded = true;
@@ -309,7 +309,7 @@ namespace Wizard.Title {
                                 UIManager.GetInstance().StartCoroutine(StartBackgroundDownloadWhenReady());
                             }
                         });
-                    });
+                    };
                     ap.Invoke();
                 };
                 Action start = delegate {
