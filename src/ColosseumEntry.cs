@@ -67,8 +67,8 @@ public class ColosseumEntry : ArenaEntryBase {
     this.EntryStatusLabelInit();
     // The button is greyed, not hidden, when entry is not possible, and its caption switches to
     // the free-entry text only when entry is possible and free.
-    UIManager.SetObjectToGrey(((Component) this._entryButton).gameObject, !this.isEntryPossible(), new Color?(), true);
-    UILabel componentInChildren = ((Component) this._entryButton).GetComponentInChildren<UILabel>();
+    UIManager.SetObjectToGrey(this._entryButton.gameObject, !this.isEntryPossible(), null, true);
+    UILabel componentInChildren = this._entryButton.GetComponentInChildren<UILabel>();
     if (this.isEntryPossible() && this._isFreeEntry) {
       componentInChildren.text = Data.SystemText.Get("Colosseum_0103");
     } else {
@@ -224,9 +224,9 @@ public class ColosseumEntry : ArenaEntryBase {
       dialog.DecisionUI.gameObject.GetComponent<UIWidget>().alpha = 0.0f;
       if (Data.ArenaData.ColosseumData.GetStageNoFromRoundId(Data.ArenaData.ColosseumData.Round) == ArenaColosseum.eStageNo.FinalStage) {
         DeckDecisionColosseum deckDecisionColosseum = UnityEngine.Object.Instantiate<DeckDecisionColosseum>(Cute.Toolbox.ResourcesManager.LoadObject<DeckDecisionColosseum>(this.DECK_DECISION_COLOSSEUM_FINAL_PATH, false, false));
-        dialog.Dialog.SetObj(((Component) deckDecisionColosseum).gameObject);
+        dialog.Dialog.SetObj(deckDecisionColosseum.gameObject);
         deckDecisionColosseum.Init(deck);
-        ((Component) dialog.DecisionUI).transform.SetParent(((Component) ((Component) deckDecisionColosseum).transform.parent).transform);
+        dialog.DecisionUI.transform.SetParent(deckDecisionColosseum.transform.parent.transform);
       } else {
         string str = Data.SystemText.Get("Card_0006", new string[1] {
           deck.GetDeckName()
@@ -413,9 +413,9 @@ public class ColosseumEntry : ArenaEntryBase {
     // The empty check has to come before the colour tags are added, because those tags make the
     // text non-empty.
     if (this._ownStatusLabel.text == string.Empty) {
-      ((Component) this._formatLabel).transform.localPosition = new Vector3(((Component) this._formatLabel).transform.localPosition.x, (float) this.FORMAT_LABEL_CENTER_Y);
+      this._formatLabel.transform.localPosition = new Vector3(this._formatLabel.transform.localPosition.x, this.FORMAT_LABEL_CENTER_Y);
     } else {
-      ((Component) this._formatLabel).transform.localPosition = new Vector3(((Component) this._formatLabel).transform.localPosition.x, (float) this.FORMAT_LABEL_UP_Y);
+      this._formatLabel.transform.localPosition = new Vector3(this._formatLabel.transform.localPosition.x, this.FORMAT_LABEL_UP_Y);
       this._ownStatusLabel.text = this.ORANGE_COLOR_CODE + this._ownStatusLabel.text + "[-]";
     }
   }

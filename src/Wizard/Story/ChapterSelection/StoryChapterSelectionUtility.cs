@@ -48,7 +48,7 @@ namespace Wizard.Story.ChapterSelection
 
     private static TitlePanelBase CreateCharaInfoPanel(GameObject parent, CharaInfoPanel prefab, int charaId)
     {
-      CharaInfoPanel component = NGUITools.AddChild(parent, ((Component) prefab).gameObject).GetComponent<CharaInfoPanel>();
+      CharaInfoPanel component = NGUITools.AddChild(parent, prefab.gameObject).GetComponent<CharaInfoPanel>();
       component.Init(charaId);
       return (TitlePanelBase) component;
     }
@@ -62,7 +62,7 @@ namespace Wizard.Story.ChapterSelection
 
     public static AreaSelInfo CreateChapterRewardPanel(GameObject parent, AreaSelInfo prefab)
     {
-      return NGUITools.AddChild(parent, ((Component) prefab).gameObject).GetComponent<AreaSelInfo>();
+      return NGUITools.AddChild(parent, prefab.gameObject).GetComponent<AreaSelInfo>();
     }
 
     /// <summary>
