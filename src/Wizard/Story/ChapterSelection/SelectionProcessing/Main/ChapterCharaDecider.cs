@@ -32,7 +32,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       if (sectionCharaId.HasValue)
         return new int?(sectionCharaId.Value);
       if (!chapterData.ExistsBattle)
-        return new int?();
+        return null;
       if (chapterData.IsSkipBattle)
       {
         // With a duplicate deck class this expects the summary dialog to have set a character, or
@@ -43,7 +43,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
         int deckClassId = chapterData.AvailableDeckClassList[0];
         return new int?(chapterData.FindBattleSettingDataByDeckClassId(deckClassId).PlayerCharaId);
       }
-      return new int?();
+      return null;
     }
   }
 }

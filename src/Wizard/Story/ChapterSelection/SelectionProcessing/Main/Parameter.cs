@@ -102,7 +102,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       get
       {
         if (this.ChapterCharaData == null)
-          return new int?();
+          return null;
         return new int?(this.ChapterCharaData.chara_id);
       }
     }
@@ -112,7 +112,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
       get
       {
         if (this.ChapterCharaData == null)
-          return new int?();
+          return null;
         return new int?(this.ChapterCharaData.class_id);
       }
     }

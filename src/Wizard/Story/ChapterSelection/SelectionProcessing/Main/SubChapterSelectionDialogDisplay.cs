@@ -11,7 +11,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
     {
       // Reset so an earlier run's dialog and id do not leak into this one.
       param.SubChapterSelectionDialog = null;
-      param.SubChapterId = new int?();
+      param.SubChapterId = null;
       if (!param.ChapterData.ExistsSubChapter)
       {
         this.ExecuteNextProcessing(param);

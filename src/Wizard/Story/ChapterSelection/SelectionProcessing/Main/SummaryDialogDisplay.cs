@@ -11,7 +11,7 @@ namespace Wizard.Story.ChapterSelection.SelectionProcessing.Main
     public override void Execute(Parameter param)
     {
       // Cleared so later steps see values from this confirmation only.
-      param.IsPlayVoice = new bool?();
+      param.IsPlayVoice = null;
       param.CharaDataSelectedInSummaryDialog = null;
       DialogBase nextDialog;
       if (param.ChapterData.IsDuplicateDeckClass)
