@@ -94,7 +94,7 @@ public class AIRecoverySingleChenger
             ito.Clear();
         }
 
-        // With fewer than two "turn_end" entries, the list is not rebuilt.
+        // With fewer than two "turn_end" entries nothing is cut, and the file is left as it was.
         if (deleteInt != -1)
         {
             JsonData list = new JsonData();
