@@ -75,4 +75,20 @@ public class AiWhenPlayTests
 		Assert.Equal(2, estimations.Count);
 		Assert.Equal(TokenId, estimations[1].BaseId);
 	}
+
+	[Fact]
+	public void FixedTokenOfAnEnemyCardsOwnSideIsSummonedOnThatSide()
+	{
+		var ai = new EnemyAI { CurrentVirtualField = new AIVirtualField() };
+		var field = ai.CurrentVirtualField;
+		var played = Card(field, 1, true, 1, 1, false);
+		var owner = Card(field, 2, false, 2, 2);
+		ai.tokenManager.Register(new BattleCardBase { CardId = TokenId, IsUnit = true, Atk = 1, Life = 1, Cost = 1 }, false);
+		var tag = Tag(owner, "FanfareToken", "OPPONENT, ALLY, #" + TokenId + ", 1, ALLY");
+
+		tag.ArgumentExpressions.Execute(owner, field, EnemyAI.EmptyPlayPtn, new AISituationInfo(played, AIOperationType.PLAY));
+
+		Assert.Equal(new[] { owner.BaseId, TokenId }, field.EnemyInplayCards.ConvertAll(c => c.BaseId));
+		Assert.Empty(field.AllyInplayCards);
+	}
 }

@@ -49,17 +49,18 @@ namespace JalvoNex
 
         public static void CanpatureSceen(string path)
         {
-            // The full-screen texture is not destroyed after saving, so each call keeps one
-            // screen-sized texture alive.
             var tex = CaptureScreenshot(new Rect(0, 0, Screen.width, Screen.height));
             Save2Png(tex, path);
+            UnityEngine.Object.Destroy(tex);
         }
 
         public static void SaveThumbPng(Texture2D tex, string path, int width = 32, int height = 32)
         {
             // ScaleTexture samples tex down into a new texture, so the saved PNG is the shrunk image
-            // and tex keeps its pixels.
-            Save2Png(ScaleTexture(tex, width, height), path);
+            // and tex keeps its pixels; the shrunk copy is destroyed once saved.
+            var thumb = ScaleTexture(tex, width, height);
+            Save2Png(thumb, path);
+            UnityEngine.Object.Destroy(thumb);
         }
 
         public static Texture2D CaptureScreenshot(Rect rect)

@@ -87,8 +87,6 @@ namespace Wizard
                     if (_side == AIScriptTokenArgType.ALLY || _side == AIScriptTokenArgType.OPPONENT)
                     {
                         bool isAlly = _side == AIScriptTokenArgType.ALLY;
-                        // The side is flipped when the tag owner is not on the ally side.
-                        isAlly = tagOwner.IsAlly ? isAlly : !isAlly;
 
                         if (isAlly) allyIdList = AIParamQuery.AddElementToList(idToken.ID, allyIdList, false);
                         else oppoIdList = AIParamQuery.AddElementToList(idToken.ID, oppoIdList, false);
